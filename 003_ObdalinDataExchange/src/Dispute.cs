@@ -1,0 +1,10 @@
+namespace Obdalin.DataExchange
+{
+    /// <summary>
+    /// Plain container for message strings.
+    /// </summary>
+    public class Dispute
+    {
+        public string[] messages;
+    }
+}

@@ -1,0 +1,14 @@
+namespace NorlaLio
+{
+    /// <summary>
+    /// Build number reported to callers.
+    /// </summary>
+    public class InformClass
+    {
+        /// <summary>
+        /// Version Number for this Norlalio build
+        /// </summary>
+        public int Version = 104;
+
+    }
+}

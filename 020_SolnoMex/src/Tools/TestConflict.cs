@@ -1,0 +1,9 @@
+namespace SolnoMex.Tools
+{
+/// <summary>
+/// Holds no members.
+/// </summary>
+internal class TestConflict
+{
+}
+}

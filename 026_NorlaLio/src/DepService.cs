@@ -1,0 +1,8 @@
+namespace NorlaLio
+{
+    public  class DepService
+    {
+        public DepService(){
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Obdalin.CYTELIO.OM;
+
+namespace Obdalin.Apis.Services
+{
+    public class ValidateClass
+    {
+
+    }
+}

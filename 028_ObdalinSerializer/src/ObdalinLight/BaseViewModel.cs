@@ -1,0 +1,9 @@
+using System;
+
+namespace Obdalin.Serializer.ObdalinLight
+{
+    public class BaseViewModel
+    {
+        public virtual Guid Id { get; set; }
+    }
+}

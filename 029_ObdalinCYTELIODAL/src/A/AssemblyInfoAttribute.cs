@@ -1,0 +1,11 @@
+using System;
+namespace A
+{
+    class AssemblyInfoAttribute : Attribute
+    {
+        //Dumb Attribute
+        public AssemblyInfoAttribute(string str)
+        {
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Obdalin.CYTELIO.DAL.Accounting;
+using Obdalin.CYTELIO.OM.Accounting;
+
+namespace Obdalin.CYTELIO.DAL.Beam
+{
+    class BmALAccount
+    {
+        internal static IList<ALAccount> GetAll()
+        {
+            var DAO = new ALAccountDAO();
+            Int32 count = DAO.CreateCriteria().SetProjection(Projections.Count(ALAccount.Names.Id)).UniqueResult<Int32>();
+
+            if(count <= 2000)
+                return DAO.CreateCriteria().List<ALAccount>();
+
+            var list = new List<ALAccount>();
+            for (int i = 0; i <= count; i += 2000)
+            {
+                list.AddRange(DAO.CreateCriteria().Order(ALAccount.Names.Code).SetFirstResult(i).SetMaxResults(2000).List<ALAccount>());
+            }
+
+            return list;
+        }
+
+        internal static ALAccount Get(Guid dimensionId, string code)
+        {
+                var result = new ALAccountDAO().CreateCriteria()
+                    .Add(Condition.Eq(ALAccount.Names.Code, code))
+                    .Add(Condition.Eq(ALAccount.Names.ALDimension_Id, dimensionId))
+                    .List<ALAccount>();
+
+                if (result.IsNULLOrEmpty())
+                {
+                    return null;
+                }
+
+                if (result.Count > 1)
+                {
+                    throw new Exception("There are multiple ALAccount found");
+                }
+
+                return result[0];
+        }
+    }
+}

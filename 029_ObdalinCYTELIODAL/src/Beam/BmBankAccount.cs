@@ -1,0 +1,7 @@
+namespace Obdalin.CYTELIO.DAL.Beam
+{
+    class BmBankAccount
+    {
+
+    }
+}

@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using Obdalin.CYTELIO.OM;
+using Obdalin.CYTELIO.OM.Accounting;
+using Obdalin.CYTELIO.OM.Backoffice;
+using Obdalin.CYTELIO.OM.Beam;
+using Obdalin.CYTELIO.OM.Beam.Exports;
+using Obdalin.CYTELIO.OM.Beam.Imports;
+using Obdalin.CYTELIO.OM.Global;
+using Obdalin.CYTELIO.OM.Stock;
+using Obdalin.CYTELIO.OM.Trading;
+using Obdalin.CYTELIO.OM.VAT;
+using Obdalin.CYTELIO.DAL;
+using Obdalin.CYTELIO.DAL.Accounting;
+using Obdalin.CYTELIO.DAL.Backoffice;
+using Obdalin.CYTELIO.DAL.Stock;
+using Obdalin.CYTELIO.DAL.Trading;
+using Obdalin.CYTELIO.DAL.Global;
+
+namespace Obdalin.CYTELIO.DAL.Beam
+{
+    /// <summary>
+    /// Image reads that fetch large sets in pages of 2000 rows.
+    /// </summary>
+    class BmEntityImage
+    {
+        internal static IList<EntityImage> GetAll()
+        {
+            EntityImageDAO dao = new EntityImageDAO();
+          
+            // Counts images whose file entry is not deleted, to decide between a single read and
+            // paged reads.
+            int max=dao.CreateCriteria()
+                 .CreateAlias("FileEntry", typeof(FileEntry), BaseEntry.Names.Id, EntityImage.Names.FileEntry_Id)
+                 .Add(Condition.Eq("FileEntry." + BaseEntry.Names.Deleted, false))
+                 .SetProjection(Projections.RowCount())
+               .UniqueResult<int>();
+            // Up to 2000 rows are read in one query, without any ordering.
+            if (max <= 2000)
+            {
+                return  dao.CreateCriteria()
+                 .CreateAlias("FileEntry", typeof(FileEntry), BaseEntry.Names.Id, EntityImage.Names.FileEntry_Id)
+                 .Add(Condition.Eq("FileEntry." + BaseEntry.Names.Deleted, false))
+               .List<EntityImage>();
+            }
+            else
+            {
+                List<EntityImage> lstRet = new List<EntityImage>();
+                // Pages are ordered by Id so that every offset refers to the same order. Example:
+                // with max = 4500 the offsets are 0, 2000 and 4000. With max = 4000 there is also
+                // a call at offset 4000, which returns no rows.
+                for (int i = 0; i <= max; i = i + 2000)
+                {
+                    lstRet.AddRange(dao.CreateCriteria()
+                            .CreateAlias("FileEntry", typeof(FileEntry), BaseEntry.Names.Id, EntityImage.Names.FileEntry_Id)
+                            .Add(Condition.Eq("FileEntry." + BaseEntry.Names.Deleted, false))
+                        .Order(EntityImage.Names.Id)
+                        .SetFirstResult(i)
+                        .SetMaxResults(2000)
+                            .List<EntityImage>());
+
+                }
+                return lstRet;
+            }
+        }
+    }
+}

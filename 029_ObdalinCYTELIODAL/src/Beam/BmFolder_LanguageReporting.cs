@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using Obdalin.CYTELIO.OM;
+using Obdalin.CYTELIO.OM.Accounting;
+using Obdalin.CYTELIO.OM.Backoffice;
+using Obdalin.CYTELIO.OM.Beam;
+using Obdalin.CYTELIO.OM.Beam.Exports;
+using Obdalin.CYTELIO.OM.Beam.Imports;
+using Obdalin.CYTELIO.OM.Global;
+using Obdalin.CYTELIO.OM.Stock;
+using Obdalin.CYTELIO.OM.Trading;
+using Obdalin.CYTELIO.OM.VAT;
+using Obdalin.CYTELIO.DAL;
+using Obdalin.CYTELIO.DAL.Accounting;
+using Obdalin.CYTELIO.DAL.Backoffice;
+using Obdalin.CYTELIO.DAL.Stock;
+using Obdalin.CYTELIO.DAL.Trading;
+using Obdalin.CYTELIO.DAL.Global;
+
+namespace Obdalin.CYTELIO.DAL.Beam
+{
+    /// <summary>
+    /// Lists the codes of the reporting languages set on the folder.
+    /// </summary>
+    class BmFolder_LanguageReporting
+    {
+        internal static IList<string> GetLanguageCodes()
+        {
+            // The join to Language keeps only links whose Language_Id matches a language, and
+            // returns that language's code.
+            return new Folder_LanguageReportingDAO().CreateCriteria()
+                .CreateAlias("l", typeof(Language), Language.Names.Id, Folder_LanguageReporting.Names.Language_Id)
+                .SetProjection(Projections.Property("l." + Language.Names.Code))
+                .List<string>();
+        }
+    }
+}

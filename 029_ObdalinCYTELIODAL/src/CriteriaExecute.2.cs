@@ -1,0 +1,8 @@
+using System.Transactions;
+
+namespace Obdalin.CYTELIO.DAL
+{
+    class CriteriaExecute : Criteria
+    {
+    } 
+}

@@ -1,0 +1,10 @@
+namespace Obdalin.CYTELIO.DAL
+{
+    /// <summary>
+    /// Reads metadata from a projection.
+    /// </summary>
+    public interface IProjectionMeta
+    {
+        object GetFrom(Projections projections);
+    }
+}

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Obdalin.CYTELIO.OM
+{
+    /// <summary>
+    /// A language for third parties in a folder, built the same way as the reporting language, with
+    /// Order as its position.
+    /// </summary>
+    [Serializable]
+	public class Folder_LanguageThird : BaseOM, IHasEvent, IHasId, IHasFolderId
+	{
+        #region Field
+
+        private System.Guid _folder_Id;
+        private System.Guid _language_Id;
+        private int _order;
+        private Folder _folder;
+        private Language _language;
+
+        #endregion
+        #region Public Properties
+        public virtual System.Guid Folder_Id
+        {
+            get
+            {
+                // A held Folder's Id takes precedence over _folder_Id; reading Folder always sets
+                // one.
+                if (_folder == null)
+                    return _folder_Id;
+                return _folder.Id;
+            }
+            internal set
+            {
+                SetProperty<System.Guid>(ref _folder_Id, Names.Folder_Id, value);
+            }
+        }
+
+        public virtual System.Guid Language_Id
+        {
+            get
+            {
+                return _language_Id;
+            }
+            set
+            {
+                SetProperty<System.Guid>(ref _language_Id, Names.Language_Id, value);
+            }
+        }
+
+        public virtual int Order
+        {
+            get
+            {
+                return _order;
+            }
+            set
+            {
+                SetProperty<int>(ref _order, Names.Order, value);
+            }
+        }
+
+		#region Mandatory Fields Functions
+
+        /// <summary>
+        /// Recreated on each read; only Language_Id is required.
+        /// </summary>
+        [ObdaLinSerializeIgnore]
+        public override List<MandatoryField> MandatoryField
+        {
+            get
+            {
+                List<MandatoryField> m = new List<MandatoryField>();
+
+                m.Add(new MandatoryField("Language_Id", typeof(System.Guid), "Language"));
+
+                return m;
+            }
+        }
+
+
+		#endregion
+
+		/// <summary>
+		/// Returns the local folder regardless of Folder_Id and is never stored or serialized.
+		/// </summary>
+		[ObdaLinSerializeIgnore]
+		[DbIgnore]
+		[MetaInfo(PropertyName="Folder", ColumnId="Folder_Id", PropertyType="Folder")]
+		public  Folder Folder
+		{
+			 get 
+			{
+                _folder = DataProviderUtilities.GetLocalFolder();
+					return _folder;
+            }
+			internal set
+            {
+                Set(ref _folder, value, (p) => Folder_Id = p, false);
+            }
+		}
+		
+		[DbIgnore]
+		[MetaInfo(PropertyName="Language", ColumnId="Language_Id", PropertyType="Language")]
+		public  Language Language
+		{
+			 get 
+			{
+                return Bind(ref _language, Language_Id);
+            }
+			 set
+            {
+                Set(ref _language, value, (p) => Language_Id = p, false);
+            }
+		}
+
+		#endregion
+		#region Clone Functions
+
+		/// <summary>
+		/// Shallow copy of ids and Order; related objects are not carried over.
+		/// </summary>
+		public Folder_LanguageThird CloneObject()
+		{
+			Folder_LanguageThird objOut = new Folder_LanguageThird(); 
+			objOut.Id = Id; 
+			objOut.Folder_Id = Folder_Id;
+			objOut.Language_Id = Language_Id;
+			objOut.Order = Order;
+
+			return objOut;
+		}
+
+		#endregion
+		#region Sub Code Function
+
+		/// <summary>
+		/// Reports the codes of the folder and the language, keyed "Folder" and "Language".
+		/// </summary>
+		public override IDictionary<string, string> GetSubCodes()
+		{
+		    List<SubPropertyInfo> lstInfo = new List<SubPropertyInfo>();
+
+			lstInfo.Add(new SubPropertyInfo()
+			{
+				FieldReturn = Folder.Names.Code,
+				ObjectPropertyType = typeof(Folder),
+				PropertyReferenceFrom = Names.Folder_Id,
+				PropertyReferenceTo = "Id",
+				PropertyName = "Folder"
+			});
+			lstInfo.Add(new SubPropertyInfo()
+			{
+				FieldReturn = Language.Names.Code,
+				ObjectPropertyType = typeof(Language),
+				PropertyReferenceFrom = Names.Language_Id,
+				PropertyReferenceTo = "Id",
+				PropertyName = "Language"
+			});
+
+		    return GetSubCode<Folder_LanguageThird>(Id, lstInfo);
+		}
+
+		#endregion
+
+		#region Names Struct
+
+        public class Names
+        {
+            public static string Id { get { return "Id"; } }
+            public static string Folder_Id { get { return "Folder_Id"; } }
+            public static string Language_Id { get { return "Language_Id"; } }
+            public static string Order { get { return "Order"; } }
+			public  static string Folder { get { return "Folder"; } }
+			public  static string Language { get { return "Language"; } }
+        }
+
+		#endregion
+    }
+}

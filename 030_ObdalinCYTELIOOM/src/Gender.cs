@@ -1,0 +1,60 @@
+namespace Obdalin.CYTELIO.OM
+{
+  using System;
+  using System.ComponentModel.DataAnnotations;
+  using System.ComponentModel.DataAnnotations.Schema;
+
+  /// <summary>
+  /// Category told apart by its type code F.
+  /// </summary>
+  public class Gender: FolderCategory
+  {
+    /// <summary>
+    /// Must stay distinct from the other category codes.
+    /// </summary>
+    public const string CategoryType = "F";
+		
+    public Gender()
+    {
+      IType = CategoryType;
+    }
+    
+    /// <summary>
+    /// Load-time constructor; BeginBinding runs before IType.
+    /// </summary>
+    internal Gender(ResultState state = ResultState.None)
+    {
+      BeginBinding(state);
+      IType = CategoryType;
+    }
+    
+    #region Clone and static structures
+    /// <summary>
+    /// Hides the base clone, so it is reached only through a Gender reference.
+    /// </summary>
+    public new Gender CloneObject()
+    {
+      return new Gender()
+      {
+        Id = Id,
+        Version = Version,
+        Modified = Modified,
+        ModifiedBy = ModifiedBy,
+        Created = Created,
+        CreatedBy = CreatedBy,
+        Folder_Id = Folder_Id,
+        IType = IType,
+        Code = Code,
+        Name = Name,
+        IsHidden = IsHidden,
+        MemoType = MemoType,
+        Memo = Memo,
+        Order = Order,
+        BackColor = BackColor,
+        ForeColor = ForeColor,
+        SubType = SubType
+      };
+    }
+    #endregion
+  }
+}

@@ -1,0 +1,72 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Linq.Expressions;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Xml.Serialization;
+
+namespace Obdalin.CYTELIO.OM
+{
+	public partial class Religion : FolderCategory
+	{
+        #region Structuring
+
+        #region Constants
+
+        /// <summary>
+        /// Type code that marks a FolderCategory row as a religion; the constructors repeat the
+        /// same literal, so keep them in step.
+        /// </summary>
+        public const string CategoryType = "R";
+
+        #endregion
+        #endregion
+
+        #region Constructors
+        public Religion() 
+        {
+        	// Sets the discriminator so a new instance is stored and queried as a religion
+        	// category.
+        	IType = "R";
+        }
+        internal Religion(ResultState state = ResultState.None)
+        {
+            BeginBinding(state);
+            // IType is assigned after BeginBinding, so the religion code holds even when the
+            // object is created while binding.
+            IType = "R";
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Copies every mapped field including Id and Version, so the clone still refers to the
+        /// same stored religion.
+        /// </summary>
+        public Religion CloneObject()
+        {
+			return new Religion()
+			{
+				Id = Id,
+				Version = Version,
+				Modified = Modified,
+				ModifiedBy = ModifiedBy,
+				Created = Created,
+				CreatedBy = CreatedBy,
+				Folder_Id = Folder_Id,
+				IType = IType,
+				Code = Code,
+				Name = Name,
+				IsHidden = IsHidden,
+				MemoType = MemoType,
+				Memo = Memo,
+				Order = Order,
+				BackColor = BackColor,
+				ForeColor = ForeColor,
+				SubType = SubType
+			};
+        }
+        #endregion
+    }
+}
