@@ -58,6 +58,13 @@ namespace api_index
                 // change.
                 writer.Flush(true,true);
                 writer.Commit();
+                // The cached reader is a snapshot taken before these writes: drop it so that
+                // Count and the searches see what was just committed.
+                if (reader != null)
+                {
+                    reader.Dispose();
+                    reader = null;
+                }
             }
         }
 

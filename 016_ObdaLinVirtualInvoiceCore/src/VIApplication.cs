@@ -223,7 +223,7 @@ namespace ObdaLin.VirtualInvoice.Core
 
             {
 
-              if (Path.Exists(mpathNetwork))
+              if (Directory.Exists(mpathNetwork))
 
               {
 
@@ -245,7 +245,7 @@ namespace ObdaLin.VirtualInvoice.Core
 
         {
 
-          if (Path.Exists(mpathLocal))
+          if (Directory.Exists(mpathLocal))
 
           {
 

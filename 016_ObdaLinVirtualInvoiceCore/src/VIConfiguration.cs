@@ -56,7 +56,7 @@ namespace ObdaLin.VirtualInvoice.Core
 
       if (!string.IsNullOrEmpty(configurationPath))
       {
-        if (Path.Exists(configurationPath))
+        if (Directory.Exists(configurationPath))
         {
           if (File.Exists(Path.Combine(configurationPath, VISettingsFileName)))
           {
@@ -90,7 +90,7 @@ namespace ObdaLin.VirtualInvoice.Core
 
       if (!string.IsNullOrEmpty(configurationPath))
       {
-        if (Path.Exists(configurationPath))
+        if (Directory.Exists(configurationPath))
         {
           if (File.Exists(Path.Combine(configurationPath, VISettingsFileName)))
           {
