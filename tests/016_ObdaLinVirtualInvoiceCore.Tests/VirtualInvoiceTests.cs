@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Win32;
 using Xunit;
 
@@ -54,6 +55,21 @@ namespace ObdaLin.VirtualInvoice.Core.Tests
                 key.SetValue("UseNetwork", "false");
             }
             Assert.Equal(regConfig, new VIApplication().getConfigurationPath());
+        }
+
+        [Fact]
+        public void J2_NetworkFolderWhenTheLanIsUp()
+        {
+            string local = ConfigFolderInIni("true");
+            string network = Path.Combine(_root, "none");
+            // The LAN check goes through sensapi.dll (the Win32 stand-in here): with the LAN up the
+            // existing network folder wins, otherwise the local one.
+            Assert.Equal(local, new VIApplication().getConfigurationPath());
+            Directory.CreateDirectory(network);
+            bool lanUp = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Any(n =>
+                n.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback &&
+                n.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up);
+            Assert.Equal(lanUp ? network : local, new VIApplication().getConfigurationPath());
         }
 
         [Fact]
