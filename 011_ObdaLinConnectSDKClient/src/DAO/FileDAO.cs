@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using ObdaLin.Connect.SDK.Client.OM;
 using ObdaLin.Connect.SDK.Client.Tools;
+using FileInfo = ObdaLin.Connect.SDK.Client.OM.FileInfo;
 
 namespace ObdaLin.Connect.SDK.Client.DAO
 {

@@ -219,7 +219,7 @@ namespace LinkToCW
                     lang = "1";
                 }
                 localFilename = _Directory + @"\" + vatNumber + "_" + String.Format("{0:yyyyMMdd}", DateTime.Today) + ".XML";
-                myWebClient.DownloadFile("http://odm.outcome.be/alacarte_onvat.asp?login=" + _Login + "&pswd=" + _Password + "&vat=" + vatNumber + "&lang=" + lang, localFilename);
+                myWebClient.DownloadFile(Properties.Settings.Default.CompanyWebUrl + "alacarte_onvat.asp?login=" + _Login + "&pswd=" + _Password + "&vat=" + vatNumber + "&lang=" + lang, localFilename);
             }
             catch (Exception exc)
             {
@@ -909,7 +909,7 @@ namespace LinkToCW
                 var filenames = Directory.GetFiles(_BSPath, vatNumber + "_*_" + lang + ".mht");
                 for (var i = 0; i < filenames.Count(); i++)
                 {
-                    if (filenames[i].ToString() != fileName)
+                    if (Path.GetFullPath(filenames[i]) != Path.GetFullPath(fileName))
                         File.Delete(filenames[i]);
                 }
 
@@ -984,7 +984,7 @@ namespace LinkToCW
                 var filenames = Directory.GetFiles(_FullReportPath, vatNumber + "*_" + lang + ".mht");
                 for (var i = 0; i < filenames.Count(); i++)
                 {
-                    if (filenames[i].ToString() != fileName)
+                    if (Path.GetFullPath(filenames[i]) != Path.GetFullPath(fileName))
                         File.Delete(filenames[i]);
                 }
 

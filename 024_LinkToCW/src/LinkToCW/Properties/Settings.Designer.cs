@@ -15,5 +15,14 @@ namespace LinkToCW.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:18024/")]
+        public string CompanyWebUrl {
+            get {
+                return ((string)(this["CompanyWebUrl"]));
+            }
+        }
     }
 }
