@@ -26,7 +26,7 @@ namespace ObdaLin.DEP.SDK.DotNet.Client.DAO
         /// Get the specified web socket URI and token.
         /// </summary>
         /// <returns></returns>
-        public WebSocket Get()
+        public OM.WebSocket Get()
         {
             // The socket details are requested with no parameters and depend only on the
             // connection's session.
@@ -34,7 +34,7 @@ namespace ObdaLin.DEP.SDK.DotNet.Client.DAO
             resetError();
             Result result = connection.Query("GET", url.ToUri());
             // Any status other than 200 gives null with Error set.
-            if (result.status == HttpStatusCode.OK) return result.Value<WebSocket>();
+            if (result.status == HttpStatusCode.OK) return result.Value<OM.WebSocket>();
             Error = result.Error();
             return null;
         }

@@ -102,7 +102,7 @@ namespace ObdaLin.DEP.SDK.DotNet.Client.WebSocket
         /// </summary>
         public virtual Message GetHandShakeMessage()
         {
-            return new Connection(this.access_token);
+            return new OM.Connection(this.access_token);
         }
 
         /// <summary>
@@ -174,8 +174,9 @@ namespace ObdaLin.DEP.SDK.DotNet.Client.WebSocket
             catch (OperationCanceledException e)
             {
                 // A cancel from Close counts as a normal closure; any other cancellation is
-                // reported as an error.
-                if (e.CancellationToken.IsCancellationRequested == true)
+                // reported as an error. Mono's ClientWebSocket throws without the token, so the
+                // listener's own source is asked too.
+                if (e.CancellationToken.IsCancellationRequested == true || this.cancelToken.IsCancellationRequested)
                 {
                     this.FireAction("socket.connection.closed");
                 }

@@ -4,6 +4,7 @@ using System.Net;
 using ObdaLin.DEP.SDK.DotNet.Client.OM;
 using ObdaLin.DEP.SDK.DotNet.Client.OM.VersionManager;
 using ObdaLin.DEP.SDK.DotNet.Client.Tools;
+using Module = ObdaLin.DEP.SDK.DotNet.Client.OM.VersionManager.Module;
 
 namespace ObdaLin.DEP.SDK.DotNet.Client.DAO.VersionManager
 {
