@@ -363,7 +363,11 @@ public enum AdsReturnCode
 public enum AdsScopeOptions
         {
             ADS_TOP = 1,
-            ADS_BOTTOM = 2
+            ADS_BOTTOM = 2,
+            // Names the SQL engine reads: the top bound (GetScope), and the bottom bound, the second of
+            // the two SetScope calls, after which both bounds are set and the scope is applied.
+            ADS_SCOPED_TOP = ADS_TOP,
+            ADS_BOTH = ADS_BOTTOM
         }
 
 /// <summary>
@@ -383,7 +387,9 @@ public enum AdsSeekTypeOptions
         {
             ADS_SOFTSEEK = 1,
             ADS_HARDSEEK = 2,
-            ADS_SEEKGT = 4
+            ADS_SEEKGT = 4,
+            ADS_SOFTSEEK_DESCEND = 8,
+            ADS_SOFTSEEK_UNIQUE = 16
         }
 
 public enum AdsTableCheckRightsOptions

@@ -275,7 +275,7 @@ namespace Obdalin.Database
             {
                 var connStrSelect = GetConnectionString();
 
-                Microsoft.Data.SqlClient.SqlConnectionStringBuilder connectionStringBuilder = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(connStrSelect);
+                System.Data.SqlClient.SqlConnectionStringBuilder connectionStringBuilder = new System.Data.SqlClient.SqlConnectionStringBuilder(connStrSelect);
                 var DB_NAME = connectionStringBuilder.InitialCatalog;
                 // Doubles "]" so the name stays inside its bracket quoting in the statements
                 // below. For example, a]b becomes [a]]b].
@@ -286,15 +286,15 @@ namespace Obdalin.Database
                     // Connects through master, because a database cannot be dropped while this
                     // connection is using it.
                     connectionStringBuilder.InitialCatalog = "master";
-                    Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(connectionStringBuilder.ConnectionString);
+                    System.Data.SqlClient.SqlConnection connection = new System.Data.SqlClient.SqlConnection(connectionStringBuilder.ConnectionString);
                     connection.Open();
 
                     // Single-user mode with immediate rollback disconnects other sessions;
                     // otherwise DROP fails while the database is in use.
-                    Microsoft.Data.SqlClient.SqlCommand command = new Microsoft.Data.SqlClient.SqlCommand(string.Format("alter database [{0}] set single_user with rollback immediate", quotedName), connection);
+                    System.Data.SqlClient.SqlCommand command = new System.Data.SqlClient.SqlCommand(string.Format("alter database [{0}] set single_user with rollback immediate", quotedName), connection);
                     command.ExecuteNonQuery();
 
-                    command = new Microsoft.Data.SqlClient.SqlCommand(string.Format("DROP DATABASE [{0}];", quotedName), connection);
+                    command = new System.Data.SqlClient.SqlCommand(string.Format("DROP DATABASE [{0}];", quotedName), connection);
                     command.ExecuteNonQuery();
 
                     // Checks the database again so that success means it is really gone.
@@ -366,7 +366,7 @@ namespace Obdalin.Database
             result.Add(fiscalYears);
             int hTable = -1;
 
-            Microsoft.Data.SqlClient.SqlConnectionStringBuilder connectionStringBuilder = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(connectionString);
+            System.Data.SqlClient.SqlConnectionStringBuilder connectionStringBuilder = new System.Data.SqlClient.SqlConnectionStringBuilder(connectionString);
             var data = new System.Xml.Linq.XElement("Data");
             data.Add(new System.Xml.Linq.XAttribute("shortName", sql.socShortName));
             string encryptedConnection = Obdalin.Database.Class.SQL.SQLTools.Encrypt(connectionStringBuilder.ConnectionString, fd.encryptionKey, "ENCRYPTION_SALT_PLACEHOLDER");

@@ -11,7 +11,7 @@ using Obdalin.Database.Migration;
 
 using Obdalin.Database;
 
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 using Obdalin.Database.Sql;
 
@@ -270,7 +270,7 @@ namespace Obdalin.Database
                 sqlUser = dbconnection.UserID;
                 sqlPassword = dbconnection.Password;
                 serverName = dbconnection.DataSource;
-                if (dbconnection.Authentication.Equals(SqlAuthenticationMethod.ActiveDirectoryIntegrated))
+                if (dbconnection.IntegratedSecurity)
                     sqlWindowsAuth = true;
 
                 myConnectionString = new SqlConnectionStringBuilder(dbconnection.ConnectionString);

@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -125,9 +125,8 @@ namespace Obdalin.Database
             SqlConnectionStringBuilder sqlConnectionString = new SqlConnectionStringBuilder() { DataSource = dataSource, UserID = userName, Password = pwd };
             if (bWindowsAuth)
             {
-                // Integrated authentication is stored with both flags; GetOrgServerInfo reads the
-                // Authentication value and GetSqlCredential reads IntegratedSecurity, so both must
-                // stay set.
+                // Integrated authentication is stored with both flags; GetOrgServerInfo and
+                // GetSqlCredential read IntegratedSecurity.
                 sqlConnectionString.Authentication = SqlAuthenticationMethod.ActiveDirectoryIntegrated;
                 sqlConnectionString.IntegratedSecurity = true;
             }
@@ -279,9 +278,9 @@ namespace Obdalin.Database
                 sqlUser = dbconnection.UserID;
                 sqlPassword = dbconnection.Password;
                 serverName = dbconnection.DataSource;
-                // Windows authentication is taken from the Authentication value, not from
-                // IntegratedSecurity as GetSqlCredential does.
-                if (dbconnection.Authentication.Equals(SqlAuthenticationMethod.ActiveDirectoryIntegrated))
+                // Windows authentication is taken from IntegratedSecurity, as GetSqlCredential
+                // does (the Authentication keyword is not supported by every SqlClient).
+                if (dbconnection.IntegratedSecurity)
                     sqlWindowsAuth = true;
 
                 myConnectionString = new SqlConnectionStringBuilder(dbconnection.ConnectionString);

@@ -74,7 +74,7 @@ public class AdsDatabase : IDatabase {
     public int AtBOF(int hTable, ref int bBOF) {
         // Native out values arrive as IntPtr and are narrowed to int. On a 64-bit process, a value
         // outside the int range makes the explicit conversion throw OverflowException.
-        IntPtr bTest = IntPtr.Zero;
+        nint bTest = 0;
         int result;
 
         result = AdsClass.AdsAtBOF(hTable, out bTest);
@@ -83,7 +83,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int AtEOF(int hTable, ref int bEOF) {
-        IntPtr bTest = IntPtr.Zero;
+        nint bTest = 0;
         int result;
 
         result = AdsClass.AdsAtEOF(hTable, out bTest);
@@ -142,7 +142,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int Connect26(string sServerName, int iServerType, ref int lConnect) {
-        IntPtr lConnectTest = IntPtr.Zero;
+        nint lConnectTest = 0;
         int result;
         // The connection handle is narrowed to int, so it must fit in 32 bits for later calls that
         // rebuild it from an int.
@@ -157,7 +157,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int Continue(int hTable, ref int iFound) {
-        IntPtr bOut;
+        nint bOut;
         int result;
 
         result = AdsClass.AdsContinue(hTable, out bOut);
@@ -177,7 +177,7 @@ public class AdsDatabase : IDatabase {
 
     public int CreateIndex(int hTable, string sFileName, string sTag, string sExpr, string sCondition, string sWhile,
     int lOptions, ref int hIndex) {
-        IntPtr lHIndex = IntPtr.Zero;
+        nint lHIndex = 0;
         int result;
 
         result = AdsClass.AdsCreateIndex(hTable, new ASCIIEncoding().GetBytes(sFileName), new ASCIIEncoding().GetBytes
@@ -190,7 +190,7 @@ public class AdsDatabase : IDatabase {
 
     public int CreateSQLStatement(int hConnect, ref int lStatement) {
         // The out local is seeded from lStatement but overwritten by the native out parameter.
-        IntPtr lStatementTest = lStatement;
+        nint lStatementTest = lStatement;
         int result;
 
         result = AdsClass.AdsCreateSQLStatement(hConnect, out lStatementTest);
@@ -200,7 +200,7 @@ public class AdsDatabase : IDatabase {
 
     public int CreateTable(int hConnection, string sName, string sAlias, int iTableType, int iCharType, int iLockType,
     int iCheckRight, int iMemoSize, string sFields, ref int hTable) {
-        IntPtr hTableOut = IntPtr.Zero;
+        nint hTableOut = 0;
         int result;
 
         result = AdsClass.AdsCreateTable(hConnection, new ASCIIEncoding().GetBytes(sName), new ASCIIEncoding().
@@ -224,7 +224,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int DDCreate(string sDictionaryPath, int iEncrypt, string sDescription, ref int lDictionary) {
-        IntPtr hDDOut = lDictionary;
+        nint hDDOut = lDictionary;
         int result;
 
         result = AdsClass.AdsDDCreate(new ASCIIEncoding().GetBytes(sDictionaryPath), iEncrypt, new ASCIIEncoding().
@@ -263,7 +263,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int EnableEncryption(int hTable, string sPassword) {
-        return AdsClass.AdsEnableEncryption((IntPtr)hTable, sPassword);
+        return AdsClass.AdsEnableEncryption((nint)hTable, sPassword);
     }
 
     public int EncryptTable(int hTable) {
@@ -271,7 +271,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int ExecuteSQL(int lStatement, ref int hCursor) {
-        IntPtr hCursorIn = hCursor;
+        nint hCursorIn = hCursor;
         int result;
 
         unsafe {
@@ -305,7 +305,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int FindConnection25(string sServerName, ref int hConnect) {
-        IntPtr lout = hConnect;
+        nint lout = hConnect;
 
         int result;
         result = AdsClass.AdsFindConnection25(new ASCIIEncoding().GetBytes(sServerName), out lout);
@@ -320,7 +320,7 @@ public class AdsDatabase : IDatabase {
 
     public int GetAllIndexes(int hTable, ref int iArrayLeng, ref int[] ahIndex) {
         int aIndexLen = iArrayLeng;
-        IntPtr[] aIndex = new IntPtr[aIndexLen];
+        nint[] aIndex = new nint[aIndexLen];
 
         int result;
 
@@ -349,7 +349,7 @@ public class AdsDatabase : IDatabase {
 
     public int GetAllTable(ref int iArrayLen, ref int[] ahTable, int hConnection = 0) {
         int result = 0;
-        IntPtr[] aTable = new IntPtr[iArrayLen];
+        nint[] aTable = new nint[iArrayLen];
         int iLenTest = iArrayLen;
         int iTableOut = 0;
 
@@ -365,7 +365,7 @@ public class AdsDatabase : IDatabase {
             }
 
             for (int i = 0; i < iLenTest; i++) {
-                AdsClass.AdsGetTableConnection(aTable[i], out IntPtr hConnectionTest);
+                AdsClass.AdsGetTableConnection(aTable[i], out nint hConnectionTest);
 
                 // A table is kept only when its connection equals hConnection. With the default
                 // hConnection of 0, nothing matches, so iArrayLen comes back as 0 even when tables
@@ -418,7 +418,7 @@ public class AdsDatabase : IDatabase {
 
     public int GetDate(int hTable, string sFieldName, ref string sBuffer, ref int iLen) {
         byte[] sBuff = new byte[iLen];
-        IntPtr sLh = new IntPtr(iLen);
+        nint sLh = new IntPtr(iLen);
 
         int result;
 
@@ -515,7 +515,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetFieldDecimals(int hTable, string sFieldName, ref int iDecimals) {
-        IntPtr iDecimalTest = IntPtr.Zero;
+        nint iDecimalTest = 0;
 
         int result;
 
@@ -526,7 +526,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetFieldLength(int hTable, string sFieldName, ref int lFieldLength) {
-        IntPtr iLenOut = IntPtr.Zero;
+        nint iLenOut = 0;
 
         int result = AdsClass.AdsGetFieldLength(hTable, new ASCIIEncoding().GetBytes(sFieldName), out iLenOut);
 
@@ -554,7 +554,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetFieldNum(int hTable, string sFieldName, ref int iNum) {
-        IntPtr iNumTest = iNum;
+        nint iNumTest = iNum;
         int result;
 
         result = AdsClass.AdsGetFieldNum(hTable, new ASCIIEncoding().GetBytes(sFieldName), out iNumTest);
@@ -578,7 +578,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetFieldType(int hTable, string FledName, ref int iType) {
-        IntPtr iTest = IntPtr.Zero;
+        nint iTest = 0;
 
         int result;
 
@@ -607,7 +607,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetHandleLong(int hObject, ref int lVal) {
-        IntPtr lValTest = IntPtr.Zero;
+        nint lValTest = 0;
 
         int result;
 
@@ -668,9 +668,9 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetIndexHandle(int hTable, string sIndexOrder, ref int hIndex) {
-        IntPtr lhIndex = IntPtr.Zero;
+        nint lhIndex = 0;
         byte[] indexOrderByte = new byte[0];
-        IntPtr hTableByte = new IntPtr(hTable);
+        nint hTableByte = new IntPtr(hTable);
         indexOrderByte = new ASCIIEncoding().GetBytes(sIndexOrder);
 
         int result;
@@ -682,7 +682,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetIndexHandleByOrder(int hTable, int iIndexOrder, ref int hIndex) {
-        IntPtr lhIndex = hIndex;
+        nint lhIndex = hIndex;
 
         int result;
 
@@ -710,7 +710,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetIndexOrderByHandle(int hIndex, ref int iIndexOrder) {
-        IntPtr lIndexOrderOut = iIndexOrder;
+        nint lIndexOrderOut = iIndexOrder;
 
         int result;
 
@@ -773,7 +773,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetLogical(int hTable, string sFieldName, ref int bValue) {
-        IntPtr bValueTest = IntPtr.Zero;
+        nint bValueTest = 0;
 
         int result;
 
@@ -792,7 +792,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetNumFields(int hTable, ref int iCount) {
-        IntPtr iCountOut = IntPtr.Zero;
+        nint iCountOut = 0;
 
         int result;
 
@@ -830,11 +830,11 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetRecordCount(int hTable, int iFilterOption, ref int lCount) {
-        IntPtr lCountOut = IntPtr.Zero;
+        nint lCountOut = 0;
 
         int result;
 
-        result = AdsClass.AdsGetRecordCount((IntPtr)hTable, iFilterOption, out lCountOut);
+        result = AdsClass.AdsGetRecordCount((nint)hTable, iFilterOption, out lCountOut);
         lCount = (int)lCountOut;
 
         return result;
@@ -855,7 +855,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetRecordNum(int hTable, int iFilterOption, ref int lRec) {
-        IntPtr lRecTest = IntPtr.Zero;
+        nint lRecTest = 0;
 
         int result;
 
@@ -1008,7 +1008,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetTableHandle(string sName, ref int hTable) {
-        IntPtr hTableTest = hTable;
+        nint hTableTest = hTable;
 
         int result;
 
@@ -1077,7 +1077,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int IsIndexCompound(int hIndex, ref int bCompound) {
-        IntPtr bCompoundTest = IntPtr.Zero;
+        nint bCompoundTest = 0;
 
         int result = AdsClass.AdsIsIndexCompound(hIndex, out bCompoundTest);
         bCompound = (int)bCompoundTest;
@@ -1086,7 +1086,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int IsIndexDescending(int hIndex, ref int bDescending) {
-        IntPtr bDecendingTest = IntPtr.Zero;
+        nint bDecendingTest = 0;
 
         int result = AdsClass.AdsIsIndexDescending(hIndex, out bDecendingTest);
         bDescending = (int)bDecendingTest;
@@ -1135,7 +1135,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int Locate(int hTable, string sExpr, int bForward, ref int bFound) {
-        IntPtr bFoundTest;
+        nint bFoundTest;
 
         int result;
 
@@ -1229,7 +1229,7 @@ public class AdsDatabase : IDatabase {
 
     public int OpenIndex(int hTable, string sName, ref int[] ahIndex, ref int iArrayLen) {
         int iArrayLenTest = iArrayLen;
-        IntPtr[] ahIndexTest = new IntPtr[iArrayLenTest];
+        nint[] ahIndexTest = new nint[iArrayLenTest];
 
         int result;
 
@@ -1257,7 +1257,7 @@ public class AdsDatabase : IDatabase {
 
     public int OpenTable(int hConnect, string sNAme, string sAlias, int iTableType, int iChartType, int iLockType, int
     iCheckRights, int lOptions, ref int hTable) {
-        IntPtr lhTableTest = IntPtr.Zero;
+        nint lhTableTest = 0;
 
         int result;
 
@@ -1295,7 +1295,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int Seek(int hIndex, string sKey, int iKeyLen, int iDataType, int iSeekType, ref int bFound) {
-        IntPtr bFoundTest = bFound;
+        nint bFoundTest = bFound;
         int result;
 
         result = AdsClass.AdsSeek(hIndex, new ASCIIEncoding().GetBytes(sKey), iKeyLen, iDataType, iSeekType,
@@ -1406,13 +1406,13 @@ public class AdsDatabase : IDatabase {
 
     public int SetString(int hObj, string sFieldName, string sBuf, int lLen) {
         ASCIIEncoding encodingAnsi = new ASCIIEncoding();
-        IntPtr lLenTest;
+        nint lLenTest;
 
         // The field length is read, but bBuf is reassigned from the converted text just below, so
         // the value written is never cut or padded to that length.
         AdsClass.AdsGetFieldLength(hObj, encodingAnsi.GetBytes(sFieldName), out lLenTest);
 
-        byte[] bBuf = new byte[lLenTest.ToInt32()];
+        byte[] bBuf = new byte[checked((int)lLenTest)];
 
         // A null value is written as an empty string of length 0 instead of throwing during
         // encoding.
@@ -1601,7 +1601,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int IsIndexUnique(int hIndex, ref int bUnique) {
-        IntPtr bUniqueTest = IntPtr.Zero;
+        nint bUniqueTest = 0;
 
         int result = AdsClass.AdsIsIndexUnique(hIndex, out bUniqueTest);
         bUnique = (int)bUniqueTest;
@@ -1610,7 +1610,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int IsIndexCustom(int hIndex, ref int bCustom) {
-        IntPtr bCustomTest = IntPtr.Zero;
+        nint bCustomTest = 0;
 
         int result = AdsClass.AdsIsIndexCustom(hIndex, out bCustomTest);
         bCustom = (int)bCustomTest;

@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Obdalin.Database.Class.Handle;
 using Obdalin.Database.Class.SQL;
 

@@ -7,10 +7,8 @@ using System.Text;
 using System.Linq;
 using Obdalin.Database;
 using Obdalin.Database.Class.SQL;
-using Obdalin.Database.Sql.Extensions;
 using Obdalin.Database.Sql;
-using Microsoft.Data.SqlClient;
-using Obdalin.Database.Access.Connection;
+using System.Data.SqlClient;
 using Obdalin.Database.Class.Handle;
 
 namespace Obdalin.Database.Class
@@ -512,7 +510,7 @@ namespace Obdalin.Database.Class
 
             // The timeout is the connection's command timeout times SQL_DOUBLE, giving long ALTER
             // and CREATE steps more time.
-            int timeout = connectionTransaction.Item1.CommandTimeout * SQL_DOUBLE ;
+            int timeout = connectionTransaction.Item1.CommandTimeout() * SQL_DOUBLE ;
 
             // system field indexes should have IDX suffix 
             sTag = sTag + "IDX";
@@ -820,7 +818,7 @@ namespace Obdalin.Database.Class
 
             // create the SQLTable ADT and set its current handle as hTable
             windTable = new SQLTable(nameToUse, TableTypeOption, CharacterTypeOption, LockTypeOption,
-                CheckRightOption, OpenTableOption, this, isTemp? SqlTableType.temporary: SqlTableType.normal);
+                CheckRightOption, OpenTableOption, this, isTemp? SqlTableType.TemporaryTable: SqlTableType.Table);
             windTable.lockRecno = recno;
             // The alias is stored in upper case, but the already-open check above compares it
             // exactly, so a lower-case alias does not match an open table.

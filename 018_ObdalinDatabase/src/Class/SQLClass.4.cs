@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,7 +10,6 @@ using Obdalin.Database.Class.Handle;
 using Obdalin.Database.Class.SQL;
 using System.Data.Common;
 using System.Runtime.InteropServices;
-using Obdalin.Database.Class.FoxPro;
 
 namespace Obdalin.Database.Class
 {

@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -233,14 +233,14 @@ namespace Obdalin.Database.Class
 
         public void RefreshTable(string sAlias)
         {
-            List<SQLTable> tables = _handles.TablesHandles();
+            SQLTable[] tables = _handles.TablesHandles();
             foreach (SQLTable table in tables)
             {
                 if (table.alias.Equals(sAlias, StringComparison.InvariantCultureIgnoreCase))
                 {
                     table.naturalOrderIndex.ActiveQuery.ToRefresh = true;
 
-                    List<SQLIndex> indexes = table.GetIndexes();
+                    SQLIndex[] indexes = table.GetIndexes();
                     foreach (SQLIndex idx in indexes)
                     {
                         if (!string.IsNullOrEmpty(idx.Name))
@@ -597,7 +597,7 @@ namespace Obdalin.Database.Class
                 sqlUser = builder.UserID;
                 sqlPassword = builder.Password;
                 serverName = builder.DataSource;
-                if (builder.Authentication == SqlAuthenticationMethod.ActiveDirectoryIntegrated)
+                if (builder.IntegratedSecurity)
                     sqlWindowsAuth = true;
                 myConnectionString = new SqlConnectionStringBuilder(builder.ConnectionString);
             }

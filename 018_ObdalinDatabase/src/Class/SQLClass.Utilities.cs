@@ -5,8 +5,8 @@ using System.Reflection;
 using System.Text;
 using Ana = Obdalin;
 
-using Microsoft.Data;
-using Microsoft.Data.SqlClient;
+using System.Data;
+using System.Data.SqlClient;
 namespace Obdalin.Database.Class
 {
     public partial class SQLClass

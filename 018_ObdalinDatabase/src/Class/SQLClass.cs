@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -417,7 +417,7 @@ namespace Obdalin.Database.Class
         /// </summary>
         /// <param name="tableName">The name of table to analyzed</param>
         /// <returns>The connexion of table</returns>
-        internal (SqlConnection, SqlTransaction) GetTableConnection(String tableName)
+        internal (SqlConnection conn, SqlTransaction trans) GetTableConnection(String tableName)
         {
 
             // Tables that joined the transaction are read through the main connection and its

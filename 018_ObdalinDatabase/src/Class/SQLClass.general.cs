@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -267,22 +267,22 @@ namespace Obdalin.Database.Class
                 switch (tabTable._FieldDefinition[tabTable._FieldDefinition.FindIndex(x => x.fieldName.Trim().ToUpper() == FledName.ToUpper().ToUpper())].fieldType)
                 {
                     case "Boolean":
-                        iType = (int)AdsDataType.LOGICAL; break;
+                        iType = (int)AdsFieldType.LOGICAL; break;
                     case "String":
                     case "Char":
-                        iType = (int)AdsDataType.STRING; break;
+                        iType = (int)AdsFieldType.STRING; break;
                     case "DateTime":
-                        iType = (int)AdsDataType.DATE; break;
+                        iType = (int)AdsFieldType.DATE; break;
                     case "Decimal":
                     case "Numeric":
                     case "double":
                     case "long":
                     case "Int":
                     case "Int16":
-                        iType = (int)AdsDataType.INTEGER;
+                        iType = (int)AdsFieldType.INTEGER;
                         break;
                     case "Memo":
-                        iType = (int)AdsDataType.BINARY; break;
+                        iType = (int)AdsFieldType.BINARY; break;
                 }
                 return 0;
             }

@@ -4,10 +4,9 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Obdalin;
 using Obdalin.Database.Class.Handle;
-using Obdalin.Database.Class.Singleton;
 
 namespace Obdalin.Database.Class
 {
@@ -16,86 +15,8 @@ namespace Obdalin.Database.Class
     /// <summary>
     /// Classe permettant de d√©finir les signatures de fonctions retro compbatible avec la DLL ADSINTF32.DLL
     /// </summary>
-    [ComVisible(false)]
     public partial class SQLClass
     {
-        #region Constantes
-
-        /// <summary>
-        /// Le buffer re√ßu est insuffisant.
-        /// </summary>
-        private const int SQL_INSUFFICIENT_BUFFER = 5005; //Le buffer re√ßu est insuffisant. 
-
-        /// <summary>
-        /// Ce n'est pas un handle vers un index valide.
-        /// </summary>
-        private const int SQL_INVALID_INDEX_HANDLE = 5014; //Ce n'est pas un handle vers un index valide.
-
-        /// <summary>
-        /// Le handle n'est pas valide, le handle ne correspond pas bien √† une table/index/sql etc ou la table est ferm√©e
-        /// </summary>
-        private const int SQL_INVALID_HANDLE = 5018; //Le handle n'est pas valide.
-
-        /// <summary>
-        /// Le hadle ne correspond pas √† une existant
-        /// </summary>
-        private const int SQL_INVALID_TABLE_HANDLE = 5023; //Le handle ne correspond pas √† une table existante.
-
-        /// <summary>
-        /// Le num√©ro de champs re√ßu est incorrect
-        /// </summary>
-        private const int SQL_INVALID_FIELDNUMBER = 5030; //Le num√©ro de champs re√ßu est incorrect.
-
-        /// <summary>
-        /// Le champs n'existe pas dans la table
-        /// </summary>
-        private const int SQL_INVALID_FIELDNAME = 5032; //Le champs n'existe pas dans la table.
-
-        /// <summary>
-        /// Pas d'enregistrement
-        /// </summary>
-        private const int SQL_NO_CURRENT_RECORD = 5068; //Pas d'enregistrement.
-
-        /// <summary>
-        /// Le handle ne correspond pas √† une requ√™te valide
-        /// </summary>
-        private const int SQL_INVALID_SQLSTATEMENT_HANDLE = 5106; //Le handle ne correspond pas √† une requ√™te valide.
-        /// <summary>
-        /// La longeur de buffer pour lire la date coresspond
-        /// </summary>
-        private const int SQL_DOUBLE = 10;
-
-        #endregion COnstantes
-
-        #region Variables
-
-        /// <summary>
-        /// Permet de savoir si il faut lire les "effac√©"
-        /// </summary>
-        public Boolean ShowDeleted;
-
-        /// <summary>
-        /// Permet de passer un transaction os la connexion SQL
-        /// </summary>
-        public SqlTransaction mySqlTransaction;
-
-        /// <summary>
-        /// Stocke les indexs des tables actuellement en mode update
-        /// </summary>
-        public SQL.LockEngine lockManager;
-
-        /// <summary>
-        /// Nom des champs syst√®me du r√©cord
-        /// </summary>
-        private string[] _systemField;
-
-        /// <summary>
-        /// Les handles ouverts
-        /// </summary>
-        internal HandlesDictionary _handles;
-
-        #endregion Variables
-
         #region Fonctions
 
         /// <summary>

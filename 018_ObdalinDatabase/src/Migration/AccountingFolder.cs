@@ -1,5 +1,5 @@
 using System.Runtime.InteropServices;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Data;
@@ -11,13 +11,9 @@ using System.Linq;
 using Obdalin.Database.Sql;
 using Obdalin.Database.Class;
 using System.IO.Compression;
-using Obdalin.Database.Class.Sharepoint;
 using System.Text;
 using Obdalin.Database.Class.SQL;
-using Obdalin.Database.Class.SQL.SQL;
 using Microsoft.Win32;
-using Obdalin.Database.Class.Communication;
-using Obdalin.Database.Class.Obdalin.Database.Class;
 
 namespace Obdalin.Database.Migration
 {
@@ -211,7 +207,7 @@ namespace Obdalin.Database.Migration
                 //check if user exist user
                 if (user == UsersAndRolesTools.TypeOfUser.Other || user == UsersAndRolesTools.TypeOfUser.None)
                 {
-                    if (!UsersAndRolesTools.CheckIfUserExist(conn))
+                    if (!UsersAndRolesTools.CheckIfUserExist(conn, string.Empty))
                     {
                         var checkValue2 = UsersAndRolesTools.CheckObdalinGenericServerUser(conn);
                         if (!checkValue2.Item1)
@@ -382,7 +378,7 @@ namespace Obdalin.Database.Migration
 
                 if (!string.IsNullOrEmpty(tmp))
                 {
-                    Obdalin.Database.Class.OrgXml orgxml = new OrgXml(orgPath);
+                    Obdalin.Database.OrgXml orgxml = new OrgXml(orgPath);
                     if (!orgxml.InitializeOrgData(orgPath, cs.DataSource, cs.UserID, cs.Password, cs.IntegratedSecurity)) return false;
                 }
 
@@ -1828,7 +1824,7 @@ namespace Obdalin.Database.Migration
         {
             SqlConnection sqlConnection = (connection.database as Sql.SqlDatabase).sqlClass.mySqlConnection;
             SqlTransaction transaction = (connection.database as Sql.SqlDatabase).sqlClass.mySqlTransaction;
-            if (timeout == 0) timeout = sqlConnection.CommandTimeout * 4;
+            if (timeout == 0) timeout = sqlConnection.CommandTimeout() * 4;
             return SQLTools.SqlExecuteNonQuery(sql, sqlConnection, transaction, out lastException, false, timeout);
         }
 

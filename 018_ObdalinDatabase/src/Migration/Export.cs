@@ -1,6 +1,6 @@
 using Obdalin.Database;
 using Obdalin.Database.Sql;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Microsoft.VisualBasic;
 using System;
 using System.Collections.Generic;
@@ -149,7 +149,7 @@ namespace Obdalin.Database.Migration
 
             // Connects a local Advantage server on the root of the Windows drive, for example
             // "C:\". The handle it returns is reused by Start and OpenTable.
-            DBSource.Connect26(new System.IO.DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, (int)AdsConnectType.ADS_LOCAL_SERVER, ref adsConnectHdl);
+            DBSource.Connect26(new System.IO.DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, (int)ServerConnexionType.LOCAL_SERVER, ref adsConnectHdl);
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace Obdalin.Database.Migration
             DBSource.SetEpoch(2000);
             DBSource.ShowDeleted(0);
             DBSource.CacheOpenCursors(0);
-            DBSource.Connect26(new System.IO.DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, (int)AdsConnectType.ADS_LOCAL_SERVER, ref adsConnectHdl);
+            DBSource.Connect26(new System.IO.DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, (int)ServerConnexionType.LOCAL_SERVER, ref adsConnectHdl);
 
             this.connectionString = connectionString;
             this.destPath= destinationPath;
@@ -220,7 +220,7 @@ namespace Obdalin.Database.Migration
                 // The buffer is padded to 255 characters. The call shrinks tableLen to the real
                 // length, and the name is cut to that length before comparing.
                 string tableName = new string(' ', tableLen);
-                db.GetTableFileName(hTables[tbl], (int)TableName.ADS_FULLPATHNAME, ref tableName, ref tableLen);
+                db.GetTableFileName(hTables[tbl], (int)TableFileNameOptions.ADS_FULLPATHNAME, ref tableName, ref tableLen);
 
                 if (tableName.Substring(0, tableLen).Equals(tableFullPath, StringComparison.InvariantCultureIgnoreCase))
                 {
@@ -248,7 +248,7 @@ namespace Obdalin.Database.Migration
             rc = DBSource.FindConnection25(serverName, ref adsConnectHdl);
 
             if (rc != 0)
-                rc = DBSource.Connect26(serverName, (int)AdsConnectType.ADS_LOCAL_SERVER, ref adsConnectHdl);
+                rc = DBSource.Connect26(serverName, (int)ServerConnexionType.LOCAL_SERVER, ref adsConnectHdl);
 
             if (rc != 0)
             {
@@ -263,7 +263,7 @@ namespace Obdalin.Database.Migration
                 manualyCloseDB = true;
 
                 // ADS_SHARED=4, ADS_EXCLUSIVE=1 
-                rc = DBSource.OpenTable(adsConnectHdl, fileToCopy, "", (int)TableType.ADS_CDX, (int)TableOpenOption.ADS_DEFAULT, (int)CharType.ADS_ANSI, (int)LockType.ADS_PROPRIETARY_LOCKING, openInExclusif ? (int)LockMode.ADS_EXCLUSIVE : (int)LockMode.ADS_SHARED, ref handleSource);
+                rc = DBSource.OpenTable(adsConnectHdl, fileToCopy, "", (int)AdsTableTypeOptions.ADS_CDX, (int)AdsOpenTableOptions.ADS_DEFAULT, (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, openInExclusif ? (int)AdsOpenTableOptions.ADS_EXCLUSIVE : (int)AdsOpenTableOptions.ADS_SHARED, ref handleSource);
                 if (rc != 0)
                 {
                     // something is wrong
@@ -602,7 +602,7 @@ namespace Obdalin.Database.Migration
                 int hFile = 0;
                 // The exclusive lock ensures no other user is in the folder during the migration.
                 // It is held until CloseAllTables in the finally block.
-                if (DBSource.OpenTable(adsConnectHdl, foldersPARAM[0], "PARAM", (int)TableType.ADS_CDX, (int)(TableOpenOption.ADS_DEFAULT), (int)CharType.ADS_ANSI, (int)LockType.ADS_PROPRIETARY_LOCKING, (int)(LockMode.ADS_EXCLUSIVE), ref hFile) != 0)
+                if (DBSource.OpenTable(adsConnectHdl, foldersPARAM[0], "PARAM", (int)AdsTableTypeOptions.ADS_CDX, (int)(AdsOpenTableOptions.ADS_DEFAULT), (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, (int)(AdsOpenTableOptions.ADS_EXCLUSIVE), ref hFile) != 0)
                 {
                     errorList.Add(new ErrorMigration("Folder param.dbf cannot be locked, you must be alone in folder for the migration", MigrationErrorLevel.Critical, new Exception()));
                     return false;
@@ -840,7 +840,7 @@ namespace Obdalin.Database.Migration
                             {
                                 if (File.Exists(file))
                                 {
-                                    var relativePath = Path.GetRelativePath(dataPath, file);
+                                    var relativePath = Net48Compat.GetRelativePath(dataPath, file);
 
                                     // we don 't care about the result
                                     ZipFileExtensions.CreateEntryFromFile(archive, file, relativePath);
@@ -981,7 +981,7 @@ namespace Obdalin.Database.Migration
             if (obdalinUsersPath.EndsWith(".dbf", StringComparison.InvariantCultureIgnoreCase))
             {
                 db.TypeOfConnection = "ADS";
-                db.Connect26(new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, (int)AdsConnectType.ADS_LOCAL_SERVER, ref dbConnexion);
+                db.Connect26(new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, (int)ServerConnexionType.LOCAL_SERVER, ref dbConnexion);
             }
             else
             {
@@ -998,8 +998,8 @@ namespace Obdalin.Database.Migration
 
             // The NTX open is tried first and CDX is the fallback. The method returns false only
             // when both fail.
-            if (db.OpenTable(dbConnexion, tbl, "users", (int)TableType.ADS_NTX, (int)TableOpenOption.ADS_DEFAULT, 0, 2, (int)LockMode.ADS_SHARED, ref users) != 0 &&
-                  db.OpenTable(dbConnexion, tbl, "users", (int)TableType.ADS_CDX, (int)TableOpenOption.ADS_DEFAULT, 0, 2, (int)LockMode.ADS_SHARED, ref users) != 0)
+            if (db.OpenTable(dbConnexion, tbl, "users", (int)AdsTableTypeOptions.ADS_NTX, (int)AdsOpenTableOptions.ADS_DEFAULT, 0, 2, (int)AdsOpenTableOptions.ADS_SHARED, ref users) != 0 &&
+                  db.OpenTable(dbConnexion, tbl, "users", (int)AdsTableTypeOptions.ADS_CDX, (int)AdsOpenTableOptions.ADS_DEFAULT, 0, 2, (int)AdsOpenTableOptions.ADS_SHARED, ref users) != 0)
             {
                 return false;
             }
@@ -1250,14 +1250,14 @@ namespace Obdalin.Database.Migration
                 if (System.IO.File.Exists(file.Replace(".dbf", ".cdx")) || System.IO.File.Exists(file.Replace(".dbf", ".fpt")))
                 {
                     // qdef.cdx  et qdef.fpt
-                    tableHdl = DBSource.OpenTable(adsConnectHdl, file, "", (int)TableType.ADS_CDX, (int)TableOpenOption.ADS_DEFAULT, (int)CharType.ADS_ANSI, (int)LockType.ADS_PROPRIETARY_LOCKING, (int)LockMode.ADS_SHARED, ref hTable);
+                    tableHdl = DBSource.OpenTable(adsConnectHdl, file, "", (int)AdsTableTypeOptions.ADS_CDX, (int)AdsOpenTableOptions.ADS_DEFAULT, (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, (int)AdsOpenTableOptions.ADS_SHARED, ref hTable);
                 }
                 else
                 {
                     // csheet.dbf   
-                    tableHdl = DBSource.OpenTable(adsConnectHdl, file, "", (int)TableType.ADS_NTX, (int)TableOpenOption.ADS_DEFAULT, (int)CharType.ADS_ANSI, (int)LockType.ADS_PROPRIETARY_LOCKING, (int)LockMode.ADS_SHARED, ref hTable);
+                    tableHdl = DBSource.OpenTable(adsConnectHdl, file, "", (int)AdsTableTypeOptions.ADS_NTX, (int)AdsOpenTableOptions.ADS_DEFAULT, (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, (int)AdsOpenTableOptions.ADS_SHARED, ref hTable);
                     if (tableHdl != 0)
-                        tableHdl = DBSource.OpenTable(adsConnectHdl, file, "", (int)TableType.ADS_CDX, (int)TableOpenOption.ADS_DEFAULT, (int)CharType.ADS_ANSI, (int)LockType.ADS_PROPRIETARY_LOCKING, (int)LockMode.ADS_SHARED, ref hTable);
+                        tableHdl = DBSource.OpenTable(adsConnectHdl, file, "", (int)AdsTableTypeOptions.ADS_CDX, (int)AdsOpenTableOptions.ADS_DEFAULT, (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, (int)AdsOpenTableOptions.ADS_SHARED, ref hTable);
                 }
             }
             int n = 0;
@@ -1682,14 +1682,14 @@ namespace Obdalin.Database.Migration
                 int hTable2Create;
                 // if index was deleted
                 if (System.IO.File.Exists(destPath.ToLower().Replace(".dbf", ".cdx")))
-                    hTable2Create = DBSource.OpenTable(adsConnectHdl, destPath, "users", (int)TableType.ADS_CDX, (int)TableOpenOption.ADS_DEFAULT, (int)CharType.ADS_ANSI, (int)LockType.ADS_PROPRIETARY_LOCKING, (int)LockMode.ADS_EXCLUSIVE, ref cntTables);
+                    hTable2Create = DBSource.OpenTable(adsConnectHdl, destPath, "users", (int)AdsTableTypeOptions.ADS_CDX, (int)AdsOpenTableOptions.ADS_DEFAULT, (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, (int)AdsOpenTableOptions.ADS_EXCLUSIVE, ref cntTables);
                 else
-                    hTable2Create = DBSource.OpenTable(adsConnectHdl, destPath, "users", (int)TableType.ADS_NTX, (int)TableOpenOption.ADS_DEFAULT, (int)CharType.ADS_ANSI, (int)LockType.ADS_PROPRIETARY_LOCKING, (int)LockMode.ADS_EXCLUSIVE, ref cntTables);
+                    hTable2Create = DBSource.OpenTable(adsConnectHdl, destPath, "users", (int)AdsTableTypeOptions.ADS_NTX, (int)AdsOpenTableOptions.ADS_DEFAULT, (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, (int)AdsOpenTableOptions.ADS_EXCLUSIVE, ref cntTables);
 
 
                 if (hTable2Create != 0)
                 {
-                    hTable2Create = DBSource.OpenTable(adsConnectHdl, destPath, "users", (int)TableType.ADS_CDX, (int)TableOpenOption.ADS_DEFAULT, (int)CharType.ADS_ANSI, (int)LockType.ADS_PROPRIETARY_LOCKING, (int)LockMode.ADS_EXCLUSIVE, ref cntTables);
+                    hTable2Create = DBSource.OpenTable(adsConnectHdl, destPath, "users", (int)AdsTableTypeOptions.ADS_CDX, (int)AdsOpenTableOptions.ADS_DEFAULT, (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, (int)AdsOpenTableOptions.ADS_EXCLUSIVE, ref cntTables);
                     if (hTable2Create != 0)
                     {
                         migrationFinished?.Invoke(this, "failed");

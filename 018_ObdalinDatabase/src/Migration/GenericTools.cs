@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -281,7 +281,7 @@ namespace Obdalin.Database.Migration
 			string sqlname = formatTableName(copyTableParameters.fileOrigin, sqlDBSource);
 			// When the source table is not already open, a dedicated connection is opened from
 			// folder.data or from the given connection string, and is released at the end.
-			if (sqlDBSource.sqlClass.SQLGetTableHandle(sqlname, ref hdlOrigin) != (int)AdsResultCode.AE_SUCCESS)
+			if (sqlDBSource.sqlClass.SQLGetTableHandle(sqlname, ref hdlOrigin) != (int)AdsReturnCode.SUCCESS)
 			{
 				openHandle = true;
 				if (string.IsNullOrEmpty(sourceConnexionString))
@@ -379,7 +379,7 @@ namespace Obdalin.Database.Migration
 			}
 
 			ret = sqlDBOrig.Connect26(sSourceDBFPath, 1, ref hConnect);
-			if (ret != (int)AdsResultCode.AE_SUCCESS)
+			if (ret != (int)AdsReturnCode.SUCCESS)
 				return ret;
 
 			sqlDBOrig.pathName = Path.GetDirectoryName(copyTableParameters.fileOrigin);
@@ -423,7 +423,7 @@ namespace Obdalin.Database.Migration
 			if (!sqlDB.sqlClass.SQLTableExists(copyTableParameters.fileDest))
 				return 5059;
 
-			if (hTableTo <= 0 && sqlDB.sqlClass.SQLGetTableHandle(dbfFileName, ref hTableTo) != (int)AdsResultCode.AE_SUCCESS)
+			if (hTableTo <= 0 && sqlDB.sqlClass.SQLGetTableHandle(dbfFileName, ref hTableTo) != (int)AdsReturnCode.SUCCESS)
 			{
 				ret = getTableHandle(sqlDB, dbfFileName, copyTableParameters.fileDest, ref hTableTo, ref needToClose);
 				if (ret != 0)
@@ -475,7 +475,7 @@ namespace Obdalin.Database.Migration
 					ref needToClose, 
 					ref adsConnectHdl,
 					copyTableParameters.OpenSourceInExclusiveMode);
-				if (ret == (int)AdsResultCode.AE_SUCCESS)
+				if (ret == (int)AdsReturnCode.SUCCESS)
 				{
 					ret = itransfert.AppendTable(copyTableParameters, hSourceTable, adsConnectHdl, iFilterOption);
 				}
@@ -510,7 +510,7 @@ namespace Obdalin.Database.Migration
 			// needToClose is true only when this call opened the table, so the caller must close
 			// just what was opened here.
 			needToClose = false;
-			if (db.sqlClass.SQLGetTableHandle(tableName, ref hTable) != (int)AdsResultCode.AE_SUCCESS)
+			if (db.sqlClass.SQLGetTableHandle(tableName, ref hTable) != (int)AdsReturnCode.SUCCESS)
 			{
 				needToClose = true;
 				return db.sqlClass.SQLOpenTable(db.sqlClass.GetHandleForActualConnection() , tablePath, "",
@@ -518,7 +518,7 @@ namespace Obdalin.Database.Migration
 					AdsTableCheckRightsOptions.ADS_CHECKRIGHTS, AdsOpenTableOptions.ADS_DEFAULT,
 					ref hTable);
 			}
-			return (int)AdsResultCode.AE_SUCCESS;
+			return (int)AdsReturnCode.SUCCESS;
 		}
 		#endregion
 		/// <summary>

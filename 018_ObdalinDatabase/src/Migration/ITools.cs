@@ -14,7 +14,7 @@ namespace Obdalin.Database.Migration
         bool checkConnection(string serverName, string userLogin = "", string userPwd = "");
 
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        bool isMSODBCDriveInstalled();
+        bool isMSODBCDriverInstalled();
     }
 
     /// <summary>

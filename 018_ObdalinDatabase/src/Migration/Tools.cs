@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Microsoft.Win32;
 using System;
 using System.Runtime.InteropServices;
@@ -7,7 +7,7 @@ namespace Obdalin.Database.Migration
 {
 	[ComVisible(true)]
 	[Guid("0f02a09d-c0fc-4e07-a255-6e6e31c7ca3b")]
-	public class Tools
+	public class Tools : ITools
 	{
 		public string LastErrorMessage { [PreserveSig] get { return mLastErrorMessage; } }
 

@@ -91,7 +91,8 @@ namespace Obdalin.Database.Sql
     {
         ADS_RESPECTFILTERS = 1,   /* Don't traverse records which don't satisfy fltr-expressions in any filter. */
         ADS_RESPECTSCOPES = 3,    /* Don't traverse records which don't satisfy key condition of any index scope. */
-        ADS_IGNOREFILTERS = 2     /* Don't consider filter options. */
+        ADS_IGNOREFILTERS = 2,    /* Don't consider filter options. */
+        ADS_CURRENTORDER = 0      /* Position in the current index order. */
 
     }
 
@@ -109,6 +110,7 @@ namespace Obdalin.Database.Sql
     {
         LOCAL_SERVER = 0x0001,
         REMOTE_SERVER = 0x0002,
-        AIS_SERVER = 0x0004
+        AIS_SERVER = 0x0004,
+        SierraData = LOCAL_SERVER | REMOTE_SERVER | AIS_SERVER
     }
 }

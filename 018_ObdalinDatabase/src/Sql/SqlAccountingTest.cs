@@ -25,21 +25,21 @@ namespace Obdalin.Database.Sql
         /// </summary>
         BrideVio folderDataBase { get; set; }
 
-        internal Microsoft.Data.SqlClient.SqlConnection folderSystemConnection
+        internal System.Data.SqlClient.SqlConnection folderSystemConnection
         {
             // Each property casts to SqlDatabase. This throws InvalidCastException if the folder
             // is backed by another database type.
-            get { return ((Obdalin.SqlDatabase)folderDataBase.database).sqlClass.systemSqlConnection; }
+            get { return ((Obdalin.Database.Sql.SqlDatabase)folderDataBase.database).sqlClass.systemSqlConnection; }
         }
 
-        internal Microsoft.Data.SqlClient.SqlConnection folderConnection
+        internal System.Data.SqlClient.SqlConnection folderConnection
         {
-            get { return ((Obdalin.SqlDatabase)folderDataBase.database).sqlClass.mySqlConnection; }
+            get { return ((Obdalin.Database.Sql.SqlDatabase)folderDataBase.database).sqlClass.mySqlConnection; }
         }
 
-        internal Microsoft.Data.SqlClient.SqlTransaction folderTransaction
+        internal System.Data.SqlClient.SqlTransaction folderTransaction
         {
-            get { return ((Obdalin.SqlDatabase)folderDataBase.database).sqlClass.mySqlTransaction; }
+            get { return ((Obdalin.Database.Sql.SqlDatabase)folderDataBase.database).sqlClass.mySqlTransaction; }
         }
 
         public bool Init(BrideVio folder)
@@ -56,7 +56,7 @@ namespace Obdalin.Database.Sql
             year = SqlName(year);
             SqlComDataTable reader = new SqlComDataTable();
 
-            Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand(
+            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(
             $@"SELECT 
                     SUM(TotDeb{year}) as Acf_DebG, 
                     SUM(TotCre{year}) as Acf_CreG, 
@@ -86,7 +86,7 @@ namespace Obdalin.Database.Sql
             year = SqlName(year);
             SqlComDataTable reader = new SqlComDataTable();
 
-            Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand(
+            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(
             $@"SELECT 
                     SUM(IIF(TYPE = '1',TotDeb{year},0)) as Csf_DebC, 
                     SUM(IIF(TYPE = '1',TotCre{year},0)) as Csf_CreC, 
@@ -152,7 +152,7 @@ namespace Obdalin.Database.Sql
                              AND DOCTYPE BETWEEN '1' AND '3'
                              AND BOOKYEAR = '{bookyear}'");
 
-            Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand(sql.ToString(), folderConnection, folderTransaction);
+            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(sql.ToString(), folderConnection, folderTransaction);
             reader.FillData(cmd.ExecuteReader());
 
             return reader;
@@ -362,7 +362,7 @@ namespace Obdalin.Database.Sql
         public SqlComDataTable Test5_ANF(string bookyear)
         {
             bookyear = SqlText(bookyear);
-            Dictionary<string, SQLClass.Param> sqlparams = ((Obdalin.SqlDatabase)folderDataBase.database).sqlClass.Params;
+            Dictionary<string, SQLClass.Param> sqlparams = ((Obdalin.Database.Sql.SqlDatabase)folderDataBase.database).sqlClass.Params;
             SQLClass.Param param;
             int intSigAsParamZoneCount;
 
@@ -420,7 +420,7 @@ namespace Obdalin.Database.Sql
             bookyear = SqlText(bookyear);
             SqlComDataTable reader = new SqlComDataTable();
  
-            Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand
+            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand
             (
             $@"
             DECLARE @BK VARCHAR(1) = '{bookyear}'
@@ -585,7 +585,7 @@ namespace Obdalin.Database.Sql
             END";
             try
             {
-                object cmdresult = (object)new Microsoft.Data.SqlClient.SqlCommand(strSql, folderConnection, folderTransaction).ExecuteScalar();
+                object cmdresult = (object)new System.Data.SqlClient.SqlCommand(strSql, folderConnection, folderTransaction).ExecuteScalar();
                 int mrows;
                 if (cmdresult != DBNull.Value && System.Int32.TryParse(cmdresult.ToString(), out mrows))
                 {
@@ -1681,7 +1681,7 @@ namespace Obdalin.Database.Sql
         private List<(string zone, string title, string mask)> GetFieldsMask(string id)
         {
             List<(string zone, string title, string mask)> values = new List<(string zone, string title, string mask)>();
-            Dictionary<string, SQLClass.Param> sqlparams = ((Obdalin.SqlDatabase)folderDataBase.database).sqlClass.Params;
+            Dictionary<string, SQLClass.Param> sqlparams = ((Obdalin.Database.Sql.SqlDatabase)folderDataBase.database).sqlClass.Params;
             SQLClass.Param param;
             int intFieldCount;
 
@@ -2104,8 +2104,8 @@ namespace Obdalin.Database.Sql
             DataTable dtDBK = new DataTable();
             // Reads the table list through the system connection without a transaction. Tables
             // created inside the folder transaction may therefore not be listed here.
-            Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand("SELECT DISTINCT tablename FROM OBDALIN_TABLE_COLUMNS_VIEW WHERE tablename like 'DBK_%'", folderSystemConnection);
-            Microsoft.Data.SqlClient.SqlDataReader reader = cmd.ExecuteReader();
+            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("SELECT DISTINCT tablename FROM OBDALIN_TABLE_COLUMNS_VIEW WHERE tablename like 'DBK_%'", folderSystemConnection);
+            System.Data.SqlClient.SqlDataReader reader = cmd.ExecuteReader();
             dtDBK.Load(reader);
             // The primary key on the name column is what lets Rows.Contains do the lookup by table
             // name below.
@@ -2160,12 +2160,12 @@ namespace Obdalin.Database.Sql
             // Runs on the folder connection and inside its current transaction, so the checks see
             // uncommitted work of that transaction. SqlClient also rejects a command on a
             // connection with a pending transaction unless that transaction is attached.
-            Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand(sql, folderConnection, folderTransaction);
+            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(sql, folderConnection, folderTransaction);
             // The diagnostic queries scan whole tables and can run far longer than ordinary
             // queries, so the timeout is ten times the connection's. For example, a 30 s
             // connection timeout gives 300 s. A connection timeout of 0 also gives 0, which
             // SqlClient treats as no limit.
-            cmd.CommandTimeout = folderConnection.CommandTimeout * 10;
+            cmd.CommandTimeout = folderConnection.CommandTimeout() * 10;
             reader.FillData(cmd.ExecuteReader());
             return reader;
         }

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using Obdalin.Database.Class;
 using Obdalin.Database.Class.SQL;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using static Obdalin.Database.Class.SQL.SQLTools;
 
 namespace Obdalin.Database.Sql
@@ -41,7 +41,7 @@ namespace Obdalin.Database.Sql
             if (timeout == 0)
             {
                 // With a connection timeout of 30 seconds, for example, this gives 120 seconds.
-                timeout = ((SqlDatabase)connection.database).sqlClass.mySqlConnection.CommandTimeout * 4;
+                timeout = ((SqlDatabase)connection.database).sqlClass.mySqlConnection.CommandTimeout() * 4;
             }
             return Obdalin.Database.Class.SQL.SQLTools.SqlExecuteNonQuery(sql, myLocalSqlConnection, myLocalSqlTransaction, out lastException, false, timeout);
         }

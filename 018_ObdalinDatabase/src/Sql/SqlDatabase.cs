@@ -10,7 +10,6 @@ using System.Runtime.Versioning;
 using System.Text;
 using Obdalin.Database.Class;
 using Obdalin.Database.Class.SQL;
-using Obdalin.Database.Class.SQL.Seek;
 using Obdalin.Database.Interfaces;
 using Obdalin.Database.Migration;
 using Obdalin.Debug;
@@ -1909,7 +1908,7 @@ namespace Obdalin.Database.Sql
                                     AND sys.objects.type_desc = 'USER_TABLE'
 		                            AND sys.objects.name = @tableName");
 
-            var command = new Microsoft.Data.SqlClient.SqlCommand(req, cn);
+            var command = new System.Data.SqlClient.SqlCommand(req, cn);
             command.Parameters.AddWithValue("@tableName", (object)pTb.sqlName ?? DBNull.Value);
 
             var dr = command.ExecuteReader();
@@ -2618,7 +2617,7 @@ namespace Obdalin.Database.Sql
                                     SELECT 2
                                 END";
 
-                var cmd = new Microsoft.Data.SqlClient.SqlCommand(req, sqlClass.systemSqlConnection);
+                var cmd = new System.Data.SqlClient.SqlCommand(req, sqlClass.systemSqlConnection);
                 var rd = cmd.ExecuteReader();
 
                 var ret = string.Empty;
@@ -2846,7 +2845,7 @@ namespace Obdalin.Database.Sql
                     "WHERE database_id = DB_ID() AND OBJECT_ID = OBJECT_ID(@tableName) AND NOT last_user_update IS NULL " +
                     "ORDER BY last_system_lookup DESC";
 
-            var cmd = new Microsoft.Data.SqlClient.SqlCommand(req, sqlClass.systemSqlConnection);
+            var cmd = new System.Data.SqlClient.SqlCommand(req, sqlClass.systemSqlConnection);
             cmd.Parameters.AddWithValue("@tableName", (object)tb ?? DBNull.Value);
 
             var obj = cmd.ExecuteScalar();
@@ -2881,7 +2880,7 @@ namespace Obdalin.Database.Sql
                     tb = SQLTools.GetSqlObjTempName(tb, this);
 
                 var req = @"SELECT convert(varchar,create_date,112) FROM sys.tables WHERE name = @tableName";
-                var cmd = new Microsoft.Data.SqlClient.SqlCommand(req, sqlClass.systemSqlConnection);
+                var cmd = new System.Data.SqlClient.SqlCommand(req, sqlClass.systemSqlConnection);
                 cmd.Parameters.AddWithValue("@tableName", (object)tb ?? DBNull.Value);
 
                 var obj = cmd.ExecuteScalar();
@@ -2926,7 +2925,7 @@ namespace Obdalin.Database.Sql
             }
 
             var req = "SELECT MAX(modify_date) FROM sys.tables " + whereDir;
-            var cmd = new Microsoft.Data.SqlClient.SqlCommand(req, sqlClass.systemSqlConnection);
+            var cmd = new System.Data.SqlClient.SqlCommand(req, sqlClass.systemSqlConnection);
             if (likePattern != null)
                 cmd.Parameters.AddWithValue("@filter", likePattern);
 

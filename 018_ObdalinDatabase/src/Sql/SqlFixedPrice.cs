@@ -1,5 +1,3 @@
-using BcsWrapperV8;
-using FixedPriceAutomation;
 using System;
 using System.IO;
 using System.Linq;
@@ -38,9 +36,9 @@ namespace Obdalin.Database.Sql
         #endregion
 
         #region Properties
-        internal Microsoft.Data.SqlClient.SqlConnection folderSystemConnection => ((SqlDatabase)sqlDb.database).sqlClass.systemSqlConnection;
-        internal Microsoft.Data.SqlClient.SqlConnection folderConnection => ((SqlDatabase)sqlDb.database).sqlClass.mySqlConnection;
-        internal Microsoft.Data.SqlClient.SqlTransaction folderTransaction => ((SqlDatabase)sqlDb.database).sqlClass.mySqlTransaction;
+        internal System.Data.SqlClient.SqlConnection folderSystemConnection => ((SqlDatabase)sqlDb.database).sqlClass.systemSqlConnection;
+        internal System.Data.SqlClient.SqlConnection folderConnection => ((SqlDatabase)sqlDb.database).sqlClass.mySqlConnection;
+        internal System.Data.SqlClient.SqlTransaction folderTransaction => ((SqlDatabase)sqlDb.database).sqlClass.mySqlTransaction;
         #endregion
 
         #region FixedPriceFunctions 
@@ -113,7 +111,7 @@ namespace Obdalin.Database.Sql
             string quotedTableName = tableName.Replace("]", "]]");
             try
             {
-                Microsoft.Data.SqlClient.SqlCommand cmdcount = new Microsoft.Data.SqlClient.SqlCommand(
+                System.Data.SqlClient.SqlCommand cmdcount = new System.Data.SqlClient.SqlCommand(
                    $"SELECT COUNT(*) FROM [{quotedTableName}] " + (string.IsNullOrEmpty(condition) ? string.Empty : $" WHERE {condition}"),
                    folderConnection, folderTransaction);
 
@@ -131,12 +129,12 @@ namespace Obdalin.Database.Sql
 
                 while (rowsoffset < rowscount)
                 {
-                    Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand(
+                    System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(
                         $@"SELECT {sb.ToString()} FROM [{quotedTableName}] 
                              {(string.IsNullOrEmpty(condition) ? string.Empty : "WHERE " + condition)} ORDER BY [WB_RECNO] OFFSET {rowsoffset} ROWS FETCH NEXT {rowslimit} ROWS ONLY",
                         folderConnection, folderTransaction);
 
-                    Microsoft.Data.SqlClient.SqlDataReader dr2 = cmd.ExecuteReader();
+                    System.Data.SqlClient.SqlDataReader dr2 = cmd.ExecuteReader();
 
                     while (((System.Data.Common.DbDataReader)dr2).Read())
                     {
@@ -198,7 +196,7 @@ namespace Obdalin.Database.Sql
         internal bool DeleteForfaitFolder()
         {
             bool retVal = false;
-            if (Path.Exists(forfaitPath))
+            if ((File.Exists(forfaitPath) || Directory.Exists(forfaitPath)))
             {
                 try
                 {
@@ -221,7 +219,7 @@ namespace Obdalin.Database.Sql
         internal bool CreateForfaitFolder()
         {
             bool retVal = false;
-            if (!Path.Exists(this.forfaitPath))
+            if (!(File.Exists(this.forfaitPath) || Directory.Exists(this.forfaitPath)))
             {
                 try
                 {
@@ -269,7 +267,7 @@ namespace Obdalin.Database.Sql
             }
             else
             {
-                Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand(
+                System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(
                 $@"SELECT [Column]
                                   ,[ADS_COMPOUND]
                                   ,[ADS_CUSTOM]
@@ -283,7 +281,7 @@ namespace Obdalin.Database.Sql
                    folderSystemConnection);
                 cmd.Parameters.AddWithValue("@tableName", tableName);
 
-                Microsoft.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader();
+                System.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader();
                 while (((System.Data.Common.DbDataReader)dr).Read())
                 {
                     indexId = 0;
@@ -329,7 +327,7 @@ namespace Obdalin.Database.Sql
                 }
             }
 
-            Microsoft.Data.SqlClient.SqlCommand command = new Microsoft.Data.SqlClient.SqlCommand(
+            System.Data.SqlClient.SqlCommand command = new System.Data.SqlClient.SqlCommand(
                 $@"SELECT [fieldname] ,[column_id] ,[fieldlength] ,[DATA_TYPE] ,[fielddec] ,[fieldprec]
                             FROM [Obdalin_Table_Columns_View]
                             WHERE [tablename] = @tableName 
@@ -339,7 +337,7 @@ namespace Obdalin.Database.Sql
                 folderSystemConnection);
             command.Parameters.AddWithValue("@tableName", tableName);
 
-            Microsoft.Data.SqlClient.SqlDataReader dr = command.ExecuteReader();
+            System.Data.SqlClient.SqlDataReader dr = command.ExecuteReader();
 
             dtColumns.Load(dr);
             dr.Close();

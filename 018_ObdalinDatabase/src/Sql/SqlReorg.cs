@@ -1,5 +1,5 @@
 using Obdalin.Database.Class.SQL;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -79,7 +79,7 @@ namespace Obdalin.Database.Sql
         private bool SqlExecuteNonQuery(string sql, SqlConnection connect, SqlTransaction transac = null, int timeout = 0)
         {
             if (timeout == 0)
-                timeout = connect.CommandTimeout * 10;
+                timeout = connect.CommandTimeout() * 10;
 
             return SQLTools.SqlExecuteNonQuery(sql, connect, transac, out lastException, false, timeout);
         }
@@ -91,7 +91,7 @@ namespace Obdalin.Database.Sql
             SqlTransaction sqlTransaction = sqlDatabase.sqlClass.mySqlTransaction;
 
             if (timeout == 0)
-                timeout = myConnect.CommandTimeout * 10;
+                timeout = myConnect.CommandTimeout() * 10;
 
             try
             {
@@ -506,7 +506,7 @@ namespace Obdalin.Database.Sql
 
                 if (!(pathDctYear.Equals("UPDATEISDOCTOFALSE")))
                 {
-                    if (Path.Exists(pathDctYear))
+                    if ((File.Exists(pathDctYear) || Directory.Exists(pathDctYear)))
                     {
                         DirectoryInfo source = new DirectoryInfo(pathDctYear);
                         DirectoryInfo[] sourcesSubDir = source.GetDirectories();

@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Obdalin.Database.Class.SQL;
 
 namespace Obdalin.Database.Class.Handle
@@ -21,6 +21,10 @@ namespace Obdalin.Database.Class.Handle
         /// Objet réel 
         /// </summary>
         public object value { get; protected set; }
+        /// <summary>
+        /// Handle of the statement a cursor was opened from; 0 for every other kind of handle.
+        /// </summary>
+        public int statementHandle => (value as SQLCursor)?.statement?.handle ?? 0;
         /// <summary>
         /// Casts the stored object to T. A null object gives default(T) rather than an exception,
         /// but a non-null object of another type throws InvalidCastException.

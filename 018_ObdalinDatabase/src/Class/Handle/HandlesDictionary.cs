@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Obdalin.Database.Class.SQL;
 
 namespace Obdalin.Database.Class.Handle
@@ -131,7 +131,7 @@ namespace Obdalin.Database.Class.Handle
         /// </summary>
         public SQLCursor GetCursor(nint handle)
         {
-            return this.GetCursor(handle.ToInt32());
+            return this.GetCursor(checked((int)handle));
         }
         public SQLCursor GetCursor(int handle)
         {
@@ -148,7 +148,7 @@ namespace Obdalin.Database.Class.Handle
         }
         public SqlConnection GetConnection(nint handle)
         {
-            return this.GetConnection(handle.ToInt32());
+            return this.GetConnection(checked((int)handle));
         }
         public SqlConnection GetConnection(int handle)
         {
@@ -156,7 +156,7 @@ namespace Obdalin.Database.Class.Handle
         }
         public SQLStatement GetStatement(nint handle)
         {
-            return this.GetHandleValue<SQLStatement>(handle.ToInt32(), HandleType.STATEMENT);
+            return this.GetHandleValue<SQLStatement>(checked((int)handle), HandleType.STATEMENT);
         }
         public SQLStatement GetStatement(int handle)
         {

@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -536,7 +536,7 @@ namespace Obdalin.Database.Class.SQL
                                     dbRemote = new SqlDatabase();
                                     SqlConnectionStringBuilder connexion = new SqlConnectionStringBuilder(folderXmlFile.GetConnectionString());
                                     connexion.TrustServerCertificate = true;
-                                    SqlConnection sqlConnection = dbRemote.sqlClass.SQLConnect(connexion, Path.GetDirectoryName(tableName) + @"\", ref remoteConnectId);
+                                    dbRemote.sqlClass.SQLConnect(connexion, Path.GetDirectoryName(tableName) + @"\", ref remoteConnectId);
 
                                     if (i != 0)
                                     {

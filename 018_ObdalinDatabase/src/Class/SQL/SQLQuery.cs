@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using System.Linq;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 
 namespace Obdalin.Database.Class.SQL
 {

@@ -145,7 +145,7 @@ namespace Obdalin.Database.Class.SQL
         private static bool IsNumericLiteral(string value)
         {
             return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double number)
-                && double.IsFinite(number);
+                && !double.IsNaN(number) && !double.IsInfinity(number);
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.ComponentModel;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 
 namespace Obdalin.Database.Class.SQL
 {
@@ -81,7 +81,7 @@ namespace Obdalin.Database.Class.SQL
                 // Temporary tables get their server-side name unless the name already carries the
                 // "@tmp@" prefix, so the mapping is never applied twice.
                 if (IsTempTable() && !fullName.StartsWith("@tmp@", StringComparison.InvariantCultureIgnoreCase))
-                    return fullName.GetSqlObjTempName(sqlObj.sqlData);
+                    return SQLTools.GetSqlObjTempName(fullName, sqlObj.sqlData);
 
                 return fullName; 
             }

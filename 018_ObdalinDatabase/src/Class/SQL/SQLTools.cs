@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -2969,8 +2969,8 @@ namespace Obdalin.Database.Class.SQL
 
         public static int? computeTimeOut(double nbRow, SqlConnection connection)
         {
-            int? toSet = (int)(nbRow * connection.CommandTimeout) / 500000;
-            if (toSet < connection.CommandTimeout)
+            int? toSet = (int)(nbRow * connection.CommandTimeout()) / 500000;
+            if (toSet < connection.CommandTimeout())
             {
                 toSet = null;
             }

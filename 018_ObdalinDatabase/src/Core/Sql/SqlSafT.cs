@@ -1,7 +1,7 @@
 using Obdalin.Database.Core.Sql.SafT;
 using Obdalin.Database.Sql;
 using System.Xml.Linq;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using Obdalin.Database.Sql;
-using Obdalin.Database.Data;
 using System.Windows.Forms;
 
 using static System.StringComparison;
@@ -77,7 +76,7 @@ namespace Obdalin.Database.Core.VirtualInvoice
                             {
 
                                 string extrakey = thirdInfo.ExtraKeys;
-                                Microsoft.Data.SqlClient.SqlCommand cmdExtraKey = new Microsoft.Data.SqlClient.SqlCommand("SELECT count(*) FROM [WVI_SUPPLIERS] " +
+                                System.Data.SqlClient.SqlCommand cmdExtraKey = new System.Data.SqlClient.SqlCommand("SELECT count(*) FROM [WVI_SUPPLIERS] " +
                                                                                        " WHERE  SGLNUMBER <>@reference AND SKEY1=@extrakey"
                                                                                        , msqlDatabase.sqlClass.mySqlConnection, msqlDatabase.sqlClass.mySqlTransaction);
                                 cmdExtraKey.Parameters.AddWithValue("@reference", reference);
@@ -90,7 +89,7 @@ namespace Obdalin.Database.Core.VirtualInvoice
                             }
 
                             //execute the sql query
-                            Microsoft.Data.SqlClient.SqlCommand cmdReference = new Microsoft.Data.SqlClient.SqlCommand("SELECT count(*) FROM [WVI_SUPPLIERS] " +
+                            System.Data.SqlClient.SqlCommand cmdReference = new System.Data.SqlClient.SqlCommand("SELECT count(*) FROM [WVI_SUPPLIERS] " +
                                                                                    " WHERE  SGLNUMBER =@reference"
                                                                                    , msqlDatabase.sqlClass.mySqlConnection, msqlDatabase.sqlClass.mySqlTransaction);
                             cmdReference.Parameters.AddWithValue("@reference", reference);
@@ -235,7 +234,7 @@ namespace Obdalin.Database.Core.VirtualInvoice
                             {
 
                                 string extrakey = thirdInfo.ExtraKeys;
-                                Microsoft.Data.SqlClient.SqlCommand cmdExtraKey = new Microsoft.Data.SqlClient.SqlCommand("SELECT count(*) FROM [WVI_CUSTOMERS] " +
+                                System.Data.SqlClient.SqlCommand cmdExtraKey = new System.Data.SqlClient.SqlCommand("SELECT count(*) FROM [WVI_CUSTOMERS] " +
                                                                                        " WHERE  SGLNUMBER <>@reference AND SKEY1=@extrakey"
                                                                                        , msqlDatabase.sqlClass.mySqlConnection, msqlDatabase.sqlClass.mySqlTransaction);
                                 cmdExtraKey.Parameters.AddWithValue("@reference", reference);
@@ -248,7 +247,7 @@ namespace Obdalin.Database.Core.VirtualInvoice
                             }
 
                             //execute the sql query
-                            Microsoft.Data.SqlClient.SqlCommand cmdReference = new Microsoft.Data.SqlClient.SqlCommand("SELECT count(*) FROM [WVI_CUSTOMERS] " +
+                            System.Data.SqlClient.SqlCommand cmdReference = new System.Data.SqlClient.SqlCommand("SELECT count(*) FROM [WVI_CUSTOMERS] " +
                                                                                    " WHERE  SGLNUMBER =@reference"
                                                                                    , msqlDatabase.sqlClass.mySqlConnection, msqlDatabase.sqlClass.mySqlTransaction);
                             cmdReference.Parameters.AddWithValue("@reference", reference);
@@ -348,13 +347,13 @@ namespace Obdalin.Database.Core.VirtualInvoice
                         {
                             try
                             {
-                                using (Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand("SELECT [SVATNUM], [SGLNUMBER], [WB_RECNO] FROM [WVI_CUSTOMERS] " +
+                                using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("SELECT [SVATNUM], [SGLNUMBER], [WB_RECNO] FROM [WVI_CUSTOMERS] " +
                                                                                                   " WHERE [SKEY1]='" + CustomerDeskUniqueID + "'"
                                                                                                   , msqlDatabase.sqlClass.mySqlConnection, msqlDatabase.sqlClass.mySqlTransaction))
                                 {
                                     try
                                     {
-                                        using (Microsoft.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader())
+                                        using (System.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader())
                                         {
                                             while (dr.Read())
                                             {
@@ -365,7 +364,7 @@ namespace Obdalin.Database.Core.VirtualInvoice
                                                                           " WHERE [WB_RECNO]=@recno"
                                                                           : "UPDATE [WVI_CUSTOMERS] " + " SET [SKEY1]=''" +
                                                                           " WHERE [WB_RECNO]=@recno";
-                                                    Microsoft.Data.SqlClient.SqlCommand cmdUpdate = new Microsoft.Data.SqlClient.SqlCommand(strcmd
+                                                    System.Data.SqlClient.SqlCommand cmdUpdate = new System.Data.SqlClient.SqlCommand(strcmd
                                                                                                            , msqlDatabase.sqlClass.mySqlConnection, msqlDatabase.sqlClass.mySqlTransaction);
                                                     cmdUpdate.Parameters.AddWithValue("@recno", dr["WB_RECNO"]);
                                                     cmdUpdate.ExecuteScalar();
@@ -474,7 +473,7 @@ namespace Obdalin.Database.Core.VirtualInvoice
                     {
                         // The command timeout is scaled from the CSF row count before the bulk
                         // script runs. If this fails, the script still runs with the default.
-                        Obdalin.Database.Class.SQL.SQLTools.computeTimeOut(new Microsoft.Data.SqlClient.SqlCommand("SELECT count(*) FROM [" + linkedDatabase + "].[dbo].[CSF]", msqlDatabase.sqlClass.mySqlConnection).ExecuteScalar().ToString(), msqlDatabase.sqlClass.mySqlConnection);
+                        Obdalin.Database.Class.SQL.SQLTools.computeTimeOut(new System.Data.SqlClient.SqlCommand("SELECT count(*) FROM [" + linkedDatabase + "].[dbo].[CSF]", msqlDatabase.sqlClass.mySqlConnection).ExecuteScalar().ToString(), msqlDatabase.sqlClass.mySqlConnection);
                     }
                     catch (Exception) { }
 
@@ -816,7 +815,7 @@ namespace Obdalin.Database.Core.VirtualInvoice
         {
             string strFields = "";
             string strvalues = "";
-            using (Microsoft.Data.SqlClient.SqlCommand cmd = new Microsoft.Data.SqlClient.SqlCommand())
+            using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand())
             {
                 for (int i = 0; i < fields.Count; i++)
                 {

@@ -1,0 +1,39 @@
+using System.Linq;
+using Obdalin.Database;
+using Obdalin.Database.Migration;
+using Xunit;
+
+namespace ObdalinDatabase.Tests
+{
+    /// <summary>
+    /// What the SQL mode and the migration take from the library's resources: the engine error texts
+    /// and the order the database scripts run in.
+    /// </summary>
+    public class EngineTests
+    {
+        [Fact]
+        public void SqlMode_TranslatesEngineErrorCodes()
+        {
+            var db = new BrideVio { TypeOfConnection = "SQL" };
+            string text = "";
+            int len = 0;
+            Assert.Equal(0, db.GetErrorString(5004, ref text, ref len));
+            Assert.Equal("File not found", text);
+            Assert.Equal(text.Length, len);
+            Assert.NotEqual(0, db.GetErrorString(4999, ref text, ref len));
+            Assert.Equal("Error code 4999 is unknown.", text);
+        }
+
+        [Fact]
+        public void ClassicDatabaseScripts_RunSharedFirstThenByNumber()
+        {
+            string[] scripts = GenericTools.GetScriptsArray("WBCDB");
+            Assert.Equal(18, scripts.Length);
+            Assert.True(scripts.Take(4).All(s => s.StartsWith("BOTHDB_")));
+            Assert.Equal("WBCDB_01_CreateFct_Empty", scripts[4]);
+            Assert.Equal("WBCDB_100_CreateProcedure_CopyTable", scripts.Last());
+            // A folder database gets only the shared scripts.
+            Assert.Equal(scripts.Take(4), GenericTools.GetScriptsArray("DB"));
+        }
+    }
+}
