@@ -360,7 +360,7 @@ namespace ObdaLin.Functions.ObdaLinXml
         /// <summary>
         /// Get a list of XML elements by XPath expression
         /// </summary>
-        public ObdaLinXmlNodeList IxririxGetElementByTagName(string name)
+        public ObdaLinXmlNodeList WbksGetElementByTagName(string name)
         {
             // Unlike GetElementsByTagName, this returns null rather than an empty list when
             // nothing is wrapped or the query fails.

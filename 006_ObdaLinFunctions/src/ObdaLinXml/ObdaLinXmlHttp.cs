@@ -81,7 +81,7 @@ namespace ObdaLin.Functions.ObdaLinXml
             }
             catch (System.Exception ex)
             {
-                Logger.WriteException(ex, "", method, url, async.ToString());
+                Logger.WriteException(ex, "", inputStrings: new[] { method, url, async.ToString() });
             }
         }
         public void SetRequestHeader(string name, string value)

@@ -1932,7 +1932,7 @@ namespace ObdaLin.Functions.ObdaLinXml
             }
             catch (Exception ex)
             {
-                Logger.WriteException(ex, _xmlLoaded, querystring, previousnodename, previousnodens);
+                Logger.WriteException(ex, _xmlLoaded, inputStrings: new[] { querystring, previousnodename, previousnodens });
                 return null;
             }
         }

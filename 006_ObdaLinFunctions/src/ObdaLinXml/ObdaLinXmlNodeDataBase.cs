@@ -124,7 +124,7 @@ namespace ObdaLin.Functions.ObdaLinXml
                 }
                 catch (Exception ex)
                 {
-                    Logger.WriteException(ex, this._xmlLoaded, offset.ToString(), count.ToString(), data);
+                    Logger.WriteException(ex, this._xmlLoaded, inputStrings: new[] { offset.ToString(), count.ToString(), data });
                 }
             }
         }

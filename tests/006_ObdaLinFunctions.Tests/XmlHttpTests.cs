@@ -1,0 +1,58 @@
+using ObdaLin.Functions.ObdaLinXml;
+using Xunit;
+
+namespace ObdaLin.Functions.Tests
+{
+    public class XmlHttpTests
+    {
+        [Fact]
+        public void J2_GetAndPost()
+        {
+            using (var server = new LocalHttpServer((request, body, response) =>
+            {
+                if (request.Url.AbsolutePath == "/missing")
+                    LocalHttpServer.Write(response, 404, "text/plain", "no");
+                else if (request.HttpMethod == "POST")
+                    LocalHttpServer.Write(response, 200, "text/xml", "<echo type=\"" + request.ContentType + "\">" + body + "</echo>");
+                else
+                    LocalHttpServer.Write(response, 200, "text/xml", "<rates><rate>1.08</rate></rates>");
+            }))
+            {
+                var http = new ObdaLinXmlHttpServer();
+                http.Open("GET", server.Url + "rates", false);
+                http.Send();
+                Assert.Equal(200, http.Status);
+                Assert.Equal(4, http.ReadyState);
+                Assert.Equal("<rates><rate>1.08</rate></rates>", http.ResponseText);
+
+                var post = new ObdaLinXmlHttpRequest();
+                post.Open("POST", server.Url + "orders");
+                post.SetRequestHeader("Content-Type", "text/xml");
+                post.Send("<order>7</order>");
+                Assert.Equal(200, post.Status);
+                Assert.Equal("POST", server.LastMethod);
+                Assert.Equal("<echo type=\"text/xml\"><order>7</order></echo>", post.ResponseText);
+
+                var doc = new ObdaLinXmlDocument();
+                Assert.True(doc.LoadXml(post.ResponseText));
+                Assert.Equal("7", doc.SelectSingleNode("/echo/order").Text);
+
+            }
+        }
+
+        [Fact]
+        public void J2_ErrorStatusGivesKO()
+        {
+            using (var server = new LocalHttpServer((request, body, response) => LocalHttpServer.Write(response, 404, "text/plain", "no")))
+            {
+                // An error status lands in the catch: Status stays 0 and StatusText tells the failure.
+                var http = new ObdaLinXmlHttp();
+                http.Open("GET", server.Url + "missing", false);
+                http.Send();
+                Assert.Equal(0, http.Status);
+                Assert.Equal(0, http.ReadyState);
+                Assert.StartsWith("KO:", http.StatusText);
+            }
+        }
+    }
+}
