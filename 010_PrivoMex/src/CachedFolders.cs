@@ -4,6 +4,7 @@ using System.Linq;
 using ObdaLin.Connect.SDK.Client;
 using ObdaLin.Connect.SDK.Client.DAO;
 using ObdaLin.Connect.SDK.Client.OM;
+using OMFolder = ObdaLin.Connect.SDK.Client.OM.Folder;
 
 namespace PrivoMex
 {
@@ -15,7 +16,7 @@ namespace PrivoMex
         /// <summary>
         /// Folders are keyed by folder ID and hold only the current company's folders.
         /// </summary>
-        Dictionary<int, Folder> foldersDict = new Dictionary<int, Folder>();
+        Dictionary<int, OMFolder> foldersDict = new Dictionary<int, OMFolder>();
         /// <summary>
         /// Null until the first SetCompagny, so the first call always clears and sets the company.
         /// </summary>
@@ -66,7 +67,7 @@ namespace PrivoMex
             if (preCache)
             {
                 FolderDAO folderDao = new FolderDAO(connectionConnect);
-                Array<Folder> listfolder = folderDao.List(0, null, null, null, null, null);
+                Array<OMFolder> listfolder = folderDao.List(0, null, null, null, null, null);
                 // If listing fails, the cache stays empty but the new company ID is kept, so a
                 // retry with the same ID returns early without loading.
                 if (folderDao.Error != null)
@@ -74,7 +75,7 @@ namespace PrivoMex
                     lastErrorDAO = folderDao.Error;
                     return;
                 }
-                foreach (Folder folder in listfolder)
+                foreach (OMFolder folder in listfolder)
                 {
                     Add(folder);
                 }
@@ -95,7 +96,7 @@ namespace PrivoMex
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
-        public Folder Get(int id)
+        public OMFolder Get(int id)
         {
             // Get by ID does not reset lastErrorDAO, so an older error can remain after a cache
             // hit.
@@ -104,7 +105,7 @@ namespace PrivoMex
                 return foldersDict[id];
             }
             FolderDAO folderDao = new FolderDAO(connectionConnect);
-            Folder folder = folderDao.Get(id);
+            OMFolder folder = folderDao.Get(id);
             if (folderDao.Error == null)
             {
                 // The folder is returned only if Add accepts it; otherwise null is returned even
@@ -128,12 +129,12 @@ namespace PrivoMex
         /// <param name="parent_id"></param>
         /// <param name="folderType"></param>
         /// <returns></returns>
-        public Folder Get(string name, int parent_id, int folderType)
+        public OMFolder Get(string name, int parent_id, int folderType)
         {
             lastErrorDAO = null;
             // Matches the name case-insensitively after trimming, and a cached folder with a null
             // type never matches.
-            Folder folder = foldersDict.Values.FirstOrDefault(x =>
+            OMFolder folder = foldersDict.Values.FirstOrDefault(x =>
             {
                 if (x.name.Equals(name.Trim(), StringComparison.InvariantCultureIgnoreCase)
                  && x.parent_id == parent_id)
@@ -170,10 +171,10 @@ namespace PrivoMex
         /// <param name="name"></param>
         /// <param name="folderType"></param>
         /// <returns></returns>
-        public Folder Get(string group, string name, int folderType)
+        public OMFolder Get(string group, string name, int folderType)
         {
             lastErrorDAO = null;
-            Folder folder = foldersDict.Values.FirstOrDefault(x =>
+            OMFolder folder = foldersDict.Values.FirstOrDefault(x =>
             {
                 if (x.name.Equals(name.Trim(), StringComparison.InvariantCultureIgnoreCase)
                     && x.group.Equals(group.Trim(), StringComparison.InvariantCultureIgnoreCase))

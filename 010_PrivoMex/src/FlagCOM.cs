@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using ObdaLin.Connect.SDK.Client.OM;
+using OMFlag = ObdaLin.Connect.SDK.Client.OM.Flag;
 
 namespace PrivoMex
 {
@@ -18,7 +19,7 @@ namespace PrivoMex
 
         public FlagCOM() { }
 
-        internal FlagCOM(Flag flag)
+        internal FlagCOM(OMFlag flag)
         {
             Tools.CopyOmToCom(this, flag);
         }

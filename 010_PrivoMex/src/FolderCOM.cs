@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using ObdaLin.Connect.SDK.Client.OM;
+using OMFolder = ObdaLin.Connect.SDK.Client.OM.Folder;
 
 namespace PrivoMex
 {
@@ -83,7 +84,7 @@ namespace PrivoMex
 
         public FolderCOM() { }
 
-        internal FolderCOM(Folder folder)
+        internal FolderCOM(OMFolder folder)
         {
             Tools.CopyOmToCom(this, folder);
         }
@@ -92,9 +93,9 @@ namespace PrivoMex
         /// Builds a fresh Folder from this object's values for sending back to the service; each
         /// call returns a new instance.
         /// </summary>
-        internal Folder GetOmObj()
+        internal OMFolder GetOmObj()
         {
-            Folder folder = new Folder();
+            OMFolder folder = new OMFolder();
             Tools.CopyComToOm(folder, this);
             return folder;
         }

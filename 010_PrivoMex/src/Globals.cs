@@ -102,7 +102,7 @@ namespace PrivoMex
         /// timers for that function, any other call measures against them, and a call starting with
         /// "end" also forgets the function and closes the file.
         /// </summary>
-        internal void WriteLogTime(string function, string call, string comment)
+        internal void WriteLogTime(string function, string call, string comment = "")
         {
             if (!bWithLogTime) return;
             // The header line is written only when the file does not exist yet, so appending to an

@@ -28,7 +28,7 @@ namespace PrivoMex
         }
         public string idToString()
         {
-            return PrivoMex.Tools.NullableToString(this.id);
+            return Tools.NullableToString(this.id);
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace PrivoMex
         {
             // After CopyOmToCom, the features, inbound emails, bank accounts and users are set
             // explicitly, so these four always replace whatever it copied.
-            PrivoMex.Tools.CopyOmToCom(this, companySDK);
+            Tools.CopyOmToCom(this, companySDK);
             // A missing features list becomes an empty array, so COM callers see zero items rather
             // than null.
             if (companySDK.features != null)

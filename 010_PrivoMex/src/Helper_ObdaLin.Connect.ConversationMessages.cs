@@ -22,7 +22,7 @@ namespace PrivoMex
         /// </summary>
         public string idToString()
         {
-            return PrivoMex.Tools.NullableToString(this.id);
+            return Tools.NullableToString(this.id);
         }
 
         private Nullable<int> document_id_ = default;
@@ -34,7 +34,7 @@ namespace PrivoMex
 
         public string Document_idToString()
         {
-            return PrivoMex.Tools.NullableToString(this.document_id);
+            return Tools.NullableToString(this.document_id);
         }
 
         private string updated_at_ = default;
@@ -90,7 +90,7 @@ namespace PrivoMex
         {
             // CopyOmToCom runs first; messages and recipients are then set explicitly, so whatever
             // it copied into those two members is replaced.
-            PrivoMex.Tools.CopyOmToCom(this, conversation);
+            Tools.CopyOmToCom(this, conversation);
             System.Collections.Generic.List<MessageCOM> myMessages = new System.Collections.Generic.List<MessageCOM>();
             // Only the messages wrapper is checked; its data list is enumerated without a check,
             // so a non-null wrapper whose data is null throws here.
@@ -160,7 +160,7 @@ namespace PrivoMex
         /// </summary>
         internal MessageCOM(ConversationMessages.Message msg)
         {
-            PrivoMex.Tools.CopyOmToCom(this, msg);
+            Tools.CopyOmToCom(this, msg);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace PrivoMex
 
         internal DashboardCOM(Dashboard dashboard)
         {
-            PrivoMex.Tools.CopyOmToCom(this, dashboard);
+            Tools.CopyOmToCom(this, dashboard);
         }
     }
 
@@ -63,7 +63,7 @@ namespace PrivoMex
         public string Document_idToString()
         {
             // document_id is a non-nullable int, so this always returns text, and 0 when unset.
-            return PrivoMex.Tools.NullableToString(this.document_id);
+            return Tools.NullableToString(this.document_id);
         }
 
         private string page_id_ = default;

@@ -48,7 +48,7 @@ namespace PrivoMex
             // from 0.
             if (this.propertyIsModified("doc_nr"))
             {
-                return PrivoMex.Tools.NullableToString(this.doc_nr);
+                return Tools.NullableToString(this.doc_nr);
             }
             return null;
         }
@@ -65,7 +65,7 @@ namespace PrivoMex
             {
                 return;
             }
-            PrivoMex.Tools.CopyOmToCom(this, accounting);
+            Tools.CopyOmToCom(this, accounting);
         }
 
         /// <summary> Convert a Accounting object from COM to ObdaLin SDK </summary>
@@ -76,7 +76,7 @@ namespace PrivoMex
             var om = new ObdaLin.Connect.SDK.Client.OM.Document.Accounting();
             // Copies from this wrapper into a new SDK object, so the wrapper's state is left as it
             // is.
-            PrivoMex.Tools.CopyComToOm(om, this);
+            Tools.CopyComToOm(om, this);
             return om;
         }
 

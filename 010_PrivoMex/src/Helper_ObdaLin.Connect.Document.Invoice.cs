@@ -19,7 +19,7 @@ namespace PrivoMex
 
         public string idToString()
         {
-            return PrivoMex.Tools.NullableToString(this.id);
+            return Tools.NullableToString(this.id);
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace PrivoMex
         /// </summary>
         internal DocumentBankAccountCOM(ObdaLin.Connect.SDK.Client.OM.Document.Invoice.BankAccount bank)
         {
-            PrivoMex.Tools.CopyOmToCom(this, bank);
+            Tools.CopyOmToCom(this, bank);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using ObdaLin.Connect.SDK.Client.OM;
+using OMTask = ObdaLin.Connect.SDK.Client.OM.Task;
 
 namespace PrivoMex
 {
@@ -248,7 +249,7 @@ namespace PrivoMex
             taskStatus = this.AddToArray<int>(taskStatus, value);
         }
     
-        internal TaskCOM[] FilterList(IEnumerable<Task> listToFilter)
+        internal TaskCOM[] FilterList(IEnumerable<OMTask> listToFilter)
         {
             List<TaskCOM> taskResultList = new List<TaskCOM>();
             foreach (var item in listToFilter)
@@ -263,7 +264,7 @@ namespace PrivoMex
         /// <summary>
         /// Every set criterion must hold; the loop stops at the first one that fails.
         /// </summary>
-        internal bool IsInFilter(Task task)
+        internal bool IsInFilter(OMTask task)
         {
             bool isInFilter = true;
             DateTime filterTime = new DateTime();

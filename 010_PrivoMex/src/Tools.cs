@@ -4,6 +4,7 @@ using System.Text;
 using System.Reflection;
 using ObdaLin.Connect.SDK.Client.OM;
 using System.IO;
+using File = System.IO.File;
 
 namespace PrivoMex
 {

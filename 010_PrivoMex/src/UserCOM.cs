@@ -1,4 +1,4 @@
-using ObdaLin.Connect.SDK.Client.OM.Company;
+using User = ObdaLin.Connect.SDK.Client.OM.Company.User;
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;

@@ -1,5 +1,6 @@
 using System.Linq;
 using ObdaLin.Connect.SDK.Client.OM;
+using OMFolder = ObdaLin.Connect.SDK.Client.OM.Folder;
 
 namespace PrivoMex
 {
@@ -105,7 +106,7 @@ namespace PrivoMex
 
             // between doc_status, doc_type and folder_type
             Tools.DocFolderType docFolderType = null;
-            Folder folder = null;
+            OMFolder folder = null;
 
             // get current folder type association
             docFolderType = Tools.GetFolderType(setDoc.status, setDoc.type);

@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using ObdaLin.Connect.SDK.Client.OM.Document.Invoice;
+using OMVatNumber = ObdaLin.Connect.SDK.Client.OM.Document.Invoice.VatNumber;
 
 namespace PrivoMex
 {
@@ -18,7 +18,7 @@ namespace PrivoMex
         /// Public, unlike the other types' copy constructors, so this overload is part of the
         /// exported surface.
         /// </summary>
-        public VatNumberCOM(VatNumber vat)
+        public VatNumberCOM(OMVatNumber vat)
         {
             Tools.CopyOmToCom(this, vat);
         }

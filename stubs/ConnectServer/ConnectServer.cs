@@ -629,6 +629,10 @@ namespace ConnectServer
 				return json;
 			}
 			json["pages"] = new JArray(pages.Select(p => (JToken)Public(p)));
+			// An invoice always carries its lists, empty when none were given.
+			if (json["invoice"] is JObject inv)
+				foreach (string list in new[] { "vat_numbers", "bank_accounts" })
+					if (inv[list] == null || inv[list].Type == JTokenType.Null) inv[list] = new JArray();
 			return json;
 		}
 
