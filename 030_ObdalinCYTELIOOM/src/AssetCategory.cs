@@ -2,7 +2,6 @@ using System;
 
 using Obdalin;
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.Assets;
 
 namespace Obdalin.CYTELIO.OM
 {

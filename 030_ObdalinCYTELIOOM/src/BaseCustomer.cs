@@ -5,8 +5,6 @@ namespace Obdalin.CYTELIO.OM {
     using System.ComponentModel;
     using System.Runtime.CompilerServices;
 
-    using CoreLib;
-    using Obdalin.CYTELIO.Core;
     using Obdalin.CYTELIO.OM.Logistics;
     using Obdalin.CYTELIO.OM.Accounting;
     

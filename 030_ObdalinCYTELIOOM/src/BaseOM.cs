@@ -535,7 +535,7 @@ namespace Obdalin.CYTELIO.OM
         /// <param name="propertyName">propertyName</param>
         /// <returns>IList of T</returns>
         protected IList<T> BindList<T>(ref IList<T> lst, Type middleType, string linkColumn, string mainColumn, Guid mainId,
-                                    bool hasMapping, string orderBy = null, string linkOrderBy = null, [CallerMemberName]string propertyName = null)
+                                    bool hasMapping = false, string orderBy = null, string linkOrderBy = null, [CallerMemberName]string propertyName = null)
         {
             // A dirty object reloads each list once after a save; the property is then marked
             // refreshed so later reads use the loaded list.
@@ -582,11 +582,12 @@ namespace Obdalin.CYTELIO.OM
         /// <param name="hasMapping">hasMapping</param>
         /// <param name="orderBy">OrderBy</param>
         /// <param name="propertyName">propertyName</param>
+        /// <param name="includeNull">also load while filterValue is empty, so rows whose filter column is not set are read</param>
         /// <returns>return IList Object object</returns>
-        protected IList<T> BindList<T>(ref IList<T> lst, string filterProperty, Guid filterValue, bool hasMapping, string orderBy = null, [CallerMemberName]string propertyName = null)
+        protected IList<T> BindList<T>(ref IList<T> lst, string filterProperty, Guid filterValue, bool hasMapping = false, string orderBy = null, [CallerMemberName]string propertyName = null, bool includeNull = false)
         {
             bool isDirtyProperty = this.IsDirtyProperty(propertyName);
-            if (isDirtyProperty || (lst == null && filterValue != Guid.Empty))
+            if (isDirtyProperty || (lst == null && (filterValue != Guid.Empty || includeNull)))
             {
                 lst = DataProviderUtilities.List<T>(_resultState, filterProperty, filterValue, orderBy);
                 AddCachedList(propertyName, lst);
@@ -822,9 +823,16 @@ namespace Obdalin.CYTELIO.OM
 
 
 
-        protected void Set<T>(ref T entity, T propertyValue, Action<Guid> setter, bool hasMapping = false, [CallerMemberName] string callerName = null)
+        /// <summary>
+        /// isParent marks the reference to the owner of this object: it is always recorded as
+        /// accessed, like a mapped property. UpdateReference records the assigned object in
+        /// UpdatedEntities even when it already has an Id, so the save re-reads the reference.
+        /// </summary>
+        protected void Set<T>(ref T entity, T propertyValue, Action<Guid> setter, bool hasMapping = false, [CallerMemberName] string ColumnId = null,
+                              bool isParent = false, bool UpdateReference = false)
         where T : IHasId
         {
+            string callerName = ColumnId;
             // A null value maps to an empty Guid, which the setter writes to clear the foreign
             // key.
             var propertyId = (object)propertyValue != null ? propertyValue.Id : Guid.Empty;
@@ -847,14 +855,14 @@ namespace Obdalin.CYTELIO.OM
                     setter(propertyId);
                 }
 
-                if (hasMapping)
+                if (hasMapping || isParent)
                 {
                     AddToAccessedList(callerName);
                 }
 
                 // A new related object without an Id is kept in UpdatedEntities under the property
                 // name.
-                if ((object)entity != null && propertyId == Guid.Empty)
+                if ((object)entity != null && (propertyId == Guid.Empty || UpdateReference))
                 {
                     if (!_updatedEntities.ContainsKey(callerName))
                     {
@@ -868,18 +876,20 @@ namespace Obdalin.CYTELIO.OM
             }
         }
 
-        protected void SetList<T>(ref T lstEntity, T lstPropertyValue, bool hasMapping = false, [CallerMemberName] string callerName = null)
+        protected void SetList<T>(ref T lstEntity, T lstPropertyValue, bool hasMapping = false, [CallerMemberName] string propertyName = null)
         {
             lstEntity = lstPropertyValue;
             if (hasMapping)
             {
-                AddToAccessedList(callerName);
+                AddToAccessedList(propertyName);
             }
         }
 
-        protected T Bind<T>(ref T entity, Guid id, bool hasMapping = false, [CallerMemberName]string callerName = null)
+        protected T Bind<T>(ref T entity, Guid property, bool hasMapping = false, [CallerMemberName]string ColumnId = null)
             where T : IHasId
         {
+            Guid id = property;
+            string callerName = ColumnId;
             if (hasMapping)
             {
 				AddToAccessedList(callerName);				
@@ -926,9 +936,21 @@ namespace Obdalin.CYTELIO.OM
             return null;
         }
 
-        protected IDictionary<string, string> GetSubCode<T>(Guid idGuid, List<SubPropertyInfo> lstSubPropertyInfos)
+        protected IDictionary<string, string> GetSubCode<T>(Guid idGuid, IList<SubPropertyInfo> lstSubPropertyInfos)
         {
-            return DataProviderUtilities.GetSubCode<T>(idGuid, lstSubPropertyInfos);
+            return DataProviderUtilities.GetSubCode<T>(idGuid, lstSubPropertyInfos as List<SubPropertyInfo> ?? new List<SubPropertyInfo>(lstSubPropertyInfos));
+        }
+
+        /// <summary>
+        /// Same as GetSubCode&lt;T&gt; with T the runtime type of this object.
+        /// </summary>
+        protected IDictionary<string, string> GetSubCode(Guid idGuid, IList<SubPropertyInfo> lstSubPropertyInfos)
+        {
+            // the non-generic overload has the same parameters, so the generic one is picked as
+            // the generic method definition
+            var method = Array.Find(typeof(BaseOM).GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic),
+                                m => m.Name == nameof(GetSubCode) && m.IsGenericMethodDefinition);
+            return (IDictionary<string, string>)method.MakeGenericMethod(GetType()).Invoke(this, new object[] { idGuid, lstSubPropertyInfos });
         }
 
         internal virtual IList<MapItem> GetMappings()

@@ -165,7 +165,7 @@ namespace Obdalin.CYTELIO.OM
 		private IList<DocumentHeader> _documentHeaders = null;
 		private IList<ItemPurchasePrice> _itemPurchasePrices = null;
 		private IList<Fee28150> _fee28150Collection = null;
-		private IList<Fee28150Header> _fee28150HeaderCollection = null;
+		private IList<Fee28150> _fee28150HeaderCollection = null;
 		private IList<ItemBatchSerial> _itemBatchSerialCollection = null;
 
 		// this method implements the BaseOM specifications for the list of references to follow
@@ -844,10 +844,10 @@ namespace Obdalin.CYTELIO.OM
 		/// Fee28150HeaderCollection 
 		/// </summary>
 		[DbIgnore]
-		[MetaInfo(PropertyName = "Fee28150HeaderCollection", IsList = true, PropertyType = "Fee28150Header", ReferenceColumn = "Supplier_Id", ColumnId = "Id")]
-		public virtual IList<Fee28150Header> Fee28150HeaderCollection
+		[MetaInfo(PropertyName = "Fee28150HeaderCollection", IsList = true, PropertyType = "Fee28150", ReferenceColumn = "Supplier_Id", ColumnId = "Id")]
+		public virtual IList<Fee28150> Fee28150HeaderCollection
 		{
-			get { return BindList( ref this._fee28150HeaderCollection, Fee28150Header.Names.Supplier_Id, Id, true); }
+			get { return BindList( ref this._fee28150HeaderCollection, Fee28150.Names.Supplier_Id, Id, true); }
 			set { this.SetList(ref this._fee28150HeaderCollection, value, true); }
 		}
 

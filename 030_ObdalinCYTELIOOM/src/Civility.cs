@@ -4,7 +4,6 @@ using System.ComponentModel;
 
 
 using System.Collections.Generic;
-using System.Web.Script.Serialization;
 
 namespace Obdalin.CYTELIO.OM
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Obdalin.CYTELIO.OM.Expenses;
 using Obdalin.CYTELIO.OM.Logistics;
 
 namespace Obdalin.CYTELIO.OM
@@ -334,35 +333,35 @@ namespace Obdalin.CYTELIO.OM
             }
         }
 
-        private Customers.Customer _forCustomer;
+        private Customer _forCustomer;
 
         [DbIgnore]
-        [MetaInfo(PropertyName = "ForCustomer", ColumnId = "ForCustomer_Id", PropertyType=nameof(Obdalin.CYTELIO.OM.Customers.Customer))]
-        public Customers.Customer ForCustomer
+        [MetaInfo(PropertyName = "ForCustomer", ColumnId = "ForCustomer_Id", PropertyType=nameof(Obdalin.CYTELIO.OM.Customer))]
+        public Customer ForCustomer
         {
             get
             {
-                return Bind<Customers.Customer>(ref _forCustomer, ForCustomer_Id, false, "ForCustomer");
+                return Bind<Customer>(ref _forCustomer, ForCustomer_Id, false, "ForCustomer");
             }
             set
             {
-                Set<Customers.Customer>(ref _forCustomer, value, p => ForCustomer_Id = p, false, "ForCustomer");
+                Set<Customer>(ref _forCustomer, value, p => ForCustomer_Id = p, false, "ForCustomer");
             }
         }
 
-        private Suppliers.Supplier _forSupplier;
+        private Supplier _forSupplier;
 
         [DbIgnore]
-        [MetaInfo(PropertyName = "ForSupplier", ColumnId = "ForSupplier_Id", PropertyType=nameof(Obdalin.CYTELIO.OM.Suppliers.Supplier))]
-        public Suppliers.Supplier ForSupplier
+        [MetaInfo(PropertyName = "ForSupplier", ColumnId = "ForSupplier_Id", PropertyType=nameof(Obdalin.CYTELIO.OM.Supplier))]
+        public Supplier ForSupplier
         {
             get
             {
-                return Bind<Suppliers.Supplier>(ref _forSupplier, ForSupplier_Id, false, "ForSupplier");
+                return Bind<Supplier>(ref _forSupplier, ForSupplier_Id, false, "ForSupplier");
             }
             set
             {
-                Set<Suppliers.Supplier>(ref _forSupplier, value, p => ForSupplier_Id = p, false, "ForSupplier");
+                Set<Supplier>(ref _forSupplier, value, p => ForSupplier_Id = p, false, "ForSupplier");
             }
         }
 
@@ -518,8 +517,8 @@ namespace Obdalin.CYTELIO.OM
             subProperties.Add(
                                 new SubPropertyInfo()
                                 {
-                                    FieldReturn = Customers.BaseCustomer.Names.Code,
-                                    ObjectPropertyType = typeof(Customers.Customer),
+                                    FieldReturn = BaseCustomer.Names.Code,
+                                    ObjectPropertyType = typeof(Customer),
                                     PropertyReferenceFrom = Names.ForCustomer_Id,
                                     PropertyReferenceTo = "Id",
                                     PropertyName = Names.ForCustomer
@@ -527,8 +526,8 @@ namespace Obdalin.CYTELIO.OM
             subProperties.Add(
                                 new SubPropertyInfo()
                                 {
-                                    FieldReturn = Suppliers.BaseSupplier.Names.Code,
-                                    ObjectPropertyType = typeof(Suppliers.Supplier),
+                                    FieldReturn = BaseSupplier.Names.Code,
+                                    ObjectPropertyType = typeof(Supplier),
                                     PropertyReferenceFrom = Names.ForSupplier_Id,
                                     PropertyReferenceTo = "Id",
                                     PropertyName = Names.ForSupplier

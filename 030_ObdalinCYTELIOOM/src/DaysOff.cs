@@ -7,7 +7,7 @@ namespace Obdalin.CYTELIO.OM
     /// Weekly days-off schedule: one flag per weekday, where true marks that weekday as a day off;
     /// all seven flags default to false, giving a week with no days off.
     /// </summary>
-    public class DaysOff : BaseOM,IVersionOM,IAuditLog, ILocReporting
+    public class DaysOff : BaseOM,IHasId,IVersionOM,IAuditLog, ILocReporting
     {
         /// <summary>
         /// Name keys for SetProperty, localization and mandatory-field checks; values must stay

@@ -157,7 +157,7 @@ namespace Obdalin.CYTELIO.OM
         /// <summary>
         /// mandatory fields property to check on before or after insert, update
         /// </summary>
-        [ObdaLinSerializeIgnoreAttribute()]
+        [ObdaLinSerializeIgnore()]
         public override List<MandatoryField> MandatoryField
         {
             get

@@ -14,13 +14,15 @@ namespace Obdalin.CYTELIO.OM
         public string InvolveObject { get; set; }
 
 
-        public MandatoryField(string fieldName, Type FieldType, string involveObject)
+        /// <summary>
+        /// relatedProperty names the navigation property behind the field; a plain field (no
+        /// related object) leaves it empty.
+        /// </summary>
+        public MandatoryField(string fieldName, Type type, string relatedProperty = "")
         {
             FieldName = fieldName;
-            // The parameter shadows the property name, so this. is required here; without it the
-            // parameter would be assigned to itself.
-            this.FieldType = FieldType;
-            InvolveObject = involveObject;
+            FieldType = type;
+            InvolveObject = relatedProperty;
         }
     }
 }

@@ -8,7 +8,11 @@ namespace Obdalin.CYTELIO.OM
         /// For a direct mapping IntermediateType is null and both intermediate columns are empty
         /// strings.
         /// </summary>
-        public MapItem(string propertyName, Type resultType, string resultColumn, Type intermediaType, string inter_ResultColumn, string inter_RootColumn, Cascade cascade, bool isList = false, bool isBackward = false)
+        /// <remarks>
+        /// isReferenceProperty marks a collection of existing objects reached through the link
+        /// table (a list of references); isBothDirection marks a link read from either side.
+        /// </remarks>
+        public MapItem(string propertyName, Type resultType, string resultColumn, Type intermediaType, string inter_ResultColumn, string inter_RootColumn, Cascade cascade = Cascade.None, bool isList = false, bool isBackward = false, bool isReferenceProperty = false, bool isBothDirection = false)
         {
             Name = propertyName;
             ResultType = resultType;
@@ -19,15 +23,20 @@ namespace Obdalin.CYTELIO.OM
             Intermediate_RootColumn = inter_RootColumn;
 
             IsBackward = isBackward;
-            IsList = isList;
-            // Flags are only ever set to true, so a cascade value not matched below leaves all
-            // four false.
+            IsList = isList || isReferenceProperty;
+            IsReferenceProperty = isReferenceProperty;
+            IsBothDirection = isBothDirection;
             ConvertCascadeToBoolean(cascade);
         }
 
-        public MapItem(string propertyName, Type resultType, string resultColumn, Cascade cascade, bool isList = false, bool isBackward = false)
-            : this(propertyName, resultType, resultColumn, null, string.Empty, string.Empty, cascade, isList, isBackward)
+        /// <summary>
+        /// nullable sets AllowNull (whether the key may stay empty); isAggregateList marks a list
+        /// whose foreign key lives on the listed objects, i.e. a list read backward.
+        /// </summary>
+        public MapItem(string propertyName, Type resultType, string resultColumn, Cascade cascade, bool isList = false, bool isBackward = false, bool? nullable = null, bool isAggregateList = false)
+            : this(propertyName, resultType, resultColumn, null, string.Empty, string.Empty, cascade, isList || isAggregateList, isBackward || isAggregateList)
         {
+            AllowNull = nullable;
         }
 
 
@@ -74,6 +83,10 @@ namespace Obdalin.CYTELIO.OM
 
         public bool IsDictionary { get; set; }
 
+        public bool IsReferenceProperty { get; set; }
+
+        public bool IsBothDirection { get; set; }
+
         // used in Save, Delete, Insert
         public bool IsInsert { get; set; }
 
@@ -84,7 +97,7 @@ namespace Obdalin.CYTELIO.OM
         public bool IsDeleteOrphan { get; set; }
 
         /// <summary>
-        /// Null means nullability was left unspecified, since no constructor assigns it.
+        /// Null means nullability was left unspecified (no nullable argument given).
         /// </summary>
         public bool? AllowNull { get; set; }
 
@@ -121,42 +134,15 @@ namespace Obdalin.CYTELIO.OM
         }
 
         /// <summary>
-        /// Each level adds to the previous one: Save inserts, SaveUpdate also updates, All also
-        /// deletes, AllDeleteOrphan also removes orphans. Plain DeleteOrphan does not set IsDelete.
+        /// Each base flag of the cascade sets its own boolean, so a combination such as
+        /// Insert | Delete sets both IsInsert and IsDelete, and None sets nothing.
         /// </summary>
         private void ConvertCascadeToBoolean(Cascade cascade)
         {
-            switch (cascade)
-            {
-                
-                case Cascade.Save:
-                    IsInsert = true;
-                    break;
-                case Cascade.Update:
-                    IsUpdate = true;
-                    break;
-                case Cascade.Delete:
-                    IsDelete = true;
-                    break;
-                case Cascade.DeleteOrphan:
-                    IsDeleteOrphan = true;
-                    break;
-                case Cascade.SaveUpdate:
-                    IsInsert = true;
-                    IsUpdate = true;
-                    break;
-                case Cascade.All:
-                    IsInsert = true;
-                    IsUpdate = true;
-                    IsDelete = true;
-                    break;
-                case Cascade.AllDeleteOrphan:
-                    IsInsert = true;
-                    IsUpdate = true;
-                    IsDelete = true;
-                    IsDeleteOrphan = true;
-                    break;
-            }
+            IsInsert = (cascade & Cascade.Save) == Cascade.Save;
+            IsUpdate = (cascade & Cascade.Update) == Cascade.Update;
+            IsDelete = (cascade & Cascade.Delete) == Cascade.Delete;
+            IsDeleteOrphan = (cascade & Cascade.DeleteOrphan) == Cascade.DeleteOrphan;
         }
     }
 }

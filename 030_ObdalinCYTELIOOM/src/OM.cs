@@ -28,6 +28,8 @@ namespace Obdalin.CYTELIO.OM {
         Enterprise = 3,
         Advanced = 4,
         One = 5,
+        // licences of the maker itself (Licence.IsObdalinLicence), numbered in their own code sequence
+        ObdalinLicence = 6,
     }
     [EnumProperty(Name = "OM.Global.DebitNoteHeader.InoivceBy")]
     [EnumProperty(Name = "OM.Global.Licence.InvoicingBy")]
@@ -239,9 +241,10 @@ namespace Obdalin.CYTELIO.OM {
         /// <summary>
         /// The numbers mix units: 5 to 60 read as minutes, yet OnceADay is 24, OnceAWeek 7,
         /// OnceAMonth 31 and Once 1. So a value is no interval, and sorting by it does not sort by
-        /// frequency: EveryHour at 60 ranks above OnceADay at 24. No member is 0, so a zeroed field
-        /// matches no schedule.
+        /// frequency: EveryHour at 60 ranks above OnceADay at 24. Now (0) is no schedule: the
+        /// process runs at once.
         /// </summary>
+        Now = 0,
         Every5Minutes = 5,
         Every10Minutes = 10,
         Every15Minutes = 15,
@@ -300,6 +303,14 @@ namespace Obdalin.CYTELIO.OM {
         None = 0,
         Insert = 1,
         Update = 2,
+        // states the DAL gives its queries: Default, and Processed (a custom entity's own
+        // loader), are a plain load; Off binds projected results in one span; ReadOnly and
+        // LoadSomeProperties load objects not meant for saving
+        Default = None,
+        Processed = None,
+        Off = 3,
+        ReadOnly = 4,
+        LoadSomeProperties = 5,
     }
     public enum SalaryCategory : short {
         Net = 0,

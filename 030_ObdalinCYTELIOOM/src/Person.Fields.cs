@@ -2,7 +2,6 @@ using System;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Web;
-using Obdalin.CYTELIO.OM.Common;
 
 namespace Obdalin.CYTELIO.OM
 {

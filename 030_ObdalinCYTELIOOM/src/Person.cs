@@ -3,7 +3,6 @@ using System.Web;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using Obdalin.CYTELIO.OM.Common;
 
 namespace Obdalin.CYTELIO.OM
 {

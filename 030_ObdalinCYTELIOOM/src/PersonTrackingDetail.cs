@@ -5,8 +5,6 @@ namespace Obdalin.CYTELIO.OM
     using System.Linq;
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
-    using System.Web.Script.Serialization;
-    using Obdalin.CYTELIO.Common;
     #pragma warning disable CS0618 // Type or member is obsolete
 
     

@@ -81,7 +81,7 @@ namespace Obdalin.CYTELIO.OM
         /// back as the enum, so the stored value must match a PhoneNumberType member.
         /// </summary>
         [DbIgnore]
-        public virtual PhoneNumberType Type { get { return this.ElectronicType.ToString().ToEnum<PhoneNumberType>(); } set { this.ElectronicType = (short)value; } }
+        public virtual PhoneNumberType Type { get { return OMUtility.ToEnum<PhoneNumberType>(this.ElectronicType.ToString()); } set { this.ElectronicType = (short)value; } }
 
         /// <summary>
         /// Returns a copy of the entity

@@ -1,6 +1,5 @@
 namespace Obdalin.CYTELIO.OM
 {
-	using Obdalin.Framework;
 
 	public partial class ResultsetItem
 	{

@@ -550,10 +550,10 @@ namespace Obdalin.CYTELIO.OM{
        return new List<MandatoryField>{new MandatoryField ("Category", typeof(System.Int16), ""), new MandatoryField ("Fee28150Header_Id", typeof(System.Guid), "Fee28150Header"), };
 } }
 
-    private Fee28150Header _fee28150Header;
+    private Fee28150 _fee28150Header;
     [DbIgnore]
-    [MetaInfo(PropertyName="Fee28150Header", ColumnId="Fee28150Header_Id", PropertyType="Fee28150Header")]
-    public Fee28150Header Fee28150Header{
+    [MetaInfo(PropertyName="Fee28150Header", ColumnId="Fee28150Header_Id", PropertyType="Fee28150")]
+    public Fee28150 Fee28150Header{
       get{
         // Resolved from Fee28150Header_Id through Bind. The object is DbIgnore, so only the id is
         // stored.

@@ -250,7 +250,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 
         System.DateTime? _lastDepreciationDate;
 
-        Accounting.AssetDepreciationFrequency _depreciationFrequency;
+        AssetDepreciationFrequency _depreciationFrequency;
 
         int? _prorataDays;
 

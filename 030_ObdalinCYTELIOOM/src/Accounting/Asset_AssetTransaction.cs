@@ -1,9 +1,6 @@
 using System; 
 using System.Collections.Generic; 
 using Obdalin;
-using Obdalin.SDK.Client;
-using Obdalin.Framework.Server.DataAccess;
-using Obdalin.Core.API;
 
 namespace Obdalin.CYTELIO.OM.Accounting
 {

@@ -77,15 +77,15 @@ namespace Obdalin.CYTELIO.OM.Accounting
         #endregion
         #region Foreign Key Objects
         // Private variables for foreign key objects
-        private Obdalin.CYTELIO.OM.BookPeriod _bookPeriod;
-        private Obdalin.CYTELIO.OM.BookYear _bookyear;
+        private Obdalin.CYTELIO.OM.Accounting.BookPeriod _bookPeriod;
+        private Obdalin.CYTELIO.OM.Accounting.BookYear _bookyear;
        
 
         /// <summary>
         /// The BookPeriod object
         /// </summary>
         [DbIgnore]
-        public Obdalin.CYTELIO.OM.BookPeriod BookPeriod
+        public Obdalin.CYTELIO.OM.Accounting.BookPeriod BookPeriod
         {
             // Names has no entry for this relation, so the name is passed as a literal. It matches
             // the property name, as the Names entries do in the other classes.
@@ -97,7 +97,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         /// The Bookyear object
         /// </summary>
         [DbIgnore]
-        public Obdalin.CYTELIO.OM.BookYear BookYear
+        public Obdalin.CYTELIO.OM.Accounting.BookYear BookYear
         {
             // The backing field is _bookyear. It is resolved from BookYear_Id the same way
             // BookPeriod is resolved from BookPeriod_Id.

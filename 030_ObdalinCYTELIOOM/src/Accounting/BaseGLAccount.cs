@@ -8,7 +8,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 	/// <summary>
 	/// Object that represents the 'GLAccount' table
 	/// </summary>
-	public abstract class BaseGLAccount : BaseOM, IHasCode, IHasId, IVersionOM, IHidden, IMemo, IAuditLog, IHasFolderId, IHasLock, ILocalized, System.ComponentModel.IComponent, ILocReporting, ILocalizable
+	public abstract class BaseGLAccount : BaseOM, IHasCode, IHasId, IVersionOM, IHidden, IMemo, IAuditLog, IHasFolderId, IHasLock, ILocalized, IComponent, ILocReporting, ILocalizable
 	{
 	
 		#region Public properties and constructor
@@ -711,7 +711,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
             { 
                 // Rows are selected where GLTrans.GLAccount_Id equals this account's Id. The
                 // result is cached in _gLTransactions after the first bind.
-                return BindList<GLTrans>(ref _gLTransactions, GLTrans.Names.GLAccount_Id, Id, true, Names.GLTransactions); 
+                return BindList<GLTrans>(ref _gLTransactions, GLTrans.Names.GLAccount_Id, Id, true, (string)null, Names.GLTransactions); 
             }
 			set 
             { 
@@ -731,7 +731,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<BankAccount>(ref _bankAccounts, BankAccount.Names.GLAccount_Id, Id, true, Names.BankAccounts); 
+                return BindList<BankAccount>(ref _bankAccounts, BankAccount.Names.GLAccount_Id, Id, true, (string)null, Names.BankAccounts); 
             }
 			set 
             { 
@@ -749,7 +749,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<CodaKey>(ref _codaKeys, CodaKey.Names.GLAccount_Id, Id, true, Names.CodaKeys); 
+                return BindList<CodaKey>(ref _codaKeys, CodaKey.Names.GLAccount_Id, Id, true, (string)null, Names.CodaKeys); 
             }
 			set 
             { 
@@ -767,7 +767,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<CodaOperation>(ref _codaOperations, CodaOperation.Names.GLAccount_Id, Id, true, Names.CodaOperations); 
+                return BindList<CodaOperation>(ref _codaOperations, CodaOperation.Names.GLAccount_Id, Id, true, (string)null, Names.CodaOperations); 
             }
 			set 
             { 
@@ -788,7 +788,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
                 // GrossToPayCodaCards and CommissionCodaCards both hold CodaCard rows. They differ
                 // only in the foreign key: this one uses GLAccount_Id, the commission list uses
                 // GLAccount2_Id.
-                return BindList<CodaCard>(ref _grossToPayCodaCards, CodaCard.Names.GLAccount_Id, Id, true, Names.GrossToPayCodaCards); 
+                return BindList<CodaCard>(ref _grossToPayCodaCards, CodaCard.Names.GLAccount_Id, Id, true, (string)null, Names.GrossToPayCodaCards); 
             }
 			set 
             { 
@@ -807,7 +807,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 			get 
             { 
                 // This matches on CodaCard.GLAccount2_Id, not GLAccount_Id.
-                return BindList<CodaCard>(ref _commissionCodaCards, CodaCard.Names.GLAccount2_Id, Id, true, Names.CommissionCodaCards); 
+                return BindList<CodaCard>(ref _commissionCodaCards, CodaCard.Names.GLAccount2_Id, Id, true, (string)null, Names.CommissionCodaCards); 
             }
 			set 
             { 
@@ -827,7 +827,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
             { 
                 // The balance tables link back through Parent_Id rather than a GLAccount_Id
                 // column.
-                return BindList<GLAccountBalance>(ref _balances, GLAccountBalance.Names.Parent_Id, Id, true, Names.Balances); 
+                return BindList<GLAccountBalance>(ref _balances, GLAccountBalance.Names.Parent_Id, Id, true, (string)null, Names.Balances); 
             }
 			set 
             { 
@@ -845,7 +845,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccountBalanceCurrency>(ref _balancesCurrency, GLAccountBalanceCurrency.Names.Parent_Id, Id, true, Names.BalancesCurrency); 
+                return BindList<GLAccountBalanceCurrency>(ref _balancesCurrency, GLAccountBalanceCurrency.Names.Parent_Id, Id, true, (string)null, Names.BalancesCurrency); 
             }
 			set 
             { 
@@ -863,7 +863,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccountBalance_Tot>(ref _totalBalances, GLAccountBalance_Tot.Names.Parent_Id, Id, true, Names.TotalBalances); 
+                return BindList<GLAccountBalance_Tot>(ref _totalBalances, GLAccountBalance_Tot.Names.Parent_Id, Id, true, (string)null, Names.TotalBalances); 
             }
 			set 
             { 
@@ -881,7 +881,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccountBalance_TotCurrency>(ref _totalBalancesCurrency, GLAccountBalance_TotCurrency.Names.Parent_Id, Id, true, Names.TotalBalancesCurrency); 
+                return BindList<GLAccountBalance_TotCurrency>(ref _totalBalancesCurrency, GLAccountBalance_TotCurrency.Names.Parent_Id, Id, true, (string)null, Names.TotalBalancesCurrency); 
             }
 			set 
             { 
@@ -899,7 +899,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccountALDimension>(ref _gLAccountALDimensions, GLAccountALDimension.Names.GLAccount_Id, Id, true, Names.GLAccountALDimensions); 
+                return BindList<GLAccountALDimension>(ref _gLAccountALDimensions, GLAccountALDimension.Names.GLAccount_Id, Id, true, (string)null, Names.GLAccountALDimensions); 
             }
 			set 
             { 
@@ -917,7 +917,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccount_DisallowedExpense>(ref _gLAccountDisallowedExpenses, GLAccount_DisallowedExpense.Names.GLAccount_Id, Id, true, Names.GLAccountDisallowedExpenses); 
+                return BindList<GLAccount_DisallowedExpense>(ref _gLAccountDisallowedExpenses, GLAccount_DisallowedExpense.Names.GLAccount_Id, Id, true, (string)null, Names.GLAccountDisallowedExpenses); 
             }
 			set 
             { 
@@ -935,7 +935,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccount_Name>(ref _namesCurrent, GLAccount_Name.Names.GLAccount_Id, Id, true, Names.NamesCurrent); 
+                return BindList<GLAccount_Name>(ref _namesCurrent, GLAccount_Name.Names.GLAccount_Id, Id, true, (string)null, Names.NamesCurrent); 
             }
 			set 
             { 

@@ -7,7 +7,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 	/// <summary>
 	/// Class Representing a DisallowedExpenseRate in ObdaLin.
 	/// </summary>
-	public class DisallowedExpenseRate : BaseOM, Obdalin.IHasId, Obdalin.IVersionOM, Obdalin.IAuditLog, Obdalin.IHasFolderId
+	public class DisallowedExpenseRate : BaseOM, IHasId, IVersionOM, IAuditLog, IHasFolderId
 	{
 		#region .NET Privates
 		private int _version;

@@ -7,7 +7,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 	/// <summary>
 	/// Class Representing a GLAccount in ObdaLin.
 	/// </summary>
-	public class GLAccount : BaseGLAccount, Obdalin.IHasEvent
+	public class GLAccount : BaseGLAccount, IHasEvent
 	{
 		#region CLS ManyToMany Relations Maps
 

@@ -7,7 +7,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 	/// <summary>
 	/// Class Representing a GLAccount_BookYear in ObdaLin.
 	/// </summary>
-	public class GLAccount_BookYear : BaseOM, Obdalin.IHasId
+	public class GLAccount_BookYear : BaseOM, IHasId
 	{
 		#region .NET Privates
 		/// <summary>

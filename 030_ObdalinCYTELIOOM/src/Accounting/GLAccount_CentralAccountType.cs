@@ -7,7 +7,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 	/// <summary>
 	/// Class Representing a GLAccount_CentralAccountType in ObdaLin.
 	/// </summary>
-	public class GLAccount_CentralAccountType : BaseOM, Obdalin.IHasId, Obdalin.IVersionOM
+	public class GLAccount_CentralAccountType : BaseOM, IHasId, IVersionOM
 	{
 		#region .NET Privates
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 	/// <summary>
 	/// Class Representing a GLAccount_DisallowedExpense in ObdaLin.
 	/// </summary>
-	public class GLAccount_DisallowedExpense : BaseOM, Obdalin.IHasId, Obdalin.IVersionOM, Obdalin.IAuditLog, Obdalin.IHasFolderId
+	public class GLAccount_DisallowedExpense : BaseOM, IHasId, IVersionOM, IAuditLog, IHasFolderId
 	{
 		#region .NET Privates
 		/// <summary>

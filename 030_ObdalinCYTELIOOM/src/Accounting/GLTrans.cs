@@ -3,10 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.Sales;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.Common;
-using Obdalin.CYTELIO.OM.Contracts;
 using Obdalin.CYTELIO.OM.Logistics;
 
 namespace Obdalin.CYTELIO.OM.Accounting

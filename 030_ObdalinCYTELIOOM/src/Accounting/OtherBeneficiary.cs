@@ -117,7 +117,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		internal override System.Collections.Generic.IList<MapItem> GetMappings()
 		{
 			var list = new List<MapItem>();
-			list.Add(new MapItem("Third", typeof(Obdalin.CYTELIO.OM.Third), OtherBeneficiary.Names.Third_Id, Obdalin.CYTELIO.OM.Base.Cascade.Req));
+			list.Add(new MapItem("Third", typeof(Obdalin.CYTELIO.OM.Third), OtherBeneficiary.Names.Third_Id, Cascade.Req));
 			return list;
 		}
     

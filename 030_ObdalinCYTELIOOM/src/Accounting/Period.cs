@@ -52,7 +52,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
             {
                 // Many-to-many through GLAccount_BookYear: the link table is matched on
                 // BookYear_Id against this period's Id.
-                return BindList<GLAccount>(ref _glAccounts, typeof(Obdalin.CYTELIO.OM.GLAccount_BookYear),
+                return BindList<GLAccount>(ref _glAccounts, typeof(GLAccount_BookYear),
                                            GLAccount_BookYear.Names.GLAccount_Id,
                                            GLAccount_BookYear.Names.BookYear_Id, Id, true);
             }

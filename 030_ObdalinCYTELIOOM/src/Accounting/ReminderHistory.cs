@@ -347,7 +347,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
             listSubProperties.Add(spi);
             spi = new SubPropertyInfo();
             spi.FieldReturn = BaseCustomer.Names.Code;
-            spi.ObjectPropertyType = typeof(Obdalin.CYTELIO.OM.Accounting.Customer);
+            spi.ObjectPropertyType = typeof(Obdalin.CYTELIO.OM.Customer);
             spi.PropertyReferenceFrom = ReminderHistory.Names.Customer_Id;
             spi.PropertyReferenceTo = "Id";
             spi.PropertyName = "Customer";

@@ -194,7 +194,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         /// clients of this class may use this info to warn the
         /// user when mandatory fields do not have values...
         /// </summary>
-        [DB.ObdaLinSerializeIgnore]
+        [ObdaLinSerializeIgnore]
         public override List<MandatoryField> MandatoryField
         {
             get
@@ -225,15 +225,15 @@ namespace Obdalin.CYTELIO.OM.Accounting
         /// DbIgnore keeps the navigation object out of storage; only Customer_Id is persisted, and
         /// ColumnId in MetaInfo must name that id column.
         /// </summary>
-        [DB.DbIgnore]
+        [DbIgnore]
         [MetaInfo(PropertyName = "Customer", PropertyType = "Customer", ColumnId = "Customer_Id")]
         public Customer Customer { get { return Bind(ref _customer, Customer_Id, false, Names.Customer); } set { Set(ref _customer, value, p => Customer_Id = p, false, Names.Customer); } }
         private Contact _contact;
-        [DB.DbIgnore]
+        [DbIgnore]
         [MetaInfo(PropertyName = "Contact", PropertyType = "Contact", ColumnId = "Contact_Id")]
         public Contact Contact { get { return Bind(ref _contact, Contact_Id, false, Names.Contact); } set { Set(ref _contact, value, p => Contact_Id = p, false, Names.Contact); } }
         private Contact _accountingContact;
-        [DB.DbIgnore]
+        [DbIgnore]
         [MetaInfo(PropertyName = "AccountingContact", PropertyType = "Contact", ColumnId = "AccountingContact_Id")]
         public Contact AccountingContact { get { return Bind(ref _accountingContact, AccountingContact_Id, false, Names.AccountingContact); } set { Set(ref _accountingContact, value, p => AccountingContact_Id = p, false, Names.AccountingContact); } }
         /// <summary>

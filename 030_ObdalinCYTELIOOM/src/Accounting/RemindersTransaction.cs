@@ -131,7 +131,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         /// clients of this class may use this info to warn the
         /// user when mandatory fields do not have values...
         /// </summary>
-        [DB.ObdaLinSerializeIgnore]
+        [ObdaLinSerializeIgnore]
         public override List<MandatoryField> MandatoryField
         {
             get
@@ -154,7 +154,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         /// <summary>
         /// Not persisted; only GLTrans_Id is stored, and MetaInfo's ColumnId must name that column.
         /// </summary>
-        [DB.DbIgnore]
+        [DbIgnore]
         [MetaInfo(PropertyName = "GLTrans", PropertyType = "GLTrans", ColumnId = "GLTrans_Id")]
         public GLTrans GLTrans { get { return Bind(ref _gLTrans, GLTrans_Id, false, Names.GLTrans); } set { Set(ref _gLTrans, value, p => GLTrans_Id = p, false, Names.GLTrans); } }
         /// <summary>

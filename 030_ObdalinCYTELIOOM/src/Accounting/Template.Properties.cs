@@ -9,7 +9,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 	/// <summary>
 	/// Template is a business object stored in the Template table
 	/// </summary>
-	public abstract class Template : BaseOM, IHasCode, IVersionOM, IHidden, IMemo, IAuditLog, IHasFolderId, ILocalized, ILocThird
+	public abstract class Template : BaseOM, IHasCode, IHasId, IVersionOM, IHidden, IMemo, IAuditLog, IHasFolderId, ILocalized, ILocThird
 	{
 		/// <summary>
 		/// Backing fields start at their type defaults, so an unsaved Template has empty Guids for

@@ -11,7 +11,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
     /// <summary>
     /// ThirdAccountGroup is a business object stored in the ThirdAccountGroup table
     /// </summary>
-    public class ThirdAccountGroup : BaseOM, IHasCode, IVersionOM, IAuditLog, IHasFolderId, ILocalized, ILocThird
+    public class ThirdAccountGroup : BaseOM, IHasCode, IHasId, IVersionOM, IAuditLog, IHasFolderId, ILocalized, ILocThird
     {
         /// <summary>
         /// Fields start at type defaults; _inputType starts at the default InputOperationType

@@ -39,7 +39,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         private DateTime _validFrom;
         private DateTime _validTo;
         private Nullable< Int16 > _taxType;
-        private Obdalin.CYTELIO.OM.Accounting.DeductionType _deductionType;
+        private Obdalin.CYTELIO.OM.DeductionType _deductionType;
         private Boolean _isInTurnOver;
         private Nullable< Int16 > _intracomStatus;
         private Boolean _isIntrastat;
@@ -50,9 +50,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
         private String _gLAccountValidPrefix;
         private String _description;
         private String _treeLibDesc;
-        private Obdalin.CYTELIO.OM.Accounting.BaseComputation _baseCompute;
-        private Obdalin.CYTELIO.OM.Accounting.TaxComputation _taxCompute;
-        private Obdalin.CYTELIO.OM.Accounting.InputOperationType _inputType;
+        private Obdalin.CYTELIO.OM.BaseComputation _baseCompute;
+        private Obdalin.CYTELIO.OM.TaxComputation _taxCompute;
+        private Obdalin.CYTELIO.OM.InputOperationType _inputType;
         private Int16 _community;
         private Boolean _isHidden;
         private Boolean _isLocked;
@@ -75,7 +75,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         private Obdalin.CYTELIO.OM.Accounting.CentralAccountType _centralAccountType2;
         private Obdalin.CYTELIO.OM.Accounting.CentralAccountType _centralAccountType3;
         private Obdalin.CYTELIO.OM.Accounting.CentralAccountType _centralAccountType4;
-        private Obdalin.CYTELIO.OM.Accounting.Folder _folder;
+        private Obdalin.CYTELIO.OM.Folder _folder;
         /// <summary>
         /// Lazily loaded from GLTrans rows that point back at this Vat. It stays null until first
         /// read.
@@ -744,7 +744,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         /// Enum-typed, so a new object starts at the enum's zero value unless one is assigned. The
         /// same holds for BaseCompute, TaxCompute and InputType.
         /// </summary>
-        public virtual Obdalin.CYTELIO.OM.Accounting.DeductionType DeductionType
+        public virtual Obdalin.CYTELIO.OM.DeductionType DeductionType
           {
             get
               {
@@ -902,7 +902,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
           }
         
        
-        public virtual Obdalin.CYTELIO.OM.Accounting.BaseComputation BaseCompute
+        public virtual Obdalin.CYTELIO.OM.BaseComputation BaseCompute
           {
             get
               {
@@ -916,7 +916,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
           }
         
        
-        public virtual Obdalin.CYTELIO.OM.Accounting.TaxComputation TaxCompute
+        public virtual Obdalin.CYTELIO.OM.TaxComputation TaxCompute
           {
             get
               {
@@ -930,7 +930,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
           }
         
        
-        public virtual Obdalin.CYTELIO.OM.Accounting.InputOperationType InputType
+        public virtual Obdalin.CYTELIO.OM.InputOperationType InputType
           {
             get
               {
@@ -1306,7 +1306,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         
         [DbIgnore()]
         [MetaInfo(PropertyName="Folder", ColumnId="Folder_Id", PropertyType="Folder")]
-        public Obdalin.CYTELIO.OM.Accounting.Folder Folder
+        public Obdalin.CYTELIO.OM.Folder Folder
           {
             get
               {

@@ -1,7 +1,5 @@
-using Obdalin.CYTELIO.OM.Structure;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using DataAnnotationsExtensions;
 
 #pragma warning disable 1591
 

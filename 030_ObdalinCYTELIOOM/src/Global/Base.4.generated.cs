@@ -46,7 +46,7 @@ namespace Obdalin.CYTELIO.OM.Global
 		/// The children.
 		/// </value>
 		[DbIgnore()]
-		[MetaInfo("Children", IsList = true, PropertyType= "BaseEntry", ReferenceColumn= "Parent_Id", ColumnId= "Id")]
+		[MetaInfo(PropertyName = "Children", IsList = true, PropertyType= "BaseEntry", ReferenceColumn= "Parent_Id", ColumnId= "Id")]
 		public virtual IList< BaseEntry> Children
 		{
 			get

@@ -111,13 +111,13 @@ namespace Obdalin.CYTELIO.OM.Global
             {
                 // Bind uses Folder_Id, which itself reads from _folder once bound, so the two stay
                 // consistent after the first load.
-                return Bind(ref _folder, Folder_Id, propertyName: Names.Folder);
+                return Bind(ref _folder, Folder_Id, ColumnId: Names.Folder);
             }
             set
             {
                 // The callback writes the new folder's id back into Folder_Id so the key column
                 // follows the assigned object.
-                Set(ref _folder, value, p => Folder_Id = p, propertyName: Names.Folder);
+                Set(ref _folder, value, p => Folder_Id = p, ColumnId: Names.Folder);
             }
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Obdalin.CYTELIO.OM.Validation;
 
 namespace Obdalin.CYTELIO.OM.Global
 {

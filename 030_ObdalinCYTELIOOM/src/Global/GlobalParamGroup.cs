@@ -8,6 +8,10 @@ namespace Obdalin.CYTELIO.OM.Global
     /// </summary>
     public class GlobalParamGroup : BaseOM, IHasCode, IHasId, IVersionOM, IAuditLog, IObdalinGlobal
     {
+        /// <summary>
+        /// Alias under which queries join the group to its parameters.
+        /// </summary>
+        public const string NAME = nameof(GlobalParamGroup);
 
         #region Names
         public class Names

@@ -41,7 +41,7 @@ namespace Obdalin.CYTELIO.OM.Global
         internal override IList<MapItem> GetMappings()
         {
             List<MapItem> mapItemList = new List<MapItem>();
-            mapItemList.Add(new MapItem(Names.ComponentRestrictions, typeof(Component), Group_Component_Restrictions.Names.Group_Id, Cascade.Children, true, true));
+            mapItemList.Add(new MapItem(Names.ComponentRestrictions, typeof(Component), Component.Names.Id, typeof(Group_Component_Restrictions), Group_Component_Restrictions.Names.Component_Id, Group_Component_Restrictions.Names.Group_Id, Cascade.Children, true, true));
             return mapItemList;
         }
         #endregion

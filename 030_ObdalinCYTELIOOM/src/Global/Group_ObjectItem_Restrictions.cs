@@ -194,7 +194,7 @@ namespace Obdalin.CYTELIO.OM.Global
         /// A new list is built on every read, so callers may change it without affecting the
         /// entity. Only Group_Id is required, so Folder_Id may stay Guid.Empty.
         /// </summary>
-        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnoreAttribute()]
+        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnore()]
         public override System.Collections.Generic.List<Obdalin.CYTELIO.OM.MandatoryField> MandatoryField
         {
             get
@@ -228,7 +228,7 @@ namespace Obdalin.CYTELIO.OM.Global
         /// This property is neither serialized nor stored. Only Folder_Id travels, so a receiver
         /// must bind the folder again from the id.
         /// </summary>
-        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnoreAttribute()]
+        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnore()]
         [Obdalin.CYTELIO.OM.DbIgnore()]
         [MetaInfo(PropertyName="Folder", ColumnId="Folder_Id", PropertyType="Folder")]
         public Obdalin.CYTELIO.OM.Global.Folder Folder

@@ -106,7 +106,7 @@ namespace Obdalin.CYTELIO.OM.Global
         /// Both ids are mandatory, and each names the related property it belongs to. A new list is
         /// returned on every read.
         /// </summary>
-        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnoreAttribute()]
+        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnore()]
         public override System.Collections.Generic.List<Obdalin.CYTELIO.OM.MandatoryField> MandatoryField
         {
             get

@@ -116,7 +116,7 @@ namespace Obdalin.CYTELIO.OM.Global
             }
         }
         
-        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnoreAttribute()]
+        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnore()]
         public override System.Collections.Generic.List<Obdalin.CYTELIO.OM.MandatoryField> MandatoryField
         {
             get

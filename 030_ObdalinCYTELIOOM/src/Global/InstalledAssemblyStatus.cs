@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Obdalin.CYTELIO.Context.Common.Attributes;
-using Obdalin.CYTELIO.Common;
-using Obdalin.CYTELIO.OM.Resources;
 
 namespace Obdalin.CYTELIO.OM.Global
 {
@@ -181,7 +178,7 @@ namespace Obdalin.CYTELIO.OM.Global
 		/// </summary>
 		/// <value>The installed assembly.</value>
 		[DbIgnore()]
-		[Obdalin.CYTELIO.Context.Common.Attributes.MetaInfo(PropertyName = "InstalledAssembly", ColumnId = "InstalledAssembly_Id", PropertyType = "InstalledAssembly")]
+		[MetaInfo(PropertyName = "InstalledAssembly", ColumnId = "InstalledAssembly_Id", PropertyType = "InstalledAssembly")]
 		public InstalledAssembly InstalledAssembly
 		{
 			get

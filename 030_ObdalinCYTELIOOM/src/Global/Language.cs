@@ -23,7 +23,7 @@ namespace Obdalin.CYTELIO.OM.Global
         /// TS is mandatory but is skipped when serializing, so a deserialized instance arrives
         /// without it.
         /// </summary>
-        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnoreAttribute()]
+        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnore()]
         public virtual byte[] TS
         {
             get
@@ -84,7 +84,7 @@ namespace Obdalin.CYTELIO.OM.Global
             }
         }
         
-        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnoreAttribute()]
+        [Obdalin.CYTELIO.OM.ObdaLinSerializeIgnore()]
         public override System.Collections.Generic.List<Obdalin.CYTELIO.OM.MandatoryField> MandatoryField
         {
             get

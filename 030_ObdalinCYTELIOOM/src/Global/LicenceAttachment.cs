@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Web;
 using System.Xml.Serialization;
-using Obdalin.CYTELIO.OM.Event;
 using Obdalin.CYTELIO.OM;
 
 using Obdalin.CYTELIO.OM.Global;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using System.Web.Script.Serialization;
-using Obdalin.CYTELIO.OM.Bases;
 using Obdalin.CYTELIO.OM.Global;
 
 namespace Obdalin.CYTELIO.OM.Global {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Web;
 using System.Xml.Serialization;
-using Obdalin.CYTELIO.OM.Event;
 using Obdalin.CYTELIO.OM;
 
 using Obdalin.CYTELIO.OM.Global;

@@ -129,7 +129,7 @@ namespace Obdalin.CYTELIO.OM.Global
 
         public override IDictionary<string, string> GetSubCodes()
         {
-             var eent= new List<Obdalin.SubPropertyInfo>();
+             var eent= new List<SubPropertyInfo>();
              SubPropertyInfo newitem;
   
              newitem = new SubPropertyInfo();

@@ -2,7 +2,6 @@ namespace Obdalin.CYTELIO.OM.Logistics
 {
     using System;
     using System.Collections.Generic;
-    using System.Web.Script.Serialization;
     using System.Xml.Serialization;
     using Obdalin.CYTELIO.OM;
 

@@ -2,7 +2,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
 {
 	public partial class DeliveryThird :
 		BaseOM,
-		IHasCode
+		IHasCode,
+		IHasId
 	{
 		public partial class Names
 		{

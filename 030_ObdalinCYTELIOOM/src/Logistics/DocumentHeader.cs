@@ -1368,7 +1368,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
         new SubPropertyInfo { FieldReturn = BaseCustomer.Names.Code, ObjectPropertyType = typeof(Customer), PropertyReferenceFrom = Names.Customer_Id, PropertyReferenceTo = "Id", PropertyName = "Customer" },
 
         
-        new SubPropertyInfo { FieldReturn = OM.Logistics.Third.Names.Code, ObjectPropertyType = typeof(Third), PropertyReferenceFrom = Names.RelatedThird_Id, PropertyReferenceTo = "Id", PropertyName = "RelatedThird" },
+        new SubPropertyInfo { FieldReturn = Third.Names.Code, ObjectPropertyType = typeof(Third), PropertyReferenceFrom = Names.RelatedThird_Id, PropertyReferenceTo = "Id", PropertyName = "RelatedThird" },
 
         new SubPropertyInfo { FieldReturn = OM.Currency.Names.Code, ObjectPropertyType = typeof(OM.Currency), PropertyReferenceFrom = Names.Currency_Id, PropertyReferenceTo = "Id", PropertyName = "Currency" },
 

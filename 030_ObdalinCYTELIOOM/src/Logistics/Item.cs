@@ -1,7 +1,5 @@
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.Attributes;
 using Obdalin.CYTELIO.OM.Logistics;
-using Obdalin.CYTELIO.OM.Public;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Obdalin.CYTELIO.OM.Crm;
 namespace Obdalin.CYTELIO.OM.Logistics
 {
     /// <summary>

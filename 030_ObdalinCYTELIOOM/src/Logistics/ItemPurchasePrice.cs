@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Obdalin.CYTELIO.OM.Crm;
 namespace Obdalin.CYTELIO.OM.Logistics
 {
     /// <summary>

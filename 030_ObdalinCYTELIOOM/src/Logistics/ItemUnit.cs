@@ -164,7 +164,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		/// Not stored. It is computed on each read from Name through the localisation lookup.
 		/// </summary>
 		[DbIgnore]
-		public string NameLocalized { get { return Logistics.ItemUnit.GetLocalizedValue(Names.Name,Name); } }
+		public string NameLocalized { get { return GetLocalizedValue(Names.Name,Name); } }
 
 		[ObdaLinSerializeIgnore]
 		[DbIgnore]

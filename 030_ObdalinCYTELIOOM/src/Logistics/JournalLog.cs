@@ -13,7 +13,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 	/// <summary>
 	/// : Journal log description
 	/// </summary>
-	public  class JournalLog: BeeMayorOM.OM.BaseOM , Obdalin.OM.Contracts.IHasCode , Obdalin.OM.Contracts.IHasId , Obdalin.OM.Contracts.IVersionOM , Obdalin.OM.Contracts.IAuditLog , Obdalin.OM.Contracts.IHasFolderId , Obdalin.OM.Contracts.IHasLock , Obdalin.OM.Contracts.ILocalized , Obdalin.OM.Contracts.ILocThird , Obdalin.OM.Contracts.ILocalizable
+	public  class JournalLog: BaseOM , IHasCode , IHasId , IVersionOM , IAuditLog , IHasFolderId , IHasLock , ILocalized , ILocThird , ILocalizable
 	{
 		//:Begin: Variables
 	private int _version;

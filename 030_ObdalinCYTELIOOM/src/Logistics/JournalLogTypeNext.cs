@@ -22,7 +22,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		private Guid _parentType_Id;
 		private Guid _nextType_Id;
 		private int _order;
-		private Obdalin.CYTELIO.OM.Logistics.TransformationType _transformation;
+		private Obdalin.CYTELIO.OM.TransformationType _transformation;
 		private Obdalin.CYTELIO.OM.Folder _folder;
 		private Obdalin.CYTELIO.OM.Logistics.JournalLogType _parentType;
 		private Obdalin.CYTELIO.OM.Logistics.JournalLogType _nextType;
@@ -142,7 +142,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 		}
 
-		public virtual Obdalin.CYTELIO.OM.Logistics.TransformationType Transformation
+		public virtual Obdalin.CYTELIO.OM.TransformationType Transformation
 		{
 			get
 			{

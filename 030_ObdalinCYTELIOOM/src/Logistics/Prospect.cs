@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Obdalin.CYTELIO.OM.Logistics;
-using Obdalin.CYTELIO.OM.Attributes;
 namespace Obdalin.CYTELIO.OM.Logistics
 {
     /// <summary>

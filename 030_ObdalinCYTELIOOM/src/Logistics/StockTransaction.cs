@@ -8,7 +8,6 @@ using NHibernate.SqlCommand;
 using System.Reflection.Emit;
 #endif
 
-using Obdalin.CommonAttributesLibrary;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Linq;
