@@ -1,4 +1,4 @@
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;

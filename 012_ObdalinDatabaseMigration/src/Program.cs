@@ -28,7 +28,10 @@ static class Program
         ads.CacheOpenCursors(0);
         // Connects on the root of the machine's windir drive, e.g. "C:\"; any nonzero return maps
         // to -1, otherwise pnError is returned.
-        if (ads.Connect26(new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, 1, ref pnError) != 0)
+        string windir = Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine);
+        // No machine-level windir outside Windows (Mono): the root of the program's own drive stands in.
+        if (string.IsNullOrEmpty(windir)) windir = AppDomain.CurrentDomain.BaseDirectory;
+        if (ads.Connect26(new DirectoryInfo(windir).Root.Name, 1, ref pnError) != 0)
             return -1;
         else return pnError;
     }

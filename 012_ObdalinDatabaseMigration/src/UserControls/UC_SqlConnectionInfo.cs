@@ -8,12 +8,11 @@ using System.Text;
 using System.Resources;
 using System.Windows.Forms;
 
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 
 using Obdalin.Database.Class;
 using Obdalin.Database.Migration.Classes;
 using System.Drawing.Drawing2D;
-using System.Runtime.Intrinsics.Arm;
 using Obdalin.Database.Migration.Forms;
 
 namespace Obdalin.Database.Migration.UserControls

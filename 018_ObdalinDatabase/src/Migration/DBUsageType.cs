@@ -82,6 +82,7 @@ namespace Obdalin.Database.Migration
                     case UsersAndRolesTools.TypeOfUser.Licence:
                         newconnectionstring = (new SqlConnectionStringBuilder(csb.ConnectionString) { TrustServerCertificate = true, UserID = "ZALRINEX_GENERIC", InitialCatalog = "master", Password = UsersAndRolesTools.GetGeneratePassword(csb.ConnectionString) }).ConnectionString;
                         break;
+                    case UsersAndRolesTools.TypeOfUser.AdminTCPPwd:
                     case UsersAndRolesTools.TypeOfUser.Other:
                         csb.InitialCatalog = "master";
                         conn = new SqlConnection(csb.ConnectionString);

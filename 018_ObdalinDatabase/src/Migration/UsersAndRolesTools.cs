@@ -21,7 +21,9 @@ namespace Obdalin.Database.Migration
             Generic,
             Licence,
             Other,
-            None
+            None,
+            AdminTCPPwd,
+            Unknown
         }
 
         public static TypeOfUser CheckUserUsed(SqlConnectionStringBuilder cs)

@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Obdalin.Database.Migration;
+using Obdalin.Database.Migration.Classes;
+using Obdalin.Database.Migration.UserControls;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Obdalin.Database.Migration.Tests
+{
+    /// <summary>Windows Forms needs an X display under Mono: these tests run under xvfb-run and are skipped without DISPLAY.</summary>
+    public sealed class DisplayFactAttribute : FactAttribute
+    {
+        public DisplayFactAttribute() { if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) Skip = "needs an X display (xvfb-run)"; }
+    }
+
+    public sealed class DisplayTheoryAttribute : TheoryAttribute
+    {
+        public DisplayTheoryAttribute() { if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) Skip = "needs an X display (xvfb-run)"; }
+    }
+
+    public class WizardTests : IDisposable
+    {
+        static readonly ResourceManager Strings = new ResourceManager("Obdalin.Database.Migration.Strings", typeof(MigrationForm).Assembly);
+        static string Text(string key, string culture = "en") => Strings.GetString(key, new CultureInfo(culture));
+
+        readonly string dir = Path.Combine(Path.GetTempPath(), "012tests_" + Guid.NewGuid().ToString("N"));
+
+        public WizardTests()
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "org"));
+            File.WriteAllText(Path.Combine(dir, "users.data"), "");
+            File.WriteAllText(Path.Combine(dir, "org", "company.org"), "");
+        }
+
+        public void Dispose() => Directory.Delete(dir, true);
+
+        /// <summary>Runs the action while answering every message box it opens with OK; returns their texts.</summary>
+        static List<string> AnswerDialogs(Action action)
+        {
+            var texts = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);   // Mono's MessageBox form
+                    if (text != null) texts.Add((string)text.GetValue(box));
+                    else if (box is CustomMessageBox) texts.Add(box.Controls.OfType<Label>().First().Text);
+                    else continue;
+                    box.DialogResult = DialogResult.OK;
+                }
+            };
+            timer.Start();
+            try { action(); } finally { timer.Stop(); timer.Dispose(); }
+            return texts;
+        }
+
+        static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        [DisplayFact]
+        public void Start_TakesTheCommandLineAndLanguage()
+        {
+            string users = Path.Combine(dir, "users.data"), org = Path.Combine(dir, "org");
+            using (var form = new MigrationForm(new[] { "language=fr", "-serial", "12345678", "usersfile=" + users, "--orgpath=" + org, "norcmessage=TRUE" }))
+            {
+                List<string> boxes = AnswerDialogs(form.Show);
+
+                Assert.Empty(boxes);   // norcmessage=true: no warning box
+                Assert.Equal(Text("applicationTitle", "fr"), form.Text);
+                Assert.NotEqual(Text("applicationTitle"), form.Text);
+                Assert.Equal(Text("btnNext", "fr"), Find<Button>(form, "buttonNext").Text);
+                Assert.Equal("Français", Find<ComboBox>(form, "comboLanguage").Text);
+                var page = form.Controls.OfType<UC_MigrationStart>().Single();
+                Assert.Equal("12345678", Find<TextBox>(page, "textBoxLicense").Text);
+                Assert.Equal(users, Find<TextBox>(page, "textBoxUserFile").Text);
+                Assert.Equal(org, Find<TextBox>(page, "textORGFile").Text);
+                // all three came from the command line: the first page is locked
+                Assert.False(Find<TextBox>(page, "textBoxLicense").Enabled);
+            }
+        }
+
+        [DisplayFact]
+        public void Start_ReadsRegistryAndObdalinIni()
+        {
+            string users = Path.Combine(dir, "users");
+            Directory.CreateDirectory(users);
+            File.WriteAllText(Path.Combine(users, "users.data"), "");
+            File.WriteAllText(Path.Combine(dir, "Obdalin.ini"), "[Install]\nUserPath=" + users + "\nSerial=87654321\n");
+            const string parent = @"SOFTWARE\VB and VBA Program Settings", root = parent + @"\Obdalin";
+            bool parentExisted = Registry.CurrentUser.OpenSubKey(parent) != null;
+            try
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(root + @"\Installation")) key.SetValue("MainPath", dir);
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(root + @"\Accounting")) key.SetValue("LastLanguage", "N");
+
+                using (var form = new MigrationForm(new string[0]))
+                {
+                    List<string> boxes = AnswerDialogs(form.Show);
+
+                    Assert.Equal(new[] { Text("RcMessage", CultureInfo.CurrentUICulture.Name) }, boxes);   // the warning before any page is used
+                    Assert.Equal(Text("applicationTitle", "nl"), form.Text);
+                    var page = form.Controls.OfType<UC_MigrationStart>().Single();
+                    Assert.Equal("87654321", Find<TextBox>(page, "textBoxLicense").Text);
+                    Assert.Equal(Path.Combine(users, "users.data"), Find<TextBox>(page, "textBoxUserFile").Text);
+                    Assert.True(Find<TextBox>(page, "textBoxLicense").Enabled);
+                }
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(parentExisted ? root : parent, false);
+            }
+        }
+
+        [DisplayTheory]
+        [InlineData("1234567", "users.data", "org", "err_serialnot8digits")]
+        [InlineData("12AB5678", "users.data", "org", "err_serialnotnumeric")]
+        [InlineData("", "users.data", "org", "err_serialnotfiled")]
+        [InlineData("12345678", "missing.data", "org", "err_usersfilenotfound")]
+        [InlineData("12345678", "org/company.org", "org", "err_badextensionusers")]
+        [InlineData("12345678", "users.data", "", "err_orgfilenotfound")]
+        [InlineData("12345678", "users.data", "nowhere", "err_orgpathnotfound")]
+        public void Next_StaysOnTheFirstPageWithTheFirstFailingCheck(string serial, string usersFile, string orgPath, string expectedError)
+        {
+            using (var form = new MigrationForm(new[] { "serial=" + serial, "usersfile=" + Path.Combine(dir, usersFile), "orgpath=" + Path.Combine(dir, orgPath), "norcmessage=true", "language=en" }))
+            {
+                AnswerDialogs(form.Show);
+
+                List<string> boxes = AnswerDialogs(Find<Button>(form, "buttonNext").PerformClick);
+
+                Assert.Equal(new[] { Text(expectedError) }, boxes);
+                Assert.Single(form.Controls.OfType<UserControl>());   // page 1 was never built
+                Assert.Equal(Text("applicationTitle"), form.Text);
+            }
+        }
+
+        [DisplayFact]
+        public void FirstPageChecks_PassAndAskForTheSharedDatabaseWithoutOrgData()
+        {
+            var properties = new SharedProperties { Serial = "12345678", UsersFile = Path.Combine(dir, "users.data"), OrgPath = Path.Combine(dir, "org") };
+            using (var page = new UC_MigrationStart(properties))
+            {
+                List<string> boxes = AnswerDialogs(() =>
+                {
+                    Assert.True(page.TestUsersFile());
+                    Assert.True(page.TestSerial());
+                    Assert.True(page.TestOrgPath());
+                    Assert.True(page.NeedCreateGenericDB());
+                    Assert.True(page.CanCreateGenericDB());
+                });
+
+                Assert.Empty(boxes);
+                Assert.False(File.Exists(Path.Combine(dir, "org", "testright.data")));   // the write probe is removed
+                File.WriteAllText(Path.Combine(dir, "org", "org.data"), "");
+                Assert.False(page.NeedCreateGenericDB());
+            }
+        }
+
+        [DisplayFact]
+        public void Summary_ShowsTheClosingTextInTheChosenLanguage()
+        {
+            using (var page = new UC_Summary(new SharedProperties { CultureName = "nl" }))
+            {
+                string shown = Find<Label>(page, "lblInformation").Text;
+                Assert.Equal(Text("lblSummary", "nl"), shown);
+                Assert.NotEqual(Text("lblSummary"), shown);
+            }
+        }
+    }
+}
