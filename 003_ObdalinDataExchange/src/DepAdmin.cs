@@ -127,7 +127,7 @@ namespace Obdalin.DataExchange
                 {
                     var proDAO = new DEP.SDK.DotNet.Client.DAO.VersionManager.ProductDAO(_DepFactory.Connection);
                     // Only the first product of the first page (page 1, up to 100 items) is used.
-                    var products = proDAO.List(license.id, 1, 100, Product.ProductType.PROSOFT_POS, false);
+                    var products = proDAO.List(license.id, 1, 100, Product.ProductType.Accounting, false);
                     Product productInfo = null;
                     if (products != null && products.Count > 0)
                     {
@@ -150,7 +150,7 @@ namespace Obdalin.DataExchange
                             }
                             // GetAllModule
                             var liDAO = new DEP.SDK.DotNet.Client.DAO.VersionManager.ModuleDAO(_DepFactory.Connection);
-                            IList<DEP.SDK.DotNet.Client.OM.VersionManager.Module> modules = liDAO.List(license.id, 1, 100, "code", Product.ProductType.PROSOFT_POS);
+                            IList<DEP.SDK.DotNet.Client.OM.VersionManager.Module> modules = liDAO.List(license.id, 1, 100, "code", Product.ProductType.Accounting);
                             if (modules != null && modules.Count > 0)
                             {
                                 // Sort by module type code
@@ -168,7 +168,7 @@ namespace Obdalin.DataExchange
                             }
 
                             // Get Installation code for terminal services edition
-                            products = proDAO.List(license.id, 1, 100, Product.ProductType.PROSOFT_POS_REMOTE, false);
+                            products = proDAO.List(license.id, 1, 100, Product.ProductType.TerminalServices, false);
                             if (products != null && products.Count > 0)
                             {
                                 productInfo = products[0];
@@ -222,7 +222,7 @@ namespace Obdalin.DataExchange
         }
         /// <summary>
         /// Status codes returned here: -6 initialization, -3 the code is not an accountant type (it
-        /// does not start with "1"), -2 licence not found, -5 no PROSOFT_POS product, -4 version
+        /// does not start with "1"), -2 licence not found, -5 no Accounting product, -4 version
         /// prefix mismatch, 2 OK. Gathers the same data as the tail of RegistrationResquest, but
         /// without sending a registration request.
         /// </summary>
@@ -242,7 +242,7 @@ namespace Obdalin.DataExchange
                         return retVal;
                     }
                     var proDAO = new DEP.SDK.DotNet.Client.DAO.VersionManager.ProductDAO(_DepFactory.Connection);
-                    var products = proDAO.List(license.id, 1, 100, Product.ProductType.PROSOFT_POS, false);
+                    var products = proDAO.List(license.id, 1, 100, Product.ProductType.Accounting, false);
                     Product productInfo = null;
                     if (products != null && products.Count > 0)
                     {
@@ -262,7 +262,7 @@ namespace Obdalin.DataExchange
 
                             // GetAllModule
                             var liDAO = new DEP.SDK.DotNet.Client.DAO.VersionManager.ModuleDAO(_DepFactory.Connection);
-                            IList<DEP.SDK.DotNet.Client.OM.VersionManager.Module> modules = liDAO.List(license.id, 1, 100, "code", Product.ProductType.PROSOFT_POS);
+                            IList<DEP.SDK.DotNet.Client.OM.VersionManager.Module> modules = liDAO.List(license.id, 1, 100, "code", Product.ProductType.Accounting);
                             if (modules != null && modules.Count > 0)
                             {
                                 // Sort by module type code
@@ -278,7 +278,7 @@ namespace Obdalin.DataExchange
                             }
 
                             // Get Installation code for terminal services edition
-                            products = proDAO.List(license.id, 1, 100, Product.ProductType.PROSOFT_POS_REMOTE, false);
+                            products = proDAO.List(license.id, 1, 100, Product.ProductType.TerminalServices, false);
                             if (products != null && products.Count > 0)
                             {
                                 productInfo = products[0];
@@ -944,11 +944,11 @@ namespace Obdalin.DataExchange
                 moduleType.product_type = (Product.ProductType)productType;
                 moduleType.accounting_types = new List< ObdaLin.DEP.SDK.DotNet.Client.OM.VersionManager.LicenseInfo.AccountingType>();
                 if (isEnt)
-                    moduleType.accounting_types.Add(ObdaLin.DEP.SDK.DotNet.Client.OM.VersionManager.LicenseInfo.AccountingType.ENTREPRISE);
+                    moduleType.accounting_types.Add(ObdaLin.DEP.SDK.DotNet.Client.OM.VersionManager.LicenseInfo.AccountingType.Enterprise);
                 if (isBus)
-                    moduleType.accounting_types.Add(ObdaLin.DEP.SDK.DotNet.Client.OM.VersionManager.LicenseInfo.AccountingType.BUSINESS);
+                    moduleType.accounting_types.Add(ObdaLin.DEP.SDK.DotNet.Client.OM.VersionManager.LicenseInfo.AccountingType.Business);
                 if (isFid)
-                    moduleType.accounting_types.Add(ObdaLin.DEP.SDK.DotNet.Client.OM.VersionManager.LicenseInfo.AccountingType.FIDUCIAIRE);
+                    moduleType.accounting_types.Add(ObdaLin.DEP.SDK.DotNet.Client.OM.VersionManager.LicenseInfo.AccountingType.Fiduciary);
                 moduleType.price_purchase = pricePurchase;
                 moduleType.price_renting = priceRenting;
                 moduleType.is_quantity = is_quantity;
@@ -1187,7 +1187,7 @@ namespace Obdalin.DataExchange
         }
 
         /// <summary>
-        /// Only PROSOFT_POS and PROSOFT_ACC are allowed; other types return an empty, unsuccessful
+        /// Only Logistics and Accounting are allowed; other types return an empty, unsuccessful
         /// result. A new folder is always added; no duplicate check is made. Id returns the product
         /// id, not the folder id.
         /// </summary>
@@ -1196,7 +1196,7 @@ namespace Obdalin.DataExchange
             if (_DepFactory != null && _DepFactory.Connection != null && _DepFactory.Connection.Refresh())
             {
                 Result result = new Result();
-                if (productType != (int)Product.ProductType.PROSOFT_POS && productType != (int)Product.ProductType.PROSOFT_ACC)
+                if (productType != (int)Product.ProductType.Logistics && productType != (int)Product.ProductType.Accounting)
                 {
                     return result;
                 }
@@ -1259,7 +1259,7 @@ namespace Obdalin.DataExchange
             if (_DepFactory != null && _DepFactory.Connection != null && _DepFactory.Connection.Refresh())
             {
                 Result result = new Result();
-                if (productType != (int)Product.ProductType.PROSOFT_POS && productType != (int)Product.ProductType.PROSOFT_ACC)
+                if (productType != (int)Product.ProductType.Logistics && productType != (int)Product.ProductType.Accounting)
                 {
                     return result;
                 }

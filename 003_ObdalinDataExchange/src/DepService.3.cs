@@ -1067,14 +1067,14 @@ namespace Obdalin.DataExchange
                     Batch batch;
                     if(string.IsNullOrWhiteSpace(currentBatchId))
                     {
-                        batch = CreateBatchRest(ref result, new Batch(folderId, "", tag, customType));
+                        batch = CreateBatchRest(ref result, new Batch(folderId, "", tag, customType, 0, ""));
 						
                     }
                     else
                     {
                         batch = GetBatchRest(ref result, currentBatchId);
 						if(batch == null)
-							batch = CreateBatchRest(ref result, new Batch(folderId, "", tag, customType));
+							batch = CreateBatchRest(ref result, new Batch(folderId, "", tag, customType, 0, ""));
 
 					}
 					if(batch == null)

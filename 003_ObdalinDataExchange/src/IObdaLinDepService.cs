@@ -10,7 +10,7 @@ namespace Obdalin.DataExchange
 {
     [Guid("43A8B898-4D2C-4C92-9602-375FF2ED8CE0")]
     [ComVisible(true)]
-    public interface IObdaLinDepService
+    public partial interface IObdaLinDepService
     {
         string CustomTypeDashboard { get; }
         string CustomTypeScanDoc { get; }

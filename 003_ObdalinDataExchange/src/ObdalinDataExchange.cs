@@ -27,6 +27,12 @@ namespace Obdalin.DataExchange
         public Profile _Profile = null;
         private string _currentFolderId = String.Empty;
         private string _currentBatchId = String.Empty;
+        // Start at the values the Restore* methods give back.
+        private string _applicationName = "ObdalinDataExchange.dll";
+        protected string _endPoint = "https://prd.dataexchangeapi.example/dep/v1/api";
+        private string _lng = "EN";
+        private string _downloadPath = @"C:\Development\Sow\DocTmp\Invoices\OUT\";
+        private bool _secureConnexion = false;
 
         /// <summary>
         /// These identifiers are compared with values held by the platform. Changing one makes any
@@ -751,7 +757,7 @@ namespace Obdalin.DataExchange
     /// service operations.
     /// </summary>
     [ServiceContract()]
-    public interface IObdaLinDepService
+    public partial interface IObdaLinDepService
     {
         #region VBA REST Function
 

@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 using Obdalin.DataExchange;
 using System.Diagnostics;
 
-using AlveTra.OM;
+using ObdaLin.DEP.SDK.DotNet.Client.OM.Peppol;
 
 namespace Logistics
 {

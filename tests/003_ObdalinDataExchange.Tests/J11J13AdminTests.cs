@@ -1,0 +1,85 @@
+using System;
+using Xunit;
+
+namespace Obdalin.DataExchange.Tests
+{
+    /// <summary>003-J11 DepAdmin licence/customer admin, J12 version-manager modules, J13 registration codes.</summary>
+    [Collection("dep")]
+    public class J11J13AdminTests
+    {
+        readonly DepFixture fx;
+        public J11J13AdminTests(DepFixture fx) { this.fx = fx; }
+
+        static string Serial(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+        [Fact]
+        public void J11_licence_is_created_under_the_dealer_and_disabled()
+        {
+            string token;
+            var admin = fx.Open<DepAdmin>(out token);
+            string serial = Serial("S");
+            Result created = admin.CreateLicense(token, serial, "Branch licence", "");
+            Assert.True(created.IsSuccess, created.ErrorMessage);
+            Assert.Equal("d1", admin.GetLicenseRest("", serial).dealer_id);
+
+            Assert.True(admin.DisableLicense(token, serial, true).IsSuccess);
+            Assert.Equal((int)InternalErrorType.LicenseDisabled, admin.GetLicenseId(token, serial).ErrorCode);
+        }
+
+        [Fact]
+        public void J11_customer_is_created_once_and_its_contact_updated()
+        {
+            string token;
+            var admin = fx.Open<DepAdmin>(out token);
+            string name = Serial("ACME");
+            Result created = admin.CreateCustomer(token, name);
+            Assert.True(created.IsSuccess, created.ErrorMessage);
+            Assert.Equal(created.Id, admin.CreateCustomer(token, name).Id);
+            Assert.Equal(created.Id, admin.GetCustomerId(token, name).Id);
+
+            // A customer whose dealer record carries a contact (the server's own customers).
+            string known = Serial("KNOWN");
+            fx.Server.Seed(("{ 'contacts': [ { 'id': 'c-" + known + "', 'firstname': 'Old' } ], " +
+                            "'dealers': [ { 'id': 'd-" + known + "', 'partner_id': 'bd85bda3-cfe5-4756-9a31-ff0d28aa3a00', 'name': '" + known + "', 'contact_id': 'c-" + known + "' } ] }").Replace('\'', '"'));
+            Assert.True(admin.UpdateContactFromCustomerName(token, known, "Eve", "Boss", known, "081", "eve@acme.test", "BE0123456789", "Rue 2", "5000", "BE", "Namur").IsSuccess);
+            Result contact = admin.GetContactFromCustomerName(token, known);
+            Assert.Equal("Eve", contact.ContactInfo.FirstName);
+            Assert.Equal("Namur", contact.ContactInfo.City);
+        }
+
+        [Fact]
+        public void J12_version_manager_module_is_added_updated_and_removed()
+        {
+            string token;
+            var admin = fx.Open<DepAdmin>(out token);
+            Result added = admin.ModuleVMAddLicense(token, DepFixture.Serial, "ACC-STD", "01022026", 2, 10.5);
+            Assert.True(added.IsSuccess, added.ErrorMessage);
+            Assert.Equal(added.Id, admin.ModuleVMAddLicense(token, DepFixture.Serial, "ACC-STD", "01032026", 3).Id);
+            Assert.Equal((int)InternalErrorType.BadDate, admin.ModuleVMAddLicense(token, DepFixture.Serial, "ACC-STD", "2026-03-01").ErrorCode);
+            Assert.True(admin.ModuleVMRemoveLicense(token, DepFixture.Serial, "ACC-STD").IsSuccess);
+        }
+
+        [Fact]
+        public void J13_registration_request_is_recorded_and_code_generation_refused()
+        {
+            string token;
+            var admin = fx.Open<DepAdmin>(out token);
+            Assert.Equal(-1, admin.RegistrationResquest(DepFixture.Serial, "", "9.1", "PC1", "joe", "").status);
+            RegistrationRequestResult r = admin.RegistrationResquest(DepFixture.Serial, "MACHINE-1", "9.1", "PC1", "joe", "desk");
+            // The request reaches the server; issuing the code is a licence step the stand-in always refuses.
+            Assert.Equal(-4, r.status);
+            Assert.StartsWith("Generate problem", r.message);
+            Assert.True(string.IsNullOrEmpty(r.code));
+            Assert.Equal(-2, admin.RegistrationResquest("S-NONE", "MACHINE-1", "9.1", "PC1", "joe", "").status);
+        }
+
+        [Fact]
+        public void J13_install_code_only_for_accountant_licences()
+        {
+            string token;
+            var admin = fx.Open<DepAdmin>(out token);
+            Assert.Equal(-3, admin.GetInstallCode(DepFixture.Serial, "9.1").status);
+            Assert.Equal(-2, admin.GetInstallCode("1-NONE", "9.1").status);
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+namespace Obdalin.DataExchange.Tests
+{
+    /// <summary>003-J14: the Dep client of the SOAP service of 2013, against its stand-in (stubs/DepSoap2013) over HTTPS.</summary>
+    public class J14Soap2013Tests : IDisposable
+    {
+        readonly DepSoap2013.Server server;
+        readonly string work = Path.Combine(Path.GetTempPath(), "dep2013-" + Guid.NewGuid().ToString("N"));
+
+        public J14Soap2013Tests()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            server = new DepSoap2013.Server(port);
+            server.Service.AddUser("admin", "adminpw", null, true);
+            server.Service.MaxBlockSize = 1000;
+            server.Start();
+            // The stand-in's self-signed certificate is the only one accepted besides valid ones.
+            ServicePointManager.ServerCertificateValidationCallback = (s, cert, chain, errors) =>
+                errors == System.Net.Security.SslPolicyErrors.None || (cert != null && cert.GetCertHashString() == server.Certificate.GetCertHashString());
+            Directory.CreateDirectory(work);
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            try { Directory.Delete(work, true); } catch { }
+        }
+
+        Dep Connected(string user, string password)
+        {
+            var dep = new Dep();
+            dep.SetEndPoint(server.Url);
+            Assert.True(dep.Connection("admin", "adminpw", "LIC-2013", "FOLDER-1", user, password));
+            return dep;
+        }
+
+        [Fact]
+        public void Admin_sets_up_licence_folder_and_user_then_the_user_uploads_downloads_and_deletes()
+        {
+            var dep = Connected("alice", "alicepw");
+            string file = Path.Combine(work, "scan.pdf");
+            var data = new byte[3500];
+            new Random(7).NextBytes(data);
+            File.WriteAllBytes(file, data);
+            string err;
+            Assert.True(dep.UploadDocument("scan.pdf", file, "FOLDER-1", "SCAN", out err), err);
+
+            string before = Environment.CurrentDirectory;
+            string down = Path.Combine(work, "down");
+            Directory.CreateDirectory(down);
+            try
+            {
+                Environment.CurrentDirectory = down;
+                Assert.True(dep.GetFiles("FOLDER-1", "SCAN", out err), err);
+            }
+            finally { Environment.CurrentDirectory = before; }
+            Assert.Equal(data, File.ReadAllBytes(Path.Combine(down, "scan.pdf")));
+
+            Assert.True(dep.DeleteFiles("FOLDER-1", "SCAN", out err), err);
+            dep.Disconnection();
+        }
+
+        [Fact]
+        public void A_known_user_with_another_password_is_refused()
+        {
+            Connected("bob", "bobpw").Disconnection();
+            var dep = new Dep();
+            dep.SetEndPoint(server.Url);
+            Assert.False(dep.Connection("admin", "adminpw", "LIC-2013", "FOLDER-1", "bob", "other"));
+            Assert.False(dep.Connection("admin", "wrong", "LIC-2013", "FOLDER-1", "bob", "bobpw"));
+        }
+    }
+}
