@@ -237,7 +237,9 @@ namespace ceTe.BelleTor.Rasterizer
 			// The first page's bitmap receives every later frame through SaveAdd, so it must stay
 			// alive until the final call below.
 			System.Drawing.Image image = null;
-			
+			// Used only where GDI+ has no SaveAdd (libgdiplus): pages are then appended by TiffPageWriter.
+			TiffPageWriter pageWriter = new TiffPageWriter(stream, stream.CanSeek ? stream.Position : 0);
+			bool saveAddMissing = false;
 			
 			int i=0;
 			int count = pages.Count;
@@ -267,7 +269,17 @@ namespace ceTe.BelleTor.Rasterizer
 					else
 					{
 						System.Drawing.Imaging.EncoderParameters paramList = tiffImageFormat.GetEncoderParameters(23);
-						image.SaveAdd(rasterTiff, paramList);
+						try
+						{
+							if(!saveAddMissing)
+								image.SaveAdd(rasterTiff, paramList);
+						}
+						catch(NotImplementedException)
+						{
+							saveAddMissing = true;
+						}
+						if(saveAddMissing)
+							pageWriter.Add(rasterTiff, tiffImageFormat);
 					}
 
 					j = j + 1;
@@ -282,7 +294,14 @@ namespace ceTe.BelleTor.Rasterizer
 			// first image. It must come after every frame has been added.
 			System.Drawing.Imaging.EncoderParameters flushEncodeParam = new System.Drawing.Imaging.EncoderParameters(1);
 			flushEncodeParam.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, 20L);
-			image.SaveAdd(flushEncodeParam);
+			try
+			{
+				if(!saveAddMissing)
+					image.SaveAdd(flushEncodeParam);
+			}
+			catch(NotImplementedException)
+			{
+			}
 		}
 
 		public byte[] DrawToMultiPageTiff(TiffImageFormat tiffImageFormat, ImageSize imageSize)

@@ -163,6 +163,7 @@ namespace IMQRCode
                     graphics.DrawLine(border, new Point(1, imageHeight - 1), new Point(imageWidth - 1, imageHeight - 1));
 
                     graphics.Flush();
+                    graphics.Dispose();
 
                     bitmap.Save(imagePath);
 
@@ -313,6 +314,7 @@ namespace IMQRCode
                     } 
 
                     graphics.Flush();
+                    graphics.Dispose();
                     bitmapImg.Dispose();
                 }
                 else
@@ -590,7 +592,9 @@ namespace IMQRCode
                     catch (Exception) { }
                     if (qrcodebmp != null)
                     {
-                        pageToPrint.DrawImage(qrcodebmp, nLeftMargin, nTopMargin);
+                        // The size is given in millimetres at 96 dpi, the size GDI+ gives a new bitmap;
+                        // libgdiplus would otherwise take one pixel for one millimetre.
+                        pageToPrint.DrawImage(qrcodebmp, nLeftMargin, nTopMargin, qrcodebmp.Width * 25.4f / 96, qrcodebmp.Height * 25.4f / 96);
                         qrcodebmp.Dispose();
                     }
                     nLeftMargin = nLeftMargin + Convert.ToSingle(nWidth2);
@@ -1549,7 +1553,9 @@ namespace IMQRCode
                             {
                                  Rectangle rect = new Rectangle(0, 0, image.Width, image.Height);
                                  Rectangle rect2 = GetAutoCropImage(image, ref rect, false);
-                                image2 = image.Clone(rect2, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                                // Converted through AForge: libgdiplus' Clone keeps the 8 bpp source format,
+                                // on which the SetPixel below throws.
+                                image2 = AForge.Imaging.Image.Clone(image.Clone(rect2, image.PixelFormat), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
                                 // trouver le milieu
                                 int b = bmpQRCodeOriginal.Width / 2;
@@ -1828,7 +1834,7 @@ namespace IMQRCode
                                 if ( String.IsNullOrEmpty(nIndex) == false )
                                     indexIncrement = Convert.ToUInt32(nIndex);
                             }
-                            catch ( FormatException ) { }
+                            catch ( System.FormatException ) { }
                             catch ( OverflowException ) { }
                             return true;
                         }
