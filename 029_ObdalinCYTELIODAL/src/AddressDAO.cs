@@ -1,7 +1,6 @@
 using System.Data;
 
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.ValueObjects;
 
 namespace Obdalin.CYTELIO.DAL
 {

@@ -3,8 +3,6 @@ using System.Data;
 
 using Obdalin.CYTELIO.OM;
 
-using OPX = Obdalin.CYTELIO.OM.Expressions;
-using OPIK = Obdalin.CYTELIO.OM.Constants;
 
 namespace Obdalin.CYTELIO.DAL
 {

@@ -1311,7 +1311,7 @@ namespace Obdalin.CYTELIO.DAL
 
             foreach (var cachedId in lstCachedId)
             {
-                if (lstData.Any(c => c != null && ((BaseOM)c).Id == cachedId))
+                if (lstData.Any<object>(c => c != null && ((BaseOM)c).Id == cachedId))
                 {
                     continue;
                 }

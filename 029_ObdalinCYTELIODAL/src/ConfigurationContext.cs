@@ -1,5 +1,6 @@
 namespace Obdalin.CYTELIO.DAL
 {
+    using Root = Obdalin.CYTELIO.OM.Global.Root;
     using System;
     using Obdalin.CYTELIO.OM;
     using Obdalin.CYTELIO.OM.Global;

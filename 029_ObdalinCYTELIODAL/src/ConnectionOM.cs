@@ -28,7 +28,7 @@ namespace Obdalin.CYTELIO.DAL
             get
             {
                 if (String.IsNullOrEmpty(ServerName) || String.IsNullOrEmpty(DatabaseName)) return false;
-                if (AuthenticationType == SqlAuthenticationType.SQL)
+                if (AuthenticationType == SqlAuthenticationType.SqlAuthentication)
                 {
                     if (String.IsNullOrEmpty(UserName)) return false;
                 }
@@ -47,7 +47,7 @@ namespace Obdalin.CYTELIO.DAL
                 sbr.Append("Server=").Append(ServerName);
                 sbr.Append(";User ID=").Append(UserName);
                 sbr.Append(";Password=").Append(Password);
-                sbr.Append(";Integrated Security=").Append(AuthenticationType == SqlAuthenticationType.Windows ? "true" : "false");
+                sbr.Append(";Integrated Security=").Append(AuthenticationType == SqlAuthenticationType.WindowsAuth ? "true" : "false");
                 sbr.Append(";Initial Catalog=").Append(DatabaseName);
                 return sbr.ToString();
             }
@@ -67,7 +67,7 @@ namespace Obdalin.CYTELIO.DAL
                 sbr.Append(";Password=")
                     .Append(Password);
                 sbr.Append(";Integrated Security=")
-                    .Append(AuthenticationType == SqlAuthenticationType.Windows ? "true" : "false");
+                    .Append(AuthenticationType == SqlAuthenticationType.WindowsAuth ? "true" : "false");
                 return sbr.ToString();
             }
         }
@@ -86,7 +86,7 @@ namespace Obdalin.CYTELIO.DAL
                     .Append(";Password=")
                     .Append(Password)
                     .Append(";Integrated Security=")
-                    .Append(AuthenticationType == SqlAuthenticationType.Windows ? "true" : "false")
+                    .Append(AuthenticationType == SqlAuthenticationType.WindowsAuth ? "true" : "false")
                     .Append(";Initial Catalog=")
                     .Append("master")
                     .ToString();

@@ -57,7 +57,7 @@ namespace Obdalin.CYTELIO.DAL
                     case("integrated security"):
                         // Only "true" in any case selects Windows authentication; values such as
                         // "SSPI" or "yes" select SQL.
-                        conObj.AuthenticationType = (val.ToLower() == "true" ? SqlAuthenticationType.Windows : SqlAuthenticationType.SQL);
+                        conObj.AuthenticationType = (val.ToLower() == "true" ? SqlAuthenticationType.WindowsAuth : SqlAuthenticationType.SqlAuthentication);
                         break;
                     default:
                         break;

@@ -6,8 +6,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.Tuple;
-using Obdalin.Utilities;
 
 namespace Obdalin.CYTELIO.DAL
 {

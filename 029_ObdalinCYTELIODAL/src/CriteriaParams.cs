@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Obdalin.CYTELIO.OM;
-using Obdalin.Utilities;
 
 namespace Obdalin.CYTELIO.DAL
 {

@@ -710,7 +710,7 @@ namespace Obdalin.CYTELIO.DAL
 
         internal static bool IsSaveOrUpdateState(ActionState state)
         {
-            return state != (ActionState.NoAction | ActionState.ByPassLog); // 3
+            return state != ActionState.Delete; // 3
         }
 
         #region JOIN

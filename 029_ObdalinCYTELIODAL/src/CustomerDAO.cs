@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Obdalin.CYTELIO.DAL.Documents;
 using Obdalin.CYTELIO.OM;
 
 

@@ -276,7 +276,7 @@ namespace Obdalin.CYTELIO.DAL
         /// </summary>
         /// <param name="languageReporting">Language to set for report</param>
         /// <param name="languageThird">Language to set for third</param>
-        public static void ChangeContextValues(Language languageReporting, Language languageThird)
+        public static void ChangeContextValues(OM.Language languageReporting, OM.Language languageThird)
         {
             //Cannot change the context if there is no active context
             if (CurrentContext == null)
@@ -950,7 +950,7 @@ namespace Obdalin.CYTELIO.DAL
             }
         }
 
-        public static GeneralServiceWSClient CreateGeneralServiceProxy(string endpointAddress)
+        public static GeneralServiceWSClient CreateGeneralServiceProxy(string endpointAddress = null)
         {
             if (!Configuration.GeneralServiceConnection.Enabled.HasValue || !Configuration.GeneralServiceConnection.Enabled.Value)
             {
@@ -2188,8 +2188,8 @@ namespace Obdalin.CYTELIO.DAL
                 var encryptedPassword = FormsAuthentication.HashPasswordForStoringInConfigFile(user.Password, "MD5");
                 user.Password = Encrypt(user, encryptedPassword);
                 user.IsActivated = true;
-                user.AccountingLevel = UserAccountingLevel.Full;
-                user.LogisticsLevel = UserLogisticsLevel.Full;
+                user.AccountingLevel = UserAccountingLevel.Administrator;
+                user.LogisticsLevel = UserLogisticsLevel.Administrator;
                 user.Created = DateTime.Now;
                 using (var ts = new DALGlobalTransaction())
                 {
@@ -2332,7 +2332,7 @@ namespace Obdalin.CYTELIO.DAL
 
                     log.Info("Delete Preferences");
                     var preferenceDAO = new PreferenceDAO();
-                    preferenceDAO.CreateCriteria().Add(Condition.Eq(Preference.Names.User_Id, user.Id));
+                    preferenceDAO.CreateCriteria().Add(Condition.Eq(OM.Preference.Names.User_Id, user.Id));
                     preferenceDAO.Delete();
 
                     log.Info("Delete session");
@@ -2752,7 +2752,7 @@ namespace Obdalin.CYTELIO.DAL
             {
                 log.Info("Get all file entries belong to user");
                 var dao = new Obdalin.CYTELIO.DAL.Global.FileEntryDAO();
-                var fileEntries = dao.CreateCriteria().Add(Condition.Eq(BaseEntry.Names.User_Id, userId)).List<FileEntry>();
+                var fileEntries = dao.CreateCriteria().Add(Condition.Eq(OM.Global.BaseEntry.Names.User_Id, userId)).List<OM.Global.FileEntry>();
                 if (fileEntries != null && fileEntries.Count() > 0)
                 {
                     log.Info("Remove parent and update file entry");
@@ -2765,7 +2765,7 @@ namespace Obdalin.CYTELIO.DAL
                     
                     log.Info("delete all file entries by user");
                     var daoDel = new FileEntryDAO();
-                    daoDel.CreateCriteria().Add(Condition.Eq(BaseEntry.Names.User_Id, userId));
+                    daoDel.CreateCriteria().Add(Condition.Eq(OM.Global.BaseEntry.Names.User_Id, userId));
                     daoDel.Delete();
                 } 
 
@@ -4306,8 +4306,8 @@ namespace Obdalin.CYTELIO.DAL
                 user.Password = Encrypt(user, encryptedPassword);
                 user.IsActivated = true;
                 user.Licence_Id = licenceId;
-                user.AccountingLevel = UserAccountingLevel.Full;
-                user.LogisticsLevel = UserLogisticsLevel.Full;
+                user.AccountingLevel = UserAccountingLevel.Administrator;
+                user.LogisticsLevel = UserLogisticsLevel.Administrator;
                 user.Created = DateTime.Now;
                 new UserDAO().SaveOrUpdateCommit(user);
 

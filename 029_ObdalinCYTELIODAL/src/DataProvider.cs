@@ -588,7 +588,7 @@ namespace Obdalin.CYTELIO.DAL
                     else if (v is FilterContextParam)
                     {
                         FilterContextParam filterValue = DbConverter.ToEnum<FilterContextParam>(Convert.ToString(v));
-                        if (filterValue == FilterContextParam.BookYearId)
+                        if (filterValue == FilterContextParam.CURRENT_BOOKYEAR)
                         {
                             if (DALEngine.CurrentContext != null)
                                 v = DALEngine.CurrentContext.BookYearId;
@@ -613,8 +613,8 @@ namespace Obdalin.CYTELIO.DAL
 
             switch (projection.Operator)
             {
-                case Operator.Datepart:
-                case Operator.Dateadd:
+                case Operator.DatePart:
+                case Operator.DateAdd:
                     if (objValues != null && objValues.Length == 3)
                     {
                         objValues[0] = DbConverter.ToEnum<Datepart>(Convert.ToString(objValues[0]));

@@ -15,6 +15,12 @@ using Obdalin.CYTELIO.DAL.Model;
 
 namespace Obdalin.CYTELIO.DAL
 {
+    using BaseEntry = Obdalin.CYTELIO.OM.Global.BaseEntry;
+    using CustomAssembly = Obdalin.CYTELIO.OM.Global.CustomAssembly;
+    using DirectoryEntry = Obdalin.CYTELIO.OM.Global.DirectoryEntry;
+    using FileEntry = Obdalin.CYTELIO.OM.Global.FileEntry;
+    using IntrastatCommodity = Obdalin.CYTELIO.OM.Global.IntrastatCommodity;
+    using Zip = Obdalin.CYTELIO.OM.Global.Zip;
     /// <summary>
     /// One-off data repairs. The steps in RunDataVersion check whether they have work before
     /// writing, so running them again when nothing is left changes nothing.
@@ -100,7 +106,7 @@ namespace Obdalin.CYTELIO.DAL
             {
                 foreach (FileEntry fileEntry in lstEntry)
                 {
-                    directory = new DirectoryEntryDAO().Load(fileEntry.Parent_Id);
+                    directory = new Global.DirectoryEntryDAO().Load(fileEntry.Parent_Id);
 
                     // If the parent directory cannot be loaded, the file keeps its missing licence
                     // and is left for a later run.
@@ -108,7 +114,7 @@ namespace Obdalin.CYTELIO.DAL
                         continue;
 
                     fileEntry.Licence_Id = directory.Licence_Id;
-                    new FileEntryDAO().SaveOrUpdate(fileEntry);
+                    new Global.FileEntryDAO().SaveOrUpdate(fileEntry);
                 }
                 // All file updates commit together or none do.
                 txtGlobal.Commit();
@@ -130,7 +136,7 @@ namespace Obdalin.CYTELIO.DAL
             if (BmGlobalDirectoryEntry.CountSizeNull() == 0)
                 return;
 
-            IList<FileEntry> lstEntry = new FileEntryDAO().CreateCriteria()
+            IList<FileEntry> lstEntry = new Global.FileEntryDAO().CreateCriteria()
                                                             .Add(Condition.Eq(BaseEntry.Names.Deleted, false))
                                                             .List<FileEntry>();
 
@@ -171,7 +177,7 @@ namespace Obdalin.CYTELIO.DAL
                         }
                     }
 
-                    DirectoryEntryDAO dao = new DirectoryEntryDAO();
+                    Global.DirectoryEntryDAO dao = new Global.DirectoryEntryDAO();
 
                     using (DALGlobalTransaction txtGlobal = new DALGlobalTransaction())
                     {
@@ -240,7 +246,7 @@ namespace Obdalin.CYTELIO.DAL
 
             // All obsolete zip codes are deleted in one transaction. An empty or null list writes
             // nothing.
-            ZipDAO dao = new ZipDAO();
+            Global.ZipDAO dao = new Global.ZipDAO();
             using (DALGlobalTransaction txtGlobal = new DALGlobalTransaction())
             {
                 foreach (Zip zip in lstZipObsolete)

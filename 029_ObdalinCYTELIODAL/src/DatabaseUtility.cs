@@ -14,7 +14,6 @@ using System.Transactions;
 using Obdalin.CYTELIO.DAL.DatabaseCreation;
 using Obdalin.CYTELIO.DAL.Global;
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.Utility;
 
 using Microsoft.SqlServer.Management.Smo;
 
@@ -41,7 +40,7 @@ namespace Obdalin.CYTELIO.DAL
 				{
 					DatabaseName = dbName,
 					ServerName = server.Name,
-					AuthenticationType = server.IntegratedSec ? SqlAuthenticationType.Windows : SqlAuthenticationType.Server,
+					AuthenticationType = server.IntegratedSec ? SqlAuthenticationType.WindowsAuth : SqlAuthenticationType.SqlAuthentication,
 					UserName = server.UserId,
 					Password = server.Pwd
 				};
@@ -55,7 +54,7 @@ namespace Obdalin.CYTELIO.DAL
 			{
 				DatabaseName = dbName,
 				ServerName = server.Name,
-				AuthenticationType = server.IntegratedSec ? SqlAuthenticationType.Windows : SqlAuthenticationType.Server,
+				AuthenticationType = server.IntegratedSec ? SqlAuthenticationType.WindowsAuth : SqlAuthenticationType.SqlAuthentication,
 				UserName = server.UserId,
 				Password = server.Pwd
 			};
@@ -86,7 +85,7 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			try
 			{
-				Microsoft.SqlServer.Management.Common.ServerConnection conn = new Microsoft.SqlServer.Management.Common.ServerConnection(new SqlConnection(connectionString));
+				Microsoft.SqlServer.Management.Common.ServerConnection conn = new Microsoft.SqlServer.Management.Common.ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(connectionString));
 				Server sqlSvr = new Server(conn);
 
 				while (sqlSvr.Databases.Contains(name))
@@ -102,7 +101,7 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			try
 			{
-				Microsoft.SqlServer.Management.Common.ServerConnection conn = new Microsoft.SqlServer.Management.Common.ServerConnection(new SqlConnection(connectionstring));
+				Microsoft.SqlServer.Management.Common.ServerConnection conn = new Microsoft.SqlServer.Management.Common.ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(connectionstring));
 				Server sqlSvr = new Server(conn);
 				if (!sqlSvr.Databases.Contains(dbname)) return;
 
@@ -424,55 +423,55 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			Configuration configFile = new Configuration();
 			configFile.DestinationServer = connectionOM;
-			var t = Task.Factory.StartNew((parameters) =>
+			var t = System.Threading.Tasks.Task.Factory.StartNew((parameters) =>
 				{
 					var parms = parameters as object[];
 					DatabaseUtility.ConfigurationGlobal((ConnectionOM)parms[0], (string)parms[1], (string)parms[2], (Configuration)parms[3]);
 				}, new object[] { connectionOM, globalLogin, globalPass, configFile }).ContinueWith((antecedent, parameters) =>
 				{
-					if (antecedent.Status == TaskStatus.Faulted)
+					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Currency.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
 				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
 				{
-					if (antecedent.Status == TaskStatus.Faulted)
+					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Language.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
 				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
 				{
-					if (antecedent.Status == TaskStatus.Faulted)
+					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Country.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
 				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
 				{
-					if (antecedent.Status == TaskStatus.Faulted)
+					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Country_Language.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
 				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
 				{
-					if (antecedent.Status == TaskStatus.Faulted)
+					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Bank.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
 				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
 				{
-					if (antecedent.Status == TaskStatus.Faulted)
+					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.BankNumber.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
 				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
 				{
-					if (antecedent.Status == TaskStatus.Faulted)
+					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Zip.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
@@ -499,7 +498,7 @@ namespace Obdalin.CYTELIO.DAL
 			process.SetValue("Version", ReflectionHelper.GetDALRuntimeVersion().ToMMString());
 
 			process.SetValue("ServerName", config.DestinationServer.ServerName);
-			process.SetValue("IntegratedSec", config.DestinationServer.AuthenticationType == SqlAuthenticationType.Windows ? 1 : 0);
+			process.SetValue("IntegratedSec", config.DestinationServer.AuthenticationType == SqlAuthenticationType.WindowsAuth ? 1 : 0);
 			process.SetValue("SQLUser", config.DestinationServer.UserName);
 			process.SetValue("SQLPasword", config.DestinationServer.Password);
 
@@ -1298,7 +1297,7 @@ namespace Obdalin.CYTELIO.DAL
 		public static string[] GetSQLDataFolderPath(string connstring)
 		{
 			string[] result = new string[2];
-			using (SqlConnection conn = new SqlConnection(connstring))
+			using (Microsoft.Data.SqlClient.SqlConnection conn = new Microsoft.Data.SqlClient.SqlConnection(connstring))
 			{
 				Server sqlSvr = new Server(new Microsoft.SqlServer.Management.Common.ServerConnection(conn));
 				result[0] = string.IsNullOrEmpty(sqlSvr.Settings.DefaultFile) ? sqlSvr.MasterDBPath : sqlSvr.Settings.DefaultFile;
@@ -1325,7 +1324,7 @@ namespace Obdalin.CYTELIO.DAL
 			try
 			{
 				string result = string.Empty;
-				Microsoft.SqlServer.Management.Common.ServerConnection conn = new Microsoft.SqlServer.Management.Common.ServerConnection(new SqlConnection(connstring));
+				Microsoft.SqlServer.Management.Common.ServerConnection conn = new Microsoft.SqlServer.Management.Common.ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(connstring));
 				Server sqlSrv = new Server(conn);
 				result = sqlSrv.Databases[dbname].FileGroups["PRIMARY"].Files[0].FileName;
 				conn.Disconnect();
@@ -1442,7 +1441,7 @@ namespace Obdalin.CYTELIO.DAL
 			var connection = DALEngine.ConnectionOM.Clone();
 			connection.DatabaseName = database;
 
-			Microsoft.SqlServer.Management.Common.ServerConnection svrCnn = new Microsoft.SqlServer.Management.Common.ServerConnection(new SqlConnection(connection.ConnectionString));
+			Microsoft.SqlServer.Management.Common.ServerConnection svrCnn = new Microsoft.SqlServer.Management.Common.ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(connection.ConnectionString));
 			Server sqlSvr = new Server(svrCnn);
 			return sqlSvr.Databases.Contains(database) &&
 					sqlSvr.Databases[database].Schemas.Contains(schema) &&

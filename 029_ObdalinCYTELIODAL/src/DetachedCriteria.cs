@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.Tuple;
-using Obdalin.Utilities;
 
 namespace Obdalin.CYTELIO.DAL
 {

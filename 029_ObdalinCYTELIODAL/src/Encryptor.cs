@@ -93,7 +93,7 @@ namespace Obdalin.CYTELIO.DAL
             string strSalt = "ENCRYPTION_SALT_PLACEHOLDER";
 
             //Encrypt a string using the TripleDES Framework encryption key
-            return Encrypt<TripleDESCng>(password, strPassword, strSalt);
+            return Encrypt<TripleDESCryptoServiceProvider>(password, strPassword, strSalt);
         }
 
         public static string DecryptPassword(string password)
@@ -102,7 +102,7 @@ namespace Obdalin.CYTELIO.DAL
             string strSalt = "ENCRYPTION_SALT_PLACEHOLDER";
 
             //Unscramble a string using the TripleDES Framework encryption key
-            return Decrypt<TripleDESCng>(password, strPassword, strSalt);
+            return Decrypt<TripleDESCryptoServiceProvider>(password, strPassword, strSalt);
         }
 
         /// <summary>

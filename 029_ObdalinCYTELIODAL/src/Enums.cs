@@ -86,7 +86,8 @@ namespace Obdalin.CYTELIO.DAL
         None,
         InnerJoin,
         LeftOuterJoin,
-        RightOuterJoin
+        RightOuterJoin,
+        NoLock
     }
 
     /// <summary>

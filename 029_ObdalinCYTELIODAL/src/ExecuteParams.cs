@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Obdalin.Utilities;
 
 namespace Obdalin.CYTELIO.DAL
 {

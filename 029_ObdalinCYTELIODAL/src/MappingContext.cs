@@ -6,6 +6,7 @@ using Obdalin.CYTELIO.OM.Accounting;
 
 namespace Obdalin.CYTELIO.DAL
 {
+    using FileEntry = Obdalin.CYTELIO.OM.Global.FileEntry;
     /// <summary>
     /// Caches the map items for each entity type, and keeps the fixed table mapping for types that
     /// share one table or view.

@@ -54,7 +54,7 @@ namespace Obdalin.CYTELIO.DAL
 
                 // A user name is required only for SQL Server authentication; Windows
                 // authentication needs none.
-                if (AuthenticationType == SqlAuthenticationType.SqlSever && string.IsNullOrEmpty(this.UserName))
+                if (AuthenticationType == SqlAuthenticationType.SqlAuthentication && string.IsNullOrEmpty(this.UserName))
                     return false;
 
                 return true;
@@ -72,7 +72,7 @@ namespace Obdalin.CYTELIO.DAL
             {
                 //Server=...;Initial Catalog=...;Integrated Security=true;User ID=...;Password=...; [支持集成身份验证]
                 return string.Format("Server={0};Initial Catalog={1};Integrated Security={2};User ID={3};Password={4};",
-                    this.ServerName, this.DatabaseName, AuthenticationType == SqlAuthenticationType.WindowsAuthentication ? "true" : "false", this.UserName, this.Password);
+                    this.ServerName, this.DatabaseName, AuthenticationType == SqlAuthenticationType.WindowsAuth ? "true" : "false", this.UserName, this.Password);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Obdalin.CYTELIO.DAL
             {
                 //Server=...;User ID=...;Password=...;Integrated Security=true [支持集成身份验证]
                 return string.Format("Server={0};User ID={1};Password={2};Integrated Security={3};",
-                    this.ServerName, this.UserName, this.Password, AuthenticationType == SqlAuthenticationType.WindowsAuthentication ? "true" : "false");
+                    this.ServerName, this.UserName, this.Password, AuthenticationType == SqlAuthenticationType.WindowsAuth ? "true" : "false");
             }
         }
 
@@ -151,7 +151,7 @@ namespace Obdalin.CYTELIO.DAL
                     case "integrated security":
                         // Any value other than "true" in any case selects SQL Server
                         // authentication, including "SSPI" and "yes".
-                        con.AuthenticationType = value.ToLower() == "true" ? SqlAuthenticationType.WindowsAuthentication : SqlAuthenticationType.SqlSever;
+                        con.AuthenticationType = value.ToLower() == "true" ? SqlAuthenticationType.WindowsAuth : SqlAuthenticationType.SqlAuthentication;
                         break;
                 }
             }

@@ -157,12 +157,12 @@ namespace Obdalin.CYTELIO.DAL
 
         public static Projections Property(string property, string alias)
         {
-            return new Projections(property, alias, Operator.Projection);
+            return new Projections(property, alias, Operator.Select);
         }
 
         public static Projections Property(string property)
         {
-            return new Projections(property, Operator.Projection);
+            return new Projections(property, Operator.Select);
         }
 
         public static Projections Distinct()
@@ -369,7 +369,7 @@ namespace Obdalin.CYTELIO.DAL
         /// </summary>
         public static Projections Conditional(Condition condition, Projections trueProjection, Projections falseProjection)
         {
-            return new Projections(Operator.Conditional, new object[] { condition, trueProjection, falseProjection });
+            return new Projections(Operator.CaseWhen, new object[] { condition, trueProjection, falseProjection });
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.Extensions;
 
 namespace Obdalin.CYTELIO.DAL
 {

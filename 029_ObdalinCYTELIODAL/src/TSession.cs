@@ -9,21 +9,18 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
-using Obdalin.CYTELIO.DAL.Impl;
 using Obdalin.CYTELIO.DAL.Beam;
-using Obdalin.CYTELIO.DAL.Querying;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
 using Obdalin.CYTELIO.OM.Global;
-using Obdalin.CYTELIO.DAL.Manager;
 using Obdalin.CYTELIO.DAL.Global;
 using Obdalin.CYTELIO.DAL.Accounting;
 using System.Xml;
 using System.Data.SqlTypes;
-using Obdalin.CYTELIO.OM.Impl;
 
 namespace Obdalin.CYTELIO.DAL
 {
+    using Language = Obdalin.CYTELIO.OM.Language;
     public class TSession : IDisposable, IContext
     {
         internal string ThreadId = string.Empty;
@@ -1221,7 +1218,7 @@ namespace Obdalin.CYTELIO.DAL
 
             if (!projections.IsNULLOrEmpty())
             {
-                ContextVersion result = criteria.SetProjection(projections).SetResultTransformer<ContextVersion>().First();
+                ContextVersion result = criteria.SetProjection(projections).SetResultTransformer<ContextVersion>().First<ContextVersion>();
                 if (result != null)
                 {
                     User gblUser = this.GlobalUser;
@@ -1273,7 +1270,7 @@ namespace Obdalin.CYTELIO.DAL
 
             if (!localProjections.IsNULLOrEmpty())
             {
-                ContextVersion result = localCriteria.SetProjection(localProjections).SetResultTransformer<ContextVersion>().First();
+                ContextVersion result = localCriteria.SetProjection(localProjections).SetResultTransformer<ContextVersion>().First<ContextVersion>();
                 if (result != null)
                 {
                     Obdalin.CYTELIO.OM.Folder lFolder = this.LocalFolder;

@@ -30,6 +30,9 @@ namespace Obdalin.CYTELIO.OM
         /// <summary>
         /// For character-string values
         /// </summary>
-        String = 5
+        String = 5,
+        // the names the DAL (029) uses
+        Account = CostAccount,
+        Quantity = 3,
     }
 }

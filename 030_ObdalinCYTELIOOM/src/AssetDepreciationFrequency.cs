@@ -13,5 +13,9 @@ namespace Obdalin.CYTELIO.OM
         Yearly = 0,
         Monthly = 1,
         Quarterly = 2,
+        // the names the DAL (029) uses
+        Annual = Yearly,
+        Trimester = Quarterly,
+        BiAnnual = 3,
     }
 }

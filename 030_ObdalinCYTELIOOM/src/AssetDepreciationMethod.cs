@@ -14,5 +14,9 @@ namespace Obdalin.CYTELIO.OM
         Accelerate = 1,
         Degressive = 2,
         Linear = 3,
+        // the names the DAL (029) uses
+        ReducingBalance = Degressive,
+        RemainingBalanceToDepreciate = 4,
+        Subject = 5,
     }
 }

@@ -21,6 +21,13 @@ namespace Obdalin.CYTELIO.OM
         ExceptionalRevaluationSurplusDepreciation = 8,
         AppreciationOnAssetSale = 9,
         DepreciationOnAssetSale = 10,
+        // the names the DAL (029) uses
+        Creation = Acquisition,
+        Revaluation = RevaluationSurplus,
+        DepExceptional = ExceptionalDepreciation,
+        CAmorLin = DepreciationRecovering,
+        CVaramor = RevaluationSurplusDepreciation,
+        CAssetC = Transfer,
         
     }
 }

@@ -20,6 +20,8 @@ namespace Obdalin.CYTELIO.OM
         /// <summary>
         /// When it's a temporary prepayment
         /// </summary>
-        Prepayment = 2
+        Prepayment = 2,
+        // the names the DAL (029) uses
+        Component = 3,
     }
 }

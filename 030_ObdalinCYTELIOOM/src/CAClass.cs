@@ -61,6 +61,9 @@ namespace Obdalin.CYTELIO.OM
         /// <summary>
         /// The journal of othe vat (sales or purch) waiting to be confrimed
         /// </summary>
-        WaitingVat = 12
+        WaitingVat = 12,
+        // the names the DAL (029) uses
+        Liability = 13,
+        Result_9 = 14,
     }
 }

@@ -16,6 +16,8 @@ namespace Obdalin.CYTELIO.OM
         ObdalinWebsite = 3,
         ObdalinApplication = 4,
         ExternalUser = 5,
-        ExternalApplication = 6
+        ExternalApplication = 6,
+        // the names the DAL (029) uses
+        WebServer = 7,
     }
 }

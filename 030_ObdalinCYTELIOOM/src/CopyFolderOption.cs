@@ -25,6 +25,11 @@ namespace Obdalin.CYTELIO.OM
         /// <summary>
         /// From alt language
         /// </summary>
-        FromAltLanguage=4
+        FromAltLanguage=4,
+        // the names the DAL (029) uses
+        BaseData = 5,
+        DeleteNameAndDescription = 6,
+        CorrespondLanguageFolder = 7,
+        AddLanguageFolder = 8,
     }
 }

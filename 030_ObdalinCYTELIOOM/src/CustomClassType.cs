@@ -12,6 +12,8 @@ namespace Obdalin.CYTELIO.OM
     {
         Field = 0,
         Entity = 1,
+        // the names the DAL (029) uses
+        System = 2,
  
     }
 }

@@ -43,5 +43,20 @@ namespace Obdalin.CYTELIO.OM
         /// </summary>
         [Custom(typeof(Guid), "Ref")]
 		Reference = 7,
+        // the names the DAL (029) uses
+        Char = 8,
+        VarChar = 9,
+        MemoChar = 10,
+        Integer = 11,
+        Monetary = 12,
+        Date = 13,
+        Id = 14,
+        Text = 15,
+        ComboBox = 16,
+        Object = 17,
+        CheckBox = 18,
+        Amount = 19,
+        List = 20,
+        Variant = 21,
     }
 }

@@ -30,7 +30,10 @@ namespace Obdalin.CYTELIO.OM
         /// <summary>
         /// For demo folder
         /// </summary>
-        Demo = 9
+        Demo = 9,
+        // the names the DAL (029) uses
+        ECommerce = 5,
+        Professional = 6,
         
 
     }

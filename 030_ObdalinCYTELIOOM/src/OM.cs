@@ -15,6 +15,24 @@ namespace Obdalin.CYTELIO.OM {
         Cashbook = 4,
         MiscellaneousOperation = 5,
         CostAccounting = 6,
+        // the names the DAL (029) uses
+        General = 7,
+        Provisions = 8,
+        Financial = 9,
+        FinancialClosing = 10,
+        Analytic = 11,
+        AnalyticEndYear = 12,
+        Generic = 13,
+        GenericClosing = 14,
+        SalesClosing = 15,
+        Income = 16,
+        Expenses = 17,
+        Other = 18,
+        Memorandum = 19,
+        TreasurySimulation = 20,
+        GJNormalGL = 21,
+        DomesticTransferCNAB = 22,
+        InternationalTransferCNAB = 23,
     }
     [EnumProperty(Name = "OM.Global.Licence.Edition")]
     [EnumProperty(Name = "OM.Global.LicenceModuleHistory.Edition")]
@@ -218,6 +236,8 @@ namespace Obdalin.CYTELIO.OM {
         String = 5,
         Binary = 6,
         Guid = 7,
+        // the names the DAL (029) uses
+        Boolean = 8,
     }
     [EnumProperty(Name = "DAL.Reporting.HistoricsPagedReportSpecification.OrderType")]
     public enum PrimaryEntitiesOrderType : int {
@@ -376,6 +396,9 @@ namespace Obdalin.CYTELIO.OM {
     public enum UpgradeTarget : int {
         Global = 0,
         Root = 1,
+        // the names the DAL (029) uses
+        Database = Root,
+        Minor = 2,
     }
     [EnumProperty(Name = "OM.Global.User.AccountingLevel")]
     public enum UserAccountingLevel : short {

@@ -9,6 +9,14 @@ namespace Obdalin.CYTELIO.OM
     public class SupplierBal : BaseSupplier
     {
 
+        /// <summary>
+        /// Names of the properties, with the book year of the joined total balance.
+        /// </summary>
+        public new class Names : BaseSupplier.Names
+        {
+            public static string BookYear_Id { get { return "BookYear_Id"; } }
+        }
+
         #region Sub Objects
 
         /// <summary>

@@ -5,8 +5,6 @@ using System.Linq;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
 using System.Transactions;
-using Obdalin.CYTELIO.DAL.ProjectionClasses.Accounting;
-using Obdalin.CYTELIO.DAL.ProjectionClasses.Btb;
 
 namespace Obdalin.CYTELIO.DAL.Accounting
 {

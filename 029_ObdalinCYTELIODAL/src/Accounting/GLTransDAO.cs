@@ -255,43 +255,43 @@ namespace Obdalin.CYTELIO.DAL.Accounting
             var accountingLevel = DALEngine.CurrentContext.GlobalUser.AccountingLevel;
             var logisticsLevel = DALEngine.CurrentContext.GlobalUser.LogisticsLevel;
 
-            // Access is denied only when the user has a restricted accounting level (Entry or
-            // ReadOnly) together with a restricted logistics level (InvEntry or InvReadOnly). A
+            // Access is denied only when the user has a restricted accounting level (Input or
+            // ReadOnly) together with a restricted logistics level (RegularAccess or ReadOnly). A
             // restriction on only one side still passes.
             if (
-                accountingLevel == UserAccountingLevel.Entry
+                accountingLevel == UserAccountingLevel.Input
                 || accountingLevel == UserAccountingLevel.ReadOnly
-                || logisticsLevel == UserLogisticsLevel.InvEntry
-                || logisticsLevel == UserLogisticsLevel.InvReadOnly
+                || logisticsLevel == UserLogisticsLevel.RegularAccess
+                || logisticsLevel == UserLogisticsLevel.ReadOnly
                 )
             {
                 var access = true;
 
-                if (accountingLevel == UserAccountingLevel.Entry)
+                if (accountingLevel == UserAccountingLevel.Input)
                 {
-                    if (logisticsLevel == UserLogisticsLevel.InvEntry || logisticsLevel == UserLogisticsLevel.InvReadOnly)
+                    if (logisticsLevel == UserLogisticsLevel.RegularAccess || logisticsLevel == UserLogisticsLevel.ReadOnly)
                     {
                         access = false;
                     }
                 }
                 if (accountingLevel == UserAccountingLevel.ReadOnly)
                 {
-                    if (logisticsLevel == UserLogisticsLevel.InvEntry || logisticsLevel == UserLogisticsLevel.InvReadOnly)
+                    if (logisticsLevel == UserLogisticsLevel.RegularAccess || logisticsLevel == UserLogisticsLevel.ReadOnly)
                     {
                         access = false;
                     }
                 }
 
-                if (logisticsLevel == UserLogisticsLevel.InvEntry)
+                if (logisticsLevel == UserLogisticsLevel.RegularAccess)
                 {
-                    if (accountingLevel == UserAccountingLevel.Entry || accountingLevel == UserAccountingLevel.ReadOnly)
+                    if (accountingLevel == UserAccountingLevel.Input || accountingLevel == UserAccountingLevel.ReadOnly)
                     {
                         access = false;
                     }
                 }
-                if (logisticsLevel == UserLogisticsLevel.InvReadOnly)
+                if (logisticsLevel == UserLogisticsLevel.ReadOnly)
                 {
-                    if (accountingLevel == UserAccountingLevel.Entry || accountingLevel == UserAccountingLevel.ReadOnly)
+                    if (accountingLevel == UserAccountingLevel.Input || accountingLevel == UserAccountingLevel.ReadOnly)
                     {
                         access = false;
                     }
@@ -459,29 +459,29 @@ namespace Obdalin.CYTELIO.DAL.Accounting
                     {
                         // Customer and supplier balances are touched only when the central account
                         // type's class matches: Debtor for customers, Creditor for suppliers.
-                        if (oldState.Customer_Id != Guid.Empty && oldState.CentralAccountType.Class == CAClass.Debtor)
+                        if (oldState.Customer_Id != Guid.Empty && oldState.CentralAccountType.Class == CAClass.Customer)
                         {
-                            decreaseB(new BalanceChange(BalanceAccountType.Debtor, oldState.Customer_Id, oldState.BookPeriod_Id), oldAmount);
+                            decreaseB(new BalanceChange(BalanceAccountType.Customer, oldState.Customer_Id, oldState.BookPeriod_Id), oldAmount);
                             if (has2)
                             {
-                                decreaseB2(new BalanceChange(BalanceAccountType.Debtor, oldState.Customer_Id, oldState.BookPeriod_Id), oldAmount2);
+                                decreaseB2(new BalanceChange(BalanceAccountType.Customer, oldState.Customer_Id, oldState.BookPeriod_Id), oldAmount2);
                             }
                             if (hasCusAccInC)
                             {
-                                decreaseBCurrency(new BalanceChange(BalanceAccountType.Debtor, oldState.Customer_Id, oldState.BookPeriod_Id), oldAmountCurrency);
+                                decreaseBCurrency(new BalanceChange(BalanceAccountType.Customer, oldState.Customer_Id, oldState.BookPeriod_Id), oldAmountCurrency);
                             }
                         }
 
-                        if (oldState.Supplier_Id != Guid.Empty && oldState.CentralAccountType.Class == CAClass.Creditor)
+                        if (oldState.Supplier_Id != Guid.Empty && oldState.CentralAccountType.Class == CAClass.Supplier)
                         {
-                            decreaseB(new BalanceChange(BalanceAccountType.Creditor, oldState.Supplier_Id, oldState.BookPeriod_Id), oldAmount);
+                            decreaseB(new BalanceChange(BalanceAccountType.Supplier, oldState.Supplier_Id, oldState.BookPeriod_Id), oldAmount);
                             if (has2)
                             {
-                                decreaseB2(new BalanceChange(BalanceAccountType.Creditor, oldState.Supplier_Id, oldState.BookPeriod_Id), oldAmount2);
+                                decreaseB2(new BalanceChange(BalanceAccountType.Supplier, oldState.Supplier_Id, oldState.BookPeriod_Id), oldAmount2);
                             }
                             if (hasSupAccInC)
                             {
-                                decreaseBCurrency(new BalanceChange(BalanceAccountType.Creditor, oldState.Supplier_Id, oldState.BookPeriod_Id), oldAmountCurrency);
+                                decreaseBCurrency(new BalanceChange(BalanceAccountType.Supplier, oldState.Supplier_Id, oldState.BookPeriod_Id), oldAmountCurrency);
                             }
                         }
                     }
@@ -525,29 +525,29 @@ namespace Obdalin.CYTELIO.DAL.Accounting
 
                 if (entity.CentralAccountType != null)
                 {
-                    if (hasCustomer && entity.CentralAccountType.Class == CAClass.Debtor)
+                    if (hasCustomer && entity.CentralAccountType.Class == CAClass.Customer)
                     {
-                        increaseB(new BalanceChange(BalanceAccountType.Debtor, entity.Customer_Id, entity.BookPeriod_Id), amount);
+                        increaseB(new BalanceChange(BalanceAccountType.Customer, entity.Customer_Id, entity.BookPeriod_Id), amount);
                         if (has2)
                         {
-                            increaseB2(new BalanceChange(BalanceAccountType.Debtor, entity.Customer_Id, entity.BookPeriod_Id), amount2);
+                            increaseB2(new BalanceChange(BalanceAccountType.Customer, entity.Customer_Id, entity.BookPeriod_Id), amount2);
                         }
                         if (hasCusAccInC)
                         {
-                            increaseBCurrency(new BalanceChange(BalanceAccountType.Debtor, entity.Customer_Id, entity.BookPeriod_Id), amountCurrency);
+                            increaseBCurrency(new BalanceChange(BalanceAccountType.Customer, entity.Customer_Id, entity.BookPeriod_Id), amountCurrency);
                         }
                     }
 
-                    if (hasSupplier && entity.CentralAccountType.Class == CAClass.Creditor)
+                    if (hasSupplier && entity.CentralAccountType.Class == CAClass.Supplier)
                     {
-                        increaseB(new BalanceChange(BalanceAccountType.Creditor, entity.Supplier_Id, entity.BookPeriod_Id), amount);
+                        increaseB(new BalanceChange(BalanceAccountType.Supplier, entity.Supplier_Id, entity.BookPeriod_Id), amount);
                         if (has2)
                         {
-                            increaseB2(new BalanceChange(BalanceAccountType.Creditor, entity.Supplier_Id, entity.BookPeriod_Id), amount2);
+                            increaseB2(new BalanceChange(BalanceAccountType.Supplier, entity.Supplier_Id, entity.BookPeriod_Id), amount2);
                         }
                         if (hasSupAccInC)
                         {
-                            increaseBCurrency(new BalanceChange(BalanceAccountType.Creditor, entity.Supplier_Id, entity.BookPeriod_Id), amountCurrency);
+                            increaseBCurrency(new BalanceChange(BalanceAccountType.Supplier, entity.Supplier_Id, entity.BookPeriod_Id), amountCurrency);
                         }
                     }
                 }

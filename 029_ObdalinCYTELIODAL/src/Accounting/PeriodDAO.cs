@@ -1,8 +1,6 @@
 using System.Data;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.DAL.ProjectionClasses.Inv;
-using Obdalin.CYTELIO.DAL.ProjectionClasses.Accounting;
 
 namespace Obdalin.CYTELIO.DAL.Accounting
 {

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.Commercial;
 
 namespace Obdalin.CYTELIO.DAL.Accounting
 {

@@ -4,19 +4,9 @@ using System.Linq;
 using System.Linq.Expressions;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.Backoffice;
-using Obdalin.CYTELIO.OM.Beam;
-using Obdalin.CYTELIO.OM.Beam.Exports;
-using Obdalin.CYTELIO.OM.Beam.Imports;
 using Obdalin.CYTELIO.OM.Global;
-using Obdalin.CYTELIO.OM.Stock;
-using Obdalin.CYTELIO.OM.Trading;
-using Obdalin.CYTELIO.OM.VAT;
 using Obdalin.CYTELIO.DAL;
 using Obdalin.CYTELIO.DAL.Accounting;
-using Obdalin.CYTELIO.DAL.Backoffice;
-using Obdalin.CYTELIO.DAL.Stock;
-using Obdalin.CYTELIO.DAL.Trading;
 using Obdalin.CYTELIO.DAL.Global;
 
 namespace Obdalin.CYTELIO.DAL.Beam

@@ -1,14 +1,13 @@
 using System.Linq.Expressions;
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.Backoffice;
 using Obdalin.CYTELIO.OM.Global;
 using Obdalin.CYTELIO.DAL;
-using Obdalin.CYTELIO.DAL.Backoffice;
 using Obdalin.CYTELIO.DAL.Global;
 using System.Data.SqlClient;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {
+    using BaseEntry = Obdalin.CYTELIO.OM.BaseEntry;
     /// <summary>
     /// Reads the size stored on the directory entry named VI.
     /// </summary>

@@ -5,6 +5,10 @@ using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Global;
 
 namespace Obdalin.CYTELIO.DAL.Beam {
+    using BaseEntry = Obdalin.CYTELIO.OM.BaseEntry;
+    using DirectoryEntry = Obdalin.CYTELIO.OM.DirectoryEntry;
+    using FileEntry = Obdalin.CYTELIO.OM.FileEntry;
+    using Folder = Obdalin.CYTELIO.OM.Global.Folder;
 	public class BmFileEntry {
 
 		internal static List<FileEntry> GetVIFiles() {

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 
-using Obdalin.CYTELIO.DAL.Engine;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Global;
 

@@ -10,6 +10,7 @@ using Obdalin.CYTELIO.OM.Global;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {
+    using Folder = Obdalin.CYTELIO.OM.Global.Folder;
     public class BmGLAccount
     {
         internal static IList<GLAccount> GetAll()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Obdalin.CYTELIO.DAL.Accounting;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.Beam;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {

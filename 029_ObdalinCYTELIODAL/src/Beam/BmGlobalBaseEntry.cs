@@ -1,5 +1,4 @@
 using Ionic.Zip;
-using Obdalin.CYTELIO.DAL.Engine;
 using Obdalin.CYTELIO.OM.Global;
 using Obdalin.CYTELIO.DAL.Global;
 using System.Collections.Generic;
@@ -7,10 +6,17 @@ using System.IO;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.DAL.DatabaseCreation;
 using ServiceStack.Text;
+using ServiceStack;
 using System;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {
+    using FileEntryDAO = Obdalin.CYTELIO.DAL.Global.FileEntryDAO;
+    using DirectoryEntryDAO = Obdalin.CYTELIO.DAL.Global.DirectoryEntryDAO;
+    using BaseEntryDAO = Obdalin.CYTELIO.DAL.Global.BaseEntryDAO;
+    using BaseEntry = Obdalin.CYTELIO.OM.Global.BaseEntry;
+    using DirectoryEntry = Obdalin.CYTELIO.OM.Global.DirectoryEntry;
+    using FileEntry = Obdalin.CYTELIO.OM.Global.FileEntry;
     public class BmGlobalBaseEntry
     {
         internal static IList<BaseEntry> GetLicenceFiles(System.Guid licenceId)

@@ -1,5 +1,4 @@
 using Ionic.Zip;
-using Obdalin.CYTELIO.DAL.Engine;
 using Obdalin.CYTELIO.OM.Global;
 using Obdalin.CYTELIO.DAL.Global;
 using System.Collections.Generic;
@@ -11,6 +10,11 @@ using System;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {
+    using BaseEntryDAO = Obdalin.CYTELIO.DAL.Global.BaseEntryDAO;
+    using DirectoryEntryDAO = Obdalin.CYTELIO.DAL.Global.DirectoryEntryDAO;
+    using FileEntryDAO = Obdalin.CYTELIO.DAL.Global.FileEntryDAO;
+    using BaseEntry = Obdalin.CYTELIO.OM.Global.BaseEntry;
+    using DirectoryEntry = Obdalin.CYTELIO.OM.Global.DirectoryEntry;
     public class BmGlobalDirectoryEntry
     {
         internal static DirectoryEntry Load(System.Guid id)

@@ -1,4 +1,3 @@
-using Obdalin.CYTELIO.DAL.Engine;
 using Obdalin.CYTELIO.OM.Global;
 using Obdalin.CYTELIO.DAL.Global;
 using System;

@@ -1,4 +1,3 @@
-using Obdalin.CYTELIO.DAL.Engine;
 using Obdalin.CYTELIO.OM.Global;
 using Obdalin.CYTELIO.DAL.Global;
 namespace Obdalin.CYTELIO.DAL.Beam

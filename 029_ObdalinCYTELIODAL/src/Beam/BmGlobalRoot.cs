@@ -3,6 +3,7 @@ using Obdalin.CYTELIO.DAL.Global;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {
+    using RootDAO = Obdalin.CYTELIO.DAL.Global.RootDAO;
     /// <summary>
     /// Soft-deletes roots and records the removal in a separate table.
     /// </summary>

@@ -4,6 +4,7 @@ using Obdalin.CYTELIO.DAL.Global;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {
+    using ZipDAO = Obdalin.CYTELIO.DAL.Global.ZipDAO;
 	/// <summary>
 	/// Queries on postal codes.
 	/// </summary>

@@ -1,7 +1,6 @@
 using Obdalin.CYTELIO.DAL.Global;
 using Obdalin.CYTELIO.OM.Accounting;
 using Obdalin.CYTELIO.OM.Global;
-using Obdalin.CYTELIO.OM.Supply;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {

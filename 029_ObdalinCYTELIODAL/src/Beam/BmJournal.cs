@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Obdalin.CYTELIO.DAL.Accounting;
+using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
 using Obdalin.CYTELIO.DAL.Models;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.PB;
-using Obdalin.CYTELIO.OM.Sales;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Obdalin.CYTELIO.DAL.Models;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.Sales;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {

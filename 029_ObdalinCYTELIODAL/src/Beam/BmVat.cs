@@ -1,7 +1,6 @@
 using System;
 using Obdalin.CYTELIO.DAL.Accounting;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.Intrastat;
 
 namespace Obdalin.CYTELIO.DAL.Beam
 {

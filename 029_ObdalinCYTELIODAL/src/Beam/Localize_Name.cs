@@ -1,4 +1,3 @@
-using Obdalin.CYTELIO.DAL.Engine;
 using System;
 
 namespace Obdalin.CYTELIO.DAL.Beam

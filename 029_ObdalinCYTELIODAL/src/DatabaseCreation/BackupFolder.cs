@@ -897,7 +897,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
         /// </summary>
         private void BackupExtraSchema(string zipDir, string schema)
         {
-            Microsoft.SqlServer.Management.Smo.Server server = new Microsoft.SqlServer.Management.Smo.Server(new Microsoft.SqlServer.Management.Common.ServerConnection(new System.Data.SqlClient.SqlConnection(this.Connection.ConnectionString)));
+            Microsoft.SqlServer.Management.Smo.Server server = new Microsoft.SqlServer.Management.Smo.Server(new Microsoft.SqlServer.Management.Common.ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(this.Connection.ConnectionString)));
             server.ConnectionContext.StatementTimeout = 3600;
 
             // The database object is looked up once and reused for later schemas.

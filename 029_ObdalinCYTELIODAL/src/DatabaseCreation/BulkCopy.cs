@@ -167,13 +167,13 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
         /// </summary>
         private void BackupSourceFolder (string backupTempPath) 
         {
-            this._source_folder = new FolderDAO().LoadByCode(this._source_folder_code);
+            this._source_folder = new Global.FolderDAO().LoadByCode(this._source_folder_code);
             string sourceDB = DatabaseUtility.CreateDbName(this._source_folder_code);
 
             this._connection_source.ServerName = this._source_folder.Root.Server.Name;
             this._connection_source.DatabaseName = this._source_folder.Root.DBName;
-            this._connection_source.AuthenticationType = this._source_folder.Root.Server.IntegratedSec ? SqlAuthenticationType.WindowsAuthentication : SqlAuthenticationType.SQLServerAuthentication;
-            if (this._connection_source.AuthenticationType == SqlAuthenticationType.SQLServerAuthentication)
+            this._connection_source.AuthenticationType = this._source_folder.Root.Server.IntegratedSec ? SqlAuthenticationType.WindowsAuth : SqlAuthenticationType.SqlAuthentication;
+            if (this._connection_source.AuthenticationType == SqlAuthenticationType.SqlAuthentication)
             {
                 this._connection_source.UserName = this._source_folder.Root.Server.UserId;
                 this._connection_source.Password = this._source_folder.Root.Server.Pwd;

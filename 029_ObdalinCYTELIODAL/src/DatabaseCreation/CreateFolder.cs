@@ -1,7 +1,6 @@
 using System.Data.OleDb;
 using Obdalin.CYTELIO.DAL.Beam;
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.Permission;
 
 namespace Obdalin.CYTELIO.DAL.DatabaseCreation
 {

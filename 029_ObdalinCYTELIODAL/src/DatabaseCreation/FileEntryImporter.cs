@@ -8,7 +8,6 @@ using System.IO;
 using Ionic.Zip;
 using Obdalin.CYTELIO.OM.Models;
 using Obdalin.CYTELIO.DAL.Beam;
-using Obdalin.CYTELIO.DAL.Utilities;
 using Obdalin.CYTELIO.DAL.Models;
 using Newtonsoft.Json;
 
@@ -502,7 +501,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                 }
 
                 // label values
-                BmLabel blabel = BmLabel.Load(new Guid(label.Label_Id));
+                var blabel = BmLabel.Load(new Guid(label.Label_Id));
                 if (blabel == null)
                 {
                     continue;

@@ -10,13 +10,9 @@ using Obdalin.CYTELIO.DAL;
 using Obdalin.CYTELIO.DAL;
 using Obdalin.CYTELIO.DAL.Accounting;
 using Obdalin.CYTELIO.DAL.Beam;
-using Obdalin.CYTELIO.DAL.Business;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.DTO;
-using Obdalin.CYTELIO.OM.General;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.Business;
-using Obdalin.CYTELIO.OM.Accounting.Report.Reporting;
 using System.Data.Common;
 
 namespace Obdalin.CYTELIO.DAL.DatabaseCreation

@@ -82,7 +82,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                                         Table = "ACF",
                                         Column = "NUMBER",
                                         Value = string.Empty,
-                                        ErrorType = MET.Empty,
+                                        ErrorType = MET.BlankValue,
                                         Description = "GLAccount code is blank",
                                     };
 
@@ -110,7 +110,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                                             Table = "ACF",
                                             Column = "CENTRALID",
                                             Value = centralId,
-                                            ErrorType = MET.Duplicate,
+                                            ErrorType = MET.Duplication,
                                             Description = "Value does not allow duplication",
                                         };
 
@@ -178,7 +178,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                                     Table = "table",
                                     Column = "TID",
                                     Value = code,
-                                    ErrorType = MET.Duplicate,
+                                    ErrorType = MET.Duplication,
                                     Description = "Value does not allow duplication",
                                 };
 
@@ -277,7 +277,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                                             MVO mvo = new MVO()
                                             {
                                                 Table = tableName,
-                                                ErrorType = MET.Duplicate,
+                                                ErrorType = MET.Duplication,
                                                 Description = "Table name is duplicate",
                                             };
 

@@ -5,9 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Obdalin.CYTELIO.DAL.Beam;
-using Obdalin.CYTELIO.DAL.DatabaseCreation.DataVersion;
 using Obdalin.CYTELIO.OM;
-using Obdalin.CYTELIO.OM.Converters;
 using Obdalin.CYTELIO.OM.Models;
 
 namespace Obdalin.CYTELIO.DAL.DatabaseCreation
@@ -287,13 +285,13 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
 
                 switch (RestoreType)
                 {
-                    case RestoreFolderType.Empty:
+                    case RestoreFolderType.IntoEmptyFolder:
                         _sql_script = ResourceUtility.SetValueToScript(_sql_script, "RestoreType", "EMPTY");
                         break;
-                    case RestoreFolderType.New:
+                    case RestoreFolderType.CreateNewFolder:
                         _sql_script = ResourceUtility.SetValueToScript(_sql_script, "RestoreType", "NEW");
                         break;
-                    case RestoreFolderType.Preview:
+                    case RestoreFolderType.RestorePreviousState:
                         _sql_script = ResourceUtility.SetValueToScript(_sql_script, "RestoreType", "PREV");
                         break;
                     default:
@@ -322,7 +320,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
             DALEngine.CurrentContext.ActiveSharedConnection(true);
             try
             {
-                DataVersion.DataVersion.FixJournal_Type_SubType_Code_Bookyear();
+                DataVersion.FixJournal_Type_SubType_Code_Bookyear();
             }
             finally
             {

@@ -30,7 +30,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
             // unset. For None or an unknown type, no value column is written at all.
             switch (preference.Type)
             {
-                case PreferenceType.None:
+                case PreferenceType.NotSet:
                     break;
                 case PreferenceType.String:
                     p.ValueString = Convert.ToString(preference.Value);
@@ -40,7 +40,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                 case PreferenceType.Boolean:
                     p.ValueInt = Convert.ToString(preference.Value);
                     break;
-                case PreferenceType.Int:
+                case PreferenceType.Int32:
                     p.ValueInt = Convert.ToString(preference.Value);
                     break;
                 case PreferenceType.Decimal:

@@ -1,4 +1,5 @@
 namespace Obdalin.CYTELIO.DAL.Global {
+    using AuditLog = Obdalin.CYTELIO.OM.Global.AuditLog;
     using Obdalin.CYTELIO;
     using System;
     using System.Data;

@@ -6,6 +6,7 @@ using Obdalin.CYTELIO.OM.Global;
 
 namespace Obdalin.CYTELIO.DAL.Global
 {
+    using BaseEntry = Obdalin.CYTELIO.OM.Global.BaseEntry;
     /// <summary>
     /// DAO over every entry row. It builds the concrete file or directory object from each row's
     /// IType.

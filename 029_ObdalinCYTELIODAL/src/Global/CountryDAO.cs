@@ -1,4 +1,5 @@
 namespace Obdalin.CYTELIO.DAL.Global {
+    using Country = Obdalin.CYTELIO.OM.Global.Country;
     using Obdalin.CYTELIO;
     using System.Data;
     using System.Data.SqlClient;

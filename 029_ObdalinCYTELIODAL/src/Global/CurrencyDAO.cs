@@ -1,4 +1,5 @@
 namespace Obdalin.CYTELIO.DAL.Global {
+    using Currency = Obdalin.CYTELIO.OM.Global.Currency;
     using Obdalin.CYTELIO;
     using System.Data;
     using System.Data.SqlClient;

@@ -1,4 +1,5 @@
 namespace Obdalin.CYTELIO.DAL.Global {
+    using CustomAssembly = Obdalin.CYTELIO.OM.Global.CustomAssembly;
     using Obdalin.CYTELIO;
     using System.Data;
     using System.Data.SqlClient;

@@ -1,4 +1,5 @@
 namespace Obdalin.CYTELIO.DAL.Global {
+    using CustomClassEntry = Obdalin.CYTELIO.OM.Global.CustomClassEntry;
     using Obdalin.CYTELIO;
     using System.Data;
     using System.Data.SqlClient;

@@ -1,4 +1,5 @@
 namespace Obdalin.CYTELIO.DAL.Global {
+    using CustomPropertyEntry = Obdalin.CYTELIO.OM.Global.CustomPropertyEntry;
     using Obdalin.CYTELIO;
     using System;
     using System.Data;

@@ -6,6 +6,8 @@ using System.Collections.Generic;
 
 namespace Obdalin.CYTELIO.DAL.Global
 {
+    using BaseEntry = Obdalin.CYTELIO.OM.Global.BaseEntry;
+    using DirectoryEntry = Obdalin.CYTELIO.OM.Global.DirectoryEntry;
     /// <summary>
     /// DAO for directory rows. Its default filter limits queries to IType "D".
     /// </summary>

@@ -5,6 +5,7 @@ using Obdalin.CYTELIO.OM.Global;
 
 namespace Obdalin.CYTELIO.DAL.Global
 {
+    using BaseEntry = Obdalin.CYTELIO.OM.Global.BaseEntry;
     /// <summary>
     /// Shared base for DAOs over the entry table, whose rows are typed by IType. Subclasses map
     /// rows through GetBaseEntry.

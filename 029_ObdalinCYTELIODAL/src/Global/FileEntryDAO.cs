@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace Obdalin.CYTELIO.DAL.Global
 {
+    using FileEntry = Obdalin.CYTELIO.OM.Global.FileEntry;
     /// <summary>
     /// File entries are soft-deleted: Delete only sets a flag, and Terminate removes the row.
     /// </summary>

@@ -7,6 +7,7 @@ using System.Transactions;
 
 namespace Obdalin.CYTELIO.DAL.Global
 {
+    using Folder = Obdalin.CYTELIO.OM.Global.Folder;
     public class FolderDAO : BaseGlobalDAO<Folder>
     {
         /// <summary>

@@ -6,6 +6,7 @@ using Obdalin.CYTELIO.OM.Global;
 
 namespace Obdalin.CYTELIO.DAL.Global
 {
+    using IntrastatCommodity = Obdalin.CYTELIO.OM.Global.IntrastatCommodity;
 	/// <summary>
 	/// DAO for Intrastat commodity codes with names in English, French, Dutch and German.
 	/// </summary>

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Global;
-using Obdalin.CYTELIO.DAL.Security;
 
 
 namespace Obdalin.CYTELIO.DAL.Global

@@ -22,7 +22,7 @@ namespace Obdalin.CYTELIO.DAL.Global
         public LicenceDAO()
         {
             // Codes are incremented per Edition, so the increment key pairs Code with Edition.
-            AutoIncrementDal = new AutoIncrementDal(typeof(Licence), Licence.Names.Code , Licence.Names.Edition);
+            ((IWriterDAO)this).AutoIncrementDal = new AutoIncrementDal(typeof(Licence), Licence.Names.Code , Licence.Names.Edition);
         }
         
         /// <summary>

@@ -6,6 +6,7 @@ using Obdalin.CYTELIO.OM.Global;
 
 namespace Obdalin.CYTELIO.DAL.Global
 {
+    using Preference = Obdalin.CYTELIO.OM.Global.Preference;
 	public class PreferenceDAO : BaseGlobalDAO<Preference>
 	{		
 		/// <summary>

@@ -9,6 +9,7 @@ using Obdalin.CYTELIO.OM.Global;
 
 namespace Obdalin.CYTELIO.DAL.Global
 {
+    using Root = Obdalin.CYTELIO.OM.Global.Root;
     /// <summary>
     /// Loads and maps rows of the global server table; lookups go through the criteria API of the
     /// base DAO.

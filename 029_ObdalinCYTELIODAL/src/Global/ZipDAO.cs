@@ -9,6 +9,7 @@ using Obdalin.CYTELIO.OM.Global;
 
 namespace Obdalin.CYTELIO.DAL.Global
 {
+    using Zip = Obdalin.CYTELIO.OM.Global.Zip;
     /// <summary>
     /// Maps postal code rows; each code belongs to a country through Country_Id and carries a name
     /// and a second code.

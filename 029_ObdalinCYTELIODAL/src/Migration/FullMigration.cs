@@ -9,23 +9,21 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using Obdalin.CYTELIO.DAL.Accounting;
-using Obdalin.CYTELIO.DAL.Assets;
 using Obdalin.CYTELIO.DAL.Beam;
-using Obdalin.CYTELIO.DAL.Cost;
 using Obdalin.CYTELIO.DAL.DatabaseCreation;
 using Obdalin.CYTELIO.DAL.Global;
-using Obdalin.CYTELIO.DAL.Intrastat;
 using Obdalin.CYTELIO.DAL.Models;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
 using Obdalin.CYTELIO.OM.DTO;
-using Obdalin.CYTELIO.OM.FolderArchiving;
 using Obdalin.CYTELIO.OM.Global;
 
 #endregion
 
 namespace Obdalin.CYTELIO.DAL.Migration
 {
+    using Folder = Obdalin.CYTELIO.OM.Global.Folder;
+    using FolderDAO = Obdalin.CYTELIO.DAL.Global.FolderDAO;
 	public class FullMigration
 	{
 		#region Field
@@ -84,7 +82,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
 			{
 				//Update Migration Status - In Progress
 				log.Info("Update Status to InProgress");
-				this.UpdateMigrationStatus(MigrationStatusEnum.InProgress);
+				this.UpdateMigrationStatus(MigrationStatusEnum.MigrationInProgress);
 
 				//Unpack ObdaLin Folder
 				log.Info("Unzip content");
@@ -162,7 +160,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
 				log.Info("Update status to Finished");
 				// Finished is written before progress reaches 60, so a failure in UpdateProgress
 				// goes to the catch block and sets Failed after Finished was already saved.
-				this.UpdateMigrationStatus(MigrationStatusEnum.Finished);
+				this.UpdateMigrationStatus(MigrationStatusEnum.MigrationOK);
 
 				//Update precentage = 60%
 				this.UpdateProgress(60);
@@ -173,7 +171,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
 				// validation of the temporary database returns no errors. Otherwise the validation
 				// errors are handed back to the caller and nothing is thrown.
 				log.Error(ExceptionUtility.GetExceptionStackTrace(ex));
-				this.UpdateMigrationStatus(MigrationStatusEnum.Failed);
+				this.UpdateMigrationStatus(MigrationStatusEnum.MigrationKO);
 
 				//validate migration process
 				MigrationValidation validation = new MigrationValidation(this.TemporaryConnection.ConnectionString);
@@ -287,7 +285,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
 			// Set before any table is created, so the finally block in Perform drops the database
 			// even when creating tables or loading data fails later.
 			this._isTempDbCreated = true;
-			DatabaseUtility.SetRecoveryModel(this.TemporaryConnection.DatabaseNeutralConnectionString, this.TemporaryConnection.DatabaseName, SqlRecoveryModel.SIMPLE);
+			DatabaseUtility.SetRecoveryModel(this.TemporaryConnection.DatabaseNeutralConnectionString, this.TemporaryConnection.DatabaseName, SqlRecoveryModel.Simple);
 
 			//start data transfer
 			log.Info("DBF->SQL data transfer");

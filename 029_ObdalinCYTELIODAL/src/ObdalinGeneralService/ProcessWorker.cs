@@ -102,7 +102,7 @@ namespace Obdalin.CYTELIO.DAL.ObdalinGeneralService
             if (process.Active)
                 throw new Exception("Process is already activated");
             log.Info(String.Format("Activating process {0}", process.Name));
-            process.Type = OM.ProcessType.Now;
+            process.Type = OM.ProcessType.ExecuteNow;
             process.Active = true;
 
             using (GeneralServiceWSClient client = DALEngine.CreateGeneralServiceProxy(process.EndPoint))

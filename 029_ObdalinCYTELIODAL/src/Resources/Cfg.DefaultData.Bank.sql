@@ -1,0 +1,1 @@
+-- No Bank reference data ships with a new global database; they are added through the DAL.

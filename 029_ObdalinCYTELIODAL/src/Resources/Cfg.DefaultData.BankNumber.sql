@@ -1,0 +1,1 @@
+-- No BankNumber reference data ships with a new global database; they are added through the DAL.
