@@ -328,6 +328,8 @@ namespace Obdalin.CYTELIO.OM {
         // LoadSomeProperties load objects not meant for saving
         Default = None,
         Processed = None,
+        // the entity API client's "no state asked"
+        Normal = None,
         Off = 3,
         ReadOnly = 4,
         LoadSomeProperties = 5,
