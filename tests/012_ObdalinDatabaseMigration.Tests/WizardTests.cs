@@ -176,3 +176,51 @@ namespace Obdalin.Database.Migration.Tests
         }
     }
 }
+
+namespace Obdalin.Database.Migration.Tests
+{
+    public class UsersDbfTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "012dbf_" + Guid.NewGuid().ToString("N"));
+
+        public UsersDbfTests()
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "org"));
+            File.WriteAllText(Path.Combine(dir, "org", "company.org"), "");
+            File.WriteAllText(Path.Combine(dir, "org", "org.data"), "");
+            // users.dbf made through the engine (on the Advantage client stand-in): SYSTEM rows name the company folders.
+            var db = new Obdalin.Database.BrideVio { TypeOfConnection = "ADS" };
+            int conn = 0, h = 0;
+            Assert.Equal(0, db.Connect26(dir, 1, ref conn));
+            Assert.Equal(0, db.CreateTable(conn, Path.Combine(dir, "users.dbf"), "users", 2, 1, 0, 2, 0, "NAME,C,15;CODESOC,C,15;PATH,C,254", ref h));
+            foreach (var (name, soc, path) in new[] { ("SYSTEM", "BETA", "/data/beta"), ("john", "ALPHA", ""), ("SYSTEM", "ALPHA", "/data/alpha"), ("SYSTEM", "SQLCO", "<SQL>server") })
+            {
+                db.AppendRecord(h);
+                db.SetString(h, "NAME", name, name.Length);
+                db.SetString(h, "CODESOC", soc, soc.Length);
+                db.SetString(h, "PATH", path, path.Length);
+            }
+            db.CloseAllTables();
+            db.Disconnect(conn);
+        }
+
+        public void Dispose() => Directory.Delete(dir, true);
+
+        [DisplayFact]
+        public void Next_ListsTheFoldersOfUsersDbf()
+        {
+            using (var form = new MigrationForm(new[] { "serial=12345678", "usersfile=" + Path.Combine(dir, "users.dbf"), "orgpath=" + Path.Combine(dir, "org"), "norcmessage=true", "language=en" }))
+            {
+                form.Show();
+                ((Button)form.Controls.Find("buttonNext", true).Single()).PerformClick();
+
+                var page = form.Controls.OfType<UC_GetUserData>().Single();
+                var grid = (DataGridView)page.Controls.Find("dataGridView", true).Single();
+                var listed = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+                    .Select(r => r.Cells[1].Value + "=" + r.Cells[2].Value).ToArray();
+                // SYSTEM rows only, not those already on SQL Server, in folder order.
+                Assert.Equal(new[] { "ALPHA=/data/alpha", "BETA=/data/beta" }, listed);
+            }
+        }
+    }
+}

@@ -411,8 +411,8 @@ namespace Obdalin.Database.Migration.UserControls
             {
                 db.TypeOfConnection = "ADS";
                 // The table is reached from the root of the Windows drive, so a windir of
-                // C:\Windows gives "C:\".
-                string strdrv = new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name;
+                // C:\Windows gives "C:\"; with no machine-level windir (Mono), the program's own drive.
+                string strdrv = new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine) ?? AppDomain.CurrentDomain.BaseDirectory).Root.Name;
                 iRet = db.Connect26(strdrv, 1, ref hdlConn);
                 strFileName = properties.UsersFile;
 
