@@ -112,10 +112,8 @@ namespace Obdalin.Apis.Services
 
         public object GetAll(Type objectType)
         {
-            // The generic method is invoked with no arguments, so the first public generic method
-            // named GetAll must be the parameterless GetAll<T>(); if another generic GetAll
-            // overload comes first, the Invoke call throws.
-            var genericMethod = typeof(BaseEntities).GetMethods().FirstOrDefault(a => a.Name == "GetAll" && a.IsGenericMethod)
+            // The generic method is invoked with no arguments: the parameterless GetAll<T>().
+            var genericMethod = typeof(BaseEntities).GetMethods().FirstOrDefault(a => a.Name == "GetAll" && a.IsGenericMethod && a.GetParameters().Length == 0)
                 .MakeGenericMethod(objectType);
 
             return genericMethod.Invoke(this, null);

@@ -118,7 +118,7 @@ namespace Obdalin.Serializer
             // without recursion. That is why the counter never stops partway through it.
             if (maxLevel == 1)
             {
-                calculate.AddObject(obdalinObject);
+                calculate.AddObject(obdalinObject, 0);
                 return JsonConvert.SerializeObject(obdalinObject,
                                             new JsonSerializerSettings()
                                             {
