@@ -155,6 +155,9 @@ namespace FensaRia {
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     [System.Runtime.InteropServices.Guid("02FD2AEF-1046-4C4A-97B3-6E4DFD79CD94")]
     public class DossiersClass : _Dossiers, Dossiers {
+        [System.Runtime.InteropServices.DispId(0x68030001)]
+        extern short Dossiers.Count { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030001)] get; }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1610809346)]
         public virtual extern System.Array GetAllCompanies();
@@ -292,6 +295,13 @@ namespace FensaRia {
     [System.Runtime.InteropServices.TypeLibType((short)2)]
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     public class ImportClass : _Import, Import {
+        [System.Runtime.InteropServices.DispId(0x40030000)]
+        extern ErrorCodes Import.ErrorCodes { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x40030000)] get; }
+        [System.Runtime.InteropServices.DispId(0x40030001)]
+        extern Warnings Import.Warnings { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x40030001)] get; }
+        [System.Runtime.InteropServices.DispId(0x40030002)]
+        extern FatalErrors Import.FatalErrors { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x40030002)] get; }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.CompilerServices.SpecialName]
         [System.Runtime.InteropServices.DispId(1745027072)]
@@ -363,6 +373,9 @@ namespace FensaRia {
     [System.Runtime.InteropServices.TypeLibType((short)2)]
     [System.Reflection.DefaultMember("NewSheet")]
     public class OptionsClass : _Options, Options {
+        [System.Runtime.InteropServices.DispId(0x68030000)]
+        extern string Options.Lang { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030000)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030000)] set; }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1610809347)]
         public virtual extern void Save();
@@ -375,6 +388,17 @@ namespace FensaRia {
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     [System.Runtime.InteropServices.TypeLibType((short)2)]
     public class ParamClass : _Param, Param {
+        [System.Runtime.InteropServices.DispId(0x40030000)]
+        extern BookYears Param.BookYears { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x40030000)] get; }
+        [System.Runtime.InteropServices.DispId(0x68030005)]
+        extern string Param.ShortName { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030005)] get; }
+        [System.Runtime.InteropServices.DispId(0x68030004)]
+        extern string Param.PathName { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030004)] get; }
+        [System.Runtime.InteropServices.DispId(0x68030002)]
+        extern short Param.CurrentBookYearNumber { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030002)] get; }
+        [System.Runtime.InteropServices.DispId(0x68030000)]
+        extern string Param.this[string ParamName] { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030000)] get; }
+
         /// <summary>
         /// This getter takes a parameter name, so it is an indexed property accessed by name.
         /// </summary>

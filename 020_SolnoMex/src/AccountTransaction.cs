@@ -1,10 +1,9 @@
 using System;
 using System.Linq;
 using SolnoMex.Tools;
-using ObdalinObject64;
+using static SolnoMex.ObdalinObject64;
 using Microsoft.Office.Interop.Excel;
 using System.Runtime.InteropServices;
-using SolnoMex.Interface;
 using Range = Microsoft.Office.Interop.Excel.Range;
 
 namespace SolnoMex
@@ -167,10 +166,10 @@ namespace SolnoMex
         /// <remarks></remarks>
         public string Number
         {
-            get { return m_number; }
+            get { return m_sValue; }
             set
             {
-                m_number = value;
+                m_sValue = value;
                 if (Db != null)
                 {
                     switch (Type)

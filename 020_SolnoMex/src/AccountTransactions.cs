@@ -2,7 +2,7 @@ using Microsoft.Vbe.Interop.Forms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ObdalinObject64;
+using static SolnoMex.ObdalinObject64;
 using SolnoMex.Tools;
 
 namespace SolnoMex

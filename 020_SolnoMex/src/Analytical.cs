@@ -53,12 +53,12 @@ namespace SolnoMex
             // cancellation takes effect at the next checkpoint rather than immediately.
             m_pCancelProcess = true;
             //We wait for the thread to shut down before returning.
-            if (z != null)
+            if (m_Thread != null)
             {
                 // DoEvents keeps the caller's message loop running while it waits, so the export
                 // thread can still reach the UI and Excel and finish instead of blocking against
                 // the waiting caller.
-                while (z.ThreadState == ThreadState.Running)
+                while (m_Thread.ThreadState == ThreadState.Running)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -85,11 +85,11 @@ namespace SolnoMex
         {
             set
             {
-                y = value;
+                m_sValue = value;
             }
             get
             {
-                return y;
+                return m_sValue;
             }
         }
 
@@ -272,16 +272,16 @@ namespace SolnoMex
 		 * This function must be used whenever one wishes to keep the control of the application which launched the thread.*/
         public void ExportXL2(string docname)
         {
-            aa = docname;
+            m_sExtraValue = docname;
             // Only one worker thread reference is kept; starting a new export replaces the one
             // CancelOperation waits on.
-            z = new Thread(ExportXL2Thread);
+            m_Thread = new Thread(ExportXL2Thread);
             try
             {
-                z.Start();
+                m_Thread.Start();
                 // The caller stays in this loop until the export finishes, and DoEvents keeps its
                 // forms responsive meanwhile.
-                while (z.ThreadState == ThreadState.Running)
+                while (m_Thread.ThreadState == ThreadState.Running)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -717,14 +717,14 @@ namespace SolnoMex
 		 * You can set the start and end period to year.*/
         public void ExportBalAna2(string Deb_per, string End_per, string docname)
         {
-            aa = docname;
+            m_sExtraValue = docname;
             m_Deb_per = Deb_per;
             m_End_per = End_per;
-            z = new Thread(ExportBalAna2Thread);
+            m_Thread = new Thread(ExportBalAna2Thread);
             try
             {
-                z.Start();
-                while (z.ThreadState == ThreadState.Running)
+                m_Thread.Start();
+                while (m_Thread.ThreadState == ThreadState.Running)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ObdalinObject64;
+using static SolnoMex.ObdalinObject64;
 using SolnoMex.Tools;
 
 namespace SolnoMex

@@ -60,9 +60,9 @@ public class Compte : Data, ICompte {
     /// is the type prefix (1 customer, 2 supplier, 3 general ledger) plus the number.
     /// </summary>
     public string Number {
-        get { return y; }
+        get { return m_sValue; }
         set {
-            y = value;
+            m_sValue = value;
             if (Db != null && value != "") {
                 switch (AccountType) {
                     case 1: // Public Const CENTRALIZATIONCUST = 1
@@ -153,17 +153,17 @@ public class Compte : Data, ICompte {
     /// stays responsive while the caller still waits.
     /// </summary>
     public void ExportXL2(string docname) {
-        aa = docname;
-        z = new Thread(ExportXL2Thread);
+        m_sExtraValue = docname;
+        m_Thread = new Thread(ExportXL2Thread);
         try {
-            z.Start();
-            while (z.IsAlive) {
+            m_Thread.Start();
+            while (m_Thread.IsAlive) {
                 System.Windows.Forms.Application.DoEvents();
             }
             // Abort is called only after the thread has ended. On .NET 8 Thread.Abort throws
             // PlatformNotSupportedException, which the catch writes to the console.
-            z.Abort();
-            z = null;
+            m_Thread.Abort();
+            m_Thread = null;
         } catch (Exception e) {
             Console.WriteLine(e.Message);
         }

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-using ObdalinObject64;
+using static SolnoMex.ObdalinObject64;
 using SolnoMex.Tools;
 using System.Runtime.InteropServices;
 
 
 namespace SolnoMex
 {
-    class Dossier
+    public partial class Dossier
     {
         public Dossier()
         {
@@ -18,7 +18,7 @@ namespace SolnoMex
 
     [Guid("61304c5f-3982-4769-85d9-d23a8d876dc5"),
     ComVisible(true)]
-    public class Dossiers : IDossiers
+    public partial class Dossiers : IDossiers
     {
         public long LoginSucceeded
         {

@@ -16,7 +16,7 @@ namespace SolnoMex
     [Guid("41034e36-90d2-400f-b631-640b3b7842ca")]
     [ComVisible(true)]
     [ProgId("SolnoMex.ObdalinObject64")]
-    public class ObdalinObject64 : IObdalinObject64
+    public partial class ObdalinObject64 : IObdalinObject64
     {
         #region CydaLin
 
@@ -793,7 +793,7 @@ namespace SolnoMex
             }
             // The root of the Windows drive, for example "C:\", is the connection string used for
             // ADS when no users.data exists.
-            Drive = Environment.GetEnvironmentVariable("windir");
+            Drive = Environment.GetEnvironmentVariable("windir") ?? @"C:\Windows"; // windir is not set off Windows
             Drive = Drive.Substring(0, 3);
             if (System.IO.File.Exists(System.IO.Path.Combine(strConnect, "users.data")))
             {
@@ -1433,7 +1433,7 @@ namespace SolnoMex
             // From here sPath is reused as the connection string. For DBF storage it is the root
             // of the Windows drive, for example "C:\" taken from windir. For SQL storage it
             // becomes "<SQL>" + connection string + "<DIR>" + folder when folder.data is valid.
-            sPath = Environment.GetEnvironmentVariable("windir");
+            sPath = Environment.GetEnvironmentVariable("windir") ?? @"C:\Windows"; // windir is not set off Windows
             sPath = sPath.Substring(0, 3);
             if(System.IO.File.Exists(System.IO.Path.Combine(m_Socparam.PathName, "folder.data")))
             {
@@ -1452,6 +1452,8 @@ namespace SolnoMex
                 m_Socparam.IsSQL = false;
                 m_DB = new DBClass_ADS();
             }
+            // A caller that handed in its folder engine (initFolderDataBase) shares it with the dossier.
+            if (m_FolderBrideVio != null) m_DB.UseBrideVio(m_FolderBrideVio);
             // If the first connection string is refused, a second attempt is made with the users
             // path from ObdaLin.ini. The dossier is reported as inaccessible only when both
             // attempts fail.

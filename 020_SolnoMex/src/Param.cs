@@ -8,7 +8,7 @@ namespace SolnoMex
 {
     [Guid("1e62b38d-467f-4a2c-b24c-2d1e84a996a8")]
 	[ComVisible(true)]
-	public class Param : IParam
+	public partial class Param : IParam
     {
         // private variables
         private long m_nLoginSucceeded = 0; // apollo = 0 

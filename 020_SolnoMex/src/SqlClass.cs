@@ -8,14 +8,13 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 
-using OBDALIN;
 
 using Microsoft.Vbe.Interop.Forms;
 using Microsoft.Office.Interop.Excel;
 
 using SolnoMex.Classes.SQL;
 
-using ObdalinObject64;
+using static SolnoMex.ObdalinObject64;
 using SolnoMex.Tools;
 using System.Windows.Forms;
 
@@ -23,7 +22,7 @@ using System.Windows.Forms;
 namespace SolnoMex
 {
     [ComVisible(true), Guid("11afd4fb-c187-4642-b806-65dd96feade5")]
-    public class SqlClass : ISqlClass
+    public partial class SqlClass : ISqlClass
     {
         #region variables
 

@@ -9,7 +9,7 @@ using SolnoMex;
 using Obdalin;
 using System.Threading;
 using SolnoMex.Tools;
-using ObdalinObject64;
+using static SolnoMex.ObdalinObject64;
 using Microsoft.Office.Interop.Excel;
 using _Excel = Microsoft.Office.Interop.Excel;
 
@@ -341,16 +341,16 @@ namespace SolnoMex
         /// </summary>
         public void ExportXL2(string docname)
         {
-            aa = docname;
-            z = new Thread(ExportXL2Thread);
+            m_sExtraValue = docname;
+            m_Thread = new Thread(ExportXL2Thread);
             try
             {
 
-                z.Start();
+                m_Thread.Start();
 
                 // This is a busy wait; it exits as soon as the thread state is anything other than
                 // Running.
-                while (z.ThreadState == System.Threading.ThreadState.Running)
+                while (m_Thread.ThreadState == System.Threading.ThreadState.Running)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }

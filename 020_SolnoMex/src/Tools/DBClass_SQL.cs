@@ -16,7 +16,7 @@ namespace SolnoMex.Tools
     /// open tables in colAdsTable and saved queries in colAdsQuery. Status codes are logged through
     /// ObdalinObject64.Log and are not thrown.
     /// </summary>
-    internal class DBClass_SQL : DBClass_ADS
+    internal partial class DBClass_SQL : DBClass_ADS
     {
         public override string typeOfConnection { get { return "SQL"; } }
         public readonly Encoding dbfEncoding = CodePagesEncodingProvider.Instance.GetEncoding(1252);
@@ -86,7 +86,7 @@ namespace SolnoMex.Tools
                 if (string.IsNullOrEmpty(strServerPath))
                 {
                     //le lecteur qui contient le dossier windows
-                    strServerPath = new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name;
+                    strServerPath = new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine) ?? @"C:\Windows").Root.Name;
                 }
                 if (string.IsNullOrEmpty(strConnectionMode))
                     strConnectionMode = "AUTOMATIC";
@@ -115,7 +115,7 @@ namespace SolnoMex.Tools
                 }
                 // The handle and both collections are set even when the connection failed, so
                 // later calls see empty collections rather than null.
-                HandleLocalConnection = pdwConnectionHandle;
+                HandleLocalConnection = new IntPtr(pdwConnectionHandle);
                 colAdsTable = new List<AdsPropertyClass>();
                 colAdsQuery = new List<QueryClass>();
                 if (pluAdsErr != 0)
@@ -277,7 +277,7 @@ namespace SolnoMex.Tools
                                 return 0;
                             }
 
-                            HandleDossierConnection = pConnectionHandle;
+                            HandleDossierConnection = new IntPtr(pConnectionHandle);
 
                             #endregion
                         }
@@ -372,7 +372,7 @@ namespace SolnoMex.Tools
             itemtoadd.Handle = TableHandle;
             // When no index file is asked for, the array is never filled, so slot 0 stays 0 and
             // the table starts with no active index.
-            itemtoadd.ActiveIndexHandle = indexHandles[0];
+            itemtoadd.ActiveIndexHandle = new IntPtr(indexHandles[0]);
             colAdsTable.Add(itemtoadd);
 
             if (bReturnOrder)
@@ -2592,7 +2592,8 @@ namespace SolnoMex.Tools
 
             }
 
-            retour = tempcpdata;
+            // The buffer is one byte longer than the field; the value is the returned length of it.
+            retour = tempcpdata.Length > temppluresultlen ? tempcpdata.Substring(0, temppluresultlen) : tempcpdata;
             string test = Tools.InsertCharInString(retour, ' ', temppluresultlen);
             // The FISCANNUS field is returned through YearVal instead of as raw text.
             if (FieldName.ToUpper() == ConstVariables.FISCANNUS)

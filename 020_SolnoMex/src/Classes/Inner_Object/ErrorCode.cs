@@ -130,9 +130,10 @@ namespace SolnoMex.Classes.Inner_Object
                         // is still blank; rows that already hold a choice are never overwritten.
                         if (m_CurrentDB.GetFieldValue("CODE").ToString().Trim() == pCurrentErrorCode.Trim () && string.IsNullOrWhiteSpace (m_CurrentDB.GetFieldValue ("ACTION").ToString()))
                         {
-                            // The result of PutFieldValue is ignored, so a failed write goes
-                            // unreported.
-                            bool Dummy = m_CurrentDB.PutFieldValue("ACTION", value) ;
+                            // The resolution is stored as its digit, the form Warning.GetResolution
+                            // reads back. The result of PutFieldValue is ignored, so a failed
+                            // write goes unreported.
+                            bool Dummy = m_CurrentDB.PutFieldValue("ACTION", ((int)value).ToString()) ;
                         }
                         m_CurrentDB.MoveNext();
                     }
