@@ -31,7 +31,11 @@ namespace FensaRia
     }
 
     [ComImport, Guid("69FCE361-532E-4BBA-9067-0377F4D4E281")]
-    public interface Comptes : _Comptes { }
+    public interface Comptes : _Comptes
+    {
+        [DispId(0x40030000)]
+        Fields Fields { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x40030000)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+    }
 
     [ComImport, Guid("AC59215A-A103-49F7-84C9-5213D4977B8F")]
     public interface Compte : _Compte { }
@@ -62,6 +66,8 @@ namespace FensaRia
         TypeSolution SetResolution { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030001)] set; }
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x60030002)]
         int GetResolution();
+        [DispId(0x68030003)]
+        string AllowableActions { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030003)] [return: MarshalAs(UnmanagedType.BStr)] get; }
     }
 
     [ComImport, Guid("A0D469CB-2A86-44D7-8106-796CAD730A95"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -82,6 +88,8 @@ namespace FensaRia
         string Code { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030000)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         [DispId(0x68030001)]
         string Param { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030001)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        [DispId(0x68030002)]
+        int GetResolution { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030002)] get; }
     }
 
     [ComImport, Guid("572FF118-5B4D-41AE-AC0C-39EE9B84D67A")]
@@ -104,10 +112,20 @@ namespace FensaRia
     }
 
     [ComImport, Guid("02C99414-8A31-40AD-939B-243377B6F0ED"), CoClass(typeof(FieldClass))]
-    public interface Field : _Field { }
+    public interface Field : _Field
+    {
+        [DispId(0x68030000)]
+        string Name { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030000)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        [DispId(0x68030001)]
+        string Caption { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030001)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+    }
 
     [ComImport, Guid("68F66EF8-B2EE-4E33-81DB-61282C877D79"), CoClass(typeof(FieldsClass))]
-    public interface Fields : _Fields { }
+    public interface Fields : _Fields
+    {
+        [DispId(0x68030000)]
+        short Count { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030000)] get; }
+    }
 
     [ComImport, Guid("F69D86DF-75F1-415D-A33B-386AB6E65EF9")]
     public interface Analytiques : _Analytiques { }
@@ -151,10 +169,18 @@ namespace FensaRia
     }
 
     [ComImport, Guid("099C39AF-17B0-4ECC-936C-4D47CE2BF8CA"), CoClass(typeof(PeriodClass))]
-    public interface Period : _Period { }
+    public interface Period : _Period
+    {
+        [DispId(0x68030000)]
+        string Name { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030000)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+    }
 
     [ComImport, Guid("864D25BA-A31D-4E28-A41E-334834CB8D50"), CoClass(typeof(PeriodsClass))]
-    public interface Periods : _Periods { }
+    public interface Periods : _Periods
+    {
+        [DispId(0x68030000)]
+        short Count { [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030000)] get; }
+    }
 
     [ComImport, Guid("A5FBA90C-E3E6-4065-835F-9E7FAFCB0151"), CoClass(typeof(SocAnalyticalParamClass))]
     public interface SocAnalyticalParam : _SocAnalyticalParam

@@ -20,7 +20,7 @@ namespace WbLinkInterfaceNet8.View {
     using WbLinkInterfaceNet8.View.Popup;
     
     
-    public partial class MainWindow : System.Windows.Window, WbLinkInterfaceNet8.Interface.IWBTranslate {
+    public partial class MainWindow : System.Windows.Window, Obdalin.Intrastat.Interface.IWBTranslate {
         
         private enum panelUc {
             
@@ -132,7 +132,7 @@ namespace WbLinkInterfaceNet8.View {
                     break;
                 case 4:
                     MessageBoxResult result = CenterMessageBox.ShowMessage(ResourceHelpers.GetLanguageText("initLocal", Parameters.CultureInfoUsed), "Question", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
-                    if (result == MessageBoxResult.OK)
+                    if (result == MessageBoxResult.Yes)
                     {
                         int loginResult = Parameters.Wb.InitLocal();
                         if (loginResult != 0)
@@ -276,7 +276,7 @@ namespace WbLinkInterfaceNet8.View {
                 sw.WriteLine(new string('-', ResourceHelpers.GetLanguageText("hisLayoutS007", Parameters.CultureInfoUsed).Length));
                 sw.WriteLine(ResourceHelpers.GetLanguageText("hisLayoutS008", Parameters.CultureInfoUsed) + "\t" + Parameters.DefaultPeriod.ToString());
                 sw.WriteLine(ResourceHelpers.GetLanguageText("hisLayoutS010", Parameters.CultureInfoUsed) + "\t" + Parameters.FileFormat.ToString());
-                sw.WriteLine("hisLayoutS011" + "\t" + Parameters.WorkingDirectory);
+                sw.WriteLine(ResourceHelpers.GetLanguageText("hisLayoutS011", Parameters.CultureInfoUsed) + "\t" + Parameters.WorkingDirectory);
                 sw.WriteLine("");
                 sw.WriteLine("");
                 sw.WriteLine(ResourceHelpers.GetLanguageText("hisLayoutS012", Parameters.CultureInfoUsed));
@@ -296,7 +296,7 @@ namespace WbLinkInterfaceNet8.View {
                 sw.WriteLine(ResourceHelpers.GetLanguageText("hisLayoutS014", Parameters.CultureInfoUsed));
                 sw.WriteLine(new string('-', ResourceHelpers.GetLanguageText("hisLayoutS014", Parameters.CultureInfoUsed).Length));
 
-                List<String> listWarn = Parameters.ListErrorAndWarning.Where(x => x.TypeError == 0).Select(x => x.Message).ToList();
+                List<String> listWarn = Parameters.ListErrorAndWarning.Where(x => x.TypeError == 1).Select(x => x.Message).ToList();
                 for (int i = 0; i < listWarn.Count(); i++)
                 {
                     sw.WriteLine(listWarn[i]);
@@ -569,6 +569,7 @@ namespace WbLinkInterfaceNet8.View {
                 outputFile.WriteLine("HISTO=" + Parameters.ChkParam1.ToString());
                 outputFile.WriteLine("CB_GEN=" + Parameters.CbGen);
                 outputFile.WriteLine("CB_TXT=" + Parameters.CbTxt);
+                outputFile.WriteLine("CB_CORR=" + Parameters.CbCorr.Replace('=', '~'));
                 outputFile.WriteLine("DEL_QT=" + Parameters.ChkParam2.ToString());
                 outputFile.WriteLine("CB_FIELD=" + Parameters.CbField);
                 outputFile.WriteLine("CP_VATALT=" + Parameters.ChkParam5.ToString());
@@ -593,7 +594,7 @@ namespace WbLinkInterfaceNet8.View {
                     trait = new WbLinkInterfaceNet8.Model.TraitementError
                     {
                         ErrorCode = errMsgCode[i],
-                        ErrorSoluce = Parameters.Wb.Import.ErrorCodes.Item(errMsgCode[i]).GetResolution
+                        ErrorSoluce = Parameters.Wb.Import.ErrorCodes.Item(errMsgCode[i]).GetResolution()
                     };
 
                     binWriter.Write(trait.ErrorCode);

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using WbLinkInterfaceNet8.Helpers;
-using WbLinkInterfaceNet8.Interface;
+using Obdalin.Intrastat.Interface;
 using WbLinkInterfaceNet8.Model;
 
 namespace WbLinkInterfaceNet8.View.Popup;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using WbLinkInterfaceNet8.Helpers;
-using WbLinkInterfaceNet8.Interface;
+using Obdalin.Intrastat.Interface;
 using WbLinkInterfaceNet8.Model;
 using FensaRia;
 

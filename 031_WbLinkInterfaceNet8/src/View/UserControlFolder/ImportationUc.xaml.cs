@@ -4,11 +4,10 @@ using System.Runtime.InteropServices;
 using System.Windows.Input;
 using System;
 using System.Windows.Controls;
-using WbLinkInterfaceNet8.InterfaceWB;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Collections.Generic;
-using WbLinkInterfaceNet8.Interface;
+using Obdalin.Intrastat.Interface;
 using WbLinkInterfaceNet8.View.Popup;
 using WbLinkInterfaceNet8.Helpers;
 using WbLinkInterfaceNet8.Model;
@@ -79,6 +78,7 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                     Parameters.LogMessage(ResourceHelpers.GetLanguageText("copyingVatalt", Parameters.CultureInfoUsed));
                     for (int i = 0; i < versionVatalt.Length; i++)
                     {
+                        operatingMode = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\OBDALIN\Obdalin\" + versionVatalt[i], "ObdaLinPath", "") as string;
                         if (!string.IsNullOrEmpty(operatingMode))
                         {
                             break;
@@ -142,10 +142,14 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                         Cursor = Cursors.Arrow;
                         return false;
                     }
-                    Parameters.Wb.Import.LinkFormat = FensaRia.FormatLink.wbObdalin;
+                    FensaRia.FormatLink linkFormat = FensaRia.FormatLink.wbObdalin;
+                    Parameters.Wb.Import.set_LinkFormat(ref linkFormat);
                 }
                 else if (Parameters.FileFormat == 4) // Si le mode d'exploitation est CPTLNK
-                    Parameters.Wb.Import.LinkFormat = FensaRia.FormatLink.wbCubic;
+                {
+                    FensaRia.FormatLink linkFormat = FensaRia.FormatLink.wbCubic;
+                    Parameters.Wb.Import.set_LinkFormat(ref linkFormat);
+                }
                 // ***** Choix du fichier a importer
                 Parameters.LogMessage("Le repertoire de travail est : (" + Parameters.WorkingDirectory + ")");
                 if (Parameters.FileFormat == 4)
@@ -220,13 +224,13 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                 {
                     if (DLLVersionGreaterThan("6.00.460"))
                     {
-                        Parameters.LogMessage($"Warnings: {Parameters.Wb.Import.Warnings.Count().ToString()}");
-                        warningNbr = Parameters.Wb.Import.Warnings.Count();
+                        Parameters.LogMessage($"Warnings: {Parameters.Wb.Import.Warnings.Count.ToString()}");
+                        warningNbr = Parameters.Wb.Import.Warnings.Count;
                     }
                     else
                     {
-                        Parameters.LogMessage($"Warnings: {Parameters.Wb.Import.Warnings.Count().ToString()}");
-                        warningNbr = Parameters.Wb.Import.Warnings.Count();
+                        Parameters.LogMessage($"Warnings: {Parameters.Wb.Import.Warnings.Count.ToString()}");
+                        warningNbr = Parameters.Wb.Import.Warnings.Count;
                     }
                     Parameters.LogMessage("Gestion des combobox de resolution des warnings");
                     // Warnings are read 1-based, from 1 to Count inclusive; i is a short, so it
@@ -245,17 +249,17 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                             int resolution;
                             if (DLLVersionGreaterThan("6.00.460"))
                             {
-                                code = Parameters.Wb.Import.Warnings.Item(i).code.Trim(); // Récupère le code d'erreur.
+                                code = Parameters.Wb.Import.Warnings.Item(i).Code.Trim(); // Récupère le code d'erreur.
                                 desc = Parameters.Wb.Import.ErrorCodes.Item(code).Description.Trim(); // Récupère la description de l'erreur.
                                 desc += " (" + Parameters.Wb.Import.Warnings.Item(i).Param.Trim() + ")"; // Récupère le paramètre problématique, s'il y en a un
-                                resolution = Parameters.Wb.Import.ErrorCodes.Item(code).GetResolution;
+                                resolution = Parameters.Wb.Import.ErrorCodes.Item(code).GetResolution();
                             }
                             else
                             {
-                                code = Parameters.Wb.Import.Warnings.Item(i).code.Trim(); // Récupère le code d'erreur.
+                                code = Parameters.Wb.Import.Warnings.Item(i).Code.Trim(); // Récupère le code d'erreur.
                                 desc = Parameters.Wb.Import.ErrorCodes.Item(code).Description.Trim(); // Récupère la description de l'erreur.
                                 desc += " (" + Parameters.Wb.Import.Warnings.Item(i).Param.Trim() + ")"; // Récupère le paramètre problématique, s'il y en a un
-                                resolution = Parameters.Wb.Import.ErrorCodes.Item(code).GetResolution;
+                                resolution = Parameters.Wb.Import.ErrorCodes.Item(code).GetResolution();
                             }
                             // The same Trim()ed code keys ErrorCodes for description, default
                             // resolution and allowed actions, so all three describe one entry; an
@@ -310,7 +314,7 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                     {
                         try
                         {
-                            string code = Parameters.Wb.Import.FatalErrors.Item(i).code; // Récupère le code d'erreur 
+                            string code = Parameters.Wb.Import.FatalErrors.Item(i).Code; // Récupère le code d'erreur 
                             string desc = Parameters.Wb.Import.ErrorCodes.Item(code).Description.Trim(); // Récupère la description de l'erreur
                             desc += " (" + Parameters.Wb.Import.FatalErrors.Item(i).Param.Trim() + ")"; // Récupère le paramètre problématique, s'il y en a un
                             List<string> reso = new List<string>();
@@ -504,6 +508,10 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
         }
         #endregion
         #region virtual
+        public string GetText(string key)
+        {
+            return ResourceHelpers.GetLanguageText(key, Parameters.CultureInfoUsed);
+        }
         public void UpdateLanguage()
         {
             ResourceHelpers.SetLanguageText(ImportationGrid, Parameters.CultureInfoUsed);

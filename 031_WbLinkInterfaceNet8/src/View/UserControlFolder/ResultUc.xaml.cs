@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using WbLinkInterfaceNet8.Helpers;
-using WbLinkInterfaceNet8.Interface;
+using Obdalin.Intrastat.Interface;
 using WbLinkInterfaceNet8.Model;
 using WbLinkInterfaceNet8.View.Popup;
 
