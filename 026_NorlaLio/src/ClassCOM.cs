@@ -164,20 +164,21 @@ namespace NorlaLio
             object mHandler = null;
             string mMethod;
             // Two entries mean a handler object followed by a method name; one entry means only a
-            // method name.
+            // method name, taken on the wrapped object itself. The list is 1-based.
             if (pParamList.Count() == 2)
             {
-                mHandler = pParamList.Get(0);
-                mMethod = pParamList.Get(1);
+                mHandler = pParamList.GetArray()[0];
+                mMethod = (string)pParamList.Get(2);
             }
             else
             {
-                mMethod = pParamList.Get(0);
+                mHandler = Obj;
+                mMethod = (string)pParamList.Get(1);
 
             }
             EventInfo mEvent = ObjType.GetEvent(pEventName);
             var mDel = Delegate.CreateDelegate(mEvent.EventHandlerType, mHandler, mMethod);
-            mEvent.AddEventHandler(mHandler, mDel);
+            mEvent.AddEventHandler(Obj, mDel);
         }
 
         public string GetObjType()

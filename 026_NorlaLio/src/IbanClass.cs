@@ -315,13 +315,13 @@ namespace NorlaLio
             //
             // Clean string
             //
+            // Remove IBAN:
+            pcIbanNumber = pcIbanNumber.Replace("IBAN:", "");
+
             pcIbanNumber = pcIbanNumber.Replace(":", "");
             pcIbanNumber = pcIbanNumber.Replace(".", "");
             pcIbanNumber = pcIbanNumber.Replace("-", "");
             pcIbanNumber = pcIbanNumber.Replace(" ", "");
-
-            // Remove IBAN:
-            pcIbanNumber = pcIbanNumber.Replace("IBAN:", "");
 
             return pcIbanNumber;
         }

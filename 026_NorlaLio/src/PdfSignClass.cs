@@ -65,7 +65,7 @@ namespace NorlaLio
                     PDFSign.SignatureHashAlgorithm = HashAlgorithm.Sha1;
 
 
-                    lcSignedDocumentPath = Regex.Replace(".pdf", "_sign.pdf", "", RegexOptions.IgnoreCase);
+                    lcSignedDocumentPath = Regex.Replace(pcPdfFileName, ".pdf", "_sign.pdf", RegexOptions.IgnoreCase);
                     PDFSign.SignPDFFile(pcPdfFileName, lcSignedDocumentPath);
             }
             catch (Exception ex)

@@ -513,7 +513,7 @@ namespace SaftExport
 										}
 										else//value unit
 										{
-                                            interval.AccountNumberTo = strValue;
+                                            interval.AccountNumberFrom = strValue;
 
                                             if (interval.AccountNumberFrom.Length < 8)
                                                 interval.AccountNumberFrom = interval.AccountNumberFrom + "00";
@@ -552,7 +552,7 @@ namespace SaftExport
 										}
 										else//value unit
                                         {
-                                            interval.AccountNumberTo = strInInterval;
+                                            interval.AccountNumberFrom = strInInterval;
 
                                             if (interval.AccountNumberFrom.Length < 8)
                                                 interval.AccountNumberFrom = interval.AccountNumberFrom + "00";
@@ -611,13 +611,13 @@ namespace SaftExport
 										}
 										else//value unit
                                         {
-                                            interval.AccountNumberTo = strValue;
+                                            interval.AccountNumberFrom = strValue;
 
                                             if (interval.AccountNumberFrom.Length < 8)
                                                 interval.AccountNumberFrom = interval.AccountNumberFrom + "00";
                                         }
 
-                                        accountToCheck.AccountInInterval.Add(interval);
+                                        accountToCheck.AccountOutInterval.Add(interval);
 
 										strOutInterval = strOutInterval.Substring(nPos + 1);
 										nPos = strOutInterval.IndexOf(";");
@@ -651,7 +651,7 @@ namespace SaftExport
 										}
 										else//value unit
                                         {
-                                            interval.AccountNumberTo = strOutInterval;
+                                            interval.AccountNumberFrom = strOutInterval;
 
                                             if (interval.AccountNumberFrom.Length < 8)
                                             {
@@ -662,7 +662,7 @@ namespace SaftExport
                                             }
                                         }
 
-                                        accountToCheck.AccountInInterval.Add(interval);
+                                        accountToCheck.AccountOutInterval.Add(interval);
 									}
 								}
 

@@ -14,7 +14,6 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 using Obdalin;
-using core;
 using System.Globalization;
 
 namespace WindowsFormsApplication1
@@ -156,7 +155,7 @@ namespace WindowsFormsApplication1
     };
 
 
-    private ObdalinObject m_Wb;
+    private SolnoMex.ObdalinObject64 m_Wb;
     private SoftwareInfo m_softInfo;
 
     /// <summary>
@@ -532,7 +531,7 @@ namespace WindowsFormsApplication1
         {
           case "ZONANATYPE": //zonana_type
             {
-              if (nZonanaIndex >= 0 && nZonanaIndex <= m_Wb.Analytical.SectionsCount())
+              if (nZonanaIndex >= 0 && nZonanaIndex <= m_Wb.Analytical.SectionsCount)
               {
                 return m_Wb.Analytical.SectionType((short)nZonanaIndex).ToString();
               }
@@ -653,7 +652,7 @@ namespace WindowsFormsApplication1
                   nZonanaIndex = Convert.ToInt32(strParam.Substring(10));
 
                 }
-                if (nZonanaIndex >= 0 && nZonanaIndex <= m_Wb.Analytical.SectionsCount())
+                if (nZonanaIndex >= 0 && nZonanaIndex <= m_Wb.Analytical.SectionsCount)
                 {
                   return m_Wb.Analytical.SectionName((short)nZonanaIndex).ToString();
                 }
@@ -2053,7 +2052,7 @@ namespace WindowsFormsApplication1
     {
       if (strField == "ZONANA")
       {
-        return m_Wb.Analytical.SectionsCount();
+        return m_Wb.Analytical.SectionsCount;
       }
       return 0;
     }
@@ -2204,7 +2203,8 @@ namespace WindowsFormsApplication1
       if (m_Wb != null)
       {
         m_Wb.Sql.Initialize();
-        m_Wb.Sql.OutputFileFormat = FileType.csvfile;
+        // The engine has no CSV output (ExecuteSqlQuery): bound late, it fails as on a server without it.
+        ((dynamic)m_Wb.Sql).OutputFileFormat = FileType.csvfile;
         m_Wb.Sql.OutputFileName = FileResult;
         bool bFilter = false;
         if (null != strWhere && strWhere != "" && strWhere.Trim().ToUpper().IndexOf("ORDER BY") != 0)
@@ -2213,7 +2213,7 @@ namespace WindowsFormsApplication1
           strWhere = " where " + strWhere;
         }
 
-        short retVal = m_Wb.Sql.ExecuteSqlQuery("SELECT " + strSelect + " FROM ["+ strTable +"]" + strWhere, ref bFilter);
+        short retVal = ((dynamic)m_Wb.Sql).ExecuteSqlQuery("SELECT " + strSelect + " FROM ["+ strTable +"]" + strWhere, ref bFilter);
         m_Wb.Sql.ClearCurrentFilter();
         return retVal;
       }
@@ -2351,7 +2351,7 @@ namespace WindowsFormsApplication1
         {
           m_Wb.Sql.Initialize();
           bool bStatic = false;
-          m_Wb.Sql.WbSqlFunction(strSQL,ref bStatic);
+          m_Wb.Sql.WbSqlFunction(strSQL,bStatic);
           int nCount = m_Wb.Sql.LastQueryRecCount;
           return nCount.ToString();
         }
@@ -2409,7 +2409,7 @@ namespace WindowsFormsApplication1
       }
       try
       {
-        m_Wb = new ObdalinObject();
+        m_Wb = new SolnoMex.ObdalinObject64();
         brideVio = new BrideVio();
         int iRet = m_Wb.initFolderDataBase(brideVio);
         if (iRet != 0)
@@ -2442,7 +2442,7 @@ namespace WindowsFormsApplication1
     {
       if (m_Wb != null)
       {
-        int iRes = m_Wb.Login(strName, strPWD, "F");
+        int iRes = (int)m_Wb.Login(strName, strPWD, "F");
         if (iRes != 0)
         {
           Log.LogTime("impossible to login error "+iRes);
@@ -2472,7 +2472,7 @@ namespace WindowsFormsApplication1
       {
         try
         {
-          return m_Wb.OpenDossier(strFolderName);
+          return (Int16)m_Wb.OpenDossier(strFolderName);
         }
         catch 
         {
@@ -2484,7 +2484,7 @@ namespace WindowsFormsApplication1
     {
       if (null != strBookYear && strBookYear != "" && m_Wb != null)
       {
-        return m_Wb.OpenBookYear(strBookYear);
+        return (Int16)m_Wb.OpenBookYear(strBookYear);
       }
       return 0;
     }
@@ -2496,7 +2496,7 @@ namespace WindowsFormsApplication1
     {
       if (m_Wb != null)
       {
-        return m_Wb.LastErrorMessage;
+        return m_Wb.LastErrorMessage();
       }
       return null;
     }
@@ -2774,7 +2774,8 @@ namespace WindowsFormsApplication1
     public void SetSaftOpenBookYearPath(string strPath)
     {
       try {
-        m_Wb.SaftOpenBookYearPath(strPath);
+        // Bound late: an engine without SaftOpenBookYearPath (020 has none) ends in the catch.
+        ((dynamic)m_Wb).SaftOpenBookYearPath(strPath);
       } catch
       {
       }
@@ -3043,7 +3044,7 @@ namespace WindowsFormsApplication1
     {
       if (m_Wb != null)
       {
-        return m_Wb.BookYear.Count;
+        return (Int16)m_Wb.Bookyear.Count;
       }
       return 0;
     }
@@ -3052,9 +3053,24 @@ namespace WindowsFormsApplication1
     {
       if (m_Wb != null)
       {
-        return m_Wb.Param.CurrentBookYearNumber;
+        return (Int16)m_Wb.Param.CurrentBookYearNumber;
       }
       return 0;
+    }
+    /// <summary>
+    /// The number of a one-character book year as text, the inverse of getBookYear: "3" gives "3",
+    /// "B" gives "11". Anything else gives "".
+    /// </summary>
+    public string getSigIndiceOfBookYear(string strBookYear)
+    {
+      string strChar = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+      if (strBookYear == null || strBookYear.Trim().Length != 1 || strChar.IndexOf(strBookYear.Trim().ToUpper()) == -1)
+        return "";
+      return strChar.IndexOf(strBookYear.Trim().ToUpper()).ToString();
+    }
+    public string getSigIndiceOfCurrentYear()
+    {
+      return getSigIndiceOfBookYear(getBookYear());
     }
     /// <summary>
     /// LoadParamXML must run first, because the account types come from the balance XML it loads.

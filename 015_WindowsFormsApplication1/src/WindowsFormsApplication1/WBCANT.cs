@@ -3,7 +3,6 @@ namespace WindowsFormsApplication1
     using System;
     using System.Linq;
     using System.Windows.Forms;
-    using WBDatabase;
 
     /// <summary>
     /// Record with one field per property, readable as text by name through getValue and described
