@@ -159,7 +159,7 @@ namespace Obdalin.Intrastat.Classes
             int idxResult = db.GetIndexHandle(tableHdl, indexName);
             if (idxResult == -1)
             {
-                db.wbDatabaseFolder.CreateIndex(tableHdl, idxFile, indexName, indexExpr, string.Empty, string.Empty, 0, out idxResult);
+                db.wbDatabaseFolder.CreateIndex(tableHdl, idxFile, indexName, indexExpr, string.Empty, string.Empty, 0, ref idxResult);
             }
             return idxResult;
         }
@@ -191,7 +191,7 @@ namespace Obdalin.Intrastat.Classes
                     // -1 marks a missing BOOKYEAR field. docHaveBookyear then stays false, and the
                     // document tables are never used.
                     idxDocheadYearDbkNum = -1;
-                    if (db.GetFieldType(hdlDochead, "BOOKYEAR") == AdsFieldType.Ansi)
+                    if (db.GetFieldType(hdlDochead, "BOOKYEAR") == AdsFieldType.STRING)
                     {
                         idxDocheadYearDbkNum = OpenOrCreateIndex(hdlDochead, docHeadIdxFile, "YEARDBKNUM", "bookyear+dbkcode+docnumber");
                     }
@@ -202,7 +202,7 @@ namespace Obdalin.Intrastat.Classes
                 {
                     idxDocdetDbkNum = OpenOrCreateIndex(hdlDocdet, docDetIdxFile, "DBKNUM", "dbkcode+docnumber");
                     idxDocdetYearDbkNum = -1;
-                    if (db.GetFieldType(hdlDocdet, "BOOKYEAR") == AdsFieldType.Ansi)
+                    if (db.GetFieldType(hdlDocdet, "BOOKYEAR") == AdsFieldType.STRING)
                     {
                         idxDocdetYearDbkNum = OpenOrCreateIndex(hdlDocdet, docDetIdxFile, "YEARDBKNUM", "bookyear+dbkcode+docnumber");
                     }
@@ -445,10 +445,10 @@ namespace Obdalin.Intrastat.Classes
                 data.Add(("REGIO", str));
             }
 
-            if (db.GetFieldType(hdlDocdet, "ORIGIN") == AdsFieldType.Ansi)
+            if (db.GetFieldType(hdlDocdet, "ORIGIN") == AdsFieldType.STRING)
                 data.Add(("ORIGIN", db.GetStringValue(hdlDocdet, "ORIGIN", 500)));
 
-            if (db.GetFieldType(hdlDochead, "VATNUMBER") == AdsFieldType.Ansi)
+            if (db.GetFieldType(hdlDochead, "VATNUMBER") == AdsFieldType.STRING)
                 data.Add(("VATNUMBER", db.GetStringValue(hdlDochead, "VATNUMBER", 500)));
 
             // Data from doc's tables

@@ -41,7 +41,7 @@ namespace Obdalin.Intrastat.Classes
 
         private string ParamGetValueFromDB(int paramHdl, string idxName, string paramName)
         {
-            if (db.Seek(paramHdl, idxName, paramName, Database.AdsSeekDataTypeOptions.WBADSSEEKSTRING, AdsSeekTypeOptions.WBADSSEEKSOFT))
+            if (db.Seek(paramHdl, idxName, paramName, Database.AdsSeekDataTypeOptions.ADS_STRINGKEY, AdsSeekTypeOptions.ADS_SOFTSEEK))
             {
                 // One parameter value spans VALUE and VALUEEXT, each read with a 1000-character
                 // buffer, joined untrimmed.
@@ -60,7 +60,7 @@ namespace Obdalin.Intrastat.Classes
             {
                 // VATPARAM holds comma-separated "key=value" pairs. Entries without exactly one
                 // "=" are skipped.
-                string[] keys = this.ParamGetValueFromDB(paramHdl, "ID", "VATPARAM").Split(',', StringSplitOptions.RemoveEmptyEntries);
+                string[] keys = this.ParamGetValueFromDB(paramHdl, "ID", "VATPARAM").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var inKeyValue in keys)
                 {
                     string[] keyValue = inKeyValue.Split('=');
@@ -69,7 +69,7 @@ namespace Obdalin.Intrastat.Classes
                 }
                 // ADMINPARAM1 and ADMINPARAM2 are joined with a comma so a pair split between them
                 // is not merged.
-                keys = (this.ParamGetValueFromDB(paramHdl, "ID", "ADMINPARAM1") + "," + this.ParamGetValueFromDB(paramHdl, "ID", "ADMINPARAM2")).Split(',', StringSplitOptions.RemoveEmptyEntries);
+                keys = (this.ParamGetValueFromDB(paramHdl, "ID", "ADMINPARAM1") + "," + this.ParamGetValueFromDB(paramHdl, "ID", "ADMINPARAM2")).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var inKeyValue in keys)
                 {
                     string[] keyValue = inKeyValue.Split('=');

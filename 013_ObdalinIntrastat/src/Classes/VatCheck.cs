@@ -16,6 +16,12 @@ namespace Obdalin.Intrastat.Classes
         public string[] vatCountries { get; private set; }
 
         Dictionary<string, bool> vatValidity = new Dictionary<string, bool>();
+
+        /// <summary>
+        /// Base address of the VIES REST service; "{cc}/vat/{number}" is appended to it.
+        /// </summary>
+        public string ViesUrl { get; set; } = "https://ec.europa.eu/taxation_customs/vies/rest-api/ms/";
+
         public VatCheck()
         {
             List<string> A = new List<string>();
@@ -100,7 +106,7 @@ namespace Obdalin.Intrastat.Classes
             {
                 var countrycode = cleanvat.Substring(0, 2);
                 cleanvat = cleanvat.Substring(2);
-                string url = "https://ec.europa.eu/taxation_customs/vies/rest-api/ms/" + countrycode + "/vat/" + cleanvat;
+                string url = ViesUrl + countrycode + "/vat/" + cleanvat;
                 var httpClient = new HttpClient();
                 httpClient.BaseAddress = new Uri(url);
                 var result = httpClient.GetAsync(url);

@@ -78,7 +78,12 @@ namespace Obdalin.Intrastat.Classes
             if (isSqlFolder)
                 lastAdsCode = wbDatabaseFolder.Connect26(path, 2, ref hdlConnectionDBFolder);
             else
-                lastAdsCode = wbDatabaseFolder.Connect26(new System.IO.DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, 1, ref hdlConnectionDBFolder);
+            {
+                string windir = Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine);
+                // No machine-level windir outside Windows (Mono): the company folder's drive stands in.
+                if (string.IsNullOrEmpty(windir)) windir = path;
+                lastAdsCode = wbDatabaseFolder.Connect26(new System.IO.DirectoryInfo(windir).Root.Name, 1, ref hdlConnectionDBFolder);
+            }
             // The raw return code stays in lastAdsCode for callers to inspect.
             return lastAdsCode == SUCCESS_CODE;
         }
@@ -93,9 +98,9 @@ namespace Obdalin.Intrastat.Classes
             int hdl = -1;
             // Variable names do not match their roles: this is the table type (VFP DBF), the next
             // is the exclusive-open option, and then a data-setting option.
-            int readOnly = (int)AdsTableTypeOptions.ADSDBFVFP;
-            int shared = (int)AdsOpenTableOptions.ADSOPENEXCLUSIVE;
-            int openshared = (int)AdsOpenTableOptions.ADSDONTSETDATA;
+            int readOnly = (int)AdsTableTypeOptions.ADS_VFP;
+            int shared = (int)AdsOpenTableOptions.ADS_EXCLUSIVE;
+            int openshared = (int)AdsOpenTableOptions.ADS_DEFAULT;
             int charType = 2; // Windows ASNI
 
             lastAdsCode = wbDatabaseFolder.CreateTable(hdlConnectionDBFolder, table, alias, readOnly, shared, openshared, charType, 0, fields, ref hdl);
@@ -104,16 +109,16 @@ namespace Obdalin.Intrastat.Classes
             return hdl;
         }
 
-        internal bool OpenTable(string table, string alias, out int hdl, AdsOpenTableOptions options = AdsOpenTableOptions.ADSOPENEXCLUSIVE)
+        internal bool OpenTable(string table, string alias, out int hdl, AdsOpenTableOptions options = AdsOpenTableOptions.ADS_EXCLUSIVE)
         {
             hdl = -1;
-            AdsTableTypeOptions shared = AdsTableTypeOptions.ADSDBFVFP;
+            AdsTableTypeOptions shared = AdsTableTypeOptions.ADS_VFP;
             if (this.wbDatabaseFolder.TypeOfConnection == "ADS")
             {
                 // don't open cdx if cdx file doesn't exist
                 if (!System.IO.File.Exists(table.ToUpper().Replace(".DBF", ".CDX")))
                 {
-                    shared = AdsTableTypeOptions.ADSDBFNTX;
+                    shared = AdsTableTypeOptions.ADS_NTX;
                 }
             }
             lastAdsCode = wbDatabaseFolder.OpenTable(hdlConnectionDBFolder, table, alias, (int)shared, 1, 0, 2, (int)options, ref hdl);
@@ -149,7 +154,7 @@ namespace Obdalin.Intrastat.Classes
                 resultTable[iField].fieldType = (AdsFieldType)fieldtype;
                 wbDatabaseFolder.GetFieldLength(hdl, resultTable[iField].fieldName, ref resultTable[iField].fieldLength);
                 // Decimals are read only for numeric and double fields; other fields keep 0.
-                if (resultTable[iField].fieldType == AdsFieldType.ADSFIELD_NUMERIC || resultTable[iField].fieldType == AdsFieldType.ADSFIELD_DOUBLE)
+                if (resultTable[iField].fieldType == AdsFieldType.NUMERIC || resultTable[iField].fieldType == AdsFieldType.DOUBLE)
                     wbDatabaseFolder.GetFieldDecimals(hdl, resultTable[iField].fieldName, ref resultTable[iField].decimals);
             }
             return resultTable;
@@ -161,7 +166,7 @@ namespace Obdalin.Intrastat.Classes
             return lastAdsCode == SUCCESS_CODE;
         }
 
-        internal int GetRecordNumber(int hdlTable, AdsFilterOptions filter = AdsFilterOptions.WBADSFILTERACTIVE | AdsFilterOptions.WBADSFILTERLOCAL)
+        internal int GetRecordNumber(int hdlTable, AdsFilterOptions filter = AdsFilterOptions.ADS_RESPECTFILTERS)
         {
             int record = -1;
             lastAdsCode = wbDatabaseFolder.GetRecordNum(hdlTable, (int)filter, ref record);
@@ -265,19 +270,20 @@ namespace Obdalin.Intrastat.Classes
         {
             int hdlIndex = -1;
             lastAdsCode = wbDatabaseFolder.GetIndexHandle(tableHdl, indexName, ref hdlIndex);
-            return hdlIndex;
+            // BrideVio maps a failed look-up to a handle too: -1 tells callers the tag is missing.
+            return lastAdsCode == SUCCESS_CODE ? hdlIndex : -1;
         }
 
-        internal bool Seek(int tableHdl, string indexName, string key, AdsSeekDataTypeOptions dataType = AdsSeekDataTypeOptions.WBADSSEEKSTRING, AdsSeekTypeOptions option = AdsSeekTypeOptions.WBADSSEEKSOFT)
+        internal bool Seek(int tableHdl, string indexName, string key, AdsSeekDataTypeOptions dataType = AdsSeekDataTypeOptions.ADS_STRINGKEY, AdsSeekTypeOptions option = AdsSeekTypeOptions.ADS_SOFTSEEK)
         {
             int idxHdl = GetIndexHandle(tableHdl, indexName);
             // Stops before seeking when the index name cannot be resolved.
-            if (LastAdsCode != AdsReturnCode.WBADSRCSUCCESS)
+            if (LastAdsCode != AdsReturnCode.SUCCESS)
                 return false;
             return Seek(idxHdl, key, dataType, option);
         }
 
-        internal bool Seek(int idxHdl, string key, AdsSeekDataTypeOptions dataType = AdsSeekDataTypeOptions.WBADSSEEKSTRING, AdsSeekTypeOptions option = AdsSeekTypeOptions.WBADSSEEKSOFT)
+        internal bool Seek(int idxHdl, string key, AdsSeekDataTypeOptions dataType = AdsSeekDataTypeOptions.ADS_STRINGKEY, AdsSeekTypeOptions option = AdsSeekTypeOptions.ADS_SOFTSEEK)
         {
             int keyLength = key.Length;
             int found = 0;
@@ -320,7 +326,7 @@ namespace Obdalin.Intrastat.Classes
             int fieldtype = 0;
             lastAdsCode = wbDatabaseFolder.GetFieldType(hdlTable, fieldName, ref fieldtype);
             if (lastAdsCode != SUCCESS_CODE)
-                return AdsFieldType.ADSFIELD_INVALID;
+                return AdsFieldType.UNKNOW;
             return (AdsFieldType)fieldtype;
         }
 
