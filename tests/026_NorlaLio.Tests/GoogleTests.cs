@@ -29,7 +29,7 @@ namespace NorlaLio.Tests
                 Assert.Equal(2, calendar.GetCalendarList().Size());
 
                 // SetDate writes a trace to c:\temp\log.txt: that folder must exist, as on the host's machine.
-                System.IO.Directory.CreateDirectory("c:\\temp");
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine("c:", "temp"));
                 GoogleEventClass ev = new GoogleEventClass();
                 ev.SetSummary("Closing \"2026\"");
                 ev.SetStart(new DateTime(2026, 12, 14, 9, 0, 0));
