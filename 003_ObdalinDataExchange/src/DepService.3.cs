@@ -268,8 +268,12 @@ namespace Obdalin.DataExchange
 				Result result = new Result();
 				result.IsSuccess = false;
 
-				if(GetFolderRest(ref result, string.Empty, folderCode) != null)
+				Folder folder = GetFolderRest(ref result, string.Empty, folderCode);
+				if (folder != null)
+				{
 					result.IsSuccess = true;
+					result.Id = folder.id;
+				}
 
 				return result;
 			}

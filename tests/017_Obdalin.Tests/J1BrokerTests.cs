@@ -1,0 +1,82 @@
+using System;
+using System.Text;
+using Xunit;
+
+namespace Obdalin.MessageQueue.Tests
+{
+    /// <summary>017-J1: RabbitMQ messaging from the handler as the host creates it.</summary>
+    [Collection("host")]
+    public class J1BrokerTests
+    {
+        readonly HostFixture f;
+        public J1BrokerTests(HostFixture f) { this.f = f; }
+
+        [Fact]
+        public void SendReceiveAndSubscribe_ReachQueueAndHostWindow()
+        {
+            string queue = f.Queue("j1");
+            var handler = f.Handler();
+            Assert.True(handler.Connect(f.BrokerHost, f.BrokerPort, "guest", "guest"), handler.LastErrorMessage);
+            try
+            {
+                Assert.True(handler.SendMessage("{\"action\":\"hello\",\"n\":1}", "j1", 0));
+                Assert.Equal("{\"action\":\"hello\",\"n\":1}", handler.ReceiveMessage(queue, true));
+                Assert.Equal("", handler.ReceiveMessage(queue, true));
+
+                f.ClearInbox();
+                handler.SubscribeToMessage(queue, true);
+                handler.SendMessage("{\"action\":\"hello\",\"n\":2}", "j1", 0);
+                Assert.Equal("4097 32769 [#ACTION#]:HELLO,[#MESSAGE#]:{\"action\":\"hello\",\"n\":2}", f.WaitInbox("\"n\":2"));
+            }
+            finally { handler.Disconnect(); }
+        }
+
+        [Fact]
+        public void WrongBrokerPassword_GivesTheConnectError()
+        {
+            var handler = f.Handler();
+            Assert.False(handler.Connect(f.BrokerHost, f.BrokerPort, "guest", "wrong"));
+            Assert.Equal("None of the specified endpoints were reachable", handler.LastErrorMessage);
+        }
+
+        [Fact]
+        public void WithoutInitializeOrConnection_NothingIsOpened()
+        {
+            var handler = new MessageQueueHandler();
+            Assert.False(handler.Connect(f.BrokerHost, f.BrokerPort, "guest", "guest"));
+            Assert.Equal("No Application name or no exchange name", handler.LastErrorMessage);
+            Assert.Equal("", handler.ReceiveMessage("any", true));
+            Assert.Equal("No connection retry to connect", handler.LastErrorMessage);
+        }
+
+        [Fact]
+        public void Delay_IsSentAsXDelayHeaderOnlyWhenPositive()
+        {
+            string queue = f.Queue("j1delay");
+            var handler = f.Handler();
+            Assert.True(handler.Connect(f.BrokerHost, f.BrokerPort, "guest", "guest"), handler.LastErrorMessage);
+            try
+            {
+                handler.SendMessage("a", "j1delay", 500);
+                handler.SendMessage("b", "j1delay", 0);
+                var delayed = f.Get(queue);
+                Assert.Equal(500, Convert.ToInt32(delayed.BasicProperties.Headers["x-delay"]));
+                Assert.False(f.Get(queue).BasicProperties.Headers?.ContainsKey("x-delay") ?? false);
+            }
+            finally { handler.Disconnect(); }
+        }
+
+        [Fact]
+        public void ReceivedMessages_GoToTheConsoleWhenSendingToTheHostIsLocked()
+        {
+            var handler = f.Handler();
+            f.ClearInbox();
+            handler.LockSendinMessageToSoftware = true;
+            handler.TestSendinMessageToApplication("locked");
+            handler.LockSendinMessageToSoftware = false;
+            handler.TestSendinMessageToApplication("open");
+            Assert.Equal("4097 32769 [#ACTION#]:TEST,[#MESSAGE#]:open", f.WaitInbox("open"));
+            Assert.Null(f.WaitInbox("locked", 200));
+        }
+    }
+}
