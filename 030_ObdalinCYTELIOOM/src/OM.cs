@@ -33,6 +33,11 @@ namespace Obdalin.CYTELIO.OM {
         GJNormalGL = 21,
         DomesticTransferCNAB = 22,
         InternationalTransferCNAB = 23,
+        // journal kinds the entity API client (026's Wow classes) names
+        Auto = 24,
+        Forecast = 25,
+        CashRegister = 26,
+        Reversed = 27,
     }
     [EnumProperty(Name = "OM.Global.Licence.Edition")]
     [EnumProperty(Name = "OM.Global.LicenceModuleHistory.Edition")]
