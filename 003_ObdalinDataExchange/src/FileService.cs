@@ -45,6 +45,11 @@ namespace Obdalin.DataExchange
         /// </summary>
         private int _blockSize = 14000;
 
+        /// <summary>
+        /// The service address, read by Init
+        /// </summary>
+        private string _endPoint = "https://wfs.fileportal.example/WowFileService.svc";
+
         #region Constructor
 
         /// <summary>
@@ -57,6 +62,14 @@ namespace Obdalin.DataExchange
         #endregion
 
         #region Method
+
+        /// <summary>
+        /// Sets the service address used by the next Init.
+        /// </summary>
+        public void SetEndPoint(string endpoint)
+        {
+            _endPoint = endpoint;
+        }
 
         /// <summary>
         /// Inits this instance.
@@ -92,7 +105,7 @@ namespace Obdalin.DataExchange
             binding.Security.Message.AlgorithmSuite = System.ServiceModel.Security.SecurityAlgorithmSuite.Default;
 
             // Transport security mode requires an https address here.
-            EndpointAddress endpoint = new EndpointAddress("https://wfs.fileportal.example/WowFileService.svc");
+            EndpointAddress endpoint = new EndpointAddress(_endPoint);
 
             _client = new WowFileServiceClient(binding, endpoint);
         }
