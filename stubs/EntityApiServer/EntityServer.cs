@@ -154,10 +154,11 @@ namespace EntityApiServer
             else if (middle.Length == 1 && middle[0] == "Filter")
             {
                 var criteria = string.IsNullOrWhiteSpace(requestBody) ? new JObject() : JObject.Parse(requestBody);
-                var matches = CriteriaFilter.Select(items, criteria);
-                if (method == "POST") return Answer(CriteriaFilter.Project(matches, criteria), 200, out body);
+                Func<string, List<JObject>> joined = name => Items(folder, name);
+                if (method == "POST") return Answer(CriteriaFilter.Project(items, criteria, joined), 200, out body);
                 if (method == "DELETE")
                 {
+                    var matches = CriteriaFilter.Select(items, criteria, joined);
                     foreach (var match in matches) items.Remove(match);
                     return Answer(new JObject { ["Count"] = matches.Count }, 200, out body);
                 }

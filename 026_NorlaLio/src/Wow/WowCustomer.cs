@@ -369,7 +369,7 @@ namespace NorlaLio.Wow
             }
             // All fields are applied to the object in memory first and then written back in a
             // single call.
-            this.oWow.folder.UpdateByCode<Obdalin.CYTELIO.OM.Customer>(supplier, 3, false);
+            this.oWow.folder.UpdateByCode<Obdalin.CYTELIO.OM.Supplier>(supplier, 3, false);
             return 0;
         }
 

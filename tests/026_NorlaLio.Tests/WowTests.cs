@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using EntityApiServer;
+using NorlaLio.Wow;
+using Obdalin.Apis.Services;
+using Obdalin.Apis.Services.v2;
+using Obdalin.CYTELIO.OM;
+using Xunit;
+
+namespace NorlaLio.Tests
+{
+    public class WowTests
+    {
+        const string Email = "accounting@example.be";
+        const string ExchangeCode = "exchange-code-1";
+
+        // with their ids and the customer's Third_Id, as the folder holds them
+        static void Put(EntitiesServices store, string code, string name, DateTime? customerModified, DateTime? thirdModified)
+        {
+            Third third = store.Insert(new Third { Id = Guid.NewGuid(), Code = code, Name = name, VatNumber = "0123456789", Modified = thirdModified }, 1, false, true);
+            store.Insert(new Customer { Id = Guid.NewGuid(), Code = code, Memo = "memo " + code, Third_Id = third.Id, Modified = customerModified }, 1, false, true);
+        }
+
+        [Fact]
+        public void WowClassLogsInAndReadsTheFolderCustomers()
+        {
+            EntityServer server = new EntityServer(LocalRoute.FreePort(), Email, ExchangeCode, TimeSpan.FromHours(1));
+            server.Start();
+            try
+            {
+                DateTime lastScan = DateTime.Now.AddDays(-1);
+                EntitiesServices store = new EntitiesServices(new UserCredential(server.BaseUrl, Email, ExchangeCode), "F001");
+                Put(store, "C001", "Acme", DateTime.Now, lastScan.AddDays(-30));
+                Put(store, "C002", "Globex", lastScan.AddDays(-30), DateTime.Now);
+                Put(store, "C003", "Initech", null, null);
+
+                WowClass wow = new WowClass();
+                wow.pcUrl = server.BaseUrl;
+                Assert.True(wow.Login(Email, ExchangeCode, "F001"));
+
+                Assert.True(wow.CustomerExist("C003"));
+                Assert.False(wow.CustomerExist("C999"));
+                // changed after the last scan: C001 itself, C002 through its third
+                List changed = wow.getAllCustomerCode(lastScan);
+                Assert.Equal(new[] { "C001", "C002" }, Enumerable.Range(0, changed.Size()).Select(i => ((StructField)changed.GetValue(i)).Value));
+
+                List fields = wow.GetCustomerFieldsListByCode("C003");
+                var byName = Enumerable.Range(0, fields.Size()).Select(i => (StructField)fields.GetValue(i)).ToDictionary(f => f.Field, f => f.Value);
+                Assert.Equal("C003", byName["CODE"]);
+                Assert.Equal("memo C003", byName["MEMO"]);
+                Assert.Equal("Initech", byName["NAME"]);
+                Assert.Equal("0123.456.789", byName["VATNUM"]);
+                Assert.Equal(store.GetByCode<Customer>("C003").Third_Id.ToString(), byName["WOWTHGUID"]);
+
+                string dir = Path.Combine(Path.GetTempPath(), "norlalio-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(dir);
+                WowClass wrong = new WowClass { pcUrl = server.BaseUrl, lLogNorlaLio = true, cTempDir = dir };
+                Assert.False(wrong.Login(Email, "not-the-code", "F001"));
+                Assert.False(wrong.isCredentialOk);
+                Assert.Null(wrong.GetOpenDocumentHeader("C001"));
+                Assert.Contains("Authentication is not success Not Authentication, Error code: Unauthorized", File.ReadAllText(dir + "logWow.txt"));
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+    }
+}
