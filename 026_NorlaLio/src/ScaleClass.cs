@@ -21,7 +21,9 @@ namespace NorlaLio
       
         public int  Com_Init()
         {
-            WinDir = System.Environment.SystemDirectory.Substring(0, 3);
+            // No system directory outside Windows (Mono): the root of the program's own drive stands in.
+            string sysDir = System.Environment.SystemDirectory;
+            WinDir = sysDir.Length >= 3 ? sysDir.Substring(0, 3) : Path.GetPathRoot(AppDomain.CurrentDomain.BaseDirectory);
             if (sp == null)
             {
                 try
@@ -29,7 +31,8 @@ namespace NorlaLio
                     sp = new SerialPort(Com_Port, 9600, Parity.Odd, 7, StopBits.One);
                     sp.ReadTimeout = 100;
                     sp.WriteTimeout = 100;
-                    sp.DiscardNull = false;
+                    // Mono does not implement DiscardNull (throws); false is its default there anyway.
+                    try { sp.DiscardNull = false; } catch (NotImplementedException) { }
                     sp.Close();
                     sp.Open();
                     sp.DiscardInBuffer();  //Flush> hangout first input

@@ -352,7 +352,7 @@ namespace Obdalin.CYTELIO.DAL
 		/// </summary>
 		internal static void CreateGlobal(ConnectionOM connectionOM)
 		{
-			DatabaseUtility.DropDatabase(connectionOM.DatabaseNeutralConnectionString, connectionOM.DatabaseName);
+			DatabaseUtility.DropDatabaseTSql(connectionOM.DatabaseNeutralConnectionString, connectionOM.DatabaseName);
 			DatabaseUtility.CreateDatabase(connectionOM.DatabaseNeutralConnectionString, connectionOM.DatabaseName);
 
 			Configuration config = new Configuration();

@@ -38,6 +38,8 @@ namespace SqlServerStandIn
                 Exec(c, "INSERT OR IGNORE INTO server_role_members VALUES ('sysadmin','sa')");
                 Exec(c, "CREATE TABLE IF NOT EXISTS server_sessions (session_id INTEGER PRIMARY KEY, login_name TEXT, host_name TEXT, program_name TEXT, host_process_id INTEGER, login_time TEXT)");
                 Exec(c, "DELETE FROM server_sessions");
+                Exec(c, "CREATE TABLE IF NOT EXISTS server_session_db (session_id INTEGER PRIMARY KEY, name TEXT COLLATE NOCASE)");
+                Exec(c, "DELETE FROM server_session_db");
             }
         }
 
@@ -51,7 +53,12 @@ namespace SqlServerStandIn
             return spid;
         }
 
-        public void EndSession(int spid) => Master("DELETE FROM server_sessions WHERE session_id=@s", ("@s", spid));
+        public void EndSession(int spid) { Master("DELETE FROM server_sessions WHERE session_id=@s", ("@s", spid)); Master("DELETE FROM server_session_db WHERE session_id=@s", ("@s", spid)); }
+
+        /// <summary>The database a session is in now (sysprocesses.dbid).</summary>
+        public void SessionDatabase(int spid, string db) => Master("INSERT OR REPLACE INTO server_session_db VALUES (@s, @n)", ("@s", spid), ("@n", db));
+
+        public bool SessionExists(int spid) => Convert.ToInt64(Master("SELECT count(*) FROM server_sessions WHERE session_id=@s", ("@s", spid))) > 0;
 
         public static string Now() => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
         public static string Hash(string p) => Convert.ToBase64String(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(p ?? "")));
@@ -281,6 +288,7 @@ namespace SqlServerStandIn
             conn?.Dispose();
             attached.Clear();
             Database = catalog.DatabaseName(db) ?? db;
+            catalog.SessionDatabase(Spid, Database);
             conn = catalog.Open(Database);
             Functions.Register(conn, this, catalog);
             Catalogs.CreateViews(conn, this, catalog);
@@ -643,6 +651,14 @@ namespace SqlServerStandIn
                 return;
             }
             if (w0 == "PRINT") return;
+            if (w0 == "KILL")
+            {
+                // KILL spid: the session must exist; its connection is left to end by itself (SQLite needs no lock release)
+                int spid = Convert.ToInt32(Literal(s[1], pars));
+                if (spid == Spid) throw new SqlError(6104, "Cannot use KILL to kill your own process.");
+                if (!catalog.SessionExists(spid)) throw new SqlError(6106, $"Process ID {spid} is not an active process ID.");
+                return;
+            }
             if (w0 == "RETURN")
             {
                 object value = null;
@@ -1018,6 +1034,16 @@ namespace SqlServerStandIn
 
         void Exec(List<Tok> s, Dictionary<string, object> pars, List<Result> results)
         {
+            if (s.Count > 2 && s[1].Kind == TokKind.Punct && s[1].Text == "(")
+            {
+                // EXEC (string expression): dynamic SQL, a batch of its own with its own variables
+                var expr = new List<Tok> { Tok.W("SELECT") };
+                expr.AddRange(s.GetRange(2, s.Count - 3));
+                string batch = Convert.ToString(Query(TSql.Join(TSql.Translate(expr, this)), pars).Rows[0][0]);
+                var own = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+                foreach (var st in TSql.Split(TSql.Tokenize(batch))) RunStatement(st, own, results);
+                return;
+            }
             int i = 1;
             string retVar = null;
             if (s.Count > 2 && s[1].Kind == TokKind.Var && s[2].Text == "=") { retVar = s[1].Text; i = 3; }

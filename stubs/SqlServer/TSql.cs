@@ -92,7 +92,7 @@ namespace SqlServerStandIn
             int i = 0;
             while (i < toks.Count)
             {
-                if (toks[i].Text == ";") { i++; continue; }
+                if (toks[i].Kind == TokKind.Punct && toks[i].Text == ";") { i++; continue; }
                 int end = StatementEnd(toks, i);
                 if (end <= i) end = i + 1;
                 res.Add(toks.GetRange(i, end - i));
@@ -117,7 +117,7 @@ namespace SqlServerStandIn
                 if (body >= toks.Count) return toks.Count;
                 int end = StatementEnd(toks, body);
                 int k = end;
-                while (k < toks.Count && toks[k].Text == ";") k++;
+                while (k < toks.Count && toks[k].Kind == TokKind.Punct && toks[k].Text == ";") k++;
                 if (k < toks.Count && toks[k].Up == "ELSE") return k + 1 < toks.Count ? StatementEnd(toks, k + 1) : toks.Count;
                 return end;
             }
@@ -148,8 +148,8 @@ namespace SqlServerStandIn
             for (int k = i; k < toks.Count; k++)
             {
                 var t = toks[k];
-                if (t.Text == "(") paren++;
-                else if (t.Text == ")") paren--;
+                if (t.Kind == TokKind.Punct && t.Text == "(") paren++;
+                else if (t.Kind == TokKind.Punct && t.Text == ")") paren--;
                 if (paren == 0 && t.Kind == TokKind.Word)
                 {
                     if (t.Up == "CASE") cases++;
@@ -164,7 +164,7 @@ namespace SqlServerStandIn
                     else if (cases == 0 && k > i && StatementStarts.Contains(t.Up) && StartsHere(cur, t, toks, k)) return k;
                     else if (IsBlockBegin(toks, k) && k > i) blocks++;
                 }
-                if (paren == 0 && blocks == 0 && t.Text == ";") return k;
+                if (paren == 0 && blocks == 0 && t.Kind == TokKind.Punct && t.Text == ";") return k;
                 cur.Add(t);
             }
             return toks.Count;
@@ -185,7 +185,7 @@ namespace SqlServerStandIn
                 case "FETCH": return prev != "ROWS" && prev != "ROW" && first != "SELECT" && first != "WITH";
                 case "OPEN": case "CLOSE": case "DEALLOCATE": return first != "GRANT";
                 case "SELECT":
-                    if (first == "INSERT" || first == "WITH") return false;
+                    if (first == "INSERT" || first == "WITH" || first == "GRANT" || first == "DENY" || first == "REVOKE") return false;
                     return prev != "UNION" && prev != "ALL" && prev != "EXCEPT" && prev != "INTERSECT" && prev != "(" && prev != "AS" && prev != "FOR" && prev != "=";
                 case "SET": return first != "UPDATE" && prev != "DEFAULT" && first != "ALTER";
                 case "WITH": return false;
@@ -471,6 +471,7 @@ namespace SqlServerStandIn
             else if (w0 == "TRUNCATE") { r.RemoveAt(1); r[0] = Tok.W("DELETE FROM"); }
             else if (w0 == "SELECT") SelectInto(r);
             else if (w0 == "INSERT" && r.Count > 1 && r[1].Up != "INTO") r.Insert(1, Tok.W("INTO"));
+            else if (w0 == "DELETE" && r.Count > 2 && r[1].Up != "FROM" && FindTop(r, 2, "FROM") > 0) DeleteFrom(r);
             else if (w0 == "DELETE" && r.Count > 1 && r[1].Up != "FROM") r.Insert(1, Tok.W("FROM"));
             else if (w0 == "UPDATE") UpdateFrom(r);
             return r;
@@ -903,8 +904,46 @@ namespace SqlServerStandIn
         }
 
         /// <summary>UPDATE a SET ... FROM t a JOIN ... → UPDATE t AS a SET ... FROM ... (SQLite 3.33 UPDATE FROM).</summary>
+        /// <summary>DELETE t FROM t alias [JOIN ...] WHERE ...: the rows of t that the FROM clause finds.</summary>
+        static void DeleteFrom(List<Tok> r)
+        {
+            int from = FindTop(r, 2, "FROM");
+            string target = r[1].Text, table = target, refName = target;
+            for (int k = from + 1; k < r.Count; k++)
+            {
+                if (!IsName(r[k]) || !(r[k - 1].Up == "FROM" || r[k - 1].Up == "JOIN" || r[k - 1].Text == ",")) continue;
+                int a = k + 1;
+                if (a < r.Count && r[a].Up == "AS") a++;
+                string alias = a < r.Count && IsName(r[a]) && !IsClause(r[a].Up) ? r[a].Text : null;
+                if (string.Equals(r[k].Text, target, StringComparison.OrdinalIgnoreCase) || string.Equals(alias, target, StringComparison.OrdinalIgnoreCase))
+                { table = r[k].Text; refName = alias ?? r[k].Text; break; }
+            }
+            var sub = new List<Tok> { Tok.P("("), Tok.W("SELECT"), Tok.I(refName), Tok.P("."), Tok.W("rowid") };
+            sub.AddRange(r.GetRange(from, r.Count - from));
+            sub.Add(Tok.P(")"));
+            r.Clear();
+            r.AddRange(new[] { Tok.W("DELETE"), Tok.W("FROM"), Tok.I(table), Tok.W("WHERE"), Tok.W("rowid"), Tok.W("IN") });
+            r.AddRange(sub);
+        }
+
         static void UpdateFrom(List<Tok> r)
         {
+            // SET t.col = ...: SQLite takes the bare column name
+            int set = FindTop(r, 1, "SET");
+            if (set > 0)
+                for (int q = set + 1, depth = 0; q + 2 < r.Count; q++)
+                {
+                    if (r[q].Kind == TokKind.Punct && r[q].Text == "(") depth++;
+                    else if (r[q].Kind == TokKind.Punct && r[q].Text == ")") depth--;
+                    else if (depth == 0 && r[q].Kind == TokKind.Word && (r[q].Up == "WHERE" || r[q].Up == "FROM")) break;
+                    bool itemStart = r[q - 1].Up == "SET" || (r[q - 1].Kind == TokKind.Punct && r[q - 1].Text == ",");
+                    if (depth == 0 && itemStart && IsName(r[q]) && r[q + 1].Text == ".")
+                    {
+                        int eq = q;
+                        while (eq + 2 < r.Count && r[eq + 1].Text == "." && IsName(r[eq + 2])) eq += 2;
+                        r.RemoveRange(q, eq - q);
+                    }
+                }
             int from = FindTop(r, 1, "FROM");
             if (from < 0) return;
             string target = r[1].Text;

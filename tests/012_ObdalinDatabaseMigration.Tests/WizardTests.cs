@@ -44,7 +44,7 @@ namespace Obdalin.Database.Migration.Tests
         public void Dispose() => Directory.Delete(dir, true);
 
         /// <summary>Runs the action while answering every message box it opens with OK; returns their texts.</summary>
-        static List<string> AnswerDialogs(Action action)
+        internal static List<string> AnswerDialogs(Action action)
         {
             var texts = new List<string>();
             var timer = new Timer { Interval = 100 };

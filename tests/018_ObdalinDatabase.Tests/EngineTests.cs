@@ -28,7 +28,7 @@ namespace ObdalinDatabase.Tests
         public void ClassicDatabaseScripts_RunSharedFirstThenByNumber()
         {
             string[] scripts = GenericTools.GetScriptsArray("WBCDB");
-            Assert.Equal(18, scripts.Length);
+            Assert.Equal(20, scripts.Length);
             Assert.True(scripts.Take(4).All(s => s.StartsWith("BOTHDB_")));
             Assert.Equal("WBCDB_01_CreateFct_Empty", scripts[4]);
             Assert.Equal("WBCDB_100_CreateProcedure_CopyTable", scripts.Last());

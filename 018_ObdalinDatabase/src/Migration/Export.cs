@@ -149,7 +149,7 @@ namespace Obdalin.Database.Migration
 
             // Connects a local Advantage server on the root of the Windows drive, for example
             // "C:\". The handle it returns is reused by Start and OpenTable.
-            DBSource.Connect26(new System.IO.DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, (int)ServerConnexionType.LOCAL_SERVER, ref adsConnectHdl);
+            DBSource.Connect26(new System.IO.DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine) ?? AppDomain.CurrentDomain.BaseDirectory).Root.Name, (int)ServerConnexionType.LOCAL_SERVER, ref adsConnectHdl);
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace Obdalin.Database.Migration
             DBSource.SetEpoch(2000);
             DBSource.ShowDeleted(0);
             DBSource.CacheOpenCursors(0);
-            DBSource.Connect26(new System.IO.DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, (int)ServerConnexionType.LOCAL_SERVER, ref adsConnectHdl);
+            DBSource.Connect26(new System.IO.DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine) ?? AppDomain.CurrentDomain.BaseDirectory).Root.Name, (int)ServerConnexionType.LOCAL_SERVER, ref adsConnectHdl);
 
             this.connectionString = connectionString;
             this.destPath= destinationPath;
@@ -981,7 +981,7 @@ namespace Obdalin.Database.Migration
             if (obdalinUsersPath.EndsWith(".dbf", StringComparison.InvariantCultureIgnoreCase))
             {
                 db.TypeOfConnection = "ADS";
-                db.Connect26(new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, (int)ServerConnexionType.LOCAL_SERVER, ref dbConnexion);
+                db.Connect26(new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine) ?? AppDomain.CurrentDomain.BaseDirectory).Root.Name, (int)ServerConnexionType.LOCAL_SERVER, ref dbConnexion);
             }
             else
             {

@@ -58,7 +58,7 @@ namespace Obdalin.Database.Sql
             this.adsDb.ShowDeleted(0);
             this.adsDb.CacheOpenCursors(0);
 
-            this.lastAdsCode = adsDb.Connect26(new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine)).Root.Name, 1, ref adsDbHdl);
+            this.lastAdsCode = adsDb.Connect26(new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine) ?? Path.GetTempPath()).Root.Name, 1, ref adsDbHdl);
 
             if (this.lastAdsCode != 0)
                 return false;
@@ -153,7 +153,7 @@ namespace Obdalin.Database.Sql
                                 case "BIT":
                                     bool b = false;
                                     if (!(((System.Data.Common.DbDataReader)dr2)[fieldName] is DBNull))
-                                        b = ((System.Data.Common.DbDataReader)dr2)[fieldName].ToString().Equals("1");
+                                        b = Convert.ToBoolean(((System.Data.Common.DbDataReader)dr2)[fieldName]);
                                     adsDb.SetLogical(adsTableHdl, fieldName, b ? 1 : 0);
                                     break;
                                 case "DATE":
