@@ -6,7 +6,6 @@ using Obdalin.Apis.Services;
 using Obdalin;
 using Obdalin.Apis.Services.v2;
 using System.Diagnostics;
-using Obdalin.CYTELIO.OM.Config;
 using Obdalin.Apis.Services.ServicesModel;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using Obdalin;
 using Obdalin.CYTELIO.DAL;
 using Obdalin.CYTELIO.DAL.Accounting;
-using Obdalin.CYTELIO.DAL.Document.Purchase;
 using Obdalin.CYTELIO.OM;
 using Obdalin.CYTELIO.OM.Accounting;
-using Obdalin.CYTELIO.OM.Core;
 using Obdalin.Apis.Services;
 
 namespace NorlaLio.Wow
