@@ -2201,8 +2201,11 @@ API int AdsGetTableHandle(const char *name, intptr_t *ph)
 {
     GUARD;
     size_t n = arglen(name);
+    char file[4096], real[4096];
+    snprintf(file, sizeof file, "%.*s", (int)n, name);
+    int byfile = realpath(file, real) != NULL;   /* the name resolved to a full path finds the table opened from that file */
     for (table *t = g_tables; t; t = t->next)
-        if (strlen(t->alias) == n && !strncasecmp(t->alias, name, n)) { if (ph) *ph = t->h; return 0; }
+        if ((strlen(t->alias) == n && !strncasecmp(t->alias, name, n)) || (byfile && t->d && !strcmp(t->d->path, real))) { if (ph) *ph = t->h; return 0; }
     return fail(5039, "No table with that alias");
 }
 

@@ -396,6 +396,10 @@ namespace SqlServerStandIn
         {
             if (bulkTable == null) throw new SqlError(4801, "Insert bulk has not been initialized correctly.");
             string sql = "INSERT INTO " + Quote(bulkTable) + " (" + string.Join(", ", cols.Select(Quote)) + ") VALUES (" + string.Join(", ", cols.Select((c, i) => "@b" + i)) + ")";
+            // columns the load leaves out take their sequence defaults, as in any INSERT
+            var toks = TSql.Tokenize(sql);
+            SequenceInsert(toks);
+            sql = TSql.Join(toks);
             var own = tran == null ? conn.BeginTransaction() : null;
             try
             {
@@ -1250,6 +1254,8 @@ namespace SqlServerStandIn
                     RegisterFunction(nf.Groups[1].Value);
                     return RunSql(sql, pars, true);
                 }
+                // an index on a view (an indexed view) only keeps what the view's query gives; SQLite answers the view through its query
+                if (e.Message.Contains("views may not be indexed")) return new Result();
                 throw Map(e);
             }
         }

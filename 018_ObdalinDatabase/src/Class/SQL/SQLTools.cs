@@ -2717,7 +2717,7 @@ namespace Obdalin.Database.Class.SQL
             {
                 foreach (var item in allowedFolderFiles)
                 {
-                    string fileToSearch = dbfpath + "\\" + foldername + "_" + item;
+                    string fileToSearch = dbfpath + Path.DirectorySeparatorChar + foldername + "_" + item;
                     if (item.EndsWith("*"))
                     {
                         if (dbffile.ToLower().StartsWith(fileToSearch.Substring(0, fileToSearch.Length - 1).ToLower()) && dbffile.ToLower().EndsWith(".dbf"))
@@ -2739,7 +2739,7 @@ namespace Obdalin.Database.Class.SQL
                 //VisualInvoice root
                 foreach (var item in allowedVIFiles)
                 {
-                    var filename = dbfpath + "\\" + item;
+                    var filename = dbfpath + Path.DirectorySeparatorChar + item;
                     if (item.EndsWith("*"))
                     {
                         if (dbffile.ToLower().StartsWith(filename.ToLower()) && dbffile.ToLower().EndsWith(".dbf"))
