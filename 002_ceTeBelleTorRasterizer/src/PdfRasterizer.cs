@@ -238,7 +238,8 @@ namespace ceTe.BelleTor.Rasterizer
 			// alive until the final call below.
 			System.Drawing.Image image = null;
 			// Used only where GDI+ has no SaveAdd (libgdiplus): pages are then appended by TiffPageWriter.
-			TiffPageWriter pageWriter = new TiffPageWriter(stream, stream.CanSeek ? stream.Position : 0);
+			long begin = stream.CanSeek ? stream.Position : 0;
+			TiffPageWriter pageWriter = new TiffPageWriter(stream, begin);
 			bool saveAddMissing = false;
 			
 			int i=0;
@@ -264,7 +265,18 @@ namespace ceTe.BelleTor.Rasterizer
 					{
 						image = rasterTiff;
 						System.Drawing.Imaging.EncoderParameters parameters = tiffImageFormat.GetEncoderParameters(18);
-						rasterTiff.Save(stream, System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders()[3], parameters);
+						try
+						{
+							rasterTiff.Save(stream, System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders()[3], parameters);
+						}
+						catch(NotImplementedException)
+						{
+							// libgdiplus writes no indexed TIFF: this page and the later ones go through TiffPageWriter.
+							byte[] first = TiffPageWriter.Encode(rasterTiff, tiffImageFormat);
+							stream.SetLength(begin);   // drop the header GDI+ wrote before it gave up
+							stream.Write(first, 0, first.Length);
+							saveAddMissing = true;
+						}
 					}
 					else
 					{

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace ceTe.BelleTor.Rasterizer
 {
@@ -23,9 +25,7 @@ namespace ceTe.BelleTor.Rasterizer
 
 		internal void Add(Bitmap page, TiffImageFormat format)
 		{
-			MemoryStream encoded = new MemoryStream();
-			page.Save(encoded, format.GetEncoderInfo(format.MimeType), format.GetParameterDictionary());
-			byte[] tiff = encoded.ToArray();
+			byte[] tiff = Encode(page, format);
 
 			bool little = tiff[0] == (byte)'I';
 			if(ReadBytes(start, 2)[0] != tiff[0])
@@ -93,6 +93,58 @@ namespace ceTe.BelleTor.Rasterizer
 				last = next;
 			}
 			stream.Seek(0, SeekOrigin.End);
+		}
+
+		/// <summary>
+		/// The page as a TIFF of its own. libgdiplus encodes only RGB pages (NotImplemented for indexed ones): an
+		/// indexed page (monochrome, gray, palette) is then written uncompressed with its palette as colour map.
+		/// </summary>
+		internal static byte[] Encode(Bitmap page, TiffImageFormat format)
+		{
+			MemoryStream encoded = new MemoryStream();
+			try
+			{
+				page.Save(encoded, format.GetEncoderInfo(format.MimeType), format.GetParameterDictionary());
+				return encoded.ToArray();
+			}
+			catch(NotImplementedException)
+			{
+				if((page.PixelFormat & PixelFormat.Indexed) == 0)
+					throw;
+			}
+			int bits = Image.GetPixelFormatSize(page.PixelFormat);
+			int rowBytes = (page.Width * bits + 7) / 8;
+			int colors = 1 << bits;
+			int pixels = 8 + 2 + 10 * 12 + 4;
+			int colorMap = pixels + rowBytes * page.Height;
+			byte[] tiff = new byte[colorMap + colors * 6];
+			tiff[0] = tiff[1] = (byte)'I';
+			Put16(tiff, 2, 42, true);
+			Put32(tiff, 4, 8, true);
+			Put16(tiff, 8, 10, true);
+			// tag, type (3 short, 4 long), count, value: size, 1 sample of 'bits', no compression, palette colour
+			int[,] tags = { {256, 4, 1, page.Width}, {257, 4, 1, page.Height}, {258, 3, 1, bits}, {259, 3, 1, 1}, {262, 3, 1, 3},
+				{273, 4, 1, pixels}, {277, 3, 1, 1}, {278, 4, 1, page.Height}, {279, 4, 1, rowBytes * page.Height}, {320, 3, colors * 3, colorMap} };
+			for(int i = 0; i < 10; i++)
+			{
+				int entry = 10 + i * 12;
+				Put16(tiff, entry, tags[i, 0], true);
+				Put16(tiff, entry + 2, tags[i, 1], true);
+				Put32(tiff, entry + 4, (uint)tags[i, 2], true);
+				Put32(tiff, entry + 8, (uint)tags[i, 3], true);
+			}
+			BitmapData data = page.LockBits(new Rectangle(0, 0, page.Width, page.Height), ImageLockMode.ReadOnly, page.PixelFormat);
+			for(int y = 0; y < page.Height; y++)
+				Marshal.Copy(data.Scan0 + y * data.Stride, tiff, pixels + y * rowBytes, rowBytes);
+			page.UnlockBits(data);
+			Color[] palette = page.Palette.Entries;
+			for(int c = 0; c < colors && c < palette.Length; c++)
+			{
+				Put16(tiff, colorMap + c * 2, palette[c].R * 257, true);
+				Put16(tiff, colorMap + (colors + c) * 2, palette[c].G * 257, true);
+				Put16(tiff, colorMap + (2 * colors + c) * 2, palette[c].B * 257, true);
+			}
+			return tiff;
 		}
 
 		private byte[] ReadBytes(long position, int count)

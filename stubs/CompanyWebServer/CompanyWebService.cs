@@ -1,12 +1,11 @@
 // Replacement for the company-information web service that 024 LinkToCW calls, because the real one can't be reached here.
-// Answers what the part sends: alacarte_onvat.asp?login=&pswd=&vat=&lang= with the company XML it keeps (companies/<vat>.xml,
-// new or old format) or an error document (wrong login, unknown VAT), and the documents the company XML points at:
+// Answers what the part sends: alacarte_onvat.asp?login=&pswd=&vat=&lang= with the company XML it reads from its company folder
+// (<folder>/<vat>.xml, new or old format; by default the companies/ folder beside it) or an error document (wrong login, unknown VAT), and the documents the company XML points at:
 // pub.asp (publication PDF), rft.asp (publication text page), jrca.asp (balance sheet page), report.asp / rappLoad.asp (full report page).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Reflection;
 using System.Security;
 using System.Text;
 using System.Threading;
@@ -19,12 +18,14 @@ namespace CompanyWebServer
         private readonly HttpListener _listener = new HttpListener();
         private readonly string _login;
         private readonly string _password;
+        private readonly string _companies;
 
-        public CompanyWebService(string prefix, string login, string password)
+        public CompanyWebService(string prefix, string login, string password, string companiesFolder = null)
         {
             _listener.Prefixes.Add(prefix);
             _login = login;
             _password = password;
+            _companies = companiesFolder ?? Path.Combine(Path.GetDirectoryName(typeof(CompanyWebService).Assembly.Location), "companies");
         }
 
         public void Start()
@@ -112,17 +113,14 @@ namespace CompanyWebServer
         }
 
         // The company file kept for this number, with its links pointing at this server and in the asked language.
-        private static string CompanyXml(string vat, string baseUrl, string lang)
+        private string CompanyXml(string vat, string baseUrl, string lang)
         {
-            if (vat.Length == 0) return null;
-            using (var s = Assembly.GetExecutingAssembly().GetManifestResourceStream("companies." + vat + ".xml"))
-            {
-                if (s == null) return null;
-                return new StreamReader(s, Encoding.UTF8).ReadToEnd().Replace("{base}", baseUrl).Replace("{lang}", lang);
-            }
+            var file = Path.Combine(_companies, vat + ".xml");
+            if (vat.Length == 0 || !File.Exists(file)) return null;
+            return File.ReadAllText(file, Encoding.UTF8).Replace("{base}", baseUrl).Replace("{lang}", lang);
         }
 
-        private static XmlElement Firm(string vat, string baseUrl, string lang)
+        private XmlElement Firm(string vat, string baseUrl, string lang)
         {
             var xml = CompanyXml(vat, baseUrl, lang);
             if (xml == null) return null;

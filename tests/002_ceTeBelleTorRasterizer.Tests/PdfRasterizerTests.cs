@@ -46,12 +46,14 @@ public class PdfRasterizerTests : IDisposable
         }
     }
 
-    [Fact]
-    public void J1_all_pages_to_a_multi_page_tiff()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]   // monochrome goes through another libgdiplus encoder path
+    public void J1_all_pages_to_a_multi_page_tiff(bool monochrome)
     {
         string tiff = Path.Combine(dir, "out.tif");
         using (var rasterizer = new PdfRasterizer(pdf))
-            rasterizer.DrawToMultiPageTiff(tiff, new TiffImageFormat(new TiffColorFormat(TiffColorType.Rgb)), ImageSize.Dpi96);
+            rasterizer.DrawToMultiPageTiff(tiff, new TiffImageFormat(monochrome ? new TiffMonochromeColorFormat() : new TiffColorFormat(TiffColorType.Rgb)), ImageSize.Dpi96);
 
         using (var image = Image.FromFile(tiff))
         {
@@ -59,6 +61,19 @@ public class PdfRasterizerTests : IDisposable
             Assert.Equal(2, image.GetFrameCount(FrameDimension.Page));
             image.SelectActiveFrame(FrameDimension.Page, 1);
             Assert.Equal(new Size(793, 560), image.Size);   // A5 landscape at 96 dpi
+            if (monochrome)
+            {
+                // the blue band at the bottom turns (dithered) black, the top stays white
+                var page = new Bitmap(image);
+                int band = 0, top = 0;
+                for (int x = 0; x < page.Width; x++)
+                {
+                    if (page.GetPixel(x, 500).ToArgb() == Color.Black.ToArgb()) band++;
+                    if (page.GetPixel(x, 100).ToArgb() != Color.White.ToArgb()) top++;
+                }
+                Assert.True(band > page.Width / 2, band.ToString());
+                Assert.Equal(0, top);
+            }
         }
     }
 }

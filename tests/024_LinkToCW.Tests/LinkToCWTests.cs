@@ -6,11 +6,17 @@ using Xunit;
 
 namespace LinkToCW.Tests
 {
-    // The replacement service on the address the part's CompanyWebUrl setting names by default.
+    // The replacement service on 127.0.0.1, where the part's CompanyWebUrl setting is pointed (Mono's settings provider
+    // does not read the test assembly's config file, so the setting is set in memory, as a user.config would).
     public class ServiceFixture : IDisposable
     {
         public readonly CompanyWebService Service = new CompanyWebService("http://127.0.0.1:18024/", "demo", "demo");
-        public ServiceFixture() { Service.Start(); }
+        public ServiceFixture()
+        {
+            var settings = typeof(LinkToCWObjClass).Assembly.GetType("LinkToCW.Properties.Settings").GetProperty("Default").GetValue(null);
+            ((System.Configuration.SettingsBase)settings)["CompanyWebUrl"] = "http://127.0.0.1:18024/";
+            Service.Start();
+        }
         public void Dispose() { Service.Dispose(); }
     }
 

@@ -18,7 +18,7 @@ namespace LinkToCW.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:18024/")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://odm.outcome.be/")]
         public string CompanyWebUrl {
             get {
                 return ((string)(this["CompanyWebUrl"]));
