@@ -204,10 +204,13 @@ namespace NorlaLio
 
                 {
                     Path += "/" + Dir;
-                    if (ListDirectory(Path) == null)
+                    lock (this)
                     {
-                        LastError = null;
-                        CreateDirectory(Path);
+                        if (ListDirectory(Path) == null)
+                        {
+                            LastError = null;
+                            CreateDirectory(Path);
+                        }
                     }
                 }
             }
@@ -416,7 +419,7 @@ namespace NorlaLio
                 vStream = vFtpWebResponse.GetResponseStream();
 
                 StreamReader vStreamReader = new StreamReader(vStream);
-                string s = null;
+                string s = "";
                 try
                 {
                     while (vStreamReader.Peek() != -1)

@@ -131,7 +131,10 @@ namespace ObdaLin.Functions.Tests
             IntPtr tokenFct = Marshal.GetFunctionPointerForDelegate(onToken);
             IntPtr errorFct = Marshal.GetFunctionPointerForDelegate(onError);
 
-            Result result = oauth.requestPermission("Accounting", "imap.example.test", 0, 400, 300, tokenFct.ToInt64(), errorFct.ToInt64(), 0);
+            // The host hands its own window: the form is placed on it through user32 (GetWindowRect).
+            Result result;
+            using (var host = new System.Windows.Forms.Form())
+                result = oauth.requestPermission("Accounting", "imap.example.test", host.Handle.ToInt64(), 400, 300, tokenFct.ToInt64(), errorFct.ToInt64(), 0);
             Assert.True(result.IsSuccess, result.ErrorMessage);
             Assert.Equal("new-access", received);
             Assert.Contains("code=auth-code", server.LastBody);

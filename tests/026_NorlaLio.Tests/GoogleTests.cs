@@ -44,6 +44,9 @@ namespace NorlaLio.Tests
                 Assert.Equal(new DateTime(2026, 12, 14, 10, 30, 0), read.GetEnd());
                 Assert.Equal(0, calendar.GetEventList(new DateTime(2026, 12, 15), new DateTime(2026, 12, 16)).Size());
                 Assert.Equal(id, calendar.GetEvent(id).strGoogleID);
+                Assert.Null(calendar.DeleteEvent(id));
+                Assert.False(calendar.RequestError);
+                Assert.Equal(0, calendar.GetEventList(new DateTime(2026, 12, 14), new DateTime(2026, 12, 15)).Size());
                 Assert.Null(calendar.GetEvent("nothing"));
                 Assert.True(calendar.RequestError);
 

@@ -152,23 +152,24 @@ namespace NorlaLio.Tests
                 string dir = TempDir();
                 FTPClass ftp = new FTPClass();
                 ftp.Init("127.0.0.1:" + server.Port, "user", "secret", true);
-                ftp.CreateDirectory("/batch");
+                // Into a folder that does not exist yet: each thread makes sure the path exists.
+                ftp.bAutoCreateDirectory = true;
                 ftp.SetMaxThread(3);
-                for (int i = 0; i < 7; i++)
+                for (int i = 0; i < 9; i++)
                 {
                     string f = Path.Combine(dir, "f" + i + ".txt");
                     File.WriteAllText(f, "file " + i);
                     ftp.SetNewFileToUpload("/batch/f" + i + ".txt", f);
                 }
                 ftp.SetNewFileToUpload("/batch/missing.txt", Path.Combine(dir, "missing.txt"));
-                Assert.Equal(7, ftp.GetCountOftheFileListToUpload());
+                Assert.Equal(9, ftp.GetCountOftheFileListToUpload());
                 ftp.UploadFilesList();
                 DateTime end = DateTime.Now.AddSeconds(30);
                 while (ftp.GetUploadAchievement() < 100f && DateTime.Now < end)
                     Thread.Sleep(100);
                 Assert.Equal(100f, ftp.GetUploadAchievement());
-                Assert.Equal(7, Directory.GetFiles(Path.Combine(root, "batch")).Length);
-                Assert.Equal("file 6", File.ReadAllText(Path.Combine(root, "batch", "f6.txt")));
+                Assert.Equal(9, Directory.GetFiles(Path.Combine(root, "batch")).Length);
+                Assert.Equal("file 8", File.ReadAllText(Path.Combine(root, "batch", "f8.txt")));
             }
             finally
             {

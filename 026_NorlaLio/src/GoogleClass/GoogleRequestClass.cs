@@ -26,6 +26,7 @@ namespace NorlaLio.GoogleClass
         public Exception Error;
 
         internal string _strApiUrl;
+        internal string _strMethod = "GET";
 
         internal string AuthToken = "";
 
@@ -63,8 +64,8 @@ namespace NorlaLio.GoogleClass
         }
 
         /// <summary>
-        /// Sends a GET, or a POST when pstrJson is non-empty. Returns the body, or null on any
-        /// failure with RequestError and Error set.
+        /// Sends a GET (or the method in _strMethod), or a POST when pstrJson is non-empty. Returns
+        /// the body, or null on any failure with RequestError and Error set.
         /// </summary>
         public virtual string Request(string pstrApiUrl, string pstrRequest, List<string> pUrlParam, string pstrHeaderValue, string pstrJson)
         {
@@ -88,7 +89,7 @@ namespace NorlaLio.GoogleClass
                 // application. It accepts only certificates with no policy errors.
                 ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(AcceptAllCertifications);
 
-                request.Method = "GET";
+                request.Method = _strMethod;
                 // An empty token still sends the header, with nothing after "Bearer ".
                 request.Headers.Add("Authorization: Bearer " + AuthToken);
                 if (!string.IsNullOrEmpty(pstrHeaderValue))

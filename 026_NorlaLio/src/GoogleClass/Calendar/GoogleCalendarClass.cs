@@ -139,11 +139,14 @@ namespace NorlaLio.GoogleClass.Calendar
             return null;
         }
         /// <summary>
-        /// Request sends only GET or POST, so this call reads the event instead of deleting it.
+        /// Google answers a delete with an empty body, so this returns null; RequestError tells
+        /// whether the delete failed.
         /// </summary>
         public JsonClass.JsonDocumentClass DeleteEvent(string pstrIdEvent)
         {
+            _strMethod = "DELETE";
             JsonClass.JsonDocumentClass partRead = JsonRequest("https://www.googleapis.com/calendar/v3/calendars/", strGoogleID + "/events/" + pstrIdEvent, null, "", "");
+            _strMethod = "GET";
             return partRead;
         }
     }
