@@ -86,6 +86,13 @@ namespace DepServer
                     break;
                 case "folders":
                     if (method == "GET") return Plain("folders", method, null, query, body, FoldersList(query));
+                    if (method == "POST") NewContact(body);
+                    break;
+                case "modules":
+                    if (method == "POST") FillModule(body);
+                    break;
+                case "cartridges":
+                    if (method == "GET") return Plain("cartridges", method, null, query, body, CartridgesList(query));
                     break;
                 case "roles":
                     if (method == "GET") return Plain("roles", method, null, query, body, RolesList(query));
@@ -249,6 +256,31 @@ namespace DepServer
             if (!string.IsNullOrEmpty(query["license_id"]))
                 list = list.Where(b => Store.Same(store.Get("folders", (string)b["folder_id"] ?? "")?["license_id"], query["license_id"]));
             return list.ToList();
+        }
+
+        /// <summary>Cartridges; is_valid_only keeps those not expired (by flag or expiration time).</summary>
+        List<JObject> CartridgesList(NameValueCollection query)
+        {
+            IEnumerable<JObject> list = store.Filter(store.All("cartridges"), query);
+            if (query["is_valid_only"] == "true")
+                list = list.Where(c => !((bool?)c["is_expired"] ?? false) && ((DateTime?)c["expirationtime"] == null || (DateTime)c["expirationtime"] > DateTime.Now));
+            return list.ToList();
+        }
+
+        /// <summary>A new folder gets a contact of its own (empty until the client fills it).</summary>
+        void NewContact(JObject folder)
+        {
+            if (string.IsNullOrEmpty((string)folder["contact_id"]) || store.Get("contacts", (string)folder["contact_id"]) == null)
+                folder["contact_id"] = store.Add("contacts", new JObject())["id"];
+        }
+
+        /// <summary>A module takes its code and name from its module type.</summary>
+        void FillModule(JObject module)
+        {
+            JObject type = store.Get("modulestypes", (string)module["type_id"] ?? "");
+            if (type == null) return;
+            module["code"] = type["code"];
+            module["name"] = type["name"];
         }
 
         List<JObject> RolesList(NameValueCollection query)
@@ -442,6 +474,36 @@ namespace DepServer
                 { "communication_type", body["communication_type"] ?? 0 }, { "is_enabled", body["is_enabled"] ?? false }, { "data", body["informations"] } })));
         }
 
+        /// <summary>
+        /// POST plugins/obdalin/zalrinex/batches (no bearer token): the licence is named by the
+        /// X-ObdaLin-Serial header and must be a stored, enabled one (the X-ObdaLin-Key header must be
+        /// there; it is not read here). The batch goes to the licence's folder of folder_name (made
+        /// when missing); the answer is a token for that batch's upload with the batch id.
+        /// </summary>
+        Reply ZalrinexBatch(HttpListenerRequest req, JObject body)
+        {
+            string client = req.Headers["client_id"] ?? "";
+            if (string.IsNullOrEmpty(client) || store.Find("applications", "client_id", client) == null) return Error(400, 1001, "Unknown client_id.");
+            string serial = req.Headers["X-ObdaLin-Serial"];
+            JObject license = string.IsNullOrEmpty(serial) ? null : store.Find("licenses", "serial", serial);
+            if (license == null || string.IsNullOrEmpty(req.Headers["X-ObdaLin-Key"])) return Error(401, 1080, "Unknown license serial or key.");
+            if (license["is_enabled"] != null && license["is_enabled"].Type == JTokenType.Boolean && !(bool)license["is_enabled"]) return Error(403, 1081, "License is disabled.");
+            string folderName = (string)body["folder_name"];
+            if (string.IsNullOrEmpty(folderName)) return Error(400, 1082, "folder_name is missing.");
+            JObject folder = store.All("folders").FirstOrDefault(f => (string)f["license_id"] == (string)license["id"] && (string)f["name"] == folderName);
+            if (folder == null)
+            {
+                folder = new JObject { { "license_id", license["id"] }, { "name", folderName } };
+                NewContact(folder);
+                store.Add("folders", folder);
+            }
+            JObject batch = store.Add("batches", new JObject { { "folder_id", folder["id"] }, { "name", folderName }, { "custom_type", body["custom_type"] },
+                { "metadata", body["metadata"] }, { "is_ready", false } });
+            Session s = NewSession(null, client);
+            return new Reply(201, new JObject { { "access_token", s.AccessToken }, { "token_type", "bearer" }, { "expires_in", TokenLife },
+                { "refresh_token", s.RefreshToken }, { "batch_id", batch["id"] } });
+        }
+
         /// <summary>POST registrations: records a machine's request on a licence; no code is issued here.</summary>
         Reply Register(JObject body, Session session)
         {
@@ -500,9 +562,13 @@ namespace DepServer
             return NotFound();
         }
 
+        /// <summary>The batch custom type of PEPPOL sends (003's CustomTypePEPPOL, ObdalinDataExchange.cs).</summary>
+        public const string CustomTypePeppol = "d32def54-befb-483a-9bb1-c9eccf2277cc";
+
         /// <summary>
-        /// History: files of the folder's batches whose custom type names peppol; receiver: the
-        /// registered receivers; settings: the "settings" of the module.
+        /// History: files of the folder's batches of the PEPPOL custom type (also a custom type that
+        /// names peppol, as 019's tests send); receiver: the registered receivers; settings: the
+        /// "settings" of the module.
         /// </summary>
         Reply Peppol(string path, NameValueCollection query)
         {
@@ -515,7 +581,8 @@ namespace DepServer
             Func<JObject, bool> sent = f =>
             {
                 JObject b = store.Get("batches", (string)f["batch_id"] ?? "");
-                return b != null && ((string)b["custom_type"] ?? "").IndexOf("peppol", StringComparison.OrdinalIgnoreCase) >= 0;
+                string type = b == null ? "" : (string)b["custom_type"] ?? "";
+                return string.Equals(type, CustomTypePeppol, StringComparison.OrdinalIgnoreCase) || type.IndexOf("peppol", StringComparison.OrdinalIgnoreCase) >= 0;
             };
             if (path == "history")
             {

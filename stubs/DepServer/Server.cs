@@ -129,6 +129,9 @@ namespace DepServer
                     reply = Token(Json(body));
                 else if (path == "login")
                     reply = Login(req, body);
+                else if (path == "plugins/obdalin/zalrinex/batches" && req.HttpMethod == "POST")
+                    lock (store.Lock)
+                        reply = ZalrinexBatch(req, Json(body));
                 else
                 {
                     string auth = req.Headers["Authorization"] ?? "";

@@ -12,7 +12,7 @@ namespace DepSoap2013
     [AttributeUsage(AttributeTargets.Method)]
     public class OperationAttribute : Attribute { }
 
-    public class User { public string id, Login, idLicense; public bool IsAdminInvoicedCustomer; internal string Password; internal bool Admin; }
+    public class User { public string id, Login, idLicense; public bool IsAdminInvoicedCustomer; internal string Password, Token; internal bool Admin; }
     public class License { public string id, Key; }
     public class Folder { public string id, Name, idLicense; internal HashSet<string> Users = new HashSet<string>(); }
     public class Batch { public string id, idFolder, idJournal, Tag, CustomType; public bool IsClosed; }
@@ -43,6 +43,17 @@ namespace DepSoap2013
             {
                 var user = new User { id = NewId(), Login = login, Password = password, Admin = admin, IsAdminInvoicedCustomer = admin };
                 if (!string.IsNullOrEmpty(licenseKey)) user.idLicense = LicenseByKey(licenseKey, true).id;
+                users.Add(user);
+                return user;
+            }
+        }
+
+        /// <summary>A customer that signs in with its token (Authenticate); it administers licences like an admin.</summary>
+        public User AddCustomer(string tokenCustomer)
+        {
+            lock (gate)
+            {
+                var user = new User { id = NewId(), Login = "customer-" + (users.Count(u => u.Token != null) + 1), Token = tokenCustomer, Admin = true, IsAdminInvoicedCustomer = true };
                 users.Add(user);
                 return user;
             }
@@ -117,13 +128,20 @@ namespace DepSoap2013
 
         [Operation] public bool AuthenticateUser(string application, string host, string login, string password)
         {
-            var user = users.FirstOrDefault(u => u.Login == login && u.Password == password);
+            var user = users.FirstOrDefault(u => u.Login == login && u.Password != null && u.Password == password);
             current.User = user;
             current.License = null;
             return user != null || Fail(24);
         }
 
-        [Operation] public bool Authenticate(string application, string host, string tokenCustomer) { return Fail(1); }
+        [Operation] public bool Authenticate(string application, string host, string tokenCustomer)
+        {
+            var user = string.IsNullOrEmpty(tokenCustomer) ? null : users.FirstOrDefault(u => u.Token == tokenCustomer);
+            current.User = user;
+            current.License = null;
+            return user != null || Fail(24);
+        }
+
         [Operation] public bool LogOff() { current.User = null; current.License = null; return true; }
         [Operation] public int GetError() { return current.Error; }
         [Operation] public int GetMaxBlockSize() { return MaxBlockSize; }

@@ -78,4 +78,50 @@ namespace Obdalin.DataExchange.Tests
             Assert.False(dep.Connection("admin", "wrong", "LIC-2013", "FOLDER-1", "bob", "bobpw"));
         }
     }
+
+    /// <summary>
+    /// 003-J14 token login: ConnectionToken builds its client from the configuration, which App.config points at the
+    /// stand-in started here with one customer token. Under Mono the first URL encoding of System.Web in a process (the
+    /// SDK's Url, in the other tests) swaps the application configuration for the web one, so the login runs in an
+    /// application domain of its own, as in a host that starts with it.
+    /// </summary>
+    public class J14Soap2013TokenTests : IDisposable
+    {
+        readonly DepSoap2013.Server server = new DepSoap2013.Server(18213);
+
+        public J14Soap2013TokenTests()
+        {
+            server.Service.AddCustomer("customer-token-1");
+            server.Start();
+        }
+
+        public void Dispose() { server.Stop(); }
+
+        public class Host : MarshalByRefObject
+        {
+            public bool ConnectionToken(string certificateHash, string tokenCustomer, string licenseCode)
+            {
+                ServicePointManager.ServerCertificateValidationCallback = (s, cert, chain, errors) => cert != null && cert.GetCertHashString() == certificateHash;
+                string err;
+                var dep = new Dep();
+                bool ok = licenseCode == null ? dep.ConnectionToken(tokenCustomer, out err) : dep.ConnectionToken(tokenCustomer, licenseCode, out err);
+                if (ok) dep.Disconnection();
+                return ok;
+            }
+        }
+
+        [Fact]
+        public void Customer_token_signs_in_and_connects_a_licence_other_tokens_are_refused()
+        {
+            AppDomain domain = AppDomain.CreateDomain("token-login", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var host = (Host)domain.CreateInstanceAndUnwrap(typeof(Host).Assembly.FullName, typeof(Host).FullName);
+                string hash = server.Certificate.GetCertHashString();
+                Assert.True(host.ConnectionToken(hash, "customer-token-1", "LIC-T1"));
+                Assert.False(host.ConnectionToken(hash, "customer-token-2", null));
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+    }
 }

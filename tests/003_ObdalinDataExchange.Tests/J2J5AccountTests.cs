@@ -67,6 +67,7 @@ namespace Obdalin.DataExchange.Tests
             Assert.Equal(created.Id, dep.GetFolderByCode(token, code, "", false).Folder.id);
             Assert.Contains(code, dep.FolderGetListFromUser(token, DepFixture.Serial, "admin").List);
             Assert.Equal("BE0123456789", dep.GetFolderVatNumber(token, code).ListVATNumber[0]);
+            Assert.True(dep.CheckContactFolder(token, created.Id, "Shop sa", "081", "a@b.test", "BE0123456789", "Rue 1", "5000", "BE", "Namur").IsSuccess);
 
             Assert.True(dep.SetFolderVatNumber(token, code, "BE0999.888.777").IsSuccess);
             Assert.Equal("BE0999888777", dep.GetFolderVatNumber(token, code).ListVATNumber[0]);

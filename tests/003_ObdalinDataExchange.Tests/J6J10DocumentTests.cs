@@ -6,7 +6,7 @@ using ZalreDor.Tools;
 
 namespace Obdalin.DataExchange.Tests
 {
-    /// <summary>003-J6 documents, J7 split-zip upload, J8 disputes, J9 cartridges, J10 modules, J16 Rijndael.</summary>
+    /// <summary>003-J6 documents, J7 split-zip uploads (DEP and Exact Online), J8 disputes, J9 cartridges, J10 modules, J16 Rijndael.</summary>
     [Collection("dep")]
     public class J6J10DocumentTests
     {
@@ -101,6 +101,27 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
+        public void J7_exact_online_upload_goes_to_the_licence_of_its_serial()
+        {
+            string token;
+            var dep = fx.Open(out token);
+            string dir = fx.NewFile("books.bak", "");
+            byte[] data = new byte[200 * 1024];
+            new Random(5).NextBytes(data);
+            File.WriteAllBytes(dir + "books.bak", data);
+            string path = dir.TrimEnd(Path.DirectorySeparatorChar);
+
+            Result r = dep.UploadToExactOnline(path, "books.bak", DepFixture.Serial, "Main licence", "INST-1", "m-1", "ADM", "EOL-" + Guid.NewGuid().ToString("N").Substring(0, 6),
+                                               "access", "refresh", "2026-12-31", " ap@b.test ", 100);
+            Assert.True(r.IsSuccess, r.ErrorMessage);
+            Assert.True(dep.GetDocumentList(token, r.Id).List.Length >= 2);
+            Assert.True(dep.BatchIsClosed(token, r.Id).IsClosed);
+
+            Assert.False(dep.UploadToExactOnline(path, "books.bak", "SER-NONE", "Main licence", "INST-1", "m-1", "ADM", "EOL-X",
+                                                 "access", "refresh", "2026-12-31", "", 100).IsSuccess);
+        }
+
+        [Fact]
         public void J8_dispute_comment_lands_on_the_file_and_needs_an_existing_batch()
         {
             string token;
@@ -127,27 +148,29 @@ namespace Obdalin.DataExchange.Tests
             Result list = dep.GetLastActiveCartridgeList(token, DepFixture.Serial);
             Assert.Equal(1, list.GetCartridgeinfoListCount());
             Assert.Equal("Standard 100", list.GetCartridgeinfoAtIndex(0).Name);
+
+            Assert.Equal(1, dep.GetCartridgeCount(token, DepFixture.Serial, 4, true).Count);
+            Assert.Equal(2, dep.GetCartridgeCount(token, DepFixture.Serial, 4, false).Count);
         }
 
         [Fact]
-        public void J10_module_is_created_or_reused_found_and_disabled()
+        public void J10_module_is_created_once_with_its_type_found_and_disabled()
         {
             string token;
             var dep = fx.Open(out token);
-            Result created = dep.ModuleAddFolder(token, NewFolder(dep, token), dep.ModulePEPPOLFolder, "{ 'email': 'a@b.test' }");
+            string folderId = NewFolder(dep, token);
+            Result created = dep.ModuleAddFolder(token, folderId, dep.ModulePEPPOLFolder, "{ 'email': 'a@b.test' }");
             Assert.True(created.IsSuccess, created.ErrorMessage);
-            Assert.False(string.IsNullOrEmpty(created.Id));
+            Assert.Equal(created.Id, dep.ModuleAddFolder(token, folderId, dep.ModulePEPPOLFolder, "").Id);
             Assert.False(dep.ModuleAddFolder(token, NewFolder(dep, token), "NO-SUCH-TYPE", "").IsSuccess);
 
-            // A folder that already holds the module (as the server keeps it, with its code).
-            string folderId = NewFolder(dep, token);
-            fx.Server.Seed(("{ 'modules': [ { 'id': 'm-" + folderId + "', 'folder_id': '" + folderId + "', 'code': '" + dep.ModulePEPPOLFolder + "', 'is_enabled': true } ] }").Replace('\'', '"'));
-            Assert.Equal("m-" + folderId, dep.ModuleAddFolder(token, folderId, dep.ModulePEPPOLFolder, "").Id);
-            Assert.Equal("m-" + folderId, dep.ModuleGetFolder(token, folderId, dep.ModulePEPPOLFolder, true).Module.id);
-
-            Assert.True(dep.ModuleEnable(token, "m-" + folderId, false).IsSuccess);
+            Result found = dep.ModuleGetFolder(token, folderId, dep.ModulePEPPOLFolder, false);
+            Assert.Equal(created.Id, found.Module.id);
+            Assert.Equal("Peppol", found.Module.Name);
+            Assert.True(dep.ModuleEnable(token, created.Id, true).IsSuccess);
+            Assert.True(dep.ModuleGetFolder(token, folderId, dep.ModulePEPPOLFolder, true).IsSuccess);
+            Assert.True(dep.ModuleEnable(token, created.Id, false).IsSuccess);
             Assert.False(dep.ModuleGetFolder(token, folderId, dep.ModulePEPPOLFolder, true).IsSuccess);
-            Assert.True(dep.ModuleGetFolder(token, folderId, dep.ModulePEPPOLFolder, false).IsSuccess);
         }
 
         [Fact]

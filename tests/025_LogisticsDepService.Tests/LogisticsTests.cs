@@ -125,7 +125,13 @@ namespace Logistics.Tests
             var xml = new XmlDocument();
             xml.LoadXml(dep.GetFolderList("SER-0001", "shop", "secret", "").ResultString);
             Assert.Equal(folderId, xml.SelectSingleNode("/root/Folder[Name='" + name + "']/Id").InnerText);
+            var folder = dep.oDataExchange.GetFolderByCode(dep.tokenSession, name, "", false).Folder;
+            Assert.Equal("Shop sa", dep.oDataExchange._DepFactory.Get<ObdaLin.DEP.SDK.DotNet.Client.DAO.ContactDAO>().Get(folder.idContact).companyname);
+
             Assert.Equal("", dep.AddModulePeppolOnFolder("shop", "secret", folderId));
+            Assert.Equal("", dep.AddModulePeppolOnFolder("shop", "secret", folderId));
+            Obdalin.DataExchange.Result module = dep.oDataExchange.ModuleGetFolder(dep.tokenSession, folderId, dep.oDataExchange.ModulePEPPOLFolder, false);
+            Assert.True(module.IsSuccess, module.ErrorMessage);
             Assert.StartsWith("Cannot add module", dep.AddModuleOnFolder("shop", "secret", folderId, "NO-SUCH-MODULE"));
         }
 
@@ -170,7 +176,7 @@ namespace Logistics.Tests
             var dep = fx.New();
             string name;
             string folderId = NewFolder(dep, out name);
-            fx.Server.Seed(("{ 'modules': [ { 'id': 'm-" + folderId + "', 'folder_id': '" + folderId + "', 'code': '40a7d0c4-e15d-477d-b2a2-7c1b53cb2c82', 'is_enabled': true } ] }").Replace('\'', '"'));
+            Assert.Equal("", dep.AddModulePeppolOnFolder("shop", "secret", folderId));
             string dir = Path.Combine(fx.WorkDir, Unique("peppol")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(dir);
             File.WriteAllText(dir + "P001.xml", "<Invoice>peppol</Invoice>");
@@ -207,14 +213,23 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J7_peppol_history_of_a_folder()
+        public void J7_peppol_history_lists_the_invoices_sent_over_peppol()
         {
             var dep = fx.New();
             string name;
             string folderId = NewFolder(dep, out name);
-            fx.Server.Seed(("{ 'batches': [ { 'id': 'b-" + folderId + "', 'folder_id': '" + folderId + "', 'custom_type': 'peppol' } ], " +
-                            "'files': [ { 'batch_id': 'b-" + folderId + "', 'name': 'H1.xml' }, { 'batch_id': 'b-" + folderId + "', 'name': 'H2.xml' } ] }").Replace('\'', '"'));
-            Assert.True(dep.GetToken("shop", "secret", false).IsSuccess);
+            Assert.Equal("", dep.AddModulePeppolOnFolder("shop", "secret", folderId));
+            string dir = Path.Combine(fx.WorkDir, Unique("hist")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(dir + "H1.xml", "<Invoice>1</Invoice>");
+            File.WriteAllText(dir + "H2.xml", "<Invoice>2</Invoice>");
+            File.WriteAllText(dir + "U1.xml", "<Invoice>3</Invoice>");
+            string err; int num;
+            Assert.True(dep.UploadDocument("SER-0001", "shop", "secret", name, folderId, dir, "H1;H2", "BE0123456789", true,
+                                           "BE0123456789", true, "peppol", "", "ubl-be", out err, out num), err);
+            Assert.True(dep.UploadDocument("SER-0001", "shop", "secret", name, folderId, dir, "U1", "BE0123456789", true,
+                                           "BE0999888777", true, "ubl", "", "", out err, out num), err);
+
             var history = dep.GetPeppolHistory(folderId);
             Assert.Equal(new[] { "H1.xml", "H2.xml" }, history.Select(h => h.name).OrderBy(n => n).ToArray());
             Assert.Single(dep.GetPeppolHistory(folderId, 2));
