@@ -566,8 +566,7 @@ namespace DepServer
         public const string CustomTypePeppol = "d32def54-befb-483a-9bb1-c9eccf2277cc";
 
         /// <summary>
-        /// History: files of the folder's batches of the PEPPOL custom type (also a custom type that
-        /// names peppol, as 019's tests send); receiver: the registered receivers; settings: the
+        /// History: files of the folder's batches of the PEPPOL custom type; receiver: the registered receivers; settings: the
         /// "settings" of the module.
         /// </summary>
         Reply Peppol(string path, NameValueCollection query)
@@ -582,7 +581,7 @@ namespace DepServer
             {
                 JObject b = store.Get("batches", (string)f["batch_id"] ?? "");
                 string type = b == null ? "" : (string)b["custom_type"] ?? "";
-                return string.Equals(type, CustomTypePeppol, StringComparison.OrdinalIgnoreCase) || type.IndexOf("peppol", StringComparison.OrdinalIgnoreCase) >= 0;
+                return string.Equals(type, CustomTypePeppol, StringComparison.OrdinalIgnoreCase);
             };
             if (path == "history")
             {

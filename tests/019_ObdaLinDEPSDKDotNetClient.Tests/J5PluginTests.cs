@@ -79,7 +79,8 @@ namespace ObdaLin.DEP.SDK.DotNet.Client.Tests
             Assert.Null(receivers.Get("0208", "0000000000"));
             Assert.Equal(HttpStatusCode.NotFound, receivers.Error.status_code);
 
-            Batch sent = factory.Get<BatchDAO>().Create(new Batch(folder.id, "", "invoice 12", "peppol.ubl", 0, ""));
+            // a batch of the PEPPOL custom type (the id 003 sends) is in the history, another batch is not
+            Batch sent = factory.Get<BatchDAO>().Create(new Batch(folder.id, "", "invoice 12", "d32def54-befb-483a-9bb1-c9eccf2277cc", 0, ""));
             Batch other = factory.Get<BatchDAO>().Create(new Batch(folder.id, "", "scan", "scan", 0, ""));
             File ubl = factory.Get<FileDAO>().Upload(sent.id, new FileData("INV-12.xml", new byte[] { 60, 47, 62 })).file;
             factory.Get<FileDAO>().Upload(other.id, new FileData("scan.pdf", new byte[] { 1 }));
