@@ -17,7 +17,8 @@ namespace Obdalin.Database.Migration.Tests
     {
         const string SaPassword = "Mig!Sa2022";
         static readonly ResourceManager Strings = new ResourceManager("Obdalin.Database.Migration.Strings", typeof(MigrationForm).Assembly);
-        readonly string dir = Path.Combine(Path.GetTempPath(), "012mig_" + Guid.NewGuid().ToString("N"));
+        // an installation under a path with capitals (the index files keep their case)
+        readonly string dir = Path.Combine(Path.GetTempPath(), "012Mig_" + Guid.NewGuid().ToString("N"));
         readonly SqlServerStandIn.SqlServer server;
 
         public MigrationTests()
@@ -67,10 +68,19 @@ namespace Obdalin.Database.Migration.Tests
         [DisplayFact]
         public void Next_MigratesTheFolderAndEndsOnTheSummary()
         {
-            using (var form = new MigrationForm(new[] { "serial=12345678", "usersfile=" + Path.Combine(dir, "users.dbf"), "orgpath=" + Path.Combine(dir, "org"), "norcmessage=true", "language=en" }))
+            string folder = Path.Combine(dir, "alpha");
+            using (var form = new MigrationForm(new[] { "usersfile=" + Path.Combine(dir, "users.dbf"), "norcmessage=true", "language=en" }))
             {
                 form.Show();
                 Button next = (Button)form.Controls.Find("buttonNext", true).Single();
+                // the serial and the org folder typed on the first page
+                foreach (var (box, text) in new[] { ("textBoxLicense", "12345678"), ("textORGFile", Path.Combine(dir, "org")) })
+                {
+                    Control typed = form.Controls.Find(box, true).Single();
+                    typed.Focus();
+                    typed.Text = text;
+                    next.Focus();
+                }
                 next.PerformClick();
                 ((Button)form.Controls.Find("btnselectall", true).Single()).PerformClick();
                 next.PerformClick();
@@ -91,6 +101,11 @@ namespace Obdalin.Database.Migration.Tests
 
                 Assert.True(form.Controls.OfType<UC_Summary>().Single().Visible);
                 Assert.True(File.Exists(Path.Combine(dir, "alpha", "folder.data")));   // the folder now points at its SQL database
+                Assert.Single(Directory.GetFiles(Path.Combine(dir, "org"), "*.data"));    // and the org folder at the shared one
+                // its tables and their indexes are zipped, then deleted
+                Assert.Empty(Directory.GetFiles(Path.Combine(dir, "alpha"), "*.dbf").Concat(Directory.GetFiles(Path.Combine(dir, "alpha"), "*.cdx")));
+                using (var zip = System.IO.Compression.ZipFile.OpenRead(Directory.GetFiles(Path.Combine(dir, "alpha", "BackupMigration"), "*.zip").Single()))
+                    Assert.Equal(new[] { "alpha_acf.cdx", "alpha_acf.dbf", "alpha_param.cdx", "alpha_param.dbf" }, zip.Entries.Select(x => x.FullName).OrderBy(x => x, StringComparer.Ordinal));
                 using (var c = new SqlConnection("Data Source=127.0.0.1," + server.Port + ";User ID=sa;Password=" + SaPassword))
                 {
                     c.Open();
@@ -104,6 +119,12 @@ namespace Obdalin.Database.Migration.Tests
                     using (var r = new SqlCommand("SELECT NUMBER, NAME1 FROM ACF ORDER BY NUMBER", c).ExecuteReader())
                         while (r.Read()) accounts.Add(r.GetString(0).Trim() + " " + r.GetString(1).Trim());
                     Assert.Equal(new[] { "400000 Clients", "700000 Ventes" }, accounts);
+                    // the users table keeps one SYSTEM row for the folder, now pointing at SQL
+                    c.ChangeDatabase("ZALRINEX_LIC_12345678");
+                    var rows = new List<string>();
+                    using (var r = new SqlCommand("SELECT CODESOC, PATH FROM Users WHERE NAME = 'SYSTEM'", c).ExecuteReader())
+                        while (r.Read()) rows.Add(r.GetString(0).Trim() + " " + r.GetString(1).Trim());
+                    Assert.Equal(new[] { "alpha <SQL>" + folder }, rows);
                 }
             }
         }

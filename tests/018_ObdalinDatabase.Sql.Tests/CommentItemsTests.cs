@@ -19,8 +19,8 @@ namespace ObdalinDatabase.Sql.Tests
             using (var c = new SqlConnection(fx.ConnectionString("ITEMS")))
             {
                 c.Open();
-                new SqlCommand("CREATE TABLE CURRENCY (CURRENCYID varchar(3), DECNUM numeric(1), WB_DELETED bit, WB_RECNO numeric(8))", c).ExecuteNonQuery();
-                new SqlCommand("INSERT INTO CURRENCY VALUES ('USD', 2, 0, 1)", c).ExecuteNonQuery();
+                new SqlCommand("CREATE TABLE CURRENCY (CURRENCYID varchar(3), DECNUM numeric(1), IDIDX varchar(3), WB_DELETED bit, WB_RECNO numeric(8))", c).ExecuteNonQuery();
+                new SqlCommand("INSERT INTO CURRENCY VALUES ('USD', 2, 'USD', 0, 1)", c).ExecuteNonQuery();
                 new SqlCommand(@"CREATE TABLE ACT (CURRCODE varchar(3), CURRATE numeric(12,6), AMOUNTEUR numeric(15,2), VATBASE numeric(15,2), CURRAMOUNT numeric(15,2), CUREURBASE numeric(15,2),
                     COMMENTEXT varchar(40), ACCOUNTGL varchar(10), WB_DELETED bit, WB_RECNO numeric(8))", c).ExecuteNonQuery();
                 new SqlCommand(@"INSERT INTO ACT VALUES ('USD', 1.1, 100, 0, 0, 0, 'MULTI=50 VATNDED=50.000#', 'A', 0, 1),

@@ -47,6 +47,7 @@ namespace ObdalinDatabase.Sql.Tests
                     new object[] { "C1", "1", "Cust", "BE", "BE 0987.654.321", "", "", false },
                     new object[] { "C2", "1", "NoVat", "FR", "", "", "", false },
                     new object[] { "C3", "1", "Greek", "GR", "094019245", "", "", false },
+                    new object[] { "C4", "1", "Lux", "LU", "LU 1502.3456", "", "", false },
                 };
                 int recno = 1;
                 foreach (var r in csf)
@@ -86,9 +87,10 @@ namespace ObdalinDatabase.Sql.Tests
                 Assert.Equal("BE539007547034", s["S3"][3]);
                 Assert.Equal(DateTime.Today, Convert.ToDateTime(s["S1"][6]));
                 var k = Rows(c, "SELECT SGLNUMBER, SVATNUM FROM WVI_CUSTOMERS");
-                Assert.Equal(new[] { "C1", "C3" }, new SortedSet<string>(k.Keys));
+                Assert.Equal(new[] { "C1", "C3", "C4" }, new SortedSet<string>(k.Keys));
                 Assert.Equal("BE0987654321", k["C1"][1]);
                 Assert.Equal("EL094019245", k["C3"][1]);
+                Assert.Equal("LU15023456", k["C4"][1]);   // already after its country code: not prefixed again
             }
 
             // A new supplier is added; a known one is updated and keeps the account the call leaves blank.
@@ -104,7 +106,7 @@ namespace ObdalinDatabase.Sql.Tests
                 Assert.Equal(4, s.Count);
                 Assert.Equal(new[] { "S9", "Nine", "", "BE539007547034" }, s["S9"]);
                 Assert.Equal(new[] { "S1", "One renamed", "BE0123456789", "BE539007547034" }, s["S1"]);
-                Assert.Equal(2, (int)new SqlCommand("SELECT COUNT(*) FROM WVI_CUSTOMERS", c).ExecuteScalar());
+                Assert.Equal(3, (int)new SqlCommand("SELECT COUNT(*) FROM WVI_CUSTOMERS", c).ExecuteScalar());
             }
         }
     }

@@ -97,6 +97,7 @@ namespace Obdalin.Database.Migration.UserControls
             this.textORGFile.Name = "textORGFile";
             this.textORGFile.Size = new System.Drawing.Size(328, 25);
             this.textORGFile.TabIndex = 39;
+            this.textORGFile.Leave += new System.EventHandler(this.textORGFile_Leave);
             // 
             // lblORGPath
             // 
@@ -150,6 +151,7 @@ namespace Obdalin.Database.Migration.UserControls
             this.textBoxLicense.Name = "textBoxLicense";
             this.textBoxLicense.Size = new System.Drawing.Size(328, 25);
             this.textBoxLicense.TabIndex = 34;
+            this.textBoxLicense.Leave += new System.EventHandler(this.textBoxLicense_Leave);
             // 
             // lblIntroduction
             // 

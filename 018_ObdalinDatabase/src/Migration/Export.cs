@@ -844,13 +844,12 @@ namespace Obdalin.Database.Migration
 
                                     // we don 't care about the result
                                     ZipFileExtensions.CreateEntryFromFile(archive, file, relativePath);
-                                    // The lowercase path is also used for .cdx and .fpt lookups.
-                                    // Those entries use only the file name, so index files from
-                                    // subfolders share the archive root.
-                                    if (File.Exists(file.ToLower().Replace(".dbf", ".cdx")))
-                                        ZipFileExtensions.CreateEntryFromFile(archive, file.ToLower().Replace(".dbf", ".cdx"), Path.GetFileName(relativePath.ToLower().Replace(".dbf", ".cdx")));
-                                    if (File.Exists(file.ToLower().Replace(".dbf", ".fpt")))
-                                        ZipFileExtensions.CreateEntryFromFile(archive, file.ToLower().Replace(".dbf", ".fpt"), Path.GetFileName(relativePath.ToLower().Replace(".dbf", ".fpt")));
+                                    // The .cdx and .fpt entries use only the file name, so index files
+                                    // from subfolders share the archive root.
+                                    if (File.Exists(Path.ChangeExtension(file, ".cdx")))
+                                        ZipFileExtensions.CreateEntryFromFile(archive, Path.ChangeExtension(file, ".cdx"), Path.GetFileName(Path.ChangeExtension(relativePath, ".cdx")));
+                                    if (File.Exists(Path.ChangeExtension(file, ".fpt")))
+                                        ZipFileExtensions.CreateEntryFromFile(archive, Path.ChangeExtension(file, ".fpt"), Path.GetFileName(Path.ChangeExtension(relativePath, ".fpt")));
                                 }
                             }
                         }
@@ -860,10 +859,10 @@ namespace Obdalin.Database.Migration
                             if (File.Exists(file))
                             {
                                 File.Delete(file);
-                                if (File.Exists(file.ToLower().Replace(".dbf", ".cdx")))
-                                    File.Delete(file.ToLower().Replace(".dbf", ".cdx"));
-                                if (File.Exists(file.ToLower().Replace(".dbf", ".fpt")))
-                                    File.Delete(file.ToLower().Replace(".dbf", ".fpt"));
+                                if (File.Exists(Path.ChangeExtension(file, ".cdx")))
+                                    File.Delete(Path.ChangeExtension(file, ".cdx"));
+                                if (File.Exists(Path.ChangeExtension(file, ".fpt")))
+                                    File.Delete(Path.ChangeExtension(file, ".fpt"));
                             }
                         }
                     }
@@ -1681,7 +1680,7 @@ namespace Obdalin.Database.Migration
                 // variable is then used as the table handle.
                 int hTable2Create;
                 // if index was deleted
-                if (System.IO.File.Exists(destPath.ToLower().Replace(".dbf", ".cdx")))
+                if (System.IO.File.Exists(Path.ChangeExtension(destPath, ".cdx")))
                     hTable2Create = DBSource.OpenTable(adsConnectHdl, destPath, "users", (int)AdsTableTypeOptions.ADS_CDX, (int)AdsOpenTableOptions.ADS_DEFAULT, (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, (int)AdsOpenTableOptions.ADS_EXCLUSIVE, ref cntTables);
                 else
                     hTable2Create = DBSource.OpenTable(adsConnectHdl, destPath, "users", (int)AdsTableTypeOptions.ADS_NTX, (int)AdsOpenTableOptions.ADS_DEFAULT, (int)AdsCharacterTypes.ADS_ANSI, (int)AdsTableLockTypeOptions.ADS_PROPRIETARY_LOCKING, (int)AdsOpenTableOptions.ADS_EXCLUSIVE, ref cntTables);
@@ -1748,10 +1747,10 @@ namespace Obdalin.Database.Migration
                             {
                                 // we don't care about the result
                                 ZipFileExtensions.CreateEntryFromFile(archive, file, Path.GetFileName(file));
-                                if (File.Exists(file.ToLower().Replace(".dbf", ".cdx")))
-                                    ZipFileExtensions.CreateEntryFromFile(archive, file.ToLower().Replace(".dbf", ".cdx"), Path.GetFileName(file.ToLower().Replace(".dbf", ".cdx")));
-                                if (File.Exists(file.ToLower().Replace(".dbf", ".fpt")))
-                                    ZipFileExtensions.CreateEntryFromFile(archive, file.ToLower().Replace(".dbf", ".fpt"), Path.GetFileName(file.ToLower().Replace(".dbf", ".fpt")));
+                                if (File.Exists(Path.ChangeExtension(file, ".cdx")))
+                                    ZipFileExtensions.CreateEntryFromFile(archive, Path.ChangeExtension(file, ".cdx"), Path.GetFileName(Path.ChangeExtension(file, ".cdx")));
+                                if (File.Exists(Path.ChangeExtension(file, ".fpt")))
+                                    ZipFileExtensions.CreateEntryFromFile(archive, Path.ChangeExtension(file, ".fpt"), Path.GetFileName(Path.ChangeExtension(file, ".fpt")));
                             }
                         }
                     }
@@ -1762,10 +1761,10 @@ namespace Obdalin.Database.Migration
                         if (File.Exists(file))
                         {
                             File.Delete(file);
-                            if (File.Exists(file.ToLower().Replace(".dbf", ".cdx")))
-                                File.Delete(file.ToLower().Replace(".dbf", ".cdx"));
-                            if (File.Exists(file.ToLower().Replace(".dbf", ".fpt")))
-                                File.Delete(file.ToLower().Replace(".dbf", ".fpt"));
+                            if (File.Exists(Path.ChangeExtension(file, ".cdx")))
+                                File.Delete(Path.ChangeExtension(file, ".cdx"));
+                            if (File.Exists(Path.ChangeExtension(file, ".fpt")))
+                                File.Delete(Path.ChangeExtension(file, ".fpt"));
                         }
                     }
                 }

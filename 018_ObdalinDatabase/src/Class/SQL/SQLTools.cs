@@ -2831,7 +2831,7 @@ namespace Obdalin.Database.Class.SQL
                     {
                         foreach (var item in fileSearch)
                         {
-                            if (!File.Exists(item.ToLower().Replace(".dbf", ".cdx")))
+                            if (!File.Exists(Path.ChangeExtension(item, ".cdx")))
                             {
                                 return (false, "MISSINGINDEX");
                             }
