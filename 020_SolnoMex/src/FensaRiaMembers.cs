@@ -45,9 +45,9 @@ namespace SolnoMex
 
     public partial class Param
     {
-        /// <summary>A company parameter by name (the indexed value of the API's Param).</summary>
+        /// <summary>The company's PARAM record of that ID (the indexed value of the API's Param).</summary>
         [System.Runtime.CompilerServices.IndexerName("value")]
-        public string this[string ParamName] => GetParamValue(ParamName);
+        public string this[string ParamName] => m_CurrentSocParam == null ? "" : m_CurrentSocParam.GetParamValue(ParamName);
 
         public string ShortName => GetParamValue("SHORTNAME");
     }
@@ -78,14 +78,15 @@ namespace SolnoMex
         {
             if (CurrentDBClass == null) { ObdalinObject64.Log.Error = "No DB object"; return -1; }
             CurrentDBClass.AddQuery(AliasName, QueryName, QueryIndexName, QueryFilterExpr, QueryRecNum, QueryBegScope, QueryEndScope, QueryComment);
-            return 0;
+            CurrentDBClass.ActivateQuery(QueryName);
+            return CurrentDBClass.GetRecordCount();
         }
 
         public void ActivateQuery(string AliasName, string QueryName) => CurrentDBClass?.ActivateQuery(QueryName);
         public void MoveTop() => CurrentDBClass?.MoveTop();
         public void MoveNext() => CurrentDBClass?.MoveNext();
         public object GetFieldValue(string FieldName) => CurrentDBClass?.GetFieldValue(FieldName);
-        public int GetRecNo(string AliasName) => CurrentDBClass == null ? 0 : CurrentDBClass.RecNo(AliasName);
+        public int GetRecNo(string AliasName) => CurrentDBClass == null ? 0 : string.IsNullOrEmpty(AliasName) ? CurrentDBClass.RecNo() : CurrentDBClass.RecNo(AliasName);
         public void CloseAlias(string AliasName) => CurrentDBClass?.CloseAlias(AliasName);
 
         /// <summary>Goes to a record number of the alias (the current table when no alias is given).</summary>

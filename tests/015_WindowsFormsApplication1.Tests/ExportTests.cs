@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,7 +36,7 @@ namespace FAIA.Tests
                         foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                         {
                             messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                            box.Close();
+                            box.DialogResult = DialogResult.OK;
                         }
                         if (acted && form.Button1.Enabled && !form.ProgressBar.Visible)
                         {
@@ -55,13 +56,13 @@ namespace FAIA.Tests
             return messages;
         }
 
-        static void Fill(Form1 form, Installation install, string password)
+        static void Fill(Form1 form, Installation install, string password, string year = "2024")
         {
             form.TxtLogin.Text = "ANNA";
             form.TxtPwd.Text = password;
             form.ComboBoxCompany.Text = "DEMO";
             form.RadioBtnFiscalYear.Checked = true;
-            form.ComboBoxFinancial.Items.Add("2024");
+            form.ComboBoxFinancial.Items.Add(year);
             form.ComboBoxFinancial.SelectedIndex = 0;
             form.LabelExportDirectory.Text = install.Output;
         }
@@ -81,6 +82,56 @@ namespace FAIA.Tests
 
                 // No serial in ObdaLin.ini: the engine refuses the login, so the folder does not open.
                 Assert.Equal(new[] { "impossible to find or open the accounting folder DEMO" }, messages);
+                Assert.Empty(Directory.GetFiles(install.Output));
+            }
+        }
+
+        static string PathOf(XElement element) => string.Join("/", element.AncestorsAndSelf().Reverse().Select(e => e.Name.LocalName));
+
+        [Fact]
+        public void Export_behind_the_serial_check_writes_the_company_its_accounts_customers_suppliers_and_entries()
+        {
+            using (var install = new Installation())
+            {
+                var messages = RunForm(form =>
+                {
+                    Fill(form, install, "SECRET");
+                    form.Api = new BehindTheCheck();
+                    form.Export();
+                });
+
+                // (The LU chart check may ask first whether to go on; the default answer goes on.)
+                Assert.StartsWith("Data exported successfully", messages.Last());
+                // Read back: every element written stands where the template (FAIA_LU.xml) has it.
+                var xml = XDocument.Load(Path.Combine(install.Output, "FAIA_DEMO_2024.xml"));
+                var template = XDocument.Load(Path.Combine(Form1.ResourcesPath, "FAIA_LU.xml"));
+                var paths = new HashSet<string>(template.Descendants().Where(e => !e.Name.LocalName.StartsWith("SafT_") && !e.Name.LocalName.StartsWith("ZALRINEX_")).Select(PathOf));
+                Assert.All(xml.Descendants(), e => Assert.Contains(PathOf(e), paths));
+                XNamespace ns = "urn:OECD:StandardAuditFile-Taxation/2.00";
+                Func<string, string[]> rows = name => xml.Descendants(ns + name).Select(e => string.Join(" ", e.Elements().Where(c => !c.HasElements).Select(c => c.Value))).ToArray();
+                Assert.Equal(new[] { "Demo Trading SA" }, rows("Company"));
+                Assert.Equal(new[] { "2024-01-01 2024-12-31" }, rows("SelectionCriteria"));
+                Assert.Equal(new[] { "400000 Customers Assets", "440000 Suppliers Liabilities", "604000 Purchases Charges", "700000 Sales Income" }, rows("Account"));
+                Assert.Equal(new[] { "C001 Client Alpha", "C002 Client Beta" }, rows("Customer"));
+                Assert.Equal(new[] { "S001 Supplier Gamma" }, rows("Supplier"));
+                Assert.Equal(new[] { "VEN Sales journal", "ACH Purchase journal" }, rows("Journal"));
+                Assert.Equal(new[] { "1 2024-03-15 400000 1170", "1 2024-03-15 700000 -1170", "1 2024-04-10 440000 -585", "1 2024-04-10 604000 585" }, rows("Transaction"));
+            }
+        }
+
+        [Fact]
+        public void A_book_year_the_company_does_not_have_is_reported_and_nothing_is_written()
+        {
+            using (var install = new Installation())
+            {
+                var messages = RunForm(form =>
+                {
+                    Fill(form, install, "SECRET", "2031");
+                    form.Api = new BehindTheCheck();
+                    form.Export();
+                });
+
+                Assert.Equal(new[] { "Warning impossible to find or open the bookyear 2031 for the folder DEMO" }, messages);
                 Assert.Empty(Directory.GetFiles(install.Output));
             }
         }

@@ -36,6 +36,9 @@ namespace FAIA
     /// <summary>Where the templates, SAF-T types and parameter XML lie: Resources beside the program.</summary>
     public static readonly string ResourcesPath = Path.Combine(Path.GetDirectoryName(typeof(Form1).Assembly.Location), "Resources");
 
+    /// <summary>The accounting-data access the export runs on; null (the program's run): the export makes its own.</summary>
+    internal CObdalinAPI Api;
+
     public Form1()
     {
       Text = "FAIA export";
@@ -96,7 +99,7 @@ namespace FAIA
       string strFormat = ComboBoxSaftFormat.Text;
       string strYear = RadioBtnCivilYear.Checked ? ComboBoxYear.Text : ComboBoxFinancial.Text;
       string strOutput = Path.Combine(LabelExportDirectory.Text, "FAIA_" + ComboBoxCompany.Text.Trim() + "_" + strYear);
-      SafTXML saft = new SafTXML(strOutput + ".xml", strOutput + "_Error.xml", TxtLogin.Text, TxtPwd.Text, ComboBoxCompany.Text, strYear, RadioBtnCivilYear.Checked, Path.GetTempPath(), this);
+      SafTXML saft = new SafTXML(strOutput + ".xml", strOutput + "_Error.xml", TxtLogin.Text, TxtPwd.Text, ComboBoxCompany.Text, strYear, RadioBtnCivilYear.Checked, Path.GetTempPath(), this) { m_WBCAPI = Api };
       try
       {
         saft.LoadFAIAXML(Path.Combine(ResourcesPath, "FAIA_" + strFormat + ".xml"));

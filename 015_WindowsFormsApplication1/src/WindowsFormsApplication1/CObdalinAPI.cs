@@ -2438,7 +2438,7 @@ namespace WindowsFormsApplication1
     /// <summary>
     /// Connect to obdalin ressource
     /// </summary>
-    public bool Login(string strName, string strPWD)
+    public virtual bool Login(string strName, string strPWD)
     {
       if (m_Wb != null)
       {
@@ -2466,7 +2466,7 @@ namespace WindowsFormsApplication1
         listRet.Sort();
       return listRet;
     }
-    public Int16 openFolder(string strFolderName)
+    public virtual Int16 openFolder(string strFolderName)
     {
       if (null != strFolderName && strFolderName != "")
       {

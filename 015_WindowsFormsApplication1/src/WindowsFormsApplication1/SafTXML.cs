@@ -34,7 +34,7 @@ namespace WindowsFormsApplication1
         private string m_strFolder = "";
         private string m_strBookingYear = "";
         private string m_strTmpPath = "";
-        private CObdalinAPI m_WBCAPI;
+        internal CObdalinAPI m_WBCAPI;
         private bool m_bCivilYear;
         private bool m_bSTOPTHREAD;
         private string strCountryCode;
@@ -454,7 +454,7 @@ namespace WindowsFormsApplication1
         public void WriteSaftResult()
         {
             DateTime debug = DateTime.Now;
-            m_WBCAPI = new CObdalinAPI();
+            m_WBCAPI = m_WBCAPI ?? new CObdalinAPI();
             m_WBCAPI.m_ParentForm = m_ParentForm;
             string strZALRINEXPath = m_WBCAPI.GetZALRINEXApplicationPath();
             
@@ -476,7 +476,8 @@ namespace WindowsFormsApplication1
 
                 // A civil year can span several book years, each with its own periods and possibly
                 // a backup folder. A fiscal year is a single entry: the label is tried as a book
-                // year first, then looked up as a civil year, and gets "-1" when neither works.
+                // year first, then looked up as a civil year, and gets "-1" with its label kept (the check
+                // pass below reports it) when neither works.
                 if (m_bCivilYear)
                 {
                     BookYearList = m_WBCAPI.getBookYearListFromCivilYear(m_strBookingYear);
@@ -496,6 +497,7 @@ namespace WindowsFormsApplication1
                         if (newBy.BOOKYEAR == null || newBy.BOOKYEAR == "")
                         {
                             newBy.BOOKYEAR = "-1";
+                            newBy.SHORTLABEL = m_strBookingYear;
                         }
 
                     }
