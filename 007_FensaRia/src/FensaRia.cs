@@ -155,8 +155,7 @@ namespace FensaRia {
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     [System.Runtime.InteropServices.Guid("02FD2AEF-1046-4C4A-97B3-6E4DFD79CD94")]
     public class DossiersClass : _Dossiers, Dossiers {
-        [System.Runtime.InteropServices.DispId(0x68030001)]
-        extern short Dossiers.Count { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030001)] get; }
+        extern short Dossiers.Count { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1610809346)]
@@ -251,8 +250,8 @@ namespace FensaRia {
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     [System.Runtime.InteropServices.Guid("FE3AC3CC-0C53-403F-8C8E-1A1FDDEE9F5B")]
     public class FieldClass : _Field, Field {
-        extern string Field.Name { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall), System.Runtime.InteropServices.DispId(0x68030000)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get; }
-        extern string Field.Caption { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall), System.Runtime.InteropServices.DispId(0x68030001)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get; }
+        extern string Field.Name { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
+        extern string Field.Caption { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.CompilerServices.SpecialName]
         [System.Runtime.InteropServices.DispId(1745027081)]
@@ -268,7 +267,7 @@ namespace FensaRia {
     [System.Runtime.InteropServices.TypeLibType((short)2)]
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     public class FieldsClass : _Fields, Fields {
-        extern short Fields.Count { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall), System.Runtime.InteropServices.DispId(0x68030000)] get; }
+        extern short Fields.Count { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(0)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
@@ -298,12 +297,15 @@ namespace FensaRia {
     [System.Runtime.InteropServices.TypeLibType((short)2)]
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     public class ImportClass : _Import, Import {
-        [System.Runtime.InteropServices.DispId(0x40030000)]
-        extern ErrorCodes Import.ErrorCodes { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x40030000)] get; }
-        [System.Runtime.InteropServices.DispId(0x40030001)]
-        extern Warnings Import.Warnings { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x40030001)] get; }
-        [System.Runtime.InteropServices.DispId(0x40030002)]
-        extern FatalErrors Import.FatalErrors { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x40030002)] get; }
+        // The members of _Import (031's copy, built here) that this class does not declare itself.
+        extern ErrorCodes _Import.ErrorCodes { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Import._VtblGap1_1();
+        extern Warnings _Import.Warnings { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Import._VtblGap2_1();
+        extern FatalErrors _Import.FatalErrors { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Import._VtblGap3_1();
+        extern FormatLink _Import.LinkFormat { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Import._VtblGap4_1();
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.CompilerServices.SpecialName]
@@ -376,8 +378,7 @@ namespace FensaRia {
     [System.Runtime.InteropServices.TypeLibType((short)2)]
     [System.Reflection.DefaultMember("NewSheet")]
     public class OptionsClass : _Options, Options {
-        [System.Runtime.InteropServices.DispId(0x68030000)]
-        extern string Options.Lang { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030000)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030000)] set; }
+        extern string Options.Lang { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1610809347)]
@@ -391,16 +392,18 @@ namespace FensaRia {
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     [System.Runtime.InteropServices.TypeLibType((short)2)]
     public class ParamClass : _Param, Param {
-        [System.Runtime.InteropServices.DispId(0x40030000)]
-        extern BookYears Param.BookYears { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x40030000)] get; }
-        [System.Runtime.InteropServices.DispId(0x68030005)]
-        extern string Param.ShortName { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030005)] get; }
-        [System.Runtime.InteropServices.DispId(0x68030004)]
-        extern string Param.PathName { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030004)] get; }
-        [System.Runtime.InteropServices.DispId(0x68030002)]
-        extern short Param.CurrentBookYearNumber { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030002)] get; }
-        [System.Runtime.InteropServices.DispId(0x68030000)]
-        extern string Param.this[string ParamName] { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [System.Runtime.InteropServices.DispId(0x68030000)] get; }
+        // The members of _Param (031's copy, built here) that this class does not declare itself.
+        extern BookYears _Param.BookYears { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] set; }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Param._VtblGap1_1();
+        extern string _Param.ShortName { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
+        extern string _Param.PathName { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Param._VtblGap2_1();
+        extern short _Param.CurrentBookYearNumber { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Param._VtblGap3_1();
+        extern string _Param.this[string ParamName] { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Param._VtblGap4_1();
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Param._VtblGap5_1();
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] extern void _Param._VtblGap6_1();
 
         /// <summary>
         /// This getter takes a parameter name, so it is an indexed property accessed by name.
@@ -454,7 +457,7 @@ namespace FensaRia {
     [System.Runtime.InteropServices.Guid("7FEC6EF4-EC37-48E0-918B-78A4AA0E69C1")]
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     public class PeriodClass : _Period, Period {
-        extern string Period.Name { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall), System.Runtime.InteropServices.DispId(0x68030000)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get; }
+        extern string Period.Name { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1610809348)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
@@ -466,7 +469,7 @@ namespace FensaRia {
     [System.Runtime.InteropServices.ClassInterface((short)0)]
     [System.Reflection.DefaultMember("Item")]
     public class PeriodsClass : _Periods, Periods {
-        extern short Periods.Count { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall), System.Runtime.InteropServices.DispId(0x68030000)] get; }
+        extern short Periods.Count { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(0)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]

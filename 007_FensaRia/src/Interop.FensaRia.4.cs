@@ -12,8 +12,7 @@ namespace FensaRia
     [ComImport, Guid("209411EA-5621-42FA-A99E-BCE0A06E0642"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class SocAnalyticalParamClass : _SocAnalyticalParam, SocAnalyticalParam
     {
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x60030005)]
-        extern bool SocAnalyticalParam.IsInstalled();
+        extern bool SocAnalyticalParam.IsInstalled { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
         /// <summary>
         /// Calls are routed by DispId, so each DispId must stay equal to the one in the type

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace FensaRia
 {
+#if !WBLINK_INTERFACES // left out: 031's FensaRia/WbLinkInterface.net8.cs, built here, holds _Import and _Param with the members the callers use
 	/// <summary>
 	/// Only the members declared here can be called, and each is bound by its DispId. Reordering
 	/// the members or changing an attribute can change which call reaches the importer.
@@ -72,6 +73,7 @@ namespace FensaRia
 		[DispId(1610809352)]
 		bool test();
 	}
+#endif
 
 	[ComImport]
 	[TypeLibType((short)4304)]
@@ -88,6 +90,7 @@ namespace FensaRia
 		void LoadDefault();
 	}
 
+#if !WBLINK_INTERFACES
 	[ComImport]
 	[Guid("4D934226-A202-4A64-9578-B96F1038C2A3")]
 	[TypeLibType((short)4304)]
@@ -163,6 +166,7 @@ namespace FensaRia
 		[return: MarshalAs(UnmanagedType.Struct)]
 		object VATExternalCode([MarshalAs(UnmanagedType.BStr)] [In] string InternalCode, [In] LangueforVat lLanguage = LangueforVat.wbFrench);
 	}
+#endif
 
 	[ComImport]
 	[TypeLibType((short)4304)]

@@ -152,7 +152,7 @@ namespace WbLinkInterfaceNet8
         {
             List<string> lst = new List<string>();
             // Companies are listed only after a successful login with the typed credentials.
-            if (Wb.Login(UserName.Text, Password.Password.ToString(), null) == 0)
+            if (((FensaRia._ObdalinObject)Wb).Login(UserName.Text, Password.Password.ToString(), null) == 0)
             {
                 lst = new List<string>();
                 for (short i = 1; i <= Wb.Companies.Count; i++)
@@ -182,7 +182,7 @@ namespace WbLinkInterfaceNet8
         private void OpenDialogBookyear(object sender, RoutedEventArgs e)
         {
             List<string> Lst = new List<string>();
-            if (Wb.Login(UserName.Text, Password.Password.ToString(), null) == 0)
+            if (((FensaRia._ObdalinObject)Wb).Login(UserName.Text, Password.Password.ToString(), null) == 0)
             {
                 Lst = new List<string>();
                 // A failed OpenDossier still opens the picker, with an empty book-year list.
@@ -214,7 +214,7 @@ namespace WbLinkInterfaceNet8
         {
             lst_Warnings.Clear();
             // The count is read once. Warnings added during the loop are not shown.
-            var count = DLLVersionGreaterThan("6.00.460") ?Wb.Import.Warnings.Count : Wb.Import.Warnings.Count;
+            var count = DLLVersionGreaterThan("6.00.460") ?Wb.Import.Warnings.Count() : Wb.Import.Warnings.Count();
             // The COM collections are 1-based and indexed by short, so counts above 32767 would
             // wrap the cast.
             for (long i =1; i <= count;i++)
@@ -226,12 +226,12 @@ namespace WbLinkInterfaceNet8
                     if (DLLVersionGreaterThan("6.00.460"))
                     {
                         
-                        err = Wb.Import.Warnings.Item((short)i).Code;
+                        err = Wb.Import.Warnings.Item((short)i).code;
                         s = $"{err} {Wb.Import.ErrorCodes.Item(err).Description} ({Wb.Import.Warnings.Item((short)i).Param})";
                     }
                     else
                     {
-                        err = Wb.Import.Warnings.Item((short)i).Code;
+                        err = Wb.Import.Warnings.Item((short)i).code;
                         s = $"{err} {Wb.Import.ErrorCodes.Item(err).Description} ({Wb.Import.Warnings.Item((short)i).Param})";
                     }
                     lst_Warnings.Add(new Warning() { WarningName = s });
@@ -266,12 +266,12 @@ namespace WbLinkInterfaceNet8
                     string s;
                     if (DLLVersionGreaterThan("6.00.460"))
                     {
-                        err = Wb.Import.FatalErrors.Item((short)i).Code;
+                        err = Wb.Import.FatalErrors.Item((short)i).code;
                         s = $"{err} {Wb.Import.ErrorCodes.Item(err).Description} ({Wb.Import.FatalErrors.Item((short)i).Param})";
                     }
                     else
                     {
-                        err = Wb.Import.FatalErrors.Item((short)i).Code;
+                        err = Wb.Import.FatalErrors.Item((short)i).code;
                         s = $"{err} {Wb.Import.ErrorCodes.Item(err).Description} ({Wb.Import.FatalErrors.Item((short)i).Param})";
                     }
                     lst_Fatals.Add(new FatalError() { FatalErrorMessage = s });
@@ -301,7 +301,7 @@ namespace WbLinkInterfaceNet8
             Lst_Operation.Add(new Operation(CollSentence("op_login", LanguageInUse) + " (" + UserName.Text + ")"));
 
             // The login result is 0 on success; any other value stops here.
-            int r = Wb.Login(UserName.Text, Password.Password.ToString(), null);
+            int r = ((FensaRia._ObdalinObject)Wb).Login(UserName.Text, Password.Password.ToString(), null);
             if (r != 0)
             {
                 CenterMessageBox.ShowMessage("Login failed", null, MessageBoxButton.OK, MessageBoxImage.None);
@@ -355,7 +355,7 @@ namespace WbLinkInterfaceNet8
             Lst_Operation.Last().OperationColor = "green";
             Filename.Text = Wb.Param["Socname"];
             Pathname.Text = Wb.Param.PathName;
-            Txt_info_1.Text = Wb.Analytical.IsInstalled() ? CollSentence("soc_ana", LanguageInUse) : "";
+            Txt_info_1.Text = Wb.Analytical.IsInstalled ? CollSentence("soc_ana", LanguageInUse) : "";
             Txt_info_2.Text = Wb.Param.IsNetwork();
             // Defaults are reapplied on every login, before the saved file is loaded. Each code
             // named here must exist in ErrorCodes, or Item throws and the login stops partway.
@@ -640,13 +640,13 @@ namespace WbLinkInterfaceNet8
                 }
                 FensaRia.FormatLink link2 = FensaRia.FormatLink.wbObdalin;
                 link2 = FensaRia.FormatLink.wbObdalin;
-                Wb.Import.set_LinkFormat(ref link2);
+                Wb.Import.LinkFormat = link2;
             }
             else if (cmb_Format.SelectedIndex == 4)
             {
                 FensaRia.FormatLink LinkFormat = FensaRia.FormatLink.wbObdalin;
                 LinkFormat = FensaRia.FormatLink.wbCubic;
-                Wb.Import.set_LinkFormat(ref LinkFormat);
+                Wb.Import.LinkFormat = LinkFormat;
             }
             Lst_Operation.Last().OperationColor = "green";
             Lst_Operation.Add(new Operation(CollSentence("op_dir", LanguageInUse) + " (" + DirFileName.Text + ")"));
@@ -719,13 +719,13 @@ namespace WbLinkInterfaceNet8
             Lst_Operation.Last().OperationColor = "green";
             if (DLLVersionGreaterThan("6.00.460"))
             {
-                Lst_Operation.Add(new Operation(CollSentence("op_warnings", LanguageInUse) + ": " + Wb.Import.Warnings.Count.ToString()));
-                ee = Wb.Import.Warnings.Count;
+                Lst_Operation.Add(new Operation(CollSentence("op_warnings", LanguageInUse) + ": " + Wb.Import.Warnings.Count().ToString()));
+                ee = Wb.Import.Warnings.Count();
             }
             else
             {
-                Lst_Operation.Add(new Operation(CollSentence("op_warnings", LanguageInUse) + ": " + Wb.Import.Warnings.Count.ToString()));
-                ee = Wb.Import.Warnings.Count;
+                Lst_Operation.Add(new Operation(CollSentence("op_warnings", LanguageInUse) + ": " + Wb.Import.Warnings.Count().ToString()));
+                ee = Wb.Import.Warnings.Count();
             }
             Lst_Operation.Last().OperationColor = "green";
             // Counts are always logged. The detailed lists are rebuilt only when "Show errors" is
@@ -742,12 +742,12 @@ namespace WbLinkInterfaceNet8
                         string s2;
                         if (DLLVersionGreaterThan("6.00.460"))
                         {
-                            err = Wb.Import.Warnings.Item((short)i).Code;
+                            err = Wb.Import.Warnings.Item((short)i).code;
                             s2 = $"{err} {Wb.Import.ErrorCodes.Item(err).Description} ({Wb.Import.Warnings.Item((short)i).Param})";
                         }
                         else
                         {
-                            err = Wb.Import.Warnings.Item((short)i).Code;
+                            err = Wb.Import.Warnings.Item((short)i).code;
                             s2 = $"{err} {Wb.Import.ErrorCodes.Item(err).Description} ({Wb.Import.Warnings.Item((short)i).Param})";
                         }
                         if (s2.Length > longest_txt)
@@ -797,12 +797,12 @@ namespace WbLinkInterfaceNet8
                         string s2;
                         if (DLLVersionGreaterThan("6.00.460"))
                         {
-                            err = Wb.Import.FatalErrors.Item((short)i).Code;
+                            err = Wb.Import.FatalErrors.Item((short)i).code;
                             s2 = $"{err} {Wb.Import.ErrorCodes.Item(err).Description} ({Wb.Import.FatalErrors.Item((short)i).Param})";
                         }
                         else
                         {
-                            err = Wb.Import.FatalErrors.Item((short)i).Code;
+                            err = Wb.Import.FatalErrors.Item((short)i).code;
                             s2 = $"{err} {Wb.Import.ErrorCodes.Item(err).Description} ({Wb.Import.FatalErrors.Item((short)i).Param})";
                         }
                         if (s2.Length > longest_txt)
@@ -882,7 +882,7 @@ namespace WbLinkInterfaceNet8
                         objError = new TraitementError
                         {
                             ErrorCode = tblcode[i],
-                            ErrorSoluce = Wb.Import.ErrorCodes.Item(tblcode[i]).GetResolution()
+                            ErrorSoluce = Wb.Import.ErrorCodes.Item(tblcode[i]).GetResolution
                         };
                         // The writer must emit fields in the same order the reader expects: string
                         // code first, then the Int32 resolution.
@@ -1520,7 +1520,7 @@ namespace WbLinkInterfaceNet8
                     {
                         // Any exception while reading the current resolution leaves the selection
                         // chosen by the loop above.
-                        ComboboxSoluce.SelectedIndex = ReturnIndexError(Wb.Import.ErrorCodes.Item(TxtErrorCode.Text).GetResolution());
+                        ComboboxSoluce.SelectedIndex = ReturnIndexError(Wb.Import.ErrorCodes.Item(TxtErrorCode.Text).GetResolution);
                     }
                     catch
                     {

@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 
 #pragma warning disable CS1591
 
+#if !WBLINK_INTERFACES // 007 (Interop.FensaRia) builds this file without these: it holds the fuller _X, the FormatLink enum and the coclass types the callers use
   /// <summary>
   /// Marshalled by value to the COM side in field order, so fields must not be reordered, added or
   /// removed without the native layout changing to match.
@@ -131,6 +132,7 @@ using System.Runtime.InteropServices;
   public interface _BookYears
   {
   }
+#endif
 
   [Guid("069CCD5D-A337-4E34-9E51-8EC49D42A646")]
   [InterfaceType(ComInterfaceType.InterfaceIsDual)]
@@ -213,6 +215,7 @@ using System.Runtime.InteropServices;
     bool test();
   }
 
+#if !WBLINK_INTERFACES
   [Guid("DF0934B9-9252-4C05-806B-383C4C136055")]
   [InterfaceType(ComInterfaceType.InterfaceIsDual)]
   [ComImport]
@@ -229,6 +232,7 @@ using System.Runtime.InteropServices;
   public interface _Options
   {
   }
+#endif
 
   [Guid("4D934226-A202-4A64-9578-B96F1038C2A3")]
   [InterfaceType(ComInterfaceType.InterfaceIsDual)]
@@ -321,6 +325,7 @@ using System.Runtime.InteropServices;
   {
   }
 
+#if !WBLINK_INTERFACES
   [Guid("4DD60FCB-64DF-4A56-A9D3-32B54A852A47")]
   [InterfaceType(ComInterfaceType.InterfaceIsDual)]
   [ComImport]
@@ -334,6 +339,7 @@ using System.Runtime.InteropServices;
   public interface _FatalErrors
   {
   }
+#endif
 
   [Guid("7717FD5F-8F88-408C-B566-75123F2D9E5E")]
   [InterfaceType(ComInterfaceType.InterfaceIsDual)]
@@ -500,11 +506,13 @@ using System.Runtime.InteropServices;
 
   }
 
+#if !WBLINK_INTERFACES
   [Guid("FF0A355F-8ED0-48CB-9A9F-139D2BE6F18E")]
   [InterfaceType(ComInterfaceType.InterfaceIsDual)]
   [ComImport]
   public interface _SocAnalyticalParam
   {
   }
+#endif
 #pragma warning restore
 }

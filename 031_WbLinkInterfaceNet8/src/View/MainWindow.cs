@@ -594,7 +594,7 @@ namespace WbLinkInterfaceNet8.View {
                     trait = new WbLinkInterfaceNet8.Model.TraitementError
                     {
                         ErrorCode = errMsgCode[i],
-                        ErrorSoluce = Parameters.Wb.Import.ErrorCodes.Item(errMsgCode[i]).GetResolution()
+                        ErrorSoluce = Parameters.Wb.Import.ErrorCodes.Item(errMsgCode[i]).GetResolution
                     };
 
                     binWriter.Write(trait.ErrorCode);

@@ -37,7 +37,7 @@ public partial class ResolutionWindow
         var errorCode = Parameters.Wb.Import.ErrorCodes.Item(code);
         TxtDescription.Text = errorCode.Description;
         ComboboxSoluce.Items.Clear();
-        int current = errorCode.GetResolution();
+        int current = errorCode.GetResolution;
         // AllowableActions is the comma-separated list of action names allowed for the code.
         foreach (var action in errorCode.AllowableActions.Split(','))
         {

@@ -143,7 +143,7 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
 
                 Parameters.FileName = Parameters.Wb.Param["Socname"];
                 Parameters.PathName = Parameters.Wb.Param.PathName;
-                Parameters.TxtInfo1 = Parameters.Wb.Analytical.IsInstalled() ? ResourceHelpers.GetLanguageText("tbSocAna", Parameters.CultureInfoUsed) : "";
+                Parameters.TxtInfo1 = Parameters.Wb.Analytical.IsInstalled ? ResourceHelpers.GetLanguageText("tbSocAna", Parameters.CultureInfoUsed) : "";
                 Parameters.TxtInfo2 = Parameters.Wb.Param.IsNetwork();
                 if (!Parameters.Wb.FolderSQL)
                 {

@@ -142,14 +142,10 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                         Cursor = Cursors.Arrow;
                         return false;
                     }
-                    FensaRia.FormatLink linkFormat = FensaRia.FormatLink.wbObdalin;
-                    Parameters.Wb.Import.set_LinkFormat(ref linkFormat);
+                    Parameters.Wb.Import.LinkFormat = FensaRia.FormatLink.wbObdalin;
                 }
                 else if (Parameters.FileFormat == 4) // Si le mode d'exploitation est CPTLNK
-                {
-                    FensaRia.FormatLink linkFormat = FensaRia.FormatLink.wbCubic;
-                    Parameters.Wb.Import.set_LinkFormat(ref linkFormat);
-                }
+                    Parameters.Wb.Import.LinkFormat = FensaRia.FormatLink.wbCubic;
                 // ***** Choix du fichier a importer
                 Parameters.LogMessage("Le repertoire de travail est : (" + Parameters.WorkingDirectory + ")");
                 if (Parameters.FileFormat == 4)
@@ -224,13 +220,13 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                 {
                     if (DLLVersionGreaterThan("6.00.460"))
                     {
-                        Parameters.LogMessage($"Warnings: {Parameters.Wb.Import.Warnings.Count.ToString()}");
-                        warningNbr = Parameters.Wb.Import.Warnings.Count;
+                        Parameters.LogMessage($"Warnings: {Parameters.Wb.Import.Warnings.Count().ToString()}");
+                        warningNbr = Parameters.Wb.Import.Warnings.Count();
                     }
                     else
                     {
-                        Parameters.LogMessage($"Warnings: {Parameters.Wb.Import.Warnings.Count.ToString()}");
-                        warningNbr = Parameters.Wb.Import.Warnings.Count;
+                        Parameters.LogMessage($"Warnings: {Parameters.Wb.Import.Warnings.Count().ToString()}");
+                        warningNbr = Parameters.Wb.Import.Warnings.Count();
                     }
                     Parameters.LogMessage("Gestion des combobox de resolution des warnings");
                     // Warnings are read 1-based, from 1 to Count inclusive; i is a short, so it
@@ -249,17 +245,17 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                             int resolution;
                             if (DLLVersionGreaterThan("6.00.460"))
                             {
-                                code = Parameters.Wb.Import.Warnings.Item(i).Code.Trim(); // Récupère le code d'erreur.
+                                code = Parameters.Wb.Import.Warnings.Item(i).code.Trim(); // Récupère le code d'erreur.
                                 desc = Parameters.Wb.Import.ErrorCodes.Item(code).Description.Trim(); // Récupère la description de l'erreur.
                                 desc += " (" + Parameters.Wb.Import.Warnings.Item(i).Param.Trim() + ")"; // Récupère le paramètre problématique, s'il y en a un
-                                resolution = Parameters.Wb.Import.ErrorCodes.Item(code).GetResolution();
+                                resolution = Parameters.Wb.Import.ErrorCodes.Item(code).GetResolution;
                             }
                             else
                             {
-                                code = Parameters.Wb.Import.Warnings.Item(i).Code.Trim(); // Récupère le code d'erreur.
+                                code = Parameters.Wb.Import.Warnings.Item(i).code.Trim(); // Récupère le code d'erreur.
                                 desc = Parameters.Wb.Import.ErrorCodes.Item(code).Description.Trim(); // Récupère la description de l'erreur.
                                 desc += " (" + Parameters.Wb.Import.Warnings.Item(i).Param.Trim() + ")"; // Récupère le paramètre problématique, s'il y en a un
-                                resolution = Parameters.Wb.Import.ErrorCodes.Item(code).GetResolution();
+                                resolution = Parameters.Wb.Import.ErrorCodes.Item(code).GetResolution;
                             }
                             // The same Trim()ed code keys ErrorCodes for description, default
                             // resolution and allowed actions, so all three describe one entry; an
@@ -314,7 +310,7 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                     {
                         try
                         {
-                            string code = Parameters.Wb.Import.FatalErrors.Item(i).Code; // Récupère le code d'erreur 
+                            string code = Parameters.Wb.Import.FatalErrors.Item(i).code; // Récupère le code d'erreur 
                             string desc = Parameters.Wb.Import.ErrorCodes.Item(code).Description.Trim(); // Récupère la description de l'erreur
                             desc += " (" + Parameters.Wb.Import.FatalErrors.Item(i).Param.Trim() + ")"; // Récupère le paramètre problématique, s'il y en a un
                             List<string> reso = new List<string>();
