@@ -99,7 +99,8 @@ namespace Obdalin.Serializer
                         }
 
                     }
-                    else if ((listVarSpecialProperty.Contains(item.Key)) && (!listPropertiesWawing.Contains(item.Value)))
+                    // MandatoryField is the class's declaration of its required fields (a System.Type each), not a value.
+                    else if ((listVarSpecialProperty.Contains(item.Key)) && (!listPropertiesWawing.Contains(item.Value)) && item.Key != nameof(BaseOM.MandatoryField))
                     {
                         var tempObj = item.Value.GetValue(obj, null) ?? "";
                         dictionary.Add(item.Key, tempObj);

@@ -225,6 +225,9 @@ namespace Obdalin.CYTELIO.DAL
             return this.CreateCriteriaExecute().Add(Condition.Eq("Id", id)).SetResultState(state).UniqueResult<T>();
         }
 
+        // The code column of the entity: its RealNameInDB when it has one (Global Currency: CodeISO).
+        static readonly string CodeName = typeof(T).GetProperties().FirstOrDefault(p => p.Name == "Code")?.GetAttribute<RealNameInDB>()?.Name ?? "Code";
+
         /// <summary>
         /// Loads the specified code.
         /// </summary>
@@ -235,12 +238,12 @@ namespace Obdalin.CYTELIO.DAL
         /// </returns>
         public virtual T LoadByCode(string code)
         {
-            return this.CreateCriteriaExecute().Add(Condition.Eq("Code", code)).UniqueResult<T>();
+            return this.CreateCriteriaExecute().Add(Condition.Eq(CodeName, code)).UniqueResult<T>();
         }
 
         public virtual T LoadByCode(string code, ResultState state)
         {
-            return this.CreateCriteriaExecute().Add(Condition.Eq("Code", code)).SetResultState(state).UniqueResult<T>();
+            return this.CreateCriteriaExecute().Add(Condition.Eq(CodeName, code)).SetResultState(state).UniqueResult<T>();
         }
         #region Writer
 

@@ -99,16 +99,9 @@ namespace Obdalin.CYTELIO.DAL
 
 		public static void DropDatabase(string connectionstring, string dbname)
 		{
-			try
-			{
-				Microsoft.SqlServer.Management.Common.ServerConnection conn = new Microsoft.SqlServer.Management.Common.ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(connectionstring));
-				Server sqlSvr = new Server(conn);
-				if (!sqlSvr.Databases.Contains(dbname)) return;
-
-				sqlSvr.KillDatabase(dbname);
-				conn.Disconnect();
-			}
-			catch { throw; }
+			// the T-SQL way (kill the sessions, drop if it exists), as CreateGlobal does: SMO goes through
+			// Microsoft.Data.SqlClient, whose native part does not load under Mono
+			DropDatabaseTSql(connectionstring, dbname);
 		}
 
 		public static void DropDatabaseTSql(string connstring, string dbname)

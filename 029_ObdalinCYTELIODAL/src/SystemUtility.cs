@@ -11,6 +11,9 @@ namespace Obdalin.CYTELIO.DAL
         /// </summary>
         public static void StartMSDTCService()
         {
+            // Mono has no Windows service control (ServiceController is not implemented there), so no MSDTC to start.
+            if (System.Type.GetType("Mono.Runtime") != null)
+                return;
             var service = new ServiceController("MSDTC");
     
             switch (service.Status)

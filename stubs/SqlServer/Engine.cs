@@ -70,6 +70,8 @@ namespace SqlServerStandIn
             var c = new SqliteConnection("Data Source=" + FileOf(db) + ";Pooling=False");
             c.Open();
             Exec(c, "PRAGMA busy_timeout = 5000");
+            // A "quoted" name that is no column is an error, as SQL Server's [name] is (SQLITE_DBCONFIG_DQS_DML: no string fallback).
+            SQLitePCL.raw.sqlite3_db_config(c.Handle, 1013, 0, out int _);
             // Readers see the last committed state while another connection writes (the folders run with snapshot isolation).
             Scalar(c, "PRAGMA journal_mode = WAL");
             return c;
@@ -141,8 +143,57 @@ namespace SqlServerStandIn
             if (!DatabaseExists(from)) throw new SqlError(15010, $"The database '{from}' does not exist. Supply a valid database name.", 11);
             if (DatabaseExists(to)) throw new SqlError(1801, $"Database '{to}' already exists. Choose a different database name.");
             SqliteConnection.ClearAllPools();
-            if (File.Exists(FileOf(from)) && !FileOf(from).Equals(FileOf(to))) File.Move(FileOf(from), FileOf(to));
+            // what is still in the write-ahead log goes into the file first, and the log moves with it
+            using (var c = Open(from)) Scalar(c, "PRAGMA wal_checkpoint(TRUNCATE)");
+            if (File.Exists(FileOf(from)) && !FileOf(from).Equals(FileOf(to)))
+                foreach (var x in new[] { "", "-wal", "-shm" })
+                    if (File.Exists(FileOf(from) + x)) File.Move(FileOf(from) + x, FileOf(to) + x);
             Master("UPDATE server_databases SET name=@t WHERE name=@f", ("@t", to), ("@f", from));
+        }
+
+        /// <summary>BACKUP DATABASE ... TO DISK: a copy of the database's file (SQLite online backup), marked with the database it came from.</summary>
+        public void Backup(string db, string file)
+        {
+            if (File.Exists(file)) File.Delete(file);
+            using (var src = Open(db))
+            using (var dst = new SqliteConnection("Data Source=" + file + ";Pooling=False"))
+            {
+                dst.Open();
+                src.BackupDatabase(dst);
+                Scalar(dst, "PRAGMA journal_mode = DELETE");
+                Exec(dst, "CREATE TABLE tsql_backupset (database_name TEXT, backup_finish_date TEXT)");
+                Exec(dst, "INSERT INTO tsql_backupset VALUES (@n, @d)", ("@n", DatabaseName(db)), ("@d", Now()));
+            }
+        }
+
+        /// <summary>The database a backup file was taken from (RESTORE FILELISTONLY / HEADERONLY).</summary>
+        public string BackupSetDatabase(string file)
+        {
+            if (!File.Exists(file)) throw new SqlError(3201, $"Cannot open backup device '{file}'. Operating system error 2(The system cannot find the file specified.).", 16);
+            try
+            {
+                using (var c = new SqliteConnection("Data Source=" + file + ";Mode=ReadOnly;Pooling=False"))
+                {
+                    c.Open();
+                    return Scalar(c, "SELECT database_name FROM tsql_backupset") as string ?? throw new SqliteException("no backup set", 1);
+                }
+            }
+            catch (SqliteException) { throw new SqlError(3241, $"The media family on device '{file}' is incorrectly formed. SQL Server cannot process this media family.", 16); }
+        }
+
+        /// <summary>RESTORE DATABASE: the backup's copy becomes the database of that name (made when missing).</summary>
+        public void Restore(string file, string db, string owner)
+        {
+            BackupSetDatabase(file);
+            if (!DatabaseExists(db)) CreateDatabase(db, owner);
+            using (var src = new SqliteConnection("Data Source=" + file + ";Mode=ReadOnly;Pooling=False"))
+            using (var dst = Open(db))
+            {
+                src.Open();
+                src.BackupDatabase(dst);
+                Scalar(dst, "PRAGMA journal_mode = WAL");
+                Exec(dst, "DROP TABLE IF EXISTS tsql_backupset");
+            }
         }
 
         public void CreateLogin(string name, string password, string defaultDb)
@@ -220,17 +271,32 @@ namespace SqlServerStandIn
             Switch(database);
         }
 
-        /// <summary>sp_reset_connection: the session as it was after login.</summary>
-        public void Reset()
+        /// <summary>sp_reset_connection: the session as it was after login (keepTransaction: RESETCONNECTIONSKIPTRAN, a pooled
+        /// connection handed out again inside the transaction it is enlisted in keeps that transaction).</summary>
+        public void Reset(bool keepTransaction = false)
         {
+            fmtOnly = false; bulkTable = null; NoCount = false;
+            if (tran != null && keepTransaction) return; // the transaction's work is on this database's connection
             if (tran != null) { try { tran.Rollback(); } catch (SqliteException) { } tran.Dispose(); tran = null; }
             foreach (var o in others.Values) o.Dispose();
             others.Clear();
-            fmtOnly = false; bulkTable = null; NoCount = false;
             Switch(catalog.DatabaseExists(loginDatabase) ? loginDatabase : "master");
         }
 
         public bool IsDatabase(string db) => catalog.DatabaseExists(db);
+
+        /// <summary>Whether this database has a schema of that name made by CREATE SCHEMA (its tables are kept as "schema.table").</summary>
+        public bool IsSchema(string name) =>
+            Convert.ToInt64(Catalog.Scalar(conn, "SELECT count(*) FROM sqlite_master WHERE name='tsql_principals'")) > 0 &&
+            Convert.ToInt64(Catalog.Scalar(conn, "SELECT count(*) FROM tsql_principals WHERE name=@n AND type='SCHEMA'", ("@n", name))) > 0;
+
+        /// <summary>SCHEMA_ID: the fixed schemas, then those made by CREATE SCHEMA; null for an unknown name.</summary>
+        public long? SchemaId(string name)
+        {
+            int fixedId = Array.FindIndex(new[] { "dbo", "guest", "INFORMATION_SCHEMA", "sys" }, n => n.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (fixedId >= 0) return fixedId + 1;
+            return IsSchema(name) ? Convert.ToInt64(Catalog.Scalar(conn, "SELECT 4 + rowid FROM tsql_principals WHERE name=@n AND type='SCHEMA'", ("@n", name))) : (long?)null;
+        }
 
         /// <summary>The base type of a user type of this database (CREATE TYPE ... FROM), or null.</summary>
         public string UserType(string name) => Catalog.Scalar(conn, "SELECT base FROM tsql_types WHERE name=@n", ("@n", name)) as string;
@@ -470,7 +536,9 @@ namespace SqlServerStandIn
                     }
                 tran = conn.BeginTransaction(deferred: true);
                 tranId = Interlocked.Increment(ref nextTran);
+                depth = 0;
             }
+            depth++;
             return tranId;
         }
 
@@ -481,13 +549,16 @@ namespace SqlServerStandIn
                 if (commit) throw new SqlError(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
                 throw new SqlError(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
             }
+            // As SQL Server: the COMMIT of a nested BEGIN only lowers @@TRANCOUNT (0: nothing ended); ROLLBACK ends them all.
+            if (commit && --depth > 0) return 0;
             if (commit) tran.Commit(); else tran.Rollback();
             tran.Dispose(); tran = null;
             savepoints.Clear();
             return tranId;
         }
 
-        public int TranCount => tran == null ? 0 : 1;
+        public int TranCount => tran == null ? 0 : depth;
+        int depth;
 
         readonly HashSet<string> savepoints = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
@@ -623,7 +694,7 @@ namespace SqlServerStandIn
             {
                 bool commit = w0 == "COMMIT";
                 long id = End(commit);
-                results.Add(new Result { TranEnd = id, Committed = commit });
+                if (id != 0) results.Add(new Result { TranEnd = id, Committed = commit });
                 return;
             }
             if (w0 == "SET")
@@ -786,6 +857,8 @@ namespace SqlServerStandIn
                     for (int i = 0; i < assigns.Count; i++) pars[assigns[i]] = res.Rows[top1 ? 0 : res.Rows.Count - 1][i];
                 return;
             }
+            int intoAt = w0 == "SELECT" ? TSql.FindTop(s, 1, "INTO") : -1;
+            if (intoAt > 0) { SelectInto(s, intoAt, pars, results); return; }
             TSql.SeqDefault = null;
             var translated = TSql.Translate(s, this);
             if (w0 == "INSERT") SequenceInsert(translated);
@@ -797,6 +870,35 @@ namespace SqlServerStandIn
                 string table = translated[translated[1].Up == "TEMP" ? 3 : 2].Text;
                 Catalog.Exec(conn, "INSERT OR REPLACE INTO tsql_seqdefaults VALUES (@t, @c, @s)", ("@t", table), ("@c", sd.Value.column), ("@s", sd.Value.sequence));
             }
+        }
+
+        /// <summary>SELECT ... INTO t FROM ...: as SQL Server, t is made with the declared types of the columns the query
+        /// gives (a text or uniqueidentifier column compares without case, as every such column here), then filled.</summary>
+        void SelectInto(List<Tok> s, int into, Dictionary<string, object> pars, List<Result> results)
+        {
+            int end = into + 2;
+            while (end + 1 < s.Count && s[end].Text == "." && s[end].Kind == TokKind.Punct) end += s[end + 1].Text == "." ? 1 : 2;
+            var parts = s.GetRange(into + 1, end - into - 1).Where(t => t != null && t.Text != ".").ToList();
+            var query = new List<Tok>(s);
+            query.RemoveRange(into, end - into);
+            string select = TSql.Join(TSql.Translate(query, this));
+            Tok table = parts[parts.Count - 1];
+            List<Tok> name;
+            if (parts.Count >= 3 && !IsCurrent(parts[parts.Count - 3].Text) && IsDatabase(parts[parts.Count - 3].Text)) name = Foreign(parts[parts.Count - 3].Text, table);
+            else if (parts.Count >= 2 && !parts[parts.Count - 2].Text.Equals("dbo", StringComparison.OrdinalIgnoreCase) && IsSchema(parts[parts.Count - 2].Text)) name = new List<Tok> { Tok.I(parts[parts.Count - 2].Text + "." + table.Text) };
+            else name = new List<Tok> { table };
+            var defs = new List<string>();
+            if (SQLitePCL.raw.sqlite3_prepare_v2(conn.Handle, select, out var stmt) != 0) throw new SqliteException(SQLitePCL.raw.sqlite3_errmsg(conn.Handle).utf8_to_string(), 1);
+            using (stmt)
+                for (int i = 0; i < SQLitePCL.raw.sqlite3_column_count(stmt); i++)
+                {
+                    string decl = SQLitePCL.raw.sqlite3_column_decltype(stmt, i).utf8_to_string() ?? "";
+                    string up = decl.ToUpperInvariant();
+                    defs.Add(Quote(SQLitePCL.raw.sqlite3_column_name(stmt, i).utf8_to_string()) + " " + decl +
+                             (up.Contains("CHAR") || up.Contains("TEXT") || up.Contains("UNIQUEIDENTIFIER") ? " COLLATE NOCASE" : ""));
+                }
+            RunSql((table.Text.StartsWith("#") ? "CREATE TEMP TABLE " : "CREATE TABLE ") + TSql.Join(name) + " (" + string.Join(", ", defs) + ")", pars);
+            results.Add(RunSql("INSERT INTO " + TSql.Join(name) + " " + select, pars));
         }
 
         /// <summary>INSERT into a table whose column takes its default from a sequence: the column gets the next value.</summary>
@@ -935,6 +1037,16 @@ namespace SqlServerStandIn
             try { foreach (var st in TSql.Split(TSql.Tokenize(body))) RunStatement(st, local, results); }
             catch (ReturnSignal) { }
             finally { NoCount = noCount; }
+            // an OUTPUT argument (@p = @v OUTPUT, or @v OUTPUT in its place) gets the parameter's last value
+            for (int i = 0; i < args.Count; i++)
+            {
+                var a = args[i];
+                if (a.Count < 2 || (a[a.Count - 1].Up != "OUTPUT" && a[a.Count - 1].Up != "OUT")) continue;
+                bool named = a.Count >= 4 && a[0].Kind == TokKind.Var && a[1].Text == "=";
+                var target = a[named ? 2 : 0];
+                string param = named ? a[0].Text : i < declared.Count ? declared[i][0].Text : null;
+                if (param != null && target.Kind == TokKind.Var && local.TryGetValue(param, out var v)) callerPars[target.Text] = v;
+            }
         }
 
         static object Literal(Tok t, Dictionary<string, object> pars)
@@ -958,7 +1070,49 @@ namespace SqlServerStandIn
                 catalog.DropDatabase(s[i].Text);
                 return true;
             }
-            if (w0 == "ALTER" && w1 == "DATABASE") return true;
+            if (w0 == "ALTER" && w1 == "DATABASE")
+            {
+                // MODIFY NAME = new renames; SET options (SINGLE_USER, MULTI_USER, RECOVERY ...) change nothing here
+                int modify = s.FindIndex(t => t.Up == "MODIFY");
+                if (modify > 0 && modify + 3 < s.Count && s[modify + 1].Up == "NAME")
+                {
+                    if (Database.Equals(s[2].Text, StringComparison.OrdinalIgnoreCase)) Switch("master");
+                    catalog.RenameDatabase(s[2].Text, Convert.ToString(Literal(s[modify + 3], pars)));
+                }
+                return true;
+            }
+            if (w0 == "BACKUP" && w1 == "DATABASE")
+            {
+                // BACKUP DATABASE db TO DISK = 'file' [WITH ...]: the backup set is a copy of the database's file
+                string db = s[2].Text;
+                int disk = s.FindIndex(t => t.Up == "DISK");
+                if (!catalog.DatabaseExists(db)) throw new SqlError(911, $"Database '{db}' does not exist. Make sure that the name is entered correctly.");
+                catalog.Backup(db, Convert.ToString(Literal(s[s[disk + 1].Text == "=" ? disk + 2 : disk + 1], pars)));
+                return true;
+            }
+            if (w0 == "RESTORE")
+            {
+                int disk = s.FindIndex(t => t.Up == "DISK");
+                string file = Convert.ToString(Literal(s[s[disk + 1].Text == "=" ? disk + 2 : disk + 1], pars));
+                string source = catalog.BackupSetDatabase(file);
+                if (w1 == "FILELISTONLY")
+                {
+                    // the data and log files of the database the set was taken from
+                    var res = new Result { Columns = new List<string> { "LogicalName", "PhysicalName", "Type", "FileGroupName", "Size", "FileId" },
+                        Types = new List<ColType> { new ColType { Kind = Kind.NVarChar, Length = 128 }, new ColType { Kind = Kind.NVarChar, Length = 260 }, new ColType { Kind = Kind.NVarChar, Length = 1 },
+                            new ColType { Kind = Kind.NVarChar, Length = 128 }, new ColType { Kind = Kind.BigInt }, new ColType { Kind = Kind.BigInt } },
+                        Rows = new List<object[]> { new object[] { source, catalog.FileOf(source), "D", "PRIMARY", new FileInfo(file).Length, 1L }, new object[] { source + "_log", catalog.FileOf(source) + "-journal", "L", DBNull.Value, 0L, 2L } } };
+                    results.Add(res);
+                    return true;
+                }
+                // RESTORE DATABASE db FROM DISK = 'file' [WITH MOVE ..., REPLACE]: the set's copy becomes the database
+                string db = s[2].Text;
+                if (catalog.DatabaseExists(db) && !s.Any(t => t.Up == "REPLACE") && !db.Equals(source, StringComparison.OrdinalIgnoreCase))
+                    throw new SqlError(3154, $"The backup set holds a backup of a database other than the existing '{db}' database.", 16);
+                if (Database.Equals(db, StringComparison.OrdinalIgnoreCase)) Switch("master");
+                catalog.Restore(file, db, Login);
+                return true;
+            }
             if (w0 == "CREATE" && w1 == "LOGIN")
             {
                 string password = Option(s, "PASSWORD", pars);
@@ -991,6 +1145,8 @@ namespace SqlServerStandIn
                     int forLogin = s.FindIndex(t => t.Up == "LOGIN");
                     Catalog.Exec(conn, "INSERT INTO tsql_principals VALUES (@n, @t, @l)", ("@n", s[2].Text), ("@t", type), ("@l", forLogin > 0 ? s[forLogin + 1].Text : s[2].Text));
                 }
+                // a schema of this database (SCHEMA_ID, [schema].[table]); a second CREATE of it is let pass
+                else Catalog.Exec(conn, "INSERT INTO tsql_principals SELECT @n, 'SCHEMA', NULL WHERE NOT EXISTS (SELECT 1 FROM tsql_principals WHERE name=@n AND type='SCHEMA')", ("@n", s[2].Text));
                 return true;
             }
             if (w0 == "ALTER" && w1 == "ROLE")

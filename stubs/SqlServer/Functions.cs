@@ -92,6 +92,8 @@ namespace SqlServerStandIn
             c.CreateFunction("is_srvrolemember", (string role) => cat.IsServerRoleMember(role, e.Login) || cat.IsServerRoleMember("sysadmin", e.Login) ? 1L : 0L, false);
             c.CreateFunction("is_srvrolemember", (string role, string login) => cat.IsServerRoleMember(role, login) ? 1L : 0L, false);
             c.CreateFunction("has_dbaccess", (string db) => cat.DatabaseExists(db) ? 1L : 0L, false);
+            c.CreateFunction("schema_id", (string name) => e.SchemaId(name), false);
+            c.CreateFunction("schema_id", () => 1L, false);
             c.CreateFunction("object_id", (string name) => ObjectId(c, name, e, cat), false);
             c.CreateFunction("object_id", (string name, string type) => ObjectId(c, name, e, cat), false);
             c.CreateFunction("object_name", (long id) => Catalog.Scalar(c, "SELECT name FROM sqlite_master WHERE rowid=@i", ("@i", id)) as string, false);
@@ -171,6 +173,7 @@ namespace SqlServerStandIn
                 if (!cat.DatabaseExists(db)) return null;
                 using (var o = cat.Open(db)) return Look(o, n);
             }
+            if (parts.Count == 2 && !parts[0].Equals("dbo", StringComparison.OrdinalIgnoreCase) && e.IsSchema(parts[0])) return Look(c, parts[0] + "." + n);
             return Look(c, n);
         }
 

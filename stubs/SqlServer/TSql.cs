@@ -189,7 +189,7 @@ namespace SqlServerStandIn
                     return prev != "UNION" && prev != "ALL" && prev != "EXCEPT" && prev != "INTERSECT" && prev != "(" && prev != "AS" && prev != "FOR" && prev != "=";
                 case "SET": return first != "UPDATE" && prev != "DEFAULT" && first != "ALTER";
                 case "WITH": return false;
-                case "BEGIN": case "COMMIT": case "ROLLBACK": return prev != "ON" && prev != "DELETE" && prev != "UPDATE";
+                case "BEGIN": case "COMMIT": case "ROLLBACK": return prev != "ON" && prev != "DELETE" && prev != "UPDATE" && prev != "WITH"; // WITH ROLLBACK IMMEDIATE
                 case "DELETE": case "UPDATE": case "INSERT": return prev != "ON" && prev != "FOR" && prev != "AFTER" && prev != "," && prev != "INSTEAD" && prev != "OF" && first != "GRANT" && first != "DENY" && first != "REVOKE";
                 case "EXEC": case "EXECUTE": return first != "INSERT" && first != "GRANT" && first != "DENY" && first != "REVOKE";
                 case "CREATE": case "DROP": case "ALTER": case "USE": case "DECLARE": case "PRINT": case "TRUNCATE": case "MERGE": case "RETURN":
@@ -474,6 +474,7 @@ namespace SqlServerStandIn
             else if (w0 == "DELETE" && r.Count > 2 && r[1].Up != "FROM" && FindTop(r, 2, "FROM") > 0) DeleteFrom(r);
             else if (w0 == "DELETE" && r.Count > 1 && r[1].Up != "FROM") r.Insert(1, Tok.W("FROM"));
             else if (w0 == "UPDATE") UpdateFrom(r);
+            if (w0 == "SELECT" || w0 == "INSERT" || w0 == "UPDATE" || w0 == "DELETE" || w0 == "WITH") Comparisons(r);
             return r;
         }
 
@@ -508,6 +509,7 @@ namespace SqlServerStandIn
                     else if (Is(0, "dbo")) rep = new List<Tok> { parts[1] };
                     else if (e != null && e.IsDatabase(P(0)) && !e.IsCurrent(P(0)) && IsAfterTableWord(r, i)) rep = e.Foreign(P(0), parts[1]);
                     else if (e != null && e.IsCurrent(P(0)) && IsAfterTableWord(r, i)) rep = new List<Tok> { parts[1] };
+                    else if (e != null && IsAfterTableWord(r, i) && e.IsSchema(P(0))) rep = new List<Tok> { Tok.I(P(0) + "." + P(1)) };
                 }
                 else if (parts.Count == 3)
                 {
@@ -598,6 +600,41 @@ namespace SqlServerStandIn
         }
 
         static bool IsCompare(string t) => t == "=" || t == "<" || t == ">" || t == "<=" || t == ">=" || t == "<>" || t == "!=";
+
+        static readonly HashSet<string> NumberFns = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        { "year", "month", "day", "tsql_datepart", "tsql_datediff", "tsql_len", "charindex", "datalength", "ascii", "count" };
+        static readonly string[] NumberTypes = { "int", "bigint", "smallint", "tinyint", "bit", "decimal", "numeric", "money", "float", "real" };
+
+        /// <summary>Comparisons as SQL Server makes them: text under the database's collation (case and trailing blanks
+        /// ignored) also where SQLite has none (literals, parameters, function results); a number against text turns
+        /// the text into a number, so a numeric literal or function result next to the operator gets numeric affinity.</summary>
+        static void Comparisons(List<Tok> r)
+        {
+            bool NumberCall(int name) => name >= 0 && name + 2 < r.Count && r[name].Kind == TokKind.Word && r[name + 1].Text == "(" &&
+                (NumberFns.Contains(r[name].Text) || (r[name].Text == "tsql_convert" || r[name].Text == "tsql_try_convert") && r[name + 2].Kind == TokKind.Str &&
+                 NumberTypes.Contains(r[name + 2].Text.Split('(')[0].Trim().ToLowerInvariant()));
+            void Numeric(int from, int to) { r.Insert(to + 1, Tok.W("AS NUMERIC )")); r.Insert(from, Tok.W("CAST (")); }
+            bool Collated(int k) => k + 1 < r.Count && r[k + 1].Up.StartsWith("COLLATE");
+            for (int i = 1; i + 1 < r.Count; i++)
+            {
+                if (r[i].Kind != TokKind.Punct || !IsCompare(r[i].Text)) continue;
+                // right operand
+                int k = i + 1;
+                if ((r[k].Kind == TokKind.Str || r[k].Kind == TokKind.Var) && !Collated(k)) r.Insert(k + 1, Tok.W("COLLATE NOCASE"));
+                else if (r[k].Kind == TokKind.Num || (r[k].Text == "-" || r[k].Text == "+") && k + 1 < r.Count && r[k + 1].Kind == TokKind.Num) Numeric(k, r[k].Kind == TokKind.Num ? k : k + 1);
+                else if (NumberCall(k)) Numeric(k, Close(r, k + 1));
+                // left operand
+                k = i - 1;
+                if ((r[k].Kind == TokKind.Str || r[k].Kind == TokKind.Var && k > 0 && r[k - 1].Up != "SET" && r[k - 1].Text != ",") && !Collated(k)) { r.Insert(k + 1, Tok.W("COLLATE NOCASE")); i++; }
+                else if (r[k].Kind == TokKind.Num) { Numeric(k, k); i += 2; }
+                else if (r[k].Text == ")")
+                {
+                    int depth = 0, open = k;
+                    for (; open >= 0; open--) { if (r[open].Text == ")") depth++; else if (r[open].Text == "(" && --depth == 0) break; }
+                    if (NumberCall(open - 1)) { Numeric(open - 1, k); i += 2; }
+                }
+            }
+        }
 
         /// <summary>OUTPUT Inserted.x, ... → RETURNING x, ... at the end.</summary>
         static void Output(List<Tok> r)

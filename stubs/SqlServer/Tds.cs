@@ -114,7 +114,7 @@ namespace SqlServerStandIn
                     if ((status & 0x18) != 0 && engine != null)
                     {
                         string old = engine.Database;
-                        engine.Reset();
+                        engine.Reset((status & 0x10) != 0);
                         if (!old.Equals(engine.Database, StringComparison.OrdinalIgnoreCase)) w.EnvChange(1, engine.Database, old);
                     }
                     switch (type)
@@ -388,12 +388,13 @@ namespace SqlServerStandIn
         {
             var r = new TdsReader(m, SkipAllHeaders(m));
             int request = r.U16();
+            if (server.Log) Console.Error.WriteLine("transaction request " + request + " (session " + engine.Spid + ", @@TRANCOUNT " + engine.TranCount + ")");
             try
             {
                 switch (request)
                 {
                     case 5: w.EnvChangeBytes(8, BitConverter.GetBytes(engine.Begin()), new byte[0]); break;
-                    case 7: w.EnvChangeBytes(9, new byte[0], BitConverter.GetBytes(engine.End(true))); break;
+                    case 7: { long id = engine.End(true); if (id != 0) w.EnvChangeBytes(9, new byte[0], BitConverter.GetBytes(id)); break; }
                     case 8:
                         {
                             string name = r.End ? "" : r.Chars(r.Byte() / 2); // the length is in bytes here
@@ -408,6 +409,7 @@ namespace SqlServerStandIn
             }
             catch (SqlError e)
             {
+                if (server.Log) Console.Error.WriteLine("error " + e.Number + ": " + e.Message);
                 w.Message(true, e.Number, e.Class, e.Message, "STANDIN");
                 w.Done(DONE, 2, 0, 0);
             }

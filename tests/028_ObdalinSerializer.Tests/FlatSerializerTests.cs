@@ -27,5 +27,16 @@ namespace Obdalin.Serializer.Tests
             Assert.False(json.ContainsKey("Source_Id"));
             Assert.False(json.ContainsKey("Description"));
         }
+
+        [Fact]
+        public void A_third_that_declares_mandatory_fields_is_written_flat()
+        {
+            var third = new Third { Code = "T1", Name = "First third" };
+
+            var json = new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(ObdalinSerializer.FromObjectToJson(third, typeof(Third)));
+
+            Assert.Equal("T1", json["Code"]);
+            Assert.Equal("First third", json["Name"]);
+        }
     }
 }

@@ -43,7 +43,9 @@ namespace Obdalin.CYTELIO.DAL.Global
                 // The MSDTC service is started first because the transaction scope spans more than
                 // one connection.
                 SystemUtility.StartMSDTCService();
-                using (TransactionScope scope = new TransactionScope())
+                // Mono has no MSDTC to promote to, and its System.Transactions cannot complete a transaction delegated
+                // to SqlClient: there the global rows and the folder database each commit in their own DAL transaction.
+                using (TransactionScope scope = Type.GetType("Mono.Runtime") == null ? new TransactionScope() : new TransactionScope(TransactionScopeOption.Suppress))
                 {
                     using (DALGlobalTransaction transaction = new DALGlobalTransaction())
                     {

@@ -1,6 +1,9 @@
 -- Folder backup (BackupFolder.CloneDBSource): copies the folder's rows of every folder table from the folder
 -- database into the new temporary database that is then backed up. File entries, labels, images and
--- preferences are written to their own files, the Root and Folder rows stay with the target.
+-- preferences are written to their own files. The Folder row goes along for the restore to read (its default
+-- language); the restore leaves the target's Root and Folder rows as they are.
+SELECT * INTO [$(TempDatabaseName)].[dbo].[Folder] FROM [$(RootDB)].[dbo].[Folder] WHERE [Id] = '$(TargetFolder)'
+GO
 SELECT * INTO [$(TempDatabaseName)].[dbo].[AccountGroup] FROM [$(RootDB)].[dbo].[AccountGroup] WHERE [Folder_Id] = '$(TargetFolder)'
 GO
 SELECT * INTO [$(TempDatabaseName)].[dbo].[Address] FROM [$(RootDB)].[dbo].[Address] WHERE [Folder_Id] = '$(TargetFolder)'

@@ -1,5 +1,6 @@
 -- Restore (RestoreFolder, run in the folder database): the target folder's rows are replaced by the rows of
--- the restored temporary database, moved to the target folder. Rows whose Id already exists are kept.
+-- the restored temporary database, moved to the target folder. Rows whose Id already exists are kept (a table
+-- without an Id column takes all its rows).
 DELETE FROM [dbo].[AccountGroup] WHERE [Folder_Id] = '$(TargetFolder)'
 GO
 INSERT INTO [dbo].[AccountGroup] ([Id], [Created], [CreatedBy], [Folder_Id], [GLAccount_Id], [ItemAccountGroup_Id], [Modified], [ModifiedBy], [TaxRate], [ThirdAccountGroup_Id], [Vat_Id], [Version])
@@ -190,7 +191,7 @@ INSERT INTO [dbo].[ContactReference] ([Id], [Account_Id], [Contact_Id], [Created
 SELECT s.[Id], s.[Account_Id], s.[Contact_Id], s.[Created], s.[CreatedBy], s.[CrmContact_Id], s.[CrmParentContact_Id], s.[IsFromWb], s.[Modified], s.[ModifiedBy], s.[Version] FROM [$(TempDB)].[dbo].[ContactReference] s WHERE NOT EXISTS (SELECT 1 FROM [dbo].[ContactReference] d WHERE d.[Id] = s.[Id])
 GO
 INSERT INTO [dbo].[Contract] ([Amount], [Amount2], [AniversaryDate], [BankAccount_Id], [BeginDate], [Code], [Created], [CreatedBy], [CurrencyAmount], [Currency_Id], [Description], [EndDate], [ForContact_Id], [ForCustomer_Id], [ForPerson_Id], [ForProspect_Id], [ForSupplier_Id], [ForUser_Id], [LineOrder], [Modified], [ModifiedBy], [SalaryCategory], [Status_Id], [Type_Id], [Version])
-SELECT s.[Amount], s.[Amount2], s.[AniversaryDate], s.[BankAccount_Id], s.[BeginDate], s.[Code], s.[Created], s.[CreatedBy], s.[CurrencyAmount], s.[Currency_Id], s.[Description], s.[EndDate], s.[ForContact_Id], s.[ForCustomer_Id], s.[ForPerson_Id], s.[ForProspect_Id], s.[ForSupplier_Id], s.[ForUser_Id], s.[LineOrder], s.[Modified], s.[ModifiedBy], s.[SalaryCategory], s.[Status_Id], s.[Type_Id], s.[Version] FROM [$(TempDB)].[dbo].[Contract] s WHERE NOT EXISTS (SELECT 1 FROM [dbo].[Contract] d WHERE d.[Id] = s.[Id])
+SELECT s.[Amount], s.[Amount2], s.[AniversaryDate], s.[BankAccount_Id], s.[BeginDate], s.[Code], s.[Created], s.[CreatedBy], s.[CurrencyAmount], s.[Currency_Id], s.[Description], s.[EndDate], s.[ForContact_Id], s.[ForCustomer_Id], s.[ForPerson_Id], s.[ForProspect_Id], s.[ForSupplier_Id], s.[ForUser_Id], s.[LineOrder], s.[Modified], s.[ModifiedBy], s.[SalaryCategory], s.[Status_Id], s.[Type_Id], s.[Version] FROM [$(TempDB)].[dbo].[Contract] s
 GO
 DELETE FROM [dbo].[Country] WHERE [Folder_Id] = '$(TargetFolder)'
 GO
@@ -298,7 +299,7 @@ GO
 DELETE FROM [dbo].[DocumentBuyer] WHERE [Folder_Id] = '$(TargetFolder)'
 GO
 INSERT INTO [dbo].[DocumentBuyer] ([Created], [CreatedBy], [Folder_Id], [Modified], [ModifiedBy], [Version])
-SELECT s.[Created], s.[CreatedBy], '$(TargetFolder)', s.[Modified], s.[ModifiedBy], s.[Version] FROM [$(TempDB)].[dbo].[DocumentBuyer] s WHERE NOT EXISTS (SELECT 1 FROM [dbo].[DocumentBuyer] d WHERE d.[Id] = s.[Id])
+SELECT s.[Created], s.[CreatedBy], '$(TargetFolder)', s.[Modified], s.[ModifiedBy], s.[Version] FROM [$(TempDB)].[dbo].[DocumentBuyer] s
 GO
 DELETE FROM [dbo].[DocumentDetail] WHERE [Folder_Id] = '$(TargetFolder)'
 GO
@@ -553,7 +554,7 @@ GO
 DELETE FROM [dbo].[LocData] WHERE [Folder_Id] = '$(TargetFolder)'
 GO
 INSERT INTO [dbo].[LocData] ([Code], [Folder_Id], [Language_Code], [Name], [Parent_Guid], [bigstring0], [bigstring1], [largestring0], [largestring1], [largestring2], [largestring3], [string0], [string1], [string2], [string3], [string4], [string5])
-SELECT s.[Code], '$(TargetFolder)', s.[Language_Code], s.[Name], s.[Parent_Guid], s.[bigstring0], s.[bigstring1], s.[largestring0], s.[largestring1], s.[largestring2], s.[largestring3], s.[string0], s.[string1], s.[string2], s.[string3], s.[string4], s.[string5] FROM [$(TempDB)].[dbo].[LocData] s WHERE NOT EXISTS (SELECT 1 FROM [dbo].[LocData] d WHERE d.[Id] = s.[Id])
+SELECT s.[Code], '$(TargetFolder)', s.[Language_Code], s.[Name], s.[Parent_Guid], s.[bigstring0], s.[bigstring1], s.[largestring0], s.[largestring1], s.[largestring2], s.[largestring3], s.[string0], s.[string1], s.[string2], s.[string3], s.[string4], s.[string5] FROM [$(TempDB)].[dbo].[LocData] s
 GO
 DELETE FROM [dbo].[Monitoring] WHERE [Folder_Id] = '$(TargetFolder)'
 GO
@@ -792,12 +793,12 @@ GO
 DELETE FROM [dbo].[vGLAccountStatistic] WHERE [Folder_Id] = '$(TargetFolder)'
 GO
 INSERT INTO [dbo].[vGLAccountStatistic] ([Folder_Id], [GLAccount_Id], [GLTransHeader_Id], [JournalType], [NumberOfAllocations], [Version])
-SELECT '$(TargetFolder)', s.[GLAccount_Id], s.[GLTransHeader_Id], s.[JournalType], s.[NumberOfAllocations], s.[Version] FROM [$(TempDB)].[dbo].[vGLAccountStatistic] s WHERE NOT EXISTS (SELECT 1 FROM [dbo].[vGLAccountStatistic] d WHERE d.[Id] = s.[Id])
+SELECT '$(TargetFolder)', s.[GLAccount_Id], s.[GLTransHeader_Id], s.[JournalType], s.[NumberOfAllocations], s.[Version] FROM [$(TempDB)].[dbo].[vGLAccountStatistic] s
 GO
 DELETE FROM [dbo].[vGLAccountStatisticByThird] WHERE [Folder_Id] = '$(TargetFolder)'
 GO
 INSERT INTO [dbo].[vGLAccountStatisticByThird] ([Folder_Id], [GLAccount_Id], [GLTransHeader_Id], [JournalType], [LastHeaderAmount], [LastHeaderBookDate], [NumberOfAllocations], [Third_Id], [Version])
-SELECT '$(TargetFolder)', s.[GLAccount_Id], s.[GLTransHeader_Id], s.[JournalType], s.[LastHeaderAmount], s.[LastHeaderBookDate], s.[NumberOfAllocations], s.[Third_Id], s.[Version] FROM [$(TempDB)].[dbo].[vGLAccountStatisticByThird] s WHERE NOT EXISTS (SELECT 1 FROM [dbo].[vGLAccountStatisticByThird] d WHERE d.[Id] = s.[Id])
+SELECT '$(TargetFolder)', s.[GLAccount_Id], s.[GLTransHeader_Id], s.[JournalType], s.[LastHeaderAmount], s.[LastHeaderBookDate], s.[NumberOfAllocations], s.[Third_Id], s.[Version] FROM [$(TempDB)].[dbo].[vGLAccountStatisticByThird] s
 GO
 DELETE FROM [dbo].[vSupplierAcc] WHERE [Folder_Id] = '$(TargetFolder)'
 GO

@@ -3067,6 +3067,7 @@ CREATE TABLE [dbo].[Root] (
     [Code] NVARCHAR(MAX) NULL,
     [DBCurrVersion] NVARCHAR(MAX) NULL,
     [DBOrigVersion] NVARCHAR(MAX) NULL,
+    [IsUpgradeLocked] BIT NULL,
     [Name] NVARCHAR(MAX) NULL
 )
 GO

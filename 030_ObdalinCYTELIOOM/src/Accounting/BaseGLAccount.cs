@@ -956,7 +956,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
                 // This is a many-to-many read through the GLAccount_BookYear link table. Link rows
                 // are matched on GLAccount_Id = Id, and their BookYear_Id values select the
                 // BookYear rows.
-                return BindList<BookYear>(ref _bookYears, typeof(GLAccount_BookYear), GLAccount_BookYear.Names.BookYear_Id, GLAccount_BookYear.Names.GLAccount_Id, Id, true, Names.BookYears);
+                return BindList<BookYear>(ref _bookYears, typeof(GLAccount_BookYear), GLAccount_BookYear.Names.BookYear_Id, GLAccount_BookYear.Names.GLAccount_Id, Id, true, propertyName: Names.BookYears);
 			}
 			set
             {
@@ -976,7 +976,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
             {
                 // This is a many-to-many read through GLAccount_CentralAccountType. It is
                 // independent of the single DefaultCentralAccountType reference.
-                return BindList<CentralAccountType>(ref _centralAccountTypes, typeof(GLAccount_CentralAccountType), GLAccount_CentralAccountType.Names.CentralAccountType_Id, GLAccount_CentralAccountType.Names.GLAccount_Id, Id, true, Names.CentralAccountTypes);
+                return BindList<CentralAccountType>(ref _centralAccountTypes, typeof(GLAccount_CentralAccountType), GLAccount_CentralAccountType.Names.CentralAccountType_Id, GLAccount_CentralAccountType.Names.GLAccount_Id, Id, true, propertyName: Names.CentralAccountTypes);
 			}
 			set
             {
