@@ -749,7 +749,7 @@ namespace SolnoMex
                         cell.Comment.Text(cell.Comment.Text() + FieldS.Item(n).Caption);
                         cell.Interior.ColorIndex = 15;
                         x++;
-                        Marshal.ReleaseComObject(cell);
+                        if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                         cell = null;
                     }
                 }
@@ -846,12 +846,12 @@ namespace SolnoMex
                         }
                     }
                     row.set_Value(System.Type.Missing, thepost);
-                    Marshal.ReleaseComObject(row);
+                    if (Marshal.IsComObject(row)) Marshal.ReleaseComObject(row);
                     row = null;
 
-                    Marshal.ReleaseComObject(cell2);
+                    if (Marshal.IsComObject(cell2)) Marshal.ReleaseComObject(cell2);
                     cell2 = null;
-                    Marshal.ReleaseComObject(cell1);
+                    if (Marshal.IsComObject(cell1)) Marshal.ReleaseComObject(cell1);
 
                     lastrow++;
                 }
@@ -995,11 +995,11 @@ namespace SolnoMex
                         }
                     }
                     row.set_Value(System.Type.Missing, thepost);
-                    Marshal.ReleaseComObject(row);
+                    if (Marshal.IsComObject(row)) Marshal.ReleaseComObject(row);
                     row = null;
-                    Marshal.ReleaseComObject(cell2);
+                    if (Marshal.IsComObject(cell2)) Marshal.ReleaseComObject(cell2);
                     cell2 = null;
-                    Marshal.ReleaseComObject(cell1);
+                    if (Marshal.IsComObject(cell1)) Marshal.ReleaseComObject(cell1);
                     cell1 = null;
 
                     lastrow++;
@@ -1050,7 +1050,7 @@ namespace SolnoMex
                         cell.HorizontalAlignment = XlHAlign.xlHAlignRight;
 	                }
                     x++;
-                    Marshal.ReleaseComObject(cell);
+                    if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                     cell = null;
 	            }
                 
@@ -1069,11 +1069,11 @@ namespace SolnoMex
                 Range cell = _activeSheet.get_Range(plage1, plage2);
                 // SortOrder is used as a column index relative to the sorted range.
                 cell.Sort(cell.Columns[SortOrder, System.Type.Missing], XlSortOrder.xlAscending, System.Type.Missing, System.Type.Missing, XlSortOrder.xlAscending, System.Type.Missing, XlSortOrder.xlAscending, XlYesNoGuess.xlNo, System.Type.Missing, System.Type.Missing, XlSortOrientation.xlSortColumns, XlSortMethod.xlPinYin, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal);
-                Marshal.ReleaseComObject(cell);
+                if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                 cell = null;
-                Marshal.ReleaseComObject(plage1);
+                if (Marshal.IsComObject(plage1)) Marshal.ReleaseComObject(plage1);
                 cell = null;
-                Marshal.ReleaseComObject(plage2);
+                if (Marshal.IsComObject(plage2)) Marshal.ReleaseComObject(plage2);
                 cell = null;
 
             }
@@ -1106,7 +1106,7 @@ namespace SolnoMex
                             cell.Interior.ColorIndex = 15;
                         }
                         x++;
-                        Marshal.ReleaseComObject(cell);
+                        if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                         cell = null;
 
                     }
@@ -1116,15 +1116,15 @@ namespace SolnoMex
             ExcelApp.ScreenUpdating = true;
             ExcelApp.Calculation = XlCalculation.xlCalculationAutomatic;
             // The COM wrappers are released explicitly so Excel can close when the user quits it.
-            Marshal.ReleaseComObject(_rangelist);
+            if (Marshal.IsComObject(_rangelist)) Marshal.ReleaseComObject(_rangelist);
             _rangelist = null;
-            Marshal.ReleaseComObject(_activeSheet);
+            if (Marshal.IsComObject(_activeSheet)) Marshal.ReleaseComObject(_activeSheet);
             _activeSheet = null;
-            Marshal.ReleaseComObject(oSheets);
+            if (Marshal.IsComObject(oSheets)) Marshal.ReleaseComObject(oSheets);
             oSheets = null;
-            Marshal.ReleaseComObject(oBook);
+            if (Marshal.IsComObject(oBook)) Marshal.ReleaseComObject(oBook);
             oBook = null;
-            Marshal.ReleaseComObject(oBooks);
+            if (Marshal.IsComObject(oBooks)) Marshal.ReleaseComObject(oBooks);
             oBooks = null;
         }
         /// <summary>
@@ -1266,7 +1266,7 @@ namespace SolnoMex
                         cell.Comment.Text(cell.Comment.Text().ToString() + m_FieldS.Item(n).Caption);
                         cell.Interior.ColorIndex = 15;
                         x++;
-                        Marshal.ReleaseComObject(cell);
+                        if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                         cell = null;
                     }
                 }
@@ -1434,11 +1434,11 @@ namespace SolnoMex
 
                     }
 
-                    Marshal.ReleaseComObject(cell);
+                    if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                     cell = null;
-                    Marshal.ReleaseComObject(cell2);
+                    if (Marshal.IsComObject(cell2)) Marshal.ReleaseComObject(cell2);
                     cell2 = null;
-                    Marshal.ReleaseComObject(cell1);
+                    if (Marshal.IsComObject(cell1)) Marshal.ReleaseComObject(cell1);
                     cell1 = null;
                 }
                 // oldAn is read before MoveNext so the next record can be compared with this one.
@@ -1491,7 +1491,7 @@ namespace SolnoMex
                         cell.HorizontalAlignment = XlHAlign.xlHAlignRight;
                     }
                     x++;
-                    Marshal.ReleaseComObject(cell);
+                    if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                     cell = null;
                 }
             }
@@ -1509,11 +1509,11 @@ namespace SolnoMex
                 // Here the sort column is offset by the active cell's column, unlike
                 // ExportExcelWithReport2.
                 cell.Sort(cell.Columns[col + SortOrder - 1, System.Type.Missing], XlSortOrder.xlAscending, System.Type.Missing, System.Type.Missing, XlSortOrder.xlAscending, System.Type.Missing, XlSortOrder.xlAscending, XlYesNoGuess.xlNo, System.Type.Missing, System.Type.Missing, XlSortOrientation.xlSortColumns, XlSortMethod.xlPinYin, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal);
-                Marshal.ReleaseComObject(cell);
+                if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                 cell = null;
-                Marshal.ReleaseComObject(plage1);
+                if (Marshal.IsComObject(plage1)) Marshal.ReleaseComObject(plage1);
                 cell = null;
-                Marshal.ReleaseComObject(plage2);
+                if (Marshal.IsComObject(plage2)) Marshal.ReleaseComObject(plage2);
                 cell = null;
             }
             // Calc and Format Data End
@@ -1537,7 +1537,7 @@ namespace SolnoMex
                             cell.Interior.ColorIndex = 15;
                         }
                         x++;
-                        Marshal.ReleaseComObject(cell);
+                        if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                         cell = null;
 
                     }
@@ -1547,13 +1547,13 @@ namespace SolnoMex
             ExcelApp.ScreenUpdating = true;
             ExcelApp.Calculation = XlCalculation.xlCalculationAutomatic;
             GC.Collect();
-            Marshal.ReleaseComObject(_rangelist);
+            if (Marshal.IsComObject(_rangelist)) Marshal.ReleaseComObject(_rangelist);
             _rangelist = null;
-            Marshal.ReleaseComObject(oSheets);
+            if (Marshal.IsComObject(oSheets)) Marshal.ReleaseComObject(oSheets);
             oSheets = null;
-            Marshal.ReleaseComObject(oBook);
+            if (Marshal.IsComObject(oBook)) Marshal.ReleaseComObject(oBook);
             oBook = null;
-            Marshal.ReleaseComObject(oBooks);
+            if (Marshal.IsComObject(oBooks)) Marshal.ReleaseComObject(oBooks);
             oBooks = null;
         }
         private bool IsAccountIsConfidential(string StrNew)

@@ -406,13 +406,13 @@ namespace SolnoMex
                         if (strfieldname.Length > 6) strfieldname = strfieldname.Substring(0, 6);
                         if (strfieldname == "ZONANA")
                         {
-                            Marshal.ReleaseComObject(tcell);
+                            if (Marshal.IsComObject(tcell)) Marshal.ReleaseComObject(tcell);
                             tcell = myworksheet.Cells[xrow + 3, col] as Range;
                             tcell.FormulaArray = FieldS.Item(i).Caption + "(" + FieldS.Item(i).Name + ")";
                         }
                         else
                         {
-                            Marshal.ReleaseComObject(tcell);
+                            if (Marshal.IsComObject(tcell)) Marshal.ReleaseComObject(tcell);
                             tcell = myworksheet.Cells[xrow + 3, col] as Range;
                             tcell.FormulaArray = FieldS.Item(i).Name;
                             try
@@ -434,17 +434,17 @@ namespace SolnoMex
                     }
 
                 }
-                Marshal.ReleaseComObject(tcell);
+                if (Marshal.IsComObject(tcell)) Marshal.ReleaseComObject(tcell);
             }
             //set attribut of columns
             Range col1 = myworksheet.Columns[xcol, System.Type.Missing] as Range;
             // Number and name columns are set to text so that section numbers keep their leading
             // zeros and padding spaces.
             col1.NumberFormat = "@";
-            Marshal.ReleaseComObject(col1);
+            if (Marshal.IsComObject(col1)) Marshal.ReleaseComObject(col1);
             col1 = myworksheet.Columns[xcol + 1, System.Type.Missing] as Range;
             col1.NumberFormat = "@";
-            Marshal.ReleaseComObject(col1);
+            if (Marshal.IsComObject(col1)) Marshal.ReleaseComObject(col1);
             col = xcol + 2;
             for (i = 1; i <= FieldS.Count; i++)
             {
@@ -457,7 +457,7 @@ namespace SolnoMex
                         col2.HorizontalAlignment = XlHAlign.xlHAlignRight;
                     }
                     col2.AutoFit();
-                    Marshal.ReleaseComObject(col2);
+                    if (Marshal.IsComObject(col2)) Marshal.ReleaseComObject(col2);
                     col++;
                 }
             }
@@ -610,11 +610,11 @@ namespace SolnoMex
                             ObdalinObject64.Log.Error = string.Format("Cannot put line in excel {0}", e.Message);
 
                         }
-                        Marshal.ReleaseComObject(from_row);
+                        if (Marshal.IsComObject(from_row)) Marshal.ReleaseComObject(from_row);
                         from_row = null;
-                        Marshal.ReleaseComObject(to_row);
+                        if (Marshal.IsComObject(to_row)) Marshal.ReleaseComObject(to_row);
                         to_row = null;
-                        Marshal.ReleaseComObject(row_);
+                        if (Marshal.IsComObject(row_)) Marshal.ReleaseComObject(row_);
                         row_ = null;
                         Db.MoveNext();
                         cellnumber++;
@@ -661,7 +661,7 @@ namespace SolnoMex
                     //If not we add a new line to have a space in the report
                     if (!b_hasaccount) cellnumber++;
                 }
-                Marshal.ReleaseComObject(allcells);
+                if (Marshal.IsComObject(allcells)) Marshal.ReleaseComObject(allcells);
 
                 col = xcol + 2;
                 for (i = 1; i <= FieldS.Count; i++)
@@ -683,7 +683,7 @@ namespace SolnoMex
                             col3.HorizontalAlignment = XlHAlign.xlHAlignRight;
                         }
                         col3.AutoFit();
-                        Marshal.ReleaseComObject(col3);
+                        if (Marshal.IsComObject(col3)) Marshal.ReleaseComObject(col3);
                         col++;
                     }
                 }
@@ -707,7 +707,7 @@ namespace SolnoMex
             env.FormulaArray = LanguageSwitcher.Translate(1040, strLanguage) + SocParam.SocName;
             env = myworksheet.Cells[xrow + 1, xcol] as Range;
             env.FormulaArray = LanguageSwitcher.Translate(1050, strLanguage) + SocParam.CurrentBookYearName;
-            Marshal.ReleaseComObject(env);
+            if (Marshal.IsComObject(env)) Marshal.ReleaseComObject(env);
             m_ExcelApp.ScreenUpdating = true;
             m_ExcelApp.Calculation = XlCalculation.xlCalculationAutomatic;
             m_ExcelApp.DisplayAlerts = true;
@@ -803,7 +803,7 @@ namespace SolnoMex
             Worksheet myworksheet = (Worksheet)m_ExcelApp.ActiveSheet;
             Range t = (myworksheet.Cells[1, 1] as Range);
             string formatvalue = (string)t.NumberFormat;
-            Marshal.ReleaseComObject(t);
+            if (Marshal.IsComObject(t)) Marshal.ReleaseComObject(t);
             cellnumber = 0;
 
             m_ExcelApp.ScreenUpdating = false;
@@ -825,13 +825,13 @@ namespace SolnoMex
                 titre[3] = LanguageSwitcher.Translate(1110, strLanguage);
                 titre[4] = LanguageSwitcher.Translate(1140, strLanguage);
                 tcell.set_Value(System.Type.Missing, titre);
-                Marshal.ReleaseComObject(tcell);
+                if (Marshal.IsComObject(tcell)) Marshal.ReleaseComObject(tcell);
                 tcell = null;
                 for (i = col; i <= col + 4; i++)
                 {
                     Range tcell2 = myworksheet.Cells[row + 3, i] as Range;
                     tcell2.Interior.ColorIndex = 15;
-                    Marshal.ReleaseComObject(tcell2);
+                    if (Marshal.IsComObject(tcell2)) Marshal.ReleaseComObject(tcell2);
                     tcell2 = null;
 
                 }
@@ -848,7 +848,7 @@ namespace SolnoMex
             }
             Range col1 = myworksheet.Columns[col, System.Type.Missing] as Range;
             col1.NumberFormat = "@";
-            Marshal.ReleaseComObject(col1);
+            if (Marshal.IsComObject(col1)) Marshal.ReleaseComObject(col1);
             try
             {
 
@@ -911,7 +911,7 @@ namespace SolnoMex
                 myarray[3] = Tools.Tools.FormatValueToExcelString(Math.Abs(debmoins), "#.##0,00");
                 myarray[4] = Tools.Tools.FormatValueToExcelString((debplus - Math.Abs(debmoins)), "#.##0,00");
                 row_.set_Value(System.Type.Missing, myarray);
-                Marshal.ReleaseComObject(row_);
+                if (Marshal.IsComObject(row_)) Marshal.ReleaseComObject(row_);
                 row_ = null;
                 Db.MoveNext();
                 secNumber = Tools.Tools.InsertCharInString(Db.sx_GetString("ANF->NUMBER"), ' ', Convert.ToInt32(mycode));
@@ -934,18 +934,18 @@ namespace SolnoMex
                 col3.Style = style1;
                 col3.HorizontalAlignment = XlHAlign.xlHAlignRight;
                 col3.AutoFit();
-                Marshal.ReleaseComObject(col3);
+                if (Marshal.IsComObject(col3)) Marshal.ReleaseComObject(col3);
                 col3 = null;
             }
             Range col2 = myworksheet.Columns[col, System.Type.Missing] as Range;
             col2.AutoFit();
-            Marshal.ReleaseComObject(col2);
+            if (Marshal.IsComObject(col2)) Marshal.ReleaseComObject(col2);
             col2 = null;
             col2 = myworksheet.Columns[col + 1, System.Type.Missing] as Range;
             col2.AutoFit();
-            Marshal.ReleaseComObject(col2);
+            if (Marshal.IsComObject(col2)) Marshal.ReleaseComObject(col2);
             col2 = null;
-            Marshal.ReleaseComObject(allcells);
+            if (Marshal.IsComObject(allcells)) Marshal.ReleaseComObject(allcells);
             element = LanguageSwitcher.Translate(1060, strLanguage) + LanguageSwitcher.Translate(1150, strLanguage) + DateTime.Now.ToString("hh mm ss");
             if (element.Length > 31) element = element.Substring(0, 31);
 
@@ -953,11 +953,11 @@ namespace SolnoMex
 
             Range env = myworksheet.Cells[row, col] as Range;
             env.FormulaArray = LanguageSwitcher.Translate(1040, strLanguage) + SocParam.SocName;
-            Marshal.ReleaseComObject(env);
+            if (Marshal.IsComObject(env)) Marshal.ReleaseComObject(env);
             env = null;
             env = myworksheet.Cells[row + 1, col] as Range;
             env.FormulaArray = LanguageSwitcher.Translate(1050, strLanguage) + SocParam.CurrentBookYearName;
-            Marshal.ReleaseComObject(env);
+            if (Marshal.IsComObject(env)) Marshal.ReleaseComObject(env);
             env = null;
             m_ExcelApp.ScreenUpdating = true;
             m_ExcelApp.Calculation = XlCalculation.xlCalculationAutomatic;

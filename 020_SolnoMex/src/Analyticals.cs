@@ -1087,17 +1087,17 @@ namespace SolnoMex
 
             // Each COM reference taken here is released explicitly, so Excel does not keep the
             // objects alive.
-            Marshal.ReleaseComObject(Dummy1);
+            if (Marshal.IsComObject(Dummy1)) Marshal.ReleaseComObject(Dummy1);
             Dummy1 = null;
-            Marshal.ReleaseComObject(ActCell);
+            if (Marshal.IsComObject(ActCell)) Marshal.ReleaseComObject(ActCell);
             ActCell = null;
-            Marshal.ReleaseComObject(CRange);
+            if (Marshal.IsComObject(CRange)) Marshal.ReleaseComObject(CRange);
             CRange = null;
-            Marshal.ReleaseComObject(Dummy);
+            if (Marshal.IsComObject(Dummy)) Marshal.ReleaseComObject(Dummy);
             Dummy = null;
-            Marshal.ReleaseComObject(Worksheet);
+            if (Marshal.IsComObject(Worksheet)) Marshal.ReleaseComObject(Worksheet);
             Worksheet = null;
-            Marshal.ReleaseComObject(wind);
+            if (Marshal.IsComObject(wind)) Marshal.ReleaseComObject(wind);
             wind = null;
         }
 

@@ -259,7 +259,7 @@ public class Compte : Data, ICompte {
                         // per run.
                         Cell.Comment.Text(Cell.Comment.Text(System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value).ToString() + m_FieldS.Item(i).Caption, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                         col++;
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(Cell);
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(Cell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Cell);
                         Cell = null;
                     }
                 }
@@ -273,7 +273,7 @@ public class Compte : Data, ICompte {
                     Range Cell = WSheet.Columns[LCol + col] as Range;
                     Cell.NumberFormat = m_FieldS.Item(i).Format;
                     col++;
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Cell);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(Cell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Cell);
                     Cell = null;
                 }
             }
@@ -424,11 +424,11 @@ public class Compte : Data, ICompte {
                 row += 1;
                 // Each per-row COM object is released inside the loop, so thousands of rows do not
                 // keep RCW references open and block Excel from closing.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(Range);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(Range)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Range);
                 Range = null;
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(EndCell);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(EndCell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(EndCell);
                 EndCell = null;
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(StartCell);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(StartCell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(StartCell);
                 StartCell = null;
 
                 // Progress is reported and cancellation checked every 100 rows only, as
@@ -453,7 +453,7 @@ public class Compte : Data, ICompte {
                         if (m_FieldS.Item(i).GetFieldType.CompareTo("Numeric") == 0)
                             Cell.HorizontalAlignment = XlHAlign.xlHAlignRight;
                         Cell.AutoFit();
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(Cell);
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(Cell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Cell);
                         Cell = null;
                     }
                     col++;
@@ -469,11 +469,11 @@ public class Compte : Data, ICompte {
                 Range EndCell = Cells[row, LCol + col] as Range;
                 Range Range = WSheet.Range[StartCell, EndCell];
                 Range.Sort(Range.Columns[nSortOrder], XlSortOrder.xlAscending, System.Reflection.Missing.Value, System.Reflection.Missing.Value, XlSortOrder.xlAscending, System.Reflection.Missing.Value, XlSortOrder.xlAscending, XlYesNoGuess.xlNo, System.Reflection.Missing.Value, System.Reflection.Missing.Value, XlSortOrientation.xlSortColumns, XlSortMethod.xlPinYin, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(Range);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(Range)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Range);
                 Range = null;
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(EndCell);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(EndCell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(EndCell);
                 Range = null;
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(StartCell);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(StartCell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(StartCell);
                 Range = null;
             }
             // Sums are written from sheet column 1, one per visible field, in the row after the
@@ -495,7 +495,7 @@ public class Compte : Data, ICompte {
                                 Cell.FormulaArray = "*********************";
                                 Cell.Interior.ColorIndex = 15;
                             }
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(Cell);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(Cell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Cell);
                             Cell = null;
                         }
                         LCol += 1;
@@ -504,17 +504,17 @@ public class Compte : Data, ICompte {
             }
             m_ExcelApp.ScreenUpdating = true;
             m_ExcelApp.Calculation = XlCalculation.xlCalculationAutomatic;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(Cells);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(Cells)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Cells);
             Cells = null;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(SelCell);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(SelCell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(SelCell);
             SelCell = null;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(WSheet);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(WSheet)) System.Runtime.InteropServices.Marshal.ReleaseComObject(WSheet);
             WSheet = null;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(Shts);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(Shts)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Shts);
             Shts = null;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(WkBk);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(WkBk)) System.Runtime.InteropServices.Marshal.ReleaseComObject(WkBk);
             WkBk = null;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(Wbk);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(Wbk)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Wbk);
             Wbk = null;
         }
     }
@@ -563,13 +563,13 @@ public class Compte : Data, ICompte {
         ActiveSht.Name = sName;
 
         m_ExcelApp.DisplayAlerts = true;
-        System.Runtime.InteropServices.Marshal.ReleaseComObject(Shts);
+        if (System.Runtime.InteropServices.Marshal.IsComObject(Shts)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Shts);
         Shts = null;
-        System.Runtime.InteropServices.Marshal.ReleaseComObject(Wbk);
+        if (System.Runtime.InteropServices.Marshal.IsComObject(Wbk)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Wbk);
         Wbk = null;
-        System.Runtime.InteropServices.Marshal.ReleaseComObject(ActiveSht);
+        if (System.Runtime.InteropServices.Marshal.IsComObject(ActiveSht)) System.Runtime.InteropServices.Marshal.ReleaseComObject(ActiveSht);
         ActiveSht = null;
-        System.Runtime.InteropServices.Marshal.ReleaseComObject(ActiveWin);
+        if (System.Runtime.InteropServices.Marshal.IsComObject(ActiveWin)) System.Runtime.InteropServices.Marshal.ReleaseComObject(ActiveWin);
         ActiveWin = null;
     }
 

@@ -520,17 +520,17 @@ namespace SolnoMex
             ExcelApp.Calculation = Microsoft.Office.Interop.Excel.XlCalculation.xlCalculationAutomatic;
 
             //Release COM Object 
-            Marshal.ReleaseComObject(objUserCell);
+            if (Marshal.IsComObject(objUserCell)) Marshal.ReleaseComObject(objUserCell);
             objUserCell = null;
-            Marshal.ReleaseComObject(objInt);
+            if (Marshal.IsComObject(objInt)) Marshal.ReleaseComObject(objInt);
             objInt = null;
-            Marshal.ReleaseComObject(objZone);
+            if (Marshal.IsComObject(objZone)) Marshal.ReleaseComObject(objZone);
             objZone = null;
-            Marshal.ReleaseComObject(objSheet);
+            if (Marshal.IsComObject(objSheet)) Marshal.ReleaseComObject(objSheet);
             objSheet = null;
-            Marshal.ReleaseComObject(objCells);
+            if (Marshal.IsComObject(objCells)) Marshal.ReleaseComObject(objCells);
             objCells = null;
-            Marshal.ReleaseComObject(objWin);
+            if (Marshal.IsComObject(objWin)) Marshal.ReleaseComObject(objWin);
             objWin = null;
         }
     }

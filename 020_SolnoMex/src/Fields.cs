@@ -41,7 +41,7 @@ namespace SolnoMex
             }
             if (pGenre == (int)TableGenType.tgTransaction)
                 return "ACT";
-            return pType == 1 ? "CLI" : pType == 2 ? "FOU" : "ACF";
+            return pType == 1 || pType == 2 ? "CSF" : "ACF";
         }
 
         /// <summary>Reads the columns of the table: name, caption, type, width, decimals and an Excel format.</summary>

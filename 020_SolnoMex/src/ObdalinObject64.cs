@@ -631,7 +631,7 @@ namespace SolnoMex
         {
             if (m_ExcelApp != null)
             {
-                Marshal.ReleaseComObject(m_ExcelApp);
+                if (Marshal.IsComObject(m_ExcelApp)) Marshal.ReleaseComObject(m_ExcelApp);
                 m_ExcelApp = null;
             }
             ObdalinObject64.Log.CloseLogFile();
@@ -648,7 +648,7 @@ namespace SolnoMex
         {
             if (m_ExcelApp != null)
             {
-                Marshal.ReleaseComObject(m_ExcelApp);
+                if (Marshal.IsComObject(m_ExcelApp)) Marshal.ReleaseComObject(m_ExcelApp);
                 m_ExcelApp = null;
             }
         }
@@ -660,7 +660,7 @@ namespace SolnoMex
         {
             try
             {
-                Marshal.ReleaseComObject(obj);
+                if (Marshal.IsComObject(obj)) Marshal.ReleaseComObject(obj);
                 obj = null;
             }
             catch (Exception ex)
@@ -1658,7 +1658,7 @@ namespace SolnoMex
                         {
                             // Each add-in COM reference is released before returning or moving on,
                             // so no runtime callable wrapper is kept alive on the Excel add-in.
-                            Marshal.ReleaseComObject(oAddIn2);
+                            if (Marshal.IsComObject(oAddIn2)) Marshal.ReleaseComObject(oAddIn2);
                             oAddIn2 = null;
                             if (m_Socparam.IsModuleRegistered(m_ModuleNumber, 2) == true)
                             {
@@ -1670,7 +1670,7 @@ namespace SolnoMex
                                 return DossierReturnValue.LicensingIsNotCorrect;
                             }
                         }
-                        Marshal.ReleaseComObject(oAddIn2);
+                        if (Marshal.IsComObject(oAddIn2)) Marshal.ReleaseComObject(oAddIn2);
                         oAddIn2 = null;
                     }
                     catch
@@ -1686,7 +1686,7 @@ namespace SolnoMex
                         var oAddIn = m_ExcelApp.AddIns[iAddIn];
                         if (oAddIn.IsOpen == true && (oAddIn.Name == "Obdalin.xla" || oAddIn.Name == "Obdalin64.xla"))
                         {
-                            Marshal.ReleaseComObject(oAddIn);
+                            if (Marshal.IsComObject(oAddIn)) Marshal.ReleaseComObject(oAddIn);
                             oAddIn = null;
                             if (m_Socparam.IsModuleRegistered(m_ModuleNumber, 2) == true)
                             {
@@ -1698,7 +1698,7 @@ namespace SolnoMex
                                 return DossierReturnValue.LicensingIsNotCorrect;
                             }
                         }
-                        Marshal.ReleaseComObject(oAddIn);
+                        if (Marshal.IsComObject(oAddIn)) Marshal.ReleaseComObject(oAddIn);
                         oAddIn = null;
                     }
                     catch
@@ -1920,8 +1920,9 @@ namespace SolnoMex
             string IdxSql = "";
 
             // For ADS the table and index are WbSql.DBF and WbSql.cdx in the getpath folder,
-            // opened exclusively so that the indexes can be built. Otherwise the names are passed
-            // without a folder and the table is opened shared.
+            // opened exclusively and without asking for the index (a new table has none yet) so
+            // that the indexes can be built. Otherwise the names are passed without a folder and
+            // the table is opened shared.
             tmpFile = ((m_DBUsers.GetType() == typeof(DBClass_ADS) ? getpath : "")) + "WbSql.DBF";
 
             if (!newfile)
@@ -1930,7 +1931,7 @@ namespace SolnoMex
             }
             if (m_DBUsers.GetType() == typeof(DBClass_ADS))
             {
-                m_DBUsers.OpenFileExternal("SQL", tmpFile, "EXCLUSIVE");
+                m_DBUsers.OpenFileExternal("SQL", tmpFile, "EXCLUSIVE", false, false, false);
 
                 // Both indexes key on the upper-cased IDSTR of undeleted records. Deleted records
                 // get 100 spaces, so they group together instead of taking part in lookups by id.

@@ -604,7 +604,7 @@ namespace SolnoMex
                     {
                         DbRange = MyExcelWSheet.Columns[ncolumns, Type.Missing] as Microsoft.Office.Interop.Excel.Range;
                         DbRange.NumberFormat = "@";
-                        Marshal.ReleaseComObject(DbRange);
+                        if (Marshal.IsComObject(DbRange)) Marshal.ReleaseComObject(DbRange);
                         DbRange = null;
                     }
 
@@ -614,7 +614,7 @@ namespace SolnoMex
                     colFields[x] = excelRange.FormulaArray;
                     ncolumns = ncolumns + 1;
 
-                    Marshal.ReleaseComObject(excelRange);
+                    if (Marshal.IsComObject(excelRange)) Marshal.ReleaseComObject(excelRange);
                     excelRange = null;
                 }
 
@@ -646,7 +646,7 @@ namespace SolnoMex
                     excelRange = MyExcelWSheet.Cells[Id_loop + srows, ncolumns] as Microsoft.Office.Interop.Excel.Range;
                     excelRange.FormulaArray = CurrentDBClass.GetFieldValue(PtrCursor, colFields[row - 1], true);
 
-                    Marshal.ReleaseComObject(excelRange);
+                    if (Marshal.IsComObject(excelRange)) Marshal.ReleaseComObject(excelRange);
                     excelRange = null;
 
                     ncolumns = ncolumns + 1;
@@ -707,7 +707,7 @@ namespace SolnoMex
                     DbRange.AutoFit();
                 }
 
-                Marshal.ReleaseComObject(DbRange);
+                if (Marshal.IsComObject(DbRange)) Marshal.ReleaseComObject(DbRange);
                 DbRange = null;
 
                 ncolumns = ncolumns + 1;
@@ -884,7 +884,7 @@ namespace SolnoMex
                     {
                         DbRange = MyExcelWSheet.Columns[ncolumns_bis, Type.Missing] as Microsoft.Office.Interop.Excel.Range;
                         DbRange.NumberFormat = "@";
-                        Marshal.ReleaseComObject(DbRange);
+                        if (Marshal.IsComObject(DbRange)) Marshal.ReleaseComObject(DbRange);
                         DbRange = null;
                     }
 
@@ -894,7 +894,7 @@ namespace SolnoMex
                     colFields[x] = excelRange.FormulaArray;
                     ncolumns_bis = ncolumns_bis + 1;
 
-                    Marshal.ReleaseComObject(excelRange);
+                    if (Marshal.IsComObject(excelRange)) Marshal.ReleaseComObject(excelRange);
                     excelRange = null;
                 }
             }
@@ -958,13 +958,13 @@ namespace SolnoMex
                     System.Windows.Forms.Application.DoEvents();
                     ExcelApp.ScreenUpdating = false;
                 }
-                Marshal.ReleaseComObject(c1);
+                if (Marshal.IsComObject(c1)) Marshal.ReleaseComObject(c1);
                 c1 = null;
 
-                Marshal.ReleaseComObject(c2);
+                if (Marshal.IsComObject(c2)) Marshal.ReleaseComObject(c2);
                 c2 = null;
 
-                Marshal.ReleaseComObject(TargetRange);
+                if (Marshal.IsComObject(TargetRange)) Marshal.ReleaseComObject(TargetRange);
                 TargetRange = null;
             }
 
@@ -998,7 +998,7 @@ namespace SolnoMex
                     DbRange.AutoFit();
                 }
 
-                Marshal.ReleaseComObject(DbRange);
+                if (Marshal.IsComObject(DbRange)) Marshal.ReleaseComObject(DbRange);
                 DbRange = null;
 
                 ncolumns_bis = ncolumns_bis + 1;
@@ -1010,9 +1010,9 @@ namespace SolnoMex
             m_ExcelApp.ScreenUpdating = true;
             ExcelApp.Calculation = Microsoft.Office.Interop.Excel.XlCalculation.xlCalculationAutomatic;
 
-            Marshal.ReleaseComObject(MyExcelWSheet);
+            if (Marshal.IsComObject(MyExcelWSheet)) Marshal.ReleaseComObject(MyExcelWSheet);
             MyExcelWSheet = null;
-            Marshal.ReleaseComObject(MyExcelWBook);
+            if (Marshal.IsComObject(MyExcelWBook)) Marshal.ReleaseComObject(MyExcelWBook);
             MyExcelWBook = null;
 
             return true;
@@ -1396,7 +1396,7 @@ namespace SolnoMex
                                             {
 
                                             }
-                                            Marshal.ReleaseComObject(r);
+                                            if (Marshal.IsComObject(r)) Marshal.ReleaseComObject(r);
                                             r = null;
                                         }
 

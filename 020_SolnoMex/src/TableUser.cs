@@ -222,7 +222,8 @@ namespace SolnoMex
             }
             set
             {
-                m_ExcelApp = value;
+                // Data's ResetSheet (the ClearSheet option) works on the base class's Excel.
+                m_ExcelApp = base.ExcelApp = value;
 
             }
         }
@@ -450,7 +451,7 @@ namespace SolnoMex
                         x_char = x_char + 1;
                         // Each cell proxy is released at once so Excel does not hold thousands of
                         // COM references.
-                        Marshal.ReleaseComObject(wkT);
+                        if (Marshal.IsComObject(wkT)) Marshal.ReleaseComObject(wkT);
                         wkT = null;
                     }
                     c = c + 1;
@@ -470,7 +471,7 @@ namespace SolnoMex
                         Microsoft.Office.Interop.Excel.Range wkT = wkS.Cells[row, col + x_char] as Microsoft.Office.Interop.Excel.Range;
                         wkT.FormulaArray = Db.GetFieldValue(FieldS.Item(c).Name).ToString();
                         x_char = x_char + 1;
-                        Marshal.ReleaseComObject(wkT);
+                        if (Marshal.IsComObject(wkT)) Marshal.ReleaseComObject(wkT);
                         wkT = null;
                     }
                     c = c + 1;
@@ -496,7 +497,7 @@ namespace SolnoMex
                     wkF.NumberFormat = FieldS.Item(c).Format;
                     wkF.AutoFit();
                     x_char = x_char + 1;
-                    Marshal.ReleaseComObject(wkF);
+                    if (Marshal.IsComObject(wkF)) Marshal.ReleaseComObject(wkF);
                     wkF = null;
                 }
                 c = c + 1;
@@ -513,25 +514,25 @@ namespace SolnoMex
                 Microsoft.Office.Interop.Excel.Range wkQ = wkZ[row, col + x_char] as Microsoft.Office.Interop.Excel.Range;
                 Microsoft.Office.Interop.Excel.Range wkW = wkS.get_Range(wkA, wkQ);
                 wkW.Sort(wkW.Columns[SortOrder]);
-                Marshal.ReleaseComObject(wkZ);
+                if (Marshal.IsComObject(wkZ)) Marshal.ReleaseComObject(wkZ);
                 wkZ = null;
-                Marshal.ReleaseComObject(wkA);
+                if (Marshal.IsComObject(wkA)) Marshal.ReleaseComObject(wkA);
                 wkA = null;
-                Marshal.ReleaseComObject(wkQ);
+                if (Marshal.IsComObject(wkQ)) Marshal.ReleaseComObject(wkQ);
                 wkQ = null;
-                Marshal.ReleaseComObject(wkW);
+                if (Marshal.IsComObject(wkW)) Marshal.ReleaseComObject(wkW);
                 wkW = null;
             }
 
             // Releases every intermediate COM object so the Excel process can exit once the host
             // lets go of it.
-            Marshal.ReleaseComObject(wkS);
+            if (Marshal.IsComObject(wkS)) Marshal.ReleaseComObject(wkS);
             wkS = null;
-            Marshal.ReleaseComObject(wkSheets);
+            if (Marshal.IsComObject(wkSheets)) Marshal.ReleaseComObject(wkSheets);
             wkSheets = null;
-            Marshal.ReleaseComObject(wkB);
+            if (Marshal.IsComObject(wkB)) Marshal.ReleaseComObject(wkB);
             wkB = null;
-            Marshal.ReleaseComObject(wkKs);
+            if (Marshal.IsComObject(wkKs)) Marshal.ReleaseComObject(wkKs);
             wkKs = null;
             
             m_ExcelApp.ScreenUpdating = true;

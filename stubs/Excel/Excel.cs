@@ -62,8 +62,10 @@ namespace Microsoft.Office.Interop.Excel
         public Font Font { get; } = new Font();
     }
 
+    /// <summary>The open workbooks; 1-based like the interop collection (or by name).</summary>
     public class Workbooks : List<Workbook>
     {
+        public new Workbook this[object Index] => Index is string name ? Find(w => w.Name == name) : base[Convert.ToInt32(Index) - 1];
         /// <summary>Opens a workbook by file name: a new workbook of that name (files are not read).</summary>
         public Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null, object Format = null, object Password = null,
                              object WriteResPassword = null, object IgnoreReadOnlyRecommended = null, object Origin = null, object Delimiter = null,

@@ -917,8 +917,8 @@ namespace SolnoMex.Tools
         unsafe public override string GetTableAliasFromHandle(IntPtr handle, int* len)
         {
             int _boolTemp = 0;
-            string PathName = "";
-            int iBufferLength = 0;
+            int iBufferLength = len == (int*)0 ? 0 : *len;
+            string PathName = new string(' ', iBufferLength);
 
             _boolTemp = mBrideVio.GetTableAlias(handle.ToInt32(), ref PathName, ref iBufferLength);
             bool isnogood = (_boolTemp != 0);

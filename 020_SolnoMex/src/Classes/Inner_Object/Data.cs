@@ -181,11 +181,11 @@ namespace SolnoMex.Classes.Inner_Object
             	m_ExcelApp.DisplayAlerts = true;
             // Each COM reference taken above is released so Excel is not kept alive by pending
             // RCWs.
-            Marshal.ReleaseComObject(Sheets );             Sheets = null;
-            Marshal.ReleaseComObject(ABook );             ABook = null;
-            Marshal.ReleaseComObject(wsheet);
+            if (Marshal.IsComObject(Sheets )) Marshal.ReleaseComObject(Sheets );             Sheets = null;
+            if (Marshal.IsComObject(ABook )) Marshal.ReleaseComObject(ABook );             ABook = null;
+            if (Marshal.IsComObject(wsheet)) Marshal.ReleaseComObject(wsheet);
             wsheet = null;
-            Marshal.ReleaseComObject(Dlwin);
+            if (Marshal.IsComObject(Dlwin)) Marshal.ReleaseComObject(Dlwin);
             Dlwin = null;
 
        
@@ -246,17 +246,17 @@ namespace SolnoMex.Classes.Inner_Object
             m_ExcelApp.ScreenUpdating = true;
             // Calculation is forced back to automatic, whatever mode was set before the call.
             ExcelApp.Calculation = XlCalculation.xlCalculationAutomatic;
-            Marshal.ReleaseComObject(EWInterior);
+            if (Marshal.IsComObject(EWInterior)) Marshal.ReleaseComObject(EWInterior);
             EWInterior = null;
-            Marshal.ReleaseComObject(lRange);
+            if (Marshal.IsComObject(lRange)) Marshal.ReleaseComObject(lRange);
             lRange = null;
-            Marshal.ReleaseComObject(aCell);
+            if (Marshal.IsComObject(aCell)) Marshal.ReleaseComObject(aCell);
             aCell = null;
-            Marshal.ReleaseComObject(oCellTmp );
+            if (Marshal.IsComObject(oCellTmp )) Marshal.ReleaseComObject(oCellTmp );
             oCellTmp = null;
-            Marshal.ReleaseComObject(oExcelWindow);
+            if (Marshal.IsComObject(oExcelWindow)) Marshal.ReleaseComObject(oExcelWindow);
             oExcelWindow = null;
-            Marshal.ReleaseComObject(oExcelSheet);
+            if (Marshal.IsComObject(oExcelSheet)) Marshal.ReleaseComObject(oExcelSheet);
             oExcelSheet = null;
 
         }

@@ -1,0 +1,101 @@
+using System.IO;
+using Xunit;
+
+namespace SolnoMex.Tests
+{
+    /// <summary>J2-J6: the exports into Excel, called as Excel's macros call them, read back from the sheet.</summary>
+    public class ExportTests
+    {
+        [Fact]
+        public void J2_accounts_customers_and_suppliers_of_a_range_are_written_to_the_sheet()
+        {
+            using (var company = new Company())
+            {
+                var obdalin = company.Obdalin;
+                obdalin.LoadFieldDefs();
+
+                obdalin.Accounts.Item("400000,604000").ExportXL2("");
+                Assert.Equal(new[] { "TYPE|NUMBER|NAME1", "3|400000|Customers", "3|440000|Suppliers", "3|604000|Purchases" }, Company.Rows(company.ActiveSheet, 3));
+                company.Excel.Workbooks.Add();
+                obdalin.Customers.Item("C001,C999").ExportXL2("");
+                Assert.Equal(new[] { "TYPE|NUMBER|NAME1", "1|C001|Alpha SA", "1|C002|Beta SARL" }, Company.Rows(company.ActiveSheet, 3));
+                company.Excel.Workbooks.Add();
+                obdalin.Suppliers.Item("S001,S999").ExportXL2("");
+                Assert.Equal(new[] { "TYPE|NUMBER|NAME1", "2|S001|Gamma BV", "2|S002|Delta AG" }, Company.Rows(company.ActiveSheet, 3));
+            }
+        }
+
+        [Fact]
+        public void J3_the_transactions_of_an_account_over_a_period_are_exported_and_balanced()
+        {
+            using (var company = new Company())
+            {
+                var obdalin = company.Obdalin;
+                obdalin.LoadFieldDefs();
+                obdalin.AccountTrans.TheBookyearNum = 1;
+                obdalin.AccountTrans.PeriodRange = "01,06";
+                AccountTransaction account = obdalin.AccountTrans.Item("400000,400000");
+
+                account.ExportXL2("");
+                while (account.IsThreadRunning()) System.Threading.Thread.Sleep(20);
+                Assert.Equal(new[] { "DOCTYPE|DBKCODE|DOCNUMBER|ACCOUNTGL|ACCOUNTRP", "1|VEN|1|400000|C001", "1|VEN|2|400000|C002" }, Company.Rows(company.ActiveSheet, 5));
+                Assert.Equal(1710m, account.Balance());
+
+                obdalin.CustomerTrans.TheBookyearNum = 1;
+                obdalin.CustomerTrans.PeriodRange = "01,12";
+                Assert.Equal(1290m, obdalin.CustomerTrans.Item("C001,C001").Balance());
+            }
+        }
+
+        [Fact]
+        public void J4_the_list_of_an_analytical_section_is_written_with_its_section_name()
+        {
+            using (var company = new Company())
+            {
+                // The analytical files are opened only for a licensed analytical module (the
+                // module check refuses here): what OpenBookYear opens after it.
+                foreach (string table in new[] { "ANF", "ANT", "ANMEMO" }) company.Obdalin.m_DB.FileOpen(table, "1");
+
+                company.Obdalin.AnalyticalTrans.ExportListeOfAnalyticalPlan2(1);
+
+                var rows = Company.Rows(company.ActiveSheet, 4);
+                Assert.Equal(new[] { "Section|Referency|Name|Category", "Departments|ADMIN|Administration|OVERHEAD", "Departments|SALES|Sales office|DIRECT" }, rows.GetRange(2, rows.Count - 2));
+            }
+        }
+
+        [Fact]
+        public void J5_a_user_table_is_written_for_its_category_only()
+        {
+            using (var company = new Company())
+            {
+                company.Obdalin.LoadFieldDefs();
+
+                company.Obdalin.Tables.Civilities.Item("A,Z").ExportXL2("");
+
+                Assert.Equal(new[] { "IDCAT|ID|NAME1", "CIVILITY|MR|Mister", "CIVILITY|MRS|Madam" }, Company.Rows(company.ActiveSheet, 3));
+            }
+        }
+
+        [Fact]
+        public void J6_a_free_query_and_a_saved_query_are_written_the_second_into_the_named_workbook()
+        {
+            using (var company = new Company())
+            {
+                SqlClass sql = company.Obdalin.Sql;
+                sql.Initialize();
+
+                Assert.Equal(0, sql.ExecuteSqlQuery2("SELECT NUMBER, NAME1 FROM [ACF] WHERE NUMBER >= '6'"));
+                Assert.Equal(new[] { "NUMBER|NAME1", "604000|Purchases", "700000|Sales" }, Company.Rows(company.ActiveSheet, 2));
+
+                WbApiUtilities utilities = company.Obdalin.Utilities;
+                Assert.True(utilities.SaveNewQuery("CUSTOMERS", "SELECT NUMBER, NAME1 FROM [CSF] WHERE TYPE = '1'"));
+                string output = Path.Combine(company.Install.Root, "Customers.xlsx");
+                File.WriteAllText(output, "");
+                sql.OutputFileName = output;
+                Assert.Equal(0, sql.ExecuteSqlQuery2(utilities.SeekSelectedQuery("CUSTOMERS").Trim()));
+                Assert.Equal("Customers.xlsx", company.Excel.ActiveWorkbook.Name);
+                Assert.Equal(new[] { "NUMBER|NAME1", "C001|Alpha SA", "C002|Beta SARL" }, Company.Rows(company.ActiveSheet, 2));
+            }
+        }
+    }
+}
