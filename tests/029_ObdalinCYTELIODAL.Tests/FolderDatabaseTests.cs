@@ -90,14 +90,7 @@ namespace Obdalin.CYTELIO.DAL.Tests
         /// <summary>The jobs as a host calls them, inside the AppDomain that reads the test's config.</summary>
         public class Jobs : MarshalByRefObject
         {
-            static string OnDalThread(Func<string> job)
-            {
-                string result = null; Exception error = null;
-                var t = new Thread(() => { try { result = job(); } catch (Exception ex) { error = ex; } });
-                t.Start(); t.Join();
-                if (error != null) throw new Exception(error.ToString());
-                return result;
-            }
+            static string OnDalThread(Func<string> job) => GlobalDatabaseTests.Jobs.OnDalThread(job);
 
             /// <summary>Sets the global database up, logs in, and creates and opens a folder of a new licence.</summary>
             internal static GFolder OpenNewFolder(string code)

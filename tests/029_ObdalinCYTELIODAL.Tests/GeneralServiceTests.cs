@@ -75,14 +75,7 @@ namespace Obdalin.CYTELIO.DAL.Tests
         /// <summary>The jobs as a host calls them, inside the AppDomain that reads the test's config.</summary>
         public class Jobs : MarshalByRefObject
         {
-            static string OnDalThread(Func<string> job)
-            {
-                string result = null; Exception error = null;
-                var t = new Thread(() => { try { result = job(); } catch (Exception ex) { error = ex; } });
-                t.Start(); t.Join();
-                if (error != null) throw new Exception(error.ToString());
-                return result;
-            }
+            static string OnDalThread(Func<string> job) => GlobalDatabaseTests.Jobs.OnDalThread(job);
 
             public string Run(string source, string outputPath) => OnDalThread(() =>
             {

@@ -87,7 +87,7 @@ namespace Obdalin.CYTELIO.DAL.Tests
         public class Jobs : MarshalByRefObject
         {
             // Sessions are per named thread; each job runs on a fresh thread of this domain.
-            static string OnDalThread(Func<string> job)
+            internal static string OnDalThread(Func<string> job)
             {
                 string result = null; Exception error = null;
                 var t = new Thread(() => { try { result = job(); } catch (Exception ex) { error = ex; } });
