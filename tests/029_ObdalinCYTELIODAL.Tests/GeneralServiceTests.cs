@@ -21,7 +21,6 @@ namespace Obdalin.CYTELIO.DAL.Tests
         readonly SqlServerStandIn.SqlServer sql;
         readonly GeneralService.Server gs;
         readonly string globalConnection;
-        AppDomain domain;
 
         public GeneralServiceTests()
         {
@@ -34,7 +33,7 @@ namespace Obdalin.CYTELIO.DAL.Tests
 
         public void Dispose()
         {
-            if (domain != null) AppDomain.Unload(domain);
+            // The jobs' AppDomains end with the test host: Mono's host crashed in later domains once one was unloaded.
             gs.Dispose();
             sql.Dispose();
             try { Directory.Delete(folder, true); } catch { }
@@ -51,7 +50,7 @@ namespace Obdalin.CYTELIO.DAL.Tests
                 $"</connections><generalServiceConnection enabled=\"true\" login=\"gs-user\" password=\"{gsPassword}\" url=\"{gs.BaseUrl}\" />" +
                 "</obdalinTDAL></configuration>");
             var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config };
-            domain = AppDomain.CreateDomain("dalgs-" + Guid.NewGuid().ToString("N"), null, setup);
+            var domain = AppDomain.CreateDomain("dalgs-" + Guid.NewGuid().ToString("N"), null, setup);
             return (Jobs)domain.CreateInstanceAndUnwrap(typeof(Jobs).Assembly.FullName, typeof(Jobs).FullName);
         }
 
@@ -66,7 +65,6 @@ namespace Obdalin.CYTELIO.DAL.Tests
                 jobs.Run(source, Path.Combine(folder, "out")));
             Assert.Equal("Balance 2026: 1.250,00 EUR", File.ReadAllText(Path.Combine(folder, "gs", "docs", "report.txt")));
 
-            AppDomain.Unload(domain);
             jobs = InDomain("wrong");
             Assert.Contains("401", jobs.WriteWithWrongPassword(source));
             Assert.False(File.Exists(Path.Combine(folder, "gs", "refused", "report.txt")));

@@ -5,6 +5,9 @@ using System.Threading;
 using Obdalin.CYTELIO.OM;
 using Xunit;
 
+// Mono's first AppDomain.DefaultDomain look-up races when test classes create their domains side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Obdalin.CYTELIO.DAL.Tests
 {
     using Currency = Obdalin.CYTELIO.OM.Global.Currency;
@@ -22,7 +25,6 @@ namespace Obdalin.CYTELIO.DAL.Tests
         readonly string folder = Path.Combine(Path.GetTempPath(), "dalstandin-" + Guid.NewGuid().ToString("N"));
         readonly SqlServerStandIn.SqlServer server;
         readonly string globalConnection;
-        AppDomain domain;
 
         public GlobalDatabaseTests()
         {
@@ -33,7 +35,7 @@ namespace Obdalin.CYTELIO.DAL.Tests
 
         public void Dispose()
         {
-            if (domain != null) AppDomain.Unload(domain);
+            // The jobs' AppDomains end with the test host: Mono's host crashed in later domains once one was unloaded.
             server.Dispose();
             try { Directory.Delete(folder, true); } catch { }
         }
@@ -48,7 +50,7 @@ namespace Obdalin.CYTELIO.DAL.Tests
                 $"<add code=\"1\" globalConnString=\"{globalConnection}\" dialect=\"MsSql2005Dialect\" />" +
                 "</connections></obdalinTDAL></configuration>");
             var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config };
-            domain = AppDomain.CreateDomain("dal-" + Guid.NewGuid().ToString("N"), null, setup);
+            var domain = AppDomain.CreateDomain("dal-" + Guid.NewGuid().ToString("N"), null, setup);
             return (Jobs)domain.CreateInstanceAndUnwrap(typeof(Jobs).Assembly.FullName, typeof(Jobs).FullName);
         }
 
