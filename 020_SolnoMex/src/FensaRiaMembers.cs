@@ -79,6 +79,7 @@ namespace SolnoMex
             if (CurrentDBClass == null) { ObdalinObject64.Log.Error = "No DB object"; return -1; }
             CurrentDBClass.AddQuery(AliasName, QueryName, QueryIndexName, QueryFilterExpr, QueryRecNum, QueryBegScope, QueryEndScope, QueryComment);
             CurrentDBClass.ActivateQuery(QueryName);
+            if (CurrentDBClass.IsAlias(AliasName)) CurrentDBClass.MoveTop();
             return CurrentDBClass.GetRecordCount();
         }
 

@@ -67,7 +67,8 @@ namespace FAIA.Tests
             companies.Init();
             Set(o, "m_Companies", companies);
             var analytical = new SocParamAnalytical();
-            Set(analytical, "Param", Get(o, "m_Socparam")); Set(o, "m_Analytical", analytical);
+            Set(analytical, "Param", Get(o, "m_Socparam")); analytical.ModuleNumber = (long)Get(o, "m_ModuleNumber"); analytical.LoginSucceeded = o.LoginSucceeded;
+            Set(o, "m_Analytical", analytical);
             Set(Get(o, "m_AnalyticalTrans"), "ParamAna", analytical);
             string lang = user.GetLanguageOfCurrentUser(user.Name); user.Language = lang; Set(o, "m_WbLanguage", lang);
             return true;

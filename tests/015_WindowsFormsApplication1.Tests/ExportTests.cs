@@ -16,11 +16,11 @@ namespace FAIA.Tests
     public class ExportTests
     {
         /// <summary>
-        /// Runs the form on its own UI thread, does <paramref name="act"/> once it is shown, answers every
-        /// message box with its default button (keeping the texts) and closes the form once the export gave
-        /// the controls back.
+        /// Runs the form on its own UI thread, does the first of <paramref name="acts"/> once it is shown and
+        /// each next one once the export gave the controls back, answers every message box with its default
+        /// button (keeping the texts) and closes the form once the last export gave the controls back.
         /// </summary>
-        static List<string> RunForm(Action<Form1> act)
+        static List<string> RunForm(params Action<Form1>[] acts)
         {
             var messages = new List<string>();
             Exception error = null;
@@ -30,7 +30,7 @@ namespace FAIA.Tests
                 {
                     var form = new Form1();
                     var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                    bool acted = false;
+                    int acted = 0;
                     timer.Tick += (s, e) =>
                     {
                         foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
@@ -38,13 +38,18 @@ namespace FAIA.Tests
                             messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                             box.DialogResult = DialogResult.OK;
                         }
-                        if (acted && form.Button1.Enabled && !form.ProgressBar.Visible)
+                        if (acted > 0 && form.Button1.Enabled && !form.ProgressBar.Visible)
                         {
-                            timer.Stop();
-                            form.Close();
+                            if (acted < acts.Length)
+                                acts[acted++](form);
+                            else
+                            {
+                                timer.Stop();
+                                form.Close();
+                            }
                         }
                     };
-                    form.Shown += (s, e) => { timer.Start(); act(form); acted = true; };
+                    form.Shown += (s, e) => { timer.Start(); acts[0](form); acted = 1; };
                     Application.Run(form);
                 }
                 catch (Exception ex) { error = ex; }
@@ -89,33 +94,43 @@ namespace FAIA.Tests
         static string PathOf(XElement element) => string.Join("/", element.AncestorsAndSelf().Reverse().Select(e => e.Name.LocalName));
 
         [Fact]
-        public void Export_behind_the_serial_check_writes_the_company_its_accounts_customers_suppliers_and_entries()
+        public void Export_behind_the_serial_check_writes_the_company_its_accounts_customers_suppliers_and_each_years_entries()
         {
             using (var install = new Installation())
             {
                 var messages = RunForm(form =>
                 {
-                    Fill(form, install, "SECRET");
+                    Fill(form, install, "SECRET", "2025");
                     form.Api = new BehindTheCheck();
+                    form.Export();
+                }, form =>
+                {
+                    form.RadioBtnCivilYear.Checked = true;
+                    form.ComboBoxYear.Items.Add("2024");
+                    form.ComboBoxYear.SelectedIndex = 0;
                     form.Export();
                 });
 
                 // (The LU chart check may ask first whether to go on; the default answer goes on.)
-                Assert.StartsWith("Data exported successfully", messages.Last());
+                Assert.Equal(2, messages.Count(m => m.StartsWith("Data exported successfully")));
                 // Read back: every element written stands where the template (FAIA_LU.xml) has it.
-                var xml = XDocument.Load(Path.Combine(install.Output, "FAIA_DEMO_2024.xml"));
+                var xml = XDocument.Load(Path.Combine(install.Output, "FAIA_DEMO_2025.xml"));
                 var template = XDocument.Load(Path.Combine(Form1.ResourcesPath, "FAIA_LU.xml"));
                 var paths = new HashSet<string>(template.Descendants().Where(e => !e.Name.LocalName.StartsWith("SafT_") && !e.Name.LocalName.StartsWith("ZALRINEX_")).Select(PathOf));
                 Assert.All(xml.Descendants(), e => Assert.Contains(PathOf(e), paths));
                 XNamespace ns = "urn:OECD:StandardAuditFile-Taxation/2.00";
                 Func<string, string[]> rows = name => xml.Descendants(ns + name).Select(e => string.Join(" ", e.Elements().Where(c => !c.HasElements).Select(c => c.Value))).ToArray();
                 Assert.Equal(new[] { "Demo Trading SA" }, rows("Company"));
-                Assert.Equal(new[] { "2024-01-01 2024-12-31" }, rows("SelectionCriteria"));
+                Assert.Equal(new[] { "2025-01-01 2025-12-31" }, rows("SelectionCriteria"));
                 Assert.Equal(new[] { "400000 Customers Assets", "440000 Suppliers Liabilities", "604000 Purchases Charges", "700000 Sales Income" }, rows("Account"));
                 Assert.Equal(new[] { "C001 Client Alpha", "C002 Client Beta" }, rows("Customer"));
                 Assert.Equal(new[] { "S001 Supplier Gamma" }, rows("Supplier"));
                 Assert.Equal(new[] { "VEN Sales journal", "ACH Purchase journal" }, rows("Journal"));
-                Assert.Equal(new[] { "1 2024-03-15 400000 1170", "1 2024-03-15 700000 -1170", "1 2024-04-10 440000 -585", "1 2024-04-10 604000 585" }, rows("Transaction"));
+                // Each entry under its own journal, of the year asked only.
+                Func<XDocument, string[]> entries = doc => doc.Descendants(ns + "Transaction").Select(t => t.Parent.Element(ns + "JournalID").Value + " " + string.Join(" ", t.Elements().Select(c => c.Value))).ToArray();
+                Assert.Equal(new[] { "VEN 2 2025-03-20 400000 351", "VEN 2 2025-03-20 700000 -351", "ACH 2 2025-02-10 440000 -234", "ACH 2 2025-02-10 604000 234" }, entries(xml));
+                Assert.Equal(new[] { "VEN 1 2024-03-15 400000 1170", "VEN 1 2024-03-15 700000 -1170", "ACH 1 2024-04-10 440000 -585", "ACH 1 2024-04-10 604000 585" },
+                             entries(XDocument.Load(Path.Combine(install.Output, "FAIA_DEMO_2024.xml"))));
             }
         }
 
@@ -133,6 +148,31 @@ namespace FAIA.Tests
 
                 Assert.Equal(new[] { "Warning impossible to find or open the bookyear 2031 for the folder DEMO" }, messages);
                 Assert.Empty(Directory.GetFiles(install.Output));
+            }
+        }
+
+        [Fact]
+        public void A_wrong_password_is_reported_nothing_is_written_and_the_window_exports_again()
+        {
+            using (var install = new Installation())
+            {
+                string[] written = null;
+                var messages = RunForm(form =>
+                {
+                    Fill(form, install, "WRONG");
+                    form.Api = new BehindTheCheck();
+                    form.Export();
+                }, form =>
+                {
+                    written = Directory.GetFiles(install.Output);
+                    form.TxtPwd.Text = "SECRET";
+                    form.Export();
+                });
+
+                Assert.Equal("impossible to find or open the accounting folder DEMO", messages[0]);
+                Assert.Empty(written);
+                Assert.StartsWith("Data exported successfully", messages.Last());
+                Assert.True(File.Exists(Path.Combine(install.Output, "FAIA_DEMO_2024.xml")));
             }
         }
 

@@ -97,5 +97,18 @@ namespace SolnoMex.Tests
                 Assert.Equal(new[] { "NUMBER|NAME1", "C001|Alpha SA", "C002|Beta SARL" }, Company.Rows(company.ActiveSheet, 2));
             }
         }
+
+        [Fact]
+        public void J6_a_query_added_on_a_table_starts_on_its_own_first_record()
+        {
+            using (var company = new Company())
+            {
+                SqlClass sql = company.Obdalin.Sql;
+                sql.MoveAbsolutePos(1, "ACT");
+
+                Assert.Equal(2, sql.AddQuery("ACT", "LATER", "GL", "PERIOD > '03'", 0, "", "", ""));
+                Assert.Equal("2", sql.GetFieldValue("DOCNUMBER").ToString().Trim());
+            }
+        }
     }
 }

@@ -470,7 +470,7 @@ namespace WindowsFormsApplication1
 
                 m_WBCAPI.Login(m_strLogin, m_strPWD);
                 m_strFolder = m_strFolder.Trim();
-                m_WBCAPI.openFolder(m_strFolder.Trim());
+                bool bFolderOpened = m_WBCAPI.openFolder(m_strFolder.Trim()) == 0;
                 List<CObdalinAPI.BookYear> BookYearList = null;
                 
 
@@ -486,7 +486,7 @@ namespace WindowsFormsApplication1
                 {
                     CObdalinAPI.BookYear newBy = new CObdalinAPI.BookYear();
                     newBy.SHORTLABEL = m_strBookingYear;
-                    if (m_WBCAPI.openBookYear(m_strBookingYear) == 0)//FIscal Year
+                    if (bFolderOpened && m_WBCAPI.openBookYear(m_strBookingYear) == 0)//FIscal Year
                     {
                         newBy.BOOKYEAR = m_WBCAPI.getBookYear();
                     }
