@@ -1164,9 +1164,9 @@ namespace Obdalin.DataExchange
                 myrestresult.type_id = myresultmoduletype.id;
                 if (!string.IsNullOrWhiteSpace(settings))
                 {
-                    // settings must be JSON text; a malformed string fails inside ToJObject before
+                    // settings must be JSON text; a malformed string fails inside Parse before
                     // anything is created.
-                    myrestresult.settings = ObdaLin.DEP.SDK.DotNet.Client.Tools.JTools.ToJObject(settings);
+                    myrestresult.settings = Newtonsoft.Json.Linq.JObject.Parse(settings);
                 }
                 ObdaLin.DEP.SDK.DotNet.Client.OM.Module result = CreateModuleRest(ref myresult, myrestresult);
                 if (result != null)

@@ -154,7 +154,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J10_module_is_created_once_with_its_type_found_and_disabled()
+        public void J10_module_is_created_once_with_its_settings_and_type_found_and_disabled()
         {
             string token;
             var dep = fx.Open(out token);
@@ -162,6 +162,9 @@ namespace Obdalin.DataExchange.Tests
             Result created = dep.ModuleAddFolder(token, folderId, dep.ModulePEPPOLFolder, "{ 'email': 'a@b.test' }");
             Assert.True(created.IsSuccess, created.ErrorMessage);
             Assert.Equal(created.Id, dep.ModuleAddFolder(token, folderId, dep.ModulePEPPOLFolder, "").Id);
+            Settings settings = null;
+            Assert.True(dep.GetModuleFolderSettings(token, dep.GetFolderCodeFromId(token, folderId).Tag, dep.ModulePEPPOLFolder, new[] { "email" }, ref settings).IsSuccess);
+            Assert.Equal("a@b.test", settings.Item(0).Value);
             Assert.False(dep.ModuleAddFolder(token, NewFolder(dep, token), "NO-SUCH-TYPE", "").IsSuccess);
 
             Result found = dep.ModuleGetFolder(token, folderId, dep.ModulePEPPOLFolder, false);
