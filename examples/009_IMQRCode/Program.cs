@@ -15,13 +15,16 @@ class Program
         Directory.CreateDirectory(dir);
         string qr = Path.Combine(dir, "qr.png");
         string code128 = Path.Combine(dir, "code128.png");
+        File.Delete(qr); File.Delete(code128); // a text createBarCode refuses leaves no image of an earlier run
         Console.WriteLine("createBarCode QR      -> " + QRFinder.createBarCode(qr, text, 300, 300, 0, true) + "  " + qr);
         Console.WriteLine("createBarCode Code128 -> " + QRFinder.createBarCode(code128, text, 200, 500, 1, true) + "  " + code128);
 
         string[] scans = args.Length > 1 ? new[] { args[1], args[1] } : new[] { qr, code128 };
         for (int type = 0; type <= 1; type++)
         {
-            using (Bitmap bmp = new Bitmap(scans[type]))
+            Bitmap bmp = null;
+            try { bmp = (Bitmap)Bitmap.FromFile(scans[type]); } catch { } // as 004's QRFinderEx.Load: a missing or unreadable scan leaves no image
+            using (bmp)
             {
                 uint index = 0;
                 bool found = new QRFinder(bmp).ContainsCode(text, type, false, ref index);
