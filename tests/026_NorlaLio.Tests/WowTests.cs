@@ -8,6 +8,10 @@ using Obdalin.Apis.Services.v2;
 using Obdalin.CYTELIO.OM;
 using Xunit;
 
+// Mono's System.Web deadlocks when its configuration is first read on two threads at once (the VIES SOAP
+// client's and the entity stand-in's query parsing), so the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace NorlaLio.Tests
 {
     public class WowTests
