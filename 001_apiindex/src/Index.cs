@@ -40,6 +40,11 @@ namespace api_index
         /// </summary>
         public void Dispose()
         {
+            if (reader != null)
+            {
+                reader.Dispose();
+                reader = null;
+            }
 
             if (writer != null)
             {
@@ -47,6 +52,12 @@ namespace api_index
                 writer.Dispose();
                 writer = null;
                 
+            }
+
+            if (directory != null)
+            {
+                directory.Dispose();
+                directory = null;
             }
         }
 
@@ -150,6 +161,11 @@ namespace api_index
 
             
             wr.AddDocument(doc);
+            if (reader != null)
+            {
+                reader.Dispose();
+                reader = null;
+            }
             return true;
 
         }
@@ -188,12 +204,22 @@ namespace api_index
         {
 
 
-            // OpenMode.CREATE wipes the index on disk through a separate writer, without touching
-            // the cached writer or reader.
+            // OpenMode.CREATE wipes the index on disk through a separate writer, after closing
+            // the cached writer and reader.
+            if (this.reader != null)
+            {
+                this.reader.Dispose();
+                this.reader = null;
+            }
+            if (this.writer != null)
+            {
+                this.writer.Dispose();
+                this.writer = null;
+            }
             IndexWriterConfig indexConfig = new Lucene.Net.Index.IndexWriterConfig(version, new Lucene.Net.Analysis.Fr.FrenchAnalyzer(version));
             indexConfig.OpenMode = Lucene.Net.Index.OpenMode.CREATE;
             
-            IndexWriter writer = new Lucene.Net.Index.IndexWriter(FSDirectory.Open(new DirectoryInfo(CatalogueLocation)), indexConfig);
+            IndexWriter writer = new Lucene.Net.Index.IndexWriter(directory, indexConfig);
             
             writer.Flush(true, true);
             writer.Commit();
@@ -301,7 +327,7 @@ namespace api_index
                 Lucene.Net.Index.IndexWriterConfig indexConfig = new Lucene.Net.Index.IndexWriterConfig(version, GetAnalyzer());
                 indexConfig.OpenMode = Lucene.Net.Index.OpenMode.CREATE_OR_APPEND;
 
-                FSDirectory path = FSDirectory.Open(new DirectoryInfo(CatalogueLocation));
+                FSDirectory path = directory;
 
                 writer = new IndexWriter(path, indexConfig);
                 // A reader opened before the writer would not see its changes, so it is dropped

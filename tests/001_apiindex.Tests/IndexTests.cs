@@ -52,6 +52,22 @@ namespace api_index.Tests
         }
 
         [Fact]
+        public void J1_SameInstanceSeesItsOwnInsertsAndWipes()
+        {
+            var t0 = new DateTime(2024, 1, 31, 10, 0, 0);
+            var index = new Index(NewFolder());
+            Assert.True(index.Insert(Record("doc 1", t0, "facture", "BE0123456789", 2024)));
+            Assert.True(index.Insert(Record("doc 1", t0.AddHours(1), "facture corrigée", "BE0123456789", 2024)));
+            index.Flush();
+            Assert.Equal(1, index.Count());
+
+            // Wiping after the cached writer exists: no lock error, nothing left.
+            index.Delete();
+            Assert.Equal(0, index.Count());
+            index.Dispose();
+        }
+
+        [Fact]
         public void J2_QueryAndListFindTheRightRecord()
         {
             string folder = NewFolder();
