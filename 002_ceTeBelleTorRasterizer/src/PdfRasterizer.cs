@@ -298,6 +298,11 @@ namespace ceTe.BelleTor.Rasterizer
 					frameCount = rasterTiff.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page);
 				}
 
+				if(i != 0)
+				{
+					rasterTiff.Dispose();
+				}
+
 				i = i + 1;
 				count = pages.Count;
 			}
@@ -314,6 +319,7 @@ namespace ceTe.BelleTor.Rasterizer
 			catch(NotImplementedException)
 			{
 			}
+			image.Dispose();
 		}
 
 		public byte[] DrawToMultiPageTiff(TiffImageFormat tiffImageFormat, ImageSize imageSize)
