@@ -156,9 +156,9 @@ namespace Obdalin.DataExchange
                     // GetFolder creates the folder when it is missing, so only a failed creation
                     // stops the flow here.
                     Folder f = GetFolder(folderCode, out errorMsg);
-                    // GetFolder never writes errorMsg, so this test always passes and f can be
-                    // null when folder creation fails.
-                    if (string.IsNullOrEmpty(errorMsg))
+                    // GetFolder never writes errorMsg, so a null folder from a failed creation is
+                    // tested directly.
+                    if (f != null && string.IsNullOrEmpty(errorMsg))
                     {
                         bool userInLicence = false;
                         bool userInFolder = false;
@@ -435,7 +435,7 @@ namespace Obdalin.DataExchange
                 {
                     License l = _client.LicenseGet(licenceCode);
                     Folder f = GetFolder(folderCode, out errorMsg);
-                    if (string.IsNullOrEmpty(errorMsg))
+                    if (f != null && string.IsNullOrEmpty(errorMsg))
                     {
                         bool userInLicence = false;
                         bool userInFolder = false;
@@ -718,6 +718,10 @@ namespace Obdalin.DataExchange
                                                             // bytes.
                                                             int pageSize = _client.GetMaxBlockSize();
                                                             byte[] data = _client.DocumentDownload(d.id, pageIndex, pageSize);
+                                                            if (data != null && File.Exists(localPath))
+                                                            {
+                                                                File.Delete(localPath);
+                                                            }
 
                                                             // The offset moves on by the bytes actually
                                                             // received, so short blocks do not leave gaps. A
@@ -730,8 +734,8 @@ namespace Obdalin.DataExchange
                                                                     break;
                                                                 }
 
-                                                                // Store appends when the file exists, so files left
-                                                                // from an earlier run are extended, not overwritten.
+                                                                // Store appends when the file exists; a file left from
+                                                                // an earlier run was removed before the first block.
                                                                 Store(localPath, data);
 
                                                                 pageIndex += data.Length;
@@ -772,7 +776,7 @@ namespace Obdalin.DataExchange
 
         }
         /// <summary>
-        /// Returns after the first folder found; any other folders are never read.
+        /// Reads every folder found and stops at the first folder whose download fails.
         /// </summary>
         public bool GetFilesOfCurrentUser(string customType, out string errorMsg)
         {
@@ -799,7 +803,10 @@ namespace Obdalin.DataExchange
                     var folders = _client.FolderGetRange(licenceId, pageFolder, pageSizeFolder);
                     foreach (var f in folders)
                     {
-                        return GetFiles(f.Name, customType, out errorMsg);
+                        if (!GetFiles(f.Name, customType, out errorMsg))
+                        {
+                            return false;
+                        }
                     }
                     pageFolder += pageSizeFolder;
                 }
@@ -932,6 +939,10 @@ namespace Obdalin.DataExchange
                                             var pageIndex = 0;
                                             var pageSize = 14000; 
                                             var data = _client.DocumentDownload(d.id, pageIndex, pageSize);
+                                            if (data != null && File.Exists(localPath))
+                                            {
+                                                File.Delete(localPath);
+                                            }
 
                                             while (data != null)
                                             {

@@ -69,6 +69,56 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
+        public void A_download_replaces_the_local_file_left_from_an_earlier_run()
+        {
+            var dep = Connected("dora", "dorapw");
+            string file = Path.Combine(work, "scan.pdf");
+            var data = new byte[2500];
+            new Random(9).NextBytes(data);
+            File.WriteAllBytes(file, data);
+            string err;
+            Assert.True(dep.UploadDocument("scan.pdf", file, "FOLDER-1", "SCAN", out err), err);
+
+            string before = Environment.CurrentDirectory;
+            string down = Path.Combine(work, "down");
+            Directory.CreateDirectory(down);
+            File.WriteAllText(Path.Combine(down, "scan.pdf"), "copy of an earlier run");
+            try
+            {
+                Environment.CurrentDirectory = down;
+                Assert.True(dep.GetFiles("FOLDER-1", "SCAN", out err), err);
+            }
+            finally { Environment.CurrentDirectory = before; }
+            Assert.Equal(data, File.ReadAllBytes(Path.Combine(down, "scan.pdf")));
+        }
+
+        [Fact]
+        public void Files_of_every_folder_of_the_current_user_are_downloaded()
+        {
+            var dep = new Dep();
+            dep.SetEndPoint(server.Url);
+            Assert.True(dep.Connection("admin", "adminpw", "LIC-2013", "FOLDER-1", "admin", "adminpw"));
+            string err;
+            foreach (string name in new[] { "a", "b" })
+            {
+                File.WriteAllText(Path.Combine(work, name + ".pdf"), "scan " + name);
+                Assert.True(dep.UploadDocument(name + ".pdf", Path.Combine(work, name + ".pdf"), name == "a" ? "FOLDER-1" : "FOLDER-2", "SCAN", out err), err);
+            }
+
+            string before = Environment.CurrentDirectory;
+            string down = Path.Combine(work, "down");
+            Directory.CreateDirectory(down);
+            try
+            {
+                Environment.CurrentDirectory = down;
+                Assert.True(dep.GetFilesOfCurrentUser("SCAN", out err), err);
+            }
+            finally { Environment.CurrentDirectory = before; }
+            Assert.Equal("scan a", File.ReadAllText(Path.Combine(down, "a.pdf")));
+            Assert.Equal("scan b", File.ReadAllText(Path.Combine(down, "b.pdf")));
+        }
+
+        [Fact]
         public void A_known_user_with_another_password_is_refused()
         {
             Connected("bob", "bobpw").Disconnection();
