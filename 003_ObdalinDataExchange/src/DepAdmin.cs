@@ -612,7 +612,7 @@ namespace Obdalin.DataExchange
         }
         /// <summary>
         /// Errors from individual updates are ignored, and success is reported regardless. Each
-        /// user is given is_enabled = true. A null list from ListUserRest would throw.
+        /// user is given is_enabled = false. A null list from ListUserRest would throw.
         /// </summary>
         public Result DisableAllUsers(string tokenSession, string licenseCode)
         {
@@ -627,7 +627,7 @@ namespace Obdalin.DataExchange
                 var users = ListUserRest(ref result, license.id, "");
                 for (int i = 0; i < users.Count; i++)
                 {
-                    UpdateUserRest(ref result, users[i].id, "is_enabled", true);
+                    UpdateUserRest(ref result, users[i].id, "is_enabled", false);
                 }
                 result = new Result();
                 result.IsSuccess = true;

@@ -48,6 +48,20 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
+        public void J11_all_users_of_a_licence_are_disabled()
+        {
+            string token;
+            var admin = fx.Open<DepAdmin>(out token);
+            string serial = Serial("STAFF");
+            fx.Server.Seed(("{ 'licenses': [ { 'id': 'l-" + serial + "', 'serial': '" + serial + "', 'name': 'Staff', 'dealer_id': 'd1', 'is_enabled': true } ], " +
+                            "'users': [ { 'id': 'u1-" + serial + "', 'username': 'ann-" + serial + "', 'password': 'pw', 'license_id': 'l-" + serial + "', 'is_enabled': true }, " +
+                                      "{ 'id': 'u2-" + serial + "', 'username': 'ben-" + serial + "', 'password': 'pw', 'license_id': 'l-" + serial + "', 'is_enabled': true } ] }").Replace('\'', '"'));
+            Assert.True(admin.DisableAllUsers(token, serial).IsSuccess);
+            Assert.False(admin.GetTokenSession("ann-" + serial, "pw").IsSuccess);
+            Assert.False(admin.GetTokenSession("ben-" + serial, "pw").IsSuccess);
+        }
+
+        [Fact]
         public void J12_version_manager_module_is_added_updated_and_removed()
         {
             string token;
