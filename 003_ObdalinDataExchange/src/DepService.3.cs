@@ -690,7 +690,8 @@ namespace Obdalin.DataExchange
 
                 if (hasChanged)
                 {
-                    UpdateContactRest(ref result, contact);
+                    if (!UpdateContactRest(ref result, contact))
+                        return result;
                 }
 
 				result = new Result();
