@@ -67,12 +67,13 @@ namespace Obdalin.DataExchange
                     if ((fileResult != null && fileResult.error == 2063) || countRetry >= 3 && (fileResult == null || fileResult.error != 0))
                     {
                         DeleteDirectory(directoryPath);
-                        return SetError(this._DepFactory.Get<dao_rt.FileDAO>().Error, InternalErrorType.None);
+                        return SetError(dao_file.Error, InternalErrorType.None);
                     }
                 }
                 DeleteDirectory(directoryPath);
-                if (new ObdaLin.DEP.SDK.DotNet.Client.DAO.BatchDAO(this._DepFactory.Connection).SetReady(batch.id, true) == false)
-                    return SetError(this._DepFactory.Get<dao_rt.FileDAO>().Error, InternalErrorType.None);
+                var dao_batch = new ObdaLin.DEP.SDK.DotNet.Client.DAO.BatchDAO(this._DepFactory.Connection);
+                if (dao_batch.SetReady(batch.id, true) == false)
+                    return SetError(dao_batch.Error, InternalErrorType.None);
                 res.IsSuccess = true;
                 res.TokenSession = tokenSession;
                 res.Id = batch.id;
@@ -229,12 +230,13 @@ namespace Obdalin.DataExchange
                 if ((fileResult != null && fileResult.error == 2063) || countRetry >= 3 && (fileResult == null || fileResult.error != 0))
                 {
                     DeleteDirectory(directoryPath);
-                    return SetError(this._DepFactory.Get<dao_rt.FileDAO>().Error, InternalErrorType.None);
+                    return SetError(dao_file.Error, InternalErrorType.None);
                 }
             }
             DeleteDirectory(directoryPath);
-            if (new ObdaLin.DEP.SDK.DotNet.Client.DAO.BatchDAO(con).SetReady(batch_id, true) == false)
-                return SetError(this._DepFactory.Get<dao_rt.FileDAO>().Error, InternalErrorType.None);
+            var dao_batch = new ObdaLin.DEP.SDK.DotNet.Client.DAO.BatchDAO(con);
+            if (dao_batch.SetReady(batch_id, true) == false)
+                return SetError(dao_batch.Error, InternalErrorType.None);
             Result res = new Result();
             res.IsSuccess = true;
             res.TokenSession = authResponse.access_token;
