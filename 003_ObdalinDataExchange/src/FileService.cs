@@ -194,10 +194,10 @@ namespace Obdalin.DataExchange
                     counter += _blockSize;
                 }
 
-                _client.FinishTransfert(1, destinationPath + fileName);
+                bool finished = _client.FinishTransfert(1, destinationPath + fileName);
                 _client.LogOff();
 
-                return true;
+                return finished;
             }
             else
                 return false;
