@@ -25,6 +25,11 @@ namespace IMQRCodeEx
         /// </summary>
         public new void Load(string path, string extention = "")
         {
+            if (_bmp != null)
+            {
+                _bmp.Dispose();
+                _bmp = null;
+            }
             _strFileName = path;
             if (string.IsNullOrEmpty(extention))
             {
@@ -55,8 +60,8 @@ namespace IMQRCodeEx
             {
                 try
                 {
-                    // If this throws, the previous bitmap stays loaded. On the PDF branch a failed
-                    // conversion instead sets it to null.
+                    // If this throws, no bitmap stays loaded, as on the PDF branch when a
+                    // conversion fails.
                     _bmp = (Bitmap)Bitmap.FromFile(path);
                 }
                 catch
@@ -147,13 +152,13 @@ namespace IMQRCodeEx
         {
         }
         /// <summary>
-        /// The reference is dropped without calling Dispose, so the bitmap is freed only by Dispose
-        /// or the garbage collector.
+        /// The loaded bitmap is released before the reference is dropped.
         /// </summary>
         public void Unload()
         {
             if (_QRFinderEx != null)
             {
+                _QRFinderEx.Dispose();
                 _QRFinderEx = null;
             }
         }

@@ -77,6 +77,11 @@ public class QRFinderExWrapperTests : IDisposable
         var finder = new QRFinderExWrapper();
         finder.Load(bad);
         Assert.False(finder.IsCode("INV-4711"));
+
+        // A missing image after a good one: the earlier scan is not checked in its place.
+        finder.Load(PngScan("scan.png", Code("INV-4711", 0)));
+        finder.Load(Path.Combine(dir, "missing.png"));
+        Assert.False(finder.IsCode("INV-4711"));
     }
 
     [Fact]
