@@ -174,5 +174,17 @@ namespace ObdaLin.Functions.Tests
                 Assert.Equal(new Size(105, 150), thumb.Size);
             tool.Dispose();
         }
+
+        [Fact]
+        public void J4_ThumbnailOfPortraitKeepsRatio()
+        {
+            string png = Path.Combine(dir, "portrait.png");
+            using (var bmp = new Bitmap(200, 400))
+                bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            var tool = new ToolImage();
+            using (Image thumb = tool.GetThumbnail(png, new Size(150, 100)))
+                Assert.Equal(new Size(75, 150), thumb.Size);
+            tool.Dispose();
+        }
     }
 }

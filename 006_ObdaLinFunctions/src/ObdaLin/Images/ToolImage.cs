@@ -82,7 +82,9 @@ namespace ObdaLin.Images
             }
             try
             {
-                return ResizeImage(imgTmp, sizeImg.Width, sizeImg.Height);
+                Image imgResized = ResizeImage(imgTmp, sizeImg.Width, sizeImg.Height);
+                imgTmp.Dispose();
+                return imgResized;
             }
             catch (Exception)
             {
@@ -182,7 +184,10 @@ namespace ObdaLin.Images
                 ratioOriginal = Math.Max(Convert.ToDecimal(width), Convert.ToDecimal(height)) / Math.Max(Convert.ToDecimal(image.Width), Convert.ToDecimal(image.Height));
                 // a portrait image is detected
                 if ((image.Width < image.Height))
+                {
                     width = Convert.ToInt32(Convert.ToDecimal(image.Width) * ratioOriginal);// result always < to width
+                    height = Convert.ToInt32(Convert.ToDecimal(image.Height) * ratioOriginal);
+                }
                 else if ((image.Width > image.Height))
                     height = Convert.ToInt32(Convert.ToDecimal(image.Height) * ratioOriginal);// Result always < to height
             }
