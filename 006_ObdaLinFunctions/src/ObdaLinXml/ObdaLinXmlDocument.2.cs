@@ -577,9 +577,9 @@ namespace ObdaLin.Functions.ObdaLinXml
                 _myXmlData.Load(filename);
 
                 var myXmlNamespaceManager = new XmlNamespaceManager(_myXmlData.NameTable);
-                // The default namespace is bound to the prefix "ns", mapped to the document's base
-                // URI.
-                myXmlNamespaceManager.AddNamespace("ns", _myXmlData.DocumentElement.BaseURI);
+                // The default namespace is bound to the prefix "ns", mapped to the root element's
+                // namespace URI.
+                myXmlNamespaceManager.AddNamespace("ns", _myXmlData.DocumentElement.NamespaceURI);
                 XmlAttributeCollection attributes = _myXmlData.DocumentElement.Attributes;
                 // Each root attribute is registered with its local name as prefix, so xmlns:a="u"
                 // binds "a" to "u"; names already bound are skipped to avoid duplicates.

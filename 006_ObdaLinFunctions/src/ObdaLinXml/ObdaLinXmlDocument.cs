@@ -585,12 +585,12 @@ namespace ObdaLin.Functions.ObdaLinXml
                 _readyState = 0;
                 _myXmlNameTable = _myXmlData.NameTable;
                 _myXmlData.Load( filename );
-                // "ns" is bound to the root's BaseURI, the load location. Each root attribute's
+                // "ns" is bound to the root's namespace URI. Each root attribute's
                 // local name is then bound to its value unless already bound. xmlns:inv="urn:x"
                 // binds "inv" and version="2" binds "version", while a default xmlns is skipped
                 // because "xmlns" is predefined. When local names repeat, the first one wins.
                 XmlNamespaceManager nsmgr = new( _myXmlData.NameTable );
-                nsmgr.AddNamespace( "ns", _myXmlData.DocumentElement.BaseURI );
+                nsmgr.AddNamespace( "ns", _myXmlData.DocumentElement.NamespaceURI );
 
 
                 XmlAttributeCollection attrColl = _myXmlData.DocumentElement.Attributes;
