@@ -35,6 +35,35 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
+        public void J1_DefaultNamespaceQueries()
+        {
+            string file = Path.Combine(TestFiles.NewDir(), "ns.xml");
+            File.WriteAllText(file, "<list xmlns=\"urn:x\"><item><v>1</v></item><item><v>2</v></item></list>");
+            var doc = new ObdaLinXmlDocument();
+            Assert.True(doc.Load(file));
+
+            // "ns" stands for the root's default namespace.
+            Assert.Equal(2, doc.SelectNodes("//ns:item").Length);
+            // Without a prefix XPath finds nothing, and the name-matching fallback gives each match.
+            ObdaLinXmlNodeList items = doc.SelectNodes("//item");
+            Assert.Equal(2, items.Length);
+            Assert.Equal("item", items.Item(0).NodeName);
+            Assert.Equal("item", items.Item(1).NodeName);
+        }
+
+        [Fact]
+        public void J1_DefaultNamespaceDeclaredOnLoadedElement()
+        {
+            var doc = new ObdaLinXmlDocument();
+            Assert.True(doc.LoadXml("<root><a>1</a></root>"));
+            ObdaLinXmlElement root = doc.DocumentElement;
+            root.SetAttribute("xmlns", "urn:x");
+            Assert.Equal(1, root.ChildNodes.Length);
+            Assert.Equal("urn:x", doc.DocumentElement.NamespaceURI);
+            Assert.Equal(1, doc.DocumentElement.ChildNodes.Length);
+        }
+
+        [Fact]
         public void J1_BadXmlFillsParseError()
         {
             var doc = new ObdaLinXmlDocument();

@@ -163,6 +163,7 @@ namespace ObdaLin.Functions.ObdaLinXml {
                     // Capture the original owner before _myXmlData is replaced by imported copies,
                     // because the final import must target this document.
                     var myXmlDocument = (_myXmlData.OwnerDocument);
+                    var myOriginalElement = _myXmlData;
                     var tXmlDoc = new XmlDocument();
                     _myXmlData = (XmlElement)tXmlDoc.ImportNode(_myXmlData, true);
                     if(_myXmlData.OwnerDocument.DocumentElement != null)
@@ -186,12 +187,15 @@ namespace ObdaLin.Functions.ObdaLinXml {
                     // A namespace element's URI cannot be changed in place. When the declared
                     // prefix matches the element's prefix, or a default namespace is declared on
                     // an unprefixed element, the element is recreated under the new URI and its
-                    // attributes are cloned across. Child nodes are not copied.
+                    // attributes and child nodes are cloned across.
                     if(_myXmlData.Prefix == tPrefix || ((_myXmlData.Prefix == "") && (tPrefix == "xmlns"))) {
                         var tnewNode = tXmlDoc.CreateElement(_myXmlData.Name, value);
                         foreach(XmlAttribute nattr in _myXmlData.Attributes) {
                             var nAttribut = (XmlAttribute)nattr.CloneNode(true);
                             tnewNode.Attributes.Append(nAttribut);
+                        }
+                        foreach(XmlNode nchild in _myXmlData.ChildNodes) {
+                            tnewNode.AppendChild(nchild.CloneNode(true));
                         }
                         _myXmlData = tnewNode;
                         _myXmlData.Prefix = "";
@@ -199,10 +203,11 @@ namespace ObdaLin.Functions.ObdaLinXml {
                             _myXmlData.Prefix = tPrefix;
                         }
                     }
-                    // The result is a new node imported into the original document but not
-                    // attached to it. The element that was wrapped before stays in its tree
-                    // unchanged.
+                    // The result is a new node imported into the original document that takes
+                    // the place of the element that was wrapped before in its tree.
                     _myXmlData = (XmlElement)myXmlDocument.ImportNode(_myXmlData, true);
+                    if(myOriginalElement.ParentNode != null)
+                        myOriginalElement.ParentNode.ReplaceChild(_myXmlData, myOriginalElement);
                     return;
                 }
                 catch(Exception ex) {

@@ -211,6 +211,7 @@ namespace ObdaLin.Functions.ObdaLinXml
                     {
                         // keep an handle to the original xml document
                         System.Xml.XmlDocument originalOwnerDocument = _myXmlData.OwnerDocument;
+                        System.Xml.XmlElement originalElement = _myXmlData;
 
                         // The element is copied into a fresh document, given the declaration
                         // there, and copied back into the original document at the end.
@@ -250,7 +251,7 @@ namespace ObdaLin.Functions.ObdaLinXml
                         // An element's namespace cannot be changed in place, so when its prefix
                         // matches the declared one, or it has none and a default namespace is
                         // declared, it is rebuilt in the declared namespace with cloned
-                        // attributes.
+                        // attributes and child nodes.
                         if (this._myXmlData.Prefix == targetNamespace || (this._myXmlData.Prefix == "" && targetNamespace == "xmlns"))
                         {
                             System.Xml.XmlElement tmpElement = newOwnerDocument.CreateElement(this._myXmlData.Name, value);
@@ -259,6 +260,10 @@ namespace ObdaLin.Functions.ObdaLinXml
                             {
                                 XmlAttribute newAttribute = (XmlAttribute)m_node.CloneNode(true);
                                 tmpElement.Attributes.Append(newAttribute);
+                            }
+                            foreach (XmlNode m_child in this._myXmlData.ChildNodes)
+                            {
+                                tmpElement.AppendChild(m_child.CloneNode(true));
                             }
                             this._myXmlData = tmpElement;
 
@@ -271,9 +276,11 @@ namespace ObdaLin.Functions.ObdaLinXml
                             }
                         }
 
-                        // The result is a new node owned by the original document but not placed
-                        // in its tree; _myXmlData refers to that copy from here on.
+                        // The result is a new node owned by the original document that takes the
+                        // original element's place in its tree; _myXmlData refers to that copy from here on.
                         _myXmlData = (XmlElement)originalOwnerDocument.ImportNode(_myXmlData, true);
+                        if (originalElement.ParentNode != null)
+                            originalElement.ParentNode.ReplaceChild(_myXmlData, originalElement);
 
                     }
                     catch (System.Exception ex)
