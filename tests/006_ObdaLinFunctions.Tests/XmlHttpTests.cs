@@ -41,6 +41,36 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
+        public void J2_SameUrlTwiceAndHeaders()
+        {
+            LocalHttpServer.Handler handler = (request, body, response) =>
+            {
+                response.AddHeader("X-Rate-Date", "2026-01-02");
+                LocalHttpServer.Write(response, 200, "text/plain", "accept=" + request.Headers["Accept"]);
+            };
+            // One server for each class: the responses are not closed, so each keeps its connections.
+            using (var server = new LocalHttpServer(handler))
+            using (var server2 = new LocalHttpServer(handler))
+            {
+                var plain = new ObdaLinXmlHttp();
+                var request = new ObdaLinXmlHttpRequest();
+                for (int i = 0; i < 4; i++)
+                {
+                    ObdaLinXmlHttp http = i < 2 ? plain : request;
+                    if (i < 2)
+                        plain.Open("GET", server.Url + "rates", false);
+                    else
+                        request.Open("GET", server2.Url + "rates");
+                    http.SetRequestHeader("Accept", "text/xml");
+                    http.Send();
+                    Assert.Equal(200, http.Status);
+                    Assert.Equal("accept=text/xml", http.ResponseText);
+                    Assert.Equal("2026-01-02", http.GetResponseHeader("X-Rate-Date"));
+                }
+            }
+        }
+
+        [Fact]
         public void J2_ErrorStatusGivesKO()
         {
             using (var server = new LocalHttpServer((request, body, response) => LocalHttpServer.Write(response, 404, "text/plain", "no")))

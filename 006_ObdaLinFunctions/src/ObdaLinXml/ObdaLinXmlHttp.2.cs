@@ -16,6 +16,8 @@ namespace ObdaLin.Functions.ObdaLinXml {
         protected int _readyState;
         protected object _reponseStream;
         protected int _status;
+        protected bool _requestSent;
+        private WebHeaderCollection _responseHeaders;
 
         private bool _disposed;
 
@@ -46,9 +48,12 @@ namespace ObdaLin.Functions.ObdaLinXml {
 
         public void Open(string method, string url, bool async) {
             try {
-                // The request object is reused when the URL is unchanged, so its headers carry
-                // over to the next call.
-                if(_myWebRequest == null || (_myWebRequest.RequestUri.OriginalString != url)) _myWebRequest = (HttpWebRequest)WebRequest.CreateHttp(url);
+                // The request object is reused when the URL is unchanged and it was not sent yet,
+                // so its headers carry over to the next call.
+                if(_myWebRequest == null || _requestSent || (_myWebRequest.RequestUri.OriginalString != url)) {
+                    _myWebRequest = (HttpWebRequest)WebRequest.CreateHttp(url);
+                    _requestSent = false;
+                }
                 _myWebRequest.Method = method;
                 _requestAsync        = async;
                 // Every request has a fixed 3000 ms timeout.
@@ -75,8 +80,17 @@ namespace ObdaLin.Functions.ObdaLinXml {
                     case "content-type":
                         _myWebRequest.ContentType = value;
                         break;
-                        // Restricted headers other than content-type make Headers.Add throw. The
-                        // error is logged and the header is skipped.
+                    case "accept":
+                        _myWebRequest.Accept = value;
+                        break;
+                    case "user-agent":
+                        _myWebRequest.UserAgent = value;
+                        break;
+                    case "referer":
+                        _myWebRequest.Referer = value;
+                        break;
+                        // Other restricted headers make Headers.Add throw. The error is logged
+                        // and the header is skipped.
                         default:
                         _myWebRequest.Headers.Add(name, value);
                         break;
@@ -88,13 +102,13 @@ namespace ObdaLin.Functions.ObdaLinXml {
         }
 
         public string GetAllResponseHeaders() {
-            if(_myWebRequest == null) {
+            if(_myWebRequest == null || _responseHeaders == null) {
                 return "";
             }
             try {
-                // These are the request's headers, not the response's. The same applies to
+                // These are the headers of the last response. The same applies to
                 // GetResponseHeader.
-                return _myWebRequest.Headers.ToString();
+                return _responseHeaders.ToString();
             }
             catch(Exception ex) {
                 Logger.WriteException(ex);
@@ -103,9 +117,9 @@ namespace ObdaLin.Functions.ObdaLinXml {
         }
 
         public string GetResponseHeader(string strHeader) {
-            if(_myWebRequest == null) return "";
+            if(_myWebRequest == null || _responseHeaders == null) return "";
             try {
-                return _myWebRequest.Headers[strHeader];
+                return _responseHeaders[strHeader];
             }
             catch(Exception ex) {
                 Logger.WriteException(ex, "", strHeader);
@@ -119,6 +133,8 @@ namespace ObdaLin.Functions.ObdaLinXml {
         /// </summary>
         public void Send(string message = "") {
             _readyState = 0; 
+            _requestSent = true;
+            _responseHeaders = null;
             try {
                 if(!String.IsNullOrWhiteSpace(message)) {
                     StreamWriter streamWriter = new StreamWriter(_myWebRequest.GetRequestStream(),
@@ -133,6 +149,7 @@ namespace ObdaLin.Functions.ObdaLinXml {
                 // HTTP error statuses throw here, so the status code for an error never reaches
                 // _status.
                 var webResponse = (HttpWebResponse)_myWebRequest.GetResponse();
+                _responseHeaders = webResponse.Headers;
                 // The stream is kept for ResponseStream but has already been read to the end
                 // below.
                 _reponseStream = webResponse.GetResponseStream();

@@ -18,6 +18,8 @@ namespace ObdaLin.Functions.ObdaLinXml
         protected int _readyState;
         protected System.Object _reponseStream;
         protected int _status;
+        protected bool _requestSent;
+        private WebHeaderCollection _responseHeaders;
 
         public void Abort()
         {
@@ -64,11 +66,12 @@ namespace ObdaLin.Functions.ObdaLinXml
         {
             try
             {
-                // Reopening the same URL keeps the existing request object and the headers already
-                // set on it; a different URL creates a new one.
-                if (_myWebRequest == null || _myWebRequest.RequestUri.OriginalString != url)
+                // Reopening the same URL before Send keeps the existing request object and the headers
+                // already set on it; a different URL or a request already sent creates a new one.
+                if (_myWebRequest == null || _requestSent || _myWebRequest.RequestUri.OriginalString != url)
                 {
                     _myWebRequest = WebRequest.CreateHttp(url);
+                    _requestSent = false;
                 }
                 _myWebRequest.Method = method;
                 // The async flag is only stored and reported by RequestAsync; Send blocks either
@@ -99,6 +102,15 @@ namespace ObdaLin.Functions.ObdaLinXml
                     case "content-type":
                         _myWebRequest.ContentType = value;
                         break;
+                    case "accept":
+                        _myWebRequest.Accept = value;
+                        break;
+                    case "user-agent":
+                        _myWebRequest.UserAgent = value;
+                        break;
+                    case "referer":
+                        _myWebRequest.Referer = value;
+                        break;
                     default:
                         _myWebRequest.Headers.Add(name, value);
                         break;
@@ -112,10 +124,10 @@ namespace ObdaLin.Functions.ObdaLinXml
 
         public string GetAllResponseHeaders()
         {
-            if (_myWebRequest == null) return "";
+            if (_myWebRequest == null || _responseHeaders == null) return "";
             try
             {
-                return _myWebRequest.Headers.ToString();
+                return _responseHeaders.ToString();
             }
             catch (System.Exception ex)
             {
@@ -124,10 +136,10 @@ namespace ObdaLin.Functions.ObdaLinXml
         }
         public string GetResponseHeader(string strHeader)
         {
-            if (_myWebRequest == null) return "";
+            if (_myWebRequest == null || _responseHeaders == null) return "";
             try
             {
-                return _myWebRequest.Headers[strHeader];
+                return _responseHeaders[strHeader];
             }
             catch (System.Exception ex)
             {
@@ -140,6 +152,8 @@ namespace ObdaLin.Functions.ObdaLinXml
         {
             // ReadyState is 0 until the body has been read and 4 after; no other value is set.
             _readyState = 0;
+            _requestSent = true;
+            _responseHeaders = null;
             try
             {
                 if (!string.IsNullOrWhiteSpace(message))
@@ -154,6 +168,7 @@ namespace ObdaLin.Functions.ObdaLinXml
                 // GetResponse throws for error status codes, so those land in the catch with
                 // Status left at 0.
                 HttpWebResponse response = (HttpWebResponse)_myWebRequest.GetResponse();
+                _responseHeaders = response.Headers;
                 _reponseStream = response.GetResponseStream();
                 StreamReader reader = new StreamReader((Stream)_reponseStream, Encoding.ASCII);
                 _responseText += reader.ReadToEnd();

@@ -17,10 +17,13 @@ namespace ObdaLin.Functions.ObdaLinXml
 		{
 			try
 			{
-				// The request is reused only when the URL text matches exactly; otherwise a new
-				// one replaces it.
-				if(_myWebRequest == null || _myWebRequest.RequestUri.OriginalString != url)
+				// The request is reused only when the URL text matches exactly and it was not sent
+				// yet; otherwise a new one replaces it.
+				if(_myWebRequest == null || _requestSent || _myWebRequest.RequestUri.OriginalString != url)
+				{
 					_myWebRequest = WebRequest.CreateHttp(url);
+					_requestSent = false;
+				}
 
 				_myWebRequest.Method = method;
 
