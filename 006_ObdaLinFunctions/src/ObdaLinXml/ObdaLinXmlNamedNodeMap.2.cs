@@ -167,8 +167,8 @@ namespace ObdaLin.Functions.ObdaLinXml {
         public ObdaLinXmlNode NextNode() {
             if(_xmlNamedNodeMap == null) return null;
             // The cursor is advanced before the read. When Count is 2, calls return items 0 and 1,
-            // then a wrapper around null (index 2), and only after that null.
-            if(iterator >= _xmlNamedNodeMap.Count) return null;
+            // then null.
+            if(iterator + 1 >= _xmlNamedNodeMap.Count) return null;
             try {
                 iterator += 1;
                 return new ObdaLinXmlNode(_xmlNamedNodeMap.Item(iterator));

@@ -233,9 +233,9 @@ namespace ObdaLin.Functions.ObdaLinXml
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ObdaLinXmlNode NextNode()
         {
-            // The bound is checked before the increment: with Count 2, calls give items 0 and 1,
-            // then a wrapper around null since Item(2) is out of range, then null.
-            if ((_xmlNamedNodeMap == null) || (iterator >= _xmlNamedNodeMap.Count))
+            // The bound is checked against the next index: with Count 2, calls give items 0 and 1,
+            // then null.
+            if ((_xmlNamedNodeMap == null) || (iterator + 1 >= _xmlNamedNodeMap.Count))
                 return null;
             try
             {
