@@ -1979,8 +1979,8 @@ namespace ObdaLin.Functions.ObdaLinXml
                 {
                     // With several matches, every match, the first one included, is imported and
                     // appended under the root built from the first match. The list returned is
-                    // that root's children: the first match's own children followed by the copies
-                    // of each match.
+                    // that root's children: the copies of each match.
+                    tempXmlDocument.DocumentElement.RemoveAll();
                     foreach(XElement element in myXElements)
                     {
                         XmlDocument tmpDocument = new XmlDocument();
@@ -2024,6 +2024,7 @@ namespace ObdaLin.Functions.ObdaLinXml
             {
                 // The path is split at the first "/" only; the rest is resolved by the recursive
                 // call.
+                querystring = querystring.TrimStart('/');
                 if (querystring.Contains("/"))
                 {
                     firstlevel = querystring.Substring(0, querystring.IndexOf("/"));
