@@ -1782,11 +1782,10 @@ namespace ObdaLin.Functions.ObdaLinXml
                 }
                 else
                 {
-                    // With several matches, the first match is the root. If that root has
-                    // children, offset 1 skips the first match, and the other matches are added
-                    // after the root's existing children. If the root has none, every match, the
-                    // first included, is added under it. For empty matches <a/>, <b/> and <c/>,
-                    // the list is a, b, c.
+                    // With several matches, the root is replaced by an empty container element,
+                    // so offset stays 0 and every match, the first included, is added under it.
+                    // For matches <a/>, <b/> and <c/>, the list is a, b, c.
+                    doc.ReplaceChild(doc.CreateElement("nodes"), doc.DocumentElement);
                     int offset = 0;
                     if (doc.DocumentElement != null)
                     {
@@ -1837,6 +1836,7 @@ namespace ObdaLin.Functions.ObdaLinXml
             Boolean isDocument = false;
             try
             {
+                querystring = querystring.TrimStart('/');
                 if (querystring.Contains("/"))
                 {
                     Firstlevel = querystring.Substring(0, querystring.IndexOf("/"));
