@@ -292,14 +292,17 @@ namespace ObdaLin.Functions.ObdaLinXml
             try
             {
                 // With 2 items, calls return the items at 0 and 1. The next call moves the cursor
-                // to 2 and reads Item(2), which gives a wrapper holding null rather than null
-                // itself.
+                // to 2 and returns null.
                 if (this._myXmlNodeList == null || this.iterator >= this._myXmlNodeList.Count)
                 {
                     return null;
                 }
                 int num = this.iterator + 1;
                 this.iterator = num;
+                if (num >= this._myXmlNodeList.Count)
+                {
+                    return null;
+                }
                 return new ObdaLinXmlNode(this._myXmlNodeList.Item(num), this._myXmlNamespaceManager);
             }
             catch (Exception ex)
