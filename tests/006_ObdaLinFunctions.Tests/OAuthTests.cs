@@ -26,7 +26,9 @@ namespace ObdaLin.Functions.Tests
                         response.Redirect(server.Url + "callback?code=auth-code&state=x");
                         break;
                     case "/token":
-                        if (body.Contains("client_secret=secret"))
+                        if (body.Contains("refresh_token=no-expiry"))
+                            LocalHttpServer.Write(response, 200, "application/json", "{\"access_token\":\"lasting-access\",\"token_type\":\"Bearer\"}");
+                        else if (body.Contains("client_secret=secret"))
                             LocalHttpServer.Write(response, 200, "application/json", "{\"access_token\":\"new-access\",\"expires_in\":3600,\"token_type\":\"Bearer\"}");
                         else
                             LocalHttpServer.Write(response, 401, "application/json", "{\"error\":\"invalid_client\"}");
@@ -91,6 +93,23 @@ namespace ObdaLin.Functions.Tests
             Assert.Equal("old-refresh", read.Refresh_token);
             Assert.Equal(access.Expires_at, read.Expires_at);
             Assert.Null(oauth.getTokenInFile(Path.Combine(TestFiles.NewDir(), "none.dat"), PassPhrase).Access_token);
+        }
+
+        [Fact]
+        public void J7_RefreshReplyWithoutExpiry()
+        {
+            var setup = new OAuth();
+            setup.addProviderAction("Example", Provider("secret"));
+            setup.createFile(PassPhrase);
+            var oauth = new OAuth();
+            Assert.True(oauth.load(PassPhrase));
+
+            var access = new providerAccess();
+            Result result = oauth.refreshToken("Accounting", "imap.example.test", "no-expiry", ref access);
+            Assert.True(result.IsSuccess, result.ErrorMessage);
+            Assert.Equal("lasting-access", access.Access_token);
+            Assert.True(string.IsNullOrEmpty(access.Expires_at), access.Expires_at);
+            Assert.Equal("no-expiry", access.Refresh_token);
         }
 
         [Fact]

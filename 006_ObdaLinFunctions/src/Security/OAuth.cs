@@ -103,30 +103,31 @@ public class OAuth
                     webrequest.Method = "POST";
                     webrequest.ContentType = "application/x-www-form-urlencoded";
                     webrequest.ContentLength = data.Length;
-                    using (Stream stream = webrequest.GetRequestStream())
-                    {
-                        stream.Write(data, 0, data.Length);
-                        stream.Close();
-                    }
-                    
                     System.IO.StreamReader strmReadPOST = null;
                     try
                     {
+                        using (Stream stream = webrequest.GetRequestStream())
+                        {
+                            stream.Write(data, 0, data.Length);
+                            stream.Close();
+                        }
                         using (var resultPOST = webrequest.GetResponse() as HttpWebResponse)
                         {
                             strmReadPOST = new System.IO.StreamReader(resultPOST.GetResponseStream());
                             string postResult = strmReadPOST.ReadToEnd();
                             Newtonsoft.Json.JsonSerializer serializer = new Newtonsoft.Json.JsonSerializer();
                             newproviderAccess = (providerAccess)serializer.Deserialize(new System.IO.StringReader(postResult), typeof(providerAccess));
-                            // A reply without expires_in leaves the property null, not "", so this
-                            // branch runs and Convert.ToInt32(null) returns 0, setting Expires_at
-                            // to now.
-                            if (newproviderAccess.Expires_in != "")
+                            // A reply without expires_in leaves the property null, not "", so both
+                            // cases skip this branch and Expires_at is left as read.
+                            if (!string.IsNullOrEmpty(newproviderAccess.Expires_in))
                             {
                                 DateTime dateExpired = DateTime.Now.AddSeconds(System.Convert.ToInt32(newproviderAccess.Expires_in));
                                 newproviderAccess.Expires_at = dateExpired.ToString(DATE_FORMAT);
-                                // The refresh token sent is put back into the result, so the
-                                // caller keeps a usable refresh token after the refresh.
+                            }
+                            // The refresh token sent is put back into the result when the
+                            // reply has none, so the caller keeps a usable refresh token.
+                            if (string.IsNullOrEmpty(newproviderAccess.Refresh_token))
+                            {
                                 newproviderAccess.Refresh_token = token;
                             }
                            
@@ -216,15 +217,14 @@ public class OAuth
                             webrequest.Method = "POST";
                             webrequest.ContentType = "application/x-www-form-urlencoded";
                             webrequest.ContentLength = data.Length;
-                            using (Stream stream = webrequest.GetRequestStream())
-                            {
-                                stream.Write(data, 0, data.Length);
-                                stream.Close();
-                            }
-                            
                             System.IO.StreamReader strmReadPOST = null;
                             try
                             {
+                                using (Stream stream = webrequest.GetRequestStream())
+                                {
+                                    stream.Write(data, 0, data.Length);
+                                    stream.Close();
+                                }
                                 using (var resultPOST = webrequest.GetResponse() as HttpWebResponse)
                                 {
                                     strmReadPOST = new System.IO.StreamReader(resultPOST.GetResponseStream());
@@ -233,9 +233,8 @@ public class OAuth
                                     providerAccess newProviderAccess = (providerAccess)serializer.Deserialize(new System.IO.StringReader(postResult), typeof(providerAccess));
                                     
                                     // If the reply lacks expires_in, the property is null rather
-                                    // than "". ToInt32(null) then gives 0, so the else branch only
-                                    // runs on an explicit empty value.
-                                    if (newProviderAccess.Expires_in != "")
+                                    // than "". Both cases run the else branch.
+                                    if (!string.IsNullOrEmpty(newProviderAccess.Expires_in))
                                     {
                                         DateTime dateExpired = DateTime.Now.AddSeconds(System.Convert.ToInt32(newProviderAccess.Expires_in));
                                         newProviderAccess.Expires_at = dateExpired.ToString(DATE_FORMAT);
@@ -247,8 +246,8 @@ public class OAuth
 
                                     // The callback is a host function pointer. It is null after
                                     // the form closes and is never set when requestPermission got
-                                    // 0, so calling it then throws.
-                                    mcallBackToken(newProviderAccess.Access_token, newProviderAccess.Refresh_token, newProviderAccess.Expires_at);
+                                    // 0, and the call is then skipped.
+                                    mcallBackToken?.Invoke(newProviderAccess.Access_token, newProviderAccess.Refresh_token, newProviderAccess.Expires_at);
                                     
                                     strmReadPOST.Close();
                                     result.IsSuccess = true;
@@ -276,7 +275,7 @@ public class OAuth
                     {
                         // No token URL is configured, so the code itself is passed on as the
                         // access token, with no refresh token and no expiry.
-                        mcallBackToken(code,"", "");
+                        mcallBackToken?.Invoke(code,"", "");
                         result.IsSuccess = true;
                     }
                 }
@@ -316,8 +315,7 @@ public class OAuth
             if (FullUrl != "")
             {
                 // The three lambdas must stay reachable while the browser holds their function
-                // pointers. Only askServer's locals refer to them here, so the GC may collect
-                // them.
+                // pointers, so they are kept in a field.
                 ObdaLin.Controls.WebbrowserWrapper.ObdaLin_WebView2.ComputeCallback callback = (string value) =>
                 {
                     askTokenInformation(value, providerServer, applicationName);
@@ -365,6 +363,7 @@ public class OAuth
 
                 // The form's handle is created here, and the browser is embedded as its child
                 // before the form is shown.
+                m_browserCallbacks = new ObdaLin.Controls.WebbrowserWrapper.ObdaLin_WebView2.ComputeCallback[] { callback, callback_errorRequest, callback_navigationStarting };
                 result = askServer(FullUrl, m_webBrowserForm.Handle.ToInt64(), width, height, callback, callback_navigationStarting, callback_errorRequest);
                 // When the host gives a close callback, it owns cleanup and must call
                 // disposeWebBrowser. Otherwise the browser and the form are disposed here.
@@ -409,7 +408,7 @@ public class OAuth
                         if (modalWindow == true)
                         {
                             // ShowDialog blocks until the form closes. The form may already be
-                            // disposed and null by then, so BringToFront after it can fail.
+                            // disposed and null by then, so BringToFront after it checks for null.
                             m_webBrowserForm.ShowDialog(parentForm);
                         }
                         else
@@ -429,7 +428,7 @@ public class OAuth
                         }
                     }
                     
-                    m_webBrowserForm.BringToFront();
+                    m_webBrowserForm?.BringToFront();
                 }
                 return result;
             }
@@ -450,6 +449,7 @@ public class OAuth
     errorRequest mcallBackErrorRequest;
     closeCallBack mcloseCallBack;
     Form m_webBrowserForm = null;
+    ObdaLin.Controls.WebbrowserWrapper.ObdaLin_WebView2.ComputeCallback[] m_browserCallbacks;
     
     public delegate void tokenReceived([MarshalAs(UnmanagedType.BStr)]string access_token, [MarshalAs(UnmanagedType.BStr)]string refresh_token, [MarshalAs(UnmanagedType.BStr)]string expires_in);
     public delegate void errorRequest([MarshalAs(UnmanagedType.BStr)]string message);
