@@ -30,6 +30,13 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
+        public void J3_HashOfNonAsciiString()
+        {
+            var hash = new ToolHash { HashMethod = HashMethod.STRING, StringToHash = "caf\u00e9", HashAlgo = HashAlgo.SHA256 };
+            Assert.Equal("850f7dc43910ff890f8879c0ed26fe697c93a067ad93a7d50f466a7028a9bf4e", hash.DoHash());
+        }
+
+        [Fact]
         public void J3_NoDataOrUnknownAlgorithmGivesEmpty()
         {
             var hash = new ToolHash { HashMethod = HashMethod.STRING, StringToHash = "" };

@@ -84,9 +84,9 @@ namespace ObdaLin.Functions.Tools
                 {
                     if (mStringToHash != "")
                     {
-                        // ASCII turns each non-ASCII character into '?', so different strings can
-                        // produce the same hash.
-                        numArrays = Encoding.ASCII.GetBytes(mStringToHash);
+                        // UTF-8 keeps every character, so different strings give different bytes
+                        // to hash.
+                        numArrays = Encoding.UTF8.GetBytes(mStringToHash);
                     }
                 }
                 else if (hashMethod == HashMethod.FILE)

@@ -54,9 +54,9 @@ namespace ObdaLin.Functions.Tools
                         // returned, not the hash of empty input.
                         if (mStringToHash != "")
                             {
-                            // ASCII maps every non-ASCII character to '?', so strings differing
-                            // only in those characters hash equal.
-                            arrBytes = Encoding.ASCII.GetBytes(mStringToHash);
+                            // UTF-8 keeps every character, so different strings give different
+                            // bytes to hash.
+                            arrBytes = Encoding.UTF8.GetBytes(mStringToHash);
                             }
                         break;
                     case HashMethod.FILE:
