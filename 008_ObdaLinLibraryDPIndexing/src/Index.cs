@@ -145,8 +145,14 @@ namespace ObdaLin.Library.DP.Indexing
             {
                 OpenMode = OpenMode.CREATE
             };
-            // A separate writer is opened here, not the cached one, so the directory's write lock
-            // must be free when this runs.
+            // A separate writer is opened here, not the cached one, so the cached writer is
+            // committed and closed first to free the directory's write lock.
+            Dispose();
+            if (reader != null)
+            {
+                reader.Dispose();
+                reader = null;
+            }
             IndexWriter ixw = new IndexWriter(FSDirectory.Open(new DirectoryInfo(CatalogueLocation)), config);
             ixw.Flush(true, true);
             ixw.Commit();
@@ -269,8 +275,8 @@ namespace ObdaLin.Library.DP.Indexing
         {
             if (reader == null)
             {
-                // A reader taken from the writer shows uncommitted adds and deletes. It is cached,
-                // though, so later writes stay hidden until it is dropped.
+                // A reader taken from the writer shows uncommitted adds and deletes. It is cached
+                // and reopened below when the writer has changed.
                 if (writer != null)
                 {
                     //we permit the dirty read from writer
@@ -281,6 +287,15 @@ namespace ObdaLin.Library.DP.Indexing
                     // Opening the directory directly throws when no index has been committed there
                     // yet.
                     reader = DirectoryReader.Open(directory);
+                }
+            }
+            else if (writer != null)
+            {
+                DirectoryReader newReader = DirectoryReader.OpenIfChanged((DirectoryReader)reader, writer, true);
+                if (newReader != null)
+                {
+                    reader.Dispose();
+                    reader = newReader;
                 }
             }
 
