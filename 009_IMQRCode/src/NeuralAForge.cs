@@ -97,7 +97,7 @@ namespace IMQRCode
                             }
                             // White maps to -1 and every other colour to +1, matching the bipolar
                             // range of the sigmoid.
-                            if (_bmpToTrain.GetPixel(x, y).ToKnownColor() == KnownColor.White)
+                            if (_bmpToTrain.GetPixel(x, y).ToArgb() == Color.White.ToArgb())
                             {
                                 input[tttt - 1][x * _bmpToTrain.Height + y] = ((double)-1.0);
                             }
@@ -115,6 +115,7 @@ namespace IMQRCode
 
                 // Training ends when an epoch has zero error, or after about 1000 epochs once
                 // needToStop is set.
+                needToStop = false;
                 while (!needToStop)
                 {
                     // run epoch of learning procedure
@@ -151,6 +152,16 @@ namespace IMQRCode
             double[] students = null;
             try
             {
+                bool disposeSrc = false;
+                if (_bmpToCheck.PixelFormat != PixelFormat.Format8bppIndexed)
+                {
+                    FiltersSequence filters = new FiltersSequence();
+                    filters.Add(new AForge.Imaging.Filters.Grayscale(0.5, 0.419, 0.081));
+                    filters.Add(new IterativeThreshold());
+                    _bmpToCheck = filters.Apply(_bmpToCheck);
+                    disposeSrc = true;
+                }
+
                 // The same white/non-white encoding and index layout as in training must be used
                 // here, or the scores would not be comparable.
                 double[] doubletrainData = new double[_bmpToCheck.Width * _bmpToCheck.Height];
@@ -158,7 +169,7 @@ namespace IMQRCode
                 {
                     for (int y = 0; y < _bmpToCheck.Height; y++)
                     {
-                        if (_bmpToCheck.GetPixel(x, y).ToKnownColor() == KnownColor.White)
+                        if (_bmpToCheck.GetPixel(x, y).ToArgb() == Color.White.ToArgb())
                         {
                             doubletrainData[x * _bmpToCheck.Height + y] = ((double)-1.0);
                         }
@@ -168,6 +179,8 @@ namespace IMQRCode
                         }
                     }
                 }
+                if (disposeSrc)
+                    _bmpToCheck.Dispose();
                 // This returns null if the computation throws, for example when Train has never
                 // created the network.
                 students = m_network.Compute(doubletrainData);
