@@ -448,9 +448,9 @@ namespace IMQRCode
                 return false;
             }
            
-            // The sizes arrive in millimetres and are kept in tenths of a millimetre, so that
-            // dividing by 0.254 gives hundredths of an inch for PaperSize. For example, 210 mm
-            // becomes 2100, which gives 8268.
+            // The sizes arrive in centimetres and are kept in millimetres, so that dividing by
+            // 0.254 gives hundredths of an inch for PaperSize. For example, 21 cm becomes 210,
+            // which gives 827.
             PageWidth = PageWidth * 10;
             PageHeight = PageHeight * 10;
             PageMarginTop = PageMarginTop * 10;
@@ -528,9 +528,8 @@ namespace IMQRCode
         }
 
         /// <summary>
-        /// Page units are millimetres, but the stored sizes are in tenths of a millimetre, because
-        /// the callers multiplied them by 10, so every draw position here is ten times the intended
-        /// distance in millimetres.
+        /// Page units are millimetres, the unit of the stored sizes once PrintBarCode has multiplied
+        /// the callers' centimetres by 10.
         /// </summary>
         private void pdoc_PrintPage(object sender, PrintPageEventArgs e)
         {
@@ -701,7 +700,7 @@ namespace IMQRCode
             SizeF Size = new SizeF(MaxX - MinX, MaxY - MinY);
 
             // Build the result image
-            Bitmap Result = new Bitmap((int)System.Math.Ceiling(Size.Width), (int)System.Math.Ceiling(Size.Height), b.PixelFormat);
+            Bitmap Result = new Bitmap((int)System.Math.Ceiling(Size.Width), (int)System.Math.Ceiling(Size.Height), (b.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : b.PixelFormat);
 
             Graphics G = Graphics.FromImage(Result);
 
@@ -734,8 +733,8 @@ namespace IMQRCode
 
         /// <summary>
         /// Sources wider than 1000 pixels are scaled to 1000 pixels wide with the aspect ratio
-        /// kept, so the fixed blob-size limits apply. The scaled copy replaces _bmp and is disposed
-        /// afterwards, which leaves _bmp pointing at a disposed bitmap.
+        /// kept, so the fixed blob-size limits apply. The scaled copy replaces _bmp while the check
+        /// runs and is disposed afterwards, and _bmp is then set back to the source bitmap.
         /// </summary>
         public bool ContainsCode(string str, int barcodetype, bool bCheckWithFindNoCase, ref uint indexIncrement)
         {
@@ -743,6 +742,7 @@ namespace IMQRCode
                 return false;
 
             bool bResized = false;
+            Bitmap bmpSource = _bmp;
 
             // For example, a 3000x2000 scan becomes 1000x666, because the height is truncated by
             // the int cast.
@@ -757,13 +757,13 @@ namespace IMQRCode
             if (CheckCodeRotation(_bmp, str, barcodetype, bCheckWithFindNoCase, ref indexIncrement) == true)
             {
                 if (bResized == true)
-                    _bmp.Dispose();
+                { _bmp.Dispose(); _bmp = bmpSource; }
                 return true;
             }
             else
             {
                 if (bResized == true)
-                    _bmp.Dispose();
+                { _bmp.Dispose(); _bmp = bmpSource; }
                 return false;            
             }
         }
@@ -774,6 +774,7 @@ namespace IMQRCode
                 return false;
 
             bool bResized = false;
+            Bitmap bmpSource = _bmp;
 
             if (_bmp.Width > 1000)
             {
@@ -786,13 +787,13 @@ namespace IMQRCode
             if (CheckCodeRotation(_bmp, str, 0, false, ref indexIncrement) == true)
             {
                 if (bResized == true)
-                    _bmp.Dispose();
+                { _bmp.Dispose(); _bmp = bmpSource; }
                 return true;
             }
             else
             {
                 if (bResized == true)
-                    _bmp.Dispose();
+                { _bmp.Dispose(); _bmp = bmpSource; }
                 return false;
             }
         }
@@ -965,9 +966,10 @@ namespace IMQRCode
                         Rectangle rc = new Rectangle(nL, nT, nR - nL, nB - nT);
 
 
-                        // rc is grown by 10 pixels on each side without being clamped, so a blob
-                        // near the image edge makes Clone throw.
+                        // rc is grown by 10 pixels on each side and then clamped to the image, so
+                        // a blob near the image edge still gives a valid Clone region.
                         rc.Inflate(10, 10);
+                        rc.Intersect(new Rectangle(0, 0, _sourcebmp.Width, _sourcebmp.Height));
 
                         // debug draw qrcode rectangle in green
                         if (_bDebugMode == true && g != null)

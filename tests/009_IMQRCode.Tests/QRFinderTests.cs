@@ -52,6 +52,19 @@ public class QRFinderTests : IDisposable
     }
 
     [Fact]
+    public void J1_a_wide_scan_or_an_indexed_one_can_be_checked()
+    {
+        // Wider than 1000 pixels: the check runs on a scaled copy, and the scan stays usable.
+        var finder = new QRFinder(Scans.Page(Code("DOC000123", 1, 320, 840), 0, 1800, 2400));
+        uint index = 0;
+        Assert.True(finder.ContainsCode("doc", 1, true, ref index));
+        Assert.True(finder.ContainsCode("doc", 1, true, ref index));
+
+        // A grayscale scan: the rotation search draws it on a colour copy.
+        Assert.False(new QRFinder(new Bitmap(900, 1200, System.Drawing.Imaging.PixelFormat.Format8bppIndexed)).IsCode("INDEXME"));
+    }
+
+    [Fact]
     public void J1_skewed_QR_is_found_through_the_rotation_search()
     {
         var finder = new QRFinder(Scans.Page(Code("SKEWED-77", 0), 7));
