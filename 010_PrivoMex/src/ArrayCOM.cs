@@ -46,7 +46,7 @@ namespace PrivoMex
             return array.Count();
         }
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        [return: MarshalAs(UnmanagedType.IDispatch)]
+        [return: MarshalAs(UnmanagedType.Struct)]
         public object Item(int index)
         {
             // GetValue throws when the index is out of range, and with null the array also returns
