@@ -142,8 +142,8 @@ namespace PrivoMex
             if (prop != null)
                 sbTrace.Append(prop.Name + "(" + pType.Name + ") : ");
 
-            // Names come from Type.Name, so only "String", "Double", "Int32", "Int64" and
-            // "Boolean" match; every other type goes to a nested dump.
+            // Names come from Type.Name, so only "String", "Double", "Int32", "Int64",
+            // "Boolean", "DateTime" and "DateTimeOffset" match; every other type goes to a nested dump.
             switch (pType.Name)
             {
                 case "string":
@@ -158,6 +158,8 @@ namespace PrivoMex
                 case "Int64":
                 case "Int32?":
                 case "Boolean":
+                case "DateTime":
+                case "DateTimeOffset":
                     // value must not be null here, or ToString throws.
                     sbTrace.AppendLine(value.ToString());
                     break;
@@ -165,7 +167,7 @@ namespace PrivoMex
 
                 default:
                     sbTrace.AppendLine("");
-                    // Unmatched types, including decimals and dates, recurse one level deeper.
+                    // Unmatched types, including decimals, recurse one level deeper.
                     sbTrace.AppendLine(TraceObj(value, "", level + 1));
                     break;
             }

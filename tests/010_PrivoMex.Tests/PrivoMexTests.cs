@@ -102,6 +102,13 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
+        public void DebugTrace_DateGivenByTheHostIsPrinted()
+        {
+            string trace = px.DebugTraceCsharpObj(new DateTime(2026, 3, 5, 14, 7, 9));
+            Assert.Contains("Day(Int32) : 5", trace);
+        }
+
+        [Fact]
         public void TimeLog_StepsOfLoginAndOlderUploadWrittenWithCommentsEncrypted()
         {
             string logs = Path.Combine(dir, "logs");
@@ -165,6 +172,18 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
+        public void DocumentRules_InvoiceWithPaymentStatusRefusedInDirectDebitFolder()
+        {
+            LoginToCompany();
+            SetDocumentCOM invoice = Invoice("Invoice 3");
+            invoice.status = 3;
+            invoice.folder_id = px.FindFolderIdSDK("Direct debit", true, 5).GetFolder().id;
+            ConnectResponseCOM refused = px.CreateDocumentSDK(invoice, false, false);
+            Assert.False(refused.IsSuccess);
+            Assert.Contains("invalid document status and type", refused.message);
+        }
+
+        [Fact]
         public void J3_PagesCombinedAndDecombined()
         {
             LoginToCompany();
@@ -183,6 +202,25 @@ namespace PrivoMex.Tests
             Assert.Equal(2, px.GetDocuments().Count);
 
             Assert.True(px.DeletePage(page.Page_Infos.Item(0).PageId).IsSuccess);
+        }
+
+        [Fact]
+        public void J3_PageDatesKeepTheirSlashesUnderAnyCulture()
+        {
+            LoginToCompany();
+            string doc = NewInvoice("Dated");
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                ConnectResponseCOM page = px.UploadPageSDK(NewFile("dated.pdf", "dated"), doc, 1, "");
+                Assert.True(page.IsSuccess, page.message);
+                Assert.Matches(@"^\d{4}/\d{2}/\d{2} \d{2}:\d{2}:\d{2}$", ((PageCOM)page.GetPages().Item(0)).created_at);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
