@@ -262,20 +262,25 @@ namespace PrivoMex
                 this.inbound_emails = new string[0];
             }
             List<BankAccountCOM> myBankAccounts = new List<BankAccountCOM>();
-            // Unlike features and emails, bank_accounts has no null check, so an SDK company
-            // without bank accounts throws here.
-            foreach (var bank in companySDK.bank_accounts)
+            // As with features and emails, a missing bank_accounts list becomes an empty array.
+            if (companySDK.bank_accounts != null)
             {
-                myBankAccounts.Add(new BankAccountCOM(bank));
+                foreach (var bank in companySDK.bank_accounts)
+                {
+                    myBankAccounts.Add(new BankAccountCOM(bank));
+                }
             }
             this.bank_accounts = myBankAccounts.ToArray();
 
             List<UserCOM> myUsers = new List<UserCOM>();
-            // Users is read from the SDK member named Users and is not null-checked either; a
-            // missing list throws in the same way.
-            foreach (var user in companySDK.Users)
+            // Users is read from the SDK member named Users; a missing list becomes an empty
+            // array in the same way.
+            if (companySDK.Users != null)
             {
-                myUsers.Add(new UserCOM(user));
+                foreach (var user in companySDK.Users)
+                {
+                    myUsers.Add(new UserCOM(user));
+                }
             }
             // The array order follows the SDK enumeration order of users.
             this.users = myUsers.ToArray();
