@@ -4,13 +4,12 @@ using ObdaLin.Connect.SDK.Client.OM;
 namespace PrivoMex
 {
     /// <summary>
-    /// The class is not public, so although it is marked ComVisible it stays internal to this
-    /// assembly.
+    /// The class is public and marked ComVisible, so it is exposed to COM clients.
     /// </summary>
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.AutoDual)]
     [Guid("B704187A-1CCB-4CBE-988F-04CDAC8B1434")]
-    class DashboardCOM
+    public class DashboardCOM
     {
         private string path_;
         public string path
