@@ -16,8 +16,7 @@ namespace PrivoMex.Logger
     public class Logger
     {
         /// <summary>
-        /// Shared by every caller with no locking, so concurrent first use from several threads can
-        /// race on Add.
+        /// Shared by every caller; access is guarded by a lock on the dictionary itself.
         /// </summary>
         protected static Dictionary<Type, ILog> _logs = new Dictionary<Type, ILog>();
         protected static bool isInitialized = false;
@@ -35,12 +34,15 @@ namespace PrivoMex.Logger
             }
             // Checked before adding so a second request for the same T reuses the cached logger
             // instead of throwing on a duplicate key.
-            if (!_logs.ContainsKey(typeof(T)))
+            lock (_logs)
             {
-                var log = LogManager.GetLogger(typeof(T));
-                _logs.Add(typeof(T), log);
+                if (!_logs.ContainsKey(typeof(T)))
+                {
+                    var log = LogManager.GetLogger(typeof(T));
+                    _logs.Add(typeof(T), log);
+                }
+                return _logs[typeof(T)];
             }
-            return _logs[typeof(T)];
         }
 
         public static void Info<T>(string log)
