@@ -214,9 +214,9 @@ namespace PrivoMex
             if (page.file != null) file = new FileCOM((ObdaLin.Connect.SDK.Client.OM.File)page.file);
             // This overwrites whatever CopyOmToCom put into created_at. For example, 5 March 2024
             // at 14:07:09 becomes "2024/03/05 14:07:09". The slash is a custom format character,
-            // so the current culture's date separator replaces it.
-            created_at = page.created_at.ToString("yyyy/MM/dd HH:mm:ss");
-            updated_at = page.updated_at.ToString("yyyy/MM/dd HH:mm:ss");
+            // so the invariant culture is given to keep it a slash.
+            created_at = page.created_at.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+            updated_at = page.updated_at.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
 
     }
