@@ -227,8 +227,8 @@ namespace PrivoMex
 
                 case 5: // Direct debit list
                     if (doc.type == 1)
-                    { doc.status = 5; }
-                    return true;
+                    { doc.status = 5; return true; }
+                    break;
                 }
 
             return false;
