@@ -424,6 +424,7 @@ namespace ObdaLin.Connect.SDK.Client
 			try
 			{
 				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+				result = new ResultByte() { status = response.StatusCode };
 				BindLimit(response, result);
 				// The body is read only for 200. It is copied in 1 KB chunks because the length
 				// may be unknown.
