@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Collections.Generic;
+using System.Globalization;
 using ObdaLin.Connect.SDK.Client.OM;
 using ObdaLin.Connect.SDK.Client.Tools;
 using Newtonsoft.Json.Linq;
@@ -177,8 +178,8 @@ namespace ObdaLin.Connect.SDK.Client.DAO
 				// searchParam must not be null, because GetValue on a null instance field throws
 				// here.
 				var value = field.GetValue(searchParam);
-				// Values go through ToString, so booleans arrive as "True" or "False" and the
-				// float amount in Search uses the current culture's format.
+				// Values go through ToString, so booleans arrive as "True" or "False"; Search
+				// formats its values, including the float amount, with the invariant culture.
 				if (value != null)
 					url.Add(field.Name, value.ToString());
 			}
@@ -202,7 +203,7 @@ namespace ObdaLin.Connect.SDK.Client.DAO
 			{
 				var value = field.GetValue(searchParam);
 				if (value != null)
-					url.Add(field.Name, value.ToString());
+					url.Add(field.Name, Convert.ToString(value, CultureInfo.InvariantCulture));
 			}
 
 			Result result = connection.Query("GET", url.ToUri());
