@@ -318,6 +318,15 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
+		public void HashTools_Crc32_ReadsAFileThatIsStillOpenForWriting()
+		{
+			string path = System.IO.Path.GetTempFileName();
+			IOFile.WriteAllText(path, "123456789");
+			using (new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite))
+				Assert.Equal("cbf43926", HashTools.Crc32(path));
+		}
+
+		[Fact]
 		public void TooManyRequests_WaitsRetryAfterAndRetriesOnce()
 		{
 			SelectCompany();

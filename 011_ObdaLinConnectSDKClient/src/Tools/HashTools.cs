@@ -14,7 +14,7 @@ namespace ObdaLin.Connect.SDK.Client.Tools
 		{
 			Crc32 crc32 = new Crc32();
 			String hash = String.Empty;
-			using (FileStream stream = File.Open(path, FileMode.Open))
+			using (FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 			{
 				foreach (byte b in crc32.ComputeHash(stream))
 				{
