@@ -754,7 +754,7 @@ namespace Obdalin.Database.Migration
                 Microsoft.Win32.RegistryKey? subKeyAccounting = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\VB and VBA Program Settings\Obdalin\Accounting");
                 if (subKeyAccounting != null)
                 {
-                    LastLanguageKey = subKeyAccounting.GetValue("LastLanguage").ToString();
+                    LastLanguageKey = subKeyAccounting.GetValue("LastLanguage")?.ToString() ?? string.Empty;
                 }
             }
             if (subKey == null)
@@ -770,8 +770,8 @@ namespace Obdalin.Database.Migration
                         {
                             if (obdalinKey != null)
                             {
-                                PathKey = subKey.GetValue("ObdalinPath").ToString();
-                                LastLanguageKey = subKey.GetValue("InstallationLanguage").ToString();
+                                PathKey = obdalinKey.GetValue("ObdalinPath")?.ToString() ?? PathKey;
+                                LastLanguageKey = obdalinKey.GetValue("InstallationLanguage")?.ToString() ?? LastLanguageKey;
                             }
                         }
                     }

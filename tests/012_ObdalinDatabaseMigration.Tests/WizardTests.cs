@@ -120,6 +120,56 @@ namespace Obdalin.Database.Migration.Tests
             }
         }
 
+        [DisplayFact]
+        public void Start_TakesAnAccountingKeyWithoutLastLanguage()
+        {
+            File.WriteAllText(Path.Combine(dir, "Obdalin.ini"), "[Install]\nUserPath=" + dir + "\nSerial=87654321\n");
+            const string parent = @"SOFTWARE\VB and VBA Program Settings", root = parent + @"\Obdalin";
+            bool parentExisted = Registry.CurrentUser.OpenSubKey(parent) != null;
+            try
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(root + @"\Installation")) key.SetValue("MainPath", dir);
+                Registry.CurrentUser.CreateSubKey(root + @"\Accounting").Dispose();
+
+                using (var form = new MigrationForm(new[] { "norcmessage=true", "language=en" }))
+                {
+                    form.Show();
+                    Assert.Equal("87654321", Find<TextBox>(form.Controls.OfType<UC_MigrationStart>().Single(), "textBoxLicense").Text);
+                }
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(parentExisted ? root : parent, false);
+            }
+        }
+
+        [DisplayFact]
+        public void Start_ReadsTheMachineWideInstallKeyOfItsVersion()
+        {
+            File.WriteAllText(Path.Combine(dir, "Obdalin.ini"), "[Install]\nUserPath=" + dir + "\nSerial=87654321\n");
+            const string parent = @"SOFTWARE\WOW6432Node", key = parent + @"\Obdalin\ObdaLin";
+            bool parentExisted = Registry.LocalMachine.OpenSubKey(parent) != null, existed = Registry.LocalMachine.OpenSubKey(key) != null;
+            try
+            {
+                using (RegistryKey version = Registry.LocalMachine.CreateSubKey(key + @"\9.0"))
+                {
+                    version.SetValue("ObdalinPath", dir);
+                    version.SetValue("InstallationLanguage", "F");
+                }
+
+                using (var form = new MigrationForm(new string[0]))   // no arguments: the registry language stands
+                {
+                    AnswerDialogs(form.Show);
+                    Assert.Equal(Text("applicationTitle", "fr"), form.Text);
+                    Assert.Equal("87654321", Find<TextBox>(form.Controls.OfType<UC_MigrationStart>().Single(), "textBoxLicense").Text);
+                }
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(existed ? key + @"\9.0" : parentExisted ? parent + @"\Obdalin" : parent, false);
+            }
+        }
+
         [DisplayTheory]
         [InlineData("1234567", "users.data", "org", "err_serialnot8digits")]
         [InlineData("12AB5678", "users.data", "org", "err_serialnotnumeric")]
@@ -220,6 +270,59 @@ namespace Obdalin.Database.Migration.Tests
                     .Select(r => r.Cells[1].Value + "=" + r.Cells[2].Value).ToArray();
                 // SYSTEM rows only, not those already on SQL Server, in folder order.
                 Assert.Equal(new[] { "ALPHA=/data/alpha", "BETA=/data/beta" }, listed);
+            }
+        }
+
+        static string[] Listed(UC_GetUserData page) =>
+            ((DataGridView)page.Controls.Find("dataGridView", true).Single()).Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+                .Select(r => r.Cells[1].Value + "=" + r.Cells[2].Value).ToArray();
+
+        [DisplayFact]
+        public void AnotherSerialOrUsersFile_ReloadsTheFolders()
+        {
+            string other = Path.Combine(dir, "other");
+            Directory.CreateDirectory(other);
+            var db = new Obdalin.Database.BrideVio { TypeOfConnection = "ADS" };
+            int conn = 0, h = 0;
+            Assert.Equal(0, db.Connect26(other, 1, ref conn));
+            Assert.Equal(0, db.CreateTable(conn, Path.Combine(other, "users.dbf"), "users", 2, 1, 0, 2, 0, "NAME,C,15;CODESOC,C,15;PATH,C,254", ref h));
+            db.AppendRecord(h);
+            db.SetString(h, "NAME", "SYSTEM", 6);
+            db.SetString(h, "CODESOC", "GAMMA", 5);
+            db.SetString(h, "PATH", "/data/gamma", 11);
+            db.CloseAllTables();
+            db.Disconnect(conn);
+            var properties = new SharedProperties { Serial = "12345678", UsersFile = Path.Combine(dir, "users.dbf"), OrgPath = Path.Combine(dir, "org") };
+
+            using (var page = new UC_GetUserData(properties))
+            {
+                page.UpdateDefaultData += delegate { };
+                properties.MigrateUsers = true;   // as on Next from the first page: the box holds users.dbf exclusively
+                properties.Serial = "87654321";
+                Assert.Equal(new[] { "ALPHA=/data/alpha", "BETA=/data/beta" }, Listed(page));
+                properties.UsersFile = Path.Combine(other, "users.dbf");
+                Assert.Equal(new[] { "GAMMA=/data/gamma" }, Listed(page));
+            }
+        }
+
+        [DisplayFact]
+        public void UsersDbfHeldExclusively_ListsNoFolders()
+        {
+            var db = new Obdalin.Database.BrideVio { TypeOfConnection = "ADS" };
+            int conn = 0, h = 0;
+            Assert.Equal(0, db.Connect26(dir, 1, ref conn));
+            Assert.Equal(0, db.OpenTable(conn, Path.Combine(dir, "users.dbf"), "held", 1, 1, 0, 2, 1, ref h));   // exclusive, as the migrate-users box holds it
+            try
+            {
+                var properties = new SharedProperties { Serial = "12345678", UsersFile = Path.Combine(dir, "users.dbf"), OrgPath = Path.Combine(dir, "org") };
+                var load = System.Threading.Tasks.Task.Run(() => new UC_GetUserData(properties));
+                Assert.True(load.Wait(10000), "reading the users table never ends");
+                using (load.Result) Assert.Empty(Listed(load.Result));
+            }
+            finally
+            {
+                db.CloseAllTables();
+                db.Disconnect(conn);
             }
         }
     }
