@@ -66,11 +66,13 @@ namespace Obdalin.Database.Migration.UserControls
         /// <param name="properties">The properties to use during initialisation.</param>
         public UC_GetUserData(SharedProperties properties) : this()
         {
+            usedProperties.PropertyChanged -= UsedProperties_PropertyChanged;
             this.usedProperties = properties;
 
             UpdateLanguage();
             LoadFile(usedProperties);
             ViewSelectUser();
+            usedProperties.PropertyChanged += UsedProperties_PropertyChanged;
         }
 
         /// <summary>
@@ -194,6 +196,9 @@ namespace Obdalin.Database.Migration.UserControls
             // the encryption code.
             if (e.PropertyName == "UsersFile" || e.PropertyName == "Serial")
             {
+                // The exclusive hold of the migrate-users box is released first, or the table
+                // could not be read again.
+                chkUser.Checked = false;
                 LoadFile(usedProperties);
             }
             if (e.PropertyName == "MigrateUsers")
@@ -391,11 +396,9 @@ namespace Obdalin.Database.Migration.UserControls
         /// <param name="properties">The properties.</param>
         public void LoadFile(SharedProperties properties)
         {
-            // While loading, usedProperties is a fresh instance that carries only the culture. It
-            // takes the caller's instance only at the end of a full read, so on an early return it
-            // still holds just the culture.
-            usedProperties = new SharedProperties();
-            usedProperties.CultureName = properties.CultureName;
+            // usedProperties takes the caller's instance before loading, so an early return keeps
+            // all of its values.
+            usedProperties = properties;
             // With no users file the grid keeps its old rows.
             if (string.IsNullOrWhiteSpace(properties.UsersFile))
                 return;
@@ -442,6 +445,11 @@ namespace Obdalin.Database.Migration.UserControls
             int isEOF = 0;
 
             iRet = db.OpenTable(hdlConn, strFileName, "users", 1, 1, 0, 2, 4, ref hdlRecordset);
+            if (iRet != 0)
+            {
+                db.Disconnect(hdlConn);
+                return;
+            }
             // The rows are read with an encryption code derived from the serial.
             iRet = db.EnableEncryption(hdlRecordset, Program.GetUsersEncryptCode(properties.Serial));
             iRet = db.GotoTop(hdlRecordset);
@@ -485,7 +493,7 @@ namespace Obdalin.Database.Migration.UserControls
             // Closes every table opened on this local database before disconnecting.
             db.CloseAllTables();
             db.Disconnect(hdlConn);
-            // Only a completed read leaves usedProperties pointing at the caller's instance.
+            // usedProperties points at the caller's instance.
             usedProperties = properties;
         }
 
