@@ -102,7 +102,8 @@ namespace Obdalin.Database.Migration.UserControls
             openFileDialog.Filter = rm.GetString("selectUsersDBFFile", CultureInfo);
             openFileDialog.FilterIndex = 1;
             openFileDialog.RestoreDirectory = true;
-            openFileDialog.InitialDirectory = Path.GetDirectoryName(textBoxUserFile.Text);
+            if (!string.IsNullOrWhiteSpace(textBoxUserFile.Text))
+                openFileDialog.InitialDirectory = Path.GetDirectoryName(textBoxUserFile.Text);
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 textBoxUserFile.Text = openFileDialog.FileName;
