@@ -72,5 +72,20 @@ namespace Obdalin.Database.Migration.Tests
                 Assert.Contains("Login failed for user 'sa'", refused[0]);
             }
         }
+
+        [DisplayFact]
+        public void WindowsAuthentication_DropsTheSqlCredentials()
+        {
+            var properties = new Obdalin.Database.Migration.Classes.SharedProperties { ConnectionString = "Data Source=127.0.0.1," + server.Port + ";User ID=sa;Password=" + SaPassword };
+            using (var page = new UC_SqlConnectionInfo(properties))
+            {
+                ((ComboBox)page.Controls.Find("ComboBoxAuthType", true).Single()).SelectedIndex = UC_SqlConnectionInfo.WIN_AUTH;
+
+                var builder = page.GetConnectionBuilder();
+                Assert.True(builder.IntegratedSecurity);
+                Assert.Equal("", builder.UserID);
+                Assert.Equal("", builder.Password);
+            }
+        }
     }
 }

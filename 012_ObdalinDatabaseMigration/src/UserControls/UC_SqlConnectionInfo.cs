@@ -59,7 +59,7 @@ namespace Obdalin.Database.Migration.UserControls
         }
         public UC_SqlConnectionInfo(SharedProperties properties) : this()
         {
-            usedProperties = properties;
+            SetPropertiesInfo(properties);
             SetConnectionString(usedProperties.ConnectionString);
             UpdateLanguage();
         }
@@ -256,7 +256,12 @@ namespace Obdalin.Database.Migration.UserControls
             }
         }
         #region utilities
-        public void SetPropertiesInfo(SharedProperties properties) => usedProperties = properties;
+        public void SetPropertiesInfo(SharedProperties properties)
+        {
+            usedProperties.PropertyChanged -= UsedProperties_PropertyChanged;
+            usedProperties = properties;
+            usedProperties.PropertyChanged += UsedProperties_PropertyChanged;
+        }
 
         public void SetDefaultPropertiesInfo()
         {
@@ -291,6 +296,8 @@ namespace Obdalin.Database.Migration.UserControls
             {
                 case WIN_AUTH:
                     builder.IntegratedSecurity = true;
+                    builder.Remove("User ID");
+                    builder.Remove("Password");
                     break;
                 case SQL_AUTH:
                     builder.IntegratedSecurity = false;
