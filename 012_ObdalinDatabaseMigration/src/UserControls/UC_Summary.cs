@@ -25,7 +25,9 @@ namespace Obdalin.Database.Migration.UserControls {
 			usedProperties.PropertyChanged += UsedProperties_PropertyChanged;
 		}
 		public UC_Summary(Classes.SharedProperties properties) : this() {
+			usedProperties.PropertyChanged -= UsedProperties_PropertyChanged;
 			usedProperties = properties;
+			usedProperties.PropertyChanged += UsedProperties_PropertyChanged;
 			UpdateLanguage();
 		}
 
