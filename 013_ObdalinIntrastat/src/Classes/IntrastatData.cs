@@ -60,7 +60,7 @@ namespace Obdalin.Intrastat.Classes
         pathFile = GetIntrastatPathFile(true);
       // Without autoOpenFile the table only needs a unique alias because it is closed right after
       // creation.
-      string tableName = Path.GetTempFileName().Substring(0, 8);
+      string tableName = "T" + Path.GetRandomFileName().Substring(0, 7);
       if (autoOpenFile)
       {
         tableName = "INTRA";
@@ -183,6 +183,7 @@ namespace Obdalin.Intrastat.Classes
       catch (Exception)
       {
         okSave = false;
+        CloseIntrastatTable();
         // Restores the backup over the table path and reopens it, so the handle is valid again for
         // another attempt.
         db.wbDatabaseFolder.TableCopy(tempFile, GetIntrastatPathFile(false), true);
