@@ -58,6 +58,20 @@ namespace ObdalinIntrastat.Tests
         }
 
         [Fact]
+        public void VatIsValid_GivesFalseAndKeepsNothing_WhenViesCannotBeReached()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var offline = new VatCheck { ViesUrl = "http://127.0.0.1:" + port + "/taxation_customs/vies/rest-api/ms/" };
+
+            Assert.Equal((false, null), offline.VatCheckVies("BE0123456749"));
+            Assert.False(offline.VatIsValid("BE0123456749"));
+            Assert.Null(offline.CheckVatInMemory("BE0123456749"));
+        }
+
+        [Fact]
         public void VatCheckVies_SendsNothingForANumberTooShort()
         {
             Assert.Equal((false, null), check.VatCheckVies("BE 1"));

@@ -117,7 +117,7 @@ namespace Obdalin.Intrastat.Classes
                     Thread.Sleep(10);
                 }
 
-                if (result.Result.StatusCode == HttpStatusCode.OK)
+                if (!result.IsFaulted && !result.IsCanceled && result.Result.StatusCode == HttpStatusCode.OK)
                 {
                     JsonNode? node = JsonNode.Parse(result.Result.Content.ReadAsStringAsync().Result);
 
