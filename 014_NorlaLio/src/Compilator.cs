@@ -105,8 +105,8 @@ namespace NorlaLio
             CompilerResults results = Csc.CompileAssemblyFromSource(parameters, Code);
 
 
-            // Warnings are also in Errors, so a warning alone makes Compile return false.
-            if (results.Errors.Count == 0)
+            // Warnings are also in Errors, so only actual errors make Compile return false.
+            if (!results.Errors.HasErrors)
             {
                 return true;
             }

@@ -47,7 +47,7 @@ namespace NorlaLio
 
 
             CompilerResults cr = Csc.CompileAssemblyFromSource(cp, Code);
-            if (cr.Errors.Count == 0)
+            if (!cr.Errors.HasErrors)
             {
 
                 return true;
