@@ -53,7 +53,7 @@ namespace NorlaLio
             {
                 // Wrapped objects are unwrapped, so callers receive the underlying instances for
                 // reflection calls.
-                if (List[i].GetType().FullName == "NorlaLio.ClassCOM")
+                if (List[i] != null && List[i].GetType().FullName == "NorlaLio.ClassCOM")
                 {
                     retVal[i] = ((ClassCOM)List[i]).GetObj();
                 }
@@ -76,7 +76,7 @@ namespace NorlaLio
 
             for (int i = 0; i < List.Count(); i++)
             {
-                var type = List[i].GetType();
+                var type = List[i] == null ? typeof(object) : List[i].GetType();
                 if (type.FullName == "NorlaLio.ClassCOM")
                 {
                     type = ((ClassCOM)List[i]).GetObj().GetType();

@@ -302,6 +302,7 @@ namespace NorlaLio
                     // Any argument the method replaced through a ref or out parameter is read back
                     // from the same array, so the caller's list sees the new values; plain values
                     // are stored as they are and anything else is wrapped again.
+                    if (_Parameters[i] == null) { pParamList.List[i] = null; continue; }
                     string _ParamTypeFullName = (_Parameters[i].GetType().IsByRef ? _Parameters[i].GetType().FullName.Replace("&", "") : _Parameters[i].GetType().FullName);
                     if (BaseType.Find(x => x.FullName == _ParamTypeFullName) != null)
                         pParamList.List[i] = _Parameters[i];

@@ -44,7 +44,7 @@ namespace NorlaLio
             Object[] Array = new Object[List.Count];
             for (int k = 0; k < List.Count; k++)
             {
-                if (List[k].GetType().FullName == "NorlaLio.ClassCOM")
+                if (List[k] != null && List[k].GetType().FullName == "NorlaLio.ClassCOM")
                 {
                     ClassCOM lcClass = (ClassCOM)List[k];
                     Array[k] = lcClass.GetObj();
@@ -65,7 +65,7 @@ namespace NorlaLio
             List<Type> AList = new List<Type>();
             for (int k = 0; k < List.Count(); k++)
             {
-                Type lcType = List[k].GetType();
+                Type lcType = List[k] == null ? typeof(object) : List[k].GetType();
 
 
                 if (lcType.FullName == "NorlaLio.ClassCOM")

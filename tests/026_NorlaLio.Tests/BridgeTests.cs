@@ -37,6 +37,11 @@ namespace NorlaLio.Tests
             ListCOM at = Args(0);
             Assert.IsType<ClassCOM>(list.Call("GetValue", ref at));
 
+            // An empty argument from the host goes through as null.
+            ListCOM empty = Args(new object[] { null });
+            list.Call("AddValue", ref empty);
+            Assert.Equal(2, list.Call("Size", ref none));
+
             ListCOM wrong = Args("x", "y");
             Exception ex = Assert.Throws<Exception>(() => list.Call("Size", ref wrong));
             Assert.Contains("Unknow or not public method Size with parameter(s) String,String", ex.Message);
@@ -82,6 +87,11 @@ namespace NorlaLio.Tests
             compilator.Init("namespace Host { public class Adder { public int Add(int a, int b) { return a + b; } } }", dll, "v4.0", false);
             compilator.AddAssembly("System.dll");
             Assert.True(compilator.Compile(), compilator.GetError());
+
+            // A warning alone (an unused variable) is no failure.
+            Compilator warned = new Compilator();
+            warned.Init("public class W { public void M() { int unused; } }", Path.Combine(dir, "W.dll"), "v4.0", false);
+            Assert.True(warned.Compile(), warned.GetError());
 
             ComLink link = new ComLink();
             link.Init(dll);
