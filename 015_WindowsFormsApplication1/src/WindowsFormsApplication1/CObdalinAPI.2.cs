@@ -196,14 +196,12 @@ namespace WindowsFormsApplication1
                                     {
                                         case "ROWID":
                                             bool bIsCoherent = true;
-                                            // Looks for an IF in the operation name, which was cut
-                                            // before the '(' and so never holds the IF. In
-                                            // practice FILL(ROWID) adds the current record number
-                                            // without any condition.
-                                            int nIdx = strOperation.IndexOf("IF", nIndex);
+                                            // Looks for an IF after the ')'; FILL(ROWID) adds the
+                                            // current record number only when its condition holds.
+                                            int nIdx = strCheck[i].IndexOf("IF", nIndex2);
                                             if (nIdx != -1)
                                             {
-                                                string strCondition = strOperation.Substring(nIdx + 3);
+                                                string strCondition = strCheck[i].Substring(nIdx + 3);
                                                 if (strCondition != null && strCondition != "")
                                                 {
                                                     bIsCoherent = isValidCondition("", strCondition);
@@ -616,7 +614,7 @@ namespace WindowsFormsApplication1
                                 // so repeated references are read only once.
                                 strCondition = strCondition.Replace(strCondition.Substring(nIndex, nIndex2 - nIndex + 1), strResult);
                             }
-                            nIndex = strCondition.IndexOf(parseOperator[i]);
+                            nIndex = nIndex2 != -1 ? strCondition.IndexOf(parseOperator[i]) : -1;
                         }
                     }
                 }
@@ -1730,7 +1728,7 @@ namespace WindowsFormsApplication1
                                                     // IN [ROWID] tests the current record number against
                                                     // the rows collected by FILL(ROWID). Any other IN
                                                     // list is a plain substring test of the list against
-                                                    // the left-hand text.
+                                                    // the looked-up value.
                                                     if (strListRemove2[2].ToUpper() == "[ROWID]")
                                                     {
                                                         string strRowIDFinded = ListThreadedRowID.Find(strrowid => strrowid.ToUpper().CompareTo(strValue) == 0);
@@ -1738,7 +1736,7 @@ namespace WindowsFormsApplication1
                                                     }
                                                     else
                                                     {
-                                                        bCheckValid = strListRemove2[2].IndexOf(strListRemove2[0]) != -1;
+                                                        bCheckValid = strValue != "" && strListRemove2[2].IndexOf(strValue) != -1;
                                                     }
                                                 }
                                                 catch
@@ -1866,6 +1864,11 @@ namespace WindowsFormsApplication1
                         break;
 
                     case "(":
+                        if (nIndex == 0)
+                        {
+                            bResult |= GetResultFromCondition(listConditions, ref nIndex);
+                            break;
+                        }
                         bResult |= GetResultFromCondition(listConditions, ref nIndex);
                         return bResult;
 
