@@ -194,5 +194,99 @@ namespace FAIA.Tests
                 Assert.Empty(Directory.GetFiles(install.Output));
             }
         }
+
+        const string CustomerName = "<Name><SafT_Type>FIELD</SafT_Type><ZALRINEX_Table>CSF</ZALRINEX_Table><ZALRINEX_Field>NAME1</ZALRINEX_Field>";
+
+        /// <summary>
+        /// Exports book year 2024 behind the check with format T: the LU template (and its SafT types) with
+        /// <paramref name="from"/> replaced by <paramref name="to"/>; returns the messages and the file written (or null).
+        /// </summary>
+        static List<string> ExportEdited(string from, string to, out XDocument xml)
+        {
+            string template = Path.Combine(Form1.ResourcesPath, "FAIA_T.xml"), types = Path.Combine(Form1.ResourcesPath, "SaftType_T.xml");
+            string text = File.ReadAllText(Path.Combine(Form1.ResourcesPath, "FAIA_LU.xml"));
+            Assert.Contains(from, text);
+            File.WriteAllText(template, text.Replace(from, to));
+            File.Copy(Path.Combine(Form1.ResourcesPath, "SaftType_LU.xml"), types, true);
+            try
+            {
+                using (var install = new Installation())
+                {
+                    var messages = RunForm(form =>
+                    {
+                        Fill(form, install, "SECRET");
+                        form.ComboBoxSaftFormat.Items.Add("T");
+                        form.ComboBoxSaftFormat.Text = "T";
+                        form.Api = new BehindTheCheck();
+                        form.Export();
+                    });
+                    string file = Path.Combine(install.Output, "FAIA_DEMO_2024.xml");
+                    xml = File.Exists(file) ? XDocument.Load(file) : null;
+                    return messages;
+                }
+            }
+            finally
+            {
+                File.Delete(template);
+                File.Delete(types);
+            }
+        }
+
+        static string[] CustomerNames(XDocument xml)
+        {
+            XNamespace ns = "urn:OECD:StandardAuditFile-Taxation/2.00";
+            return xml.Descendants(ns + "Customer").Select(c => c.Element(ns + "CustomerID").Value + ":" + (string)c.Element(ns + "Name")).ToArray();
+        }
+
+        [Fact]
+        public void A_field_condition_IN_a_list_tests_the_fields_value()
+        {
+            XDocument xml;
+            var messages = ExportEdited(CustomerName, CustomerName + "<ZALRINEX_Conditions>NUMBER IN ('C001','C003')</ZALRINEX_Conditions>", out xml);
+
+            Assert.Equal(new[] { "Data exported successfully" }, messages);
+            Assert.Equal(new[] { "C001:Client Alpha", "C002:" }, CustomerNames(xml));
+        }
+
+        [Fact]
+        public void A_field_condition_opening_with_a_group_also_tests_the_terms_after_it()
+        {
+            XDocument xml;
+            var messages = ExportEdited(CustomerName, CustomerName + "<ZALRINEX_Conditions>(TYPE='1') AND NUMBER='C002'</ZALRINEX_Conditions>", out xml);
+
+            Assert.Equal(new[] { "Data exported successfully" }, messages);
+            Assert.Equal(new[] { "C001:", "C002:Client Beta" }, CustomerNames(xml));
+        }
+
+        [Fact]
+        public void A_bracket_left_open_in_a_field_condition_does_not_stop_the_export()
+        {
+            XDocument xml;
+            var messages = ExportEdited(CustomerName, CustomerName + "<ZALRINEX_Conditions>NAME1&lt;&gt;[CSF.NUMBER</ZALRINEX_Conditions>", out xml);
+
+            Assert.Equal(new[] { "Data exported successfully" }, messages);
+            Assert.Equal(new[] { "C001:Client Alpha", "C002:Client Beta" }, CustomerNames(xml));
+        }
+
+        [Fact]
+        public void A_field_whose_format_the_types_do_not_list_is_exported_as_read()
+        {
+            XDocument xml;
+            var messages = ExportEdited(CustomerName + "<SafT_Format>SAFmiddle2textType", CustomerName + "<SafT_Format>SAFlongtextType", out xml);
+
+            Assert.Equal(new[] { "Data exported successfully" }, messages);
+            Assert.Equal(new[] { "C001:Client Alpha", "C002:Client Beta" }, CustomerNames(xml));
+        }
+
+        [Fact]
+        public void A_failure_while_writing_the_file_is_reported_instead_of_success()
+        {
+            XDocument xml;
+            // A threshold written "20%" instead of "20" stops the writing at the first customer name.
+            var messages = ExportEdited(CustomerName, CustomerName + "<ZALRINEX_DataToCheck>EMPTY(20%)</ZALRINEX_DataToCheck><ZALRINEX_DataToCheckMsgName>Customer names</ZALRINEX_DataToCheckMsgName>", out xml);
+
+            Assert.Single(messages);
+            Assert.StartsWith("Error when writing the FAIA file", messages[0]);
+        }
     }
 }

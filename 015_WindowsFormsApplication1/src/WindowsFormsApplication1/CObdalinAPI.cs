@@ -372,10 +372,10 @@ namespace WindowsFormsApplication1
                     if (strActionParam.ToUpper() == "ROWID")
                     {
                       bool bValid = true;
-                      int nCondIndex = strActionName.IndexOf("IF", nPos);
+                      int nCondIndex = splitted[indexActions].IndexOf("IF", nEndPos);
                       if (nCondIndex != -1)
                       {
-                        var strCond = strActionName.Substring(nCondIndex+3);
+                        var strCond = splitted[indexActions].Substring(nCondIndex+3);
                         if (strCond != null && strCond !="")
                         {
                           bValid = isValidCondition("", strCond);
@@ -768,7 +768,7 @@ namespace WindowsFormsApplication1
               // restarts from the beginning of the updated string.
               strCondition = strCondition.Replace(strCondition.Substring(index, endPos - index + 1), strVal);
             }
-            index = strCondition.IndexOf(listTableRID[indexTables]);
+            index = endPos != -1 ? strCondition.IndexOf(listTableRID[indexTables]) : -1;
           }
         }
       }
@@ -1858,7 +1858,7 @@ namespace WindowsFormsApplication1
                                       bResult = ListThreadedRowID.Find(strrowid => strrowid.ToUpper().CompareTo(strValue) == 0) != null;
                                     }
                                     else
-                                      bResult = (fields[2].IndexOf(fields[0]) != -1);
+                                      bResult = (strValue != "" && fields[2].IndexOf(strValue) != -1);
                                   }
                                   catch
                                   {
@@ -1977,8 +1977,14 @@ namespace WindowsFormsApplication1
                 }
               }
               break;
-            // A group opened at this level returns as soon as its result is merged.
+            // A group opened at this level returns as soon as its result is merged, unless it
+            // opens the condition: then the terms after it are folded in too.
             case "(":
+              if (nIndex == 0)
+              {
+                bCondReturn |= GetResultFromCondition(listConditions, ref nIndex);
+                break;
+              }
               bCondReturn |= GetResultFromCondition(listConditions, ref nIndex);
               return bCondReturn;
             case ")":
@@ -2092,10 +2098,11 @@ namespace WindowsFormsApplication1
                     nParenthesisPos = nNextParenthesisPos;
                   }
 
-                  strQueryFilter += strCondition.Substring(0, nParenthesisPos + 1) + "EMPTY(" + strCondition.Substring(nParenthesisPos + 1, nStrPos) + ")";
+                  int nFilterLen = strQueryFilter.Length;
+                  strQueryFilter += strCondition.Substring(0, nParenthesisPos + 1) + "EMPTY(" + strCondition.Substring(nParenthesisPos + 1, nStrPos - nParenthesisPos - 1) + ")";
                   if (strCondition.IndexOf("<>") != -1)
                   {
-                    strQueryFilter = "NOT " + strQueryFilter;
+                    strQueryFilter = strQueryFilter.Insert(nFilterLen, "NOT ");
                   }
                   if (strCondition.EndsWith("'')"))
                   {
@@ -2163,7 +2170,8 @@ namespace WindowsFormsApplication1
     {
       if (m_Wb != null)
       {
-        return m_Wb.Sql.GetFieldValue(strFieldName).ToString();
+        object value = m_Wb.Sql.GetFieldValue(strFieldName);
+        return value == null ? null : value.ToString();
       }
       return null;
     }
