@@ -689,7 +689,7 @@ namespace WindowsFormsApplication1
                             }
 
                             // The writer is not disposed if an exception is thrown. Exceptions are
-                            // swallowed, so the success message can still appear.
+                            // reported, and the success message is then not shown.
                             XmlTextWriter writer = new XmlTextWriter(m_strOutputFileName, System.Text.Encoding.GetEncoding("utf-8"));
 
                             writer.WriteStartDocument(false);
@@ -703,9 +703,13 @@ namespace WindowsFormsApplication1
                         catch (System.InvalidOperationException exc)
                         {
                             System.Console.WriteLine(exc.Message);
+                            Form1.ShowMessageDlg(m_ParentForm, "Error when writing the FAIA file\r\n" + exc.Message);
+                            saftResult = null;
                         }
-                        catch
+                        catch (Exception exc)
                         {
+                            Form1.ShowMessageDlg(m_ParentForm, "Error when writing the FAIA file\r\n" + exc.Message);
+                            saftResult = null;
                         }
                     }
 
@@ -1474,7 +1478,7 @@ namespace WindowsFormsApplication1
             if (!String.IsNullOrEmpty(strSaftFormat))
             {
                 var result = m_SaftTypes.Find(type => type.SafTTypeName.CompareTo(strSaftFormat.ToUpper()) == 0);
-                return result.csharp;
+                return (result != null) ? result.csharp : "";
             }
             return "";
         }
@@ -1738,7 +1742,7 @@ namespace WindowsFormsApplication1
                                     // The stored start period applies only when the current book
                                     // year matches. Otherwise the full range "00" applies, and for
                                     // ENDPERIOD "99".
-                                    if (m_WBCAPI.STARTPERIOD == m_WBCAPI.getBookYear())
+                                    if (m_WBCAPI.STARTBOOKYEAR == m_WBCAPI.getBookYear())
                                     {
                                         strValue = strSecondChar + m_WBCAPI.STARTPERIOD + strSecondChar;
                                     }
@@ -1749,7 +1753,7 @@ namespace WindowsFormsApplication1
                                     break;
 
                                 case ("ENDPERIOD"):
-                                    if (m_WBCAPI.ENDPERIOD == m_WBCAPI.getBookYear())
+                                    if (m_WBCAPI.ENDBOOKYEAR == m_WBCAPI.getBookYear())
                                     {
                                         strValue = strSecondChar + m_WBCAPI.ENDPERIOD + strSecondChar;
                                     }
@@ -2075,7 +2079,10 @@ namespace WindowsFormsApplication1
                         itemSaft.Saft_TagName.Equals("AnalysisTypeTable", StringComparison.InvariantCultureIgnoreCase) == true ||
                         itemSaft.Saft_TagName.Equals("GeneralLedgerEntries", StringComparison.InvariantCultureIgnoreCase) == true))
                     {
-                        Form1.SetLabelProgress(m_ParentForm.LabelExporting, "Exporting : " + itemSaft.Saft_TagName);
+                        if (m_ParentForm != null)
+                        {
+                            Form1.SetLabelProgress(m_ParentForm.LabelExporting, "Exporting : " + itemSaft.Saft_TagName);
+                        }
 
                         List<SafTItemResult> oLSaftItemResult = m_WBCAPI.sqlSafT.getTableData(itemSaft);
                         if (oLSaftItemResult != null)
@@ -3054,10 +3061,9 @@ namespace WindowsFormsApplication1
                                                 }
                                                 else if (itemSaft.ZALRINEX_Where.ToUpper().IndexOf("[CLOSING]") == -1)
                                                 {
-                                                    // The decimal is converted with the current culture
-                                                    // here, unlike other places that use the fixed en-CA
-                                                    // culture.
-                                                    strValue = (Convert.ToDecimal(strValue) + Convert.ToDecimal(SaftResult.SaftValue)).ToString();
+                                                    // The decimal is converted with the fixed en-CA
+                                                    // culture, as in other places.
+                                                    strValue = (Convert.ToDecimal(strValue, CultureInfo.GetCultureInfo(CULTUREINFO_CONVERT_TO_DECIMAL)) + Convert.ToDecimal(SaftResult.SaftValue, CultureInfo.GetCultureInfo(CULTUREINFO_CONVERT_TO_DECIMAL))).ToString(CultureInfo.GetCultureInfo(CULTUREINFO_CONVERT_TO_DECIMAL));
                                                 }
                                             }
                                             catch

@@ -1570,15 +1570,15 @@ namespace WindowsFormsApplication1
         }
         /// <summary>
         /// Returns the upper-cased csharp kind of a format. The match on the type name is
-        /// case-insensitive because names are upper-cased when loaded. An unknown name makes Find
-        /// return null and .csharp throw.
+        /// case-insensitive because names are upper-cased when loaded. An unknown name gives "".
         /// </summary>
         public string GetCSharpFormat(string strSaftFormat)
         {
             
             if (!string.IsNullOrEmpty(strSaftFormat))
             {
-                return m_SaftTypes.Find(type => type.SafTTypeName.CompareTo(strSaftFormat.ToUpper()) == 0).csharp;
+                var result = m_SaftTypes.Find(type => type.SafTTypeName.CompareTo(strSaftFormat.ToUpper()) == 0);
+                return (result != null) ? result.csharp : "";
             }
 
             return "";
@@ -1843,12 +1843,12 @@ namespace WindowsFormsApplication1
                                         strReplaceIndice = strQuote + m_WBCAPI.ENDBOOKYEAR + strQuote;
                                     }
                                     break;
-                                // STARTPERIOD is inserted only when it equals getBookYear();
-                                // otherwise "00" is inserted. ENDPERIOD follows the same rule with
-                                // "99".
+                                // STARTPERIOD is inserted only when STARTBOOKYEAR equals
+                                // getBookYear(); otherwise "00" is inserted. ENDPERIOD follows the
+                                // same rule with ENDBOOKYEAR and "99".
                                 case "STARTPERIOD":
                                     {
-                                        if (m_WBCAPI.STARTPERIOD == m_WBCAPI.getBookYear())
+                                        if (m_WBCAPI.STARTBOOKYEAR == m_WBCAPI.getBookYear())
                                         {
                                             strReplaceIndice = strQuote + m_WBCAPI.STARTPERIOD + strQuote;
                                         }
@@ -1876,7 +1876,7 @@ namespace WindowsFormsApplication1
                                     break;
                                 case "ENDPERIOD":
                                     {
-                                        if (m_WBCAPI.ENDPERIOD == m_WBCAPI.getBookYear())
+                                        if (m_WBCAPI.ENDBOOKYEAR == m_WBCAPI.getBookYear())
                                         {
                                             strReplaceIndice = strQuote + m_WBCAPI.ENDPERIOD + strQuote;
                                         }
@@ -2218,7 +2218,10 @@ namespace WindowsFormsApplication1
                         itemSaft.Saft_TagName.Equals("GeneralLedgerEntries", StringComparison.InvariantCultureIgnoreCase)))
                     {
 
-                        Form1.SetLabelProgress(m_ParentForm.LabelExporting, "Exporting : " + itemSaft.Saft_TagName);
+                        if (m_ParentForm != null)
+                        {
+                            Form1.SetLabelProgress(m_ParentForm.LabelExporting, "Exporting : " + itemSaft.Saft_TagName);
+                        }
                         var tmpSaftItemResultList = m_WBCAPI.sqlSafT.getTableData(itemSaft);
                         if (tmpSaftItemResultList != null)
                         {
@@ -3297,7 +3300,7 @@ namespace WindowsFormsApplication1
                                             }
                                             else if (itemSaft.ZALRINEX_Where.ToUpper().IndexOf("[CLOSING]") == -1)
                                             {
-                                                strvaluetowrite = (Convert.ToDecimal(strvaluetowrite) + Convert.ToDecimal(SaftResult.SaftValue)).ToString();
+                                                strvaluetowrite = (Convert.ToDecimal(strvaluetowrite, CultureInfo.GetCultureInfo(CULTUREINFO_CONVERT_TO_DECIMAL)) + Convert.ToDecimal(SaftResult.SaftValue, CultureInfo.GetCultureInfo(CULTUREINFO_CONVERT_TO_DECIMAL))).ToString(CultureInfo.GetCultureInfo(CULTUREINFO_CONVERT_TO_DECIMAL));
                                             }
                                         }
                                         catch
