@@ -550,6 +550,7 @@ namespace WindowsFormsApplication1
 
                 Hashtable listMissingElement = new Hashtable();
                 List<ERRORSAFT> listError = new List<ERRORSAFT>();
+                bool bWriteFailed = false;
                 if (safT != null)
                 {
                     // BOOKYEAR is a string, so the order is by characters, e.g. "10" sorts before
@@ -782,6 +783,7 @@ namespace WindowsFormsApplication1
                     // least one book year produced something.
                     if (safTItemResult != null && safTItemResult.SaftXMLTagName != null)
                     {
+                        XmlTextWriter textWritter = null;
                         try
                         {
                             if (m_ParentForm != null)
@@ -791,7 +793,7 @@ namespace WindowsFormsApplication1
                             DateTime start = DateTime.Now;
                             // The utf-8 encoding from GetEncoding writes a byte-order mark.
                             // WriteStartDocument(false) adds standalone="no" to the declaration.
-                            XmlTextWriter textWritter = new XmlTextWriter(m_strOutputFileName, System.Text.Encoding.GetEncoding("utf-8"));
+                            textWritter = new XmlTextWriter(m_strOutputFileName, System.Text.Encoding.GetEncoding("utf-8"));
                             textWritter.WriteStartDocument(false);
 
 
@@ -808,9 +810,15 @@ namespace WindowsFormsApplication1
                         catch (InvalidOperationException e)
                         {
                             Console.WriteLine(e.Message);
+                            bWriteFailed = true;
                         }
                         catch
                         {
+                            bWriteFailed = true;
+                        }
+                        if (bWriteFailed && textWritter != null)
+                        {
+                            textWritter.Close();
                         }
                     }
                     try
@@ -866,8 +874,9 @@ namespace WindowsFormsApplication1
                     }
                 }
 
-                // Without output, a message appears only when invalid accounts were found.
-                if (safTItemResult != null && safTItemResult.SaftXMLTagName != null)
+                // Without output, a message appears only when writing failed or invalid accounts
+                // were found.
+                if (safTItemResult != null && safTItemResult.SaftXMLTagName != null && !bWriteFailed)
                 {
                     if (listinvalidAccount.Count > 0 || listError.Count > 0)
                     {
@@ -877,6 +886,10 @@ namespace WindowsFormsApplication1
                     {
                         Form1.ShowMessageDlg(m_ParentForm, "Data exported successfully" + strError);
                     }
+                }
+                else if (bWriteFailed)
+                {
+                    Form1.ShowMessageDlg(m_ParentForm, "Error when writing the FAIA file\r\n" + m_strOutputFileName + strError, "", MessageBoxButtons.OK);
                 }
                 else
                 {
@@ -1513,21 +1526,31 @@ namespace WindowsFormsApplication1
             {
                 writer.WriteStartElement("InvalidRefPCNAccount");
                 writer.WriteStartElement("NoREFPCN");
+                string strAccounts = "";
                 for (int indexAccount = 0; indexAccount < listinvalidAccount.Count; indexAccount++)
                 {
                     if (!String.IsNullOrEmpty(listinvalidAccount.ElementAt(indexAccount).strAccount))
                     {
-                        writer.WriteAttributeString("Accounts", listinvalidAccount.ElementAt(indexAccount).strAccount);
+                        strAccounts += (strAccounts == "" ? "" : ", ") + listinvalidAccount.ElementAt(indexAccount).strAccount;
                     }
+                }
+                if (strAccounts != "")
+                {
+                    writer.WriteAttributeString("Accounts", strAccounts);
                 }
                 writer.WriteEndElement();
                 writer.WriteStartElement("NoValidREFPCN");
+                strAccounts = "";
                 for (int indexAccount = 0; indexAccount < listinvalidAccount.Count; indexAccount++)
                 {
                     if (!String.IsNullOrEmpty(listinvalidAccount.ElementAt(indexAccount).strREFPCNInvalid))
                     {
-                        writer.WriteAttributeString("Accounts", listinvalidAccount.ElementAt(indexAccount).strREFPCNInvalid);
+                        strAccounts += (strAccounts == "" ? "" : ", ") + listinvalidAccount.ElementAt(indexAccount).strREFPCNInvalid;
                     }
+                }
+                if (strAccounts != "")
+                {
+                    writer.WriteAttributeString("Accounts", strAccounts);
                 }
                 writer.WriteEndElement();
                 writer.WriteEndElement();
