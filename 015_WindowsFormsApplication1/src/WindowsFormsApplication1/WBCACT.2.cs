@@ -160,14 +160,12 @@ namespace WindowsFormsApplication1
                             sRep += DUEDATE.ToString();
                             break;
                         case "COMMENT":
-                            // Unlike the plain string cases, this calls ToString on the string, so
-                            // a null COMMENT throws NullReferenceException instead of appending
-                            // nothing.
-                            sRep += COMMENT.ToString();
+                            // Like the plain string cases, a null COMMENT appends nothing.
+                            sRep += COMMENT;
                             break;
                         case "COMMENTEXT":
-                            // A null COMMENTEXT throws here for the same reason.
-                            sRep += COMMENTEXT.ToString();
+                            // A null COMMENTEXT appends nothing for the same reason.
+                            sRep += COMMENTEXT;
                             break;
                         case "AMOUNT":
                             // Amounts are doubles formatted with the current culture, so the
