@@ -353,30 +353,30 @@ namespace WindowsFormsApplication1
             switch (strFielName.ToUpper().Trim())
             {
                 case "DBKCODE":
-                    // String fields report their type through the stored value, so the value has
-                    // to be set before the type is asked for.
-                    return DBKCODE.GetType();
+                    // String fields report the string type directly, so the value need not be set
+                    // before the type is asked for.
+                    return typeof(string);
 
                 case "DBKTYPE":
-                    return DBKTYPE.GetType();
+                    return typeof(string);
 
                 case "DOCNUMBER":
-                    return DOCNUMBER.GetType();
+                    return typeof(string);
 
                 case "BOOKYEAR":
-                    return BOOKYEAR.GetType();
+                    return typeof(string);
 
                 case "PERIOD":
-                    return PERIOD.GetType();
+                    return typeof(string);
 
                 case "ACCOUNTGL":
-                    return ACCOUNTGL.GetType();
+                    return typeof(string);
 
                 case "DATE":
                     return DATE.GetType();
 
                 case "COMMENT":
-                    return COMMENT.GetType();
+                    return typeof(string);
 
                 case "AMOUNT":
                     return AMOUNT.GetType();
@@ -385,7 +385,7 @@ namespace WindowsFormsApplication1
                     return AMOUNTEUR.GetType();
 
                 case "MATCHNO":
-                    return MATCHNO.GetType();
+                    return typeof(string);
 
                 case "OLDDATE":
                     return OLDDATE.GetType();
@@ -406,7 +406,7 @@ namespace WindowsFormsApplication1
                     return ISTEMP.GetType();
 
                 case "MEMOTYPE":
-                    return MEMOTYPE.GetType();
+                    return typeof(string);
 
                 case "ISDOC":
                     return ISDOC.GetType();
@@ -418,7 +418,7 @@ namespace WindowsFormsApplication1
                     return AMOUNTGL.GetType();
 
                 case "DOCORDER":
-                    return DOCORDER.GetType();
+                    return typeof(string);
 
                 // Each ZONANA entry is read out as a single string, so the field's type is string
                 // rather than string[].
@@ -426,7 +426,7 @@ namespace WindowsFormsApplication1
                     return typeof(string);
 
                 case "ROWID":
-                    return ROWID.GetType();
+                    return typeof(string);
             }
 
             return null;

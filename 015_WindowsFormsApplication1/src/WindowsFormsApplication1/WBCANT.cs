@@ -482,8 +482,8 @@ namespace WindowsFormsApplication1
         }
 
         /// <summary>
-        /// The name is upper-cased and trimmed before matching. String fields report the type of
-        /// their current value, so they must be non-null when asked. Value-type fields always
+        /// The name is upper-cased and trimmed before matching. String fields report the string
+        /// type directly, so they need not be set when asked. Value-type fields always
         /// report DateTime, decimal or bool. Names with no case, among them DATESTAMP, TIMESTAMP
         /// and USERNAME, give null.
         /// </summary>
@@ -493,29 +493,29 @@ namespace WindowsFormsApplication1
             switch (strFielName.ToUpper().Trim())
             {
                 case "DBKCODE":
-                    return this.DBKCODE.GetType();
+                    return typeof(string);
 
                 case "DBKTYPE":
-                    return this.DBKTYPE.GetType();
+                    return typeof(string);
 
                 case "DOCNUMBER":
-                    return this.DOCNUMBER.GetType();
+                    return typeof(string);
 
                 case "BOOKYEAR":
-                    return this.BOOKYEAR.GetType();
+                    return typeof(string);
 
                 case "PERIOD":
-                    return this.PERIOD.GetType();
+                    return typeof(string);
 
                 case "ACCOUNTGL":
-                    return this.ACCOUNTGL.GetType();
+                    return typeof(string);
 
                 case "DATE":
                     type = this.DATE.GetType();
                     break;
 
                 case "COMMENT":
-                    return this.COMMENT.GetType();
+                    return typeof(string);
 
                 case "AMOUNT":
                     type = this.AMOUNT.GetType();
@@ -526,7 +526,7 @@ namespace WindowsFormsApplication1
                     break;
 
                 case "MATCHNO":
-                    return this.MATCHNO.GetType();
+                    return typeof(string);
 
                 case "OLDDATE":
                     type = this.OLDDATE.GetType();
@@ -553,7 +553,7 @@ namespace WindowsFormsApplication1
                     break;
 
                 case "MEMOTYPE":
-                    return this.MEMOTYPE.GetType();
+                    return typeof(string);
 
                 case "ISDOC":
                     type = this.ISDOC.GetType();
@@ -568,7 +568,7 @@ namespace WindowsFormsApplication1
                     break;
 
                 case "DOCORDER":
-                    return this.DOCORDER.GetType();
+                    return typeof(string);
 
                 // This reports the element type, not string[], and never touches the array, so it
                 // also works while ZONANA is still null.
@@ -576,7 +576,7 @@ namespace WindowsFormsApplication1
                     return typeof(string);
 
                 case "ROWID":
-                    return this.ROWID.GetType();
+                    return typeof(string);
 
                 default:
                     return null;
