@@ -345,7 +345,7 @@ namespace WindowsFormsApplication1
                             break;
                         case "ZONANA":
                             // A position out of range, including the default -1, adds nothing.
-                            if (nFieldPos > -1 && nFieldPos < ZONANA.Count())
+                            if (ZONANA != null && nFieldPos > -1 && nFieldPos < ZONANA.Count())
                             {
                                 sTmpValue += ZONANA[nFieldPos];
                             }
@@ -397,7 +397,7 @@ namespace WindowsFormsApplication1
 
             if (i == 0)
             {
-                j = ZONANA.Count();
+                j = ZONANA == null ? 0 : ZONANA.Count();
             }
 
             // No name can begin with both prefixes, so this second check cannot overwrite a count

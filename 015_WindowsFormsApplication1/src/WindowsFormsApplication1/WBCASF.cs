@@ -389,8 +389,8 @@ namespace WindowsFormsApplication1
         }
 
         /// <summary>
-        /// Unlike ZONEASSET, ZONANA has no default array and stays null until assigned. It must be
-        /// set before it is counted or read at a position of zero or more.
+        /// Unlike ZONEASSET, ZONANA has no default array and stays null until assigned; until then
+        /// it counts 0 entries and reads nothing.
         /// </summary>
         public string[] ZONANA
         {
@@ -639,10 +639,9 @@ namespace WindowsFormsApplication1
                             break;
 
                         case "ZONANA":
-                            // Only positions 0 to Count-1 add an entry; -1 or any out-of-range
-                            // position adds nothing. The -1 test comes first, so a null ZONANA is
-                            // only touched for a position of zero or more.
-                            if ((nFieldPos <= -1) || (nFieldPos >= this.ZONANA.Count<string>()))
+                            // Only positions 0 to Count-1 add an entry; -1, any out-of-range
+                            // position or a null ZONANA adds nothing.
+                            if ((nFieldPos <= -1) || (this.ZONANA == null) || (nFieldPos >= this.ZONANA.Count<string>()))
                             {
                                 break;
                             }
@@ -698,7 +697,7 @@ namespace WindowsFormsApplication1
             int num = 1;
             if (strFieldName.ToUpper().IndexOf("ZONANA") == 0)
             {
-                num = this.ZONANA.Count<string>();
+                num = this.ZONANA == null ? 0 : this.ZONANA.Count<string>();
             }
             if (strFieldName.ToUpper().IndexOf("ZONEASSET") == 0)
             {
