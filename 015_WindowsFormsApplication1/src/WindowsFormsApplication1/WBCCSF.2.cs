@@ -460,10 +460,10 @@ namespace WindowsFormsApplication1
             {
                 for (int i = 0; i < arrSplit.Length; i++)
                 {
-                    // A null property assigned below makes strValue null. null != "" is true, so
-                    // the next pass appends a space to it and yields " ". With a single field
+                    // A null property assigned below makes strValue null, which counts as empty,
+                    // so the next pass moves on to the following field. With a single field
                     // name, the method returns null itself, not "".
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         strValue += " ";
                         // In "or" mode the loop stops after the first pass that produced text,
