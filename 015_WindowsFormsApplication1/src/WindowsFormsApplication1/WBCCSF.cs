@@ -353,19 +353,19 @@ namespace WindowsFormsApplication1
             // produced by doubled separators.
             string [] strListOfFields = strFieldName.Split( new string [] { " or ",  " OR ", "+" }, StringSplitOptions.RemoveEmptyEntries );
             string strValue = "";
+            string strJoined = "";
             // When isValue rejects the condition, the result is "".
             if (isValue(strCondition )) {  
                 for ( int i=0; i< strListOfFields.Length; i++ ) {
-                    if (strValue != "") {
-                        strValue += " ";  //  only if the result isn't empty OR if we only catch one value
+                    if (strJoined != "") {
                         // An " or" or " OR" anywhere in the name ends the loop at the first field
-                        // after one that produced a non-empty value. A space is appended before
-                        // stopping.
+                        // after one that produced a non-empty value.
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1 )
                             break;
                     }
-                    // Any exception from a case is swallowed, and strValue keeps the value it had
-                    // before that field. This includes ToString on a null Wow, IBANAuto or
+                    strValue = "";
+                    // Any exception from a case is swallowed, and that field adds nothing to the
+                    // result. This includes ToString on a null Wow, IBANAuto or
                     // BICAuto, or Count on a null ZON1.
                     try
                     { //in case of sFIELD enter a field doesn't exist
@@ -576,9 +576,11 @@ namespace WindowsFormsApplication1
                     }
                     }
                     catch{}
+                    if (!string.IsNullOrEmpty(strValue))
+                        strJoined += ( strJoined != "" ? " " : "" ) + strValue;  // values are separated by one space
                 }
             }
-            return strValue;
+            return strJoined;
         }
 
     }
