@@ -330,7 +330,7 @@ namespace WindowsFormsApplication1
                                             case "IN":
                                                 try
                                                 {
-                                                    bValue = listElemTemp[2].IndexOf(listElemTemp[0]) != -1;
+                                                    bValue = strChecking != "" && listElemTemp[2].IndexOf(strChecking) != -1;
                                                 }
                                                 catch { }
                                                 break;
@@ -387,9 +387,8 @@ namespace WindowsFormsApplication1
                                 catch
                                 {
                                     // The next token is not a boolean, for example "(" or "NOT".
-                                    // The recursive call starts on it and returns at the closing
-                                    // ")" or at the end of the list.
-                                    bCondition = bCondition | GetResultFromCondition(listConditions, ref nIndex);
+                                    // GetOperand reads the single operand that starts on it.
+                                    bCondition = bCondition | GetOperand(listConditions, ref nIndex);
                                 }
                             }
                             break;
@@ -406,7 +405,7 @@ namespace WindowsFormsApplication1
                                 }
                                 catch
                                 {
-                                    bCondition = bCondition | !GetResultFromCondition(listConditions, ref nIndex);
+                                    bCondition = bCondition | !GetOperand(listConditions, ref nIndex);
                                 }
                             }
                             break;
@@ -421,15 +420,15 @@ namespace WindowsFormsApplication1
                                 }
                                 catch
                                 {
-                                    bCondition = bCondition & GetResultFromCondition(listConditions, ref nIndex);
+                                    bCondition = bCondition & GetOperand(listConditions, ref nIndex);
                                 }
                             }
                             break;
-                        // Returns as soon as the group closes, so a recursive call started on "("
-                        // consumes exactly one parenthesized operand.
+                        // The group is folded by a recursive call that leaves the cursor on its
+                        // ")", and the fold then goes on past it.
                         case "(":
                             bCondition = bCondition | GetResultFromCondition(listConditions, ref nIndex);
-                            return bCondition;
+                            break;
                         // The cursor stays on ")", and the caller's increment steps past it.
                         case ")":
                             return bCondition;
@@ -458,6 +457,39 @@ namespace WindowsFormsApplication1
             }
 
             return bCondition;
+        }
+
+        /// <summary>
+        /// Reads the single operand that follows nIndex: a parenthesized group, NOT and its
+        /// operand, or a value. The cursor is left on the last token read.
+        /// </summary>
+        private bool GetOperand(List<string> listConditions, ref int nIndex)
+        {
+            nIndex = nIndex + 1;
+
+            while (nIndex < listConditions.Count && listConditions[nIndex] == "")
+                nIndex = nIndex + 1;
+
+            if (nIndex >= listConditions.Count)
+                return false;
+
+            switch (listConditions[nIndex].ToUpper().Trim())
+            {
+                case "(":
+                    return GetResultFromCondition(listConditions, ref nIndex);
+                case "NOT":
+                    return !GetOperand(listConditions, ref nIndex);
+            }
+
+            try
+            {
+                return Convert.ToBoolean(listConditions[nIndex]);
+            }
+            catch
+            {
+                nIndex = nIndex - 1;
+                return GetResultFromCondition(listConditions, ref nIndex);
+            }
         }
     }
 } 
