@@ -32,6 +32,39 @@ namespace Obdalin.MessageQueue.Tests
         }
 
         [Fact]
+        public void RepeatedSendReceiveAndSubscribe_ReuseOneChannelEach()
+        {
+            const string exchange = "OBDALIN.TESTS.UPPER", queue = "OBDALIN.TESTS.J1UPPER";
+            using (var c = f.Broker.CreateConnection())
+            using (var ch = c.CreateModel())
+            {
+                ch.ExchangeDeclare(exchange, "direct", false, false, null);
+                ch.QueueDeclare(queue, true, false, false, null);
+                ch.QueuePurge(queue);
+                ch.QueueBind(queue, exchange, "j1upper", null);
+            }
+            var handler = new MessageQueueHandler();
+            handler.Initialize("OBDALIN", exchange, HostFixture.Hwnd, HostFixture.MessageId);
+            Assert.True(handler.Connect(f.BrokerHost, f.BrokerPort, "guest", "guest"), handler.LastErrorMessage);
+            try
+            {
+                for (int n = 1; n <= 3; n++)
+                {
+                    Assert.True(handler.SendMessage("m" + n, "j1upper", 0));
+                    string received = "";
+                    for (int i = 0; i < 100 && received == ""; i++) received = handler.ReceiveMessage(queue, true);   // the broker routes the message a moment after the send
+                    Assert.Equal("m" + n, received);
+                }
+                handler.SubscribeToMessage(queue, true);
+                handler.SubscribeToMessage(queue, true);
+                var channels = (System.Collections.ICollection)typeof(MessageQueueHandler)
+                    .GetField("m_listReceiveChannel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(handler);
+                Assert.Equal(2, channels.Count);   // one sender channel, one for the queue
+            }
+            finally { handler.Disconnect(); }
+        }
+
+        [Fact]
         public void WrongBrokerPassword_GivesTheConnectError()
         {
             var handler = f.Handler();

@@ -1871,11 +1871,10 @@ namespace Obdalin.MessageQueue
                 }
                 else
                 {
-                    // The match uses CompareTo(...) == 1, so it picks a sender channel whose
-                    // upper-cased queue name sorts after the exchange name, not one equal to it.
-                    // When nothing matches, a new sender channel is created and appended below, so
-                    // repeated sends can grow the list.
-                    _msgQueue = m_listReceiveChannel.Find(delegate(MessageQueueChannel _msg) { return _msg.m_strQueueName.ToUpper().CompareTo(m_Exchange) == 1 && _msg.m_bSenderChannel == true; });
+                    // The match picks a sender channel whose queue name equals the exchange name,
+                    // ignoring case.
+                    // When nothing matches, a new sender channel is created and appended below.
+                    _msgQueue = m_listReceiveChannel.Find(delegate(MessageQueueChannel _msg) { return String.Equals(_msg.m_strQueueName, m_Exchange, StringComparison.OrdinalIgnoreCase) && _msg.m_bSenderChannel == true; });
                     if (_msgQueue != null && _msgQueue.m_channel != null)
                     {
                         if (_msgQueue.m_channel.IsClosed)
@@ -1945,10 +1944,9 @@ namespace Obdalin.MessageQueue
                 MessageQueueChannel m_msgQueue = null;
                 if (m_listReceiveChannel != null)
                 {
-                    // The match uses CompareTo(_Queue) == 1 against the upper-cased stored name,
-                    // so an entry is reused only when that name sorts after _Queue. Otherwise a
-                    // fresh channel entry is added.
-                    m_msgQueue = m_listReceiveChannel.Find(delegate(MessageQueueChannel _msg) { return _msg.m_strQueueName.ToUpper().CompareTo(_Queue) == 1 && _msg.m_bSenderChannel == false; });
+                    // An entry is reused when its stored name equals _Queue, ignoring case.
+                    // Otherwise a fresh channel entry is added.
+                    m_msgQueue = m_listReceiveChannel.Find(delegate(MessageQueueChannel _msg) { return String.Equals(_msg.m_strQueueName, _Queue, StringComparison.OrdinalIgnoreCase) && _msg.m_bSenderChannel == false; });
                     if (m_msgQueue != null && m_msgQueue.m_channel != null)
                     {
                         if (m_msgQueue.m_channel.IsClosed)
@@ -2032,9 +2030,9 @@ namespace Obdalin.MessageQueue
             }
             else
             {
-                // The same CompareTo(...) == 1 match as in ReceiveMessage applies here. A reopened
+                // The same match as in ReceiveMessage applies here. A reopened
                 // closed channel gets its durable queue declared again before it is consumed.
-                _msgQueue = m_listReceiveChannel.Find(delegate(MessageQueueChannel _msg) { return _msg.m_strQueueName.ToUpper().CompareTo(_Queue) == 1 && _msg.m_bSenderChannel == false; });
+                _msgQueue = m_listReceiveChannel.Find(delegate(MessageQueueChannel _msg) { return String.Equals(_msg.m_strQueueName, _Queue, StringComparison.OrdinalIgnoreCase) && _msg.m_bSenderChannel == false; });
                 if (_msgQueue != null && _msgQueue.m_channel != null)
                 {
                     if (_msgQueue.m_channel.IsClosed)
