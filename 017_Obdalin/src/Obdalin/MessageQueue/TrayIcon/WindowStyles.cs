@@ -25,7 +25,7 @@ namespace Obdalin.MessageQueue.TrayIcon
         WS_GROUP = 131072,
         WS_HSCROLL = 1048576,
         WS_ICONIC = 536870912,
-        WS_MAXIMIZE = 1048576,
+        WS_MAXIMIZE = 16777216,
         WS_MAXIMIZEBOX = 65536,
         WS_MINIMIZE = 536870912,
         WS_MINIMIZEBOX = 131072,
