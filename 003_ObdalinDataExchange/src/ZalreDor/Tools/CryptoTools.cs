@@ -64,7 +64,12 @@ namespace ZalreDor.Tools
                 CryptoStream csDecryptedData = new CryptoStream(memStrmDecryptedData, decryptor, CryptoStreamMode.Read);
 
                 byte[] plainTextBytes = new byte[cipherTextBytes.Length];
-                int decryptedBytesCount = csDecryptedData.Read(plainTextBytes, 0, plainTextBytes.Length);
+                int decryptedBytesCount = 0;
+                int bytesRead;
+                while ((bytesRead = csDecryptedData.Read(plainTextBytes, decryptedBytesCount, plainTextBytes.Length - decryptedBytesCount)) > 0)
+                {
+                    decryptedBytesCount += bytesRead;
+                }
                 memStrmDecryptedData.Close();
                 csDecryptedData.Close();
 
