@@ -242,5 +242,16 @@ namespace ObdalinDatabase.Ads.Tests
             Assert.Equal(0, count);
             Assert.Equal(0, db.CloseSQLStatement(stmt));
         }
+
+        [Fact]
+        public void Engine_FillsAnErrorTextAskedForWithAnEmptyStringAndALength()
+        {
+            // The host passes an empty string and the length it can take.
+            string text = "";
+            int len = 100;
+            Assert.Equal(0, db.GetErrorString(5035, ref text, ref len));
+            Assert.Equal("The lock failed", text);
+            Assert.Equal(text.Length, len);
+        }
     }
 }

@@ -287,7 +287,7 @@ public class AdsDatabase : IDatabase {
 
     public int ExtractKey(int hIndex, ref string sKey, ref int iLength) {
         byte[] sByte = new byte[iLength];
-        sByte = new ASCIIEncoding().GetBytes(sKey);
+        new ASCIIEncoding().GetBytes(sKey, 0, Math.Min(sKey.Length, iLength), sByte, 0);
         int iLengthTest = iLength;
 
         int result;
@@ -498,7 +498,7 @@ public class AdsDatabase : IDatabase {
 
     public int GetErrorString(int lErrCode, ref string sBuffer, ref int iBufferLen) {
         byte[] sBuff = new byte[iBufferLen];
-        sBuff = new ASCIIEncoding().GetBytes(sBuffer);
+        new ASCIIEncoding().GetBytes(sBuffer, 0, Math.Min(sBuffer.Length, iBufferLen), sBuff, 0);
         int iBufferLenTest = iBufferLen;
 
         int result;
@@ -633,7 +633,7 @@ public class AdsDatabase : IDatabase {
 
     public int GetIndexCondition(int hIndex, ref string sExpr, ref int iLen) {
         byte[] cIndexOut = new byte[iLen];
-        cIndexOut = new ASCIIEncoding().GetBytes(sExpr);
+        new ASCIIEncoding().GetBytes(sExpr, 0, Math.Min(sExpr.Length, iLen), cIndexOut, 0);
 
         int iLenTest = iLen;
 
@@ -651,7 +651,7 @@ public class AdsDatabase : IDatabase {
 
     public int GetIndexExpr(int hIndex, ref string pucExpr, ref int pusLen) {
         byte[] sOut = new byte[pusLen];
-        sOut = new ASCIIEncoding().GetBytes(pucExpr);
+        new ASCIIEncoding().GetBytes(pucExpr, 0, Math.Min(pucExpr.Length, pusLen), sOut, 0);
 
         int pusLenTest = pusLen;
 
@@ -975,7 +975,7 @@ public class AdsDatabase : IDatabase {
 
     public int GetTableAlias(int hTable, ref string sAlias, ref int iLen) {
         byte[] sAliasByte = new byte[iLen];
-        sAliasByte = new ASCIIEncoding().GetBytes(sAlias);
+        new ASCIIEncoding().GetBytes(sAlias, 0, Math.Min(sAlias.Length, iLen), sAliasByte, 0);
 
         int iLenTest = iLen;
 
@@ -1174,7 +1174,8 @@ public class AdsDatabase : IDatabase {
         &iSizeMemory);
 
         pStructConfig.iNumBurstPackets = Config.iNumBurstPackets;
-        pStructConfig.iNumReceiveECBs = Config.iNumSendECBs;
+        pStructConfig.iNumReceiveECBs = Config.iNumReceiveECBs;
+        pStructConfig.iNumSendECBs = Config.iNumSendECBs;
         pStructConfig.lErrorLogMax = Config.lErrorLogMax;
         pStructConfig.lNumConnections = Config.lNumConnections;
         pStructConfig.lNumIndexes = Config.lNumIndexes;
