@@ -323,7 +323,7 @@ namespace Obdalin.Database
         {
             // Descendants never returns null, and First throws when there is no Data element, so
             // only the attribute check protects here.
-            var result = doc.Root.Descendants("Data");
+            var result = doc.Root?.Descendants("Data");
             if(result != null)
             {
                 var firstNode = result.First();
@@ -443,18 +443,18 @@ namespace Obdalin.Database
                 fd.doc = new System.Xml.Linq.XDocument();
             }
             fd.doc.Add(result);
-            fd.Save();
+            bool saved = fd.Save();
 
-            if (System.IO.File.Exists(file + ".old"))
+            if (saved && System.IO.File.Exists(file + ".old"))
             {
                 System.IO.File.Delete(file + ".old");
             }
-            // The table is closed only on the success path; the early returns above leave it open.
+            // The table is closed at the end; the early returns above leave it open.
             if (hTable != -1)
             {
                 sql.CloseTable(hTable);
             }
-            return true;
+            return saved;
         }
 
         /// <summary>
