@@ -58,7 +58,7 @@ namespace Obdalin.Database.Class.Handle
 
         public ConnexionHandle(int handle, SqlConnection obj) : base(handle, HandleType.CONNECTION, obj)
         {
-
+            this.value = obj;
         }
 
     }
@@ -72,7 +72,7 @@ namespace Obdalin.Database.Class.Handle
 
         public TableHandle(int handle, SQLTable obj) : base(handle, HandleType.TABLE, obj)
         {
-
+            this.value = obj;
         }
 
     }
@@ -86,7 +86,7 @@ namespace Obdalin.Database.Class.Handle
 
         public StatementHandle(int handle, SQLStatement obj) : base(handle, HandleType.STATEMENT, obj)
         {
-
+            this.value = obj;
         }
 
     }
@@ -101,7 +101,7 @@ namespace Obdalin.Database.Class.Handle
 
         public IndexHandle(int handle,SQLIndex obj) : base(handle, HandleType.INDEX_ORDER, obj)
         {
-
+            this.value = obj;
         }
 
     }
@@ -116,7 +116,7 @@ namespace Obdalin.Database.Class.Handle
 
         public CursorHandle(int handle, SQLCursor obj) : base(handle, HandleType.CURSOR, obj)
         {
-
+            this.value = obj;
         }
     }
     /// <summary>
@@ -130,7 +130,7 @@ namespace Obdalin.Database.Class.Handle
 
         public DictionaryConnectionHandle(int handle, SQLGenericHandle obj) : base(handle, HandleType.DICTIONARY_CONNECTION, obj)
         {
-
+            this.value = obj;
         }
     }
     [System.Runtime.InteropServices.ComVisible(false)]
@@ -140,7 +140,7 @@ namespace Obdalin.Database.Class.Handle
 
         public DictionaryHandle(int handle, SQLGenericHandle obj) : base(handle, HandleType.DICTIONARY, obj)
         {
-
+            this.value = obj;
         }
     }
 }
