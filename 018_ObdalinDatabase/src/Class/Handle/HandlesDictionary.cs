@@ -221,7 +221,8 @@ namespace Obdalin.Database.Class.Handle
             }
             catch (System.Exception)
             {
-
+                _handlesDictionnary.Remove(hdl);
+                hdl = -1;
             }
             return hdl;
         }
