@@ -76,10 +76,11 @@ namespace Obdalin.Database.Class.SQL
         public string GetFromExpression(string path)
         {
             string dbName = null;
+            string tableName;
             if (System.IO.Path.GetExtension(path).Equals(".org", StringComparison.InvariantCultureIgnoreCase))
             {
                 dbName = "ObdalinClassicDB";
-                System.IO.Path.GetFileName(path);
+                tableName = System.IO.Path.GetFileName(path);
             }
             else
             {
@@ -94,10 +95,10 @@ namespace Obdalin.Database.Class.SQL
                 if (string.IsNullOrEmpty(dbName))
                     dbName = System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(path));
 
-                System.IO.Path.GetFileNameWithoutExtension(path);
+                tableName = System.IO.Path.GetFileNameWithoutExtension(path);
             }
 
-            string tableConvert = string.Format("[{0}].[dbo].[{1}]", dbName, System.IO.Path.GetFileNameWithoutExtension(path));
+            string tableConvert = string.Format("[{0}].[dbo].[{1}]", dbName, tableName);
             if (!string.IsNullOrEmpty(alias) && string.IsNullOrEmpty(joinInfo))
                 tableConvert = tableConvert + " AS " + alias;
             if (!string.IsNullOrEmpty(joinInfo))
