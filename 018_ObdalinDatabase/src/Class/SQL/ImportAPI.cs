@@ -72,15 +72,17 @@ namespace Obdalin.Database.Class.SQL
                 }
             }
             // For TYPE_SQL and any other value, nothing is filled, so an empty table is written
-            // and SUCCESS is still returned. The fill routines' own FAILED results are ignored
-            // here too.
+            // and SUCCESS is still returned. A FAILED result from a fill routine is returned
+            // without bulk-copying.
             switch (sourceType)
             {
                 case (int)Obdalin.Database.Enums.DataType.TYPE_CSV:
-                    FillDataSetFromCSV(origin, ref dataToImport, fields);
+                    if (FillDataSetFromCSV(origin, ref dataToImport, fields) != SUCCESS)
+                        return FAILED;
                     break;
                 case (int)Obdalin.Database.Enums.DataType.TYPE_DBF:
-                    FillDataSetFromDBF(origin, ref dataToImport, fields);
+                    if (FillDataSetFromDBF(origin, ref dataToImport, fields) != SUCCESS)
+                        return FAILED;
                     break;
                 case (int)Obdalin.Database.Enums.DataType.TYPE_SQL:
                     break;
@@ -163,7 +165,7 @@ namespace Obdalin.Database.Class.SQL
             DirectoryInfo WindowsDirectory = new DirectoryInfo(Environment.GetEnvironmentVariable("windir", EnvironmentVariableTarget.Machine));
 
             // An early return here or after OpenTable leaves dataToImport without rows.
-            // ImportTable ignores that result and bulk-copies an empty table.
+            // ImportTable then returns FAILED without bulk-copying.
             if (DBSource.Connect26(WindowsDirectory.Root.Name, 1, ref connectionHdl) != 0)
                 return FAILED;
 
@@ -175,13 +177,15 @@ namespace Obdalin.Database.Class.SQL
             //read all records in the file
             DBSource.GotoTop(tableHdl);
             DBSource.AtEOF(tableHdl, ref iAtEOF);
-            // The EOF flag is re-read only after a kept record. A deleted record only skips, so
-            // the loop depends on the next pass picking up the skip.
+            // The EOF flag is re-read after every skip, whether the record was kept or deleted.
             while (iAtEOF == 0)
             {
                 DBSource.IsRecordDeleted(tableHdl, ref isDeleted);
                 if (isDeleted == 1)
+                {
                     DBSource.Skip(tableHdl, 1);
+                    DBSource.AtEOF(tableHdl, ref iAtEOF);
+                }
                 else
                 {
                     DataRow dataRow = dataToImport.NewRow();
@@ -192,13 +196,13 @@ namespace Obdalin.Database.Class.SQL
                             string fieldName = dataToImport.Columns[nCol].ColumnName;
                             // Columns that the DBF file lacks stay unset and become DBNull in the
                             // row.
-                            if (arrdL.FirstOrDefault(f => f.fieldName == fieldName) == null)
+                            DefDbfField dbfField = arrdL.FirstOrDefault(f => f.fieldName == fieldName);
+                            if (dbfField == null)
                                 continue;
                             object unknow;
-                            // arrdL and fields are indexed by nCol, the position in dataToImport,
-                            // so this assumes the DBF field order matches the destination column
-                            // order.
-                            unknow = GetData(tableHdl, dataToImport.Columns[nCol].ColumnName, (int)arrdL[nCol].dbfType);
+                            // fields is indexed by nCol, the position in dataToImport, while the
+                            // DBF field is matched by name.
+                            unknow = GetData(tableHdl, dataToImport.Columns[nCol].ColumnName, (int)dbfField.dbfType);
                             // Empty or unconvertible numbers become 0, never NULL.
                             if (fields[nCol].GetAdsType() == AdsFieldType.NUMERIC || fields[nCol].GetAdsType() == AdsFieldType.INTEGER)
                             {
@@ -252,12 +256,12 @@ namespace Obdalin.Database.Class.SQL
                             }
                             else
                             {
-                                // Memo and binary data arrive as byte[] and are decoded as ASCII,
-                                // so bytes above 127 are not kept.
+                                // Memo and binary data arrive as byte[] and are decoded as UTF-8,
+                                // matching how GetData encodes them.
                                 if (unknow == null || string.IsNullOrWhiteSpace(unknow.ToString()))
                                     dataRow[nCol] = DBNull.Value;
                                 else if (unknow is byte[])
-                                    dataRow[nCol] = Encoding.ASCII.GetString((byte[])unknow);
+                                    dataRow[nCol] = Encoding.UTF8.GetString((byte[])unknow);
                                 else
                                 {
                                     try
@@ -346,7 +350,7 @@ namespace Obdalin.Database.Class.SQL
                     {
                         /* get whole contents of the block at one time */
                         DBSource.GetString(tableHdl, fieldName, ref pString, ref pLen, 0);
-                        return Encoding.ASCII.GetBytes(pString.Substring(0, pLen));
+                        return Encoding.UTF8.GetBytes(pString.Substring(0, pLen));
                     }
                     else
                     {
@@ -360,7 +364,7 @@ namespace Obdalin.Database.Class.SQL
                             pString = "".PadLeft(pLen);
                             DBSource.GetBinary(tableHdl, fieldName, 0, ref pString, pLen);
                         }
-                        return Encoding.ASCII.GetBytes(pString);
+                        return Encoding.UTF8.GetBytes(pString);
                     }
                 default:
                     return null;
