@@ -116,7 +116,11 @@ namespace Obdalin.Database.Class.SQL
                 + "END", _mySqlConnection);
             mySqlCmd.Parameters.AddWithValue("@databaseName", _mySqlConnection.Database ?? "");
             mySqlCmd.Parameters.AddWithValue("@alias", Alias ?? "");
-            return Convert.ToInt32(mySqlCmd.ExecuteScalar());
+            int result = Convert.ToInt32(mySqlCmd.ExecuteScalar());
+            // To remove from locked records
+            if (result == (int)FileError.FCH_SETTOPSUCCESS)
+                myLockedRecords.RemoveAll(x => x.StartsWith(Alias + " "));
+            return result;
         }
 
         public int GetNumLocks(string Alias)
