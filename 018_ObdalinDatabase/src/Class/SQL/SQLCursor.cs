@@ -16,7 +16,7 @@ namespace Obdalin.Database.Class.SQL
         /// <summary>
         /// Decomposition final pour une requete SQL
         /// </summary>
-        public SQLCursor(SQLStatement statement, SQLClass sqlClass) : base(SQLTools.GetSqlObjTempName(Path.GetFileNameWithoutExtension(Path.GetTempFileName()), sqlClass.sqlData), AdsTableTypeOptions.ADS_CDX, AdsCharacterTypes.ADS_ANSI, AdsTableLockTypeOptions.ADS_COMPATIBLE_LOCKING, AdsTableCheckRightsOptions.ADS_CHECKRIGHTS, AdsOpenTableOptions.ADS_DEFAULT, sqlClass, SqlTableType.Table)
+        public SQLCursor(SQLStatement statement, SQLClass sqlClass) : base(SQLTools.GetSqlObjTempName("tmp" + Path.GetFileNameWithoutExtension(Path.GetRandomFileName()), sqlClass.sqlData), AdsTableTypeOptions.ADS_CDX, AdsCharacterTypes.ADS_ANSI, AdsTableLockTypeOptions.ADS_COMPATIBLE_LOCKING, AdsTableCheckRightsOptions.ADS_CHECKRIGHTS, AdsOpenTableOptions.ADS_DEFAULT, sqlClass, SqlTableType.Table)
         {
             //Le statement
             this.statement = statement;
@@ -628,10 +628,10 @@ namespace Obdalin.Database.Class.SQL
                         remotedb.Add($"SELECT {queryParts[i].Select} {parseOrdeBy} " +
                             $"FROM {queryParts[i].From} {(string.IsNullOrEmpty(queryParts[i].Where) ? "" : "WHERE " + queryParts[i].Where)} {(string.IsNullOrEmpty(queryParts[i].Group) ? "" : "GROUP BY " + queryParts[i].Group)}"
                             , db);
-                    // Each part's extra columns come from the previous part's ORDER BY. After the
-                    // loop this holds the last part's ORDER BY, which is used for the index.
-                    parseOrdeBy = queryParts[i].OrderBy;
                 }
+                // Every part gets the same extra columns. After the loop this holds the first
+                // part's ORDER BY, which is used for the index.
+                parseOrdeBy = queryParts[0].OrderBy;
                 // Numbering wraps the whole UNION, so WB_RECNO runs 1..n across all local parts.
                 sqlRequest = $"SELECT *, IDENTITY(NUMERIC(8,0),1,1) AS WB_RECNO INTO [{sqlName}] FROM ({strSQLUnion.ToString()}) as T00;";
             }
@@ -677,7 +677,8 @@ namespace Obdalin.Database.Class.SQL
                 }
                 var _fields = finalFields.ToArray();
                 var selectExpr = SQLTools.ExtractSelect(queryParts[0].Select);
-                MissingOrderByField(queryParts[0].OrderBy, ref selectExpr, ref orderbyFieldsToAdd, ref parseOrdeBy);
+                string orderbyFieldsAddToSelect = string.Empty;
+                MissingOrderByField(queryParts[0].OrderBy, ref selectExpr, ref orderbyFieldsToAdd, ref orderbyFieldsAddToSelect);
 
                 var count = 0;
                 var builder = new StringBuilder();
@@ -911,6 +912,7 @@ namespace Obdalin.Database.Class.SQL
                     sourceDataTable.Columns.Add(column);
                 }
 
+                Exception remoteException = null;
                 foreach (var itm in remotedb)
                 {
                     SqlDatabase obj = null;
@@ -951,7 +953,7 @@ namespace Obdalin.Database.Class.SQL
                         }
                         catch (Exception e)
                         {
-
+                            remoteException = e;
                         }
                     }
                 }
@@ -966,6 +968,8 @@ namespace Obdalin.Database.Class.SQL
                         itm.Value.Disconnect(idx);
                     }
                 }
+                if (remoteException != null)
+                    throw remoteException;
             }
         }
 
