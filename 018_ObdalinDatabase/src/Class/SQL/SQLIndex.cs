@@ -77,6 +77,7 @@ namespace Obdalin.Database.Class.SQL
             _mytable = index._mytable;
             isUnique = index.isUnique;
             isCustom = index.isCustom;
+            isDescending = index.isDescending;
             _referenceIndex = index;
         }
 
