@@ -202,16 +202,21 @@ namespace Obdalin.Database.Class.SQL
                 if (bForward)
                     GotoTop();
             }
-            string sCondition = (locateForward ? ">" : "<") + (bContinue ? "" : "=");
 
             int iValue = 0;
+            int iBest = 0;
+            if (ToRefresh)
+            {
+                RefreshData();
+            }
+            int iCurrent = GetCurrentElementIndex();
 
             myOrder = GetOrder();
 
             string query =
-                $"SELECT TOP 1 WB_RECNO " +
+                $"SELECT WB_RECNO " +
                 $"FROM [{GetTableNameToRead()}] " +
-                $"WHERE WB_RECNO {sCondition} {GetRecNo()} " +
+                $"WHERE 1 = 1 " +
                 $"{(string.IsNullOrEmpty(locateExpr) ? "" : " AND " + SQLTools.ParseDBFSQL("(" + locateExpr + ")", table.fieldDefinition))}" +
                 $"{(ShowDeleted() == false ? " AND isnull(WB_DELETED,0) <> 1" : "")}" +
                 $"{(string.IsNullOrEmpty(WhereClause) ? "" : " AND " + SQLTools.ParseDBFSQL("(" + WhereClause + ")", table.fieldDefinition))}";
@@ -221,10 +226,18 @@ namespace Obdalin.Database.Class.SQL
             {
                 using (SqlDataReader myReader = mySQLCommand.ExecuteReader())
                 {
-                    if (myReader.Read())
+                    while (myReader.Read())
                     {
-                        found = true;
-                        iValue = Convert.ToInt32(myReader[0]);
+                        int recno = Convert.ToInt32(myReader[0]);
+                        if (!_lstRecNo.TryGetValue(recno, out int pos))
+                            continue;
+                        bool inDirection = locateForward ? (bContinue ? pos > iCurrent : pos >= iCurrent) : (bContinue ? pos < iCurrent : pos <= iCurrent);
+                        if (inDirection && (!found || (locateForward ? pos < iBest : pos > iBest)))
+                        {
+                            found = true;
+                            iValue = recno;
+                            iBest = pos;
+                        }
                     }
                     myReader.Close();
                 }
@@ -611,7 +624,7 @@ namespace Obdalin.Database.Class.SQL
             if (newCurrent + _startRecord >= _lstRecNo.Count())
             {
                 this.eof = true;
-                this.CurrentRecno = _lstRecNo.Count() + 1;
+                this.CurrentRecno = _lstRecNo.Count() - _startRecord + 1;
                 return;
             }
 
@@ -675,7 +688,7 @@ namespace Obdalin.Database.Class.SQL
             }
             else
             {
-                sRec = _myResult.Tables[0].Rows[CurrentRecno].ToString();
+                sRec = string.Concat(_myResult.Tables[0].Rows[CurrentRecno].ItemArray.Select(v => v is byte[] b ? this.table.sqlObj.dbfEncoding.GetString(b) : v?.ToString()));
                 sLength = sRec.Length;
             }
         }
@@ -686,12 +699,12 @@ namespace Obdalin.Database.Class.SQL
             {
                 return;
             }
-            if (startRecord + CurrentRecno > _lstRecNo.Count)
+            if (startRecord + CurrentRecno >= _lstRecNo.Count)
             {
                 return;
             }
             string sql = string.Format("UPDATE {0} SET WB_DELETED = 1 WHERE WB_RECNO = {1}",
-                "\"" + _myTableName + "\"", _lstRecNo[startRecord + CurrentRecno]);
+                "\"" + _myTableName + "\"", _lstRecNo.Keys.ElementAt(startRecord + CurrentRecno));
             using (SqlCommand mySQLcommand = new SqlCommand(sql, mysqlConnection, GetTransaction()))
             {
                 mySQLcommand.ExecuteNonQuery();
@@ -759,6 +772,10 @@ namespace Obdalin.Database.Class.SQL
                                         {
                                             break;
                                         }
+                                    }
+                                    else
+                                    {
+                                        countElementInScope--;
                                     }
                                 }
                                 else
@@ -1028,7 +1045,7 @@ namespace Obdalin.Database.Class.SQL
         public string GetIndexValue(string indexname)
         {
             string RetVal = "";
-            using (SqlCommand mySQLralue = new SqlCommand($"SELECT {indexname} FROM {_myIndex.table.alias} where WB_RECNO = {GetRecNo()}", _myConnection, GetTransaction()))
+            using (SqlCommand mySQLralue = new SqlCommand($"SELECT {indexname} FROM [{GetTableNameToRead()}] where WB_RECNO = {GetRecNo()}", _myConnection, GetTransaction()))
             {
                 using (SqlDataReader reader = mySQLralue.ExecuteReader())
                 {
