@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 
 namespace Obdalin.Database.Class.SQL
 {
@@ -101,6 +102,7 @@ namespace Obdalin.Database.Class.SQL
         public string GetCommand()
         {
             string cmd = sqlRequest;
+            List<string> values = new List<string>();
 
             foreach (SQLParam param in _params)
             {
@@ -109,7 +111,7 @@ namespace Obdalin.Database.Class.SQL
                     case ParamType.STRING:
                         // Single quotes are doubled, so O'Brien becomes 'O''Brien'. A null value
                         // gives an empty quoted string ''.
-                        cmd = cmd.Replace(param.element, "'" + param.value?.Replace("'", "''") + "'");
+                        cmd = BindParam(cmd, param.element, "'" + param.value?.Replace("'", "''") + "'", values);
                         break;
                     case ParamType.DOUBLE:
                     case ParamType.LONG:
@@ -119,7 +121,7 @@ namespace Obdalin.Database.Class.SQL
                         // inserted as nothing.
                         if (!string.IsNullOrEmpty(param.value) && !IsNumericLiteral(param.value))
                             throw new Exception("Statement parameter value is not numeric");
-                        cmd = cmd.Replace(param.element, param.value);
+                        cmd = BindParam(cmd, param.element, param.value, values);
                         break;
                     case ParamType.LOGICAL:
                         // TRUE and FALSE in any case become 1 and 0; other values must be numeric.
@@ -132,14 +134,20 @@ namespace Obdalin.Database.Class.SQL
 
                         if (!string.IsNullOrEmpty(value) && !IsNumericLiteral(value))
                             throw new Exception("Statement parameter value is not logical");
-                        cmd = cmd.Replace(param.element, value);
+                        cmd = BindParam(cmd, param.element, value, values);
                         break;
                     default:
                         throw new Exception("Statement type is not defined");
                 }
             }
 
-            return cmd;
+            return Regex.Replace(cmd, "\0([0-9]+)\0", m => values[int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)]);
+        }
+
+        private static string BindParam(string cmd, string element, string value, List<string> values)
+        {
+            values.Add(value ?? string.Empty);
+            return cmd.Replace(element, "\0" + (values.Count - 1).ToString(CultureInfo.InvariantCulture) + "\0");
         }
 
         private static bool IsNumericLiteral(string value)
