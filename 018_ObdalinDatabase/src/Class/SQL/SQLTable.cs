@@ -123,7 +123,7 @@ namespace Obdalin.Database.Class.SQL
 
 		public override string ToString()
 		{
-			return $"{sqlName} [hdl:{handle}] CurrentRecno:{currentRecno} FieldsInMemory:{_Fields.Fields?.Count ?? 0}";
+			return $"{sqlName} [hdl:{handle}] CurrentRecno:{currentRecno} FieldsInMemory:{_Fields?.Fields?.Count ?? 0}";
 		}
 
 		public SQLTable(string tableName, AdsTableTypeOptions adsTableType, AdsCharacterTypes chartType, AdsTableLockTypeOptions lockType, AdsTableCheckRightsOptions checkRights,
