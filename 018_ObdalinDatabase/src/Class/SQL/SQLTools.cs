@@ -187,7 +187,7 @@ namespace Obdalin.Database.Class.SQL
                     sb.Append(c);
 
                 }
-                else if (c == ')')
+                else if (c == ')' && i != select.Length - 1)
                 {
                     level--;
                     sb.Append(c);
@@ -415,7 +415,7 @@ namespace Obdalin.Database.Class.SQL
             string level1Type = "Table")
         {
             var hash = GetHashString(indexScript);
-            var hashstored = GetIndexProperty(table, indexName, sqlConnection, level0Type, level1Type).GetValueOrDefault("hash", string.Empty);
+            var hashstored = GetIndexProperty(table, indexName, sqlConnection, level0Type, level1Type, sqlTransaction).GetValueOrDefault("hash", string.Empty);
             if (hashstored != hash)
             {
 
@@ -496,11 +496,11 @@ namespace Obdalin.Database.Class.SQL
         /// <param name="index"></param>
         /// <param name="sqlConnect"></param>
         /// <returns></returns>
-        public static Dictionary<string, string> GetIndexProperty(string table, string index, SqlConnection sqlConnect, string level0Type = "Schema", string level1Type = "Table")
+        public static Dictionary<string, string> GetIndexProperty(string table, string index, SqlConnection sqlConnect, string level0Type = "Schema", string level1Type = "Table", SqlTransaction sqlTransaction = null)
         {
             Dictionary<string, string> ret = new Dictionary<string, string>();
             SqlDataReader reader = null;
-            using SqlCommand sqlCom = new SqlCommand("SELECT name, value FROM fn_listextendedproperty(null, @level0Type, 'dbo', @level1Type, @table, 'Index', @index)", sqlConnect);
+            using SqlCommand sqlCom = new SqlCommand("SELECT name, value FROM fn_listextendedproperty(null, @level0Type, 'dbo', @level1Type, @table, 'Index', @index)", sqlConnect, sqlTransaction);
             sqlCom.Parameters.AddWithValue("@level0Type", level0Type ?? string.Empty);
             sqlCom.Parameters.AddWithValue("@level1Type", level1Type ?? string.Empty);
             sqlCom.Parameters.AddWithValue("@table", table ?? string.Empty);
@@ -538,8 +538,8 @@ namespace Obdalin.Database.Class.SQL
             else
             {
                 // find the field name
-                indexOf = expr.Length - 1;
-                while (indexOf <= 0)
+                indexOf = expr.TrimEnd().Length - 1;
+                while (indexOf >= 0)
                 {
                     if (expr[indexOf] == ')')
                     {
@@ -547,10 +547,9 @@ namespace Obdalin.Database.Class.SQL
                     }
                     else if (expr[indexOf] == ' ')
                     {
-                        var arrChar = expr.ToString().ToCharArray();
-                        Array.Reverse(arrChar);
-                        return new String(arrChar);
+                        return expr.Substring(indexOf + 1);
                     }
+                    indexOf--;
                 }
             }
             return expr.ToString();
@@ -729,7 +728,7 @@ namespace Obdalin.Database.Class.SQL
                         idxend += 4;
                         word.Append(fromVal.Substring(idxtmp, idxend - idxtmp));
                         i = idxend;
-                        currentChar = fromVal[i];
+                        currentChar = i >= fromVal.Length ? ' ' : fromVal[i];
 
                     }
                 }
@@ -1995,7 +1994,7 @@ namespace Obdalin.Database.Class.SQL
                     {// padding for right
                         var idxDec = format.IndexOf('.');
                         var len = format.Length - 1;
-                        var dec = format.Substring(idxDec).Length - 1;
+                        var dec = idxDec < 0 ? 0 : format.Substring(idxDec).Length - 1;
                         return $"STR({tExpr},{len},{dec})";
                     }
                     else if (prefixFormat.Equals("@T", StringComparison.InvariantCultureIgnoreCase))
@@ -2765,10 +2764,10 @@ namespace Obdalin.Database.Class.SQL
 
                     if (string.Equals(Path.Combine(dbfpath, parts[0]), Path.GetDirectoryName(dbffile), StringComparison.OrdinalIgnoreCase))
                     {
-                        string fileToSearch = dbfpath + "\\" + foldername + "_" + parts[1];
+                        string fileToSearch = Path.Combine(dbfpath, parts[0]) + "\\" + foldername + "_" + parts[1];
                         if (item.EndsWith("*"))
                         {
-                            if (dbffile.ToLower().StartsWith(fileToSearch.ToLower()) && dbffile.ToLower().EndsWith(".dbf"))
+                            if (dbffile.ToLower().StartsWith(fileToSearch.Substring(0, fileToSearch.Length - 1).ToLower()) && dbffile.ToLower().EndsWith(".dbf"))
                             {
                                 return true;
                             }
@@ -2927,7 +2926,7 @@ namespace Obdalin.Database.Class.SQL
             if (!string.IsNullOrEmpty(dbfValue))
             {
 
-                if (length != -1)
+                if (length != -1 && sqlValue.Length > length)
                 {
                     // To avoid conversion exceptions, make sure we don't exceed the expected length
                     sqlValue = sqlValue.Substring(0, length);
