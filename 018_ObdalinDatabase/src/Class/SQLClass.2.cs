@@ -113,10 +113,9 @@ namespace Obdalin.Database.Class {
                 string query = string.Format( "UPDATE {0} SET {1}=@value Where WB_RECNO={2}" , '\"' + table.sqlName + '\"' , sFieldName , table.currentRecno );
 
                 using( var cmd = new SqlCommand( query , mySqlConnection , mySqlTransaction ) ){
-                    // The value is padded on the left to the field length. The buffered path below
-                    // pads on the right through LeftString, so the two paths store different
-                    // padding.
-                    cmd.Parameters.AddWithValue( "@value" , sBuf.PadLeft( field.fieldLength ) );
+                    // The value is padded on the right to the field length, as the buffered path
+                    // below does through LeftString.
+                    cmd.Parameters.AddWithValue( "@value" , sBuf.PadRight( field.fieldLength ) );
                     // Anything other than exactly one affected row, for example a missing or
                     // duplicated WB_RECNO, returns 999999.
                     if( cmd.ExecuteNonQuery() != 1 ){
@@ -252,7 +251,7 @@ namespace Obdalin.Database.Class {
                 {
                     fieldName = sFieldName ,
                     fieldType = "DATE" ,
-                    fieldValueString = dtValue.ToString( "MM/dd/yyyy" ),
+                    fieldValueString = dtValue.ToString( "MM/dd/yyyy" , CultureInfo.InvariantCulture ),
                 };
 
                 table.AddFields( sqlField , iRecno.ToString() , sFieldName );
@@ -419,9 +418,8 @@ namespace Obdalin.Database.Class {
             int iResult;
             if( !OptimizedPut && !table.AddRecord ){
 
-                // Unlike the other setters, this targets the active query's CurrentRecno instead
-                // of table.currentRecno.
-                string query = $"UPDATE  {'\"' + table.sqlName + '\"'} SET {sFieldName}={iValue} Where WB_RECNO={index.ActiveQuery.CurrentRecno}";
+                // Like the other setters, this targets table.currentRecno.
+                string query = $"UPDATE  {'\"' + table.sqlName + '\"'} SET {sFieldName}={iValue} Where WB_RECNO={table.currentRecno}";
 
                 using( var cmd = new SqlCommand( query , mySqlConnection , mySqlTransaction ) ){
                     iResult = cmd.ExecuteNonQuery();
@@ -501,8 +499,8 @@ namespace Obdalin.Database.Class {
                 table.AddFields( sqlField , iRecno.ToString() , sFieldName );
 
                 if( iRecno > 0 && index.ActiveQuery.nbrRecord > 0 && index.ActiveQuery.RecnoInScope( iRecno ) ){
-                    // The query receives fieldDoubleValue, not fieldBoolValue.
-                    index.ActiveQuery.SetFieldValue( sFieldName , sqlField.fieldDoubleValue );
+                    // The query receives fieldBoolValue.
+                    index.ActiveQuery.SetFieldValue( sFieldName , sqlField.fieldBoolValue );
                 }
 
                 AddTableInTansaction( table.alias );
@@ -845,9 +843,9 @@ namespace Obdalin.Database.Class {
             }
 
             // A value buffered in the table for this recno wins over the loaded row. Its
-            // fieldDateValue member is read.
+            // fieldValueString member is read.
             if( !string.IsNullOrWhiteSpace( table.GetField( index.ActiveQuery.GetRecNo().ToString() , sFieldName ).fieldName ) ){
-                dfValue = table.GetField( index.ActiveQuery.GetRecNo().ToString() , sFieldName ).fieldDateValue;
+                dfValue = table.GetField( index.ActiveQuery.GetRecNo().ToString() , sFieldName ).fieldValueString;
             }else {
                 dfValue = index.ActiveQuery.GetFieldValue( sFieldName );
             }
