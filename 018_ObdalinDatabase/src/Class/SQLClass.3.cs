@@ -185,13 +185,14 @@ namespace Obdalin.Database.Class
                 mySqlConnection.Open();
 
                 // The login's default language is forced to us_english whenever the session
-                // language is not it, and snapshot isolation is turned on for the catalog if it is
-                // off; the login and catalog names are bracket-escaped because they are put
-                // straight into the SQL text.
+                // language is not it and a login name is given, and snapshot isolation is turned
+                // on for the catalog if it is off; the login and catalog names are bracket-escaped
+                // because they are put straight into the SQL text.
+                string alterLogin = string.IsNullOrEmpty(cs.UserID) ? string.Empty : $"ALTER LOGIN [{cs.UserID.Replace("]", "]]")}] WITH DEFAULT_LANGUAGE=[us_english]";
                 string sqlCmd = $@"IF @@LANGID <> 0 
                                 BEGIN 
                                     SET LANGUAGE [us_english];
-                                    ALTER LOGIN [{cs.UserID.Replace("]", "]]")}] WITH DEFAULT_LANGUAGE=[us_english] 
+                                    {alterLogin} 
                                 END
                                 DECLARE @snapshotAllow as integer
 
@@ -335,7 +336,7 @@ namespace Obdalin.Database.Class
 
             // The comparison is exact and case-sensitive, so "SRV" and "srv" count as different
             // servers.
-            if (new SqlConnectionStringBuilder(mySqlConnection.ConnectionString) { TrustServerCertificate = true }.DataSource.Equals(sServerName) == false)
+            if (mySqlConnection == null || new SqlConnectionStringBuilder(mySqlConnection.ConnectionString) { TrustServerCertificate = true }.DataSource.Equals(sServerName) == false)
                 return SQL_NO_CONNECTION;
 
             //Here, we should search for a connection
@@ -502,8 +503,8 @@ namespace Obdalin.Database.Class
                 // An empty tag gets a unique name taken from a temp file, and that index is made a
                 // session temp object.
                 isTemp = true;
-                // GetTempFileName also creates an empty file on disk; only its name is used here.
-                sTag = Path.GetFileNameWithoutExtension(Path.GetTempFileName());
+                // Only a name is needed, so no temp file is created on disk.
+                sTag = "tmp" + Path.GetFileNameWithoutExtension(Path.GetRandomFileName());
             }
 
             (SqlConnection, SqlTransaction) connectionTransaction = GetTableConnection(table.alias);
@@ -639,9 +640,9 @@ namespace Obdalin.Database.Class
             // are set to the caller's values so later reuse checks can match.
             SQLIndex idx = new SQLIndex(sTag, indexFields, isUnique, isCustom, isDescending, table);
             idx.HTable = table.handle;
-            // isDescending is cleared on the handle after being passed to the constructor, while
-            // ADS_DESCENDING above still records the requested value.
-            idx.isDescending = false;
+            // isDescending on the handle matches the requested value recorded in ADS_DESCENDING
+            // above.
+            idx.isDescending = isDescending;
             idx.KeyFrom = "";
             idx.KeyTo = "";
             idx.Expression = sExpr;
@@ -760,7 +761,7 @@ namespace Obdalin.Database.Class
             }
 
             //Is this alias already opened
-            var tables = _handles.TablesHandles().Where(tbl => tbl.alias == sAlias && tbl.isClose == false);
+            var tables = _handles.TablesHandles().Where(tbl => string.Equals(tbl.alias, sAlias, StringComparison.CurrentCultureIgnoreCase) && tbl.isClose == false);
 
             // Reopening an alias that is already open returns the last open handle for it instead
             // of opening the table again.
@@ -820,8 +821,8 @@ namespace Obdalin.Database.Class
             windTable = new SQLTable(nameToUse, TableTypeOption, CharacterTypeOption, LockTypeOption,
                 CheckRightOption, OpenTableOption, this, isTemp? SqlTableType.TemporaryTable: SqlTableType.Table);
             windTable.lockRecno = recno;
-            // The alias is stored in upper case, but the already-open check above compares it
-            // exactly, so a lower-case alias does not match an open table.
+            // The alias is stored in upper case, and the already-open check above ignores case,
+            // so a lower-case alias matches an open table.
             windTable.alias = sAlias.ToUpper();
 
             _handles.AddTable(windTable);
