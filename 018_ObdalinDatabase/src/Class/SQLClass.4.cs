@@ -112,14 +112,15 @@ namespace Obdalin.Database.Class
                     continue;
                 }
 
-                // The separator depends on the position in sTmp, not on how many columns were
-                // written, so it is also emitted after skipped entries.
-                if (i > 0)
+                // The separator depends on how many columns were written, so skipped entries do
+                // not emit one.
+                if (lstAlias.Count > 0)
                     sSql.Append(", ");
 
 
                 switch (sFieldDef[1].ToUpper())
                 {
+                    case "CHARACTER":
                     case "CHAR":
                     case "C":
                         // A zero length becomes 1 so that the column still gets a valid VARCHAR
@@ -165,6 +166,8 @@ namespace Obdalin.Database.Class
                         sType = "VARBINARY(MAX)";
                         sDefault = "";
                         break;
+                    default:
+                        return SQL_REQUEST_FAILED;
                 }
 
                 // The name is recorded only after its type is resolved, so the duplicate check
@@ -568,9 +571,10 @@ namespace Obdalin.Database.Class
             }
             else
             {
-                // A value that does not parse as an integer, including one with decimals such as
-                // "12.50", leaves iValue at 0 and still returns success.
-                int.TryParse(oTmp.ToString(), out iValue);
+                // A value that is not a whole number, such as "12.50", leaves iValue at 0 and
+                // still returns success.
+                if (!int.TryParse(oTmp.ToString(), out iValue) && decimal.TryParse(oTmp.ToString(), out decimal dValue) && dValue == decimal.Truncate(dValue) && dValue >= int.MinValue && dValue <= int.MaxValue)
+                    iValue = (int)dValue;
             }
             
             return 0;
@@ -629,9 +633,10 @@ namespace Obdalin.Database.Class
             }
             else
             {
-                // A value that does not parse as an integer, including one with decimals, leaves
-                // lValue at 0 and still returns success.
-                int.TryParse(oTmp.ToString(), out lValue);
+                // A value that is not a whole number leaves lValue at 0 and still returns
+                // success.
+                if (!int.TryParse(oTmp.ToString(), out lValue) && decimal.TryParse(oTmp.ToString(), out decimal dValue) && dValue == decimal.Truncate(dValue) && dValue >= int.MinValue && dValue <= int.MaxValue)
+                    lValue = (int)dValue;
             }
             
             return 0;
@@ -818,8 +823,8 @@ namespace Obdalin.Database.Class
             catch (Exception)
             {
 
-                // Any exception returns success with the buffers left as they were.
-                return 0;
+                // Any exception is reported as not found, with the buffers left as they were.
+                return SQL_NOT_FOUND;
             }
         }
 
@@ -1150,7 +1155,7 @@ namespace Obdalin.Database.Class
             // Only open tables and cursors are listed.
             List<Handle.Handle> lstTables = _handles.FindAll(x => (x.type == HandleType.TABLE || x.type == HandleType.CURSOR) && !x.GetValue<SQLTable>().isClose);
             
-            for (int i = 0; i < lstTables.Count; i++)
+            for (int i = 0; i < ahTable.Length; i++)
             {
                 if (i < lstTables.Count)
                 {
