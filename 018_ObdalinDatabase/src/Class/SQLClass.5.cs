@@ -120,8 +120,8 @@ namespace Obdalin.Database.Class
             else
                 vValue = index.ActiveQuery.GetFieldValue(sFieldName);
 
-            if (vValue != null)
-                Int64.TryParse(vValue.ToString(), out dValue);
+            if (vValue != null && Double.TryParse(vValue.ToString(), out var dLong))
+                dValue = (long)dLong;
             return 0;
         }
 
@@ -322,10 +322,10 @@ namespace Obdalin.Database.Class
                     break;
                 case 4://ADS_STRING
                 case 6://ADS_MEMO
-                    bEmpty = string.IsNullOrWhiteSpace((string)vValue) ? 1 : 0;
+                    bEmpty = vValue == null || vValue is DBNull || (vValue is byte[] bytes ? bytes.Length == 0 : string.IsNullOrWhiteSpace(vValue.ToString())) ? 1 : 0;
                     break;
                 case 3://ADS_DATE
-                    bEmpty = vValue is DBNull || DateTime.MinValue == (DateTime)vValue ? 1 : 0;
+                    bEmpty = vValue == null || vValue is DBNull || (vValue is DateTime dt ? dt == DateTime.MinValue : string.IsNullOrWhiteSpace(vValue.ToString())) ? 1 : 0;
                     break;
             }
             return 0;
@@ -624,7 +624,7 @@ namespace Obdalin.Database.Class
                     break;
             }
             if (!string.IsNullOrEmpty(cond))
-                cond = " WHERE " + SQLTools.ParseDBFSQL(cond.TrimEnd(), newTable.fieldDefinition);
+                cond = " WHERE (" + SQLTools.ParseDBFSQL(cond.TrimEnd(), newTable.fieldDefinition) + ")";
 
             //formatage des champs à lister
             StringBuilder cols = new StringBuilder();
@@ -650,6 +650,8 @@ namespace Obdalin.Database.Class
             Int32 blockSize = 25000;
             Int32 pos = 1;
             var conn = GetTableConnection(currTable.alias);
+            using (var cmdMax = new SqlCommand($"SELECT ISNULL(MAX(WB_RECNO),0) FROM [{(currTable.dbName)}].[{(currTable.schema)}].[{(currTable.sqlName)}]", conn.conn, conn.trans))
+                count = Math.Max(count, Convert.ToInt32(cmdMax.ExecuteScalar()));
 
             do
             {
@@ -716,7 +718,7 @@ namespace Obdalin.Database.Class
             string query = "";
             if (tableTo.sqlName == "PARAM")
             {
-                query = $"INSERT INTO [{tableTo.dbName}].[{tableTo.schema}].[{tableTo.sqlName}] ({cols.ToString()}) SELECT {cols.ToString()} FROM [{tableSrc.dbName}].[{tableSrc.schema}].[{tableSrc.sqlName}] {cond}";
+                query = $"INSERT INTO [{tableTo.dbName}].[{tableTo.schema}].[{tableTo.sqlName}] ({dols.ToString()}) SELECT {cols.ToString()} FROM [{tableSrc.dbName}].[{tableSrc.schema}].[{tableSrc.sqlName}] {cond}";
             }
             else
             {
@@ -835,7 +837,7 @@ namespace Obdalin.Database.Class
             {
                 try
                 {
-                    File.Delete(tableName);
+                    File.Delete(tableName.Replace("<SQL>", ""));
                     return true;
                 }
                 catch (System.Exception)
