@@ -158,8 +158,8 @@ namespace Obdalin.Database.Class
             int result = GetHandleValue(handle, ref table);
             if (result != 0)
                 return result;
-            lockManager.RecLock(table.name, -1, sqlData.wbUser, spid);
-            return (0);
+            bool bLocked = lockManager.RecLock(table.name, -1, sqlData.wbUser, spid);
+            return (bLocked ? 0 : 1);
         }
 
         public int UnLockTable(int handle)
@@ -544,7 +544,7 @@ namespace Obdalin.Database.Class
         public List<string> GetFolderServers()
         {
             System.Collections.Generic.List<string> servers = new List<string>();
-            foreach (var element in doc.Root.Descendants("Database"))
+            foreach (var element in doc.Root?.Descendants("Database") ?? Enumerable.Empty<System.Xml.Linq.XElement>())
             {
                 servers.Add(element.Attribute("servername").Value);
             }
