@@ -471,7 +471,8 @@ namespace Obdalin.Database.Class
                     }
                     if (sqlFields.Count() > 0)
                     {
-                        ExecuteUpdateQuery(myQuery, table, ref recno);
+                        ret = ExecuteUpdateQuery(myQuery, table, ref recno);
+                        if (ret != 0) return ret;
                         if (ADD_ONLY && memoryRecno == recCount)
                             recCount = recno;
                     }
@@ -497,7 +498,8 @@ namespace Obdalin.Database.Class
                 }
                 if (sqlFields.Count() > 0)
                 {
-                    ExecuteUpdateQuery(myQuery, table, ref recno);
+                    ret = ExecuteUpdateQuery(myQuery, table, ref recno);
+                    if (ret != 0) return ret;
                     if (ADD_ONLY && memoryRecno == recCount)
                         recCount = recno;
                 }
@@ -599,6 +601,14 @@ namespace Obdalin.Database.Class
                     }
                     catch (Exception e)
                     {
+                        if (!globalTransaction)
+                        {
+                            try { this.mySqlTransaction.Rollback(); } catch (Exception) { }
+                            this.mySqlTransaction = null;
+                            TransactionOpen = false;
+                        }
+                        this.tableInTransaction.Clear();
+                        this.transactionLock.Clear();
                         return 9999999;
                     }
                 }
@@ -741,6 +751,8 @@ namespace Obdalin.Database.Class
             string fieldsAndValues = "";
             if (table.adsTableOption != AdsOpenTableOptions.ADS_EXCLUSIVE)
             {
+                int Maxlen = 0;
+                SQLGetRecordMemoryUpdate(hTable, ref hashRecord, ref Maxlen, sqlFields);
                 hashRecord = Ana.Database.Class.SQL.SQLTools.GetHashString(hashRecord);
                 hashRecord = "'" + hashRecord + "'";
                 fieldsAndValues = fieldsAndValues + string.Format("{0} = {1}", "WB_HASH", hashRecord);
