@@ -642,9 +642,9 @@ namespace Obdalin.Database.Class
             // Any failure inside the batch maps to SQL_INVALID_EXPRESSION. The error message
             // returned in the second column is read by nobody.
             bool zapResult;
-            // This runs on the main connection without passing mySqlTransaction. That is only
-            // accepted by SqlClient while no transaction is open on that connection.
-            using (var cmd = new SqlCommand(zapText, this.mySqlConnection))
+            // This runs on the main connection with mySqlTransaction, which is null while no
+            // transaction is open on that connection.
+            using (var cmd = new SqlCommand(zapText, this.mySqlConnection, this.mySqlTransaction))
             {
                 using (var myReader = cmd.ExecuteReader())
                 {
@@ -673,8 +673,8 @@ namespace Obdalin.Database.Class
             if (table.name.Equals("PARAM", StringComparison.InvariantCultureIgnoreCase)) return SQL_SUCCESS;
 
             // The table is locked here only when no transaction lock already covers it. The
-            // matching unlock below runs only in that case too. Early error returns after this
-            // point leave the table locked.
+            // matching unlock below runs only in that case too. An exception before the pack
+            // steps leaves the table locked.
             bool tableInTransaction = IsTransactionLockExist(table.alias);
             if (!tableInTransaction)
             {
@@ -719,6 +719,8 @@ namespace Obdalin.Database.Class
             // All pack steps share one transaction on the system connection. Any failed step rolls
             // back the whole sequence, so the table is never left truncated.
             var sqlTransaction = systemSqlConnection.BeginTransaction();
+            try
+            {
             // The temp table name is derived from the table name, and any leftover from a previous
             // run on this connection is dropped first.
             var b0 = Obdalin.Database.Class.SQL.SQLTools.SqlExecuteNonQuery("DROP TABLE IF EXISTS" + $@"[#pack_" + table.sqlName + "]", this.systemSqlConnection, sqlTransaction);
@@ -777,10 +779,19 @@ namespace Obdalin.Database.Class
             }
 
             sqlTransaction.Commit();
+            }
+            catch
+            {
+                if (sqlTransaction.Connection != null) sqlTransaction.Rollback();
+                throw;
+            }
+            finally
+            {
             if (!tableInTransaction)
             {
                  UnLockTable(table.handle);
 
+            }
             }
             result = 0;
             return result;
