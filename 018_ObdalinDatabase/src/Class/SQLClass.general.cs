@@ -2,6 +2,7 @@ using System.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using Obdalin.Database.Class;
 using Obdalin.Database.Class.Handle;
@@ -356,7 +357,7 @@ namespace Obdalin.Database.Class
                             break;
                         case "DateTime":
                             DateTime dtDate = new DateTime(int.Parse(s.Substring(0, 4)), int.Parse(s.Substring(4, 2)), int.Parse(s.Substring(6, 2)));
-                            lstValues.Add($"'{ dtDate.ToString("MM/dd/yyyy")}'");
+                            lstValues.Add($"'{ dtDate.ToString("yyyyMMdd", CultureInfo.InvariantCulture)}'");
                             break;
                         case "Decimal":
                         case "Numeric":
@@ -367,7 +368,7 @@ namespace Obdalin.Database.Class
                             lstValues.Add($"{s.Trim()}");
                             break;
                         case "Memo":
-                            lstValues.Add($"CAST('{s.Replace("'", "''")}' as VARBINARY)");
+                            lstValues.Add($"CAST('{s.Replace("'", "''")}' as VARBINARY(MAX))");
                             break;
                     }
                 }
@@ -637,6 +638,7 @@ namespace Obdalin.Database.Class
             }
             catch (Exception)
             {
+                return SQL_INVALID_EXPRESSION;
             }
             finally
             {
