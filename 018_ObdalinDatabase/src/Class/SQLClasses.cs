@@ -308,7 +308,7 @@ namespace Obdalin.Database.Class
                             // Dates are written as yyyyMMdd, 8 characters. A value that cannot be
                             // parsed becomes 8 spaces, so the fields that follow keep their
                             // offsets.
-                            sRec += DateTime.Parse(myfield.fieldValueString).ToString("yyyyMMdd");
+                            sRec += DateTime.Parse(myfield.fieldValueString, CultureInfo.InvariantCulture).ToString("yyyyMMdd");
                         }
                         catch
                         {
@@ -386,7 +386,7 @@ namespace Obdalin.Database.Class
             if (index == null) return SQL_INVALID_INDEX_HANDLE;
 
             // Pas d'enregistrement courant
-            if (index.ActiveQuery.CurrentRecno < 0) return SQLGetRecordMemory(ref sRec, ref sLength, ref table);
+            if (index.ActiveQuery.CurrentRecno < 0) return SQLGetRecordMemory(ref sRec, ref sLength, ref table, withRecno);
 
             // The dataset is reloaded before a column is read, so a query flagged for refresh is
             // not read from stale rows.
@@ -443,9 +443,9 @@ namespace Obdalin.Database.Class
                             try
                             {
                                 if (myFields == null)
-                                    Result = Decimal.Parse(index.ActiveQuery.MyResult.Tables[0].Rows[index.ActiveQuery.CurrentRecno].ItemArray[ind].ToString(), CultureInfo.InvariantCulture).ToString(Result, CultureInfo.InvariantCulture);
+                                    Result = Decimal.Parse(Convert.ToString(index.ActiveQuery.MyResult.Tables[0].Rows[index.ActiveQuery.CurrentRecno].ItemArray[ind], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture).ToString(Result, CultureInfo.InvariantCulture);
                                 else
-                                    Result = Decimal.Parse(myFields.fieldDoubleValue.ToString(), CultureInfo.InvariantCulture).ToString(Result, CultureInfo.InvariantCulture);
+                                    Result = Decimal.Parse(Convert.ToString(myFields.fieldDoubleValue, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture).ToString(Result, CultureInfo.InvariantCulture);
                             }
                             catch
                             {
@@ -454,10 +454,11 @@ namespace Obdalin.Database.Class
                             sRec += Result.PadLeft(table._FieldDefinition[ind].fieldLength);
                             break;
 
-                        // Only the type name "BOOLEAN" takes this path. Other type names, such as
-                        // "BOOL", fall through to the text branch. WB_DELETED is written in column
+                        // Only the type names "BOOLEAN" and "BOOL" take this path. Other type names
+                        // fall through to the text branch. WB_DELETED is written in column
                         // order here, not at the front.
                         case "BOOLEAN":
+                        case "BOOL":
                             if (myFields == null)
                             {
                                 if (index.ActiveQuery.MyResult.Tables[0].Rows[index.ActiveQuery.CurrentRecno].ItemArray[ind].ToString().ToUpper() == "TRUE")
@@ -486,9 +487,8 @@ namespace Obdalin.Database.Class
             }
             else
             {
-                // Calls the overload without withRecno, so system columns are not counted in this
-                // blank record.
-                this.SQLGetRecordLength(hTable, ref sLength);
+                // This blank record uses the same withRecno rule as the loop above.
+                this.SQLGetRecordLength(hTable, ref sLength, withRecno);
                 sRec = new string(' ', sLength);
             }
 
