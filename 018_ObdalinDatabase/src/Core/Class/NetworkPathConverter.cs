@@ -40,7 +40,7 @@ namespace Obdalin.Database.Core.Class
                     // Skips the pointer field at the start of the UNIVERSAL_NAME_INFO block and
                     // reads the text stored after it, then cuts that text at the first null
                     // character.
-                    string uncPath = Marshal.PtrToStringAuto(new IntPtr(buffer.ToInt64() + IntPtr.Size), bufferSize);
+                    string uncPath = Marshal.PtrToStringUni(new IntPtr(buffer.ToInt64() + IntPtr.Size), (bufferSize - IntPtr.Size) / sizeof(char));
                     uncPath = uncPath.Substring(0, uncPath.IndexOf('\0'));
                     return uncPath;
                 }
