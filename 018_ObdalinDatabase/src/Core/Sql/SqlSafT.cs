@@ -223,7 +223,7 @@ namespace Obdalin.Database.Core.Sql
                                 SafTItemResult safTItemResult = new SafTItemResult();
                                 safTItemResult.SaftXMLTagName = safTItem.Saft_TagName;
                                 safTItemResult.SaftItemAttributes = null;
-                                if (safTItemResult.SaftItemAttributes != null) safTItemResult.CopyItemAttributes(safTItem.SaftItemAttributes);
+                                if (safTItem.SaftItemAttributes != null) safTItemResult.CopyItemAttributes(safTItem.SaftItemAttributes);
                                 safTItemResult.Mandatory = safTItem.SafT_Mandatory;
                                 // The table node becomes the parent item, and a fresh path list
                                 // starts for each child.
@@ -747,7 +747,8 @@ namespace Obdalin.Database.Core.Sql
                     }
                     // Deleted rows are filtered on this item's table, or on the parent's table
                     // when the item has none.
-                    String queryFile = $"SELECT {queryFields} FROM {queryfrom} WHERE {querywhereAndJoin} AND isnull([{(!string.IsNullOrWhiteSpace(safTItem.ZALRINEX_Table) ? safTItem.ZALRINEX_Table : safTItemPrevious.ZALRINEX_Table)}].[WB_DELETED],0) <> 1";
+                    string wherePrefix = string.IsNullOrWhiteSpace(querywhereAndJoin) ? "" : querywhereAndJoin + " AND ";
+                    String queryFile = $"SELECT {queryFields} FROM {queryfrom} WHERE {wherePrefix}isnull([{(!string.IsNullOrWhiteSpace(safTItem.ZALRINEX_Table) ? safTItem.ZALRINEX_Table : safTItemPrevious.ZALRINEX_Table)}].[WB_DELETED],0) <> 1";
                     
                     if (!string.IsNullOrWhiteSpace(queryOrderby))
                     {
@@ -1546,6 +1547,7 @@ namespace Obdalin.Database.Core.Sql
                     {
                         strTemp = computeFieldCondition(safTItem, strTemp);
                     }
+                    if (!String.IsNullOrEmpty(queryfield)) queryfield = queryfield + ", ";
                     queryfield = queryfield + strTemp + " as '" + fieldSafTName + "'";
                     return;
                 }
