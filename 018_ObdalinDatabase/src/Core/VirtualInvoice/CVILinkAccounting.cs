@@ -524,7 +524,7 @@ namespace Obdalin.Database.Core.VirtualInvoice
                 }
             }
 
-            return (str_vat == "BE0") ? "" : str_vat;
+            return (str_vat == "BE0" || (code_country == VATCODECOUNTRY.VI_BE && str_vat == "BE")) ? "" : str_vat;
         }
 
         /// <summary>
@@ -858,6 +858,7 @@ namespace Obdalin.Database.Core.VirtualInvoice
 
                 cmd.CommandText = strcmd;
                 cmd.Connection = msqlDatabase.sqlClass.mySqlConnection;
+                cmd.Transaction = msqlDatabase.sqlClass.mySqlTransaction;
                 cmd.ExecuteNonQuery();
             }
         }
