@@ -700,8 +700,9 @@ namespace Obdalin.Database.Migration
                         return false;
                     }
                 }
+                mBackupTableName.Clear();
             }
-            return false;
+            return true;
         }
 
         /// <summary>
@@ -1471,6 +1472,7 @@ namespace Obdalin.Database.Migration
 
                     System.IO.File.Delete(strucFile);
                     System.IO.File.Delete(filePath);
+                    conn.Close();
                     return true;
                 }
                 catch (Exception ex)
@@ -1492,7 +1494,7 @@ namespace Obdalin.Database.Migration
         [PreserveSig]
         public bool RestoreTableWithFormatFile(string databaseDest, string filePath, string path, string formatFile)
         {
-            bcpParametersFormat = "";
+            string bcpParametersFormat = "";
             int? iSqlTimeout = null;
             double numberRowsCopied = -1;
 
@@ -1708,6 +1710,7 @@ namespace Obdalin.Database.Migration
                     System.IO.File.Delete(strucFile);
                     System.IO.File.Delete(filePath);
                     System.IO.File.Delete(formatFile);
+                    conn.Close();
                     return true;
                 }
                 catch (Exception ex)
