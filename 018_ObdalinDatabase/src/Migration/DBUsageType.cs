@@ -194,8 +194,13 @@ namespace Obdalin.Database.Migration
                     {
                         logCheckedObdalinClassicDB?.Invoke(this, name);
                         string tablename = System.IO.Path.GetFileName(name).ToUpper();
-                        result = e.MigrateTable(name, tablename);
-                        if (result)
+                        bool tableResult = e.MigrateTable(name, tablename);
+                        if (!tableResult)
+                        {
+                            result = false;
+                            errorMigration.Add(new ErrorMigration("Cannot migrate table " + tablename, MigrationErrorLevel.Critical, new Exception("Cannot migrate table " + tablename)));
+                        }
+                        if (tableResult)
                         {
                             grantList.Clear();
                             string onoff = "ON [dbo].[" + tablename + "]";
@@ -208,8 +213,8 @@ namespace Obdalin.Database.Migration
                             grantList.Add("UPDATE " + onoff);
                             grantList.Add("VIEW CHANGE TRACKING " + onoff);
                             grantList.Add("VIEW DEFINITION " + onoff);
-                            result = UsersAndRolesTools.GrantTo(conn, "ZALRINEX-GeneralDatabase-DatabaseRole", grantList.ToArray());
-                            if (result == false)
+                            bool granted = UsersAndRolesTools.GrantTo(conn, "ZALRINEX-GeneralDatabase-DatabaseRole", grantList.ToArray());
+                            if (granted == false)
                             {
                                 status = Status.Error;
                                 errorMigration.Add(new ErrorMigration("Cannot grant rights " + onoff, MigrationErrorLevel.Critical, new Exception("Cannot grant rights " + onoff)));
