@@ -1,4 +1,5 @@
 using System.Data.SqlClient;
+using Obdalin.Database;
 using Obdalin.Database.Migration;
 using Xunit;
 
@@ -6,7 +7,7 @@ namespace ObdalinDatabase.Tests
 {
     /// <summary>
     /// Migration rules that need no server: the serial check, the names derived from the serial and
-    /// the users-file encrypt code.
+    /// the users-file encrypt code, the table script.
     /// </summary>
     public class MigrationRulesTests
     {
@@ -35,6 +36,21 @@ namespace ObdalinDatabase.Tests
         public void UsersEncryptCode_IsTheLastSevenCharacters(string serial, string expected)
         {
             Assert.Equal(expected, GenericTools.GetUsersEncryptCode(serial));
+        }
+
+        [Fact]
+        public void CreateTable_PutsTheSystemColumnsOnceWhateverTheirPlaceOrCase()
+        {
+            // a table that already holds the system columns, the first of them in first place
+            var table = new DefTable(new System.Data.DataTable("CUST"), 0, 2, new[]
+            {
+                new DefDbfField("WB_RECNO", (int)AdsFieldType.NUMERIC, 8, 0, false),
+                new DefDbfField("NAME", (int)AdsFieldType.STRING, 20, 0, false),
+                new DefDbfField("wb_deleted", (int)AdsFieldType.LOGICAL, 1, 0, false),
+            }, null);
+            string script = table.GetCreateTableExpression();
+            Assert.Equal("CREATE TABLE [CUST] ( [NAME] VARCHAR(20) DEFAULT '', WB_HASH char(64), WB_DELETED BIT, WB_RECNO NUMERIC(8) CONSTRAINT [CUST_WB_RECNO_SEQUENCE] DEFAULT(NEXT VALUE FOR [CUST_sequence]), PRIMARY KEY(WB_RECNO));",
+                System.Text.RegularExpressions.Regex.Replace(script.Substring(script.IndexOf("CREATE TABLE")), @"\s+", " "));
         }
     }
 }

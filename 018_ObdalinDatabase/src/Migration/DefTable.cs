@@ -45,17 +45,23 @@ public class DefTable
         sb.Append("DROP TABLE IF EXISTS [" + name + "];");
         sb.Append(SQLTools.GetCreateSequenceSQLScript(name, true));
         sb.AppendLine("CREATE TABLE [" + name + "] ( ");
+        var written = 0;
         for (var inc = 0; inc < fields.Length; inc++)
         {
             // WB_RECNO and WB_DELETED are skipped here because they are appended with fixed types
             // at the end.
-            if (fields[inc].fieldName != "WB_RECNO" && fields[inc].fieldName != "WB_DELETED")
-                sb.Append((inc == 0 ? "" : ",") + fields[inc].GetSqlCreateFieldExpression());
+            if (!fields[inc].fieldName.Equals("WB_RECNO", StringComparison.OrdinalIgnoreCase) &&
+                !fields[inc].fieldName.Equals("WB_DELETED", StringComparison.OrdinalIgnoreCase))
+            {
+                var expr = fields[inc].GetSqlCreateFieldExpression();
+                if (!string.IsNullOrEmpty(expr))
+                    sb.Append((written++ == 0 ? "" : ",") + expr);
+            }
         }
 
         // WB_RECNO takes its default from the sequence created above and is the primary key.
         sb.Append(
-            $", WB_HASH char(64), WB_DELETED BIT, WB_RECNO NUMERIC(8) {SQLTools.GetConstraintSequenceSQLScript(name)}, PRIMARY KEY(WB_RECNO)");
+            (written == 0 ? "" : ",") + $" WB_HASH char(64), WB_DELETED BIT, WB_RECNO NUMERIC(8) {SQLTools.GetConstraintSequenceSQLScript(name)}, PRIMARY KEY(WB_RECNO)");
         sb.Append(");");
         return sb.ToString();
     }
