@@ -444,7 +444,7 @@ namespace Obdalin.Database.Migration
 
 		internal static int Append(SqlDatabase sqlDB, SqlDatabase.CopyTableParameters copyTableParameters, IDatabase dbSource, FilterOption iFilterOption= FilterOption.ADS_IGNOREFILTERS)
 		{
-			// Stays 9999 if an exception occurs before the connection result is assigned;
+			// Is 9999 whenever an exception occurs;
 			// exceptions are swallowed and reported only through this code.
 			int ret = 9999;
 			int hSourceTable = 0;
@@ -485,6 +485,7 @@ namespace Obdalin.Database.Migration
 			}
 			catch (Exception)
 			{
+				ret = 9999;
 			}
 			return ret;
 		}
