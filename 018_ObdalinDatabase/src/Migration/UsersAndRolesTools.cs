@@ -256,26 +256,41 @@ namespace Obdalin.Database.Migration
                           ALTER AUTHORIZATION ON SCHEMA::[db_owner] TO [{roleName}]
                           USE [{currentdb}]", conn);
         }
+        private static string QuoteIdentifier(string s)
+        {
+            return s?.Replace("]", "]]");
+        }
+
+        private static string QuoteLiteral(string s)
+        {
+            return s?.Replace("'", "''");
+        }
+
         public static bool CheckAndCreateDbUser(SqlConnection conn, string database, string user, string roleName)
         {
-            string currentdb = conn.Database;
-            return SQLTools.SqlExecuteNonQuery(@$"USE [{database}]
+            string currentdb = QuoteIdentifier(conn.Database);
+            string dbId = QuoteIdentifier(database);
+            string userId = QuoteIdentifier(user);
+            string userLit = QuoteLiteral(user);
+            string roleId = QuoteIdentifier(roleName);
+            string roleLit = QuoteLiteral(roleName);
+            return SQLTools.SqlExecuteNonQuery(@$"USE [{dbId}]
                           DECLARE @user as nvarchar(max)
                           DECLARE @countVal as int
                           
-                          SET @user = '{user}'
-	                      SELECT @countVal = count(*) FROM sysusers u INNER JOIN sys.sql_logins l ON u.sid = l.sid WHERE l.name = '{user}'
+                          SET @user = '{userLit}'
+	                      SELECT @countVal = count(*) FROM sysusers u INNER JOIN sys.sql_logins l ON u.sid = l.sid WHERE l.name = '{userLit}'
 
                           IF @countVal = 0
                             BEGIN 
-                                CREATE USER [{user}] FOR LOGIN [{user}]  WITH DEFAULT_SCHEMA=[dbo]
+                                CREATE USER [{userId}] FOR LOGIN [{userId}]  WITH DEFAULT_SCHEMA=[dbo]
                             END
                           ELSE
                             BEGIN
-                                SELECT @countVal = count(*) FROM sysusers WHERE [name] = '{user}'
+                                SELECT @countVal = count(*) FROM sysusers WHERE [name] = '{userLit}'
                                 IF @countVal = 0
                                 BEGIN 
-                                    CREATE USER [{user}] WITHOUT LOGIN WITH DEFAULT_SCHEMA=[dbo]
+                                    CREATE USER [{userId}] WITHOUT LOGIN WITH DEFAULT_SCHEMA=[dbo]
                                 END
                             END
 
@@ -284,10 +299,10 @@ namespace Obdalin.Database.Migration
                           FROM sys.database_role_members rm
                             INNER JOIN sysusers r ON r.uid = rm.role_principal_id
                             INNER JOIN sysusers m ON m.uid = rm.member_principal_id
-                          WHERE r.name = '{roleName}' AND m.name = '{user}'
+                          WHERE r.name = '{roleLit}' AND m.name = '{userLit}'
                           IF @countVal = 0
                             BEGIN 
-                                ALTER ROLE [{roleName}] ADD MEMBER [{user}]
+                                ALTER ROLE [{roleId}] ADD MEMBER [{userId}]
                             END
                           USE [{currentdb}]", conn);
         }
