@@ -205,8 +205,8 @@ namespace Obdalin.Debug
                 return false;
             }
             
-            // A ref argument type is compared without its "&".
-            string typeCompare = pTypeCompare.FullName[pTypeCompare.FullName.Length - 1] == '&' ? pTypeCompare.FullName.Replace("&", "") : pTypeCompare.FullName;
+            // A ref parameter type is compared without its "&".
+            string typeCompare = pType.FullName[pType.FullName.Length - 1] == '&' ? pType.FullName.Replace("&", "") : pType.FullName;
             Type tCheck = pTypeCompare;
             do {
                 string typeFullName = tCheck.FullName[tCheck.FullName.Length - 1] == '&' ? tCheck.FullName.Replace("&", "") : tCheck.FullName;
