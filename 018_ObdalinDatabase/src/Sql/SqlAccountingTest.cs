@@ -959,7 +959,7 @@ namespace Obdalin.Database.Sql
                 WHERE WB_RECNO IN 
                 (
                     SELECT WB_RECNO
-                    FROM [BPAYBENEF]
+                    FROM [CSF]
 	                WHERE ISNULL(WB_DELETED,0) = 0
 	                AND TYPE IN ('1','2')
 	                AND WB_RECNO NOT IN (SELECT WB_RECNO FROM #CSF_IBAN_CHECK)
@@ -1125,7 +1125,7 @@ namespace Obdalin.Database.Sql
 	                AND DISPLAYCPT = {i}
 	                AND WB_RECNO NOT IN (SELECT WB_RECNO FROM #BPAYBENEF_IBAN_CHECK)
                     AND NUMCPT{i} <> '' 
-                    AND [ObdalinClassicDB].[dbo].[IBAN_CheckValidity](NUMCPT{i}) NOT IN ('$OK', '$NOT_CHECKED')
+                    AND [ObdalinClassicDB].[dbo].[IBAN_CheckValidity](NUMCPT{i}) IN ('$OK', '$NOT_CHECKED')
                     AND [ObdalinClassicDB].[dbo].[IBAN_CalculBic](LEFT(NUMCPT{i},2),SUBSTRING([ObdalinClassicDB].[dbo].IBAN_CleanString(NUMCPT{i}),5,3)) <> ''
 	                AND 
                         ( 
@@ -1149,7 +1149,7 @@ namespace Obdalin.Database.Sql
                     AND TYPE = 2
                     AND DISPLAYCPT = {i}
                     AND WB_RECNO NOT IN (SELECT WB_RECNO FROM #BPAYBENEF_IBAN_CHECK)
-                    AND [ObdalinClassicDB].[dbo].[IBAN_CheckValidity](NUMCPT{i}) NOT IN ('$OK', '$NOT_CHECKED')
+                    AND [ObdalinClassicDB].[dbo].[IBAN_CheckValidity](NUMCPT{i}) IN ('$OK', '$NOT_CHECKED')
                     AND SWIFTCPT{i} = ''
                     AND NUMCPT{i} <> ''");
                 if (i < 3)
@@ -1532,9 +1532,9 @@ namespace Obdalin.Database.Sql
             foreach (var elem in fieldsMask)
             {
                 fieldType = 0;
-                // A zone is checked when the lookup returns 0 or the returned type is not
-                // positive. When neither holds, the zone is skipped.
-                if (folderDataBase.GetFieldNum(tableRefIType, elem.zone, ref fieldType) == 0 || fieldType <= 0)
+                // A zone is checked when the lookup returns 0 and the returned type is
+                // positive. Otherwise the zone is skipped.
+                if (folderDataBase.GetFieldNum(tableRefIType, elem.zone, ref fieldType) == 0 && fieldType > 0)
                 {
                     if (sqlCommand.Length > 0)
                     {
@@ -1574,7 +1574,7 @@ namespace Obdalin.Database.Sql
             foreach (var elem in fieldsMask)
             {
                 fieldType = 0;
-                if (folderDataBase.GetFieldNum(tableRefIType, elem.zone, ref fieldType) == 0 || fieldType <= 0)
+                if (folderDataBase.GetFieldNum(tableRefIType, elem.zone, ref fieldType) == 0 && fieldType > 0)
                 {
                     if (sqlCommand.Length > 0)
                     {
@@ -1619,7 +1619,7 @@ namespace Obdalin.Database.Sql
             foreach (var elem in fieldsMask)
             {
                 fieldType = 0;
-                if (folderDataBase.GetFieldNum(tableRefIType, elem.zone, ref fieldType) == 0 || fieldType <= 0)
+                if (folderDataBase.GetFieldNum(tableRefIType, elem.zone, ref fieldType) == 0 && fieldType > 0)
                 {
                     if (sqlCommand.Length > 0)
                     {
@@ -1656,7 +1656,7 @@ namespace Obdalin.Database.Sql
             foreach (var elem in fieldsMask)
             {
                 fieldType = 0;
-                if (folderDataBase.GetFieldNum(tableRefIType, elem.zone, ref fieldType) == 0 || fieldType <= 0)
+                if (folderDataBase.GetFieldNum(tableRefIType, elem.zone, ref fieldType) == 0 && fieldType > 0)
                 {
                     if (sqlCommand.Length > 0)
                     {
@@ -2142,8 +2142,11 @@ namespace Obdalin.Database.Sql
                     strOrElse.AppendLine($"( BOOKYEAR = '{bookyear}' AND DBKCODE NOT IN (SELECT DBKID FROM DBK_{i.ToString("00")} WHERE ISNULL(WB_DELETED,0) = 0))");
                 }
             }
-            // The parenthesis is closed even when no year had a table. In that case the WHERE ends
-            // in "AND ( )", which SQL Server rejects.
+            // When no year had a table, an always-false term keeps the parentheses valid.
+            if (strOrElse.Length == 0)
+            {
+                strOrElse.Append("1 = 0 ");
+            }
             strOrElse.AppendLine(")");
             if (strUnion.Length > 0)
             {
