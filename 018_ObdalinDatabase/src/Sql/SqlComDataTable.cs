@@ -70,9 +70,15 @@ namespace Obdalin.Database.Sql
         {
             // Clear drops the rows of the previous result, so each fill starts with no rows.
             table.Clear();
-            table.Load(reader);
-            // The reader is closed here, which frees the connection for its next command.
-            reader.Close();
+            try
+            {
+                table.Load(reader);
+            }
+            finally
+            {
+                // The reader is closed here, which frees the connection for its next command.
+                reader.Close();
+            }
             // After each fill the cursor is on row 0, or on -1 when the result is empty.
             GotoTop();
         }
