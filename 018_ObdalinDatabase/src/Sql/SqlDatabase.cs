@@ -2580,29 +2580,36 @@ namespace Obdalin.Database.Sql
                 if (SQLTools.IsTempTable(fileDest, sqlClass.sqlData))
                     orgDest = SQLTools.GetSqlObjTempName(orgDest, sqlClass.sqlData);
 
-                var req = $@"IF OBJECT_ID('[ObdalinClassicDB].[dbo].[{orgName}]') IS NOT NULL
+                var orgNameId = orgName.Replace("]", "]]");
+                var orgNameLit = orgName.Replace("'", "''");
+                var orgNameIdLit = orgNameId.Replace("'", "''");
+                var orgDestId = orgDest.Replace("]", "]]");
+                var orgDestLit = orgDest.Replace("'", "''");
+                var orgDestIdLit = orgDestId.Replace("'", "''");
+
+                var req = $@"IF OBJECT_ID('[ObdalinClassicDB].[dbo].[{orgNameIdLit}]') IS NOT NULL
                                 BEGIN 
 	                                BEGIN TRANSACTION
 	                                BEGIN TRY
-		                                DROP TABLE IF EXISTS [{orgName}]
-                                        DROP SEQUENCE IF EXISTS [{orgName}_sequence]
-		                                DROP TABLE IF EXISTS [{orgDest}]
-                                        DROP SEQUENCE IF EXISTS [{orgDest}_sequence]
+		                                DROP TABLE IF EXISTS [{orgNameId}]
+                                        DROP SEQUENCE IF EXISTS [{orgNameId}_sequence]
+		                                DROP TABLE IF EXISTS [{orgDestId}]
+                                        DROP SEQUENCE IF EXISTS [{orgDestId}_sequence]
 
-		                                Exec [ObdalinClassicDB].[dbo].[CopyTable] @dbsource = 'ObdalinClassicDB', @dbdest = '{sqlDatabase}', @table = '{orgName}', @bookyear = '0' 
-		                                Exec sp_rename '[dbo].[{orgName}]', '{orgDest}'
+		                                Exec [ObdalinClassicDB].[dbo].[CopyTable] @dbsource = 'ObdalinClassicDB', @dbdest = '{sqlDatabase}', @table = '{orgNameLit}', @bookyear = '0' 
+		                                Exec sp_rename '[dbo].[{orgNameIdLit}]', '{orgDestLit}'
 
 		                                DECLARE @newseed NUMERIC(8);
-		                                SELECT @newseed =  ISNULL(MAX(WB_RECNO),0)+1 FROM [{sqlDatabase}].[dbo].[{orgDest}];
+		                                SELECT @newseed =  ISNULL(MAX(WB_RECNO),0)+1 FROM [{sqlDatabase}].[dbo].[{orgDestId}];
                                         DECLARE @req NVARCHAR(1000);
 
-		                                SET @req = 'CREATE SEQUENCE [{orgDest}_sequence] AS NUMERIC(8,0) START WITH '+cast(@newseed as NVARCHAR)+' INCREMENT BY 1 NO CACHE;'
+		                                SET @req = 'CREATE SEQUENCE [{orgDestIdLit}_sequence] AS NUMERIC(8,0) START WITH '+cast(@newseed as NVARCHAR)+' INCREMENT BY 1 NO CACHE;'
                                         EXEC sp_executesql @req
 
-		                                ALTER TABLE [{orgDest}] DROP CONSTRAINT IF EXISTS [{orgName}_WB_RECNO_SEQUENCE]
-		                                DROP SEQUENCE IF EXISTS [{orgName}_sequence]
+		                                ALTER TABLE [{orgDestId}] DROP CONSTRAINT IF EXISTS [{orgNameId}_WB_RECNO_SEQUENCE]
+		                                DROP SEQUENCE IF EXISTS [{orgNameId}_sequence]
 
-		                                ALTER TABLE [{orgDest}] ADD  CONSTRAINT [{orgDest}_WB_RECNO_SEQUENCE]  DEFAULT (NEXT VALUE FOR [{orgDest}_sequence]) FOR [WB_RECNO]
+		                                ALTER TABLE [{orgDestId}] ADD  CONSTRAINT [{orgDestId}_WB_RECNO_SEQUENCE]  DEFAULT (NEXT VALUE FOR [{orgDestId}_sequence]) FOR [WB_RECNO]
 
 		                                COMMIT
                                         SELECT 0
@@ -2622,11 +2629,12 @@ namespace Obdalin.Database.Sql
 
                 var ret = string.Empty;
 
-                while (rd.NextResult())
+                do
                 {
                     if (rd.Read() == true)
                         ret = rd.GetValue(0).ToString();
                 }
+                while (rd.NextResult());
 
                 rd.Close();
 
@@ -2843,7 +2851,7 @@ namespace Obdalin.Database.Sql
             req = "SELECT TOP 1 convert(varchar,last_user_update,120) " +
                     "FROM sys.dm_db_index_usage_stats " +
                     "WHERE database_id = DB_ID() AND OBJECT_ID = OBJECT_ID(@tableName) AND NOT last_user_update IS NULL " +
-                    "ORDER BY last_system_lookup DESC";
+                    "ORDER BY last_user_update DESC";
 
             var cmd = new System.Data.SqlClient.SqlCommand(req, sqlClass.systemSqlConnection);
             cmd.Parameters.AddWithValue("@tableName", (object)tb ?? DBNull.Value);
