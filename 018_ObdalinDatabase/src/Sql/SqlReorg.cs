@@ -1552,6 +1552,7 @@ namespace Obdalin.Database.Sql
 							                SET @i = 1
 							                WHILE @i <= (@nbrImputToFind - @nbrImputFound) 
 							                BEGIN
+								                DELETE FROM @insertTableVar
 								                INSERT INTO ACT(DOCTYPE, DBKCODE, DBKTYPE, DOCNUMBER, BOOKYEAR, PERIOD, ACCOUNTGL, DATE, DATEDOC, ISDOC, MEMOTYPE, ISTEMP, ISLOCKED, ISPOSITIVE, ISIMPORTED, ISMATCHED) OUTPUT INSERTED.WB_RECNO INTO @insertTableVar
 								                            VALUES('3', @dbk, '4', @docnumber, @bookyearCode, @period, @centralFin, @date, @date, @isdoc, @memotype, @istemp, @islocked, 1, 0, 0) 
 								
@@ -1821,13 +1822,13 @@ namespace Obdalin.Database.Sql
 	                CLOSE dataCursor
                 END TRY
                 BEGIN CATCH
-	                SELECT error_message()
+	                DEALLOCATE dataCursor;
+	                THROW;
                 END CATCH
                 DEALLOCATE dataCursor; ";
 
-            // Errors raised inside the TRY block are caught in SQL and returned by SELECT
-            // error_message() as a result set, which ExecuteNonQuery discards. Such errors
-            // therefore do not make this method return false.
+            // Errors raised inside the TRY block release the cursor in SQL and are raised
+            // again, so they reach ExecuteNonQuery and make this method return false.
             return SqlExecuteNonQuery(sql, folderDataBase, new[] { VarCharParameter("@bookyearCode", bookyearCode) });
         }
 
