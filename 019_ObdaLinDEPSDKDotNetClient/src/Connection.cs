@@ -382,11 +382,11 @@ namespace ObdaLin.DEP.SDK.DotNet.Client
                 HttpWebResponse httpResponse = (HttpWebResponse)request.GetResponse();
                 if (httpResponse.StatusCode == HttpStatusCode.OK)
                 {
-                    int contentLength = int.Parse(httpResponse.Headers["Content-Length"]);
+                    int contentLength = (int)Math.Max(httpResponse.ContentLength, 0);
 
                     using (Stream stream = httpResponse.GetResponseStream())
                     {
-                        byte[] buffer = new byte[contentLength];
+                        byte[] buffer = new byte[contentLength > 0 ? contentLength : 1024];
 						using (MemoryStream ms = new MemoryStream())
 						{
 							int read;
@@ -407,7 +407,7 @@ namespace ObdaLin.DEP.SDK.DotNet.Client
                     }
                 }
                 else
-                    result = null;
+                    result = new ResultByte(httpResponse.StatusCode, new byte[0]);
             }
             catch (WebException we)
             {

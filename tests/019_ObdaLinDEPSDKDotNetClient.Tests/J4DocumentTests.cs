@@ -64,6 +64,32 @@ namespace ObdaLin.DEP.SDK.DotNet.Client.Tests
         }
 
         [Fact]
+        public void A_file_sent_in_chunks_without_a_length_is_downloaded()
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string host = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            byte[] pdf = Encoding.UTF8.GetBytes("%PDF-1.4 sent in chunks");
+            var server = new HttpListener();
+            server.Prefixes.Add(host);
+            server.Start();
+            server.BeginGetContext(ar =>
+            {
+                HttpListenerResponse response = server.EndGetContext(ar).Response;
+                response.SendChunked = true;
+                response.OutputStream.Write(pdf, 0, pdf.Length);
+                response.Close();
+            }, null);
+            try
+            {
+                var auth = new Authentication(host, DepFixture.ClientId).SetAccessToken("token", DateTime.Now.AddHours(1));
+                Assert.Equal(pdf, new Factory(auth).Get<FileDAO>().DownloadBytes("f1"));
+            }
+            finally { server.Close(); }
+        }
+
+        [Fact]
         public void Uploads_to_a_missing_batch_are_refused()
         {
             var factory = fx.Login();
