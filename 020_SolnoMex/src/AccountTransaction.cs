@@ -763,10 +763,9 @@ namespace SolnoMex
             Range _rangelist = _activeSheet.Cells;
             while (!Db.SelectionEof())
             {
-                x = -1;
+                x = -col;
                 // thepost has one slot per field, visible or not. Visible values are written from
-                // index col - 1 onward. With the active cell in column 1, the first visible value
-                // lands at index 0.
+                // index 0 onward, into the row that starts at the active cell's column.
                 object[] thepost = new object[this.m_FieldS.Count];
 
                 // Report amount of the account
@@ -798,8 +797,8 @@ namespace SolnoMex
                 // one sheet row.
                 if (AmountReport != 0)
                 {
-                    Range cell1 = _rangelist[lastrow, 1] as Range;
-                    Range cell2 = _rangelist[lastrow, this.m_FieldS.Count] as Range;
+                    Range cell1 = _rangelist[lastrow, col] as Range;
+                    Range cell2 = _rangelist[lastrow, col + this.m_FieldS.Count - 1] as Range;
                     Range row = _activeSheet.get_Range(cell1, cell2);
 
                     for (n = 1; n <= FieldS.Count; n++)
@@ -859,8 +858,8 @@ namespace SolnoMex
                 // Transactions of the account
                 while (!Db.SelectionEof())
                 {
-                    Range cell1 = _rangelist[lastrow, 1] as Range;
-                    Range cell2 = _rangelist[lastrow, this.m_FieldS.Count] as Range;
+                    Range cell1 = _rangelist[lastrow, col] as Range;
+                    Range cell2 = _rangelist[lastrow, col + this.m_FieldS.Count - 1] as Range;
                     Range row = _activeSheet.get_Range(cell1, cell2);
 
                     // Every slot is cleared so values from the previous row do not leak into
@@ -873,7 +872,7 @@ namespace SolnoMex
                     // secret accounts are masked.
                     if (IsAccessToAllAccounts)
                     {
-                        x = -1;
+                        x = -col;
                         for (n = 1; n <= FieldS.Count; n++)
                         {
                             if (FieldS.Item(n).Visible)
@@ -914,7 +913,7 @@ namespace SolnoMex
                     }
                     else if (IsConfidential(Db.sx_GetString("ACCOUNTGL")))
                     {
-                        x = -1;
+                        x = -col;
                         for (n = 1; n <= FieldS.Count; n++)
                         {
                             thepost[col + x] = "";
@@ -959,7 +958,7 @@ namespace SolnoMex
                     }
                     else
                     {
-                        x = -1;
+                        x = -col;
                         for (n = 1; n <= FieldS.Count; n++)
                         {
                             if (FieldS.Item(n).Visible)
@@ -1307,10 +1306,10 @@ namespace SolnoMex
 
                 if (ok == true)
                 {
-                    x = -1;
+                    x = -col;
                     object[] thepost = new object[this.m_FieldS.Count];
-                    Range cell1 = _rangelist[lastrow, 1] as Range;
-                    Range cell2 = _rangelist[lastrow, this.m_FieldS.Count] as Range;
+                    Range cell1 = _rangelist[lastrow, col] as Range;
+                    Range cell2 = _rangelist[lastrow, col + this.m_FieldS.Count - 1] as Range;
                     Range cell = fRange.get_Range(cell1, cell2);
                     if (IsAccessToAllAccounts)
                     {
@@ -1336,9 +1335,8 @@ namespace SolnoMex
                                         }
                                         else
                                         {
-                                            // value.ToString() throws on a null field in this
-                                            // branch.
-                                            thepost[col + x] = value.ToString().TrimEnd();
+                                            // A null field leaves the cell empty in this branch.
+                                            thepost[col + x] = value?.ToString().TrimEnd();
                                         }
                                     }
                                     x++;
@@ -1381,7 +1379,7 @@ namespace SolnoMex
                                             }
                                             else
                                             {
-                                                thepost[col + x] = value.ToString().TrimEnd();
+                                                thepost[col + x] = value?.ToString().TrimEnd();
                                             }
                                         }
                                         x++;
@@ -1415,9 +1413,9 @@ namespace SolnoMex
                                             {
                                                 // A DateTime in a non-date field is kept as an
                                                 // object so Excel still gets a date.
-                                                if (value.GetType().ToString().ToUpper() != "SYSTEM.DATETIME")
+                                                if (value?.GetType().ToString().ToUpper() != "SYSTEM.DATETIME")
                                                 {
-                                                    thepost[col + x] = value.ToString().TrimEnd();
+                                                    thepost[col + x] = value?.ToString().TrimEnd();
                                                 }
                                                 else
                                                 {
@@ -1565,16 +1563,17 @@ namespace SolnoMex
                 return true;
             }
 
-            // This rebuilds the LIST query on the single general account, so any LIST selection
-            // the caller had is replaced. ACT is reactivated at the end.
-            Db.AddQuery("ACF", "LIST", "GLNUMBER" + SocParam.SigIndiceOfYear(0), "", 0, "3" + StrNew, "3" + StrNew);
-            Db.ActivateQuery("LIST");
+            // This builds a separate seek query on the single general account, so the LIST
+            // selection the caller had is kept. ACT is reactivated at the end.
+            Db.AddQuery("ACF", "SEEKSECRET", "GLNUMBER" + SocParam.SigIndiceOfYear(0), "", 0, "3" + StrNew, "3" + StrNew);
+            Db.ActivateQuery("SEEKSECRET");
 
             bool result = false;
 
             if (Db.SeekKey("3" + StrNew))
             {
-                if (Db.GetFieldValue("ACF->SECRET") == null)
+                var secret = Db.GetFieldValue("ACF->SECRET");
+                if (secret != null && Convert.ToBoolean(secret.ToString()))
                 {
                     result = true;
                     // The number is cached only on the path that returns true.
@@ -1817,6 +1816,9 @@ namespace SolnoMex
 		                    break;
                 case "BEF":
 		                    Currency = "AMOUNT";
+		                    break;
+                default:
+		                    Currency = "AMOUNTEUR";
 		                    break;
             }
             // FastBalance always works on general account keys ("3" prefix), whatever Type is.
