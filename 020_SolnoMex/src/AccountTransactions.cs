@@ -256,7 +256,7 @@ namespace SolnoMex
                 int nPeriod = System.Convert.ToInt32(strPeriod);
                 // An index out of range or a non-numeric string throws and falls into the catch,
                 // where the value is tried as a name.
-                strPeriod = this.Param.BookYears.Item((int)TheBookyearNum).Periods.ElementAt(nPeriod).Name;
+                strPeriod = this.Param.BookYears.GetBookYearWithBookYearNum((int)TheBookyearNum).Periods.ElementAt(nPeriod).Name;
                 if (strPeriod == "")
                 {
                     return false;
@@ -324,7 +324,7 @@ namespace SolnoMex
                     // "_TOTPER00", "_TOTPER01" or "_TOTPER02".
                     strPath = m_SocParam.SigIndiceOfYear(0).ToString();
                     strTotalFileName
-                        = m_SocParam.PathName + "\\" + m_SocParam.Name.Trim() + "_TOTPER0" + strPath;
+                        = m_SocParam.PathName + "\\" + m_SocParam.SocShortName.Trim() + "_TOTPER0" + strPath;
                 }
 
                 // CurrentDB must be set; without SocParam the name is ".DBF" alone.
@@ -401,10 +401,10 @@ namespace SolnoMex
                 if (m_SocParam != null)
                 {
                     string strPath;
-                    string strTotFile = m_SocParam.CurrentBookYearNum.ToString();
+                    string strTotFile = m_SocParam.SigIndiceOfYear().ToString();
 
-                    // Uses SocShortName and the raw book year number, unlike
-                    // GetThePathofExisintFile, which uses Name and the significant index.
+                    // Uses SocShortName and the significant index, like
+                    // GetThePathofExisintFile.
                     strPath = m_SocParam.PathName + "\\" + m_SocParam.SocShortName.Trim() + "_TOTPER0" + strTotFile;
                     if (System.IO.File.Exists(strPath + ".DBF"))
                     {
@@ -549,10 +549,9 @@ namespace SolnoMex
                 }
                 m_CurrentDB.CloseAlias("ACTTOT");
 
-                // The amount column is chosen by the company currency here, while BlnCreateFile
-                // uses IsBookYearInEuro; the two must agree for the writes to reach the created
-                // column.
-                if (m_SocParam.SocCurrency("") == "EUR")
+                // The amount column is chosen by IsBookYearInEuro, as in BlnCreateFile, so the
+                // writes reach the created column.
+                if (m_SocParam.IsBookYearInEuro())
                 {
                     strAmountwhatever = "AMOUNTEUR";
                 }
