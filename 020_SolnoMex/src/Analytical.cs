@@ -512,14 +512,14 @@ namespace SolnoMex
                         object[] myarray = new object[m_FieldS.Count + 2];
                         //write a line.
                         Range from_row = allcells[cellnumber, xcol] as Range;
-                        // The target range spans FieldS.Count + 1 cells starting at the origin
+                        // The target range spans FieldS.Count + 2 cells starting at the origin
                         // column.
-                        Range to_row = allcells[cellnumber, m_FieldS.Count + xcol] as Range;
+                        Range to_row = allcells[cellnumber, m_FieldS.Count + xcol + 1] as Range;
                         Range row_ = myworksheet.get_Range(from_row, to_row);
-                        myarray[xcol - 1] = secNumber.Trim();
-                        myarray[xcol] = secName.Trim();
+                        myarray[0] = secNumber.Trim();
+                        myarray[1] = secName.Trim();
                         b_hasaccount = true;
-                        col = xcol + 1;
+                        col = 2;
                         for (i = 1; i <= FieldS.Count; i++)
                         {
                             somedecimal = 0;
@@ -927,11 +927,9 @@ namespace SolnoMex
             for (i = col + 2; i <= col + 4; i++)
             {
                 Range col3 = myworksheet.Columns[i, System.Type.Missing] as Range;
-                var style1 = col3.Style as Style;
-                // This sets the number format on the style the column uses, and that style can be
-                // shared with other cells.
-                style1.NumberFormat = "#,##0.00";
-                col3.Style = style1;
+                // This sets the number format on the column's cells only, leaving the style it uses
+                // untouched.
+                col3.NumberFormat = "#,##0.00";
                 col3.HorizontalAlignment = XlHAlign.xlHAlignRight;
                 col3.AutoFit();
                 if (Marshal.IsComObject(col3)) Marshal.ReleaseComObject(col3);
@@ -1025,8 +1023,8 @@ namespace SolnoMex
             Db.ActivateQuery("LIST");
             Db.MoveTop();
             object obj =  Db.GetFieldValue(strField);
-            // A value that is not a string makes the cast throw InvalidCastException.
-            if (obj != null) return (string)obj;
+            // A value that is not a string is returned in its text form.
+            if (obj != null) return obj.ToString();
             return "";
         }
     }
