@@ -532,6 +532,7 @@ namespace SolnoMex
                 ObdalinObject64.Log.Error = "error converting to in";
             }
 
+            m_CurrentDB.ActivateAlias("ANF");
             while (!m_CurrentDB.SelectionEof())
             {
                 m_CurrentDB.AddQuery("ANT", "BROWSEANT", "GLANA" + strCurrentAna, strInfo14, 0, strInfo26 + ((Typeofbal == 1) ? "000" : strYearAna + strPerAnt), strInfo26 + strYearAna + Periode, "");
@@ -755,9 +756,6 @@ namespace SolnoMex
                                 else
                                     dblPartialBalg2 += dblValue;
                             }
-                            // The advance sits inside the try, so it only happens when the UnTrim
-                            // and the seek complete without throwing.
-                            m_CurrentDB.MoveNext();
                         }
                         catch (System.FormatException ex)
                         {
@@ -767,6 +765,9 @@ namespace SolnoMex
                         {
                             ObdalinObject64.Log.Error = "error converting to in";
                         }
+                        // The advance sits after the try, so it happens whether or not the UnTrim
+                        // and the seek throw.
+                        m_CurrentDB.MoveNext();
                     }
                     else
                     {
@@ -841,7 +842,7 @@ namespace SolnoMex
             }
             // Labels are resolved against the current book year of Param, whatever TheBookyearNum
             // is set to.
-            return m_Param.BookYears.Item(m_Param.CurrentBookYearNumber).getPeriod(1).NumOfPeriod(per);
+            return m_Param.BookYears.GetBookYearWithBookYearNum(m_Param.CurrentBookYearNumber).getPeriod(1).NumOfPeriod(per);
         }
 
         /// <summary>
