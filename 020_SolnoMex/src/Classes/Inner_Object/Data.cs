@@ -170,9 +170,9 @@ namespace SolnoMex.Classes.Inner_Object
             // name it had on entry.
             string nSheetNewName = wsheet.Name;
             	wsheet.Select(System.Type.Missing);
-            // The erase runs only when the workbook holds more than one sheet; with a single sheet
-            // only the name is rewritten.
-            if (Sheets.Count > 1) 
+            // The erase runs whenever the workbook holds at least one sheet, including a single
+            // sheet; the name is then rewritten.
+            if (Sheets.Count >= 1) 
                 EraseContentAndFormatSheet() ;
             
             wsheet.Name = nSheetNewName;
