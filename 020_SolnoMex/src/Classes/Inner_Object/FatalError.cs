@@ -29,13 +29,13 @@ namespace SolnoMex.Classes.Inner_Object
         }
 
         /// <summary>
-        /// Reads from whatever row is current and does not position first, so read Code before
-        /// Param to get the same row.
+        /// Positions on the row at pCode before reading, as Code does.
         /// </summary>
         public string Param
         {
             get
             {
+                ActiveFatal();
                 if (m_currentDB == null)
                 {
                     ObdalinObject64.Log.Error = ("No database object");
