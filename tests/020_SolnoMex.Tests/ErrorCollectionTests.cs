@@ -65,5 +65,18 @@ namespace SolnoMex.Tests
                 Assert.False(string.IsNullOrEmpty(codes.Item("ACC_MISS").Description));
             }
         }
+
+        [Fact]
+        public void A_resolution_set_on_a_warning_is_stored_when_its_code_allows_it()
+        {
+            using (var install = new Installation())
+            {
+                var warnings = new Warnings { CurrentDB = Conflicts(install) };
+
+                warnings.LItem(1).SetResolution = TypeSolution.wbReplace;
+
+                Assert.Equal((int)TypeSolution.wbReplace, warnings.LItem(1).GetResolution);
+            }
+        }
     }
 }

@@ -100,7 +100,7 @@ namespace SolnoMex.Classes.Inner_Object
 		/// The database is checked before ActiveConflict here because this setter dereferences it
 		/// straight away. Reading Code below positions the cursor a second time on the same row.
 		/// </summary>
-		public Action SetResolution
+		public Enumerations.TypeSolution SetResolution
 		{
 			set
 			{
@@ -195,9 +195,9 @@ namespace SolnoMex.Classes.Inner_Object
 				}
 				// A value outside the list is dropped without any log entry. The flush and unlock
 				// still run, so the record is always released.
-				if(VALIDCODE.IndexOf(value.ToString()) != - 1)
+				if(VALIDCODE.IndexOf(((int)value).ToString()) != - 1)
 				{
-					fieldputst = m_currentDB.PutFieldValue("ACTION",value.ToString());
+					fieldputst = m_currentDB.PutFieldValue("ACTION",((int)value).ToString());
 				}
 				m_currentDB.FlushAndUnLock();
 			}
