@@ -28,12 +28,13 @@ namespace SolnoMex.Classes.Inner_Object
 		}
 		
 		/// <summary>
-		/// The returned Warning gets no CurrentDB, so its getters log "No database object" and
-		/// return empty values. LItem passes the connection on.
+		/// The returned Warning gets the collection's CurrentDB, the same way LItem passes
+		/// the connection on.
 		/// </summary>
 		public Warning Item(int Range)
 		{
 			Warning e = new Warning();
+			e.CurrentDB = CurrentDB;
 			e.Param = Range.ToString();
 			e.Code = Range.ToString();
 			return e;
