@@ -230,8 +230,7 @@ public class Compte : Data, ICompte {
                 if (m_Options.ClearSheet)
                     ResetSheet();
             }
-            // At least two sheets are kept. ResetSheet only erases content when more than one
-            // sheet exists.
+            // At least two sheets are kept.
             if (Shts.Count < 2)
                 Shts.Add();
             Worksheet WSheet = (Worksheet)m_ExcelApp.ActiveSheet;
@@ -281,24 +280,24 @@ public class Compte : Data, ICompte {
             nCount = Db.SelectionRecCount;
             Range Cells = WSheet.Cells;
             while (!Db.SelectionEof()) {
-                col = -1;
+                col = -LCol;
                 object[] Arr = new object[m_FieldS.Count];
-                // The row block always starts at sheet column 1 and spans m_FieldS.Count cells,
-                // matching the Arr length, whatever the column of the active cell.
-                Range StartCell = Cells[row, 1] as Range;
-                Range EndCell = Cells[row, m_FieldS.Count] as Range;
+                // The row block starts at the column of the active cell and spans m_FieldS.Count
+                // cells, matching the Arr length.
+                Range StartCell = Cells[row, LCol] as Range;
+                Range EndCell = Cells[row, LCol + m_FieldS.Count - 1] as Range;
                 Range Range = WSheet.Range[StartCell, EndCell];
                 for (i = 1; i <= m_FieldS.Count; i++) {
-                    // LCol + col indexes Arr while col starts at -1, so with the active cell in
-                    // column 1 the first visible field lands in Arr[0]. Cells are filled in field
+                    // LCol + col indexes Arr while col starts at -LCol, so the first visible
+                    // field lands in Arr[0]. Cells are filled in field
                     // order, and an invisible field leaves its slot empty without moving col.
                     Arr[LCol + col] = "";
                     if (m_FieldS.Item(i).Visible) {
                         if (m_FieldS.Item(i).Expression.Trim() == "") {
-                            // On this branch, with restricted access and no SECRET value, the year
-                            // totals are masked and bPasWeAllowedToSeeTheData is set, which later
-                            // masks the column sums too.
-                            if (!IsAccessToAllAccounts && Db.GetFieldValue("ACF->SECRET") == null) {
+                            // On this branch, with restricted access and no SECRET value or a true
+                            // one, the year totals are masked and bPasWeAllowedToSeeTheData is set,
+                            // which later masks the column sums too.
+                            if (!IsAccessToAllAccounts && (Db.GetFieldValue("ACF->SECRET") == null || Convert.ToBoolean(Db.GetFieldValue("ACF->SECRET")))) {
                                 if (m_FieldS.Item(i).Name == "TOTDEB1" || m_FieldS.Item(i).Name == "TOTCRE1" || m_FieldS.Item(i).Name == "TOTDEB2" || m_FieldS.Item(i).Name == "TOTCRE2" || m_FieldS.Item(i).Name == "TOTCUR2" || m_FieldS.Item(i).Name == "TOTCUR1") {
                                     bPasWeAllowedToSeeTheData = true;
                                     Arr[LCol + col] = "***********************";
@@ -391,8 +390,8 @@ public class Compte : Data, ICompte {
                             } else {
                                 if (m_FieldS.Item(i).Name.Trim() == "REPORT") {
                                     // REPORT masks under the same rule as the plain totals:
-                                    // restricted access and a null SECRET.
-                                    if (!IsAccessToAllAccounts && Db.GetFieldValue("ACF->SECRET") == null) {
+                                    // restricted access and a null or true SECRET.
+                                    if (!IsAccessToAllAccounts && (Db.GetFieldValue("ACF->SECRET") == null || Convert.ToBoolean(Db.GetFieldValue("ACF->SECRET")))) {
                                         Arr[LCol + col] = "*******************";
                                     } else {
                                         switch (nSocParamIndexOfYear) {
@@ -558,7 +557,7 @@ public class Compte : Data, ICompte {
         Sheets Shts = m_ExcelApp.ActiveWorkbook.Sheets;
         sName = ActiveSht.Name;
         ActiveSht.Select();
-        if (Shts.Count > 1)
+        if (Shts.Count >= 1)
             m_Options.EraseContentAndFormatSheet(m_ExcelApp);
         ActiveSht.Name = sName;
 

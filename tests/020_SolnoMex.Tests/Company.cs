@@ -159,6 +159,16 @@ namespace SolnoMex.Tests
         static object Get(object o, string field) => o.GetType().GetField(field, Any).GetValue(o);
         static void Set(object o, string field, object value) => o.GetType().GetField(field, Any).SetValue(o, value);
 
-        public void Dispose() => Install.Dispose();
+        public void Dispose()
+        {
+            // The tables and cursors the session opened are closed, as the engine lists at most
+            // 99 open tables and a later session's would drop out of that list.
+            foreach (DBClass_ADS db in new[] { Obdalin.m_DB, Obdalin.m_DBUsers })
+            {
+                object bride = Get(Get(db, "m_Engine"), "mBrideVio");
+                bride.GetType().GetMethod("CloseAllTables").Invoke(bride, null);
+            }
+            Install.Dispose();
+        }
     }
 }

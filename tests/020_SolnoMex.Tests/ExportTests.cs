@@ -26,6 +26,33 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
+        public void J2_J3_an_export_starts_at_the_column_of_the_active_cell()
+        {
+            using (var company = new Company())
+            {
+                var obdalin = company.Obdalin;
+                obdalin.LoadFieldDefs();
+                obdalin.Options.NewSheet = false;
+                obdalin.Options.ClearSheet = false;
+                company.Excel.ActiveWorkbook.Sheets.Add();
+                ((Microsoft.Office.Interop.Excel.Range)company.ActiveSheet.Cells[1, 2]).Select();
+
+                obdalin.Accounts.Item("400000,440000").ExportXL2("");
+                Assert.Equal(new[] { "|TYPE|NUMBER|NAME1|INVISIBLE", "|3|400000|Customers|False", "|3|440000|Suppliers|False" }, Company.Rows(company.ActiveSheet, 5));
+
+                company.Excel.Workbooks.Add();
+                company.Excel.ActiveWorkbook.Sheets.Add();
+                ((Microsoft.Office.Interop.Excel.Range)company.ActiveSheet.Cells[1, 2]).Select();
+                obdalin.AccountTrans.TheBookyearNum = 1;
+                obdalin.AccountTrans.PeriodRange = "01,06";
+                AccountTransaction account = obdalin.AccountTrans.Item("400000,400000");
+                account.ExportXL2("");
+                while (account.IsThreadRunning()) System.Threading.Thread.Sleep(20);
+                Assert.Equal(new[] { "|DOCTYPE|DBKCODE|DOCNUMBER|ACCOUNTGL|ACCOUNTRP", "|1|VEN|1|400000|C001", "|1|VEN|2|400000|C002" }, Company.Rows(company.ActiveSheet, 6));
+            }
+        }
+
+        [Fact]
         public void J3_the_transactions_of_an_account_over_a_period_are_exported_and_balanced()
         {
             using (var company = new Company())
@@ -95,6 +122,24 @@ namespace SolnoMex.Tests
                 Assert.Equal(0, sql.ExecuteSqlQuery2(utilities.SeekSelectedQuery("CUSTOMERS").Trim()));
                 Assert.Equal("Customers.xlsx", company.Excel.ActiveWorkbook.Name);
                 Assert.Equal(new[] { "NUMBER|NAME1", "C001|Alpha SA", "C002|Beta SARL" }, Company.Rows(company.ActiveSheet, 2));
+            }
+        }
+
+        [Fact]
+        public void J6_each_appended_query_starts_right_below_the_last_one()
+        {
+            using (var company = new Company())
+            {
+                SqlClass sql = company.Obdalin.Sql;
+                sql.Initialize();
+                sql.OverWriteFile = Mode.Append;
+
+                for (int i = 0; i < 3; i++)
+                    Assert.Equal(0, sql.ExecuteSqlQuery2("SELECT NUMBER FROM [ACF] WHERE NUMBER >= '6'"));
+
+                var column = new string[8];
+                for (int r = 1; r <= 8; r++) column[r - 1] = System.Convert.ToString(((Microsoft.Office.Interop.Excel.Range)company.ActiveSheet.Cells[r, 1]).Value2)?.Trim();
+                Assert.Equal(new[] { "NUMBER", "604000", "700000", "604000", "700000", "604000", "700000", null }, column);
             }
         }
 
