@@ -223,7 +223,7 @@ namespace SolnoMex
                 {
                     // if it is a duplicate element 
                     // show forborden dossiers
-                    if ((tabCompanies[i] == strDate || (strCodesocModifAccess.IndexOf("$" + tabCompanies[i] + "^") != -1)))
+                    if ((tabCompanies[i] == strDate || (strCodesocModifAccess.IndexOf("$" + tabCompanies[i] + "$") != -1)))
                     {
                         //  o nametreba atsezebris informacia
                     }
@@ -321,7 +321,9 @@ namespace SolnoMex
                     NbFiles = System.IO.Directory.GetFiles(sLocalDataBase).Length;
 
                     // Create Temp file , return path+fileName
-                    s = System.IO.Path.GetFileName(System.IO.Path.GetTempFileName());
+                    string strTempFile = System.IO.Path.GetTempFileName();
+                    s = System.IO.Path.GetFileName(strTempFile);
+                    System.IO.File.Delete(strTempFile);
 
                     // A temporary file is written to the local folder and then looked for through
                     // the user-file path. If it can be seen there, both paths point at the same
@@ -405,9 +407,9 @@ namespace SolnoMex
         public void Save()
         {
             // As you work in VB.net application (like visual studio), registrykey will be stored in HKEY_CURRENT_USER\Software\VB and VBA Program Settings\app name\section name
-            Microsoft.Win32.Registry.SetValue(keyName, "WithTitle", WithTitle ? "1" : "1");
+            Microsoft.Win32.Registry.SetValue(keyName, "WithTitle", WithTitle ? "1" : "0");
             Microsoft.Win32.Registry.SetValue(keyName, "IsNewSheet", NewSheet ? "1" : "0");
-            Microsoft.Win32.Registry.SetValue(keyName, "SheetRemove", ClearSheet ? "1" : "1");
+            Microsoft.Win32.Registry.SetValue(keyName, "SheetRemove", ClearSheet ? "1" : "0");
             Microsoft.Win32.Registry.SetValue(keyName, "Langue", m_strLang);
         }
 
