@@ -283,7 +283,7 @@ namespace SolnoMex
                     xmlLine.Attributes.Append(strMessageAttrib);
                     if(strMessage.IndexOf("\0") != -1)
                     {
-                        strMessage = strMessage.Substring(strMessage.IndexOf("\0"));
+                        strMessage = strMessage.Substring(0, strMessage.IndexOf("\0"));
                     }
                     strMessageAttrib.Value = strMessage;
                     // Pending database details are attached once and then cleared, so they
@@ -466,6 +466,7 @@ namespace SolnoMex
                         xmlHeader.Attributes.Append(fieldname);
                         fieldname.Value = m_FieldName;
                     }
+                    m_logLines.LastChild.AppendChild(xmlHeader);
                 }
 
                 #endregion
@@ -1834,7 +1835,7 @@ namespace SolnoMex
             m_VariablesSQL.ADD("CurrentBookYearNumber", curBookyear);
             m_VariablesSQL.ADD("CurrentBookyearIndice", curBookyearindice);
             m_VariablesSQL.ADD("IsFullBookyearReport", fullbookyear);
-            m_VariablesSQL.ADD("PreviousBookyearCurrencyRate", m_Socparam.SocCurrency(((m_Socparam.CurrentBookYearNum - 1).ToString() == "BEF"?"40.3399":"1")));
+            m_VariablesSQL.ADD("PreviousBookyearCurrencyRate", (m_Socparam.SocCurrency((m_Socparam.CurrentBookYearNum - 1).ToString()) == "BEF"?"40.3399":"1"));
             m_VariablesSQL.ADD("PreviousBookyearCurrency", m_Socparam.SocCurrency((m_Socparam.CurrentBookYearNum - 1).ToString()));
             m_VariablesSQL.ADD("CurrentBookyearCurrency", curbookyearcurrency);
             
