@@ -403,10 +403,10 @@ namespace SolnoMex
             {
                 BookYearNum = this.CurrentBookYearNumber;
             }
-            // The bookyear number is passed to Item as given and is not converted to a list index.
+            // The bookyear is looked up by its number, not by its position in the list.
             // The period lookup goes through the second period of that bookyear, so the bookyear
             // needs at least two periods.
-            return this.BookYears.Item(BookYearNum).Periods.ElementAt(1).NumOfPeriod((per));
+            return this.BookYears.GetBookYearWithBookYearNum(BookYearNum).Periods.ElementAt(1).NumOfPeriod((per));
         }
 
         /// <summary>
@@ -433,20 +433,21 @@ namespace SolnoMex
         /// <returns></returns>
         public string AdjustPeriode(string per)
         {
-            // The current bookyear number serves both as the bookyear position and, minus one, as
-            // the period position used to obtain the label list.
-            string strPer = this.BookYears.Item(CurrentBookYearNumber).Periods.ElementAt(
-                CurrentBookYearNumber - 1).ListOfPeriods();
+            // The current bookyear is looked up by its number, and the first period
+            // of that bookyear is used to obtain the label list.
+            string strPer = this.BookYears.GetBookYearWithBookYearNum(CurrentBookYearNumber).Periods.ElementAt(
+                0).ListOfPeriods();
 
             // The input is cut to three characters with title case, e.g. "JANVIER" becomes "Jan".
             // The input must be at least three characters long, or Substring throws.
+            string per4 = per.Length > 3 ? per.Substring(0, 1).ToUpper() + per.Substring(1, 3).ToLower() : "";
             per = per.Substring(0, 1).ToUpper() + per.Substring(1, 2).ToLower();
 
             if (strPer.IndexOf(per.Substring(0, 3)) == -1)
             {
-                // After truncation to three characters, only the three-letter cases "Clo" and
-                // "Rep" can match here. The four-letter cases are never reached.
-                switch (per)
+                // The four-letter cases match on the first four characters of the input; all
+                // other inputs are matched on their three-character form.
+                switch (new[] { "Clot", "Juin", "Aout", "Juil", "Repo", "Dece" }.Contains(per4) ? per4 : per)
                 {
                     case "Clot":
                         per = "Clô";

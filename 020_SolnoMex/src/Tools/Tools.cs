@@ -297,7 +297,7 @@ namespace SolnoMex.Tools
                 {
                     // Any lookup error leaves _Period as the number, which is not empty, so such a
                     // number still counts as valid.
-                    _Period = _param.BookYears.Item(_param.CurrentBookYearNumber).Periods[Convert.ToInt32(_Period)].Name;
+                    _Period = _param.BookYears.GetBookYearWithBookYearNum(_param.CurrentBookYearNumber).Periods[Convert.ToInt32(_Period)].Name;
                 }
                 catch
                 {
@@ -346,7 +346,7 @@ namespace SolnoMex.Tools
             string strReturn = "";
             //Recherche des périodes, y compris les périodes de BILAN.
 
-            Ref = _param.BookYears.Item(_param.CurrentBookYearNumber).getPeriod(_param.CurrentBookYearNumber - 1).ListOfPeriods();
+            Ref = _param.BookYears.GetBookYearWithBookYearNum(_param.CurrentBookYearNumber).getPeriod(_param.CurrentBookYearNumber - 1).ListOfPeriods();
 
             // Matched case-sensitively against the list; a name shorter than 3 characters throws
             // at the cuts below.
