@@ -22,6 +22,8 @@ namespace SolnoMex
                 if (m_Name == null)
                 {
                     string Chaine = "";
+                    if (SocParam == null)
+                        return "";
                     if (m_pBookYearNum == 99)
                     {
                         // Book year 99 has no fixed-width slot list; its label is whatever follows
