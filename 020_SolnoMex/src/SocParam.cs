@@ -849,10 +849,8 @@ namespace SolnoMex
 
         public string AnalyticalSectionLength(int sectionnum)
         {
-            // In this method the name is compared on 7 characters, so section 1 matches "ZONANA1"
-            // and also "ZONANA1x". A section number of 10 or more makes a key longer than 7
-            // characters, which never matches a name taken from 7 characters. Returns "" when no
-            // zone matches.
+            // The name must start with the zone key and must not continue with another digit, so
+            // section 1 does not match "ZONANA12". Returns "" when no zone matches.
             string szZone = "ZONANA" + sectionnum.ToString();
             for (int lq = 1; lq <= this.SigGlParamZoneCount; lq++)
             {
@@ -864,9 +862,7 @@ namespace SolnoMex
                 else
                 {
                     string szName = GetSigParamItemValue("GEN", "NAME", lq);
-                    szName = szName.Substring(0, 7);
-
-                    if (szName == szZone)
+                    if (szName.StartsWith(szZone) && (szName.Length == szZone.Length || !char.IsDigit(szName[szZone.Length])))
                         return GetSigParamItemValue("GEN", "LEN", lq);
                 }
             }

@@ -94,9 +94,8 @@ namespace SolnoMex
             for (i = 1; i <= m_Param.SigGlParamZoneCount; i++)
             {
                 string str = m_Param.GetSigParamItemValue("GEN", "NAME", i);
-                // Only the first 7 characters are compared, so section numbers above 9 never
-                // match. For example, "ZONANA1" also matches a name such as "ZONANA12".
-                if (str.Length >= 7 && str.Substring(0, 7) == ZoneSearch)
+                // The name must start with the search text and must not continue with another digit.
+                if (str.StartsWith(ZoneSearch) && (str.Length == ZoneSearch.Length || !char.IsDigit(str[ZoneSearch.Length])))
                 {
                     return m_Param.GetSigParamItemValue("GEN", "TIT1", i);
                 }
@@ -113,7 +112,7 @@ namespace SolnoMex
             for (i = 1; i <= m_Param.SigGlParamZoneCount; i++)
             {
                 string str = m_Param.GetSigParamItemValue("GEN", "NAME", i);
-                if (str.Length >= 7 && str.Substring(0, 7) == ZoneSearch)
+                if (str.StartsWith(ZoneSearch) && (str.Length == ZoneSearch.Length || !char.IsDigit(str[ZoneSearch.Length])))
                 {
                     return m_Param.GetSigParamItemValue("GEN", "USRTYP", i);
                 }
@@ -129,7 +128,7 @@ namespace SolnoMex
             for (i = 1; i <= m_Param.SigGlParamZoneCount; i++)
             {
                 string str = m_Param.GetSigParamItemValue("GEN", "NAME", i);
-                if (str.Length >= 7 && str.Substring(0, 7) == ZoneSearch)
+                if (str.StartsWith(ZoneSearch) && (str.Length == ZoneSearch.Length || !char.IsDigit(str[ZoneSearch.Length])))
                 {
                     return m_Param.GetSigParamItemValue("GEN", "LEN", i);
                 }
