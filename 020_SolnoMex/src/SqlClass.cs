@@ -677,7 +677,7 @@ namespace SolnoMex
                 }
             }
 
-            pLastCurRow = (pLastCurRow + (Id_loop - 1) + srows);
+            pLastCurRow = ((Id_loop - 1) + srows);
             pLastCurCol = nColumn;
 
             ncolumns = nColumn;
@@ -968,7 +968,7 @@ namespace SolnoMex
                 TargetRange = null;
             }
 
-            pLastCurRow = (pLastCurRow + (Id_loop - 1) + srows);
+            pLastCurRow = ((Id_loop - 1) + srows);
             pLastCurCol = ncolumns;
 
             ncolumns_bis = ncolumns;
@@ -1067,7 +1067,7 @@ namespace SolnoMex
             {
                 strLine = "";
                 for (int i = 1; i < (numfields + 1); i++)
-                    strLine = strLine + CurrentDBClass.GetFieldValue(cursor, CurrentDBClass.GetFieldName(i, cursor), true).ToString().Trim() + ";";
+                    strLine = strLine + (CurrentDBClass.GetFieldValue(cursor, CurrentDBClass.GetFieldName(i, cursor), true) ?? "").ToString().Trim() + ";";
 
                 strLine = strLine.Substring(0, (strLine.Length - 1));
                 streamWriter.WriteLine(strLine);
@@ -1091,7 +1091,7 @@ namespace SolnoMex
             QueryStatement = QueryStatement.ToUpper();
             for (int x = 0; x < _tmp.Length; x++)
             {
-                if (QueryStatement.IndexOf(_tmp[x]) != -1)
+                if (Regex.IsMatch(QueryStatement, @"\b" + _tmp[x].Replace(" ", @"\s+") + @"\b"))
                 {
                     if (m_SqlError != null)
                     {
@@ -1361,10 +1361,11 @@ namespace SolnoMex
                     return;
                 }
                 k = i + @"CELLVALUE".Length;
+                z = i + 1;
 
                 
                 bool PremierePartie = false;
-                while (k <= Query_stat.Length && PremierePartie == false)
+                while (k < Query_stat.Length && PremierePartie == false)
                 {
                     int j;
                     bool IsDone;
@@ -1374,7 +1375,7 @@ namespace SolnoMex
                             j = k + 1;
                             k++;
                             IsDone = false;
-                            do
+                            while ((k < Query_stat.Length) && (IsDone == false))
                             {
                                 switch (Query_stat.Substring(k, 1))
                                 {
@@ -1401,6 +1402,7 @@ namespace SolnoMex
                                         }
 
                                         Query_stat = Query_stat.Substring(0, i) + s + Query_stat.Substring(k + 1);
+                                        z = i + (s ?? "").Length;
                                         IsDone = true;
                                         break;
                                     default:
@@ -1408,7 +1410,7 @@ namespace SolnoMex
                                         break;
                                 }
 
-                            } while ((k <= Query_stat.Length) && (IsDone == false));
+                            }
                             break;
                         case " ":
                             k++;
