@@ -290,7 +290,7 @@ namespace SolnoMex.Tools
 
             if (hServerSelected == IntPtr.Zero)
             {
-                if (ForceDossierConnection)
+                if (ForceDossierConnection && HandleDossierConnection == IntPtr.Zero)
                 {
                     LastErrorMessage = "Cant force dossier connection";
                     return 0;
@@ -325,12 +325,14 @@ namespace SolnoMex.Tools
                     {
                         ObdalinObject64.Log.SetDBInformation("", "", "", "", "", filename, "", "", "");
                         ObdalinObject64.Log.Error = ConvertADSErrNumToString(lError);
+                        return 0;
                     }
                 }
                 else
                 {
                     ObdalinObject64.Log.SetDBInformation("", "", "", "", "", filename, "", "", "");
                     ObdalinObject64.Log.Error = ConvertADSErrNumToString(lError);
+                    return 0;
                 }
             }
             TableHandle = (IntPtr)pTableHandle;
@@ -609,7 +611,7 @@ namespace SolnoMex.Tools
 
         public override void MoveTop(IntPtr hTable)
         {
-            int bReturn = mBrideVio.GotoTop(hTable.Equals(IntPtr.Zero) ? CurrentSelectedFileHandle.ToInt32() : CurrentSelectedIndexHandle.ToInt32());
+            int bReturn = mBrideVio.GotoTop(hTable.Equals(IntPtr.Zero) ? CurrentSelectedFileHandle.ToInt32() : hTable.ToInt32());
             if (bReturn != 0)
             {
                 ObdalinObject64.Log.Error = ConvertADSErrNumToString(bReturn);
@@ -789,6 +791,7 @@ namespace SolnoMex.Tools
                                         DateTime d = DateTime.ParseExact(Buffer, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                                         return d;
                                     }
+                                    return Buffer;
                                 }
                                 return "";
                             }
@@ -1719,14 +1722,14 @@ namespace SolnoMex.Tools
                         return (ulRetVal.Equals(0));
 
                     case 3:
-                        int PlLength = 12;
-                        string _cont = "";
+                        string _cont = fielvalue is DateTime ? ((DateTime)fielvalue).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) : Convert.ToString(fielvalue);
+                        int PlLength = _cont.Length;
                         ulRetVal = mBrideVio.SetDate(hTable.ToInt32(), fieldname, _cont, PlLength);
                         if (ulRetVal != 0)
                         {
                             ObdalinObject64.Log.Error = ConvertADSErrNumToString(ulRetVal);
                         }
-                        break;
+                        return (ulRetVal.Equals(0));
                     case 4:
                         int iLength = 0;
                         ulRetVal = mBrideVio.GetFieldLength(hTable.ToInt32(), fieldname, ref iLength);
@@ -1783,7 +1786,7 @@ namespace SolnoMex.Tools
 
                 var itemtoadd = new AdsPropertyClass();
                 itemtoadd.Alias = filestructure.Alias.Trim();
-                itemtoadd.Base = filestructure.Path.Trim();
+                itemtoadd.Base = cpFilename.Trim();
                 itemtoadd.ActiveIndexHandle = IntPtr.Zero;
                 itemtoadd.Order = 0;
                 itemtoadd.Handle = new IntPtr(iTableReference);
@@ -2451,7 +2454,7 @@ namespace SolnoMex.Tools
                         Res = ExecuteSQL("select ROWID,CODESOC,PATH from [USERS] where NAME ='SYSTEM         ' UNION SELECT ROWID,'ZZZZZZZZZZZZZZZ','ZZZZZZZZZZZZZZZ' from [USERS] ORDER BY CODESOC", false, hServerSelected);
                         if (Res != "")
                         {
-                            m_HandlePathSqlCursor = Marshal.StringToHGlobalAuto(Tools.GetItemFromList(Res, 2));
+                            m_HandlePathSqlCursor = Tools.ConvertStringToIntPtr(Tools.GetItemFromList(Res, 2));
                         }
                     }
                 }
@@ -2977,7 +2980,7 @@ namespace SolnoMex.Tools
 
                     mBrideVio.GetShort(ptableh, "FIELD_LEN", ref fieldsize);
                     mBrideVio.GetShort(ptableh, "FIELD_DEC", ref dimensions);
-                    sx_CreateField(fieldname.Substring(0, fieldlength), fieldtype.Substring(0, pidimensions), fieldsize, dimensions);
+                    sx_CreateField(fieldname.Substring(0, Math.Min(fieldlength, fieldname.Length)), fieldtype.Substring(0, pidimensions), fieldsize, dimensions);
 
                     mBrideVio.Skip(ptableh, 1);
 
