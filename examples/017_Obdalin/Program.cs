@@ -68,8 +68,9 @@ public static class Program
             Thread.Sleep(1500);
             var dep019 = new ObdaLin.DEP.SDK.DotNet.Client.Factory(new ObdaLin.DEP.SDK.DotNet.Client.Authentication(dep, "51fe3a31-0446-4562-b4d0-5f271f2530f0", depUser, depPwd));
             dep019.Refresh();
-            var me = dep019.Get<ObdaLin.DEP.SDK.DotNet.Client.DAO.ProfileDAO>().Get().user;
-            Console.WriteLine("J3 DEP pushes: " + dep019.Get<ObdaLin.DEP.SDK.DotNet.Client.DAO.Communication.MessageDAO>().Send(me, new JObject { { "action", "multiservice.dashboard.computed" }, { "user_id", me.id } }));
+            var me = dep019.Get<ObdaLin.DEP.SDK.DotNet.Client.DAO.ProfileDAO>().Get()?.user;
+            if (me != null)
+                Console.WriteLine("J3 DEP pushes: " + dep019.Get<ObdaLin.DEP.SDK.DotNet.Client.DAO.Communication.MessageDAO>().Send(me, new JObject { { "action", "multiservice.dashboard.computed" }, { "user_id", me.id } }));
             // J4: dashboard refresh through the DEP web service (003)
             Console.WriteLine("J4 DashboardRefreshForUser: " + handler.DashboardRefreshForUser(depUser, depPwd, @"C:\dashboard", dep, "hash") + " " + handler.LastErrorMessage);
             Console.WriteLine("J4 on the broker: " + Get(factory, dashQueue));
