@@ -29,8 +29,10 @@ namespace SolnoMex.Tests
                 new[] { ("NAME", 'C', 15), ("CODESOC", 'C', 15), ("PASSWORD", 'C', 15), ("PATH", 'C', 80), ("LANGUAGE", 'C', 1) },
                 new List<object[]> { new object[] { "SYSTEM", "DEMO", "", Path, "E" }, new object[] { "ANNA", "DEMO", "SECRET", "1".PadRight(40, '0'), "E" } });
             var code = ("CODE", 'C', 10); var name = ("NAME1", 'C', 40);
-            Table("PARAM", new[] { ("ID", 'C', 30), ("VALUE", 'C', 80) }, new List<object[]> {
-                new object[] { "BOOKYEARCOUNT", "1" }, new object[] { "BOOKYEAR1.SHORTLABEL", "2024" }, new object[] { "BOOKYEAR1.PERIODCOUNT", "12" },
+            // The book year's period labels, 8 characters each: opening, 12 months, closing.
+            string perLib = string.Concat(Array.ConvertAll("Opening,January,February,March,April,May,June,July,August,Sept.,October,November,December,Year-end".Split(','), m => m.PadRight(8)));
+            Table("PARAM", new[] { ("ID", 'C', 30), ("VALUE", 'C', 120) }, new List<object[]> {
+                new object[] { "BOOKYEARCOUNT", "1" }, new object[] { "BOOKYEAR1.SHORTLABEL", "2024" }, new object[] { "BOOKYEAR1.PERIODCOUNT", "12" }, new object[] { "BOOKYEAR1.PERLIB", perLib },
                 new object[] { "SOCNAME", "Demo Trading" }, new object[] { "SHORTNAME", "DEMO" }, new object[] { "ISANA", "1" },
                 new object[] { "SigGlParamZoneCount", "1" }, new object[] { "SigGlParamZone1.Params", "NAME=ZONANA1,TIT1=Departments" } },
                 ("ID", "UPPER(ID)"));

@@ -75,6 +75,19 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
+        public void J3_a_period_number_outside_the_book_year_is_refused_and_the_closing_period_99_kept()
+        {
+            using (var company = new Company())
+            {
+                company.Obdalin.AccountTrans.TheBookyearNum = 1;
+                company.Obdalin.AccountTrans.PeriodRange = "20,20";
+                Assert.Equal("1000", company.Obdalin.AccountTrans.PeriodRange);
+                company.Obdalin.AccountTrans.PeriodRange = "99,99";
+                Assert.Equal("99,99", company.Obdalin.AccountTrans.PeriodRange);
+            }
+        }
+
+        [Fact]
         public void J4_the_list_of_an_analytical_section_is_written_with_its_section_name()
         {
             using (var company = new Company())

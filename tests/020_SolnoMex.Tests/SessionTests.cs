@@ -1,4 +1,5 @@
 using System.IO;
+using Microsoft.Win32;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -59,6 +60,26 @@ namespace SolnoMex.Tests
             var obdalin = new ObdalinObject64();
             Assert.Equal(LoginReturnValue.NotInitialized, obdalin.Login("ANNA", "SECRET"));
             Assert.Equal(InitializationReturnValue.Failed, obdalin.InitLocal());
+        }
+
+        [Fact]
+        public void The_installation_of_the_highest_version_is_found()
+        {
+            const string key = @"SOFTWARE\Obdalin\Obdalin\";
+            using (RegistryKey older = Registry.LocalMachine.CreateSubKey(key + "9.10"), newer = Registry.LocalMachine.CreateSubKey(key + "10.2"))
+            {
+                older.SetValue("ObdalinPath", "/tmp/obdalin9.10");
+                newer.SetValue("ObdalinPath", "/tmp/obdalin10.2");
+            }
+            try
+            {
+                Assert.Equal("/tmp/obdalin10.2\\", Tools.Tools.GetObdalinPath());
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(key + "9.10", false);
+                Registry.LocalMachine.DeleteSubKeyTree(key + "10.2", false);
+            }
         }
     }
 }

@@ -78,9 +78,9 @@ namespace SolnoMex.Tools
 
             foreach (String keyName in regKey.GetSubKeyNames())
             {
-                // Versions are compared by their digits with the dots removed, so "10.2" gives 102
-                // and "9.10" gives 910. A subkey whose name has non-digits throws.
-                if (Convert.ToInt32(keyName.Replace(".", "")) > Convert.ToInt32(strVersion.Replace(".", ""))) strVersion = keyName;
+                // Versions are compared number by number between the dots, so "10.2" is above
+                // "9.10". A subkey whose name has non-digits throws.
+                if (CompareVersionNames(keyName, strVersion) > 0) strVersion = keyName;
             }
 
 
@@ -103,6 +103,19 @@ namespace SolnoMex.Tools
 
             return strPath;
 
+        }
+
+        private static int CompareVersionNames(string a, string b)
+        {
+            string[] pa = a.Split('.');
+            string[] pb = b.Split('.');
+            for (int k = 0; k < Math.Max(pa.Length, pb.Length); k++)
+            {
+                int va = k < pa.Length ? Convert.ToInt32(pa[k]) : 0;
+                int vb = k < pb.Length ? Convert.ToInt32(pb[k]) : 0;
+                if (va != vb) return va.CompareTo(vb);
+            }
+            return 0;
         }
 
 
@@ -295,13 +308,13 @@ namespace SolnoMex.Tools
                 //periode en indexation numéric
                 try
                 {
-                    // Any lookup error leaves _Period as the number, which is not empty, so such a
-                    // number still counts as valid.
+                    // Any lookup error empties _Period, so such a number counts as invalid; 99, the
+                    // closing period's number (Period.NumOfPeriod), has no slot and stays valid.
                     _Period = _param.BookYears.GetBookYearWithBookYearNum(_param.CurrentBookYearNumber).Periods[Convert.ToInt32(_Period)].Name;
                 }
                 catch
                 {
-
+                    if (_Period != "99") _Period = "";
                 }
                 if (_Period == "")
                 {
