@@ -137,9 +137,9 @@ namespace SolnoMex
                 TreeViewObject1 = treeViewObject.getChild("ACT");
                 CurrentDB.ActivateAlias("ACT");
                 nbfield = CurrentDB.GetFieldsCount();
-                // Starting at i = 1 with i + 1 means the first node added is ACT2, built from
-                // field 2.
-                for (i = 1; i < nbfield; i++)
+                // Starting at i = 0 with i + 1 means the first node added is ACT1, built from
+                // field 1.
+                for (i = 0; i < nbfield; i++)
                     TreeViewObject1.AddChild("ACT", "4", "ACT" + (i + 1).ToString(), GetFieldDescription(i + 1), "field1", "");
 
                 treeViewObject.AddChild("TABLE", "4", "DBK", MsgT(150), "table1", "");
@@ -198,13 +198,14 @@ namespace SolnoMex
                     }
                 }
 
+                oMyFields.pGenre = 1;
                 // The invoicing tables are listed only for dossiers flagged IsInvoice.
                 if (CurrentSocParam.IsInvoice == true)
                 {
                     treeViewObject.AddChild("TABLE", "4", "ART", MsgT(190), "table1", "");
                     TreeViewObject1 = treeViewObject.getChild("ART");
-                    // pGenre here is 1 if the DICANA block ran, and 2 otherwise, because in that
-                    // case the ANT block left it at 2.
+                    // pGenre here is 1, because it is reset after the analytical block, which
+                    // may have left it at 2.
                     oMyFields.pType = 201;
                     oMyFields.LoadFieldDefs();
                     for (i = 1; i <= oMyFields.Count; i++)
@@ -225,8 +226,8 @@ namespace SolnoMex
                         TreeViewObject1.AddChild("ILD", "4", "ILD" + i.ToString(), oMyFields.Item(i).Name + "(" + oMyFields.Item(i).GetFieldType.Substring(0, 1) + "," + oMyFields.Item(i).Width + (oMyFields.Item(i).Decimals == "0" ? ")" : "," + oMyFields.Item(i).Decimals + ")"), "field1", "");
                 }
 
-                // The asset tables are listed only for dossiers flagged IsAsset. They also inherit
-                // whatever pGenre the earlier blocks left set.
+                // The asset tables are listed only for dossiers flagged IsAsset. They also use
+                // pGenre 1, set before the invoicing block.
                 if (CurrentSocParam.IsAsset == true)
                 {
                     treeViewObject.AddChild("TABLE", "4", "ASF", MsgT(220), "table1", "");
