@@ -186,6 +186,7 @@ namespace ObdaLin.DEP.SDK.DotNet.Client.Tools
             var tmp = new JObject();
             tmp.Add(key, array);
             SetObject(source, path, tmp, false);
+            GetObject(source, path)[key] = array;
         }
 
         /// <summary>

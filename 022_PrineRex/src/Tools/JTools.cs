@@ -186,6 +186,7 @@ namespace PrineRex.Tools
             var tmp = new JObject();
             tmp.Add(key, array);
             SetObject(source, path, tmp, false);
+            GetObject(source, path)[key] = array;
         }
 
         /// <summary>
