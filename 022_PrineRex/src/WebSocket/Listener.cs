@@ -86,6 +86,7 @@ namespace PrineRex.WebSocket
             {
                 ClientWebSocket ws = new ClientWebSocket();
                 Uri uri = new Uri(host);
+                isRequestConnectionSent = false;
                 await ws.ConnectAsync(uri, cancelToken.Token);
                 while (ws.State == WebSocketState.Open)
                 {
