@@ -73,6 +73,20 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
+        public void J2_FailedDownloadKeepsThePreviousFile()
+        {
+            Session();
+            Assert.Equal(0, _link.DownloadInformation(NewFormatVat));
+            var settings = (System.Configuration.SettingsBase)typeof(LinkToCWObjClass).Assembly.GetType("LinkToCW.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["CompanyWebUrl"] = "http://127.0.0.1:1/";
+            try { Assert.Equal(5, _link.DownloadInformation(NewFormatVat)); }
+            finally { settings["CompanyWebUrl"] = "http://127.0.0.1:18024/"; }
+            CompanyData data;
+            Assert.Equal(0, _link.refreshCompanyData(NewFormatVat, out data));
+            Assert.Equal("Bouwwerken Testmans", data.Name);
+        }
+
+        [Fact]
         public void J2_UnknownVatGivesTheErrorDocumentAndTheCodesMessage()
         {
             const string vat = "0999999999";
@@ -149,6 +163,17 @@ namespace LinkToCW.Tests
             Assert.EndsWith(OldFormatVat + "_20241201_FR.mht", fileName);
             Assert.Contains("Content-Location: " + data.ReportFR, File.ReadAllText(fileName));
             Assert.Equal(fileName, _link.ExistingFRName(OldFormatVat, "20241201"));
+        }
+
+        [Fact]
+        public void J4_FindsTheBalanceSheetUnderAFolderWithAnUnderscore()
+        {
+            Assert.Equal(0, _link.Init(Path.Combine(_dataDir, "my_data"), "F"));
+            Assert.Equal(0, _link.Login("demo", "demo"));
+            var balance = (Publications)Company(OldFormatVat).Publications[0];
+            string fileName;
+            Assert.Equal(0, _link.DwnldPub(balance, out fileName));
+            Assert.Equal(Path.GetFullPath(fileName), Path.GetFullPath(_link.ExistingPubName(balance)));
         }
 
         [Fact]

@@ -171,7 +171,7 @@ namespace LinkToCW
                 return 3;
             }
             string[] filenames;
-            string localFilename, lang;
+            string localFilename = "", lang;
             WebClient myWebClient;
 
             //
@@ -224,6 +224,18 @@ namespace LinkToCW
             catch (Exception exc)
             {
                 _LastErrorMsg = "Error during downloading file : " + exc.Message;
+                try
+                {
+                    if (localFilename.Length > 0 && File.Exists(localFilename)) File.Delete(localFilename);
+                    foreach (string oldFile in Directory.GetFiles(_Directory, vatNumber + "_*.OLD"))
+                    {
+                        File.Copy(oldFile, oldFile.Substring(0, oldFile.Length - 4), true);
+                        File.Delete(oldFile);
+                    }
+                }
+                catch (Exception)
+                {
+                }
                 return 5;
             }
 
@@ -686,7 +698,8 @@ namespace LinkToCW
             if (filenames.Count() == 0) return "";
             //
             string myFile = filenames[0].ToString();
-            var fileYear = int.Parse(myFile.Substring(myFile.IndexOf("_") + 1, 8));
+            var myFileName = Path.GetFileName(myFile);
+            var fileYear = int.Parse(myFileName.Substring(myFileName.IndexOf("_") + 1, 8));
 
             //
             // Sinon return Existing BS Name
