@@ -7,7 +7,7 @@ using System.Runtime.InteropServices.ComTypes;
 [Guid("0000010C-0000-0000-C000-000000000046")]
 interface IPersist
 {
-    void GetClassID(Guid pClassId);
+    void GetClassID(out Guid pClassId);
 }
 
 /// <summary>
@@ -31,17 +31,11 @@ interface IPersistStreamInit : IPersist
     [return: MarshalAs(UnmanagedType.I4)]
     int IsDirty();
 
-    [PreserveSig]
-    [return: MarshalAs(UnmanagedType.I4)]
     void Load(IStream pStm);
 
-    [PreserveSig]
-    [return: MarshalAs(UnmanagedType.I4)]
     void Save(IStream pStm, [MarshalAs(UnmanagedType.Bool), In] bool fClearDirty);
 
-    void GetMaxSize([Out] long pCbSize);
+    void GetMaxSize(out long pCbSize);
 
-    [PreserveSig]
-    [return: MarshalAs(UnmanagedType.I4)]
     void InitNew();
 }
