@@ -193,6 +193,26 @@ namespace Logistics.Tests
         }
 
         [Fact]
+        public void J5_open_batch_is_still_closed_after_a_file_for_an_unregistered_receiver()
+        {
+            var dep = fx.New();
+            string name;
+            string folderId = NewFolder(dep, out name);
+            Assert.Equal("", dep.AddModulePeppolOnFolder("shop", "secret", folderId));
+            string dir = Path.Combine(fx.WorkDir, Unique("open")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(dir + "P001.xml", "<Invoice>peppol</Invoice>");
+            string err; int num;
+            Assert.True(dep.UploadDocument("SER-0001", "shop", "secret", name, folderId, dir, "P001", "BE0123456789", true,
+                                           "BE0123456789", true, "peppol", "", "ubl-be", out err, out num, true), err);
+            string batch = dep.batchId;
+            Assert.False(dep.UploadDocument("SER-0001", "shop", "secret", name, folderId, dir, "P001", "BE0123456789", true,
+                                            "BE0555666777", true, "peppol", "", "ubl-be", out err, out num));
+            Assert.Equal("", dep.batchId);
+            Assert.True(dep.oDataExchange.BatchIsClosed(dep.tokenSession, batch).IsClosed);
+        }
+
+        [Fact]
         public void J5_peppol_needs_the_module_on_the_folder()
         {
             var dep = fx.New();

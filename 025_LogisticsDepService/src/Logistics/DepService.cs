@@ -17,8 +17,7 @@ namespace Logistics
         public Obdalin.DataExchange.DepService oDataExchange;
         public Obdalin.DataExchange.Result Result;
         /// <summary>
-        /// An empty string disables file output. Log and SaveLog compare against "" only, so a null
-        /// value passes that test.
+        /// An empty or null string disables file output in Log and SaveLog.
         /// </summary>
         public string Logfile { get; set; }     // This a the complete path to log file, please set it with empty string "" if you would not see any log file.
         public bool DebugActive { get; set; }
@@ -64,7 +63,7 @@ namespace Logistics
 
             // The buffer is cleared only after a successful append. If the write throws, the
             // messages stay buffered.
-            if (Logfile != "")
+            if (!string.IsNullOrEmpty(Logfile))
             {
                 string lcLog;
                 
@@ -99,7 +98,7 @@ namespace Logistics
             LogMessages.AppendLine("" + Message);
             if (DebugActive)
             {
-                if (Logfile != "")
+                if (!string.IsNullOrEmpty(Logfile))
                 {
                     // With DebugActive on, each message is written to the file at once and also
                     // stays buffered. A later SaveLog therefore writes it a second time, without
@@ -468,13 +467,13 @@ namespace Logistics
             string lcFolderId = Result.Folder.id;
 
             // The contact is updated only when this second lookup succeeds. The returned id comes
-            // from this second Result, not from lcFolderId.
+            // from this second Result when it succeeds, otherwise from lcFolderId.
             Result = oDataExchange.GetFolderByCode(tokenSession, pcFolderName, pcVatNumber, false);
             if (Result.IsSuccess)
             {
                 UpdateContact(lcFolderId, pcCompanyName, pcPhone, pcEmail, pcVatNumber, pcAddress, pcZip, pcCountry, pcCity);
             }
-            return Result.Folder.id;
+            return Result.IsSuccess ? Result.Folder.id : lcFolderId;
         }
 
 //--------------------------------------------------------------------------------------
@@ -771,9 +770,10 @@ namespace Logistics
                             }
                             // Each successful upload's id becomes batchId, and it is passed to the
                             // next UploadDocument call so later files join the same batch. When a
-                            // file is only reported and not uploaded, lcFileId stays "0". batchId
-                            // is then "0", and DeleteCurrentBatch treats "0" as having no batch.
-                            batchId = lcFileId;
+                            // file is only reported and not uploaded, lcFileId stays "0" and batchId
+                            // keeps its previous value.
+                            if (lcFileId != "0")
+                                batchId = lcFileId;
                         }
                         catch (Exception e)
                         {
@@ -1061,8 +1061,7 @@ namespace Logistics
         public bool DeleteCurrentBatch(string lcError)
         {
             Log("DeleteCurrentBatch");
-            // "0" counts as no batch, because UploadDocument stores "0" when a file was only
-            // reported and not uploaded.
+            // "0" counts as no batch.
             if (this.batchId == "" || this.batchId == "0" || this.tokenSession == "")
             {
                 Log("No batch to delete");
