@@ -63,14 +63,16 @@ namespace NorlaLio
                 HttpWebRequest myReq = (HttpWebRequest)HttpWebRequest.Create(url);
                 myReq.Method = "POST";
                 
-                HttpWebResponse myResponse = (HttpWebResponse)myReq.GetResponse();
-                Stream s = myResponse.GetResponseStream();
-                StreamReader readStream = new StreamReader(s);
+                using (HttpWebResponse myResponse = (HttpWebResponse)myReq.GetResponse())
+                using (Stream s = myResponse.GetResponseStream())
+                using (StreamReader readStream = new StreamReader(s))
+                {
                 string sRet=readStream.ReadToEnd();
                 if (sRet.IndexOf("Yes, valid VAT number") > 0)
                     return true;
                 else
                     return false;
+                }
 
             }
             catch (Exception ex) {
