@@ -68,8 +68,7 @@ namespace NorlaLio
             ZIPCode = GetData("address_zip");
             Picture = GetFile("PHOTO_FILE");
 
-            this.m.Dispose();
-            this.m = null;
+            Dispose();
             return "";
         }
         #endregion
@@ -124,6 +123,7 @@ namespace NorlaLio
             {
                 LastException = ex;
                 m.Dispose();
+                m = null;
             }
             return data;
         }
@@ -166,6 +166,7 @@ namespace NorlaLio
             {
                 LastException = ex;
                 m.Dispose();
+                m = null;
             }
 
 
