@@ -236,7 +236,7 @@ namespace NorlaLio
                 vFtpWebRequest.Method = "STOR";
                 vStream = vFtpWebRequest.GetRequestStream();
 
-                FileStream vFileStream = new FileStream(pstrLocalFile, System.IO.FileMode.Open);
+                FileStream vFileStream = new FileStream(pstrLocalFile, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
 
                 byte[] buffer = new byte[this.BufferSize];
                 int bytesRead = vFileStream.Read(buffer, 0, this.BufferSize);
@@ -260,6 +260,10 @@ namespace NorlaLio
             }
             catch (Exception ex)
             {
+                if (vStream != null)
+                {
+                    try { vStream.Close(); } catch (Exception) { }
+                }
                 LastError = ex;
             } // catch
         } // upload()

@@ -71,7 +71,7 @@ namespace NorlaLio
 
                     // Get file stream
                     RequestStream = FTPRequest.GetRequestStream();
-                    System.IO.FileStream FS = new System.IO.FileStream(pstrLocalFile, System.IO.FileMode.Open);
+                    System.IO.FileStream FS = new System.IO.FileStream(pstrLocalFile, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                     byte[] Buffer = new byte[Parent.BufferSize];
                     int count = FS.Read(Buffer, 0, Parent.BufferSize);
 
@@ -106,6 +106,11 @@ namespace NorlaLio
                 }
                 catch (Exception exc)
                 {
+                    if (RequestStream != null)
+                    {
+                        try { RequestStream.Close(); } catch (Exception) { }
+                        RequestStream = null;
+                    }
                     bSuccess = false;
                     element_count++;        // Incrémentation du compteur de nombre de tentatives
                     if (element_count == 3)
