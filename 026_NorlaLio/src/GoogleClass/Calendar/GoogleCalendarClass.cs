@@ -89,8 +89,13 @@ namespace NorlaLio.GoogleClass.Calendar
             if (gp != null)
             {
                 List olstCalendarLst = new List();
-                // Element index 3 of the calendarList reply is assumed to be the items array.
-                foreach (JsonClass.JsonElementClass item in ((JsonClass.JsonArrayClass)gp.Elements[3]).Elements)
+                // The items array of the calendarList reply is looked up by name.
+                List<JsonClass.JsonElementClass> olstItems = gp.GetByElementName("items");
+                if (olstItems == null)
+                {
+                    return null;
+                }
+                foreach (JsonClass.JsonElementClass item in ((JsonClass.JsonListClass)olstItems[0]).Elements)
                 {
                     GoogleCalendarClass oCalendar = new GoogleCalendarClass();
                     oCalendar.InitFields(( JsonClass.JsonListClass) item);
