@@ -77,5 +77,15 @@ namespace NorlaLio.Tests
             Assert.Equal("2021-03-05T09:07:04+02:00", GoogleRequestClass.ConvertToGoogleUrlDateFormat(new DateTime(2021, 3, 5, 9, 7, 4)));
             Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), GoogleRequestClass.ConvertGoogleDateFormatToDateTime("2021-03-05T09:07:04+02:00"));
         }
+
+        [Fact]
+        public void AllDayEventHasNoTime()
+        {
+            JsonClass.JsonDocumentClass doc = new JsonClass.JsonDocumentClass();
+            doc.Load("{\"id\":\"e1\",\"summary\":\"Holiday\",\"start\":{\"date\":\"2026-12-24\"},\"end\":{\"date\":\"2026-12-25\"}}");
+            GoogleEventClass ev = new GoogleEventClass(doc);
+            Assert.Equal(DateTime.MinValue, ev.GetStart());
+            Assert.Equal(DateTime.MinValue, ev.GetEnd());
+        }
     }
 }

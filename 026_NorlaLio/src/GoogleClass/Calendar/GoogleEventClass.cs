@@ -30,7 +30,7 @@ namespace NorlaLio.GoogleClass.Calendar
 
         /// <summary>
         /// Only "start" and "end" are read. Any other name, or a missing field, gives
-        /// DateTime.MinValue. An all-day event has no dateTime, and the cast then fails.
+        /// DateTime.MinValue. An all-day event has no dateTime and also gives DateTime.MinValue.
         /// </summary>
         DateTime GetDate(string pstrDateType)
         {
@@ -40,7 +40,10 @@ namespace NorlaLio.GoogleClass.Calendar
                 if (start != null)
                 {
                     JsonClass.JsonElementClass dateTime = ((JsonClass.JsonListClass)start).GetFirstElement("dateTime");
-                    return GoogleRequestClass.ConvertGoogleDateFormatToDateTime(((JsonClass.JsonValueClass)dateTime).strValue);
+                    if (dateTime != null)
+                    {
+                        return GoogleRequestClass.ConvertGoogleDateFormatToDateTime(((JsonClass.JsonValueClass)dateTime).strValue);
+                    }
                 }
             }
             return new DateTime();
@@ -71,9 +74,18 @@ namespace NorlaLio.GoogleClass.Calendar
         /// </summary>
         void SetDate(string pstrDateType, DateTime pDate)
         {
-            // Writes a fixed file on every call, so it throws when c:\temp is missing or not
-            // writable.
-            System.IO.File.WriteAllText("c:\\temp\\log.txt", "On est bien là");
+            // Writes a fixed file on every call; a failure when c:\temp is missing or not
+            // writable is ignored.
+            try
+            {
+                System.IO.File.WriteAllText("c:\\temp\\log.txt", "On est bien là");
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
             if (pstrDateType == "start" || pstrDateType == "end")
             {
                 JsonClass.JsonElementClass start = GetFirstField(pstrDateType);
