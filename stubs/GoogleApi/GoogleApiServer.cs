@@ -142,7 +142,7 @@ namespace GoogleApiStandIn
                     }
                     else if (path == "tasks/v1/users/@me/lists")
                         answer = Collection("tasks#taskLists", taskLists);
-                    else if (p.Length == 4 && p[0] == "tasks" && p[2] == "lists" && tasks.ContainsKey(p[3]))
+                    else if (p.Length == 5 && p[0] == "tasks" && p[2] == "lists" && p[4] == "tasks" && tasks.ContainsKey(p[3]))
                         answer = Collection("tasks#tasks", tasks[p[3]]);
                 }
                 if (answer == null)

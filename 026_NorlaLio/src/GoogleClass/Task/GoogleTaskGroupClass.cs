@@ -12,13 +12,18 @@ namespace NorlaLio.GoogleClass.Task
         }
         public List GetTaskGroupList()
         {
-            // Element index 2 of the reply is assumed to be the items array. A different field
-            // order breaks the cast.
+            // The items array of the reply is looked up by name; a reply without one gives an
+            // empty list.
             JsonClass.JsonDocumentClass partGoogle = JsonRequest("https://www.googleapis.com/tasks/v1/users/@me/", "lists", null, "", "");
             if (partGoogle != null)
             {
                 List olstTask = new List();
-                foreach (JsonClass.JsonElementClass item in ( (JsonClass.JsonArrayClass)partGoogle.Elements[2]).Elements )
+                List<JsonClass.JsonElementClass> olstItems = partGoogle.GetByElementName("items");
+                if (olstItems == null)
+                {
+                    return olstTask;
+                }
+                foreach (JsonClass.JsonElementClass item in ( (JsonClass.JsonListClass)olstItems[0]).Elements )
                 {
                     GoogleTaskGroupClass oTask = new GoogleTaskGroupClass();
                     oTask.InitFields((JsonClass.JsonListClass)item);
@@ -32,12 +37,17 @@ namespace NorlaLio.GoogleClass.Task
 
         public List GetTaskList()
         {
-            // Uses this list's ID as the request path. An empty ID requests the lists URL itself.
-            JsonClass.JsonDocumentClass partGoogle = JsonRequest("https://www.googleapis.com/tasks/v1/lists/", GetID(), null, "", "");
+            // Uses this list's ID followed by the tasks segment as the request path. An empty ID leaves the ID segment empty.
+            JsonClass.JsonDocumentClass partGoogle = JsonRequest("https://www.googleapis.com/tasks/v1/lists/", GetID() + "/tasks", null, "", "");
             if (partGoogle != null)
             {
                 List olstTask = new List();
-                foreach (JsonClass.JsonElementClass item in ((JsonClass.JsonArrayClass)partGoogle.Elements[2]).Elements)
+                List<JsonClass.JsonElementClass> olstItems = partGoogle.GetByElementName("items");
+                if (olstItems == null)
+                {
+                    return olstTask;
+                }
+                foreach (JsonClass.JsonElementClass item in ((JsonClass.JsonListClass)olstItems[0]).Elements)
                 {
                     GoogleTaskClass oTask = new GoogleTaskClass();
                     oTask.InitFields((JsonClass.JsonListClass)item);
