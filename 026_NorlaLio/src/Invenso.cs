@@ -107,7 +107,7 @@ namespace NorlaLio
                      }
                  }
 
-                 return "";
+                 return "Template not found: " + TemplateName;
              }
              catch (Exception ex) {
 
@@ -119,6 +119,7 @@ namespace NorlaLio
              TemplateIndex = pnPosition;
              user.DataSetNameXsd = TemplateList[pnPosition].DataSetName;
              user.TemplateNameDbLink = TemplateList[pnPosition].Name;
+             user.TemplateNameXsd = TemplateList[pnPosition].Name;
              user.TemplateItemTypeXsd = TemplateItemType.TEMPLATE_ITEM_V4;
 
          }
@@ -187,7 +188,7 @@ namespace NorlaLio
 
 
             String lcDir=System.IO.Path.GetDirectoryName(pstrPath);
-            if (!System.IO.Directory.Exists(lcDir))
+            if (!String.IsNullOrEmpty(lcDir) && !System.IO.Directory.Exists(lcDir))
                 System.IO.Directory.CreateDirectory(lcDir);
 
             String lcPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(pstrPath), System.IO.Path.GetFileNameWithoutExtension(pstrPath));
@@ -208,7 +209,11 @@ namespace NorlaLio
             lcRequstId = Between(response.ToString(), "<RequestId>", "</RequestId>");
             user.RequestIDCreateDoc = lcRequstId;
 
-            Action(RetrieveDocumentAsStream);
+            if (Action(RetrieveDocumentAsStream) != 0)
+            {
+                sLastErrorMessage = "Document could not be retrieved";
+                return "";
+            }
 
             Console.WriteLine("user.RequestIDCreateDoc : " + user.RequestIDCreateDoc);
             

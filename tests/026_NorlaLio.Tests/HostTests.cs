@@ -198,6 +198,14 @@ namespace NorlaLio.Tests
                 Assert.StartsWith("%PDF-", pdf);
                 Assert.Contains("(Invoice 42 for Peeters) Tj", pdf);
 
+                // A template chosen by its position is the one the document is made from.
+                server.AddTemplate("Letter.xta", "LetterData", "Letter to {Customer}");
+                Invenso second = new Invenso();
+                second.Init("host", "pw");
+                Assert.Equal("Invoice;Letter", second.GetAllTemplatesString());
+                second.SetTemplateByPosition(1);
+                Assert.Contains("(Letter to Peeters) Tj", File.ReadAllText(second.CreateDocumentByString("<Letter><Customer>Peeters</Customer></Letter>", target, "pdf")));
+
                 invenso.Login("host", "wrong");
                 Assert.Equal("", invenso.CreateDocumentByString("<Invoice/>", target, "pdf"));
                 Assert.Equal("Is there a problem", invenso.sLastErrorMessage);
