@@ -59,7 +59,7 @@ namespace NorlaLio
             {
                 int port = SecuredConnection ? HttpsPort : HttpPort;
                 string server = UseHostAlias ? ServerAlias : ServerName;
-                return string.Format("https://{0}:{1}/xbi/rest/xperido/", server, port);
+                return string.Format("{0}://{1}:{2}/xbi/rest/xperido/", SecuredConnection ? "https" : "http", server, port);
 
             }
         }
