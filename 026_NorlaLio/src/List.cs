@@ -51,7 +51,7 @@ namespace NorlaLio
         public List SearchAllValue(object poValue)
         {
             List vList = new List();
-            vList.Value = Value.FindAll(delegate(object oVal) { return oVal == poValue; });
+            vList.Value = Value.FindAll(delegate(object oVal) { return object.Equals(oVal, poValue); });
             return vList;
         }
     }
