@@ -41,7 +41,10 @@ namespace NorlaLio
                 }
                 catch ( Exception ex)
                 {
-                    Status = " (" + ex.Message + ")\n Portname : " + sp.PortName + ", Parity : " + sp.Parity + ", Stop bit : " + sp.StopBits + ", Data bits " + sp.DataBits;
+                    Status = " (" + ex.Message + ")\n Portname : " + Com_Port + (sp != null ? ", Parity : " + sp.Parity + ", Stop bit : " + sp.StopBits + ", Data bits " + sp.DataBits : "");
+                    if (sp != null)
+                        sp.Dispose();
+                    sp = null;
                     return -1;
                 }
 

@@ -19,5 +19,13 @@ namespace NorlaLio.Tests
                 host.sp.Close();
             }
         }
+
+        [Fact]
+        public void InitFailsAgainWhileThePortCannotOpen()
+        {
+            ScaleClass host = new ScaleClass { Com_Port = "/dev/no-such-scale" };
+            Assert.Equal(-1, host.Com_Init());
+            Assert.Equal(-1, host.Com_Init());
+        }
     }
 }
