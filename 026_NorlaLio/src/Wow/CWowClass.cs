@@ -212,6 +212,10 @@ namespace NorlaLio.Wow
             List listRes = new List();
             for (int i = 0; i < lstGLTransHeader.Count; i++)
             {
+                if (lstGLTransHeader[i].GLTransactions.Count == 0)
+                {
+                    continue;
+                }
                 RowWow row = new RowWow();
 
                 row.Jnl = lstGLTransHeader[i].Journal.Code;
