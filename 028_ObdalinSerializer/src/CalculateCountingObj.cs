@@ -73,19 +73,19 @@ namespace Obdalin.Serializer
             currentLayer = 0;
         }
         /// <summary>
-        /// The inputCountingObj value is overwritten with 1 a few lines below, so the count always
-        /// restarts here; InputPath also stays unset in this constructor.
+        /// The count resumes after the inputCountingObj records already counted, and InputPath
+        /// holds the given path.
         /// </summary>
         public CalculateCountingObj(int maximumQuantity,int inputCountingObj, string inputPath)
         {
             this.maximumQuantity = maximumQuantity;
-            this.countingCurrent = inputCountingObj;
+            this.countingCurrent = inputCountingObj + 1;
             if (!string.IsNullOrEmpty(inputPath))
             {
                 this.ParseInputStringToDictionary(inputPath);
             }
             this.currentPath = string.Empty;
-            countingCurrent = 1;
+            this.InputPath = inputPath;
             currentLayer = 0;
         }
         public CalculateCountingObj(int maximumQuantity
@@ -165,10 +165,8 @@ namespace Obdalin.Serializer
                 //down level
                 else if (tempPath.Count() - 1 > inputCurrentLayer)
                 {
-                    // This always keeps all but the last two segments, whatever inputCurrentLayer
-                    // is, so returning more than one level up leaves the path longer than the
-                    // layer implies.
-                    currentPath = RemoveFromIndex(tempPath, tempPath.Count() - 1 - 1) + "\\" + objectName;
+                    // Keeps the segments above inputCurrentLayer and puts objectName at that depth.
+                    currentPath = RemoveFromIndex(tempPath, inputCurrentLayer) + "\\" + objectName;
                 }
                 //go up level
                 else if (tempPath.Count() - 1 < inputCurrentLayer)
