@@ -135,7 +135,7 @@ namespace Obdalin.Serializer
                                         new JsonSerializerSettings()
                                         {
                                             ReferenceLoopHandling = Newtonsoft.Json.ReferenceLoopHandling.Ignore,
-                                            Converters = new List<Newtonsoft.Json.JsonConverter>() { new ObdalinCustomJsonConverter(isShowId, maxLevel, 0, ref calculate, false) },
+                                            Converters = new List<Newtonsoft.Json.JsonConverter>() { new ObdalinCustomJsonConverter(isShowId, maxLevel, 0, ref calculate, isInstallation) },
                                             Binder = new TypeAssemblyBinder()
                                         }
                                         );
@@ -163,8 +163,8 @@ namespace Obdalin.Serializer
             {
                 for (int index = 0; index < lstBaseOM.Count; index++)
                 {
-                    // Elements before indexContinue are skipped. This method does not update
-                    // indexContinue, so the caller has to move it forward.
+                    // Elements before indexContinue are skipped. When an element reaches the limit,
+                    // indexContinue is set to that element so the next call resumes from it.
                     if (index >= indexContinue)
                     {
                         var obdalinObj = lstBaseOM[index];
@@ -177,7 +177,7 @@ namespace Obdalin.Serializer
                         }
                         else
                         {    
-                            // Each element gets a fresh counter built from the same path. The
+                            // Each element gets a fresh counter built from the current path. The
                             // limit therefore applies per element, not across the whole list.
                             CalculateCountingObj calculateObj = new CalculateCountingObj(100, pathToContinue);
                             jsonResult.Add(JsonConvert.SerializeObject(obdalinObj,
@@ -186,6 +186,13 @@ namespace Obdalin.Serializer
                                                                                                             0, 
                                                                                                             ref calculateObj, 
                                                                                                             isInstallation)));
+                            if (calculateObj.IsComeToLimited())
+                            {
+                                pathToContinue = calculateObj.CurrentPath;
+                                indexContinue = index;
+                                break;
+                            }
+                            pathToContinue = string.Empty;
                         }
                     }
                    
@@ -552,6 +559,8 @@ namespace Obdalin.Serializer
                     listCountingPosition++; 
                 }
                 
+                pathToContinue = string.Empty;
+
                 // At deeper levels the saved element is visited again, and the inner path leads
                 // the converter to the point where it stopped.
                 for (int i = listCountingPosition; i < lstObjValue.Count; i++)
@@ -669,9 +678,9 @@ namespace Obdalin.Serializer
         /// </summary>
         private static IList<InvoiceViewModel> CreateInvoiceViewModelList(string resultType, IList listValue)
         {
-            // The detail list and the running totals below are declared outside the loop. Every
-            // invoice built here shares the same detail list, and its totals include all earlier
-            // rows.
+            // The detail list and the running totals below are declared outside the loop. In the
+            // by-id layouts every invoice shares the same detail list, and its totals include all
+            // earlier rows. The summary layout gives each invoice its own detail list.
             IList<InvoiceViewModel> invoiceList = new List<InvoiceViewModel>();
 
             //details
@@ -692,6 +701,8 @@ namespace Obdalin.Serializer
                 // line.
                 if (resultType.IsNullOrEmpty())
                 {
+                    listDetailsDto = new List<InvoiceDetailViewModel>();
+
                     // A null Id column becomes Guid.Empty. A non-null value that is not a GUID
                     // makes Guid.Parse throw.
                     var cusDto = new CustomerViewModel() { Code = Convert.ToString(item[8]), Name = Convert.ToString(item[9]), Id = item[10] != null ? System.Guid.Parse(item[10].ToString()) : Guid.Empty };

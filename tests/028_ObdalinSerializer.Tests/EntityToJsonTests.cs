@@ -71,5 +71,31 @@ namespace Obdalin.Serializer.Tests
             Assert.Equal(101, first.Count);
             Assert.Equal(customers.Select(c => c.Code), first.Concat(second).Select(x => (string)x["Code"]));
         }
+
+        [Fact]
+        public void A_list_that_ends_on_the_limit_leaves_nothing_to_resume()
+        {
+            var customers = Enumerable.Range(1, 101).Select(i => NewCustomer("C" + i)).ToList();
+            string path = "";
+
+            ObdalinConverter.SerializeToStream(customers, false, ref path, 1, false);
+            var rest = JArray.Parse(Encoding.UTF8.GetString(ObdalinConverter.SerializeToStream(customers, false, ref path, 1, false)));
+
+            Assert.Empty(rest);
+            Assert.Equal("", path);
+        }
+
+        [Fact]
+        public void Writing_a_row_keeps_the_id_of_its_vat()
+        {
+            var row = new Obdalin.CYTELIO.OM.Logistics.DocumentRow();
+            var vatId = Guid.NewGuid();
+            row.Vat_Id = vatId;
+
+            var json = JObject.Parse(ObdalinConverter.FromObdalinObjectToJson(row, true, 1));
+
+            Assert.Equal(vatId, row.Vat_Id);
+            Assert.Equal(vatId, (Guid)json["Vat_Id"]);
+        }
     }
 }

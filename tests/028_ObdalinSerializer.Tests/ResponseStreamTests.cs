@@ -47,6 +47,24 @@ namespace Obdalin.Serializer.Tests
         }
 
         [Fact]
+        public void Each_invoice_of_the_summary_lists_only_its_own_line()
+        {
+            var rows = new List<IList>();
+            foreach (string n in new[] { "1", "2" })
+            {
+                var row = new object[17];
+                row[0] = "INV-" + n; row[1] = 0; row[2] = 10m; row[3] = new DateTime(2026, 1, 1); row[7] = false;
+                row[8] = "C001"; row[9] = "Acme"; row[11] = "Item " + n; row[12] = "I" + n; row[15] = n;
+                rows.Add(row);
+            }
+
+            var invoices = Stream<DocumentHeader>(null, rows);
+
+            Assert.Equal(new[] { "I1" }, invoices[0]["ListDetails"].Select(x => (string)x["Item"]["Code"]));
+            Assert.Equal(new[] { "I2" }, invoices[1]["ListDetails"].Select(x => (string)x["Item"]["Code"]));
+        }
+
+        [Fact]
         public void Customer_rows_follow_the_result_type()
         {
             Guid id = Guid.NewGuid();
