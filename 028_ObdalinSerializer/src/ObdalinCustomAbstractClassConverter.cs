@@ -80,7 +80,10 @@ namespace Obdalin.Serializer
                 }
             }
 
-            serializer.Converters.Add(new ObdalinCustomAbstractClassConverter());
+            if (!serializer.Converters.Any(x => x is ObdalinCustomAbstractClassConverter))
+            {
+                serializer.Converters.Add(new ObdalinCustomAbstractClassConverter());
+            }
 
             BaseOM existingObj = (BaseOM)existingValue;
 
@@ -113,12 +116,17 @@ namespace Obdalin.Serializer
                         {
                             if (prop.PropertyType.IsSubclassOf(typeof(BaseOM)))
                             {
+                                if (propertyValue.Type == JTokenType.Null)
+                                {
+                                    continue;
+                                }
+
                                 var objToPass = prop.GetValue(existingValue, null);
 
                                 ObdalinCustomAbstractClassConverter c = new ObdalinCustomAbstractClassConverter();
                                 // A nested object without "Id" yields Guid.Empty; a present but
                                 // non-Guid "Id" makes Guid.Parse throw.
-                                var inputId = propertyValue["Id"] == null ? Guid.Empty : Guid.Parse(propertyValue["Id"].Value<string>());
+                                var inputId = propertyValue["Id"] == null || propertyValue["Id"].Type == JTokenType.Null ? Guid.Empty : Guid.Parse(propertyValue["Id"].Value<string>());
                                 var inputCode = propertyValue["Code"] == null ? string.Empty : propertyValue["Code"].Value<string>();
 
                                 if (inputId == Guid.Empty && inputCode == null)
@@ -149,6 +157,11 @@ namespace Obdalin.Serializer
                                 Type parameterType = prop.PropertyType.GetGenericArguments()[0];
 
                                 JArray objArray = (JArray)JsonConvert.DeserializeObject(propertyValue.ToString(Newtonsoft.Json.Formatting.None));
+
+                                if (objArray == null)
+                                {
+                                    continue;
+                                }
 
                                 Type ilist = typeof(List<>).MakeGenericType(parameterType);
                                 IList existingCollection = (IList)prop.GetValue(existingValue, null);
@@ -198,10 +211,11 @@ namespace Obdalin.Serializer
                                 // items whose Id is absent from the array are dropped.
                                 prop.SetValue(existingValue, objCollection);
                             }
-                            else
+                            else if (property.Name != "Id" || propertyValue.Type != JTokenType.Null)
                             {
                                 // Plain values go through a separate serializer call, so they do
-                                // not use this converter or the caller's settings.
+                                // not use this converter or the caller's settings. A JSON null Id
+                                // is read as no Id.
                                 var value = JsonConvert.DeserializeObject(propertyValue.ToString(Newtonsoft.Json.Formatting.None), prop.PropertyType);
 
                                 if (value != null)

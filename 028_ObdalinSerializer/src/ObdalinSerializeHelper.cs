@@ -112,7 +112,7 @@ namespace Obdalin.Serializer
         {
             string code = jsonObject["Code"] != null ? jsonObject["Code"].Value<string>() : inputObjectCode;
 
-            Guid id = jsonObject["Id"] != null ? new Guid(jsonObject["Id"].Value<string>()) : inputObjectId;
+            Guid id = jsonObject["Id"] != null && jsonObject["Id"].Type != JTokenType.Null ? new Guid(jsonObject["Id"].Value<string>()) : inputObjectId;
 
             // loading DAO by Type
             Type typeDAO = Type.GetType(objectType.AssemblyQualifiedName.Replace(".CYTELIO.OM", ".CYTELIO.DAL").Replace(objectType.Name, objectType.Name + "DAO"));
