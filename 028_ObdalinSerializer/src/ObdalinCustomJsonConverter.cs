@@ -323,7 +323,7 @@ namespace Obdalin.Serializer
                                         {
                                             BaseOM lastOM = (BaseOM)existingItems.Last();
                                             JObject currentJObject = JObject.Parse(basomJarray[i].ToString(Formatting.None));
-                                            if (lastOM.Id == currentJObject["Id"].ToObject<Guid>() ||
+                                            if (currentJObject["Id"] != null && lastOM.Id == currentJObject["Id"].ToObject<Guid>() ||
                                                 lastOM is IHasCode && ((IHasCode)lastOM).Code == currentJObject["Code"].Value<string>())
                                             {
                                                 currentOM = lastOM;
@@ -873,7 +873,7 @@ namespace Obdalin.Serializer
                                         List<Type> lstType = new List<Type>();
                                         foreach (KeyValuePair<string, object> kvp in (IDictionary<string, object>)prpOm)
                                         {
-                                            lstType.Add(kvp.Value.GetType());
+                                            lstType.Add(kvp.Value == null ? null : kvp.Value.GetType());
                                         }
 
                                         if (lstType.Any())
@@ -1009,7 +1009,7 @@ namespace Obdalin.Serializer
                         new ListTypeConverter(),
                     }
                 }));
-                if (updatePropertiesArray.Any() && updateValuesArray.Count() == updatePropertiesArray.Count() && !this.IsShowId)
+                if (updatePropertiesArray != null && updateValuesArray != null && updatePropertiesArray.Any() && updateValuesArray.Count() == updatePropertiesArray.Count() && !this.IsShowId)
                 {
                     // mantis#5631 : Check if SPROSE return from SU for php and wscf
                     // mantis#5881 : Check if SPROSE return from SU and WShttp for php, SOAP and WS PS
@@ -1023,18 +1023,20 @@ namespace Obdalin.Serializer
                             {
                                 if ((!dicObdaLinSerializeCustomDisplayName.Any()) || (!dicObdaLinSerializeCustomDisplayName.ContainsKey(updatePropertiesArray[i])))
                                 {
+                                    string originalProperty = updatePropertiesArray[i];
                                     updatePropertiesArray[i] = updatePropertiesArray[i].Replace("_Id", "Code");
-                                    if (dicSubObjCodes != null && dicSubObjCodes.ContainsKey(updatePropertiesArray[i].Replace("Code", String.Empty)))
+                                    if (dicSubObjCodes != null && dicSubObjCodes.ContainsKey(originalProperty.Replace("_Id", String.Empty)))
                                     {
-                                        updateValuesArray[i] = dicSubObjCodes[updatePropertiesArray[i].Replace("Code", String.Empty)];
+                                        updateValuesArray[i] = dicSubObjCodes[originalProperty.Replace("_Id", String.Empty)];
                                     }
-                                    else updatePropertiesArray[i] = updatePropertiesArray[i].Replace("Code", "_Id");
+                                    else updatePropertiesArray[i] = originalProperty;
                                 }
                                 else
                                 {
-                                    updatePropertiesArray[i] = dicObdaLinSerializeCustomDisplayName[updatePropertiesArray[i]] + "Code";
-                                    if (dicSubObjCodes != null)
-                                        updateValuesArray[i] = dicSubObjCodes[dicObdaLinSerializeCustomDisplayName[updatePropertiesArray[i]] + "Code"];
+                                    string displayName = dicObdaLinSerializeCustomDisplayName[updatePropertiesArray[i]];
+                                    updatePropertiesArray[i] = displayName + "Code";
+                                    if (dicSubObjCodes != null && dicSubObjCodes.ContainsKey(displayName))
+                                        updateValuesArray[i] = dicSubObjCodes[displayName];
                                 }
                             }
                         }
