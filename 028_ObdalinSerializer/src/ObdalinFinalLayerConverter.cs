@@ -149,7 +149,7 @@ namespace Obdalin.Serializer
                                     objValue = Activator.CreateInstance(propItem.PropertyType) as IHasCode;
                                 }
 
-                                objValue.Code = jObj[propItem.Name + "Code"].ToString(Formatting.None);
+                                objValue.Code = jObj[propItem.Name + "Code"].ToString();
                                 (objValue as BaseOM).CleanUpdatedData();
                                 //Support for foreignkey
                                 var foreignKeyRef = propItem.GetCustomAttributes(typeof(MetaInfo), false).FirstOrDefault();
@@ -204,9 +204,9 @@ namespace Obdalin.Serializer
                                                     : JsonConvert.DeserializeObject(value, listValueTypes[i]);
                                                 
                                                 retVal.Add(item.Key, itemValue);
+                                                i++;
                                             }
 
-                                            i++;
                                         }
                                     }
 
@@ -367,9 +367,9 @@ namespace Obdalin.Serializer
 
                                             var itemValue = (listValueTypes[i] == typeof(string)) ? value : JsonConvert.DeserializeObject(value, listValueTypes[i]);
                                             retVal.Add(item.Key, itemValue);
+                                            i++;
                                         }
                                         
-                                        i++;
                                     }
                                 }
 
@@ -635,9 +635,11 @@ namespace Obdalin.Serializer
                                             if (propIdRef != null)
                                             {
                                                 var propRef = value;
+                                                var savedId = propIdRef.GetValue(propRef, null);
                                                 propIdRef.SetValue(propRef, Guid.Empty, null);
 
                                                 var valueObj = propObj.GetValue(propRef, null);
+                                                propIdRef.SetValue(propRef, savedId, null);
                                                 if (valueObj != null)
                                                 {
                                                     writer.WritePropertyName(propObj.Name + "_Types");
@@ -832,15 +834,16 @@ namespace Obdalin.Serializer
                                         if (!subCodes.Any() ||
                                             !subCodes.ContainsKey(updatedProperties[i]))
                                         {
+                                            var originalProperty = updatedProperties[i];
                                             updatedProperties[i] = updatedProperties[i].Replace("_Id", "Code");
 
-                                            if (getSubIds != null && getSubIds.ContainsKey(updatedProperties[i].Replace("Code", String.Empty)))
+                                            if (getSubIds != null && getSubIds.ContainsKey(originalProperty.Replace("_Id", String.Empty)))
                                             {
-                                                updatedValues[i] = getSubIds[updatedProperties[i].Replace("Code", String.Empty)];
+                                                updatedValues[i] = getSubIds[originalProperty.Replace("_Id", String.Empty)];
                                             }
                                             else
                                             {
-                                                updatedProperties[i] = updatedProperties[i].Replace("Code", "_Id");
+                                                updatedProperties[i] = originalProperty;
                                             }
                                         }
                                         else
@@ -869,8 +872,9 @@ namespace Obdalin.Serializer
 
 
 
-                    writer.WriteEndObject();
                 }
+
+                writer.WriteEndObject();
             }
             catch (Exception ex)
             {
