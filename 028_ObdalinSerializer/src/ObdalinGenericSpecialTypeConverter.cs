@@ -27,6 +27,11 @@ namespace Obdalin.Serializer
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return objectType == typeof(System.Data.SqlTypes.SqlBinary) ? (object)System.Data.SqlTypes.SqlBinary.Null : null;
+            }
+
             if (reader.TokenType != JsonToken.StartArray)
             {
                 throw new Exception(string.Format("Unexpected token parsing binary. Expected StartArray, got {0}.", reader.TokenType));
@@ -75,10 +80,6 @@ namespace Obdalin.Serializer
             for (int i = 0; i < bytes.Length; i++)
             {
                 writer.WriteValue(bytes[i]);
-                if (i != bytes.Length - 1)
-                {
-                    writer.WriteRaw(",");
-                }
             }
 
             writer.WriteEndArray();
