@@ -117,7 +117,7 @@ namespace Obdalin.Serializer
                         if (objList!=null && objList is IHasCode)
                         {
                             IHasCode objChild = (IHasCode)objList;
-                            dictionary.Add(item.Name + "Code", objChild.Code);
+                            dictionary[item.Name + "Code"] = objChild.Code;
                         }
                         else if (objList != null)
                         {
@@ -127,10 +127,10 @@ namespace Obdalin.Serializer
                             {
                                 if (itemPropertiValues.Name.Contains("Code"))
                                 {
-                                    string objValues = itemPropertiValues.GetValue(objList, null).ToString();
-                                    // More than one such member raises a duplicate-key exception,
-                                    // and a null value throws on ToString.
-                                    dictionary.Add(item.Name + "Code", objValues);
+                                    string objValues = Convert.ToString(itemPropertiValues.GetValue(objList, null));
+                                    // When more than one such member exists the last one found is kept,
+                                    // and a null value is written as an empty string.
+                                    dictionary[item.Name + "Code"] = objValues;
                                 }
                             }
                         }
