@@ -31,7 +31,7 @@ namespace Obdalin.Serializer
             object obj = CreateInstance(objectType, jsonObj);
 
             // works as a serializer
-            serializer.Populate(reader, obj);
+            serializer.Populate(jsonObj.CreateReader(), obj);
 
             return obj;
         }
