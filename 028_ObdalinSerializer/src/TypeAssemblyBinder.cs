@@ -12,9 +12,9 @@ namespace Obdalin.Serializer
 
         public override void BindToName(Type serializedType, out string assemblyName, out string typeName)
         {
-            var fullAssemblyName = serializedType.AssemblyQualifiedName;
+            var fullAssemblyName = serializedType.Assembly.FullName;
             assemblyName = fullAssemblyName;
-            typeName = serializedType.Name;
+            typeName = serializedType.FullName;
         }
 
         public override Type BindToType(string assemblyName, string typeName)
