@@ -105,9 +105,13 @@ namespace Obdalin.CYTELIO.DAL
         {
             get
             {
-                // Every read replaces the cached folder with the local folder, so any folder set
-                // before is overwritten and Folder_Id then follows it.
-                _folder = DataProviderUtilities.GetLocalFolder();
+                // When no folder is attached, the local folder is used if the stored id is empty or matches it.
+                if (_folder == null)
+                {
+                    Folder local = DataProviderUtilities.GetLocalFolder();
+                    if (local != null && (_folder_Id == Guid.Empty || local.Id == _folder_Id))
+                        _folder = local;
+                }
                 return _folder;
             }
             // Setting Folder also updates Folder_Id through the callback.
