@@ -700,7 +700,7 @@ namespace Obdalin.CYTELIO.DAL
                         {
                             if (currLocalized.ContainsKey(itemOld.Key))
                             {
-                                critParams.LocalizedParams.Add(this.GetLocalizedParams(critParams, dicPropertyAndColumn, itemOld, LocalizedParams.CommandType.Update));
+                                critParams.LocalizedParams.Add(this.GetLocalizedParams(critParams, dicPropertyAndColumn, new KeyValuePair<string, IDictionary<string, string>>(itemOld.Key, currLocalized[itemOld.Key]), LocalizedParams.CommandType.Update));
                             }
                             else
                             {
