@@ -19,7 +19,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
             var list = new List<ALAccount>();
             for (int i = 0; i <= count; i += 2000)
             {
-                list.AddRange(DAO.CreateCriteria().Order(ALAccount.Names.Code).SetFirstResult(i).SetMaxResults(2000).List<ALAccount>());
+                list.AddRange(DAO.CreateCriteria().Order(ALAccount.Names.Code).Order(ALAccount.Names.Id).SetFirstResult(i).SetMaxResults(2000).List<ALAccount>());
             }
 
             return list;
