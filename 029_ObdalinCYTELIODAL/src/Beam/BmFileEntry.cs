@@ -12,9 +12,9 @@ namespace Obdalin.CYTELIO.DAL.Beam {
 	public class BmFileEntry {
 
 		internal static List<FileEntry> GetVIFiles() {
-			IList<DirectoryEntry> folders = new DirectoryEntryDAO().CreateCriteria().Add(Condition.Eq(BaseEntry.Names.Name, "VI")).Add(Condition.IsNull(BaseEntry.Names.Parent_Id)).List<DirectoryEntry>();
+			IList<DirectoryEntry> folders = new DirectoryEntryDAO().CreateCriteria().Add(Condition.Eq(BaseEntry.Names.Name, "VI")).Add(Condition.IsNull(BaseEntry.Names.Parent_Id)).Add(Condition.Eq(BaseEntry.Names.Deleted, false)).List<DirectoryEntry>();
 			if (folders.IsNullOrEmpty()) return null;
-			// Only a top-level entry named "VI" qualifies; none gives null rather than an empty
+			// Only a non-deleted top-level entry named "VI" qualifies; none gives null rather than an empty
 			// list, more than one throws.
 			if (folders.Count > 1) throw new Exception("Multiple VI directory found in FileEntry");
 			return GetFiles(folders[0]);
