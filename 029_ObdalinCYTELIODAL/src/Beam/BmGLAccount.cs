@@ -96,25 +96,35 @@ namespace Obdalin.CYTELIO.DAL.Beam
             if (targetFolder == null) return;
             // Reads below go to the target folder's database through the shared connection; writes
             // after it is switched off go to the current context.
+            IList<GLAccount> GLAccounts;
+            int BookyearLenght;
+            IList<Localize_Name> templangAllAccount;
+            IList<Localize_Name> langAllAccount;
+            IList<CentralAccountType> SourceCategories;
+            try
+            {
             DALEngine.CurrentContext.SetSharedConnection(targetFolder.Root.DBName);
             DALEngine.CurrentContext.DisableBinding = true;
             DALEngine.CurrentContext.ActiveSharedConnection(true);
             // Get all GLAccounts in max book year of the target folder
-            IList<GLAccount> GLAccounts = GetGLAccountsInMaxBookYear(targetFolder.Id);
+            GLAccounts = GetGLAccountsInMaxBookYear(targetFolder.Id);
 
             // The code length of the first non-title account in the source's latest book year is
             // taken as the source account length; an empty or all-title list throws here.
-            int BookyearLenght = GLAccounts.Where(r => !r.IsTitle).First().Code.Length;
+            BookyearLenght = GLAccounts.Where(r => !r.IsTitle).First().Code.Length;
 
-            IList<Localize_Name> templangAllAccount = GetGLLocalizedLocData_BmGlAccount(targetFolder.Id);
-            IList<Localize_Name> langAllAccount = GetGLLocalizedName_BmGlAccount(targetFolder.Id);
+            templangAllAccount = GetGLLocalizedLocData_BmGlAccount(targetFolder.Id);
+            langAllAccount = GetGLLocalizedName_BmGlAccount(targetFolder.Id);
 
-            IList<CentralAccountType> SourceCategories = new CentralAccountTypeDAO().GetAll();
-
+            SourceCategories = new CentralAccountTypeDAO().GetAll();
+            }
+            finally
+            {
             // The shared connection is closed before the DAOs below are used, so TargetGLAccounts,
             // origcats, allData and allLangs come from the current folder, not the target.
             DALEngine.CurrentContext.DisableBinding = false;
             DALEngine.CurrentContext.ActiveSharedConnection(false);
+            }
 
             GLAccountDAO glDao = new GLAccountDAO();
             LocDataDAO locDAO = new LocDataDAO();
@@ -261,9 +271,13 @@ namespace Obdalin.CYTELIO.DAL.Beam
 
                     // CentralType
                     GLAccount.CentralAccountType_Id = (dCategories == null || !dCategories.Keys.Contains(GLAccount.CentralAccountType_Id)) ? Guid.Empty : dCategories[GLAccount.CentralAccountType_Id];
-                    // This looks up the mapped id in the current folder's categories only, so a
-                    // newly inserted category is not found and null is added.
-                    GLAccount.CentralAccountTypes.Add(origcats.FirstOrDefault(r => r.Id.Equals(GLAccount.CentralAccountType_Id)));
+                    // This looks up the mapped id in the current folder's categories and in the
+                    // categories inserted above; an unmapped type adds nothing.
+                    CentralAccountType centralType = origcats.Concat(SourceCategories).FirstOrDefault(r => r.Id.Equals(GLAccount.CentralAccountType_Id));
+                    if (centralType != null)
+                    {
+                        GLAccount.CentralAccountTypes.Add(centralType);
+                    }
                     GLAccount.Currency_Id = Guid.Empty;
 
                     // linked accounts
