@@ -21,8 +21,8 @@ namespace Obdalin.CYTELIO.DAL.Beam
         }
 
         /// <summary>
-        /// Skips the first row to get the second language in reporting order; max results of two
-        /// allows two rows, so a third configured language would reach UniqueResult.
+        /// Skips the first row to get the second language in reporting order; max results of one
+        /// allows a single row, so a third configured language does not reach UniqueResult.
         /// </summary>
         internal static Language GetAlternativeLanguage()
         {
@@ -30,7 +30,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
              .CreateAlias("RPLanguage", typeof(Folder_LanguageReporting), Folder_LanguageReporting.Names.Language_Id, Language.Names.Id)
              .Order("RPLanguage." + Folder_LanguageReporting.Names.Order)
              .SetFirstResult(1)
-             .SetMaxResults(2)
+             .SetMaxResults(1)
              .UniqueResult<Language>();
 
             return language;
