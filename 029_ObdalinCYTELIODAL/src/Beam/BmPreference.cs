@@ -28,6 +28,10 @@ namespace Obdalin.CYTELIO.DAL.Beam
                 {
                     lstRes.Add(list[i]);
                 }
+                else
+                {
+                    i--;
+                }
             }
 
             return lstRes;
