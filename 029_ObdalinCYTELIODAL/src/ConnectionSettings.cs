@@ -26,7 +26,7 @@ namespace Obdalin.CYTELIO.DAL
             log.Debug("Parsing connection string");
 
             ConnectionOM conObj = new ConnectionOM();
-            // Values are split on every ";" and "=", so a value that itself contains either
+            // Values are split on every ";", so a value that itself contains that
             // character, such as a password, is cut off there.
             foreach (String pair in connectionString.Split(';'))
             {
@@ -34,7 +34,7 @@ namespace Obdalin.CYTELIO.DAL
                 if (string.IsNullOrEmpty(pair))
                     continue;
                 
-                String[] prop_val = pair.Split('=');
+                String[] prop_val = pair.Split(new char[] { '=' }, 2);
                 String prop = prop_val[0];
                 // A piece with no "=" throws IndexOutOfRangeException here.
                 String val = prop_val[1];

@@ -49,6 +49,12 @@ namespace Obdalin.CYTELIO.DAL.Tests
             Assert.Equal(SqlAuthenticationType.SqlAuthentication, c.AuthenticationType);
         }
 
+        [Fact]
+        public void FromString_KeepsAnEqualsSignInsideAValue()
+        {
+            Assert.Equal("pa=ss", ConnectionSettings.FromString("Server=x;Password=pa=ss").Password);
+        }
+
         [Theory]
         [InlineData("TRUE", SqlAuthenticationType.WindowsAuth)]
         [InlineData("SSPI", SqlAuthenticationType.SqlAuthentication)]
