@@ -337,7 +337,7 @@ namespace Obdalin.CYTELIO.DAL
                         throw new Exception(string.Format("Couldn't convert data of property {0} : ", alias) + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace);
                     }
                     prop.SetValue(newReturnObj, returnVal, null);
-                    if (isOMInstance && projection.IsUpdate)
+                    if (isOMInstance && projection.IsUpdate && !isONState)
                         obdalinOM.BeginBinding();
                 }
             }
@@ -378,10 +378,11 @@ namespace Obdalin.CYTELIO.DAL
                     // exception skips it and leaves the DALTransaction to be disposed without
                     // commit.
                     using (DALTransaction tr = new DALTransaction())
+                    using (var sqlTran = conn.BeginTransaction())
                     {
                         foreach (var store in storeProcedures)
                         {
-                            using (var command = new SqlCommand(store, conn))
+                            using (var command = new SqlCommand(store, conn, sqlTran))
                             {
                                 command.CommandType = CommandType.StoredProcedure;
                                 // The long fixed timeout (18000 seconds, which is 5 hours) allows
@@ -393,6 +394,7 @@ namespace Obdalin.CYTELIO.DAL
                                 command.ExecuteNonQuery();
                             }
                         }
+                        sqlTran.Commit();
                         tr.Commit();
                     }
                 }
