@@ -95,7 +95,7 @@ namespace Obdalin.CYTELIO.DAL
                             string parentTableName = MappingContext.Components.ContainsKey(ca.FK_ReferenceTable.Name) ?
                                 MappingContext.Components[ca.FK_ReferenceTable.Name].TableName : ca.FK_ReferenceTable.Name;
 
-                            fkScript.AppendFormat("ALTER TABLE [{0}].[{1}] ADD CONSTRAINT {2}_{3}_FK FOREIGN KEY ({4}) REFERENCES {5} ({6})",
+                            fkScript.AppendFormat("ALTER TABLE [{0}].[{1}] ADD CONSTRAINT {2}_{3}_{4}_FK FOREIGN KEY ({4}) REFERENCES {5} ({6})",
                                 schemaName, tableName, tableName, parentTableName, pi.Name, parentTableName, ca.FK_ReferenceColumn);
                         }
                     }
