@@ -64,6 +64,10 @@ namespace Obdalin.CYTELIO.DAL
             }
             ClassMeta parentClass = DALEngine.CurrentContext.CustomizedClasses
                                       .FirstOrDefault(c => { return c != null && c.ClassName == parentType.FullName; });
+            if (action.InsertProperties.Any(p => { return p != null && p.PropertyName == propertyMeta.PropertyName; }))
+            {
+                throw new CustomizationException(string.Format("The custom property with name {0} already registered", propertyMeta.PropertyName));
+            }
             if (parentClass != null)
             {
                 if(parentClass.CustomProperties.Any(c=> { return c != null && c.PropertyName == propertyMeta.PropertyName; }))
@@ -600,6 +604,10 @@ namespace Obdalin.CYTELIO.DAL
                     {
                         lastColumnIndex = lstMissingColumnIndex[lstMissingColumnIndex.Count - 1];
                     }
+                    else
+                    {
+                        lastColumnIndex = -1;
+                    }
                 }
                 PropertyMeta existProperty = action.CurrentProperties.FirstOrDefault(p => { return p != null && p.PropertyName == insertProperty.PropertyName; });
                 if (existProperty != null)
@@ -630,7 +638,7 @@ namespace Obdalin.CYTELIO.DAL
                 lstCurrentOrder.Add(new PropertyOrder { Type = (short)property.Type, ColumnIndex = property.ColumnIndex });
                 // The new index joins the cached sorted list, so after [0,1,3] takes 2 the list is
                 // [0,1,2,3] and the next insert of that type gets 4.
-                if (!lstMissingColumnIndex.IsNULLOrEmpty() && !lstMissingColumnIndex.Contains(property.ColumnIndex))
+                if (lstMissingColumnIndex != null && !lstMissingColumnIndex.Contains(property.ColumnIndex))
                 {
                     lstMissingColumnIndex.Add(property.ColumnIndex);
                     lstMissingColumnIndex.Sort();
