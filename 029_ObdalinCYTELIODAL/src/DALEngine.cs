@@ -230,6 +230,7 @@ namespace Obdalin.CYTELIO.DAL
                 {
                     DatabaseUtility.DropDatabase(connection.DatabaseNeutralConnectionString, connection.DatabaseName);
                 }
+                throw;
             }
         }
 
@@ -1415,9 +1416,9 @@ namespace Obdalin.CYTELIO.DAL
                                 sbRelation.AppendLine();
                                 //find component by typename
                                 var refTableName = MappingContext.Components.ContainsKey(col.FK_ReferenceTable.Name) ? MappingContext.Components[col.FK_ReferenceTable.Name].TableName : col.FK_ReferenceTable.Name;
-                                sbRelation.AppendFormat("IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.REFERENTIAL_CONSTRAINTS WHERE CONSTRAINT_NAME = '{0}_{1}_FK')", tableName, refTableName);
+                                sbRelation.AppendFormat("IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.REFERENTIAL_CONSTRAINTS WHERE CONSTRAINT_NAME = '{0}_{1}_{2}_FK')", tableName, refTableName, property.Name);
                                 sbRelation.AppendLine();
-                                sbRelation.AppendFormat("ALTER TABLE [{0}].[{1}] ADD CONSTRAINT {2}_{3}_FK FOREIGN KEY ({4}) REFERENCES {5} ({6})", schemaName,
+                                sbRelation.AppendFormat("ALTER TABLE [{0}].[{1}] ADD CONSTRAINT {2}_{3}_{4}_FK FOREIGN KEY ({4}) REFERENCES {5} ({6})", schemaName,
                                         tableName, tableName, refTableName, property.Name,
                                         refTableName, col.FK_ReferenceColumn);
                             }
@@ -2280,6 +2281,7 @@ namespace Obdalin.CYTELIO.DAL
             catch (Exception ex)
             {
                 Log.Error(ex.Message);
+                throw;
             }
             finally
             {
@@ -3549,7 +3551,7 @@ namespace Obdalin.CYTELIO.DAL
         public static void DropGlobalDatabase()
         {
             var connectionOM = ConnectionSettings.FromString(Connection);
-            DatabaseUtility.DropDatabase(Connection, connectionOM.DatabaseName);
+            DatabaseUtility.DropDatabase(connectionOM.DatabaseNeutralConnectionString, connectionOM.DatabaseName);
         }
 
         public static User GetUser()
