@@ -134,17 +134,21 @@ namespace Obdalin.CYTELIO.DAL
 
 
         /// <summary>
-        /// Compares values, not references. A null operand throws, which also affects CompareTo
-        /// when other is null.
+        /// Compares values, not references. A null operand equals only another null; CompareTo
+        /// still throws when other is null.
         /// </summary>
         public static bool operator ==(DALVersion left, DALVersion right)
         {
+            if (ReferenceEquals(left, right))
+                return true;
+            if ((object)left == null || (object)right == null)
+                return false;
             return left.Major == right.Major && left.Minor == right.Minor && left.Patch == right.Patch && left.Build == right.Build;
         }
 
         public static bool operator !=(DALVersion left, DALVersion right)
         {
-            return left.Major != right.Major || left.Minor != right.Minor || left.Patch != right.Patch || left.Build != right.Build;
+            return !(left == right);
         }
 
         public static bool operator <=(DALVersion left, DALVersion right)
