@@ -617,6 +617,7 @@ namespace Obdalin.CYTELIO.DAL
                 case Operator.DateAdd:
                     if (objValues != null && objValues.Length == 3)
                     {
+                        objValues = (object[])objValues.Clone();
                         objValues[0] = DbConverter.ToEnum<Datepart>(Convert.ToString(objValues[0]));
                         objValues[2] = GetProjections(objValues[2] as ProjectionsExpress);
                     }
