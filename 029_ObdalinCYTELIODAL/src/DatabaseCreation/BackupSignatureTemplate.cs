@@ -43,7 +43,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                                                      new XElement("Folder",
                                                          new XAttribute("Id", dtoBFS.Folder.Id),
                                                          new XAttribute("Code", System.Security.SecurityElement.Escape(dtoBFS.Folder.Code.TrimEnd())),
-                                                         new XAttribute("Name", System.Security.SecurityElement.Escape(dtoBFS.Folder.Name.TrimEnd())),
+                                                         new XAttribute("Name", dtoBFS.Folder.Name.TrimEnd()),
                                                          new XAttribute("Signature", dtoBFS.Folder.Signature),
                                                          new XAttribute("SignatureOriginal", dtoBFS.Folder.SignatureOriginal)
                                                          ),
