@@ -217,7 +217,16 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
             if (sourceVersion.CompareTo(currentVersion) < 0)
             {
                 string sql = ResourceUtility.GetUpgradeResources(sourceVersion, UpgradeTarget.Database);
-                DatabaseUtility.ExecuteBatchQuery(this._connection_source.ConnectionString, sql, true, string.Empty, string.Empty);
+                string rootDbName = this._connection_source.DatabaseName;
+                this._connection_source.DatabaseName = this._new_db_name;
+                try
+                {
+                    DatabaseUtility.ExecuteBatchQuery(this._connection_source.ConnectionString, sql, true, string.Empty, string.Empty);
+                }
+                finally
+                {
+                    this._connection_source.DatabaseName = rootDbName;
+                }
             }
         }
 
@@ -2194,7 +2203,11 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                     s.GLCategory_Id = (this.DGLCategories != null && this.DGLCategories.Keys.Contains(s.GLCategory_Id)) ? this.DGLCategories[s.GLCategory_Id] : Guid.Empty;
                     s.Vat_Id = Guid.Empty;
                     s.CentralAccountType_Id = (this.DCentralAccountTypes != null && this.DCentralAccountTypes.Keys.Contains(s.CentralAccountType_Id)) ? this.DCentralAccountTypes[s.CentralAccountType_Id] : Guid.Empty;
-                    s.CentralAccountTypes.Add(targetCat.FirstOrDefault(r => r.Id.Equals(s.CentralAccountType_Id)));
+                    Obdalin.CYTELIO.OM.Accounting.CentralAccountType centralType = targetCat.Concat(catSource).FirstOrDefault(r => r.Id.Equals(s.CentralAccountType_Id));
+                    if (centralType != null)
+                    {
+                        s.CentralAccountTypes.Add(centralType);
+                    }
                     // Currencies are copied before this method in CopyData, so source currency ids
                     // can be translated. An unmapped currency becomes Guid.Empty.
                     s.Currency_Id = (this.DCurrencies != null && this.DCurrencies.Keys.Contains(s.Currency_Id)) ? this.DCurrencies[s.Currency_Id] : Guid.Empty;
@@ -2406,8 +2419,9 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                     // get the path to the template file
                     string filelang = !string.IsNullOrEmpty(this._source_folder.LegislationCountry.Code) ? this._source_folder.LegislationCountry.Code.ToLower() :"en";
                     string templatepath = string.Empty;
-                    if (type == typeof(Obdalin.CYTELIO.OM.Accounting.Journal))
+                    if (type == typeof(Obdalin.CYTELIO.OM.Accounting.Journal) || type == typeof(CopyJournal))
                     {
+                        type = typeof(Obdalin.CYTELIO.OM.Accounting.Journal);
                         templatepath = Path.Combine(ConfigUtility.AppData, "localization", filelang, "resources", "default", "Tjournal.xml");
                     }
                     else if (type == typeof(Obdalin.CYTELIO.OM.Accounting.GLAccount))
