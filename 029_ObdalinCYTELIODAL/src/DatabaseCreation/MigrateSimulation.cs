@@ -69,7 +69,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
 
         /// <summary>
         /// Returns the distinct DBKID values of simulated journals (DBKTYPE 5, DBKTYPE2 6), with
-        /// all spaces removed; null or blank ids are skipped.
+        /// leading and trailing spaces removed; null or blank ids are skipped.
         /// </summary>
         private List<string> GetSimulation(string table)
         {
@@ -95,9 +95,9 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                         {
                             while (dr.Read())
                             {
-                                // Removing every space, not only edge ones, so " A B " is kept as
-                                // "AB".
-                                var code = dr.IsDBNull(0) ? string.Empty : dr.GetString(0).Replace(" ", string.Empty);
+                                // Removing only edge spaces, so " A B " is kept as "A B", matching
+                                // the trimmed DBKCODE.
+                                var code = dr.IsDBNull(0) ? string.Empty : dr.GetString(0).Trim(' ');
 
                                 if (!string.IsNullOrEmpty(code) && !lstDBK.Contains(code))
                                 {
