@@ -72,9 +72,8 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                     };
 
                     Order += 1;
-                    // Each booking is linked to temId, the last template created. Rows are sorted
-                    // by DICORDER, not by code, so if a code comes back after another code, its
-                    // bookings go to the other code's template.
+                    // Each booking is linked to the template with its own code. Rows are sorted
+                    // by DICORDER, not by code, so a code may come back after another code.
                     temId = tpl.Id;
 
                     lstGLT.Add(tpl);
@@ -82,7 +81,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
 
                 tplBK = new GLTemplateBooking()
                 {
-                    GLTemplate_Id = temId,
+                    GLTemplate_Id = lstGLT.First(r => r.Code == data.Code).Id,
                     Vat_Id = BmVat.GetVatId(data.VatCode),
                     Currency_Id = BmCurrency.GetId(data.CurrencyCode),
                     GLAccount_Id = BmGLAccount.GetId(data.GLAccount),
