@@ -173,14 +173,14 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                     {
                         if (journalType != JournalType.CostAchievement)
                         {
-                            if (glTransList.Where(p => p.LineOrder == docOrder).FirstOrDefault() != null)
+                            if (glTransList.Where(p => p.Header == header && p.LineOrder == docOrder).FirstOrDefault() != null)
                             {
                                 continue;
                             }
                         }
                         else
                         {
-                            if (glTransList.Where(p => p.GLAccount_Id == header.Id & p.LineOrder == docOrder).FirstOrDefault() != null)
+                            if (glTransList.Where(p => p.Header == header && p.LineOrder == docOrder).FirstOrDefault() != null)
                             {
                                 continue;
                             }
@@ -300,6 +300,8 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                     .Add(Condition.Eq(CYTELIO.OM.Accounting.BaseGLAccount.Names.Code, glAccountCode))
                     .SetProjection(Projections.Property(CYTELIO.OM.Accounting.BaseGLAccount.Names.Id))
                     .UniqueResult<Guid>();
+                if (glContent.GLAccount_Id == Guid.Empty)
+                    return null;
                 new GLAccount_BookYearDAO().SaveOrUpdateCommit(glContent);
                 account = new CYTELIO.OM.Accounting.GLAccount();
                 account.Id = glContent.GLAccount_Id;
@@ -453,7 +455,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                         String[] tmpData = val.Split(CYTELIO.OM.Constants.STR_CHAR34[0]);
                         if (tmpData.Length < CYTELIO.OM.Constants.INT005)
                             continue;
-                        if (tmpData[CYTELIO.OM.Constants.INT000] == CYTELIO.OM.Constants.ALDISPLAYONLYFIELDNAME)
+                        if (tmpData.Length > CYTELIO.OM.Constants.INT005 && tmpData[CYTELIO.OM.Constants.INT000] == CYTELIO.OM.Constants.ALDISPLAYONLYFIELDNAME)
                             alternativeName = tmpData[CYTELIO.OM.Constants.INT005];
 
                         if (tmpData[CYTELIO.OM.Constants.INT003] == CYTELIO.OM.Constants.DIMENSION_CODE)
@@ -463,11 +465,12 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                             if (String.IsNullOrWhiteSpace(tmpData[CYTELIO.OM.Constants.INT004]))
                                 break;
                             dimension.Code = tmpData[CYTELIO.OM.Constants.INT004].Trim().Replace(CYTELIO.OM.Constants.STR_CHAR32, "");
-                            dimension.Name = tmpData[CYTELIO.OM.Constants.INT006];
+                            if (tmpData.Length > CYTELIO.OM.Constants.INT006)
+                                dimension.Name = tmpData[CYTELIO.OM.Constants.INT006];
                         }
 
 
-                        if (tmpData[CYTELIO.OM.Constants.INT007] == CYTELIO.OM.Constants.ALABLE)
+                        if (tmpData.Length > CYTELIO.OM.Constants.INT010 && tmpData[CYTELIO.OM.Constants.INT007] == CYTELIO.OM.Constants.ALABLE)
                         {
                             if (String.IsNullOrWhiteSpace(tmpData[CYTELIO.OM.Constants.INT008]))
                                 continue;
@@ -475,7 +478,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                             else if (tmpData[CYTELIO.OM.Constants.INT010] == CYTELIO.OM.Constants.STRD0) dimension.Type = ALDimensionType.Decimal;
                             else if (tmpData[CYTELIO.OM.Constants.INT010] == CYTELIO.OM.Constants.STR_CHAR35) dimension.Type = ALDimensionType.Date;
                         }
-                        if (tmpData[CYTELIO.OM.Constants.INT011] == CYTELIO.OM.Constants.FIELDLENGTH)
+                        if (tmpData.Length > CYTELIO.OM.Constants.INT012 && tmpData[CYTELIO.OM.Constants.INT011] == CYTELIO.OM.Constants.FIELDLENGTH)
                         {
                             if (String.IsNullOrWhiteSpace(tmpData[CYTELIO.OM.Constants.INT012]))
                                 continue;
@@ -625,7 +628,8 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                     ALAccount account = new ALAccount();
                     account.Dimension = dimension;
                     account.Code = fieldTitleValue;
-                    new ALAccountDAO().SaveOrUpdate(account);
+                    if (new ALAccountDAO().CreateCriteria().Add(Condition.Eq(CYTELIO.OM.Constants.CODE, account.Code)).SetProjection(Projections.Property(ALAccount.Names.Id)).UniqueResult<Guid>() == Guid.Empty)
+                        new ALAccountDAO().SaveOrUpdate(account);
                     
                     if (fieldTitle2 != null)
                         account.Name = fieldTitle2.ToString();
@@ -956,9 +960,9 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                         docOrder = docOrder > 0 ? docOrder - 1 : 0;
                     // Ledger lines are cached per journal, period and document, so each document
                     // is queried only once per call. For example, journal "AB", period 3 and
-                    // document 45 give the key "AB345". An empty result is cached too, so later
+                    // document 45 give the key "AB|3|45". An empty result is cached too, so later
                     // rows of that document are skipped without another query.
-                    String key = journalCode + yearPeriod + docNumber;
+                    String key = journalCode + "|" + yearPeriod + "|" + docNumber;
                     IList<GLAccountIdAndName> glTransList = null;
                     if (glAccountList.ContainsKey(key))
                         glTransList = glAccountList[key];
