@@ -519,7 +519,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
         {
             try
             {
-                if (_copied_files.Count == 0)
+                if (_copied_files.Count == 0 && _deleted_files.Count > 0)
                 {
                     PurgeAll();
                     return;
