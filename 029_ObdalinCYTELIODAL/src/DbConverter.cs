@@ -130,8 +130,12 @@ namespace Obdalin.CYTELIO.DAL
             {
                 return (Decimal)p;
             }
-            // Non-decimal values are formatted and reparsed with the default culture, so a double
-            // 1.5 becomes "1.5" and then 1.5M.
+            if (p is Double || p is Single)
+            {
+                return Convert.ToDecimal(p, DefaultCutureInfo);
+            }
+            // Other non-decimal values are formatted and reparsed with the default culture, so an
+            // int 15 becomes "15" and then 15M.
             return DbConverter.StringToDecimal(Convert.ToString(p, DefaultCutureInfo));
         }
 
@@ -265,9 +269,8 @@ namespace Obdalin.CYTELIO.DAL
             {
                 return String.Empty;
             }
-            // Unboxes to short, so an enum whose underlying type is not Int16 throws
-            // InvalidCastException.
-            return ((short)Enum.Parse(t, name)).ToString();
+            // Written as the numeric value of the enum's underlying type.
+            return ((Enum)Enum.Parse(t, name)).ToString("D");
         }
 
         public static byte[] ToByteArray(Object p)
@@ -351,10 +354,12 @@ namespace Obdalin.CYTELIO.DAL
             {
                 return null;
             }
+            if (obj is DateTime)
+                return (DateTime)obj;
             DateTime value;
-            // Uses the thread culture, not DefaultCutureInfo; unparsable text returns
-            // DateTime.MinValue rather than null.
-            DateTime.TryParse(Convert.ToString(obj), out value);
+            // Uses DefaultCutureInfo; unparsable text returns null.
+            if (!DateTime.TryParse(Convert.ToString(obj, DefaultCutureInfo), DefaultCutureInfo, DateTimeStyles.None, out value))
+                return null;
             return value;
         }
 
@@ -405,8 +410,11 @@ namespace Obdalin.CYTELIO.DAL
                 }
                 else
                 {
-                    // Converts to the underlying type, so a missing value gives that type's
-                    // default, not null.
+                    // A missing value gives null; any other value is converted to the underlying type.
+                    if (objValue == null || objValue == DBNull.Value)
+                    {
+                        return null;
+                    }
                     return ConvertData(underlying_type, objValue);
                 }
             }
@@ -429,16 +437,16 @@ namespace Obdalin.CYTELIO.DAL
 
         public static Object GetDefaultValue(Type type)
         {
-            // Value types return null; the type-code table below is reached only for reference
-            // types, which mostly map to null.
-            if (type.IsValueType)
+            // Reference types return null; value types use the type-code table below.
+            if (!type.IsValueType)
             {
                 return null;
             }
             Type underlyingType = Nullable.GetUnderlyingType(type);
             if (underlyingType != null)
             {
-                return GetDefaultValue(Type.GetTypeCode(underlyingType));
+                // A nullable type's default is null.
+                return null;
             }
             return GetDefaultValue(Type.GetTypeCode(type));
         }
@@ -465,11 +473,11 @@ namespace Obdalin.CYTELIO.DAL
                 case TypeCode.Decimal:
                     return 0M;
                 case TypeCode.Int16:
+                    return (short)0;
                 case TypeCode.Int32:
-                case TypeCode.Int64:
-                    // Returns a boxed int for Int16 and Int64 too, so an unboxing cast to short or
-                    // long fails.
                     return 0;
+                case TypeCode.Int64:
+                    return 0L;
                 case TypeCode.Object:
                     return null;
                 case TypeCode.SByte:
