@@ -123,11 +123,15 @@ namespace Obdalin.CYTELIO.DAL
             // Points the current context at the folder database for the duration of the creation.
             DALEngine.CurrentContext.ConnectionString = DatabaseUtility.GetLocalConnectionString(folderDbName);
 
-            CreateLocalFolder(gfolder, isNpo, isRestored);
-
-            // Clears the connection string afterwards. This line is skipped if creation throws, so
-            // the context would keep the folder database.
-            DALEngine.CurrentContext.ConnectionString = String.Empty;
+            try
+            {
+                CreateLocalFolder(gfolder, isNpo, isRestored);
+            }
+            finally
+            {
+                // Clears the connection string afterwards, also when creation throws.
+                DALEngine.CurrentContext.ConnectionString = String.Empty;
+            }
         }
 
         /// <summary>
