@@ -20,9 +20,15 @@ namespace Obdalin.CYTELIO.DAL.Global
             // The flag is static engine state, so it must be turned off again after the save or
             // later DAO calls would also run on the default session.
             DALEngine.UseDefaultSession = true;
-            base.SaveOrUpdateCommit(global);
-            // Without try/finally, an exception from the save leaves the flag set to true.
-            DALEngine.UseDefaultSession = false;
+            try
+            {
+                base.SaveOrUpdateCommit(global);
+            }
+            finally
+            {
+                // The finally block resets the flag even when the save throws.
+                DALEngine.UseDefaultSession = false;
+            }
         }
 
         /// <summary>
