@@ -53,12 +53,11 @@ namespace Obdalin.CYTELIO.DAL.Global
             {
                 using (DALGlobalTransaction tr = new DALGlobalTransaction())
                 {
-                    UserDAO userDAO = new UserDAO();
-                    ICriteria criteria = userDAO.CreateCriteria();
-                    // The user criteria are matched on the assembly's Id.
-                    criteria.Add(Condition.Eq(User.Names.Id, deletedObject.Id));
+                    ICriteria criteria = CreateCriteria();
+                    // The criteria are matched on the assembly's Id.
+                    criteria.Add(Condition.Eq(InstalledAssembly.Names.Id, deletedObject.Id));
 
-                    userDAO.Delete();
+                    Delete();
                     tr.Commit();
                 }
                 return true;
