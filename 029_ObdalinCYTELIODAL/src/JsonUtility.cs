@@ -121,7 +121,7 @@ namespace Obdalin.CYTELIO.DAL
         public static void ReadNormalObject(object deserializeObject, JObject jsonObject, PropertyInfo propertyInfo)
         {
             var strPropertyName = propertyInfo.Name;
-            if (jsonObject[strPropertyName] == null)
+            if (jsonObject[strPropertyName] == null || !propertyInfo.CanWrite)
                 return;
 
             var obj = JsonConvert.DeserializeObject(jsonObject[strPropertyName].ToString(), propertyInfo.PropertyType, new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore });
@@ -145,7 +145,7 @@ namespace Obdalin.CYTELIO.DAL
             {
                 var json = JsonConvert.SerializeObject(obj, new JsonSerializerSettings() { ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
                 writer.WriteRawValue(json);
-                lstType.Add(obj.GetType());
+                lstType.Add(obj?.GetType() ?? typeof(object));
             }
             writer.WriteEndArray();
             return true;
