@@ -17,6 +17,7 @@ namespace Obdalin.CYTELIO.DAL
         private static volatile IDictionary<Type, IList<MapItem>> _context = new Dictionary<Type, IList<MapItem>>();
         private static IDictionary<string, MapComponent> _components;
         private static object lockComponents = new object();
+        private static volatile bool _componentsBuilt;
         /// <summary>
         /// Callers get the live dictionary, not a copy; writes should go through AddMapping so that
         /// they take the lock.
@@ -26,9 +27,9 @@ namespace Obdalin.CYTELIO.DAL
         {
             get
             {
-                // Double-checked locking on a non-volatile field: _components is assigned before
-                // it is filled, so another thread may see it partly filled.
-                if(_components == null)
+                // Double-checked locking on a volatile flag that is set only once _components is
+                // filled, so other threads never see it partly filled.
+                if(!_componentsBuilt)
                 {
                     lock (lockComponents)
                     {
@@ -105,6 +106,7 @@ namespace Obdalin.CYTELIO.DAL
                         _components.Add(typeof(InternetAddress).FullName, MappingContext.Create(typeof(ContactElectronic).Name));
                         _components.Add(typeof(IMAddress).FullName, MappingContext.Create(typeof(ContactElectronic).Name));
                         _components.Add(typeof(EmailAddress).FullName, MappingContext.Create(typeof(ContactElectronic).Name));
+                        _componentsBuilt = true;
                         }
                     }
                 }
@@ -113,7 +115,7 @@ namespace Obdalin.CYTELIO.DAL
         }
 
         /// <summary>
-        /// The read happens outside the lock, so two threads may both build the same mapping;
+        /// The mapping is built outside the lock, so two threads may both build the same mapping;
         /// AddMapping then overwrites the first entry and does not throw.
         /// </summary>
         internal static IList<MapItem> GetMapping(object entity)
@@ -122,9 +124,12 @@ namespace Obdalin.CYTELIO.DAL
 
             Type key = entity.GetType();
             IList<MapItem> lstMapItems = null;
-            if (_context.ContainsKey(key))
-                lstMapItems = _context[key];
-            else
+            bool found;
+            lock (lockObject)
+            {
+                found = _context.TryGetValue(key, out lstMapItems);
+            }
+            if (!found)
             {
                 lstMapItems = CriteriaUtility.GetMappingItems(entity);
                 AddMapping(key, lstMapItems);
