@@ -25,27 +25,29 @@ namespace Obdalin.CYTELIO.DAL
         {
             get
             {
-                // The set is filled inside the lock but the null check is not repeated there, so
-                // two threads arriving together can each build the set and the later assignment
-                // replaces the earlier one.
+                // The set is filled inside the lock and the null check is repeated there, so
+                // only one thread builds the set.
                 if (_ignoreProperties == null)
                 {
                     lock (lockObject1)
                     {
-                        // The field is assigned before its entries are added, so another thread
-                        // can see a non-null set that is still being filled.
-                        _ignoreProperties = new HashSet<string>();
-                        // These are bookkeeping properties of BaseOM and ILocalized, not columns,
-                        // so they are never treated as editable.
-                        _ignoreProperties.Add(GetPropertyName<BaseOM>(o => o.Custom));
-                        _ignoreProperties.Add(GetPropertyName<BaseOM>(o => o.Localized));
-                        _ignoreProperties.Add(GetPropertyName<BaseOM>(o => o.MandatoryField));
-                        _ignoreProperties.Add(GetPropertyName<BaseOM>(o => o.UpdatedProperties));
-                        _ignoreProperties.Add(GetPropertyName<BaseOM>(o => o.UpdatedValues));
+                        if (_ignoreProperties == null)
+                        {
+                            // The field is assigned only after its entries are added, so no other
+                            // thread can see a set that is still being filled.
+                            var set = new HashSet<string>();
+                            // These are bookkeeping properties of BaseOM and ILocalized, not columns,
+                            // so they are never treated as editable.
+                            set.Add(GetPropertyName<BaseOM>(o => o.Custom));
+                            set.Add(GetPropertyName<BaseOM>(o => o.Localized));
+                            set.Add(GetPropertyName<BaseOM>(o => o.MandatoryField));
+                            set.Add(GetPropertyName<BaseOM>(o => o.UpdatedProperties));
+                            set.Add(GetPropertyName<BaseOM>(o => o.UpdatedValues));
 
-                        _ignoreProperties.Add(GetPropertyName<ILocalized>(o => o.LocalizedColumns));
-                        _ignoreProperties.Add(GetPropertyName<ILocalized>(o => o.LocalizedProperties));
-
+                            set.Add(GetPropertyName<ILocalized>(o => o.LocalizedColumns));
+                            set.Add(GetPropertyName<ILocalized>(o => o.LocalizedProperties));
+                            _ignoreProperties = set;
+                        }
                     }
                 }
                 return _ignoreProperties;
@@ -119,7 +121,9 @@ namespace Obdalin.CYTELIO.DAL
                     // every caller shares one instance per type.
                     if (!_editableProperties.ContainsKey(entityType))
                     {
-                        _editableProperties.Add(entityType, items);
+                        var copy = new Dictionary<Type, Dictionary<string, PropertyInfo>>(_editableProperties);
+                        copy.Add(entityType, items);
+                        _editableProperties = copy;
                     }
                 }
 
