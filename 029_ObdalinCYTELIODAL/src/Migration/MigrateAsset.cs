@@ -1268,8 +1268,8 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 }
                 else
                 {
-                    // Only the Id is set on this instance; Code and Name stay unset.
-                    glAccount = new GLAccount { Id = id };
+                    // Only the Id and Code are set on this instance; Name stays unset.
+                    glAccount = new GLAccount { Id = id, Code = glAccountCode };
                 }
 
                 new GLAccount_BookYearDAO().SaveOrUpdateCommit(
@@ -1391,6 +1391,10 @@ namespace Obdalin.CYTELIO.DAL.Migration
                         // The group's rate, NUMPER, COMMENT, AMOUNT and DATE come from its first
                         // row with a positive RATE.
                         DataRow rateRow = groups.FirstOrDefault(r => DbConverter.ToDecimal(r["RATE"]) > 0);
+                        if (rateRow == null)
+                        {
+                            continue;
+                        }
                         decimal disposalRate = DbConverter.ToDecimal(rateRow["RATE"]);
                         char booKYear = DbConverter.ToChar(firstRow["BOOKYEAR"]);
                         int byNumber = this.GetBookYearNumber(firstRow["BOOKYEAR"]);
