@@ -1014,7 +1014,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
 
                 // GL lines are fetched once per journal, period and document and cached for the
                 // rest of this call.
-                string key = journalCode + periodNumber + docNumber;
+                string key = journalCode + "|" + periodNumber + "|" + docNumber;
 
                 IList<GLAccountIdAndName> listGlAccount = null;
                 if (dic.ContainsKey(key))
