@@ -1,8 +1,10 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -89,7 +91,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
             // With no fields, neither the settings nor the tables are touched.
             if (cFields.IsNullOrEmpty()) return;
             // Filtrage des éléments invalides 
-            cFields = cFields.Where(c => DbConverter.GetBool(c.IsCompatible)).ToList();
+            cFields = cFields.Where(c => DbConverter.GetBool(c.IsCompatible) && !string.IsNullOrEmpty(c.EntityType)).ToList();
 
             // Remove all Asset entities
             cFields.RemoveAll(c => c.EntityType.Equals(SIGTYPE.Asset.ToString()));
@@ -492,24 +494,27 @@ namespace Obdalin.CYTELIO.DAL.Migration
             {
                 throw new MigrationProcessException("Could not serialize settings for customization fields");
             }
-            // Remove the surrounding braces to insert the content in the existing settings
-            json = json.Substring(1, json.Length - 2);
-            json += ",";
-            // Settings must already hold a "CustomizedField" key. If it is missing, IndexOf
-            // returns -1 and the Substring call below throws.
-            int index = DALEngine.CurrentContext.LocalFolder.Settings.IndexOf("CustomizedField", StringComparison.InvariantCultureIgnoreCase);
-            // index - 1 also drops the quote before the key, because the spliced JSON brings its
-            // own quoted key.
-            string before = DALEngine.CurrentContext.LocalFolder.Settings.Substring(0, index - 1);
-            string from = DALEngine.CurrentContext.LocalFolder.Settings.Substring(index);
-            // The old value is taken to end at the first '}' after the key, and +2 skips that
-            // brace and the comma after it. Example: {"A":1,"CustomizedField":{},"B":2} gives
-            // before = {"A":1, and after = "B":2}, so the result is
-            // {"A":1,"CustomizedField":{...},"B":2}.
-            string after = from.Substring(from.IndexOf('}') + 2);
-            DALEngine.CurrentContext.LocalFolder.Settings = before + json + after;
+            // The properties of the serialized object replace the keys of the same name in the
+            // existing settings, whatever their position or content.
+            JObject existing = ParseSettings(DALEngine.CurrentContext.LocalFolder.Settings);
+            foreach (JProperty prop in ParseSettings(json).Properties())
+            {
+                existing.Properties().Where(p => string.Equals(p.Name, prop.Name, StringComparison.InvariantCultureIgnoreCase)).ToList().ForEach(p => p.Remove());
+                existing.Add(prop.Name, prop.Value);
+            }
+            DALEngine.CurrentContext.LocalFolder.Settings = existing.ToString(Formatting.None);
             // The whole folder settings string is saved, not just the customized part.
             new FolderDAO().SaveOrUpdateCommit(DALEngine.CurrentContext.LocalFolder);
+        }
+        /// <summary>
+        /// Parse a JSON object keeping dates and decimals as written
+        /// </summary>
+        private static JObject ParseSettings(string text)
+        {
+            using (JsonTextReader reader = new JsonTextReader(new StringReader(text)) { DateParseHandling = DateParseHandling.None, FloatParseHandling = FloatParseHandling.Decimal })
+            {
+                return JObject.Load(reader);
+            }
         }
         /// <summary>
         /// Creation of all areas for an entity.
