@@ -285,12 +285,12 @@ namespace Obdalin.CYTELIO.DAL
         #region Mid
         public static Projections Mid(string property, int start)
         {
-            return new Projections(property, Operator.Min, new object[] { start });
+            return new Projections(property, Operator.Mid, new object[] { start });
         }
 
         public static Projections Mid(string property, int start, int length)
         {
-            return new Projections(property, Operator.Min, new object[] { start, length });
+            return new Projections(property, Operator.Mid, new object[] { start, length });
         }
         #endregion
 
