@@ -26,7 +26,7 @@ namespace Obdalin.CYTELIO.DAL
         }
 
         /// <summary>
-        /// Concatenates every matching upgrade script newer than fromVersion, in ordinal name
+        /// Concatenates every matching upgrade script newer than fromVersion, in version
         /// order. It throws when no script exists or when none is newer.
         /// </summary>
         internal static string GetUpgradeResources(DALVersion fromVersion, UpgradeTarget type)
@@ -58,9 +58,16 @@ namespace Obdalin.CYTELIO.DAL
                 throw new Exception("Unable to find upgrade resources");
             }
 
-            // This is an ordinal string sort, so version ordering holds only if the name segments
-            // sort the same way as the numbers. For example "_10" sorts before "_9".
-            filteredResourceNames.Sort();
+            // Sorts by the version read from each name, so "_9" comes before "_10". Names with
+            // equal versions keep ordinal name order.
+            filteredResourceNames.Sort((a, b) =>
+            {
+                DALVersion va = ScanVersion(a.Replace(nameFilterString, string.Empty).Replace(fileEndFilter, string.Empty), type);
+                DALVersion vb = ScanVersion(b.Replace(nameFilterString, string.Empty).Replace(fileEndFilter, string.Empty), type);
+                if (va < vb) return -1;
+                if (vb < va) return 1;
+                return string.CompareOrdinal(a, b);
+            });
 
             foreach (string resourceName in filteredResourceNames)
             {
@@ -82,22 +89,24 @@ namespace Obdalin.CYTELIO.DAL
             string result = string.Empty;
             string assemblyName = CurrentAssembly.ManifestModule.Name.Replace(".dll", string.Empty).Replace(".DLL", string.Empty);
             int lowestMinor = 0;
-            // Walks from fromVersion down to toVersion. Every major starts its minor loop at
-            // fromVersion.Minor, and only the target major stops at toVersion.Minor.
+            // Walks from fromVersion down to toVersion. The starting major begins its minor loop at
+            // fromVersion.Minor, lower majors at their highest scripted minor, and only the target
+            // major stops at toVersion.Minor.
             for (int major = fromVersion.Major; major >= toVersion.Major; major--)
             {
                 if (major == toVersion.Major)
                 {
                     lowestMinor = toVersion.Minor;
                 }
-                for (int minor = fromVersion.Minor; minor >= lowestMinor; minor--)
+                int startMinor = major == fromVersion.Major ? fromVersion.Minor : GetHighestDowngradeMinor(major);
+                for (int minor = startMinor; minor >= lowestMinor; minor--)
                 {
                     string prefix = string.Format("{0}.{1}.{2}._{3}._{4}", assemblyName, "Resources", "DBDowngrade", major, minor);
                     List<string> resourceNames = CurrentAssembly.GetManifestResourceNames()
                         .Where(s => s.StartsWith(prefix))
                         .OrderByDescending(x => x)
                         .ToList();
-                    if (minor == lowestMinor)
+                    if (major == toVersion.Major && minor == lowestMinor)
                     {
                         // Drops the toVersion.Patch lowest-named scripts of the target minor,
                         // which stay applied. This throws if there are fewer scripts than that.
@@ -124,6 +133,21 @@ namespace Obdalin.CYTELIO.DAL
                 }
             }
             return result;
+        }
+
+        private static int GetHighestDowngradeMinor(int major)
+        {
+            string downgradePrefix = string.Format("{0}.{1}", GetResourcesPath(), "DBDowngrade");
+            int highest = 0;
+            foreach (string name in CurrentAssembly.GetManifestResourceNames().Where(s => s.StartsWith(downgradePrefix)))
+            {
+                Match m = _global_name_regex.Match(name.Substring(downgradePrefix.Length));
+                if (m.Success && Convert.ToInt32(m.Groups[@"Major"].Value) == major)
+                {
+                    highest = Math.Max(highest, Convert.ToInt32(m.Groups[@"Minor"].Value));
+                }
+            }
+            return highest;
         }
 
         private static DALVersion ScanVersion(string path, UpgradeTarget type)
