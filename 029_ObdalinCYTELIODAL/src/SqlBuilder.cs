@@ -1231,7 +1231,8 @@ namespace Obdalin.CYTELIO.DAL
                     strProjection.Append(")");
                     break;
                 case Operator.UCase:
-                    // UPPER itself is not written here; only the parenthesized column is.
+                    // UPPER is written followed by the parenthesized column.
+                    strProjection.Append(GetOperatorString(projections.Operator));
                     strProjection.Append("(");
                     AppendProperties(strProjection, entityType, association, projections.PropertyName, alias, columnAlias, isQueryInScope, hasRowNumberProjection, ref startColumnIndex, aliases, allowAppendAlias);
                     strProjection.Append(")");
@@ -1246,6 +1247,21 @@ namespace Obdalin.CYTELIO.DAL
                         AppendProperties(strProjection, entityType, association, projections.PropertyName, alias, columnAlias, isQueryInScope, hasRowNumberProjection, ref startColumnIndex, aliases, allowAppendAlias);
                         strProjection.Append(", ");
                         strProjection.Append(projections.Values[0]);
+                        strProjection.Append(")");
+                    }
+                    break;
+                case Operator.Mid:
+                    // Values[0] is the start and Values[1] the length; with no length the rest of
+                    // the text is taken, e.g. SUBSTRING(x.[Code], 2, 2147483647).
+                    if (projections.Values != null && projections.Values.Length >= 1 && projections.Values[0] != null)
+                    {
+                        strProjection.Append(GetOperatorString(projections.Operator));
+                        strProjection.Append("(");
+                        AppendProperties(strProjection, entityType, association, projections.PropertyName, alias, columnAlias, isQueryInScope, hasRowNumberProjection, ref startColumnIndex, aliases, allowAppendAlias);
+                        strProjection.Append(", ");
+                        strProjection.Append(projections.Values[0]);
+                        strProjection.Append(", ");
+                        strProjection.Append(projections.Values.Length >= 2 ? projections.Values[1] : int.MaxValue);
                         strProjection.Append(")");
                     }
                     break;
@@ -2050,7 +2066,7 @@ namespace Obdalin.CYTELIO.DAL
                 case Operator.LCase:
                     return "LOWER";
                 case Operator.Mid:
-                    return "MID";
+                    return "SUBSTRING";
                 case Operator.Len:
                     return "LEN";
                 case Operator.Round:
