@@ -114,7 +114,7 @@ namespace Obdalin.CYTELIO.DAL
 
                     if (!string.IsNullOrWhiteSpace(projection.Alias))
                     {
-                        if (i > 0)
+                        if (strBuilder[strBuilder.Length - 1] != '(')
                         {
                             strBuilder.Append(", ");
                         }
@@ -137,7 +137,7 @@ namespace Obdalin.CYTELIO.DAL
             strBuilder.Append(selectCommandPhase.Command);
             if (endWithSelect)
             {
-                strBuilder.Append(" COMMIT END TRY BEGIN CATCH  IF @@TRANCOUNT > 0 ROLLBACK END CATCH ");
+                strBuilder.Append(" COMMIT END TRY BEGIN CATCH  IF @@TRANCOUNT > 0 ROLLBACK; THROW; END CATCH ");
                 strBuilder.AppendLine().AppendLine();
                 // After the transaction block, all rows of the target table are returned to the
                 // caller.
@@ -220,6 +220,7 @@ namespace Obdalin.CYTELIO.DAL
             StringBuilder strParams = GetStringBuilder();
             strParams.Append("VALUES (");
             object currentValueProject = null;
+            bool hasColumn = false;
 
             for (int i = 0; i < properties.Length; i++)
             {
@@ -232,6 +233,13 @@ namespace Obdalin.CYTELIO.DAL
                     continue;
                 }
 
+                if (hasColumn)
+                {
+                    str.Append(", ");
+                    strParams.Append(", ");
+                }
+
+                hasColumn = true;
                 str.AppendSquare(currentProperty);
                 // The generated number replaces the increment field only when the entity supplied
                 // a non-null value for it. A null value is inserted as a parameter.
@@ -248,11 +256,7 @@ namespace Obdalin.CYTELIO.DAL
                     CriteriaUtility.AddParam(strParams, commandPhase.Params, currentValueProject);
                 }                
 
-                if (i < properties.Length - 1)
-                {
-                    str.Append(", ");
-                    strParams.Append(", ");
-                }
+
             }
 
             str.Append(")");
@@ -407,11 +411,11 @@ namespace Obdalin.CYTELIO.DAL
                         throw new Exception(string.Format("Updated property {0} isn't an editable property", currentUpdateProperty));
                     }
 
-                    CriteriaUtility.GetExecuteParamValue(editablePropertyInfos[currentUpdateProperty].PropertyType, updateValues[i]);
+                    var updateValue = CriteriaUtility.GetExecuteParamValue(editablePropertyInfos[currentUpdateProperty].PropertyType, updateValues[i]);
                     if (i < updateProperties.Length)
                     {
                         AppendLeftEqExpression(strBuilder, tableAlias, currentUpdateProperty);
-                        CriteriaUtility.AddParam(strBuilder, commandPhase.Params, updateValues[i]);
+                        CriteriaUtility.AddParam(strBuilder, commandPhase.Params, updateValue);
                         strBuilder.Append(", ");
                         hasValue = true;
                     }
@@ -493,6 +497,7 @@ namespace Obdalin.CYTELIO.DAL
             str.Append("UPDATE ");
             str.Append(tableAlias);
             str.Append(" SET ");
+            bool hasAssignment = false;
 
             string currentProperty = string.Empty;
             bool hasIgnoredProperties = !critParams.IgnoreProperties.IsNULLOrEmpty();
@@ -514,15 +519,17 @@ namespace Obdalin.CYTELIO.DAL
 
                 if (i < properties.Length)
                 {
+                    if (hasAssignment)
+                    {
+                        str.Append(", ");
+                    }
+
                     str.Append(tableAlias);
                     str.Append(".");
                     str.AppendSquare(currentProperty);
                     str.Append(" = ");
                     CriteriaUtility.AddParam(str, commandPhase.Params, values[i]);
-                    if (i < properties.Length - 1)
-                    {
-                        str.Append(", ");
-                    }
+                    hasAssignment = true;
                 }
             }
 
@@ -744,12 +751,12 @@ namespace Obdalin.CYTELIO.DAL
 
             commandPhase.Command = str.ToString();
             
-            // Custom field rows are removed as a follow-up command after the main DELETE.
+            // Custom field rows are removed before the main DELETE, while the main rows still exist.
             IDbCommandPhase customizeCommand = GetDeleteCustomizeCommand(critParams, defaultConditions,
                 conditions);
             if (customizeCommand != null)
             {
-                commandPhase.AfterCommands.Add(customizeCommand);
+                commandPhase.BeforeCommands.Add(customizeCommand);
             }
             
             return commandPhase;
@@ -1509,13 +1516,14 @@ namespace Obdalin.CYTELIO.DAL
             }
 
             //Attach Order by
+            string strOrders = string.Empty;
             if (!paging && !hasRowNumberProjection)
             {
-                string strOrders = SqlBuilder.GetOrderByString(entityType, ownerAlias,
+                strOrders = SqlBuilder.GetOrderByString(entityType, ownerAlias,
                     subQueryAlias, association,
                     ref aliasIndex, aliases, paramDictionary,
                     orders, paging, hasRowNumberProjection, false);
-                if (!string.IsNullOrWhiteSpace(strOrders))
+                if (!hasUnion && !string.IsNullOrWhiteSpace(strOrders))
                 {
                     if (str.Length > 0)
                     {
@@ -1526,9 +1534,13 @@ namespace Obdalin.CYTELIO.DAL
             }           
             
             var sqlCommandText = str.ToString();
-            // The union text is appended after ORDER BY and the paging column are set. It shares
-            // paramList, so parameter names stay unique across the branches.
+            // The union text is appended after the paging column is set, and ORDER BY follows the
+            // union. It shares paramList, so parameter names stay unique across the branches.
             AppendUnionCriteria(criteria, paramList, ref sqlCommandText);                      
+            if (hasUnion && !string.IsNullOrWhiteSpace(strOrders))
+            {
+                sqlCommandText = sqlCommandText + " " + strOrders;
+            }
 
             // Every branch of the union is wrapped so a single row number covers the combined
             // result. Paging then filters on that wrapper.

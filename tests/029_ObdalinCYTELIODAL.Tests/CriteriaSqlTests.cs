@@ -105,6 +105,17 @@ namespace Obdalin.CYTELIO.DAL.Tests
         }
 
         [Fact]
+        public void UnionWithOrder_PutsOrderByAfterTheUnion()
+        {
+            var command = Select(new CountryDAO().CreateCriteria()
+                .SetProjection(Projections.Property(OM.Country.Names.Code, OM.Country.Names.Code))
+                .Order(OM.Country.Names.Code)
+                .Union(new CountryDAO().CreateCriteria().SetProjection(Projections.Property(OM.Country.Names.Code, OM.Country.Names.Code))));
+
+            Assert.Equal("SELECT  _this.[Code] as [Code] FROM [Country] _this UNION SELECT  _this.[Code] as [Code] FROM [Country] _this ORDER BY _this.[Code] ASC", command.Command.Trim());
+        }
+
+        [Fact]
         public void PagingWithoutMaxResult_IsRefused()
         {
             var ex = Assert.Throws<Exception>(() => Select(new CountryDAO().CreateCriteria().SetFirstResult(3)));
