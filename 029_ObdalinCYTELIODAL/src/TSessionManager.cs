@@ -184,7 +184,7 @@ namespace Obdalin.CYTELIO.DAL
             }
         }
         /// <summary>
-        /// Reads the dictionary without taking thisLock.
+        /// Reads the dictionary under thisLock.
         /// </summary>
         public TSession GetSession(string sessionId)
         {
@@ -193,9 +193,12 @@ namespace Obdalin.CYTELIO.DAL
                 return null;
             }
 
-            if (_tSessions.ContainsKey(sessionId))
+            lock (thisLock)
             {
-                return _tSessions[sessionId];
+                if (_tSessions.ContainsKey(sessionId))
+                {
+                    return _tSessions[sessionId];
+                }
             }
 
             return null;
@@ -217,12 +220,7 @@ namespace Obdalin.CYTELIO.DAL
         /// </summary>
         internal TSession Activate(string sessionId)
         {
-            TSession tSession;
-
-            if (!_tSessions.TryGetValue(sessionId, out tSession))
-            {
-                throw new Exception("Cannot find the sessionId " + sessionId);
-            }
+            TSession tSession = GetSession(sessionId);
 
             if (tSession == null)
             {
@@ -253,6 +251,7 @@ namespace Obdalin.CYTELIO.DAL
 
                 if (!isAdoManagerProcess)
                 {
+                    tSession.IsProcessActivate = false;
                     throw new Exception("Session expired " + sessionId);
                 }
             }
@@ -270,6 +269,7 @@ namespace Obdalin.CYTELIO.DAL
             catch (Exception ex)
             {
                 LOG.Print(LOG.FormatSessionLog(sessionId, ex.Message), Level.ERROR, LOG.SessionLog);
+                tSession.IsProcessActivate = false;
 
                 throw new Exception("Cannot activate Session \"" + sessionId + "\" ", ex);
             }
@@ -294,24 +294,17 @@ namespace Obdalin.CYTELIO.DAL
                 return null;
             }
 
-            if (!_tThreadSession.ContainsKey(threadId))
+            string sessionId;
+
+            lock (thisLock)
             {
-                return null;
+                if (!_tThreadSession.TryGetValue(threadId, out sessionId))
+                {
+                    return null;
+                }
             }
 
-            string sessionId = _tThreadSession[threadId];
-
-            if (string.IsNullOrEmpty(sessionId))
-            {
-                return null;
-            }
-
-            if (!_tSessions.ContainsKey(sessionId))
-            {
-                return null;
-            }
-
-            return _tSessions[sessionId];
+            return GetSession(sessionId);
         }
         public bool CheckCurrentSessionExsited()
         {
@@ -348,7 +341,7 @@ namespace Obdalin.CYTELIO.DAL
 
         /// <summary>
         /// Returns null, not an empty list, for an empty folder id or when no sessions exist at
-        /// all. The dictionary is enumerated without thisLock.
+        /// all. The dictionary is enumerated under thisLock.
         /// </summary>
         internal static IList<TSession> GetAllSessionInFolder(Guid folderId)
         {
@@ -362,7 +355,10 @@ namespace Obdalin.CYTELIO.DAL
             {
                 return null;
             }
-            return sessions.Where(session => session.Value != null && session.Value.FolderId == folderId).Select(item => item.Value).ToList();
+            lock (Instance.thisLock)
+            {
+                return sessions.Where(session => session.Value != null && session.Value.FolderId == folderId).Select(item => item.Value).ToList();
+            }
 
         }
     }
