@@ -90,8 +90,7 @@ public class BankAccount: BaseOM, IHasId, IVersionOM, IHidden, IMemo, IAuditLog,
 		{
 			get
 			{ 
-				// A bound Folder takes precedence over the stored column, so after any read of
-				// Folder this returns the local folder's id.
+				// A bound Folder takes precedence over the stored column.
 				if (_folder != null)
 					return _folder.Id;
 				return _folder_Id;
@@ -501,13 +500,11 @@ public class BankAccount: BaseOM, IHasId, IVersionOM, IHidden, IMemo, IAuditLog,
 		[MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
 		public Folder Folder
 		{
-			// Each read replaces _folder with the local folder, whatever the internal setter
-			// stored. From then on Folder_Id returns that folder's id rather than the loaded
-			// column value.
 			get
 			{
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;  
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);  
 			}
 			internal set 
 			{
@@ -603,8 +600,7 @@ public class BankAccount: BaseOM, IHasId, IVersionOM, IHidden, IMemo, IAuditLog,
         /// <summary>
         /// Copies scalar fields and foreign-key ids only, so the clone has no Third, GLAccount,
         /// Owner, BankAddress or Journals objects of its own. Folder_Id is read through its getter,
-        /// so the clone gets the local folder's id once Folder has been read on this instance, not
-        /// the stored one.
+        /// so the clone gets a held Folder's id.
         /// </summary>
         public BankAccount CloneObject()
         {

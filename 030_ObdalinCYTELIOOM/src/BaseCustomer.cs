@@ -159,8 +159,7 @@ namespace Obdalin.CYTELIO.OM {
 
         /// <summary>
         /// When the folder object has been loaded, its Id takes precedence over the stored column
-        /// value. Once Folder has been read, this returns the local folder's Id even if _folder_Id
-        /// holds a different value.
+        /// value.
         /// </summary>
         public virtual Guid Folder_Id {
             get {
@@ -556,12 +555,10 @@ namespace Obdalin.CYTELIO.OM {
         [DbIgnore()]
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder {
-            // Every read fetches the local folder from DataProviderUtilities and stores it in
-            // _folder. The getter therefore always reflects that provider, and it also drives
-            // Folder_Id through the _folder check in that getter.
             get {
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set {
                 // Set writes the related object's Id back to Folder_Id through the lambda, so the

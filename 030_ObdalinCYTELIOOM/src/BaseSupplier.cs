@@ -232,8 +232,7 @@ namespace Obdalin.CYTELIO.OM
 		public virtual Guid Folder_Id
 		{
 			// Once Folder has been read or set, this returns the folder object's Id and no longer
-			// the stored field. Since the Folder getter always loads the local folder, reading
-			// Folder makes this return the local folder's Id whatever was stored before.
+			// the stored field.
 			get { return this._folder != null ? this._folder.Id : this._folder_Id; }
 			// Internal, so only code inside this assembly can move a supplier to another folder.
 			// The setter changes the stored field, but the getter ignores it while a folder object
@@ -543,11 +542,9 @@ namespace Obdalin.CYTELIO.OM
 		{
 			get
 			{   // No binding needed, use local object
-				// This getter never binds through Folder_Id. It always replaces the cached folder
-				// with the local folder, so a folder set through the internal setter is
-				// overwritten on the next read.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 				}
 			// Set stores the object and passes its Id to the callback, which writes Folder_Id, so
 			// the object and the foreign key change together.

@@ -78,8 +78,7 @@ public abstract class Civility: BaseOM, IHasCode, IHasId, IVersionOM, IAuditLog,
 		{
 			get
 			{ 
-				// Once Folder has been read, this returns the local folder's id instead of the
-				// stored column value.
+				// A held Folder's id wins over the stored column value.
 				if (_folder != null)
 					return _folder.Id;
 				return _folder_Id;
@@ -247,10 +246,9 @@ public abstract class Civility: BaseOM, IHasCode, IHasId, IVersionOM, IAuditLog,
 		{
 			get
 			{
-				// Each read replaces _folder with the local folder and ignores the internal
-				// setter. Folder_Id then reports that folder's id.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;  
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);  
 			}
 			internal set 
 			{

@@ -282,10 +282,9 @@ namespace Obdalin.CYTELIO.OM
 		{
 			get
 			{
-				// Every read overwrites _folder with the local folder, so any value set earlier is
-				// discarded.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			internal set
 			{

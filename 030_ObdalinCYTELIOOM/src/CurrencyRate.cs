@@ -132,12 +132,11 @@ namespace Obdalin.CYTELIO.OM
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            // Every read replaces _folder with the local folder, discarding any value the setter
-            // stored.
             get
             {
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set
             {

@@ -253,6 +253,15 @@ namespace Obdalin.CYTELIO.OM
 
             return session.LocalFolder;
         }
+
+        /// <summary>
+        /// Returns the local folder when folderId is empty or is the local folder's Id, else null.
+        /// </summary>
+        internal static Folder GetLocalFolder(Guid folderId)
+        {
+            Folder local = GetLocalFolder();
+            return local != null && (folderId == Guid.Empty || folderId == local.Id) ? local : null;
+        }
         /// <summary>
         /// Gets the current session.
         /// </summary>

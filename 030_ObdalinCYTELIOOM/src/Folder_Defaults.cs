@@ -28,9 +28,7 @@ namespace Obdalin.CYTELIO.OM
         #endregion
         #region Public Properties
         /// <summary>
-        /// Once a Folder object is held, its Id wins over the stored _folder_Id. Since the Folder
-        /// getter always fills _folder, reading Folder once makes this return the local folder's Id
-        /// from then on.
+        /// Once a Folder object is held, its Id wins over the stored _folder_Id.
         /// </summary>
         public virtual System.Guid Folder_Id
         {
@@ -112,8 +110,8 @@ namespace Obdalin.CYTELIO.OM
             }
         }
 		/// <summary>
-		/// The getter ignores Folder_Id and always returns the local folder, overwriting _folder on
-		/// each read. The attributes keep it out of the database and out of serialization.
+		/// The local folder when Folder_Id is empty or names it, else bound from Folder_Id. The
+		/// attributes keep it out of the database and out of serialization.
 		/// </summary>
 		[ObdaLinSerializeIgnore]
 		[DbIgnore]
@@ -122,8 +120,8 @@ namespace Obdalin.CYTELIO.OM
 		{
 			 get 
 			{
-                _folder = DataProviderUtilities.GetLocalFolder();
-					return _folder;
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+					return _folder ?? Bind(ref _folder, _folder_Id);
             }
 			internal set
             {
@@ -196,8 +194,7 @@ namespace Obdalin.CYTELIO.OM
 
 		/// <summary>
 		/// Copies ids only, never the cached objects, so the clone binds its categories anew on
-		/// first read. Folder_Id is copied through its getter, so it reflects the local folder if
-		/// Folder was read before.
+		/// first read. Folder_Id is copied through its getter, so it reflects a held Folder.
 		/// </summary>
 		public Folder_Defaults CloneObject()
 		{

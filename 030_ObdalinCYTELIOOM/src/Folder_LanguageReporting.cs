@@ -25,8 +25,7 @@ namespace Obdalin.CYTELIO.OM
         {
             get
             {
-                // Same rule as in the other entities: a held Folder's Id overrides the stored id,
-                // and reading Folder always sets one.
+                // Same rule as in the other entities: a held Folder's Id overrides the stored id.
                 if (_folder == null)
                     return _folder_Id;
                 return _folder.Id;
@@ -84,8 +83,8 @@ namespace Obdalin.CYTELIO.OM
 		#endregion
 
 		/// <summary>
-		/// Always the local folder, whatever Folder_Id holds; excluded from the database and from
-		/// serialization.
+		/// The local folder when Folder_Id is empty or names it, else bound from Folder_Id; excluded
+		/// from the database and from serialization.
 		/// </summary>
 		[ObdaLinSerializeIgnore]
 		[DbIgnore]
@@ -94,8 +93,8 @@ namespace Obdalin.CYTELIO.OM
 		{
 			 get 
 			{
-                _folder = DataProviderUtilities.GetLocalFolder();
-					return _folder;
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+					return _folder ?? Bind(ref _folder, _folder_Id);
             }
 			internal set
             {

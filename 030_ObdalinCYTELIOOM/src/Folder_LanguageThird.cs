@@ -83,7 +83,8 @@ namespace Obdalin.CYTELIO.OM
 		#endregion
 
 		/// <summary>
-		/// Returns the local folder regardless of Folder_Id and is never stored or serialized.
+		/// The local folder when Folder_Id is empty or names it, else bound from Folder_Id; never
+		/// stored or serialized.
 		/// </summary>
 		[ObdaLinSerializeIgnore]
 		[DbIgnore]
@@ -92,8 +93,8 @@ namespace Obdalin.CYTELIO.OM
 		{
 			 get 
 			{
-                _folder = DataProviderUtilities.GetLocalFolder();
-					return _folder;
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+					return _folder ?? Bind(ref _folder, _folder_Id);
             }
 			internal set
             {

@@ -6,7 +6,7 @@ namespace Obdalin.CYTELIO.OM
 {
 	/// <summary>
 	/// Entity for a language row, keyed by Code, which is the only mandatory field. Folder_Id
-	/// follows the local folder once Folder has been read.
+	/// follows a held Folder.
 	/// </summary>
 	public class Language : BaseOM, IHasCode, IHasId, IVersionOM, IAuditLog, IHasFolderId
 	{
@@ -72,8 +72,7 @@ namespace Obdalin.CYTELIO.OM
 		}
 		public virtual Guid Folder_Id
 		{
-			// When _folder is set, its Id wins over the stored _folder_Id. Reading Folder always
-			// sets _folder, so after any read this returns the local folder's Id.
+			// When _folder is set, its Id wins over the stored _folder_Id.
 			get { return _folder == null ? _folder_Id : _folder.Id; }
 			internal set { SetProperty(ref _folder_Id, Names.Folder_Id, value); }
 		}
@@ -143,9 +142,8 @@ namespace Obdalin.CYTELIO.OM
 		[MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = nameof(OM.Folder))]
 		public Folder Folder
 		{
-			// Every read replaces _folder with the local folder, discarding any value passed to
-			// the setter. It also makes Folder_Id report the local folder from then on.
-			get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; }
+			// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+			get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); }
 			// Set takes a callback that copies the folder's key into Folder_Id, so the two stay in
 			// step when a folder is assigned.
 			internal set { Set(ref _folder, value, p => Folder_Id = p); }
@@ -154,7 +152,7 @@ namespace Obdalin.CYTELIO.OM
 
 		/// <summary>
 		/// Shallow field copy that includes Id, so the clone refers to the same stored row.
-		/// Folder_Id is copied as its current value, which may already be the local folder's Id.
+		/// Folder_Id is copied as its current value, a held Folder's Id if one is held.
 		/// </summary>
 		public Language CloneObject()
 		{

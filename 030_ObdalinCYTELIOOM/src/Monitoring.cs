@@ -30,8 +30,7 @@ namespace Obdalin.CYTELIO.OM
 		}
 		public virtual Guid Folder_Id
 		{
-			// While _folder is set, the local folder's Id replaces the stored _folder_Id, and
-			// reading Folder always sets it.
+			// While _folder is set, its Id replaces the stored _folder_Id.
 			get { return _folder == null ? _folder_Id : _folder.Id; }
 			internal set { SetProperty(ref _folder_Id, Names.Folder_Id, value); }
 		}
@@ -122,9 +121,8 @@ namespace Obdalin.CYTELIO.OM
 		[MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = nameof(OM.Folder))]
 		public Folder Folder
 		{
-			// Every read replaces _folder with the local folder, overriding any folder assigned
-			// through the setter.
-			get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; }
+			// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+			get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); }
 			internal set { Set(ref _folder, value, p => Folder_Id = p); }
 		}
 		#endregion

@@ -80,11 +80,9 @@ namespace Obdalin.CYTELIO.OM
             {
                 get
                 {
-                    // Every read replaces the cached folder with the local folder, so a folder
-                    // assigned through the setter is not returned; this read also changes what
-                    // Folder_Id reports.
-                    _folder = DataProviderUtilities.GetLocalFolder();
-                    return _folder;
+                    // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                    if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                    return _folder ?? Bind(ref _folder, _folder_Id);
                 }
                 internal set
                 {
@@ -95,8 +93,7 @@ namespace Obdalin.CYTELIO.OM
             }
 
 			/// <summary>
-			/// Copies Folder_Id from the getter, so the clone receives the local folder's id once
-			/// Folder has been read on the source.
+			/// Copies Folder_Id from the getter, so the clone receives a held folder's id.
 			/// </summary>
 			public BalanceRe CloneObject()
 			{

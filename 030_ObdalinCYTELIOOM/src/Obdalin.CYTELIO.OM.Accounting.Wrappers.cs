@@ -27,8 +27,7 @@ namespace Obdalin.CYTELIO.OM
         public partial class BalanceRe : BaseOM, IHasId, IVersionOM, IAuditLog, IHasFolderId
         {
             /// <summary>
-            /// Only the two dates are required; the folder is not listed because it comes from the
-            /// local folder.
+            /// Only the two dates are required; the folder is not listed.
             /// </summary>
             [ObdaLinSerializeIgnore()]
             public override List<MandatoryField> MandatoryField

@@ -178,9 +178,7 @@ namespace Obdalin.CYTELIO.OM
 
 			public virtual Guid Folder_Id
 			{
-				// Prefers the loaded folder's Id over the stored field, so once Folder has been
-				// read the returned id follows the local folder even if _folder_Id holds a
-				// different value.
+				// Prefers the loaded folder's Id over the stored field.
 				get
 				{
 					if (_folder == null)

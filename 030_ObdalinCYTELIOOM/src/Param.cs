@@ -182,9 +182,8 @@ namespace Obdalin.CYTELIO.OM
 		[MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = nameof(OM.Folder))]
 		public Folder Folder
 		{
-			// Every read replaces _folder with the local folder, so Folder_Id follows it from then
-			// on.
-			get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; }
+			// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+			get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); }
 			internal set { Set(ref _folder, value, p => Folder_Id = p); }
 		}
 		#endregion

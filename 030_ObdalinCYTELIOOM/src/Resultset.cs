@@ -146,11 +146,9 @@ namespace Obdalin.CYTELIO.OM
 		public Folder Folder
 		{
 			get {
-				// The folder is always reset to the local folder on read, so any value assigned
-				// through the setter is replaced. Because the Folder_Id getter checks _folder,
-				// Folder_Id only follows the local folder after Folder has been read once.
-				this._folder = DataProviderUtilities.GetLocalFolder();
-			return this._folder; }
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (this._folder == null) this._folder = DataProviderUtilities.GetLocalFolder(this._folder_Id);
+			return this._folder ?? Bind(ref this._folder, this._folder_Id); }
 			internal set { Set(ref this._folder, value, (p) => { this.Folder_Id = p; }, false, Names.Folder); }
             
 		}

@@ -311,8 +311,7 @@ namespace Obdalin.CYTELIO.OM
 		#region Bind Object
 
 		/// <summary>
-		/// The getter ignores Folder_Id and always replaces _folder with the local folder. Because
-		/// of this, reading Folder also changes what Folder_Id returns.
+		/// The local folder when Folder_Id is empty or names it, else bound from Folder_Id.
 		/// </summary>
 		[ObdaLinSerializeIgnore]
 		[DbIgnore]
@@ -321,8 +320,8 @@ namespace Obdalin.CYTELIO.OM
 		{
 			get
 			{
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			internal set
 			{

@@ -123,9 +123,7 @@ namespace Obdalin.CYTELIO.OM{
     private System.Guid _folder_Id;
     public virtual System.Guid Folder_Id{
       get{
-        // A cached folder's Id wins over the stored _folder_Id. The Folder getter fills that
-        // cache, so the stored value is returned only until Folder is first read, or while the
-        // local folder comes back null.
+        // A cached folder's Id wins over the stored _folder_Id.
         if(_folder != null) return (_folder.Id);return (_folder_Id);
       }
       internal set{
@@ -159,10 +157,8 @@ namespace Obdalin.CYTELIO.OM{
     [MetaInfo(PropertyName="Folder", ColumnId="Folder_Id", PropertyType="Folder")]
     public Folder Folder{
       get{
-        // Every read replaces the cache with DataProviderUtilities.GetLocalFolder(). A folder
-        // given through the internal setter is therefore dropped on the next read, and Folder_Id
-        // then follows the local folder.
-        _folder = DataProviderUtilities.GetLocalFolder();return (_folder);
+        // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+        if(_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);return (_folder ?? Bind(ref _folder, _folder_Id));
       }
       internal set{
         // The callback writes the new object's id into Folder_Id, so the id and the cached object
@@ -198,8 +194,8 @@ namespace Obdalin.CYTELIO.OM{
     /// <summary>
     /// Copies field values only, including Id and Version, so the copy stands for the same record
     /// rather than a new one. Cached GLAccount and Supplier objects are not carried over; the copy
-    /// binds them again from the ids. Folder_Id is read through its getter, so once Folder has been
-    /// read here, the copy gets the local folder's id.
+    /// binds them again from the ids. Folder_Id is read through its getter, so a held Folder's id is
+    /// copied.
     /// </summary>
     public Fee28150 CloneObject(){
       return
@@ -534,8 +530,7 @@ namespace Obdalin.CYTELIO.OM{
     private System.Guid _folder_Id;
     public virtual System.Guid Folder_Id{
       get{
-        // As in the header: once Folder has been read and the local folder is not null, this
-        // returns that folder's Id, not the stored value.
+        // As in the header: a held folder's Id wins over the stored value.
         if(_folder != null) return (_folder.Id);return (_folder_Id);
       }
       internal set{
@@ -569,9 +564,8 @@ namespace Obdalin.CYTELIO.OM{
     [MetaInfo(PropertyName="Folder", ColumnId="Folder_Id", PropertyType="Folder")]
     public Folder Folder{
       get{
-        // Each read replaces the cache with the local folder, as in the header, so any folder set
-        // internally is dropped here.
-        _folder = DataProviderUtilities.GetLocalFolder();return (_folder);
+        // As in the header: the local folder when Folder_Id is empty or names it; else bound.
+        if(_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);return (_folder ?? Bind(ref _folder, _folder_Id));
       }
       internal set{
         Set(ref this._folder, value, (p) => {Folder_Id = p;}, false, "Folder");
@@ -579,8 +573,8 @@ namespace Obdalin.CYTELIO.OM{
     }
     /// <summary>
     /// Copies field values, including Id and Version. The cached header object is not copied and is
-    /// bound again from Fee28150Header_Id. Folder_Id goes through its getter, so it may carry the
-    /// local folder's id.
+    /// bound again from Fee28150Header_Id. Folder_Id goes through its getter, so it may carry a
+    /// held folder's id.
     /// </summary>
     public Fee28150Detail CloneObject(){
       return

@@ -161,6 +161,36 @@ namespace Obdalin.CYTELIO.OM.Tests
         }
 
         [Fact]
+        public void Folder_is_the_local_one_only_when_the_stored_key_names_it_and_reading_it_keeps_the_key()
+        {
+            _provider.Context.LocalFolder = new Folder { Id = Id1 };
+            _provider.Rows.Add(new Folder { Id = Id2 });
+
+            var other = Load<GLTrans>(Guid.NewGuid(), t => t.Folder_Id = Id2);
+            Assert.Equal(Id2, other.Folder.Id);
+            Assert.Equal(Id2, other.Folder_Id);
+            var journal = Load<Journal>(Guid.NewGuid(), j => j.Folder_Id = Id2);
+            Assert.Equal(Id2, journal.Folder.Id);
+            Assert.Equal(Id2, journal.Folder_Id);
+
+            Assert.Same(_provider.Context.LocalFolder, Load<GLTrans>(Guid.NewGuid(), t => t.Folder_Id = Id1).Folder);
+            Assert.Same(_provider.Context.LocalFolder, new Journal().Folder);
+        }
+
+        [Fact]
+        public void Setting_Folder_Id_after_the_folder_was_read_moves_the_entry()
+        {
+            _provider.Rows.Add(new Global.Folder { Id = Id1 });
+            var login = Load<Login>(Guid.NewGuid(), l => l.Folder_Id = Id1);
+            Assert.Equal(Id1, login.Folder.Id);
+
+            login.Folder_Id = Id2;
+
+            Assert.Equal(Id2, login.Folder_Id);
+            Assert.Equal(Id2, login.CloneObject().Folder_Id);
+        }
+
+        [Fact]
         public void Lists_load_by_their_key_unless_includeNull_asks_for_unkeyed_rows()
         {
             _provider.Rows.Add(new DocumentDetail { Id = Id2, GLTrans_Id = Id1 });
@@ -228,6 +258,14 @@ namespace Obdalin.CYTELIO.OM.Tests
             // the reference is read again, not carried over
             Assert.NotNull(clone.Licence);
             Assert.Equal(2, _provider.Calls.Count(c => c == "Get Licence Id"));
+        }
+
+        [Fact]
+        public void A_clone_keeps_the_flags_and_amounts_of_the_line()
+        {
+            Assert.True(new CashDetail { IsTransfered = true }.CloneObject().IsTransfered);
+            Assert.True(new ItemComponent { IsLocked = true }.CloneObject().IsLocked);
+            Assert.Equal(5m, new ALTransactionDimension { Amount = 5m, Amount2 = 6m }.CloneObject().Amount);
         }
 
         #endregion

@@ -108,9 +108,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         private Guid _folder_Id;
         public virtual Guid Folder_Id
         {
-            // Once a Folder object is held, its Id is returned instead of the stored key. The
-            // Folder getter always loads the local folder, so after any read of Folder this
-            // returns the local folder's Id.
+            // Once a Folder object is held, its Id is returned instead of the stored key.
             get => _folder == null ? _folder_Id : _folder.Id;
             internal set
             {
@@ -236,10 +234,10 @@ namespace Obdalin.CYTELIO.OM.Accounting
         {
             get
             {
-                // Every read ignores Folder_Id and any folder set earlier, and replaces the cached
-                // folder with the local one.
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when no key is stored or the key names it; otherwise the stored
+                // folder is bound.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id, false);
             }
             internal set
             {

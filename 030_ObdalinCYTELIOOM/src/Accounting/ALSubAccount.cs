@@ -171,8 +171,8 @@ namespace Obdalin.CYTELIO.OM.Accounting
         {
             get
             {
-                // The stored folder column is used until the Folder getter caches the local
-                // folder. After that, the folder's Id is returned.
+                // The stored folder column is used until the Folder getter caches a folder. After
+                // that, the folder's Id is returned.
                 if (_folder == null)
                 {
                     return _folder_Id;
@@ -260,10 +260,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
         {
             get
             {
-                // Each read replaces the cache with the local folder. Folder_Id then reports that
-                // folder's Id.
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }            
             internal set
             {

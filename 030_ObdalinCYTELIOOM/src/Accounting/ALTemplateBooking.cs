@@ -227,11 +227,10 @@ namespace Obdalin.CYTELIO.OM.Accounting
 			get
 			{
 				
-				// Every read replaces the cached folder with the local folder, whatever was
-				// assigned or loaded before. From then on Folder_Id reports that folder's Id.
-				_folder = DataProviderUtilities.GetLocalFolder();	
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);	
 							  
-						return _folder;				
+						return _folder ?? Bind(ref _folder, _folder_Id);				
 			}
 			// Setting the object also writes its key into Folder_Id through the callback, so the
 			// object and the id stay in step.

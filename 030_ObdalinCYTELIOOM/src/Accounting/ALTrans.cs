@@ -108,8 +108,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		/// </summary>
 		public virtual Guid    Folder_Id
 		{
-			// A cached Folder object takes precedence over the stored id. Because the Folder
-			// getter assigns _folder, any read of Folder changes what this returns.
+			// A cached Folder object takes precedence over the stored id.
 			get { if(_folder != null)return  _folder.Id; else return _folder_Id; }
 			// The setter is internal; callers outside the assembly change the folder only through
 			// the Folder property.
@@ -298,11 +297,10 @@ namespace Obdalin.CYTELIO.OM.Accounting
 			get
 			{
 				
-				// Every read overwrites the cached folder with the local folder, discarding any
-				// folder set earlier. Folder_Id follows it from then on.
-				_folder = DataProviderUtilities.GetLocalFolder();	
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);	
 							  
-						return _folder;				
+						return _folder ?? Bind(ref _folder, _folder_Id);				
 			}
 			// Setting the object writes its key into Folder_Id through the callback.
 			internal set { this.Set(ref _folder, value, p => Folder_Id = p,false, Names.Folder); }

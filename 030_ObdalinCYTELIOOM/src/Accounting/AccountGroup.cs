@@ -76,7 +76,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 	[ObdaLinSerializeIgnore]
 	[DbIgnore]
 	[MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
-	public Folder Folder { get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; } internal set { Set(ref _folder, value, p => this.Folder_Id = p); } }
+	public Folder Folder { get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); } internal set { Set(ref _folder, value, p => this.Folder_Id = p); } }
 	[DbIgnore]
 	[MetaInfo(PropertyName = "ThirdAccountGroup", ColumnId = "ThirdAccountGroup_Id", PropertyType = "ThirdAccountGroup")]
 	public ThirdAccountGroup ThirdAccountGroup { get { return Bind(ref _thirdAccountGroup, ThirdAccountGroup_Id); } set { Set(ref _thirdAccountGroup, value, p => this.ThirdAccountGroup_Id = p); } }

@@ -110,9 +110,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         private Guid _folder_Id;
         public virtual Guid Folder_Id
         {
-            // Once a Folder object is held, its Id is returned instead of the stored key. The
-            // Folder getter always loads the local folder, so after any read of Folder this
-            // returns the local folder's Id.
+            // Once a Folder object is held, its Id is returned instead of the stored key.
             get => _folder == null ? _folder_Id : _folder.Id;
             internal set
             {
@@ -232,10 +230,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
         {
             get
             {
-                // Every read ignores Folder_Id and any folder set earlier, and replaces the cached
-                // folder with the local one.
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set
             {
@@ -331,8 +328,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         /// </summary>
         public AdministrationHistory CloneObject()
         {
-            // Folder_Id is read through its getter. If Folder has been read on this instance, the
-            // copy gets the local folder's Id.
+            // Folder_Id is read through its getter, so a held Folder's Id is copied.
             var CloneObj = new AdministrationHistory
             {
                 Id = Id,

@@ -381,9 +381,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 
 
         /// <summary>
-        /// When a folder object is cached, its Id wins over the stored key. Because the Folder
-        /// getter always fills _folder, reading Folder once makes this return the local folder's Id
-        /// even if _folder_Id differs.
+        /// When a folder object is cached, its Id wins over the stored key.
         /// </summary>
         public virtual System.Guid Folder_Id
         {
@@ -770,9 +768,8 @@ namespace Obdalin.CYTELIO.OM.Accounting
          }
 
         /// <summary>
-        /// The getter ignores Folder_Id and always replaces the cached field with the local folder
-        /// on every read, so a folder assigned through the internal setter is not what this
-        /// returns. The property is not serialized.
+        /// The local folder when Folder_Id is empty or names it, else bound from Folder_Id; a
+        /// folder assigned through the internal setter is kept. The property is not serialized.
         /// </summary>
         [ObdaLinSerializeIgnore]
         [DbIgnore]
@@ -781,8 +778,8 @@ namespace Obdalin.CYTELIO.OM.Accounting
         {
             get
             {
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set
             {

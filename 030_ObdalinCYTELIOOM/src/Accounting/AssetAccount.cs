@@ -109,9 +109,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
       }
     }
     /// <summary>
-    /// Once a Folder object is cached, its Id takes precedence over the stored _folder_Id. Reading
-    /// Folder fills that cache, so after that this returns the local folder's id even if a
-    /// different id was set.
+    /// Once a Folder object is cached, its Id takes precedence over the stored _folder_Id.
     /// </summary>
     public virtual System.Guid Folder_Id
     {
@@ -184,9 +182,8 @@ namespace Obdalin.CYTELIO.OM.Accounting
     public override List<MandatoryField> MandatoryField { get { return new List<MandatoryField>() { new MandatoryField("GLAccount_Id", typeof(System.Guid), "FixedAssetAccount") };} }
   
     /// <summary>
-    /// The getter ignores _folder_Id and always replaces the cache with the local folder from
-    /// DataProviderUtilities, so a folder assigned through the setter is overwritten on the next
-    /// read. It is excluded from both serialization and storage.
+    /// The local folder from DataProviderUtilities when _folder_Id is empty or names it, else
+    /// bound from _folder_Id. It is excluded from both serialization and storage.
     /// </summary>
     [ObdaLinSerializeIgnore]
   	[DbIgnore]
@@ -195,8 +192,8 @@ namespace Obdalin.CYTELIO.OM.Accounting
     {
       get
       {
-        _folder = DataProviderUtilities.GetLocalFolder();
-        return _folder;
+        if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+        return _folder ?? Bind(ref _folder, _folder_Id);
       }
       internal set
       {

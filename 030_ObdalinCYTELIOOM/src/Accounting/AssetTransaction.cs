@@ -417,10 +417,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
         {
             get
             {
-                // Every read replaces the cached folder with the local folder, whatever was set
-                // before.
-                this._folder = DataProviderUtilities.GetLocalFolder();
-                return this._folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (this._folder == null) this._folder = DataProviderUtilities.GetLocalFolder(this._folder_Id);
+                return this._folder ?? Bind(ref this._folder, this._folder_Id);
             }
 
             internal set

@@ -500,13 +500,11 @@ namespace Obdalin.CYTELIO.OM.Accounting
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            // Every read replaces the cached _folder with DataProviderUtilities.GetLocalFolder().
-            // Whatever object was set before is discarded on the next get, and Folder_Id then
-            // follows the local folder's Id.
             get
             {
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set
             {

@@ -57,7 +57,6 @@ namespace Obdalin.CYTELIO.OM.Accounting
         public virtual Guid CreatedBy { get { return _createdBy; } set { SetProperty(ref _createdBy, Names.CreatedBy, value); } }
         /// <summary>
         /// Once a Folder object is cached, its Id takes precedence over the stored _folder_Id.
-        /// Because reading Folder fills that cache, the two can differ.
         /// </summary>
         public virtual Guid Folder_Id { get { if (_folder != null) return _folder.Id; return _folder_Id; } internal set { SetProperty(ref _folder_Id, Names.Folder_Id, value); } }
         public virtual String Code { get { return _code; } set { SetProperty(ref _code, Names.Code, value); } }
@@ -91,17 +90,16 @@ namespace Obdalin.CYTELIO.OM.Accounting
 
 
         /// <summary>
-        /// Not bound from Folder_Id: every read replaces the cache with the local folder, so any
-        /// value set through the setter is overwritten on the next read.
+        /// The local folder when Folder_Id is empty or names it, else bound from Folder_Id; a value
+        /// set through the setter is kept.
         /// </summary>
         [ObdaLinSerializeIgnore]
         [DbIgnore]
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            // Reading this property also changes what Folder_Id returns, since Folder_Id reads the
-            // cached folder's Id.
-            get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; }
+            // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+            get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); }
             internal set { Set<Folder>(ref _folder, value, p => Folder_Id = p); }
         }
         #region Private property backings for functional code

@@ -230,10 +230,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{
 			get
 			{
-				// Every read replaces the cache with the local folder, whatever was set or loaded
-				// before; through the Folder_Id getter this also overrides the stored key.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			// Internal setter; writes the folder's id back into Folder_Id through the callback.
 			internal set { Set<Folder>(ref _folder, value, p => Folder_Id = p); }

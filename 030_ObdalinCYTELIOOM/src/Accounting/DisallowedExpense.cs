@@ -125,8 +125,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{
 			get 
 			{
-				// A loaded folder object wins over the stored key; since the Folder getter always
-				// loads the local folder, reading Folder changes what this returns.
+				// A loaded folder object wins over the stored key.
 				if (_folder == null) return _folder_Id;
 				return _folder.Id;
 			}
@@ -335,10 +334,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{
 			get
 			{
-				// Always reassigns the local folder on read, replacing any folder assigned
-				// earlier.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			internal set { Set<Folder>(ref _folder, value, p => Folder_Id = p); }
 		}

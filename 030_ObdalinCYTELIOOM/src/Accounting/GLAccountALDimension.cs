@@ -180,8 +180,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
     
     #region Folder
     /// <summary>
-    /// Each read replaces _folder with the local folder, whatever Folder_Id held before, which in
-    /// turn makes Folder_Id return that folder's Id.
+    /// The local folder when Folder_Id is empty or names it, else bound from Folder_Id.
     /// </summary>
     [ObdaLinSerializeIgnore]
     [DbIgnore()]
@@ -192,10 +191,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
     {
       get
       {
-        // Because the getter overwrites _folder, a Folder set through the internal setter is only
-        // kept until the next read.
-        _folder = DataProviderUtilities.GetLocalFolder();
-        return _folder;
+        // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+        if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+        return _folder ?? Bind(ref _folder, _folder_Id);
       }
       internal set
       {
@@ -262,8 +260,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
     #endregion
     #region Clone
     /// <summary>
-    /// Reading Folder_Id here may return the local folder's Id if Folder was read before, not the
-    /// stored value.
+    /// Folder_Id is read through its getter, so a held Folder's Id is copied.
     /// </summary>
     public GLAccountALDimension CloneObject()
     {

@@ -103,8 +103,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
             get
             {
                 // Once a Folder object is present, its Id takes precedence over the stored
-                // _folder_Id. Reading the Folder property replaces _folder, so Folder_Id may
-                // change afterwards.
+                // _folder_Id.
                 if (_folder ==null)
                 {
                     return _folder_Id;
@@ -186,11 +185,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
         {
             get
             {
-                // Every read replaces the cached folder with the local folder, whatever Folder_Id
-                // holds. Because of this the Folder_Id getter returns the local folder's Id after
-                // any read of Folder.
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set
             {
@@ -218,8 +215,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 
         /// <summary>
         /// The transaction list and the folder are not copied, so the clone loads them again on
-        /// demand. Because Folder_Id falls back to _folder.Id when a folder is cached, the copied
-        /// value may be the local folder's id.
+        /// demand. Folder_Id gives _folder.Id when a folder is cached, so that id is copied.
         /// </summary>
         public GLMatch CloneObject()
         {

@@ -159,10 +159,8 @@ namespace Obdalin.CYTELIO.OM.Accounting
         /// </summary>	
         public virtual System.Guid Folder_Id
         {
-          // The getter prefers the Id of a loaded Folder over the stored field, so once Folder has
-          // been read this returns the local folder's Id even if a different Folder_Id was stored;
-          // the setter only writes the field, so a value set here is hidden whenever _folder is
-          // non-null.
+          // The getter prefers the Id of a loaded Folder over the stored field; the setter only
+          // writes the field, so a value set here is hidden whenever _folder is non-null.
           get  { return _folder == null ? _folder_Id : _folder.Id; }
 		  internal set	{ SetProperty(ref _folder_Id, Names.Folder_Id, value); }
         }
@@ -442,14 +440,11 @@ namespace Obdalin.CYTELIO.OM.Accounting
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            // Every read replaces _folder with the local folder, whatever Folder_Id holds, and
-            // from then on Folder_Id reports that folder's Id; a Folder assigned through the
-            // setter does not survive the next read.
             get
             {
-                //Here we need to get the local folder
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set	{ Set(ref _folder, value, p  => Folder_Id = p); }
         }

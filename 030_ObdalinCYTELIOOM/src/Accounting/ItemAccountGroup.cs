@@ -149,9 +149,9 @@ namespace Obdalin.CYTELIO.OM.Accounting{
         {
             get
             {
-                //Here we need to get the local folder
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set	{ Set(ref _folder, value, p  => Folder_Id = p); }
         }

@@ -719,21 +719,19 @@ namespace Obdalin.CYTELIO.OM.Accounting
         }
 
         /// <summary>
-        /// Not serialized and not stored: the folder is always the local one, resolved on demand
-        /// rather than from Folder_Id.
+        /// Not serialized and not stored: the local folder when Folder_Id is empty or names it,
+        /// else bound from Folder_Id.
         /// </summary>
         [ObdaLinSerializeIgnore]
         [DbIgnore]
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            // Every read replaces the cached folder with the local folder, so a value set through
-            // the internal setter does not survive the next read, and Folder_Id then reports the
-            // local folder's Id.
             get
             {
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set
             {

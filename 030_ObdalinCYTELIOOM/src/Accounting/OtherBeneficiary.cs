@@ -93,8 +93,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		private Currency _currency;
 
 		/// <summary>
-		/// Unlike Journal, the folder here is bound lazily from the stored Folder_Id rather than
-		/// forced to the local folder.
+		/// The folder here is bound lazily from the stored Folder_Id.
 		/// </summary>
 		[DbIgnore]
 		public Folder Folder

@@ -506,9 +506,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		[MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
 		public Folder Folder
 		{
-		    // Every read replaces the cached folder with the local folder.
-		    get { _folder = DataProviderUtilities.GetLocalFolder();
-		        return _folder;
+		    // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+		    get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+		        return _folder ?? Bind(ref _folder, _folder_Id);
 		    }
 		    internal set { Set(ref _folder, value, p => Folder_Id = p); }
 		}

@@ -281,15 +281,12 @@ namespace Obdalin.CYTELIO.OM.Accounting
         [DbIgnore]
 		public Folder Folder
 		{
-			// Every read replaces any cached folder with the local folder, so a folder assigned
-			// through the setter does not survive the next read.
 			get
 			{
 				
-				// This also changes what Folder_Id returns, since Folder_Id prefers _folder.Id
-				// whenever _folder is not null.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			internal set
 			{

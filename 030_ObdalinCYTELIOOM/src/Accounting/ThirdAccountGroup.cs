@@ -196,10 +196,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
             get
             {
 
-                // Each read overwrites _folder with the local folder, which also moves Folder_Id
-                // to that folder's Id.
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }
             internal set
             {

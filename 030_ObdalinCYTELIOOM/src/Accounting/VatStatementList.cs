@@ -44,9 +44,8 @@ namespace Obdalin.CYTELIO.OM.Accounting
 
 		public virtual Guid Folder_Id
 		{
-			// Once the Folder getter has run and the local folder is not null, that folder's Id
-			// wins over the stored field, so a value set through this setter is not what is read
-			// back.
+			// Once the Folder getter has run and found a folder, that folder's Id wins over the
+			// stored field.
 			get { return _folder == null ? _folder_Id : _folder.Id; }
 			internal set { SetProperty(ref _folder_Id, Names.Folder_Id, value); }
 		}
@@ -109,8 +108,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 			#region Binding properties
 
 		/// <summary>
-		/// Kept out of serialization and database mapping because the getter always fetches the
-		/// local folder.
+		/// Kept out of serialization and database mapping; only Folder_Id is stored.
 		/// </summary>
 		[ObdaLinSerializeIgnore]
 		[DbIgnore]
@@ -119,10 +117,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{
 			get
 			{
-				// Overwrites the cached folder on every read, whatever was set before, and this
-				// changes what Folder_Id returns from then on.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			internal set { Set(ref _folder, value, p => Folder_Id = p); }
 		}
@@ -138,8 +135,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		#endregion
 
 		/// <summary>
-		/// Folder_Id here goes through the getter, so a resolved local folder's Id is copied and
-		/// the stored field is not.
+		/// Folder_Id here goes through the getter, so a resolved folder's Id is copied.
 		/// </summary>
 		public VatStatementList CloneObject()
 		{

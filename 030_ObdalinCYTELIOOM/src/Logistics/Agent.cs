@@ -61,8 +61,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 
         public virtual System.Guid Folder_Id
         {
-            // Resolves from the cached Folder object when one is held, so after Folder has been
-            // read this returns the local folder's Id even if _folder_Id stores another value.
+            // Resolves from the cached Folder object when one is held.
             get { return _folder == null ? _folder_Id : _folder.Id; }
             internal set { SetProperty(ref _folder_Id, Names.Folder_Id, value);}
         }
@@ -144,10 +143,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            // Every read replaces _folder with the local folder and ignores Folder_Id, so a folder
-            // assigned through the setter is overwritten on the next read. Folder_Id then follows
-            // the local folder too.
-            get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; }
+            // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+            get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); }
             internal set { this.Set(ref _folder, value, (p) => Folder_Id = p); }
         }
 
@@ -165,8 +162,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 
         /// <summary>
         /// Copies only the stored fields; cached Folder and Contact objects are not carried over.
-        /// Folder_Id is copied through its getter, so the clone gets the local folder's Id whenever
-        /// the source already holds a Folder object.
+        /// Folder_Id is copied through its getter, so the clone gets a held Folder object's Id.
         /// </summary>
         public Agent CloneObject()
         {
@@ -205,8 +201,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
             {
                 new SubPropertyInfo
                 {
-                    // This reads the Folder property, so the getter runs here and moves _folder to
-                    // the local folder before the sub code is resolved.
+                    // This reads the Folder property, so the getter runs here and resolves _folder
+                    // before the sub code is resolved.
                     FieldReturn = Folder.Names.Code,
                     ObjectPropertyType = typeof(Folder),
                     PropertyReferenceFrom = Agent.Names.Folder_Id,

@@ -58,7 +58,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
             , ColumnId = "Folder_Id"
             , PropertyType = "Folder"
         )]
-		public Folder Folder { get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; } internal set { this.Set<Folder>(ref _folder, value, p => Folder_Id = p, false, "Folder"); } }
+		public Folder Folder { get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); } internal set { this.Set<Folder>(ref _folder, value, p => Folder_Id = p, false, "Folder"); } }
 
 		[DbIgnore]
 		[MetaInfo(PropertyName = "Third"

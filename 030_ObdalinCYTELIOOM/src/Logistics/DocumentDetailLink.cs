@@ -195,10 +195,9 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		{
 			get
 			{
-                // Every read replaces _folder with the local folder, discarding any value given
-                // through the setter; Folder_Id then reports that local folder's Id.
-                _folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
             internal set 
 			{

@@ -73,10 +73,9 @@ namespace Obdalin.CYTELIO.OM.Logistics
         {
             get
             {
-                // Each read replaces the cached folder with the local folder and never looks at
-                // the stored Folder_Id. After any read, Folder_Id reports that folder's Id.
-                this._folder = DataProviderUtilities.GetLocalFolder();
-                return this._folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (this._folder == null) this._folder = DataProviderUtilities.GetLocalFolder(this._folder_Id);
+                return this._folder ?? Bind(ref this._folder, this._folder_Id);
             }
             internal set { this.Set(ref this._folder, value, p => this.Folder_Id = p); }
         }

@@ -712,10 +712,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = nameof(OM.Folder))]
         public Folder Folder
         {
-            // The getter does not bind through Folder_Id. It replaces _folder with the result of
-            // DataProviderUtilities.GetLocalFolder() on every read, so from then on Folder_Id
-            // reports that folder's Id.
-            get { return _folder = DataProviderUtilities.GetLocalFolder(); }
+            // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+            get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id);}
             // The setter is internal, as is the Folder_Id setter. Outside the assembly the folder
             // can only be read. Set writes the new object's id back into Folder_Id through the
             // lambda.

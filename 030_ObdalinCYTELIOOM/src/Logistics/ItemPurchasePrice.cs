@@ -409,9 +409,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		{
 			get 
 			{
-				// Once the Folder mapping has been read, its getter always stores the local folder
-				// in _folder. From then on this returns that folder's Id and ignores whatever was
-				// set into _folder_Id.
+				// Once the Folder mapping has been read, this returns the held folder's Id and
+				// ignores whatever was set into _folder_Id.
 				if (_folder == null)
 				{
 					return _folder_Id;
@@ -716,16 +715,13 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		{
 		    get
 			{
-				// Every read replaces _folder with the local folder, whatever was assigned before.
-				// A value given to the internal setter lasts only until the next read. Reading
-				// this property also changes what Folder_Id returns.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			internal set
 			{
-				// Assigning the object writes its Id into Folder_Id through the lambda. The next
-				// read of this getter still swaps in the local folder.
+				// Assigning the object writes its Id into Folder_Id through the lambda.
 				Set<Folder>(ref _folder, value,p=>Folder_Id = p,false,Names.Folder);
 			}
 		}
@@ -827,8 +823,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
             clone.ModifiedBy = ModifiedBy;
             clone.Created = Created;
             clone.CreatedBy = CreatedBy;
-            // This reads through the Folder_Id getter. If Folder was read on this instance, the
-            // clone gets the local folder's Id, not the stored _folder_Id.
+            // This reads through the Folder_Id getter, so a held Folder's Id is copied.
             clone.Folder_Id = Folder_Id;
             clone.Item_Id = Item_Id;
             clone.Supplier_Id = Supplier_Id;
@@ -873,7 +868,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
             var subCodeInfo = new List<SubPropertyInfo> ();
 				// Folder.Names here means the Folder type's nested Names class, not the Folder
 				// property. Because it is static, building this entry does not run the property
-				// getter that swaps in the local folder.
+				// getter.
 				subCodeInfo.Add(new SubPropertyInfo 
 								{ FieldReturn = Folder.Names.Code
 									,ObjectPropertyType = typeof(Folder)

@@ -249,8 +249,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		{
 			get 
 			{
-				// After the Folder mapping has been read, it always holds the local folder. Its Id
-				// then wins over any value set into _folder_Id.
+				// After the Folder mapping has been read, the held folder's Id wins over any value
+				// set into _folder_Id.
 				if (_folder == null)
 				{
 					return _folder_Id;
@@ -330,10 +330,9 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		{
 		    get
 			{
-				// Each read overwrites _folder with the local folder. Any folder assigned through
-				// the internal setter is replaced on the next read, and Folder_Id then follows it.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			internal set
 			{
@@ -421,8 +420,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
             clone.ModifiedBy = ModifiedBy;
             clone.Created = Created;
             clone.CreatedBy = CreatedBy;
-            // This reads through the Folder_Id getter. If Folder was read before cloning, the
-            // local folder's Id is copied instead of _folder_Id.
+            // This reads through the Folder_Id getter, so a held Folder's Id is copied.
             clone.Folder_Id = Folder_Id;
             clone.Item_Id = Item_Id;
             clone.Warehouse_Id = Warehouse_Id;

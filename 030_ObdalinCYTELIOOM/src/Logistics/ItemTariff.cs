@@ -374,11 +374,10 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		public Folder Folder
 		{
 			
-			// Every read replaces _folder with the local folder. Because Folder_Id prefers
-			// _folder, reading this property also changes what Folder_Id returns from then on.
 			get {
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			internal set { Set(ref _folder, value, p => Folder_Id = p); }
 		}

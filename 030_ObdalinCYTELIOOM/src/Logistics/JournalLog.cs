@@ -329,8 +329,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
 #region Object Getters
 
 		/// <summary>
-		/// Excluded from serialization and storage because the value comes from the local folder on
-		/// every read, not from the stored key.
+		/// Excluded from serialization and storage; the local folder when the stored key is empty
+		/// or names it, else bound from the key.
 		/// </summary>
 		[ObdaLinSerializeIgnore]
 		[DbIgnore()]
@@ -339,11 +339,9 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		{
 			get
 			{
-				// The getter always replaces the cached folder with the local folder, so a folder
-				// assigned through the setter is not what a later read returns; only Folder_Id
-				// keeps the assigned value.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+				if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, _folder_Id);
 			}
 			// Assigning a folder also writes its Id into Folder_Id through the callback, keeping
 			// the foreign key in step with the object.

@@ -85,8 +85,6 @@ namespace Obdalin.CYTELIO.OM.Logistics
         public virtual System.Guid Folder_Id
         {
             // The Id of a loaded Folder object takes precedence over the stored column value.
-            // Because the Folder getter always loads the local folder, reading Folder once makes
-            // this return the local folder's Id from then on.
             get { return _folder != null ? _folder.Id : _folder_Id; }
             internal set { SetProperty(ref _folder_Id, Names.Folder_Id, value); }
         }
@@ -235,9 +233,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            // Every read replaces the cached folder with the local folder and ignores whatever was
-            // assigned or stored before. This also changes what Folder_Id returns afterwards.
-            get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; }
+            // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+            get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); }
             // Assigning a folder also writes its Id into Folder_Id through the callback.
             internal set { Set(ref _folder, value, p => Folder_Id = p, false, Names.Folder); }
         }

@@ -154,8 +154,8 @@ namespace Obdalin.CYTELIO.OM.Logistics { ///<Summary>
   public Folder Folder 
   {
     get { 
-        _folder = DataProviderUtilities.GetLocalFolder();
-      return _folder; }
+        if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+      return _folder ?? Bind(ref _folder, _folder_Id); }
     internal set {
          Set(ref _folder, value, p => Folder_Id = p); }
   }

@@ -78,8 +78,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
         /// </summary>
         public virtual System.Guid Folder_Id
         {
-            // The Id of a loaded Folder takes precedence over the stored column. The Folder getter
-            // always loads the local folder, so after one read this returns the local folder's Id.
+            // The Id of a loaded Folder takes precedence over the stored column.
             get { return _folder != null ? _folder.Id : _folder_Id; }
             internal set { SetProperty(ref _folder_Id, Names.Folder_Id, value); }
         }
@@ -213,9 +212,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            // Every read replaces the cached folder with the local folder, which also changes what
-            // Folder_Id returns.
-            get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; }
+            // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+            get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); }
             internal set { Set(ref _folder, value, p => Folder_Id = p, false, Names.Folder); }
         }
 

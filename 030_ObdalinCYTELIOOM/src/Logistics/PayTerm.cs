@@ -219,11 +219,10 @@ namespace Obdalin.CYTELIO.OM.Logistics
         [MetaInfo(PropertyName="Folder", ColumnId="Folder_Id", PropertyType="Folder")]
         public Folder Folder
         {
-            // The getter always replaces the cached folder with the local folder, whatever was set
-            // before. From then on, Folder_Id reads that folder's Id.
             get {
-                this._folder = DataProviderUtilities.GetLocalFolder();
-                return this._folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (this._folder == null) this._folder = DataProviderUtilities.GetLocalFolder(this._folder_Id);
+                return this._folder ?? Bind(ref this._folder, this._folder_Id);
             }
             internal set {
                 this.Set(ref this._folder, value, ((p) => 

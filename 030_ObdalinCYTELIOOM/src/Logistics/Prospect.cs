@@ -249,8 +249,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
         }
         
         /// <summary>
-        /// The getter always replaces the cached folder with the local folder, whatever was set
-        /// before. From then on, Folder_Id reads that folder's Id.
+        /// The local folder when Folder_Id is empty or names it, else bound from Folder_Id.
         /// </summary>
         [MetaInfo(PropertyName="Folder", ColumnId="Folder_Id", PropertyType="Folder")]
         [ObdaLinSerializeIgnore()]
@@ -258,8 +257,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
         public Folder Folder
         {
             get {
-                this._folder = DataProviderUtilities.GetLocalFolder();
-                return this._folder;
+                if (this._folder == null) this._folder = DataProviderUtilities.GetLocalFolder(this._folder_Id);
+                return this._folder ?? Bind(ref this._folder, this._folder_Id);
             }
             internal set {
                 this.Set(ref this._folder, value, ((p) => 

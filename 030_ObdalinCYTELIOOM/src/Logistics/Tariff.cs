@@ -43,7 +43,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            get { _folder = DataProviderUtilities.GetLocalFolder(); return _folder; }
+            get { if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id); return _folder ?? Bind(ref _folder, _folder_Id); }
             internal set { Set<Folder>(ref _folder, value, (p) => Folder_Id = p, false, Names.Folder); }
         }
 
