@@ -423,11 +423,15 @@ namespace Obdalin.CYTELIO.OM.Accounting
         [MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
         public Folder Folder
         {
-            // Every read replaces the cached folder with the local folder, whatever Folder_Id was
-            // loaded. After one read, Folder_Id reports that folder's Id.
+            // A read resolves the local folder only when Folder_Id is empty or already names it;
+            // otherwise no folder is cached and Folder_Id keeps the stored column value.
             get
             {
-                _folder = DataProviderUtilities.GetLocalFolder();
+                if (_folder == null || _folder.Id != _folder_Id)
+                {
+                    Folder local = DataProviderUtilities.GetLocalFolder();
+                    _folder = (_folder_Id == Guid.Empty || (local != null && local.Id == _folder_Id)) ? local : null;
+                }
                 return _folder;
             }            
             internal set
