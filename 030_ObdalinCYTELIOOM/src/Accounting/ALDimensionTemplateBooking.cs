@@ -396,10 +396,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
         {
             get
             {
-                // Each read replaces the cache with the local folder, and Folder_Id follows it
-                // from then on.
-                _folder = DataProviderUtilities.GetLocalFolder();
-                return _folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+                return _folder ?? Bind(ref _folder, _folder_Id);
             }            
             internal set
             {
@@ -497,7 +496,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
             // Copies Id and the listed columns only. Cached related objects are left out and load
             // again from the copied keys.
             return new ALDimensionTemplateBooking()
-            {Id = this.Id, Version = this.Version, Modified = this.Modified, ModifiedBy = this.ModifiedBy, Created = this.Created, CreatedBy = this.CreatedBy, Folder_Id = this.Folder_Id, ALAccount_Id = this.ALAccount_Id, ALDimension_Id = this.ALDimension_Id, ALTemplateBooking_Id = this.ALTemplateBooking_Id, ParentALAccount_Id = this.ParentALAccount_Id, ALDate = this.ALDate, ALQuantity = this.ALQuantity, Percentage = this.Percentage, ALString = this.ALString};
+            {Id = this.Id, Version = this.Version, Modified = this.Modified, ModifiedBy = this.ModifiedBy, Created = this.Created, CreatedBy = this.CreatedBy, Folder_Id = this.Folder_Id, ALAccount_Id = this.ALAccount_Id, ALDimension_Id = this.ALDimension_Id, ALTemplateBooking_Id = this.ALTemplateBooking_Id, ParentALAccount_Id = this.ParentALAccount_Id, ALDate = this.ALDate, ALQuantity = this.ALQuantity, Percentage = this.Percentage, Unit = this.Unit, ALString = this.ALString, Amount = this.Amount, CurrencyAmount = this.CurrencyAmount};
         }
       #endregion
 
