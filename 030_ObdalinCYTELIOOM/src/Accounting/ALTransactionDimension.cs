@@ -492,8 +492,8 @@ namespace Obdalin.CYTELIO.OM.Accounting
         }
 
         /// <summary>
-        /// Copies only scalar and key fields. Amount, Amount2, CurrencyAmount and the cached
-        /// related objects are not copied, so the clone starts with those values null and reloads
+        /// Copies only scalar and key fields, including Amount, Amount2 and CurrencyAmount. The cached
+        /// related objects are not copied, so the clone reloads
         /// relations from the copied keys. The copy keeps the same Id, so it stands for the same
         /// record, not a new one.
         /// </summary>
@@ -517,6 +517,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
                 Date = this.Date,
                 Unit = this.Unit,
                 String = this.String,
+                Amount = this.Amount,
+                Amount2 = this.Amount2,
+                CurrencyAmount = this.CurrencyAmount,
             };
         }
 
