@@ -330,11 +330,9 @@ namespace Obdalin.CYTELIO.OM.Accounting
         {
             get
             {
-                // Every read replaces the cached folder with the local folder. Any Folder assigned
-                // through the internal setter is not what a later read returns, although the
-                // Folder_Id it set stays in _folder_Id.
-                this._folder = DataProviderUtilities.GetLocalFolder();
-                return this._folder;
+                // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+                if (this._folder == null) this._folder = DataProviderUtilities.GetLocalFolder(this._folder_Id);
+                return this._folder ?? Bind(ref this._folder, this._folder_Id);
             }
             internal set
             {
@@ -593,7 +591,8 @@ namespace Obdalin.CYTELIO.OM.Accounting
                 IsVatInputByUser = this.IsVatInputByUser,
                 IsVatAllocation = this.IsVatAllocation,
                 DeductibilityRate_Id = this.DeductibilityRate_Id,
-                Reference = this.Reference
+                Reference = this.Reference,
+                GLAccount2_Id = this.GLAccount2_Id
             };
         }
 
