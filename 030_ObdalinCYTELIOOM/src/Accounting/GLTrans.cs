@@ -191,9 +191,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		/// </summary>
 		public virtual System.Guid Folder_Id
 		{
-			// Once a Folder object is attached, its Id wins over the stored key. Reading Folder_Id
-			// after reading Folder therefore returns the local folder's Id, even if a different
-			// key was stored before.
+			// Once a Folder object is attached, its Id wins over the stored key.
 			get
 			{
 				return _folder == null ? _folder_Id : _folder.Id;
@@ -756,11 +754,11 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{
 			get 
 			{ 
-			    // The getter replaces the cached folder with the provider's local folder on every
-			    // read. A value assigned through the setter is therefore not what later reads
-			    // return.
-			    _folder = DataProviderUtilities.GetLocalFolder();
-				return _folder; 
+			    // The getter takes the provider's local folder when no folder is known yet and the
+			    // folder key is empty or the local one. Otherwise the folder is bound from Folder_Id.
+			    if (_folder == null)
+			        _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind(ref _folder, Folder_Id); 
 			}
 			internal set
 			{
