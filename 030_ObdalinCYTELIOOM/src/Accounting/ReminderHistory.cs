@@ -286,9 +286,11 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		[MetaInfo(PropertyName = "Folder", ColumnId = "Folder_Id", PropertyType = "Folder")]
 		public Folder Folder
 		{
-		    // Every read replaces the cached folder with the local folder.
-		    get { _folder = DataProviderUtilities.GetLocalFolder();
-		        return _folder;
+		    // Loaded lazily from Folder_Id; the local folder is used when no folder id is stored or
+		    // the id names it.
+		    get { if (_folder == null)
+		            _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+		        return _folder ?? Bind(ref _folder, Folder_Id);
 		    }
 		    internal set { Set(ref _folder, value, p => Folder_Id = p); }
 		}
