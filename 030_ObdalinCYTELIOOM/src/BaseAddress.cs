@@ -455,10 +455,11 @@ namespace Obdalin.CYTELIO.OM
 		{
 			get
 			{
-				// Every read replaces the cached folder with the local folder, so any value
-				// assigned through the setter is discarded on the next read.
-				_folder = DataProviderUtilities.GetLocalFolder() ;
-				return _folder;
+				// Loaded lazily from Folder_Id; when no folder is set and the stored one is empty
+				// or local, the local folder is used.
+				if ( this._folder == null )
+					_folder = DataProviderUtilities.GetLocalFolder(this._folder_Id) ;
+				return _folder ?? this.Bind<Folder>(ref _folder, Folder_Id);
 			}
 			internal set 
 			{
