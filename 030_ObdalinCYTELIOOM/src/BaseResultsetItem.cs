@@ -182,10 +182,9 @@ namespace Obdalin.CYTELIO.OM
 			{
 				get
 				{					
-					// Every read replaces the cached folder with the local folder, so a value
-					// given through the setter does not survive a read.
-					_folder = DataProviderUtilities.GetLocalFolder() ;					
-					return _folder;
+					// Returns the folder given through the setter, or the local folder when none
+					// has been given; a read does not change the cached folder.
+					return _folder ?? DataProviderUtilities.GetLocalFolder() ;
                     
 				}
 				internal set 
