@@ -349,7 +349,7 @@ namespace Obdalin.CYTELIO.OM
         public CashDetail CloneObject()
         {
             // The copy keeps Id, Version and audit data, so it stands for the same line.
-            // IsTransfered is not copied and takes its default of false in the clone. Linked
+            // IsTransfered is copied as well. Linked
             // objects are not copied and are resolved again from their ids.
             return new CashDetail()
             {
@@ -377,7 +377,8 @@ namespace Obdalin.CYTELIO.OM
                 Reference = Reference,
                 IsApproved = IsApproved,
                 Coef = Coef,
-                LineOrder = LineOrder
+                LineOrder = LineOrder,
+                IsTransfered = IsTransfered
             };
         }
 
