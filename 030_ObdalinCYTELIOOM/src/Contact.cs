@@ -842,11 +842,12 @@ namespace Obdalin.CYTELIO.OM
 		{
 			get
 			{
-				// Every read replaces _folder with the local folder from DataProviderUtilities,
-				// whatever value was set before. As a result, Folder_Id also follows that folder
-				// after the first read.
-				_folder = DataProviderUtilities.GetLocalFolder();
-				return _folder;
+				// Lazily loads the Folder whose Id is Folder_Id. When no folder is stored or it is
+				// the local one, the local folder from DataProviderUtilities is used, and
+				// Folder_Id then follows it.
+				if (_folder == null)
+					_folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+				return _folder ?? Bind<Obdalin.CYTELIO.OM.Folder>(ref _folder, Folder_Id, false);
 			}
 			internal set
 			{
