@@ -97,7 +97,7 @@ namespace Obdalin.CYTELIO.OM
         {
             get
             {
-                // A held Folder's Id wins over the stored id; the Folder getter always sets one.
+                // A held Folder's Id wins over the stored id; the Folder getter may set one.
                 if (_folder == null)
                     return _folder_Id;
                 return _folder.Id;
@@ -292,9 +292,14 @@ namespace Obdalin.CYTELIO.OM
 		{
 			 get 
 			{
-                // Replaces _folder with the local folder on every read, so Folder_Id then follows
-                // it.
-                _folder = DataProviderUtilities.GetLocalFolder();
+                // Takes the local folder when none is held and the stored id is empty or the local
+                // folder's.
+                if (_folder == null)
+                {
+                    Folder local = DataProviderUtilities.GetLocalFolder();
+                    if (_folder_Id == Guid.Empty || (local != null && local.Id == _folder_Id))
+                        _folder = local;
+                }
 					return _folder;
             }
 			internal set
