@@ -133,14 +133,15 @@ namespace Obdalin.CYTELIO.OM.Global
 			get
 			{
 			// Once a Folder object is held, its Id wins over the stored _folder_Id. Setting
-			// Folder_Id while a folder is loaded changes the stored field, but not what this
-			// getter returns.
+			// Folder_Id to another folder's id drops the held folder, so this getter returns
+			// the new value.
 			if (_folder == null) return _folder_Id;
 			return _folder.Id;
 			}
 			set
 			{
 			SetProperty(ref _folder_Id, Names.Folder_Id, value);
+			if (_folder != null && _folder.Id != value) _folder = null;
 			}
 		}
 		/// <summary>
