@@ -52,6 +52,7 @@ namespace Obdalin.CYTELIO.OM.Global
 			}
 			set
 			{
+				if (_folder != null && _folder.Id != value) _folder = null;
 				SetProperty(ref _folder_Id, Names.Folder_Id, value);
 			}
 		}
