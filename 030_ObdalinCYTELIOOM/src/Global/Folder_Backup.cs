@@ -33,7 +33,11 @@ namespace Obdalin.CYTELIO.OM.Global
             // updated. Backup_Id has no such fallback.
             get { return this._folder == null ? this._folder_Id : this._folder.Id; }
 
-            set { SetProperty(ref _folder_Id, Names.Folder_Id, value); }
+            set
+            {
+                if (this._folder != null && this._folder.Id != value) this._folder = null;
+                SetProperty(ref _folder_Id, Names.Folder_Id, value);
+            }
         }
 
         /// <summary>
