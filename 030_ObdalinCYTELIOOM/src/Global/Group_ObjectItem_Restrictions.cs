@@ -166,8 +166,8 @@ namespace Obdalin.CYTELIO.OM.Global
         
         /// <summary>
         /// Once the Folder object is bound, its Id wins over the stored _folder_Id. Setting
-        /// Folder_Id then changes the backing field, but the getter keeps returning the bound
-        /// folder's Id until _folder is cleared.
+        /// Folder_Id to a different id clears the bound folder, so the getter then returns the
+        /// new value.
         /// </summary>
         public virtual System.Guid Folder_Id
         {
@@ -182,10 +182,14 @@ namespace Obdalin.CYTELIO.OM.Global
                     return _folder.Id;
                 }
             }
-            // Writes only the raw id and never touches _folder. A previously bound folder stays in
-            // place and keeps masking this value.
+            // Writes the raw id and drops a bound folder whose Id differs, so it no longer masks
+            // this value.
             set
             {
+                if (((_folder != null) && (_folder.Id != value)))
+                {
+                    _folder = null;
+                }
                 SetProperty(ref _folder_Id, Group_ObjectItem_Restrictions.Names.Folder_Id, value);
             }
         }
