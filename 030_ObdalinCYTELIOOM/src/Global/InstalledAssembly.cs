@@ -208,6 +208,8 @@ namespace Obdalin.CYTELIO.OM.Global
 			}
 			set
 			{
+				// A different key drops the attached Folder, which then binds from the new key.
+				if (_folder != null && _folder.Id != value) _folder = null;
 				SetProperty(ref _folder_Id, Names.Folder_Id, value);
 			}
 		}
