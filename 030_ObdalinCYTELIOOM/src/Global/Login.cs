@@ -31,8 +31,7 @@ namespace Obdalin.CYTELIO.OM.Global
             // replaced folder is reported even before Folder_Id is written.
             get
             {
-                // A set followed by a get can therefore return a different value when a Folder is
-                // attached.
+                // Setting a different key detaches the Folder, so the stored key is then returned.
                 if (_folder == null)
                 {
                     return _folder_Id;
@@ -44,6 +43,10 @@ namespace Obdalin.CYTELIO.OM.Global
             }
             set
 			{
+				if (_folder != null && _folder.Id != value)
+				{
+					_folder = null;
+				}
 				this.SetProperty<Guid>(ref this._folder_Id, Names.Folder_Id, value);
             }
         }
