@@ -127,7 +127,12 @@ namespace Obdalin.CYTELIO.OM.Global
 	            else
 	                return _folder_Id;
             }
-            set { SetProperty(ref _folder_Id, Preference.Names.Folder_Id, value); }
+            set
+            {
+                if (_folder != null && _folder.Id != value)
+                    _folder = null;
+                SetProperty(ref _folder_Id, Preference.Names.Folder_Id, value);
+            }
         }
         /// <summary />
         public virtual System.Guid User_Id
