@@ -39,6 +39,10 @@ namespace Obdalin.CYTELIO.OM.Global
             }
             set 
             {
+                if (_folder != null && _folder.Id != value)
+                {
+                    _folder = null;
+                }
                 this.SetProperty<Guid>(ref _folder_Id, Names.Folder_Id, value);
             }
         }
