@@ -239,8 +239,8 @@ namespace Obdalin.CYTELIO.OM
         }
 
         /// <summary>
-        /// CountryOrigin_Id and the cached header are not copied; the copy has an empty country
-        /// Guid and loads the header again from IntrastatHeader_Id.
+        /// The cached header is not copied; the copy loads the header again from
+        /// IntrastatHeader_Id.
         /// </summary>
         public IntrastatDetail CloneObject()
         {
@@ -257,7 +257,8 @@ namespace Obdalin.CYTELIO.OM
                 CommodityCode = this.CommodityCode,
                 Value = this.Value,
                 Weight = this.Weight,
-                Quantity = this.Quantity
+                Quantity = this.Quantity,
+                CountryOrigin_Id = this.CountryOrigin_Id
             };
         }
 
