@@ -105,7 +105,7 @@ namespace Obdalin.CYTELIO.OM
         {
             get
             {
-                // The Id of a held Folder takes precedence; reading Folder always sets one.
+                // The Id of a held Folder takes precedence.
                 if (_folder == null)
                     return _folder_Id;
                 return _folder.Id;
@@ -161,9 +161,8 @@ namespace Obdalin.CYTELIO.OM
 		{
 			 get 
 			{
-                // Always the local folder; never stored or serialized.
-                _folder = DataProviderUtilities.GetLocalFolder();
-					return _folder;
+                // The assigned folder, else the local folder; never stored or serialized.
+					return _folder ?? DataProviderUtilities.GetLocalFolder();
             }
 			internal set
             {
