@@ -962,9 +962,6 @@ namespace Obdalin.CYTELIO.OM.Logistics
       get => _lastReminderDate;
       set => SetProperty(ref _lastReminderDate, Names.LastReminderDate, value);
     }
-    /// <summary>
-    /// Not copied by CloneObject.
-    /// </summary>
     private short? _reminderLevel;
     
     /// <summary>
@@ -1020,11 +1017,9 @@ namespace Obdalin.CYTELIO.OM.Logistics
     {
       get
       {
-        // Every read replaces the cached folder with the local folder from DataProviderUtilities,
-        // whatever was assigned before. After one read, Folder_Id follows that folder's Id and no
-        // longer the stored _folder_Id.
-        _folder = DataProviderUtilities.GetLocalFolder();
-        return _folder;
+        // The local folder when Folder_Id is empty or names it; else bound from Folder_Id.
+        if (_folder == null) _folder = DataProviderUtilities.GetLocalFolder(_folder_Id);
+        return _folder ?? Bind(ref _folder, _folder_Id);
       }
       // The setter is internal, as is Folder_Id's, so only this assembly can reassign the folder.
       // The callback writes the new folder's Id into Folder_Id.
@@ -1330,7 +1325,9 @@ namespace Obdalin.CYTELIO.OM.Logistics
         TotalPaid = TotalPaid,
         OperationType = OperationType,
         OperationDate = OperationDate,
-        GLTransHeader3_Id = GLTransHeader3_Id
+        GLTransHeader3_Id = GLTransHeader3_Id,
+        LastReminderDate = LastReminderDate,
+        ReminderLevel = ReminderLevel
       };
     }
     #endregion
