@@ -83,10 +83,12 @@ namespace Obdalin.CYTELIO.OM.Logistics
         {
             get
             {
-                // Each read replaces the cached folder with the local folder and never looks at
-                // the stored Folder_Id. After any read, Folder_Id reports that folder's Id.
-                this._folder = DataProviderUtilities.GetLocalFolder();
-                return this._folder;
+                // Loads the folder lazily from the stored Folder_Id. A row with no stored folder,
+                // or with the local one, takes the local folder. After any read, Folder_Id reports
+                // that folder's Id.
+                if (this._folder == null)
+                    this._folder = DataProviderUtilities.GetLocalFolder(this._folder_Id);
+                return this._folder ?? this.Bind<Folder>(ref this._folder, this._folder_Id);
             }
             // The callback passed to Set is how Folder_Id is updated when a folder object is
             // assigned here.
