@@ -74,10 +74,11 @@ namespace Obdalin.CYTELIO.OM.Logistics
         {
             get
             {
-                // Each read replaces the cached folder with the local folder and never looks at
-                // the stored Folder_Id. After any read, Folder_Id reports that folder's Id.
-                this._folder = DataProviderUtilities.GetLocalFolder();
-                return this._folder;
+                // Loads the folder from the stored Folder_Id; the local folder is used when no
+                // Folder_Id is stored or it names the local folder.
+                if (this._folder == null)
+                    this._folder = DataProviderUtilities.GetLocalFolder(this._folder_Id);
+                return this._folder ?? this.Bind<Folder>(ref this._folder, this.Folder_Id);
             }
             internal set { this.Set(ref this._folder, value, p => this.Folder_Id = p); }
         }
