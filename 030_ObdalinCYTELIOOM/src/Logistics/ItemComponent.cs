@@ -285,7 +285,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		#endregion
 		/// <summary>
 		/// Copies stored values including Id; related objects reload from the copied Ids. IsLocked
-		/// is not among the copied values, so the copy keeps its default of false.
+		/// is among the copied values, so the copy keeps the lock state of the original.
 		/// </summary>
 		public ItemComponent CloneObject()
 		{
@@ -305,7 +305,8 @@ namespace Obdalin.CYTELIO.OM.Logistics
 				QuantityNet = QuantityNet,
 				ScrapPercentage = ScrapPercentage,
 				Comment = Comment,
-				CostPrice = CostPrice,			};
+				CostPrice = CostPrice,
+				IsLocked = IsLocked,			};
 		}
 		/// <summary>
 		/// Names used as change keys and column references; each must match its property.
