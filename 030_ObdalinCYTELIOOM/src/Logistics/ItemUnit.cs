@@ -172,10 +172,13 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		public Folder Folder
 		{
 			
-			// Every read replaces _folder with the local folder, which also changes what Folder_Id
-			// returns afterwards.
+			// When no folder is loaded, the local folder is taken only if the stored id is empty or
+			// matches it, so Folder_Id keeps the stored folder otherwise.
 			get {
-				_folder = DataProviderUtilities.GetLocalFolder();
+				if (_folder == null) {
+					Folder local = DataProviderUtilities.GetLocalFolder();
+					if (local != null && (_folder_Id == Guid.Empty || local.Id == _folder_Id)) { _folder = local; }
+				}
 				return _folder;
 			}
 			internal set { Set(ref _folder, value, p => Folder_Id = p); }
