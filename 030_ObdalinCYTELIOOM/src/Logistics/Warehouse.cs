@@ -204,9 +204,9 @@ namespace Obdalin.CYTELIO.OM.Logistics
         [DbIgnore]
         public Folder Folder
         {
-            // The getter ignores Folder_Id and always replaces the cached folder with the local
-            // folder, so a folder assigned through the setter is not what a later read returns.
-            get => _folder = DataProviderUtilities.GetLocalFolder();
+            // The getter resolves the folder from the stored key; with no key stored, or the local
+            // folder's key, it takes the local folder.
+            get => _folder ?? (_folder = DataProviderUtilities.GetLocalFolder(_folder_Id)) ?? Bind(ref _folder, _folder_Id);
             internal set => Set(ref _folder, value, key => Folder_Id = key);
         }
 
