@@ -51,7 +51,7 @@ namespace Obdalin.CYTELIO.OM
             Object objIdA = piA.GetValue(objA, null);
             Object objIdB = piB.GetValue(objB, null);
 
-            if (EqualsNullObject(objIdA,objIdB)) { return true; }
+            if (EqualsNullObject(objIdA,objIdB)) { return ReferenceEquals(objA, objB); }
 
             // Ids are compared by their string form, so a Guid and a string holding the same text
             // can match.
