@@ -55,11 +55,11 @@ public partial class ExcludeWindow : IWBTranslate
     {
         var s = Parameters.Wb.Customers;
 
-        // CbField is read as a comma-separated list whose last piece is dropped, so it is expected
-        // to end with a comma; a value without the trailing comma loses its last code, and an
+        // CbField is read as a comma-separated list; an empty last piece left by a trailing comma
+        // is dropped, so values with or without the trailing comma keep every code, and an
         // empty value leaves an empty list.
         var lst2 = Parameters.CbField.Split(',').ToList();
-        lst2.RemoveAt(lst2.Count - 1);
+        if (lst2.Count > 0 && lst2[lst2.Count - 1].Length == 0) lst2.RemoveAt(lst2.Count - 1);
         for (int i = 0; i < lst2.Count; i++)
         {
             lst2[i] = lst2[i].ToUpper();
