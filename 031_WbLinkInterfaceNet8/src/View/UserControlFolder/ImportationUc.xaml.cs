@@ -310,7 +310,7 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                     {
                         try
                         {
-                            string code = Parameters.Wb.Import.FatalErrors.Item(i).code; // Récupère le code d'erreur 
+                            string code = Parameters.Wb.Import.FatalErrors.Item(i).code.Trim(); // Récupère le code d'erreur 
                             string desc = Parameters.Wb.Import.ErrorCodes.Item(code).Description.Trim(); // Récupère la description de l'erreur
                             desc += " (" + Parameters.Wb.Import.FatalErrors.Item(i).Param.Trim() + ")"; // Récupère le paramètre problématique, s'il y en a un
                             List<string> reso = new List<string>();
@@ -349,6 +349,7 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
             switch(txtSoluce.ToUpper())
             {
                 case "WBTORESOLVE":
+                case "TO RESOLVE":
                     return 0;
                 case "WBACCEPT":
                     return 1;
@@ -400,7 +401,7 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                         {
                             // The text shown in the list is mapped back to its id through
                             // ReturnErrorIdx, so the displayed strings must match its case labels
-                            // ignoring case; "To Resolve" has no label and maps to -1.
+                            // ignoring case; "To Resolve" maps to 0.
                             Parameters.Wb.Import.ErrorCodes.Item(currentErrorWarning.Name).SetResolution = (FensaRia.TypeSolution)ReturnErrorIdx(selectedResolution);
                             Parameters.LogMessage("Resolution apppliquée " + (FensaRia.TypeSolution)ReturnErrorIdx(selectedResolution));
                             // Every row sharing this code gets the same index, because the
