@@ -279,10 +279,9 @@ namespace Obdalin.Database.Ads
         }
 
         /// <summary>
-        /// The array allocated with size iLength is discarded and replaced by the ASCII bytes of
-        /// sKey. The engine's buffer is therefore exactly as long as the incoming sKey, and the
-        /// caller must pass a string padded to the needed size. Substring then throws if the
-        /// returned length is larger than that string.
+        /// The array is allocated with size iLength, and the ASCII bytes of sKey, up to that size,
+        /// are copied into it. The engine's buffer is therefore exactly iLength long. Substring
+        /// throws if the returned length is larger than that buffer.
         /// </summary>
         public int ExtractKey(int hIndex, ref string sKey, ref int iLength)
         {
@@ -290,7 +289,7 @@ namespace Obdalin.Database.Ads
             unsafe
             {
                 byte[] sKeycheck = new byte[iLength];
-                sKeycheck = new ASCIIEncoding().GetBytes(sKey);
+                new ASCIIEncoding().GetBytes(sKey, 0, Math.Min(sKey.Length, iLength), sKeycheck, 0);
                 int length = iLength;
                 int* ilen = &length;
                 int iResult = AdsClass.AdsExtractKey((IntPtr)hIndex, sKeycheck, ilen);
@@ -523,8 +522,7 @@ namespace Obdalin.Database.Ads
         }
 
         /// <summary>
-        /// Same buffer rule as ExtractKey: the capacity handed to the engine is sBuffer's current
-        /// length, not iBufferLen.
+        /// Same buffer rule as ExtractKey: the capacity handed to the engine is iBufferLen.
         /// </summary>
         public int GetErrorString(int lErrCode, ref string sBuffer, ref int iBufferLen)
         {
@@ -533,7 +531,7 @@ namespace Obdalin.Database.Ads
             unsafe
             {
                 byte[] bErrCode = new byte[iBufferLen];
-                bErrCode = new ASCIIEncoding().GetBytes(sBuffer);
+                new ASCIIEncoding().GetBytes(sBuffer, 0, Math.Min(sBuffer.Length, iBufferLen), bErrCode, 0);
                 int iLen = iBufferLen;
                 int* iErrLen = &iLen;
                 int iResult = AdsClass.AdsGetErrorString(lErrCode, bErrCode, iErrLen);
@@ -652,7 +650,7 @@ namespace Obdalin.Database.Ads
         }
 
         /// <summary>
-        /// The capacity comes from the length of sExpr, not from iLen; see ExtractKey.
+        /// The capacity handed to the engine is iLen; see ExtractKey.
         /// </summary>
         public int GetIndexCondition(int hIndex, ref string sExpr, ref int iLen)
         {
@@ -660,7 +658,7 @@ namespace Obdalin.Database.Ads
             unsafe
             {
                 byte[] bExpr = new byte[iLen];
-                bExpr = new ASCIIEncoding().GetBytes(sExpr);
+                new ASCIIEncoding().GetBytes(sExpr, 0, Math.Min(sExpr.Length, iLen), bExpr, 0);
                 int iLenInt = iLen;
                 int* piLen = &iLenInt;
                 int iResult = AdsClass.AdsGetIndexCondition((IntPtr)hIndex, bExpr, piLen);
@@ -672,9 +670,8 @@ namespace Obdalin.Database.Ads
         }
 
         /// <summary>
-        /// The capacity comes from the length of pucExpr. The result is not cut to pusLen, so
-        /// pucExpr keeps its full original length, and any bytes the engine does not overwrite keep
-        /// the original characters.
+        /// The capacity handed to the engine is pusLen. The result is not cut to pusLen, so any
+        /// bytes the engine does not overwrite keep the characters copied from pucExpr.
         /// </summary>
         public int GetIndexExpr(int hIndex, ref string pucExpr, ref int pusLen)
         {
@@ -682,7 +679,7 @@ namespace Obdalin.Database.Ads
             unsafe
             {
                 byte[] pucExpCheck = new byte[pusLen];
-                pucExpCheck = new ASCIIEncoding().GetBytes(pucExpr);
+                new ASCIIEncoding().GetBytes(pucExpr, 0, Math.Min(pucExpr.Length, pusLen), pucExpCheck, 0);
                 int pusLenCheck = pusLen;
                 int* pcusLen = &pusLenCheck;
                 int iResult = AdsClass.AdsGetIndexExpr((IntPtr)hIndex, pucExpCheck, pcusLen);
@@ -999,13 +996,13 @@ namespace Obdalin.Database.Ads
         }
 
         /// <summary>
-        /// The capacity comes from the length of sAlias, not from iLen.
+        /// The capacity handed to the engine is iLen.
         /// </summary>
         public int GetTableAlias(int hTable, ref string sAlias, ref int iLen)
         {
 
             byte[] bAlias = new byte[iLen];
-            bAlias = new ASCIIEncoding().GetBytes(sAlias);
+            new ASCIIEncoding().GetBytes(sAlias, 0, Math.Min(sAlias.Length, iLen), bAlias, 0);
             int iLenInt = iLen;
             int iResult = AdsClass.AdsGetTableAlias((IntPtr)hTable, bAlias, out iLenInt);
             sAlias = new ASCIIEncoding().GetString(bAlias).Substring(0, iLenInt);
@@ -1049,24 +1046,24 @@ namespace Obdalin.Database.Ads
         }
 
         /// <summary>
-        /// The major, minor and description-length values pass through single bytes, so each is
-        /// limited to 0–255. The description is cut to the returned length, which must not exceed
-        /// iDescLen.
+        /// The major and minor values pass through 32-bit buffers and the description length
+        /// through a 16-bit buffer that carries iDescLen in. The description is cut to the returned
+        /// length, which must not exceed iDescLen.
         /// </summary>
         public int GetVersion(ref int lMajor, ref int lMinor, ref string sLetter, ref string sDesc, ref int iDescLen)
         {
-            byte[] lMAjorcheck = new byte[1];
-            byte[] lMInorCheck = new byte[1];
+            byte[] lMAjorcheck = new byte[4];
+            byte[] lMInorCheck = new byte[4];
             byte[] lletter = new byte[1];
             byte[] ldesc = new byte[iDescLen];
-            byte[] liDescLen = new byte[1];
+            byte[] liDescLen = BitConverter.GetBytes((ushort)iDescLen);
 
             int iResult = AdsClass.AdsGetVersion(lMAjorcheck, lMInorCheck, lletter, ldesc, liDescLen);
-            sDesc = new ASCIIEncoding().GetString(ldesc).Substring(0, (int)liDescLen[0]);
-            lMajor = (int)lMAjorcheck[0];
-            lMinor = (int)lMInorCheck[0];
+            sDesc = new ASCIIEncoding().GetString(ldesc).Substring(0, (int)BitConverter.ToUInt16(liDescLen, 0));
+            lMajor = BitConverter.ToInt32(lMAjorcheck, 0);
+            lMinor = BitConverter.ToInt32(lMInorCheck, 0);
             sLetter = new ASCIIEncoding().GetString(lletter);
-            iDescLen = (int)liDescLen[0];
+            iDescLen = (int)BitConverter.ToUInt16(liDescLen, 0);
             return iResult;
 
         }
