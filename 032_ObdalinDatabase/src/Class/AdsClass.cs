@@ -665,12 +665,12 @@ namespace Obdalin.Database.Class
         ///AdsDDSetDatabaseProperty
         ///</summary>
         [DllImport("ace32.dll", EntryPoint = "AdsDDSetDatabaseProperty")]
-        public static extern int AdsDDSetDatabaseProperty(IntPtr hAdminConn, Int32 pvPRopertyID, Object pvProperty, Int32 usPropertyLen);
+        public static extern int AdsDDSetDatabaseProperty(IntPtr hAdminConn, Int32 pvPRopertyID, [MarshalAs(UnmanagedType.AsAny)] Object pvProperty, Int32 usPropertyLen);
         ///<summary>
         ///AdsDDSetUserProperty
         ///</summary>
         [DllImport("ace32.dll", EntryPoint = "AdsDDSetUserProperty")]
-        public static extern int AdsDDSetUserProperty(IntPtr hDBConn, byte[] pucUSerName, Int32 usPropertyID, Object pvProperty, Int32 usPropertyLen);
+        public static extern int AdsDDSetUserProperty(IntPtr hDBConn, byte[] pucUSerName, Int32 usPropertyID, [MarshalAs(UnmanagedType.AsAny)] Object pvProperty, Int32 usPropertyLen);
         ///<summary>
         ///AdsDDAddTable
         ///</summary>
