@@ -12,7 +12,9 @@ namespace Obdalin.Database.Class.Handle
 
         public IndexHandle(int handle, SQLIndex obj)
            : base(handle, Obdalin.Database.Class.Handle.HandleType.INDEX_ORDER, obj)
-        { }
+        {
+            value = obj;
+        }
         
     }
 }
