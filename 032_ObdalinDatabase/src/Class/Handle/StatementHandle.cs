@@ -12,6 +12,6 @@ namespace Obdalin.Database.Class.Handle
 
         public StatementHandle(int handle, SQLStatement obj)
            : base(handle, Obdalin.Database.Class.Handle.HandleType.STATEMENT, obj)
-        { }
+        { value = obj; }
     }
 }
