@@ -8,6 +8,6 @@ namespace Obdalin.Database.Class.Handle
         public SqlConnection value { get; private set; }
 
         public ConnexionHandle(int handle, SqlConnection obj) : base(handle, HandleType.CONNECTION, obj)
-        { }
+        { value = obj; }
     }
 }

@@ -6,6 +6,6 @@ namespace Obdalin.Database.Class.Handle
         public SQL.SQLCursor value { get; private set; }
 
         public CursorHandle(int handle, SQL.SQLCursor obj) : base(handle, HandleType.CURSOR, obj)
-        { }
+        { value = obj; }
     }
 }

@@ -13,6 +13,8 @@ namespace Obdalin.Database.Class.Handle
 
         public TableHandle(int handle, SQLTable obj)
             :base(handle, Obdalin.Database.Class.Handle.HandleType.TABLE, obj)
-        {}        
+        {
+            value = obj;
+        }        
     }
 }
