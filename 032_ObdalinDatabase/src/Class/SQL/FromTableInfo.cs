@@ -55,7 +55,7 @@ namespace Obdalin.Database.Class.SQL
             {               
                // joinInfo is a format string whose {0} receives the table text, including its
                // alias.
-               return string.Format(joinInfo, tableValue);
+               return string.Format(joinInfo, tableValue, string.Empty);
             }
             return tableValue;
         }
