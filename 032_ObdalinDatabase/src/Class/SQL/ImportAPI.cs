@@ -65,18 +65,24 @@ namespace Obdalin.Database.Class.SQL
                 var dataColumn = new DataColumn(field.fieldName);
                 dataToImport.Columns.Add(dataColumn);
             }
+            fields = fields.Where(f => f.fieldName != "WB_RECNO").ToArray();
 
             //Put the source data into the DataTable
+            int fillResult = SUCCESS;
             switch (sourceType)
             {
                 case 21: // CSV
-                    // The fill methods' return codes are ignored, so a failed DBF open still goes
-                    // on to the bulk copy.
-                    FillDataSetFromCSV(origin, ref dataToImport, fields);
+                    // A failed fill stops the import before the bulk copy.
+                    fillResult = FillDataSetFromCSV(origin, ref dataToImport, fields);
                     break;
                 case 2: // DBF
-                    FillDataSetFromDBF(origin, ref dataToImport, fields);
+                    fillResult = FillDataSetFromDBF(origin, ref dataToImport, fields);
                     break;
+            }
+            if (fillResult != SUCCESS)
+            {
+                bulkCopy.Close();
+                return FAILED;
             }
 
             //Put the data into the Destination table in SQL
@@ -241,9 +247,8 @@ namespace Obdalin.Database.Class.SQL
                         }
                         else if (data is byte[])
                         {
-                            // Memo and binary bytes are decoded as ASCII, so characters above 127
-                            // become '?'.
-                            row[fieldIndex] = System.Text.Encoding.ASCII.GetString((byte[])data);
+                            // Memo and binary bytes are decoded as UTF-8.
+                            row[fieldIndex] = System.Text.Encoding.UTF8.GetString((byte[])data);
                         }
                         else
                         {
@@ -328,11 +333,11 @@ namespace Obdalin.Database.Class.SQL
                     DBSource.IsTableEncrypted(tableHdl, ref hasEncrypted);
                     DBSource.GetVersion(ref majVersion, ref minVersion, ref adsVersion, ref adsLowCost, ref buildNumber);
                     DBSource.GetMemoDataType(tableHdl, fieldName, ref dataType);
-                    // The version check compares strings, so "10.0" sorts before "7.00".
-                    if (dataType == 5 || (hasEncrypted == 1 && string.Format("{0}.{1}", majVersion, minVersion).CompareTo("7.00") >= 0))
+                    // The version check compares the major version numerically against 7.00.
+                    if (dataType == 5 || (hasEncrypted == 1 && majVersion >= 7))
                     {
                         DBSource.GetString(tableHdl, fieldName, ref value, ref valueLength, 0);
-                        return Encoding.ASCII.GetBytes(value.Substring(0, valueLength));
+                        return Encoding.UTF8.GetBytes(value.Substring(0, valueLength));
                     }
                     else
                     {
@@ -348,7 +353,7 @@ namespace Obdalin.Database.Class.SQL
                             value = "".PadLeft(valueLength);
                             DBSource.GetBinary(tableHdl, fieldName, 0, ref value, valueLength);
                         }
-                        return Encoding.ASCII.GetBytes(value);
+                        return Encoding.UTF8.GetBytes(value);
                     }
                 default:
                     return null;
