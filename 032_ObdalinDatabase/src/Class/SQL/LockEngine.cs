@@ -116,7 +116,12 @@ namespace Obdalin.Database.Class.SQL
             my_sqlCommand.Parameters.AddWithValue("@alias", Alias ?? "");
             my_sqlCommand.Parameters.AddWithValue("@processID", processID);
             my_sqlCommand.Parameters.AddWithValue("@spid", sqlClass.spid);
-            return Convert.ToInt32(my_sqlCommand.ExecuteScalar());
+            int result = Convert.ToInt32(my_sqlCommand.ExecuteScalar());
+            if (result == 0)
+            {
+                myLockedRecords.RemoveAll(x => x.StartsWith(Alias + " ") && x != Alias + " 0");
+            }
+            return result;
         }
 
         public int GetNumLocks(string Alias)
@@ -179,12 +184,12 @@ namespace Obdalin.Database.Class.SQL
             my_sqlCommand.Parameters.AddWithValue("@machineName", machineName ?? "");
             // Only exclusive opens go into the local cache, keyed like "Orders -2", so a later
             // RecLock with RecNo -2 on that alias returns true without querying.
-            if (rec != (0).ToString())
+            lockRecno = (int)my_sqlCommand.ExecuteScalar();
+            if (rec != (0).ToString() && lockRecno > 0)
             {
                 myLockedRecords.Add(tableName + " " + rec);
             }
 
-            lockRecno = (int)my_sqlCommand.ExecuteScalar();
             return lockRecno > 0;
 
         }
