@@ -89,17 +89,18 @@ namespace Obdalin.Database.Class.SQL
                 else
                     firstOccurence = false;
 
+                string column = elementClause[0].Trim().TrimEnd('=').Trim().ToLower();
                 if (param.type == ParamType.STRING)
-                    whereExpr += elementClause[1].ToLower() + "='" + param.value?.ToString().Replace("'", "''") + "'";
+                    whereExpr += column + "='" + param.value?.ToString().Replace("'", "''") + "'";
                 else if (param.type == ParamType.LOGICAL || param.type == ParamType.NONE)
                 {
                     if (elementClause[0].ToUpper().Contains(" LIKE "))
-                        whereExpr += elementClause[1].ToLower() + " LIKE " + param.value;
+                        whereExpr += elementClause[0].Substring(0, elementClause[0].ToUpper().IndexOf(" LIKE ")).Trim().ToLower() + " LIKE " + param.value;
                     else
-                        whereExpr += elementClause[1].ToLower() + "=" + param.value;
+                        whereExpr += column + "=" + param.value;
                 }
                 else
-                    whereExpr += elementClause[1].ToLower() + "=" + param.value;
+                    whereExpr += column + "=" + param.value;
 
 
             }
@@ -563,9 +564,9 @@ namespace Obdalin.Database.Class.SQL
                             if (field != null)
                             {
                                 if (field.GetAdsType() == AdsFieldType.DATE)
-                                    idxExpr = "iif(" + idxExpr + " is null, space(8),convert(VARCHAR,[" + idxExpr + "],112)) ";
+                                    idxExpr = "iif([" + searchSelectExpr.alias + "] is null, space(8),convert(VARCHAR,[" + searchSelectExpr.alias + "],112)) ";
                                 else
-                                    idxExpr = $" CONVERT([char]({field.fieldLength}),{idxExpr})";
+                                    idxExpr = $" CONVERT([char]({field.fieldLength}),[{searchSelectExpr.alias}])";
 
                                 //on peut ajouter l'expression à l'index
                                 idxExpression.Append((idxExpression.Length > 0 ? "+" : "") + idxExpr);
@@ -586,7 +587,7 @@ namespace Obdalin.Database.Class.SQL
                                 if (field != null)
                                 {
                                     if (field.GetAdsType() == AdsFieldType.DATE)
-                                        idxExpr = "iif(" + idxExpr + " is null, space(8),convert(VARCHAR,[" + searchSelectExpr.alias + "],112)) ";
+                                        idxExpr = "iif([" + searchSelectExpr.alias + "] is null, space(8),convert(VARCHAR,[" + searchSelectExpr.alias + "],112)) ";
                                     else
                                         idxExpr = $" CONVERT([char]({field.fieldLength}),{searchSelectExpr.alias})";
 
@@ -659,6 +660,8 @@ namespace Obdalin.Database.Class.SQL
 
                 foreach (var field in strucFields)
                 {
+                    if (field.fieldName.Equals("CUR_ORDERBYIDX", StringComparison.InvariantCultureIgnoreCase))
+                        continue;
                     bc.ColumnMappings.Add(new SqlBulkCopyColumnMapping(field.fieldName, field.fieldName));
 
                     var col = new DataColumn(field.fieldName);
@@ -666,6 +669,7 @@ namespace Obdalin.Database.Class.SQL
                 }
 
 
+                Exception copyError = null;
                 foreach (var entry in lastRequest)
                 {
                     if (sources.TryGetValue(entry.Value, out Database.Sql.SqlDatabase sourceDb))
@@ -707,6 +711,7 @@ namespace Obdalin.Database.Class.SQL
                         }
                         catch (Exception e)
                         {
+                            copyError = copyError ?? e;
                         }
                     }
                 }
@@ -719,6 +724,9 @@ namespace Obdalin.Database.Class.SQL
                     if (sourcesHash.TryGetValue(entry.Key, out handleId))
                         entry.Value.Disconnect(handleId);
                 }
+
+                if (copyError != null)
+                    throw copyError;
 
             }
         }
@@ -742,7 +750,7 @@ namespace Obdalin.Database.Class.SQL
         /// </summary>
         /// <param name="statement">sql statement to be processed and opened</param>
         /// <param name="sqlClass">sql class instance</param>
-        public SQLCursor(SQLStatement statement, SQLClass sqlClass) : base(SQLTools.GetSqlObjTempName(Path.GetFileNameWithoutExtension(Path.GetTempFileName()),sqlClass.sqlData), AdsTableTypeOptions.ADS_CDX, AdsCharacterTypes.ADS_ANSI, AdsTableLockTypeOptions.ADS_COMPATIBLE_LOCKING, AdsTableCheckRightsOptions.ADS_CHECKRIGHTS, AdsOpenTableOptions.ADS_DEFAULT, sqlClass,SqlTableType.Table)
+        public SQLCursor(SQLStatement statement, SQLClass sqlClass) : base(SQLTools.GetSqlObjTempName("tmp" + Path.GetFileNameWithoutExtension(Path.GetRandomFileName()),sqlClass.sqlData), AdsTableTypeOptions.ADS_CDX, AdsCharacterTypes.ADS_ANSI, AdsTableLockTypeOptions.ADS_COMPATIBLE_LOCKING, AdsTableCheckRightsOptions.ADS_CHECKRIGHTS, AdsOpenTableOptions.ADS_DEFAULT, sqlClass,SqlTableType.Table)
         {
             this.statement = statement;
             string sqlRequest = statement.sqlRequest;
