@@ -56,7 +56,7 @@ namespace Obdalin.Database.Class.SQL {
             get
             {
                 // A blank value reads as null rather than false.
-                if (string.IsNullOrEmpty(_value))
+                if (string.IsNullOrWhiteSpace(_value))
                 {
                     return null;
                 }
@@ -65,7 +65,7 @@ namespace Obdalin.Database.Class.SQL {
 
                     // Only text that Convert.ToBoolean accepts, such as "True" or "false", works
                     // here; the single space that GetDefaultValue returns for logical fields
-                    // throws a FormatException.
+                    // is treated as blank above.
                     return System.Convert.ToBoolean(_value);
                 }
             }
