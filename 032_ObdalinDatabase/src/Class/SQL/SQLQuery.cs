@@ -192,9 +192,12 @@ namespace Obdalin.Database.Class.SQL
         }
         public void SetStartAndCurrentRecno(int index)
         {
+            int iStart = _startRecord;
             _startRecord = index / _nbrRecordByDataSet;
             _startRecord *= _nbrRecordByDataSet;
             CurrentRecno = index - _startRecord;
+            if (iStart != _startRecord)
+                NeedRefreshDataset = true;
         }
 
         public bool IsOutOfTable()
@@ -475,7 +478,7 @@ namespace Obdalin.Database.Class.SQL
             if (iNewRecNo + _startRecord >= _lstRecNo.Count())
             {
                 eof = true;
-                CurrentRecno = _lstRecNo.Count() + 1;
+                CurrentRecno = _lstRecNo.Count() - _startRecord + 1;
                 return;
             }
             if (iNewRecNo > _nbrRecordByDataSet - 1)
@@ -521,7 +524,7 @@ namespace Obdalin.Database.Class.SQL
                 sLength = -1;
             }
             else{
-                sRec = _myResult.Tables[0].Rows[CurrentRecno].ToString();
+                sRec = string.Concat(_myResult.Tables[0].Rows[CurrentRecno].ItemArray.Select(v => v is byte[] ? System.Text.Encoding.Default.GetString((byte[])v) : Convert.ToString(v)));
                 sLength = sRec.Length;
             }
         }
@@ -533,7 +536,7 @@ namespace Obdalin.Database.Class.SQL
 
         public void DeleteRecord(SqlConnection mysqlConnection)
         {
-            if (CurrentRecno < -1 || CurrentRecno > _myResult.Tables[0].Rows.Count)
+            if (CurrentRecno < 0 || CurrentRecno > _myResult.Tables[0].Rows.Count)
                 return;
 
             if (startRecord + CurrentRecno >= _lstRecNo.Count)
@@ -586,6 +589,10 @@ namespace Obdalin.Database.Class.SQL
                                 {
                                     break;
                                 }
+                            }
+                            else
+                            {
+                                newLstRecNo.Add(Convert.ToInt32(rsCursor["WB_RECNO"]), countElementInScope - 1);
                             }
                         }
                         else
@@ -818,7 +825,7 @@ namespace Obdalin.Database.Class.SQL
         {
             string value = "";
 
-            using (SqlCommand cmd = new SqlCommand(string.Format("SELECT {0} FROM {1} where WB_RECNO = {2}", QuoteIdentifier(indexname), _myIndex.table.alias, GetRecNo()), _myConnection, GetTransaction()))
+            using (SqlCommand cmd = new SqlCommand(string.Format("SELECT {0} FROM {1} where WB_RECNO = {2}", QuoteIdentifier(indexname), QuoteIdentifier(GetTableNameToRead()), GetRecNo()), _myConnection, GetTransaction()))
             {
                 using (SqlDataReader rsCursor = cmd.ExecuteReader())
                 {
