@@ -407,7 +407,9 @@ namespace Obdalin.Database.Class
 
                         if (buffer.Count() > 0)
                         {
-                            ExecuteUpdateQuery(myQuery, table, ref resultValue);
+                            response = ExecuteUpdateQuery(myQuery, table, ref resultValue);
+                            if (response != 0)
+                                return response;
                             // For the new record, the identity value returned by the insert
                             // replaces the negative placeholder so SQLGoToRecord can find it. For
                             // example, -1 becomes 1532.
@@ -419,6 +421,7 @@ namespace Obdalin.Database.Class
                         //traitement ligne courante
                         recnoValue = field.Substring(0, field.IndexOf("###"));
                         recno = int.Parse(recnoValue);
+                        table.AddRecord = recno < 0;
                         buffer = new List<SQLFields>();
                         recKey = field.Substring(field.IndexOf("###") + 3);
                         buffer.Add(table.GetField(recnoValue, recKey));
@@ -442,7 +445,9 @@ namespace Obdalin.Database.Class
 
                 if (buffer.Count() > 0)
                 {
-                    ExecuteUpdateQuery(myQuery, table, ref resultValue);
+                    response = ExecuteUpdateQuery(myQuery, table, ref resultValue);
+                    if (response != 0)
+                        return response;
                     if (newRecordInBuffer && recno == newRecno)
                     {
                         newRecno = resultValue;
@@ -528,6 +533,17 @@ namespace Obdalin.Database.Class
                     }
                     catch (Exception e1)
                     {
+                        try
+                        {
+                            mySqlTransaction?.Rollback();
+                            mySqlTransaction = null;
+                            this.TransactionOpen = false;
+                        }
+                        catch (Exception)
+                        {
+                        }
+                        tableInTransaction.Clear();
+                        transactionLock.Clear();
                         return 9999999;
                     } 
                 }
@@ -680,6 +696,8 @@ namespace Obdalin.Database.Class
         private void CompleteUpdateQuery(int hTable, ref string myQuery, SQLTable table, List<SQLFields> sqlFields)
         {
             var rowHash = string.Empty;
+            int size = 0;
+            SQLGetRecordMemoryUpdate(hTable, ref rowHash, ref size, sqlFields);
             rowHash = SQLTools.GetHashString(rowHash);
             rowHash = "'" + rowHash + "'";
             string updateParameters = string.Empty;
@@ -880,9 +898,9 @@ namespace Obdalin.Database.Class
                 string query = string.Format("UPDATE {0} SET {1}=@value Where WB_RECNO={2}", "\"" + table.sqlName + "\"", sFieldName, table.currentRecno);
                 using (SqlCommand cmtSql = new SqlCommand(query, mySqlConnection, mySqlTransaction))
                 {
-                    // The value is sent as a parameter, left-padded with spaces to the field
-                    // length.
-                    cmtSql.Parameters.AddWithValue("@value", sBuf.PadLeft( fieldDefinition.fieldLength ));
+                    // The value is sent as a parameter, sized to the field length as buffered
+                    // writes are.
+                    cmtSql.Parameters.AddWithValue("@value", SQLTools.LeftString(sBuf, fieldDefinition.fieldLength));
                     if (cmtSql.ExecuteNonQuery() != 1)
                     {
                         return 999999;
@@ -896,8 +914,8 @@ namespace Obdalin.Database.Class
 
                     if (table.sqlName.EndsWith("PARAM", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        var par = Params[SeekedParam];
-                        par.value = SQLTools.LeftString(sBuf, fieldDefinition.fieldLength, ' ');
+                        if (SeekedParam != null && Params.TryGetValue(SeekedParam, out Param par))
+                            par.value = SQLTools.LeftString(sBuf, fieldDefinition.fieldLength, ' ');
                     }
 
                 }
