@@ -196,7 +196,7 @@ namespace Obdalin.Database.Class
 
             if (!OptimizedPut && !mytable.AddRecord)
             {
-                using (var cmd = new SqlCommand($"UPDATE  {"\"" + mytable.sqlName + "\""} SET {sFieldName}={iValue} Where WB_RECNO={myindex.ActiveQuery.CurrentRecno}", (SqlConnection)mySqlConnection, mySqlTransaction))
+                using (var cmd = new SqlCommand($"UPDATE  {"\"" + mytable.sqlName + "\""} SET {sFieldName}={iValue} Where WB_RECNO={mytable.currentRecno}", (SqlConnection)mySqlConnection, mySqlTransaction))
                 {
                     int nRow = cmd.ExecuteNonQuery();
                     if (nRow != 1)
