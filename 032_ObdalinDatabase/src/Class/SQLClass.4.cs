@@ -108,7 +108,7 @@ namespace Obdalin.Database.Class
                         case "Memo":
                             // Memo text is sent as a VarChar parameter and converted on the
                             // server. It is not trimmed, so padding is kept.
-                            lstValues.Add(string.Format("CAST({0} as VARBINARY)", AddRecordParameter(lstParameters, rec)));
+                            lstValues.Add(string.Format("CAST({0} as VARBINARY(MAX))", AddRecordParameter(lstParameters, rec)));
                             break;
                         default:
                             break;
@@ -908,12 +908,12 @@ namespace Obdalin.Database.Class
             {
                 mySqlConnection.Open();
                 // If the session language is not us_english (LANGID 0), it is switched for this
-                // session and the login's default is changed, so that MM/dd/yyyy date text is read
-                // month first. ALTER LOGIN needs rights on the login.
+                // session and, when a user id is given, the login's default is changed, so that
+                // MM/dd/yyyy date text is read month first. ALTER LOGIN needs rights on the login.
                 string query = @"IF @@LANGID <> 0 
                                 BEGIN 
-                                    SET LANGUAGE [us_english];
-                                    ALTER LOGIN [" + cs.UserID.Replace("]", "]]") + @"] WITH DEFAULT_LANGUAGE=[us_english] 
+                                    SET LANGUAGE [us_english];" + (string.IsNullOrEmpty(cs.UserID) ? "" : @"
+                                    ALTER LOGIN [" + cs.UserID.Replace("]", "]]") + @"] WITH DEFAULT_LANGUAGE=[us_english] ") + @"
                                 END";
 
                 SqlCommand passLangage = new SqlCommand(query, mySqlConnection);
