@@ -102,7 +102,7 @@ namespace Obdalin.Database.Class
             if (string.IsNullOrWhiteSpace(sTag))
             {
                 noTag = true;
-                sTag = System.IO.Path.GetFileNameWithoutExtension(System.IO.Path.GetTempFileName());   // genere un nom hasard
+                sTag = "tmp" + System.IO.Path.GetFileNameWithoutExtension(System.IO.Path.GetRandomFileName());   // genere un nom hasard
             }
 
             (SqlConnection sqlConnection, SqlTransaction sqlTransaction) externalSqlConnect = this.GetTableConnection(hTableName.alias);
@@ -205,7 +205,7 @@ namespace Obdalin.Database.Class
             // add it in obdalin index
             Class.SQL.SQLIndex idx = new Class.SQL.SQLIndex(sTag, strIndex, customNback, customIback, customIdesc, hTableName);
             idx.HTable = hTableName.handle;
-            idx.isDescending = false;
+            idx.isDescending = customIdesc;
             idx.KeyFrom = "";
             idx.KeyTo = "";
             idx.Expression = sExpr;
@@ -275,7 +275,7 @@ namespace Obdalin.Database.Class
             if (_handles.GetConnection(hConnect) == null)
                 return SQL_INVALID_CONNECTION_HANDLE;
 
-            var alreadyOpen = _handles.TablesHandles().Where(tbl => tbl.alias == sAlias && !tbl.isClose);
+            var alreadyOpen = _handles.TablesHandles().Where(tbl => string.Equals(tbl.alias, sAlias, StringComparison.CurrentCultureIgnoreCase) && !tbl.isClose);
             if (alreadyOpen.Count() > 0)
             {
                 hTable = alreadyOpen.Last().handle;
