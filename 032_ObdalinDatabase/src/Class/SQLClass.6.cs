@@ -653,6 +653,8 @@ namespace Obdalin.Database.Class
 				return SQL_REQUEST_FAILED - 1;
 
 			// Create the table with the structure defined in the argument.
+			if (sqlTableName.Equals("PARAM", StringComparison.InvariantCultureIgnoreCase))
+				sbSqlData.Append("DROP VIEW IF EXISTS dbo.[PARAM_VIEW];");
 			sbSqlData.Append("DROP TABLE IF EXISTS [" + sqlTableName.Replace("]", "]]") + "];");
 			sbSqlData.Append(SQLTools.GetCreateSequenceSQLScript(sqlTableName, true));
 			sbSqlData.Append("CREATE TABLE [" + sqlTableName.Replace("]", "]]") + "] (");
@@ -805,7 +807,7 @@ namespace Obdalin.Database.Class
 				SQLSaveRecord(myTable.handle);
 			}
 			// The refresh is done before moving, so GotoTop sees the current data.
-			if (myIndex.ActiveQuery.ToRefresh)
+			if (myIndex != null && myIndex.ActiveQuery.ToRefresh)
 			{
 				myIndex.ActiveQuery.RefreshData(myIndex, myTable.sqlNameToRead, myTable.sqlObj.mySqlConnection);
 				myIndex.ActiveQuery.ToRefresh = false;
