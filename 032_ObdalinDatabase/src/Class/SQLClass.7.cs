@@ -282,7 +282,7 @@ namespace Obdalin.Database.Class
 
         /// <summary>
         /// dateJulian is read as a year in its first four digits followed by a day count. For
-        /// example, 2024031 gives year 2024 and day 31, which is 31 days added to 1 January in the
+        /// example, 2024031 gives year 2024 and day 31, counted with 1 January as day 1 in the
         /// Julian calendar. The result is stored through SQLSetDate.
         /// </summary>
         public int SQLSetJulian(int handle, string field, int dateJulian)
@@ -298,7 +298,7 @@ namespace Obdalin.Database.Class
             Int32 year = Convert.ToInt32(dateJulian.ToString().Substring(0, 4));
             Int32 day = Convert.ToInt32(dateJulian.ToString().Substring(4));
 
-            DateTime date = new JulianCalendar().AddDays(new DateTime(year, 1, 1), day);
+            DateTime date = new JulianCalendar().AddDays(new DateTime(year, 1, 1), day - 1);
             return SQLSetDate(table.handle, field, date.ToString(), date.ToString().Length);
         }
 
@@ -475,7 +475,14 @@ namespace Obdalin.Database.Class
             if (value == null)
                 iValue = 0;
             else
-                Int32.TryParse(value.ToString(), out iValue);
+            {
+                Decimal decValue;
+                if (Decimal.TryParse(value.ToString(), out decValue) && decValue == Decimal.Truncate(decValue)
+                    && decValue >= Int32.MinValue && decValue <= Int32.MaxValue)
+                    iValue = (Int32)decValue;
+                else
+                    iValue = 0;
+            }
             return 0;
         }
 
@@ -825,10 +832,10 @@ namespace Obdalin.Database.Class
                     break;
                 case (int)FieldDataType.ADSSTRING:
                 case (int)FieldDataType.ADSMEMO:
-                    bEmpty = string.IsNullOrWhiteSpace((String)value) ? 1 : 0;
+                    bEmpty = string.IsNullOrWhiteSpace(Convert.ToString(value)) ? 1 : 0;
                     break;
                 case (int)FieldDataType.ADSDATE:
-                    bEmpty = !(value is DBNull || DateTime.MinValue == (DateTime)value) ? 0 : 1;
+                    bEmpty = !(value == null || value is DBNull || (value is DateTime ? DateTime.MinValue == (DateTime)value : string.IsNullOrWhiteSpace(Convert.ToString(value)))) ? 0 : 1;
                     break;
 
                 default:
