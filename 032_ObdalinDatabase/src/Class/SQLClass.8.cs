@@ -732,7 +732,10 @@ namespace Obdalin.Database.Class
 				return lRet;
 			}
 
-			lockManager.RecLock(workTable.name, -1, sqlData.wbUser, spid);
+			if (!lockManager.RecLock(workTable.name, -1, sqlData.wbUser, spid))
+			{
+				return (int)1;
+			}
 			return 0;
 		}
 
