@@ -548,7 +548,7 @@ namespace Obdalin.Database.Class
                                 ROLLBACK
                                 SELECT 0, ERROR_MESSAGE()
                             END CATCH  
-                           ", mySqlConnection))
+                           ", mySqlConnection, mySqlTransaction))
             {
                 using (SqlDataReader r = cmd.ExecuteReader())
                 {
@@ -621,6 +621,8 @@ namespace Obdalin.Database.Class
             }
 
             SqlTransaction transaction = systemSqlConnection.BeginTransaction();
+            try
+            {
             if (SQLTools.SqlExecuteNonQuery($"DROP TABLE IF EXISTS[#pack_{t.sqlName}]", systemSqlConnection, transaction) == false)
             {
                 transaction.Rollback();
@@ -687,10 +689,14 @@ namespace Obdalin.Database.Class
             }
 
             transaction.Commit();
-
-            if (!functionLock)
+            }
+            finally
             {
-                UnLockTable(t.handle);
+                transaction.Dispose();
+                if (!functionLock)
+                {
+                    UnLockTable(t.handle);
+                }
             }
             // The reindex runs after the commit, so the pack itself is already permanent whatever
             // the reindex returns.
@@ -804,7 +810,7 @@ namespace Obdalin.Database.Class
                 cmd.Parameters.AddWithValue("@columnName", idx.Name + "IDX");
                 using (SqlDataReader r = cmd.ExecuteReader())
                 {
-                    if (r.Read()) { len = Convert.ToInt32(r[0]); }
+                    if (r.Read() && !r.IsDBNull(0)) { len = Convert.ToInt32(r[0]); }
                     r.Close();
                 }
             }
