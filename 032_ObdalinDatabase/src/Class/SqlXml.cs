@@ -118,9 +118,8 @@ namespace Obdalin.Database.Class
             strConn.Password = pwd;
             if (bWindowsAuth)
             {
-                // Windows authentication is stored as both Authentication and IntegratedSecurity;
-                // GetSqlServerInfo reads the first, GetSqlCredential the second.
-                strConn.Authentication = SqlAuthenticationMethod.ActiveDirectoryIntegrated;
+                // Windows authentication is stored as IntegratedSecurity;
+                // GetSqlServerInfo and GetSqlCredential both read it.
                 strConn.IntegratedSecurity = true;
             }
             else
@@ -158,7 +157,7 @@ namespace Obdalin.Database.Class
                 strConn.InitialCatalog = sObdalinCloneDB;
 
                 // Encrypt connectionString
-                string sconn = Obdalin.Database.Class.SQL.SQLTools.Encrypt(strConn.ConnectionString, sqlFile.encryptionKey, encryptionSalt);
+                string sconn = Obdalin.Database.Class.SQL.SQLTools.Encrypt(strConn.ConnectionString, this.encryptionKey, encryptionSalt);
 
                 // Save information in the sql.data file
                 xdb.Add(new XAttribute("servername", serverName));
@@ -174,10 +173,16 @@ namespace Obdalin.Database.Class
 
                 sqlFile.doc.Add(xsql);
 
-                sqlFile.Save();
+                if (!sqlFile.Save())
+                {
+                    lastErrorMessage = sqlFile.lastErrorMessage;
+                    return false;
+                }
 
                 // Delete old saving
                 this.file = sqlpath;
+                this.doc = sqlFile.doc;
+                this.emptyFile = false;
                 if (File.Exists(sqlpath + ".old"))
                     File.Delete(sqlpath + ".old");
 
@@ -225,8 +230,9 @@ namespace Obdalin.Database.Class
         {
             var list = new List<string>();
 
-            // Unlike the getters above, this does not check emptyFile; an instance from the
-            // parameterless constructor has no root.
+            // Like the getters above, an empty document (e.g. from the parameterless
+            // constructor) yields no servers.
+            if (this.emptyFile || this.doc.Root == null) return list;
             foreach (var node in this.doc.Root.Descendants("Database"))
             {
                 list.Add(node.Attribute("servername").Value);
@@ -300,7 +306,7 @@ namespace Obdalin.Database.Class
                 sqlPassword = strConn.Password;
                 serverName = strConn.DataSource;
 
-                if (strConn.Authentication == SqlAuthenticationMethod.ActiveDirectoryIntegrated)
+                if (strConn.IntegratedSecurity || strConn.Authentication == SqlAuthenticationMethod.ActiveDirectoryIntegrated)
                     sqlWindowsAuth = true;
 
                 this.myConnectionString = new SqlConnectionStringBuilder(strConn.ConnectionString);
