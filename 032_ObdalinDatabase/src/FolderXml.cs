@@ -246,11 +246,13 @@ namespace Obdalin.Database
         /// <returns></returns>
         public string GetFolderName()
         {
-            // Descendants never returns null, and First throws if there is no Data element.
+            // Descendants never returns null, and FirstOrDefault gives null if there is no Data element.
+            if (doc.Root == null)
+                return "";
             System.Collections.Generic.IEnumerable<XElement> children = doc.Root.Descendants("Data");
             if (children != null)
             {
-                XElement node = children.First();
+                XElement node = children.FirstOrDefault();
                 if (node != null)
                 {
                     XAttribute attribute = node.Attribute("shortName");
@@ -369,17 +371,16 @@ namespace Obdalin.Database
                 doc.doc = new XDocument();
             doc.doc.Add(root);
 
-            doc.Save();
+            bool saved = doc.Save();
 
-            if (File.Exists(file + ".old"))
+            if (saved && File.Exists(file + ".old"))
                 File.Delete(file + ".old");
 
-            // The PARAM table is closed only on the success path; the early returns above leave it
-            // open.
+            // The PARAM table is closed at the end; the early returns above leave it open.
             if (hTablePARAM != -1)
                 sqlDatabase.CloseTable(hTablePARAM);
             
-            return true;
+            return saved;
         }
         #endregion
 
