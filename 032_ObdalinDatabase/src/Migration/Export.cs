@@ -366,11 +366,14 @@ namespace Obdalin.Database.Migration
                         }
 
                         // Batches are read and written until the read position passes the record
-                        // count. A failed WriteToServer is logged and the loop goes on with the
-                        // next batch, so one bad batch does not stop the table.
+                        // count or a batch comes back empty. A failed WriteToServer is logged and
+                        // the loop goes on with the next batch, so one bad batch does not stop the
+                        // table.
                         while (actualTable.actualRow <= actualTable.rowCount)
                         {
                             FillDataTableFromDbf(actualTable);
+                            if (actualTable.dataTable.Rows.Count == 0)
+                            { break; }
 
                             try
                             {
@@ -472,6 +475,8 @@ namespace Obdalin.Database.Migration
                     while (destTable.actualRow <= destTable.rowCount)
                     {
                         FillDataTable(destTable);
+                        if (destTable.dataTable.Rows.Count == 0)
+                        { break; }
 
                         try
                         {
@@ -572,6 +577,7 @@ namespace Obdalin.Database.Migration
             if (chkWBDBFCanBeMigrated.canBeMigrated == false)
             {
                 errorList.Add(new ErrorMigration(chkWBDBFCanBeMigrated.strFolder, MigrationErrorLevel.Critical, new Exception(chkWBDBFCanBeMigrated.strFolder)));
+                CloseSourceConnection();
                 return false;
             }
 
@@ -584,6 +590,7 @@ namespace Obdalin.Database.Migration
             {
                 cnnServerPrefix.Close();
                 errorList.Add(new ErrorMigration(chkUserSerial.strConnectionStringNewUser, MigrationErrorLevel.Critical, new Exception(chkUserSerial.strConnectionStringNewUser)));
+                CloseSourceConnection();
                 return false;
             }
             // From here on, the connection string is the one returned for the serial number's
@@ -591,7 +598,7 @@ namespace Obdalin.Database.Migration
             connectionString = chkUserSerial.strConnectionStringNewUser;
 
             SqlConnectionStringBuilder chnStringDest = new SqlConnectionStringBuilder(connectionString);
-            SqlXml sqlDataFile = new SqlXml(Path.Combine(usersPath, "sql.data"));
+            SqlXml sqlDataFile = new SqlXml(Path.Combine(Path.GetDirectoryName(usersPath), "sql.data"));
             sqlDataFile.InitializeOrgData(Path.GetDirectoryName(usersPath), chnStringDest.DataSource, chnStringDest.UserID, chnStringDest.Password, false);
 
             // CreateDatabase drops any existing database with this name first. Running the
@@ -599,6 +606,7 @@ namespace Obdalin.Database.Migration
             if (!CreateDatabase(sqlDatabaseName, connectionString))
             {
                 cnnServerPrefix.Close();
+                CloseSourceConnection();
                 return false;
             }
             cnnServerPrefix.Close();
@@ -791,6 +799,16 @@ namespace Obdalin.Database.Migration
             return errorList.Count == 0;
         }
 
+        private void CloseSourceConnection()
+        {
+            if (DBSource != null)
+            {
+                DBSource.CloseAllTables();
+                DBSource.Disconnect(adsConnectHdl);
+                DBSource = null;
+            }
+        }
+
         private void Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             if (actualTable != null)
@@ -924,7 +942,7 @@ namespace Obdalin.Database.Migration
             {
                 if (db.AppendRecord(query1) == 0)
                 {
-                    db.SetString(query1, "CODESOC", sqlFolderName, sqlDatabaseName.Length);
+                    db.SetString(query1, "CODESOC", sqlFolderName, sqlFolderName.Length);
                     db.SetString(query1, "NAME", "SYSTEM", "SYSTEM".Length);
                     db.SetString(query1, "LANGUAGE", "F", "F".Length);
                 }
@@ -1240,9 +1258,10 @@ namespace Obdalin.Database.Migration
             int eof = 0;
             int query = defTable.adsHandle;
             int recordDeleted = 0;
-            // Each call resumes at record actualRow. This is how the next batch continues where
-            // the previous one stopped after at most maxRead rows.
-            DBSource.GotoRecord(query, defTable.actualRow);
+            // The first call starts at record actualRow. Later calls continue from the current
+            // position, where the previous batch stopped after at most maxRead rows.
+            if (defTable.dataTable.Rows.Count == 0)
+            { DBSource.GotoRecord(query, defTable.actualRow); }
             DBSource.AtEOF(query, ref eof);
             defTable.dataTable.Rows.Clear();
             int skipCycle = 0;
@@ -1348,7 +1367,7 @@ namespace Obdalin.Database.Migration
                     DBSource.IsTableEncrypted(tableHdl, ref isTableEncrypted);
                     DBSource.GetVersion(ref adsRDDMajorVersion, ref adsRDDMinorVersion, ref adsVersion, ref dateCompiled, ref dateCompiledLength);
                     DBSource.GetMemoDataType(tableHdl, fieldName, ref memotype);
-                    if (memotype == 5 || (isTableEncrypted == 1 && string.Format("%d.%d", adsRDDMajorVersion, adsRDDMinorVersion).CompareTo("7.00") >= 0))
+                    if (memotype == 5 || (isTableEncrypted == 1 && adsRDDMajorVersion >= 7))
                     {
                         DBSource.GetString(tableHdl, fieldName, ref buffer, ref bufferLength, 0);                        
                         if (maxLength != -1 && maxLength < bufferLength)
@@ -1440,7 +1459,7 @@ namespace Obdalin.Database.Migration
 
                 db.IsIndexDescending(tableidx[i], ref isIndexDescending);
 
-                tableIndexes.Add(new DefDbfIndex(indexname, indexExpr.Substring(0, indexExprLenth), indexCondition.Substring(0, indexConditionLength), (isIndexUnique == 1), (isIndexCustom == 1), (isIndexCompound == 1), (isIndexDescending == 1)));
+                tableIndexes.Add(new DefDbfIndex(indexname.Substring(0, indexLength), indexExpr.Substring(0, indexExprLenth), indexCondition.Substring(0, indexConditionLength), (isIndexUnique == 1), (isIndexCustom == 1), (isIndexCompound == 1), (isIndexDescending == 1)));
             }
 
             return tableIndexes.ToArray();
@@ -1577,6 +1596,8 @@ namespace Obdalin.Database.Migration
                 while (actualTable.actualRow <= actualTable.rowCount)
                 {
                     FillDataTableFromDbf(actualTable);
+                    if (actualTable.dataTable.Rows.Count == 0)
+                    { break; }
                     try
                     {
                         bulkImport.WriteToServer(actualTable.dataTable);
