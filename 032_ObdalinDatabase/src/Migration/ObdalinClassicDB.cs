@@ -220,15 +220,20 @@ namespace Obdalin.Database.Migration
                     export.InitBulkConnection(conn);
 
                     List<string> l = new List<string>();
+                    bool importFailed = false;
                     foreach (string orgfile in orgFiles)
                     {
                         // The table name is the upper-cased file name with its ".org" extension
                         // kept, the same form the skip check above compares against.
                         string tableName = Path.GetFileName(orgfile).ToUpper();
-                        // mRet is overwritten for each file. A failed import skips that file's
-                        // grants and the loop goes on, so the final result follows the last file
-                        // processed.
+                        // A failed import is recorded and skips that file's grants, and the loop
+                        // goes on. Any failed file makes the final result false.
                         mRet = export.MigrateTable(orgfile, tableName);
+                        if (!mRet)
+                        {
+                            importFailed = true;
+                            errorMigration.Add(new ErrorMigration("Cannot import " + tableName, MigrationErrorLevel.Critical, new Exception("Cannot import " + tableName)));
+                        }
                         if (mRet)
                         {
                             l.Clear();
@@ -271,6 +276,7 @@ namespace Obdalin.Database.Migration
                             export.CreateIndexes(defTable);
                         }
                     }
+                    if (importFailed) mRet = false;
                 }   
             }
             catch (Exception ex)
