@@ -164,13 +164,14 @@ namespace Obdalin.Database.Migration
 
             strB.Append(SQLTools.GetCreateSequenceSQLScript(name, true));
             strB.AppendLine("CREATE TABLE [" + name + "] ( ");
+            bool firstField = true;
             for (int i = 0; i < fields.Length; i++)
             {
-                // WB_RECNO and WB_DELETED are skipped here and appended below with fixed types. If
-                // field 0 is skipped, the next field gets a leading comma.
+                // WB_RECNO and WB_DELETED are skipped here and appended below with fixed types.
                 if (fields[i].fieldName != "WB_RECNO" && fields[i].fieldName != "WB_DELETED")
                 {
-                    strB.Append((i == 0 ? "" : ",") + fields[i].GetSqlCreateFieldExpression());
+                    strB.Append((firstField ? "" : ",") + fields[i].GetSqlCreateFieldExpression());
+                    firstField = false;
                 }
             }
 
