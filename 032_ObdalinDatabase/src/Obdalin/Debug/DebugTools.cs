@@ -171,8 +171,8 @@ namespace Obdalin.Debug
 
             var true_type = pType;
             // Strips the trailing "&" so that "System.Int32&" compares as "System.Int32".
-            var true_type_compare = pTypeCompare.FullName[pTypeCompare.FullName.Length - 1] == '&' ?
-                                    pTypeCompare.FullName.Replace("&", "") : pTypeCompare.FullName;
+            var true_type_compare = pType.FullName[pType.FullName.Length - 1] == '&' ?
+                                    pType.FullName.Replace("&", "") : pType.FullName;
 
             true_type = pTypeCompare;
             do
