@@ -109,9 +109,8 @@ namespace Obdalin.Database
             sqlConnectionString.Password = pwd;
             if (bWindowsAuth)
             {
-                // Windows authentication is stored as ActiveDirectoryIntegrated, which is what
+                // Windows authentication is stored as IntegratedSecurity, which is what
                 // GetOrgServerInfo later checks to report it.
-                sqlConnectionString.Authentication = SqlAuthenticationMethod.ActiveDirectoryIntegrated;
                 sqlConnectionString.IntegratedSecurity = true;
             }
             else
@@ -155,11 +154,15 @@ namespace Obdalin.Database
                     orgData.doc = new XDocument();
 
                 orgData.doc.Add(root);
-                orgData.Save();
+                if (!orgData.Save())
+                {
+                    lastErrorMessage = orgData.lastErrorMessage;
+                    return false;
+                }
 
-                // From here on this instance saves to the new file, but its own document is not
-                // reloaded.
-                file = orgDataFile;
+                // From here on this instance saves to the new file, and its own document is
+                // reloaded from it.
+                Load(orgDataFile);
                 if (File.Exists(orgDataFile + ".old"))
                     File.Delete(orgDataFile + ".old");
             }
@@ -244,7 +247,7 @@ namespace Obdalin.Database
                 sqlUser = SqlConnectionString.UserID;
                 sqlPassword = SqlConnectionString.Password;
                 serverName = SqlConnectionString.DataSource;
-                if (SqlConnectionString.Authentication == SqlAuthenticationMethod.ActiveDirectoryIntegrated)
+                if (SqlConnectionString.IntegratedSecurity || SqlConnectionString.Authentication == SqlAuthenticationMethod.ActiveDirectoryIntegrated)
                 {
                     sqlWindowsAuth = true;
                 }
@@ -342,8 +345,8 @@ namespace Obdalin.Database
             if (!string.IsNullOrEmpty(sqlConnection))
                {
                     SqlConnectionStringBuilder sqlConn = new SqlConnectionStringBuilder(sqlConnection);
-                    // Windows authentication is taken from IntegratedSecurity here, but from
-                    // Authentication in GetOrgServerInfo.
+                    // Windows authentication is taken from IntegratedSecurity here; GetOrgServerInfo
+                    // also accepts Authentication.
                     sqlWindowsAuth = sqlConn.IntegratedSecurity;
                     sqlUser = sqlConn.UserID;
                     sqlPassword = sqlConn.Password;
