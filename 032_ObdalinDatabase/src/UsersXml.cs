@@ -170,9 +170,8 @@ namespace Obdalin.Database
             sb.Password = pwd;
             if (bWindowsAuth)
             {
-                // Windows authentication sets both the integrated mode and the flag;
-                // GetUsersServerInfo reads the mode back to report it.
-                sb.Authentication = SqlAuthenticationMethod.ActiveDirectoryIntegrated;
+                // Windows authentication sets the integrated security flag;
+                // GetUsersServerInfo reads it back to report it.
                 sb.IntegratedSecurity = true;
             }
             else
@@ -198,9 +197,14 @@ namespace Obdalin.Database
                 if (!myXml.emptyFile)
                     myXml.doc = new XDocument();
                 myXml.doc.Add(root);
-                // The result of Save is not checked; a failed write still returns true with its
-                // message only in myXml.
-                myXml.Save();
+                // A failed write restores the previous file and returns false with its message.
+                if (!myXml.Save())
+                {
+                    lastErrorMessage = myXml.LastErrorMessage;
+                    if (System.IO.File.Exists(pathFile + ".old"))
+                        System.IO.File.Copy(pathFile + ".old", pathFile, true);
+                    return false;
+                }
                 this.file = pathFile;
                 if (System.IO.File.Exists(pathFile + ".old"))
                     System.IO.File.Delete(pathFile + ".old");
@@ -238,7 +242,13 @@ namespace Obdalin.Database
                 if (!myXml.emptyFile)
                     myXml.doc = new XDocument();
                 myXml.doc.Add(root);
-                myXml.Save();
+                if (!myXml.Save())
+                {
+                    lastErrorMessage = myXml.LastErrorMessage;
+                    if (System.IO.File.Exists(pathFile + ".old"))
+                        System.IO.File.Copy(pathFile + ".old", pathFile, true);
+                    return false;
+                }
                 this.file = pathFile;
                 if (System.IO.File.Exists(pathFile + ".old"))
                     System.IO.File.Delete(pathFile + ".old");
@@ -271,8 +281,11 @@ namespace Obdalin.Database
                 SqlConnectionStringBuilder sb = new SqlConnectionStringBuilder(myUsers.GetConnectionString());
                 sqlUser = sb.UserID; sqlPassword = sb.Password;
                 serverName = sb.DataSource;
-                if (sb.Authentication == SqlAuthenticationMethod.ActiveDirectoryIntegrated)
+                if (sb.Authentication == SqlAuthenticationMethod.ActiveDirectoryIntegrated || sb.IntegratedSecurity)
                     sqlWindowsAuth = true;
+                this.file = pathFile;
+                if (!String.IsNullOrEmpty(sb.InitialCatalog) && sb.InitialCatalog.StartsWith("ZALRINEX_LIC_"))
+                    this.serial = sb.InitialCatalog.Substring("ZALRINEX_LIC_".Length);
                 // Remembers the connection for DBFtoSQLConvert, which fails unless this method
                 // succeeded first.
                 this.myConnectionString = new SqlConnectionStringBuilder(sb.ConnectionString);
