@@ -2542,14 +2542,14 @@ API int AdsGetRecord(intptr_t h, char *buf, int *plen)
     return put_text(buf, plen, (const char *)t->rec, t->d->reclen);
 }
 
-API int AdsSetRecord(intptr_t h, const char *buf, int *plen)
+API int AdsSetRecord(intptr_t h, const char *buf, int len)
 {
     GUARD;
     TABLE_OR_FAIL(t, h);
     if (no_record(t)) return fail(AE_NO_CURRENT_RECORD, "No current record");
     int rc = can_write(t, t->recno);
     if (rc) return rc;
-    int n = plen ? *plen : t->d->reclen;
+    int n = len;
     if (n > t->d->reclen) n = t->d->reclen;
     rc = write_bytes(t->d, t->recno, 0, buf, n);
     load(t);
@@ -2640,13 +2640,13 @@ API int AdsGetDouble(intptr_t h, const char *name, double *val)
     return no_record(t) ? fail(AE_NO_CURRENT_RECORD, "No current record") : 0;
 }
 
-API int AdsGetLong(intptr_t h, const char *name, int64_t *val)
+API int AdsGetLong(intptr_t h, const char *name, int32_t *val)
 {
     GUARD;
     TABLE_OR_FAIL(t, h);
     FIELD_OR_FAIL(f, t, name);
     load(t);
-    if (val) *val = (int64_t)field_number(t, f);
+    if (val) *val = (int32_t)field_number(t, f);
     return no_record(t) ? fail(AE_NO_CURRENT_RECORD, "No current record") : 0;
 }
 

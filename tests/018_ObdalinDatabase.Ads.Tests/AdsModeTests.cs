@@ -205,6 +205,11 @@ namespace ObdalinDatabase.Ads.Tests
             int qty = 0, istat = 0, type = 0;
             db.Getint(h, "QTY", ref qty);
             Assert.Equal(42, qty);
+            // The engine writes a 32-bit long, so a negative one keeps its sign in the 64-bit result.
+            long signedQty = 0;
+            Assert.Equal(0, db.SetString(h, "QTY", "-42", 3));
+            db.GetLong(h, "QTY", ref signedQty);
+            Assert.Equal(-42, signedQty);
             db.GetLogical(h, "ISTAT", ref istat);
             Assert.Equal(1, istat);
             Assert.Equal("31/01/2024", Text(h, "DAY"));

@@ -469,7 +469,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int GetLong(int hTable, string sFieldName, ref long dValue) {
-        long dValueOut = 0;
+        int dValueOut = 0;
 
         int result;
 
@@ -1377,15 +1377,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int SetRecord(int hObj, string sRec, int lLen) {
-        int result;
-        int lLenTest = lLen;
-
-        unsafe {
-            // The length is passed by address, but the value written back is not returned to the
-            // caller.
-            result = AdsClass.AdsSetRecord(hObj, new ASCIIEncoding().GetBytes(sRec), &lLenTest);
-        }
-        return result;
+        return AdsClass.AdsSetRecord(hObj, new ASCIIEncoding().GetBytes(sRec), lLen);
     }
 
     public int SetScope(int hIndex, int iScopeOption, string sScope, int iScopeLen, int iDataType) {

@@ -273,7 +273,7 @@ internal  class AdsClass
 	public static extern unsafe int AdsGetDouble(nint hTable, byte[] pucFldName, double* pdValue);
 
 	[DllImport("ace32.dll")]
-	public static extern unsafe int AdsGetLong(nint hTable, byte[] pucFldName, long* pdValue);
+	public static extern unsafe int AdsGetLong(nint hTable, byte[] pucFldName, int* pdValue);
 
 	[DllImport("ace32.dll")]
 	public static extern unsafe int AdsGetDateFormat(byte[] pucFormat, int* pusLen);
@@ -410,7 +410,7 @@ internal  class AdsClass
 	/// AdsGetRecordLength.
 	/// </summary>
 	[DllImport("ace32.dll")]
-	public static extern unsafe int AdsSetRecord(nint hObj, byte[] pucRec, int* ulLeng);
+	public static extern unsafe int AdsSetRecord(nint hObj, byte[] pucRec, int ulLeng);
 
 	/// <summary>
 	/// Record numbers start at 1. Moving to a record does not lock it, so AdsLockRecord must be
@@ -493,10 +493,10 @@ internal  class AdsClass
 	public static extern int AdsDDCreate(byte[] pucDictionaryPath, int usEncrypt, byte[] pucDescription, out nint phAdminConn);
 
 	[DllImport("ace32.dll")]
-	public static extern int AdsDDSetDatabaseProperty(nint hAdminConn, int pvPRopertyID, object pvProperty, int usPropertyLen);
+	public static extern int AdsDDSetDatabaseProperty(nint hAdminConn, int pvPRopertyID, [MarshalAs(UnmanagedType.AsAny)] object pvProperty, int usPropertyLen);
 
 	[DllImport("ace32.dll")]
-	public static extern int AdsDDSetUserProperty(nint hDBConn, byte[] pucUSerName, int usPropertyID, object pvProperty, int usPropertyLen);
+	public static extern int AdsDDSetUserProperty(nint hDBConn, byte[] pucUSerName, int usPropertyID, [MarshalAs(UnmanagedType.AsAny)] object pvProperty, int usPropertyLen);
 
 	[DllImport("ace32.dll")]
 	public static extern int AdsDDAddTable(nint hAdminConn, byte[] pucTableName, byte[] pucTablePath, int usTableType, int usCharType, byte[] pucIndexFiles, byte[] pucComments);

@@ -499,9 +499,9 @@ namespace Obdalin.Database.Ads
 
             unsafe
             {
-                long dCheckvalue;
+                int dCheckvalue;
 
-                long* lvalue = &dCheckvalue;
+                int* lvalue = &dCheckvalue;
                 int iResult = AdsClass.AdsGetLong((IntPtr)hTable, new ASCIIEncoding().GetBytes(sFieldName), lvalue);
                 dValue = dCheckvalue;
                 return iResult;
@@ -1443,13 +1443,7 @@ namespace Obdalin.Database.Ads
 
         public int SetRecord(int hObj, string sRec, int lLen)
         {
-            unsafe
-            {
-                int iLen = lLen;
-                int* piLen = &iLen;
-                return AdsClass.AdsSetRecord((IntPtr)hObj, new ASCIIEncoding().GetBytes(sRec), piLen);
-
-            }
+            return AdsClass.AdsSetRecord((IntPtr)hObj, new ASCIIEncoding().GetBytes(sRec), lLen);
         }
 
         public int SetScope(int hIndex, int iScopeOption, string sScope, int iScopeLen, int iDataType)

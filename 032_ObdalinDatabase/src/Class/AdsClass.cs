@@ -387,7 +387,7 @@ namespace Obdalin.Database.Class
         ///AdsGetLong
         ///</summary>
         [DllImport("ace32.dll", EntryPoint = "AdsGetLong")]
-        public static extern unsafe int AdsGetLong(IntPtr hTable, byte[] pucFldName, Int64* pdValue);
+        public static extern unsafe int AdsGetLong(IntPtr hTable, byte[] pucFldName, Int32* pdValue);
 
         ///<summary>
         ///AdsGetDateFormat
@@ -562,7 +562,7 @@ namespace Obdalin.Database.Class
         ///AdsSetRecord
         ///</summary>
         [DllImport("ace32.dll", EntryPoint = "AdsSetRecord")]
-        public static extern unsafe int AdsSetRecord(IntPtr hObj, byte[] pucRec, int* ulLeng);
+        public static extern unsafe int AdsSetRecord(IntPtr hObj, byte[] pucRec, int ulLeng);
         ///<summary>
         ///AdsGotoRecord
         ///</summary>

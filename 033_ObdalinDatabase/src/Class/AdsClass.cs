@@ -66,7 +66,7 @@ namespace Obdalin.Database.Class
         public static extern int AdsGetTableAlias(IntPtr hTable, Byte[] pucAlias, out int pusLen);
 
         [DllImport("ace64.dll", EntryPoint = "AdsGetSQLStatementHandle")]
-        public static extern int AdsGetSQLStatementHandle(IntPtr hTable, out int phStmt);
+        public static extern int AdsGetSQLStatementHandle(IntPtr hTable, out IntPtr phStmt);
 
         [DllImport("ace64.dll")]
         public static extern int AdsCacheRecords(IntPtr hTable, int phStmt);
@@ -90,7 +90,7 @@ namespace Obdalin.Database.Class
         public static extern int AdsClearCallbackFunction();
 
         [DllImport("ace64.dll")]
-        public static extern int AdsRegisterCallbackFunction(int lpfnCallback, int ulCallbackID);
+        public static extern int AdsRegisterCallbackFunction(IntPtr lpfnCallback, int ulCallbackID);
 
         [DllImport("ace64.dll")]
         public static extern int AdsEncryptTable(IntPtr hTable);
@@ -284,7 +284,7 @@ namespace Obdalin.Database.Class
         public unsafe static extern int AdsGetDouble(IntPtr hTable, Byte[] pucFldName, double* pdValue);
 
         [DllImport("ace64.dll")]
-        public unsafe static extern int AdsGetLong(IntPtr hTable, Byte[] pucFldName, long* pdValue);
+        public unsafe static extern int AdsGetLong(IntPtr hTable, Byte[] pucFldName, int* pdValue);
 
         /// <summary>
         /// pusLen is the capacity going in and the length of the format text coming out.
@@ -371,7 +371,7 @@ namespace Obdalin.Database.Class
         [DllImport("ace64.dll")]
         public unsafe static extern int AdsGetLastError(out IntPtr pulErrCode, byte[] pucBuf, int* pusBufLen);
         [DllImport("ace64.dll")]
-        public static extern int AdsGetErrorString(int ulErrCode, out byte[] pucBuf, out IntPtr pusBufLen);
+        public static extern int AdsGetErrorString(int ulErrCode, byte[] pucBuf, ref IntPtr pusBufLen);
         [DllImport("ace64.dll")]
         public static extern int AdsCloseSQLStatement(IntPtr hStatement);
         [DllImport("ace64.dll")]
@@ -406,7 +406,7 @@ namespace Obdalin.Database.Class
         /// AdsGetRecordLength.
         /// </summary>
         [DllImport("ace64.dll")]
-        public unsafe static extern int AdsSetRecord(IntPtr hObj, Byte[] pucRec, int* ulLeng);
+        public unsafe static extern int AdsSetRecord(IntPtr hObj, Byte[] pucRec, int ulLeng);
         [DllImport("ace64.dll")]
         public static extern int AdsGotoRecord(IntPtr hTable, int ulRec);
         [DllImport("ace64.dll")]
@@ -463,13 +463,13 @@ namespace Obdalin.Database.Class
         [DllImport("ace64.dll")]
         public static extern int AdsDDCreate(byte[] pucDictionaryPath, int usEncrypt, byte[] pucDescription, out IntPtr phAdminConn);
         /// <summary>
-        /// The object argument is marshalled by the runtime's default rules. usPropertyLen gives
+        /// The object argument is passed as a pointer to its data. usPropertyLen gives
         /// the byte size the engine reads.
         /// </summary>
         [DllImport("ace64.dll")]
-        public static extern int AdsDDSetDatabaseProperty(IntPtr hAdminConn, int pvPRopertyID, object pvProperty, int usPropertyLen);
+        public static extern int AdsDDSetDatabaseProperty(IntPtr hAdminConn, int pvPRopertyID, [MarshalAs(UnmanagedType.AsAny)] object pvProperty, int usPropertyLen);
         [DllImport("ace64.dll")]
-        public static extern int AdsDDSetUserProperty(IntPtr hDBConn, Byte[] pucUSerName, int usPropertyID, object pvProperty, int usPropertyLen);
+        public static extern int AdsDDSetUserProperty(IntPtr hDBConn, Byte[] pucUSerName, int usPropertyID, [MarshalAs(UnmanagedType.AsAny)] object pvProperty, int usPropertyLen);
         [DllImport("ace64.dll")]
         public static extern int AdsDDAddTable(IntPtr hAdminConn, Byte[] pucTableName, Byte[] pucTablePath, int usTableType, int usCharType, Byte[] pucIndexFiles, Byte[] pucComments);
         [DllImport("ace64.dll")]
