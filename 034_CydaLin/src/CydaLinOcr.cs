@@ -123,12 +123,15 @@ namespace CydaLin
                     break;
 
                 case TagName._THIRD_INFORMATION:
-                    // The cast throws InvalidCastException unless the caller passed a
+                    // Endpoint and code are set only when the caller passed a
                     // GenericElementThird. The string overloads never create one.
-                    GenericElementThird genericElementThird = (GenericElementThird)genericelement;
-                    _party.partyname.name = genericElementThird.Value;
-                    _party.endpoint.value = genericElementThird.EndPoint;
-                    _party.partyname.code = genericElementThird.Code;
+                    GenericElementThird genericElementThird = genericelement as GenericElementThird;
+                    _party.partyname.name = genericelement.Value;
+                    if (genericElementThird != null)
+                    {
+                        _party.endpoint.value = genericElementThird.EndPoint;
+                        _party.partyname.code = genericElementThird.Code;
+                    }
                     break;
 
                 case TagName._VATTYPE:
@@ -199,7 +202,7 @@ namespace CydaLin
                     // ignored without any message.
                     if (genericelement.Name.StartsWith(TagName._VATBASE))
                     {
-                        // As with THIRD_INFORMATION, a plain GenericElement fails this cast.
+                        // A plain GenericElement fails this cast.
                         GenericElementVATBase genericElementVATBase = (GenericElementVATBase)genericelement;
                         TaxSubTotal fieldtaxsubtatal = new TaxSubTotal();
                         fieldtaxsubtatal.taxcategory.percent.value = genericElementVATBase.Percent;

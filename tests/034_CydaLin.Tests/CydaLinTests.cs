@@ -69,10 +69,11 @@ namespace CydaLin.Tests
         }
 
         [Fact]
-        public void ThirdInformationNeedsItsOwnElementType()
+        public void ThirdInformationByNameAloneSetsThePartyName()
         {
             var ocr = new CydaLinOcr();
-            Assert.Throws<InvalidCastException>(() => ocr.SetInformation(TagName._THIRD_INFORMATION, "ACME"));
+            ocr.SetInformation(TagName._THIRD_INFORMATION, "ACME");
+            Assert.Equal("ACME", ocr.party.partyname.name);
         }
     }
 }
