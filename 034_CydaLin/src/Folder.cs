@@ -26,7 +26,7 @@ namespace CydaLin
 
         public Folder()
         {
-            Guid _guid = new Guid();
+            Guid _guid = Guid.NewGuid();
             _id = _guid.ToString();
             // Created here so that SetInformation can set the folder's party fields without a null
             // check.
