@@ -26,7 +26,7 @@ namespace CydaLin
 
         public Reference()
         {
-            Guid _guid = new Guid();
+            Guid _guid = Guid.NewGuid();
             _id = _guid.ToString();
         } 
     }
