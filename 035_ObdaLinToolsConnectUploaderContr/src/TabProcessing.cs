@@ -55,6 +55,7 @@ namespace ObdaLin.Tools.Connect.Uploader.Controls.Tabs
             uploader = new Engine.Uploader(Connection, this, data.SourcePath, data.FolderId, true) { UploadSubDir = data.IncludeSubdir };
             uploader.ProgressProvider.Add(parentListener);
             thread = new Thread(uploader.Upload);
+            thread.IsBackground = true;
             thread.Start();
         }
 
@@ -77,7 +78,7 @@ namespace ObdaLin.Tools.Connect.Uploader.Controls.Tabs
         {
             // Listener calls arrive on the upload thread. Invoke runs the update on the UI thread
             // and blocks the uploader until it is done.
-            Invoke((MethodInvoker)(() =>
+            RunOnUi((MethodInvoker)(() =>
             {
                 lblProgress.Text = message;
             }));
@@ -85,7 +86,7 @@ namespace ObdaLin.Tools.Connect.Uploader.Controls.Tabs
 
         public void OnReady(Int32 steps)
         {
-            Invoke((MethodInvoker)(() =>
+            RunOnUi((MethodInvoker)(() =>
             {
                 progressBar.Maximum = steps;
                 progressBar.Value = 0;
@@ -96,7 +97,7 @@ namespace ObdaLin.Tools.Connect.Uploader.Controls.Tabs
 
         public void OnStep()
         {
-            Invoke((MethodInvoker)(() =>
+            RunOnUi((MethodInvoker)(() =>
             {
                 // Each call must come after OnReady, and there can be no more calls than the steps
                 // count. Otherwise Value would pass Maximum, which ProgressBar rejects.
@@ -106,6 +107,18 @@ namespace ObdaLin.Tools.Connect.Uploader.Controls.Tabs
         }
 
         public void OnFinish(Boolean result) { }
+
+        private void RunOnUi(MethodInvoker action)
+        {
+            if (IsDisposed || Disposing)
+                return;
+            try
+            {
+                Invoke(action);
+            }
+            catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) when (IsDisposed || !IsHandleCreated) { }
+        }
 
         protected override void Dispose(bool disposing)
         {

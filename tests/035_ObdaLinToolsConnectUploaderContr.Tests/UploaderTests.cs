@@ -136,5 +136,16 @@ namespace ObdaLin.Tools.Connect.Uploader.Tests
             Assert.Equal(new[] { "upload", "skip", "upload" }, second.Actions.ToArray());
             Assert.Equal(new[] { "a.txt", "b.txt" }, ReceivedNames());
         }
+
+        [Fact]
+        public void ProgressArrivingAfterTheWizardClosedIsDropped()
+        {
+            var page = new Controls.Tabs.TabProcessing(connection, new Listener());
+            page.CreateControl();
+            page.Dispose();
+            page.OnReady(2);
+            page.OnStep();
+            page.OnMessage("upload", "a.txt");
+        }
     }
 }
