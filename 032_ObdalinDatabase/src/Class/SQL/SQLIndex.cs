@@ -46,7 +46,7 @@ namespace Obdalin.Database.Class.SQL
             this.isDescending = isDescending;
             this.fieldName = name;
             // For custom names that start with "@tmp@", the text after the last '@' is kept with
-            // its last two characters dropped, so "@tmp@ABC12" gives "ABC".
+            // its last three characters (the "IDX" suffix) dropped, so "@tmp@CUSTIDX" gives "CUST".
             if (isCustom == true && name.StartsWith("@tmp@", StringComparison.InvariantCultureIgnoreCase))
             {
                 _name = name.Substring(name.LastIndexOf('@') + 1, name.Length - 1 - (name.LastIndexOf('@') + 3));
