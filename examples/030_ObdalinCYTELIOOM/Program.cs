@@ -13,27 +13,27 @@ namespace Obdalin.CYTELIO.OM.Example
     {
         private static void Main()
         {
-            // J1: an entity and its change tracking
+            // An entity and its change tracking
             var journal = new Journal { Code = "VEN", Name = "Sales" };
             Console.WriteLine("Journal changes: " + string.Join(", ", journal.UpdatedProperties));
 
-            // J3: "Code = 'VEN' and Modified > now - 30 days", as handed to the DAL
+            // "Code = 'VEN' and Modified > now - 30 days", as handed to the DAL
             var condition = ConditionExpress.And(
                 ConditionExpress.Eq(Journal.Names.Code, "VEN"),
                 ConditionExpress.Gt(Journal.Names.Modified, ProjectionsExpress.DateAdd(DatepartEx.Day, -30, ProjectionsExpress.Now())));
             Console.WriteLine("Condition: " + Describe(condition));
 
-            // J4: a reset password, hashed with the licence code and the login
+            // A reset password, hashed with the licence code and the login
             var user = new User { Login = "jdoe", Licence = new Licence { Code = "L042" } };
             user.ResetPassword("Secret1");
             Console.WriteLine("User " + user.Login + " password hash: " + user.Password);
 
-            // J1: a copy keeps the stored values
+            // A copy keeps the stored values
             var token = new LicenceToken { ComputerName = "PC1", Checksum = "abc" };
             var copy = token.CloneObject();
             Console.WriteLine("Token copy: " + copy.ComputerName + " " + copy.Checksum);
 
-            // J5: what the model asks before a save
+            // What the model asks before a save
             foreach (var field in new Customer().MandatoryField)
                 Console.WriteLine("Customer needs " + field.FieldName + " (" + field.FieldType.Name + ")");
         }

@@ -7,7 +7,7 @@ using Xunit;
 namespace Obdalin.CYTELIO.OM.Tests
 {
     /// <summary>
-    /// J6: validation messages travel as XML from the migration checks to their callers.
+    /// Validation messages travel as XML from the migration checks to their callers.
     /// </summary>
     public class DtoTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace Obdalin.CYTELIO.OM.Tests
 {
     /// <summary>
-    /// J2 plumbing: the relation maps (GetMappings) the DAL walks to cascade a save or a delete,
+    /// The relation maps (GetMappings) the DAL walks to cascade a save or a delete,
     /// read by reflection the way the DAL reads them.
     /// </summary>
     public class MappingTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace Obdalin.CYTELIO.OM.Tests
 {
     /// <summary>
-    /// J5: the metadata the DAL (029) and the serializer (028) read by reflection from the model.
+    /// The metadata the DAL (029) and the serializer (028) read by reflection from the model.
     /// </summary>
     public class MetadataTests
     {

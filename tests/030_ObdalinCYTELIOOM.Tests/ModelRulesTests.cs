@@ -10,7 +10,7 @@ using Xunit;
 namespace Obdalin.CYTELIO.OM.Tests
 {
     /// <summary>
-    /// J1/J2 rules the model keeps itself: change tracking, binding, lazy references and lists,
+    /// Rules the model keeps itself: change tracking, binding, lazy references and lists,
     /// cloning, localisation, mandatory fields and sub-codes, with the DAL replaced by FakeDataProvider.
     /// </summary>
     public class ModelRulesTests

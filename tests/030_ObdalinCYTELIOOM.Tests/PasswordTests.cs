@@ -8,7 +8,7 @@ using Xunit;
 namespace Obdalin.CYTELIO.OM.Tests
 {
     /// <summary>
-    /// J4: user passwords are stored as SHA1(licence code + upper-case password + login), upper-case hex.
+    /// User passwords are stored as SHA1(licence code + upper-case password + login), upper-case hex.
     /// </summary>
     public class PasswordTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace Obdalin.CYTELIO.OM.Tests
 {
     /// <summary>
-    /// J3: the condition and projection trees the model hands to the DAL.
+    /// The condition and projection trees the model hands to the DAL.
     /// </summary>
     public class QueryBuilderTests
     {
