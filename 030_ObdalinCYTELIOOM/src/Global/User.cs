@@ -819,7 +819,7 @@ namespace Obdalin.CYTELIO.OM.Global
         {
             get
             {
-                var _MandatoryFields = new List<MandatoryField>{
+                return new List<MandatoryField>{
                     new MandatoryField("Login", typeof(String), "")
                          ,new MandatoryField("Password", typeof(String), "")
                          ,new MandatoryField("FullName", typeof(String), "")
@@ -828,7 +828,6 @@ namespace Obdalin.CYTELIO.OM.Global
                          ,new MandatoryField("CountFor", typeof(string[]), "")
                          ,new MandatoryField("AdminRights", typeof(string[]), "")
                      };
-                 return _MandatoryFields;
             }
         }
 
@@ -1000,7 +999,7 @@ namespace Obdalin.CYTELIO.OM.Global
 
         public override IDictionary<string, string> GetSubCodes()
         {
-             var eent= new List<SubPropertyInfo>();
+             var subs= new List<SubPropertyInfo>();
              SubPropertyInfo newitem;
   
              newitem = new SubPropertyInfo();
@@ -1009,16 +1008,16 @@ namespace Obdalin.CYTELIO.OM.Global
              newitem.PropertyReferenceFrom = User.Names.Licence_Id;
              newitem.PropertyReferenceTo = "Id";
              newitem.PropertyName = "Licence";
-             eent.Add(newitem);
+             subs.Add(newitem);
              newitem = new SubPropertyInfo();
              newitem.FieldReturn = Obdalin.CYTELIO.OM.Global.Folder.Names.Code;
              newitem.ObjectPropertyType = typeof(Folder);
              newitem.PropertyReferenceFrom = User.Names.Folder_Id;
              newitem.PropertyReferenceTo = "Id";
              newitem.PropertyName = "LastAccessedFolder";
-             eent.Add(newitem);
+             subs.Add(newitem);
 
-            return GetSubCode<User>(this.Id, eent);
+            return GetSubCode<User>(this.Id, subs);
         }
 
     }

@@ -64,10 +64,9 @@ namespace Obdalin.CYTELIO.OM.Global
         {
             get
             {
-                var _MandatoryFields = new List<MandatoryField>{
+                return new List<MandatoryField>{
                     new MandatoryField("User_Id", typeof(Guid), "User")
                      };
-                 return _MandatoryFields;
             }
         }
 
@@ -133,7 +132,7 @@ namespace Obdalin.CYTELIO.OM.Global
 
         public override IDictionary<string, string> GetSubCodes()
         {
-             var eent= new List<SubPropertyInfo>();
+             var subs= new List<SubPropertyInfo>();
              SubPropertyInfo newitem;
   
              newitem = new SubPropertyInfo();
@@ -142,9 +141,9 @@ namespace Obdalin.CYTELIO.OM.Global
              newitem.PropertyReferenceFrom = User_Folder.Names.Folder_Id;
              newitem.PropertyReferenceTo = "Id";
              newitem.PropertyName = "Folder";
-             eent.Add(newitem);
+             subs.Add(newitem);
 
-            return GetSubCode<User_Folder>(this.Id, eent);
+            return GetSubCode<User_Folder>(this.Id, subs);
         }
 
     }
