@@ -89,7 +89,7 @@ namespace Obdalin.CYTELIO.OM
             {
                 return null;
             }
-            return new ConditionExpress(OperatorExpress.Gt, propertyName, (object)projections);
+            return new ConditionExpress(OperatorExpress.Gt, propertyName, projections);
         }
 
         public static ConditionExpress Ge(String propertyName, ProjectionsExpress projections)
@@ -98,7 +98,7 @@ namespace Obdalin.CYTELIO.OM
             {
                 return null;
             }
-            return new ConditionExpress(OperatorExpress.Ge, propertyName, (object)projections);
+            return new ConditionExpress(OperatorExpress.Ge, propertyName, projections);
         }
 
         public static ConditionExpress Lt(String propertyName, ProjectionsExpress projection)
@@ -107,7 +107,7 @@ namespace Obdalin.CYTELIO.OM
             {
                 return null;
             }
-            return new ConditionExpress(OperatorExpress.Lt, propertyName, (object)projection);
+            return new ConditionExpress(OperatorExpress.Lt, propertyName, projection);
         }
     }
 }

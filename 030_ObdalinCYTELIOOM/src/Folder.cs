@@ -930,7 +930,7 @@ namespace Obdalin.CYTELIO.OM
             // This is a reverse mapping. The Folder_Defaults row is found by its Folder_Id column,
             // which matches this folder's Id. No id on the folder points to it, so the setter
             // passes null in place of a key callback.
-            get { return Bind(ref _defaults, Folder_Defaults.Names.Folder_Id, (object)Id, true); }
+            get { return Bind(ref _defaults, Folder_Defaults.Names.Folder_Id, Id, true); }
             // With no key callback, assigning Defaults does not change any id field on the folder.
             set { Set(ref _defaults, value, null, true); }
         }

@@ -44,7 +44,7 @@ namespace Obdalin.CYTELIO.OM
         {
             // Loads the items whose ItemDiscountCategory_Id matches this Id and caches them in
             // _items. On an unsaved category the lookup uses whatever Id currently holds.
-            get { return this.BindList<Item>(ref _items, Item.Names.ItemDiscountCategory_Id, Id, false, (string)null, "Items"); }
+            get { return this.BindList<Item>(ref _items, Item.Names.ItemDiscountCategory_Id, Id, false, null, "Items"); }
             set { this.SetList<IList<Item>>(ref _items, value, false, "Items"); }
         }
 
@@ -53,7 +53,7 @@ namespace Obdalin.CYTELIO.OM
         public virtual IList<Discount> Discounts
         {
             // Loaded the same way as Items, keyed on the Discount.ItemDiscountCategory_Id column.
-            get { return this.BindList<Discount>(ref _discounts, Discount.Names.ItemDiscountCategory_Id, Id, false, (string)null, "Discounts"); }
+            get { return this.BindList<Discount>(ref _discounts, Discount.Names.ItemDiscountCategory_Id, Id, false, null, "Discounts"); }
             set { this.SetList<IList<Discount>>(ref _discounts, value, false, "Discounts"); }
         }
 

@@ -44,7 +44,7 @@ namespace Obdalin.CYTELIO.OM
         {
             // Loads suppliers whose SupplierCategory_Id equals this Id and caches them in
             // _suppliers on first read.
-            get { return this.BindList<Supplier>(ref _suppliers, BaseSupplier.Names.SupplierCategory_Id, Id, false, (string)null, "Suppliers"); }
+            get { return this.BindList<Supplier>(ref _suppliers, BaseSupplier.Names.SupplierCategory_Id, Id, false, null, "Suppliers"); }
             set { this.SetList<IList<Supplier>>(ref _suppliers, value, false, "Suppliers"); }
         }
 

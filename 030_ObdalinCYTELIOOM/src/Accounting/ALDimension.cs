@@ -454,7 +454,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
                 // Loads the ALAccount rows whose ALDimension_Id equals this Id into the backing
                 // field on demand. For an unsaved dimension, the query runs with whatever Id it
                 // currently holds.
-                return BindList(ref _aLAccounts, ALAccount.Names.ALDimension_Id, Id, false, (string)null, Names.ALAccounts);
+                return BindList(ref _aLAccounts, ALAccount.Names.ALDimension_Id, Id, false, null, Names.ALAccounts);
             }
             set
             {

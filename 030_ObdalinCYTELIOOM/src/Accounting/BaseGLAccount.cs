@@ -709,7 +709,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
             { 
                 // Rows are selected where GLTrans.GLAccount_Id equals this account's Id. The
                 // result is cached in _gLTransactions after the first bind.
-                return BindList<GLTrans>(ref _gLTransactions, GLTrans.Names.GLAccount_Id, Id, true, (string)null, Names.GLTransactions); 
+                return BindList<GLTrans>(ref _gLTransactions, GLTrans.Names.GLAccount_Id, Id, true, null, Names.GLTransactions); 
             }
 			set 
             { 
@@ -729,7 +729,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<BankAccount>(ref _bankAccounts, BankAccount.Names.GLAccount_Id, Id, true, (string)null, Names.BankAccounts); 
+                return BindList<BankAccount>(ref _bankAccounts, BankAccount.Names.GLAccount_Id, Id, true, null, Names.BankAccounts); 
             }
 			set 
             { 
@@ -747,7 +747,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<CodaKey>(ref _codaKeys, CodaKey.Names.GLAccount_Id, Id, true, (string)null, Names.CodaKeys); 
+                return BindList<CodaKey>(ref _codaKeys, CodaKey.Names.GLAccount_Id, Id, true, null, Names.CodaKeys); 
             }
 			set 
             { 
@@ -765,7 +765,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<CodaOperation>(ref _codaOperations, CodaOperation.Names.GLAccount_Id, Id, true, (string)null, Names.CodaOperations); 
+                return BindList<CodaOperation>(ref _codaOperations, CodaOperation.Names.GLAccount_Id, Id, true, null, Names.CodaOperations); 
             }
 			set 
             { 
@@ -786,7 +786,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
                 // GrossToPayCodaCards and CommissionCodaCards both hold CodaCard rows. They differ
                 // only in the foreign key: this one uses GLAccount_Id, the commission list uses
                 // GLAccount2_Id.
-                return BindList<CodaCard>(ref _grossToPayCodaCards, CodaCard.Names.GLAccount_Id, Id, true, (string)null, Names.GrossToPayCodaCards); 
+                return BindList<CodaCard>(ref _grossToPayCodaCards, CodaCard.Names.GLAccount_Id, Id, true, null, Names.GrossToPayCodaCards); 
             }
 			set 
             { 
@@ -805,7 +805,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 			get 
             { 
                 // This matches on CodaCard.GLAccount2_Id, not GLAccount_Id.
-                return BindList<CodaCard>(ref _commissionCodaCards, CodaCard.Names.GLAccount2_Id, Id, true, (string)null, Names.CommissionCodaCards); 
+                return BindList<CodaCard>(ref _commissionCodaCards, CodaCard.Names.GLAccount2_Id, Id, true, null, Names.CommissionCodaCards); 
             }
 			set 
             { 
@@ -825,7 +825,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
             { 
                 // The balance tables link back through Parent_Id rather than a GLAccount_Id
                 // column.
-                return BindList<GLAccountBalance>(ref _balances, GLAccountBalance.Names.Parent_Id, Id, true, (string)null, Names.Balances); 
+                return BindList<GLAccountBalance>(ref _balances, GLAccountBalance.Names.Parent_Id, Id, true, null, Names.Balances); 
             }
 			set 
             { 
@@ -843,7 +843,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccountBalanceCurrency>(ref _balancesCurrency, GLAccountBalanceCurrency.Names.Parent_Id, Id, true, (string)null, Names.BalancesCurrency); 
+                return BindList<GLAccountBalanceCurrency>(ref _balancesCurrency, GLAccountBalanceCurrency.Names.Parent_Id, Id, true, null, Names.BalancesCurrency); 
             }
 			set 
             { 
@@ -861,7 +861,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccountBalance_Tot>(ref _totalBalances, GLAccountBalance_Tot.Names.Parent_Id, Id, true, (string)null, Names.TotalBalances); 
+                return BindList<GLAccountBalance_Tot>(ref _totalBalances, GLAccountBalance_Tot.Names.Parent_Id, Id, true, null, Names.TotalBalances); 
             }
 			set 
             { 
@@ -879,7 +879,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccountBalance_TotCurrency>(ref _totalBalancesCurrency, GLAccountBalance_TotCurrency.Names.Parent_Id, Id, true, (string)null, Names.TotalBalancesCurrency); 
+                return BindList<GLAccountBalance_TotCurrency>(ref _totalBalancesCurrency, GLAccountBalance_TotCurrency.Names.Parent_Id, Id, true, null, Names.TotalBalancesCurrency); 
             }
 			set 
             { 
@@ -897,7 +897,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccountALDimension>(ref _gLAccountALDimensions, GLAccountALDimension.Names.GLAccount_Id, Id, true, (string)null, Names.GLAccountALDimensions); 
+                return BindList<GLAccountALDimension>(ref _gLAccountALDimensions, GLAccountALDimension.Names.GLAccount_Id, Id, true, null, Names.GLAccountALDimensions); 
             }
 			set 
             { 
@@ -915,7 +915,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccount_DisallowedExpense>(ref _gLAccountDisallowedExpenses, GLAccount_DisallowedExpense.Names.GLAccount_Id, Id, true, (string)null, Names.GLAccountDisallowedExpenses); 
+                return BindList<GLAccount_DisallowedExpense>(ref _gLAccountDisallowedExpenses, GLAccount_DisallowedExpense.Names.GLAccount_Id, Id, true, null, Names.GLAccountDisallowedExpenses); 
             }
 			set 
             { 
@@ -933,7 +933,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
 		{ 
 			get 
             { 
-                return BindList<GLAccount_Name>(ref _namesCurrent, GLAccount_Name.Names.GLAccount_Id, Id, true, (string)null, Names.NamesCurrent); 
+                return BindList<GLAccount_Name>(ref _namesCurrent, GLAccount_Name.Names.GLAccount_Id, Id, true, null, Names.NamesCurrent); 
             }
 			set 
             { 

@@ -287,7 +287,7 @@ namespace Obdalin.CYTELIO.OM.Global
         [MetaInfo(PropertyName = "Folders", IsList = true, PropertyType = "Folder", ReferenceColumn = "Root_Id", ColumnId = "Id")]
         public virtual IList<Folder> Folders
         { 
-            get { return BindList(ref _folders, (string)Folder.Names.Root_Id, this.Id, true); }
+            get { return BindList(ref _folders, Folder.Names.Root_Id, this.Id, true); }
             set { SetList(ref _folders, value, true); }
         }
         #endregion

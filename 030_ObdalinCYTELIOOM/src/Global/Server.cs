@@ -196,7 +196,7 @@ namespace Obdalin.CYTELIO.OM.Global
         [MetaInfo(PropertyName = "Roots", IsList = true, PropertyType = "Root", ReferenceColumn = "Server_Id", ColumnId = "Id")]
         public virtual IList<Root> Roots
         { 
-            get { return BindList(ref _roots, (string)Root.Names.Server_Id, this.Id, false); }
+            get { return BindList(ref _roots, Root.Names.Server_Id, this.Id, false); }
             set { SetList(ref _roots, value, false); }
         }
         #endregion

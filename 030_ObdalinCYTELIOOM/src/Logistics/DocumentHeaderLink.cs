@@ -34,7 +34,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _version, Names.Version, (int)value);
+				SetProperty(ref _version, Names.Version, value);
 			}
 		}
 	
@@ -58,7 +58,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _modifiedBy, Names.ModifiedBy, (System.Guid)value);
+				SetProperty(ref _modifiedBy, Names.ModifiedBy, value);
 			}
 		}
 	
@@ -82,7 +82,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _createdBy, Names.CreatedBy, (System.Guid)value);
+				SetProperty(ref _createdBy, Names.CreatedBy, value);
 			}
 		}
 	
@@ -106,7 +106,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			// the Folder property's setter.
 			internal set
 			{
-				SetProperty(ref _folder_Id, Names.Folder_Id, (System.Guid)value);
+				SetProperty(ref _folder_Id, Names.Folder_Id, value);
 			}
 		}
 	
@@ -118,7 +118,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _parentDocumentHeader_Id, Names.ParentDocumentHeader_Id, (System.Guid)value);
+				SetProperty(ref _parentDocumentHeader_Id, Names.ParentDocumentHeader_Id, value);
 			}
 		}
 	
@@ -130,7 +130,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _documentHeader_Id, Names.DocumentHeader_Id, (System.Guid)value);
+				SetProperty(ref _documentHeader_Id, Names.DocumentHeader_Id, value);
 			}
 		}
 	

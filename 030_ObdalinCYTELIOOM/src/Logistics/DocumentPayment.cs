@@ -52,7 +52,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _version, Names.Version, (int)value);
+				SetProperty(ref _version, Names.Version, value);
 			}
 		}
 	
@@ -76,7 +76,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _modifiedBy, Names.ModifiedBy, (System.Guid)value);
+				SetProperty(ref _modifiedBy, Names.ModifiedBy, value);
 			}
 		}
 	
@@ -100,7 +100,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _createdBy, Names.CreatedBy, (System.Guid)value);
+				SetProperty(ref _createdBy, Names.CreatedBy, value);
 			}
 		}
 	
@@ -112,7 +112,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _documentHeader_Id, Names.DocumentHeader_Id, (System.Guid)value);
+				SetProperty(ref _documentHeader_Id, Names.DocumentHeader_Id, value);
 			}
 		}
 	
@@ -124,7 +124,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _payMode_Id, Names.PayMode_Id, (System.Guid)value);
+				SetProperty(ref _payMode_Id, Names.PayMode_Id, value);
 			}
 		}
 	
@@ -136,7 +136,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _currency_Id, Names.Currency_Id, (System.Guid)value);
+				SetProperty(ref _currency_Id, Names.Currency_Id, value);
 			}
 		}
 	
@@ -148,7 +148,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _currencyAmount, Names.CurrencyAmount, (decimal)value);
+				SetProperty(ref _currencyAmount, Names.CurrencyAmount, value);
 			}
 		}
 	
@@ -160,7 +160,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _currencyRate, Names.CurrencyRate, (decimal)value);
+				SetProperty(ref _currencyRate, Names.CurrencyRate, value);
 			}
 		}
 	
@@ -172,7 +172,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _amount, Names.Amount, (decimal)value);
+				SetProperty(ref _amount, Names.Amount, value);
 			}
 		}
 	
@@ -196,7 +196,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _paymentDate, Names.PaymentDate, (System.DateTime)value);
+				SetProperty(ref _paymentDate, Names.PaymentDate, value);
 			}
 		}
 	
@@ -208,7 +208,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _isDeposit, Names.IsDeposit, (bool)value);
+				SetProperty(ref _isDeposit, Names.IsDeposit, value);
 			}
 		}
 	
@@ -220,7 +220,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _gLMatch_Id, Names.GLMatch_Id, (System.Guid)value);
+				SetProperty(ref _gLMatch_Id, Names.GLMatch_Id, value);
 			}
 		}
 	

@@ -58,7 +58,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _version, Names.Version, (int)value);
+				SetProperty(ref _version, Names.Version, value);
 			}
 		}
 	
@@ -82,7 +82,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _modifiedBy, Names.ModifiedBy, (System.Guid)value);
+				SetProperty(ref _modifiedBy, Names.ModifiedBy, value);
 			}
 		}
 	
@@ -106,7 +106,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _createdBy, Names.CreatedBy, (System.Guid)value);
+				SetProperty(ref _createdBy, Names.CreatedBy, value);
 			}
 		}
 	
@@ -118,7 +118,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _itemComponentRevision_Id, Names.ItemComponentRevision_Id, (System.Guid)value);
+				SetProperty(ref _itemComponentRevision_Id, Names.ItemComponentRevision_Id, value);
 			}
 		}
 	
@@ -130,7 +130,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _compoundItem_Id, Names.CompoundItem_Id, (System.Guid)value);
+				SetProperty(ref _compoundItem_Id, Names.CompoundItem_Id, value);
 			}
 		}
 	
@@ -142,7 +142,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _componentItem_Id, Names.ComponentItem_Id, (System.Guid)value);
+				SetProperty(ref _componentItem_Id, Names.ComponentItem_Id, value);
 			}
 		}
 	
@@ -154,7 +154,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _order, Names.Order, (int)value);
+				SetProperty(ref _order, Names.Order, value);
 			}
 		}
 	
@@ -166,7 +166,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _quantity, Names.Quantity, (decimal)value);
+				SetProperty(ref _quantity, Names.Quantity, value);
 			}
 		}
 	
@@ -226,7 +226,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _isLocked, Names.IsLocked, (bool)value);
+				SetProperty(ref _isLocked, Names.IsLocked, value);
 			}
 		}
 	

@@ -31,7 +31,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _version, Names.Version, (int)value);
+				SetProperty(ref _version, Names.Version, value);
 			}
 		}
 	
@@ -55,7 +55,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _modifiedBy, Names.ModifiedBy, (System.Guid)value);
+				SetProperty(ref _modifiedBy, Names.ModifiedBy, value);
 			}
 		}
 	
@@ -79,7 +79,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _createdBy, Names.CreatedBy, (System.Guid)value);
+				SetProperty(ref _createdBy, Names.CreatedBy, value);
 			}
 		}
 	
@@ -115,7 +115,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _order, Names.Order, (int)value);
+				SetProperty(ref _order, Names.Order, value);
 			}
 		}
 	
