@@ -14,11 +14,10 @@ public class BankAccount: BaseOM, IHasId, IVersionOM, IHidden, IMemo, IAuditLog,
   /// </summary>
   internal override IList<OM.MapItem> GetMappings()
   {
-    var l = new List<MapItem>
+    return new List<MapItem>
     {
 			new MapItem("Journals", typeof(Journal), Journal.Names.BankAccount_Id, Cascade.None, false, true),
     };
-    return l;
   }
 
         /// <summary>
@@ -604,7 +603,7 @@ public class BankAccount: BaseOM, IHasId, IVersionOM, IHidden, IMemo, IAuditLog,
         /// </summary>
         public BankAccount CloneObject()
         {
-            var targetResult = new BankAccount
+            return new BankAccount
             {
 	          Id = Id,
 	          Version = Version,
@@ -632,7 +631,6 @@ public class BankAccount: BaseOM, IHasId, IVersionOM, IHidden, IMemo, IAuditLog,
 	          Owner_Id = Owner_Id,
 	
             };
-            return targetResult;
         }
         /// <summary>
         /// Asks for the Code of each referenced Folder, Third, GLAccount and Owner, matched from

@@ -243,7 +243,7 @@ namespace Obdalin.CYTELIO.OM
         /// </summary>
         public Label CloneObject()
         {
-            Label t = new Label
+            return new Label
             {
                 Id = this.Id,
                 Version = this.Version,
@@ -255,7 +255,6 @@ namespace Obdalin.CYTELIO.OM
                 Active = this.Active,
                 IsLocked = this.IsLocked
             };
-            return t;
         }
         /// <summary>
         /// A Label has no linked lookups whose codes need resolving, so there are no sub-codes.

@@ -34,7 +34,7 @@ namespace Obdalin.CYTELIO.OM
         {
             // IType is copied, but the constructor has already set the same code, so a clone of a
             // Major always stays a Major.
-            Major t = new Major
+            return new Major
             {
                 Id = this.Id,
                 Version = this.Version,
@@ -54,7 +54,6 @@ namespace Obdalin.CYTELIO.OM
                 ForeColor = this.ForeColor,
                 SubType = this.SubType
             };
-            return t;
         }
     }
 }

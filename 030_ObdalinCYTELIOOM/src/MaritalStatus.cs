@@ -34,7 +34,7 @@ namespace Obdalin.CYTELIO.OM
         {
             // The clone keeps the same Id and copies only the scalar fields, so it stands for the
             // same stored record rather than a new one.
-            MaritalStatus t = new MaritalStatus
+            return new MaritalStatus
             {
                 Id = this.Id,
                 Version = this.Version,
@@ -54,7 +54,6 @@ namespace Obdalin.CYTELIO.OM
                 ForeColor = this.ForeColor,
                 SubType = this.SubType
             };
-            return t;
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Obdalin.CYTELIO.OM
         {
             // The clone keeps the same Id and copies only the scalar fields, so it stands for the
             // same stored record rather than a new one.
-            Nationality t = new Nationality
+            return new Nationality
             {
                 Id = this.Id,
                 Version = this.Version,
@@ -53,7 +53,6 @@ namespace Obdalin.CYTELIO.OM
                 ForeColor = this.ForeColor,
                 SubType = this.SubType
             };
-            return t;
         }
     }
 }

@@ -675,7 +675,7 @@ namespace Obdalin.CYTELIO.OM
         /// </summary>
         public Opportunity CloneObject()
         {
-            Opportunity t = new Opportunity
+            return new Opportunity
             {
                 Id = this.Id,
                 Version = this.Version,
@@ -701,7 +701,6 @@ namespace Obdalin.CYTELIO.OM
                 Project_Id = this.Project_Id,
                 TimeTrackingType = this.TimeTrackingType
             };
-            return t;
         }
         /// <summary>
         /// Lists one lookup for each linked category so their codes can be resolved by Id. Project

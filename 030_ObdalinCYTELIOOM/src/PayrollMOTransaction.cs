@@ -278,7 +278,7 @@ namespace Obdalin.CYTELIO.OM
         /// </summary>
         public PayrollMOTransaction CloneObject()
         {
-            PayrollMOTransaction t = new PayrollMOTransaction
+            return new PayrollMOTransaction
             {
                 Id = this.Id,
                 Version = this.Version,
@@ -292,7 +292,6 @@ namespace Obdalin.CYTELIO.OM
                 Type = this.Type,
                 Filename = this.Filename
             };
-            return t;
         }
         /// <summary>
         /// This record has no lookups whose codes need resolving, so there are no sub-codes.

@@ -341,7 +341,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         /// </summary>
         public ALAccount CloneObject()
         {
-            var CloneObj = new ALAccount
+            return new ALAccount
             {
                 Id = Id,
                 Version = Version,
@@ -361,7 +361,6 @@ namespace Obdalin.CYTELIO.OM.Accounting
                 MemoType = MemoType,
                 Memo = Memo,
             };
-            return CloneObj;
         }
 
         /// <summary>

@@ -329,7 +329,7 @@ namespace Obdalin.CYTELIO.OM.Accounting
         public AdministrationHistory CloneObject()
         {
             // Folder_Id is read through its getter, so a held Folder's Id is copied.
-            var CloneObj = new AdministrationHistory
+            return new AdministrationHistory
             {
                 Id = Id,
                 Version = Version,
@@ -351,7 +351,6 @@ namespace Obdalin.CYTELIO.OM.Accounting
                 IsTemporary = IsTemporary,
                 IsAddedByUser = IsAddedByUser,
             };
-            return CloneObj;
         }
 
         /// <summary>

@@ -126,14 +126,13 @@ namespace Obdalin.CYTELIO.OM.Global
 		{
 			// The clone keeps the same Id, so it stands for the same server record and not a new
 			// one.
-			var item = new ServerBalancing()
+			return new ServerBalancing()
 			{
 				Id = Id,
 				ServerHostName = ServerHostName,
 				CurrentRequestHit = CurrentRequestHit,
 				IsActive = IsActive,
 			};
-			return item;
 		}
 		/// <summary>
 		/// Get the sub code for the field of this entity.

@@ -78,7 +78,7 @@ namespace Obdalin.CYTELIO.OM.Global
 			// Folder_Id is read through its getter, so a loaded folder's Id is copied. Thumbnail
 			// copies the array reference, so both objects share the same bytes. Children and the
 			// related objects are not copied.
-			var item = new DirectoryEntry()
+			return new DirectoryEntry()
 			{
 				Id = Id,
 				IType = IType,
@@ -100,7 +100,6 @@ namespace Obdalin.CYTELIO.OM.Global
 				OrderNumber = OrderNumber,
 				Deleted = Deleted,
 			};
-			return item;
 		}
 	}
 }

@@ -329,7 +329,7 @@ namespace Obdalin.CYTELIO.OM.Global
 			// Id and Version are copied as well, so the clone carries the same identity and
 			// version as the source rather than being a new record. Every value goes through its
 			// setter, just as a normal assignment would.
-			var item = new IntrastatCommodity()
+			return new IntrastatCommodity()
 			{
 				Id = Id,
 				Version = Version,
@@ -344,7 +344,6 @@ namespace Obdalin.CYTELIO.OM.Global
 				NewCode = NewCode,
 				BeginYear = BeginYear,
 			};
-			return item;
 		}
 		/// <summary>
 		/// Get the sub code for the field of this entity.

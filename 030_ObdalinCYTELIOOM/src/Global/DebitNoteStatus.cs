@@ -202,7 +202,7 @@ namespace Obdalin.CYTELIO.OM.Global
 		/// </summary>
 		public DebitNoteStatus CloneObject()
 		{
-		    var clone = new DebitNoteStatus
+		    return new DebitNoteStatus
 		    {
 		        Id = Id,
 		        Version = Version,
@@ -216,7 +216,6 @@ namespace Obdalin.CYTELIO.OM.Global
 		        User = User,
 		        Comment = Comment
 		    };
-			return clone;
 		}
 
 		/// <summary>

@@ -300,8 +300,7 @@ namespace Obdalin.CYTELIO.OM.Global
 		public InstalledAssembly CloneObject()
 		{
 			// Includes Deleted, which the internal setter allows from inside this class.
-			var clone = new InstalledAssembly { Id = Id,Version =  Version,Modified =  Modified,ModifiedBy =  ModifiedBy,Created =  Created,CreatedBy =  CreatedBy,Deleted =  Deleted,Name =  Name,DisplayName =  DisplayName,Level =  Level,Index =  Index,Size =  Size,Type =  Type,Description =  Description,Licence_Id =  Licence_Id,Folder_Id =  Folder_Id,Parent_Id =  Parent_Id};
-			return clone;
+			return new InstalledAssembly { Id = Id,Version =  Version,Modified =  Modified,ModifiedBy =  ModifiedBy,Created =  Created,CreatedBy =  CreatedBy,Deleted =  Deleted,Name =  Name,DisplayName =  DisplayName,Level =  Level,Index =  Index,Size =  Size,Type =  Type,Description =  Description,Licence_Id =  Licence_Id,Folder_Id =  Folder_Id,Parent_Id =  Parent_Id};
 		}
 
 		/// <summary>

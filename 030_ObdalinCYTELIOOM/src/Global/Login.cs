@@ -202,8 +202,7 @@ namespace Obdalin.CYTELIO.OM.Global
         {
             get
             {
-                List<MandatoryField> list = new List<MandatoryField>();
-                return list;
+                return new List<MandatoryField>();
             }
         }
 

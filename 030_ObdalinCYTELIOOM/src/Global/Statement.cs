@@ -388,8 +388,7 @@ namespace Obdalin.CYTELIO.OM.Global
 		{
 			// Folder_Id is read through its getter, so an attached Folder's Id is what the clone
 			// receives.
-			var clone = new Statement { Id = Id,Version =  Version,Modified =  Modified,ModifiedBy =  ModifiedBy,Created =  Created,CreatedBy =  CreatedBy,Licence_Id =  Licence_Id,Folder_Id =  Folder_Id,Type =  Type,Year =  Year,Month =  Month,Periodicity =  Periodicity,XML =  XML,VATField71 =  VATField71,VATField72 =  VATField72,VATRedemption =  VATRedemption,IntracomAmount =  IntracomAmount,Card28150Checksum =  Card28150Checksum,AnnualVATTurnover =  AnnualVATTurnover,AnnualVATTax =  AnnualVATTax,BatchOfStatements_Id =  BatchOfStatements_Id};
-			return clone;
+			return new Statement { Id = Id,Version =  Version,Modified =  Modified,ModifiedBy =  ModifiedBy,Created =  Created,CreatedBy =  CreatedBy,Licence_Id =  Licence_Id,Folder_Id =  Folder_Id,Type =  Type,Year =  Year,Month =  Month,Periodicity =  Periodicity,XML =  XML,VATField71 =  VATField71,VATField72 =  VATField72,VATRedemption =  VATRedemption,IntracomAmount =  IntracomAmount,Card28150Checksum =  Card28150Checksum,AnnualVATTurnover =  AnnualVATTurnover,AnnualVATTax =  AnnualVATTax,BatchOfStatements_Id =  BatchOfStatements_Id};
 		}
 
 		/// <summary>

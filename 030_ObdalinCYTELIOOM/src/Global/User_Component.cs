@@ -52,8 +52,7 @@ namespace Obdalin.CYTELIO.OM.Global
 
 		public User_Component CloneObject()
 		{
-			var clone = new User_Component { Id = Id,User_Id =  User_Id,Component_Id =  Component_Id};
-			return clone;
+			return new User_Component { Id = Id,User_Id =  User_Id,Component_Id =  Component_Id};
 		}
 
 		/// <summary>

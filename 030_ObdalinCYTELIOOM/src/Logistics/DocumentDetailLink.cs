@@ -172,11 +172,10 @@ namespace Obdalin.CYTELIO.OM.Logistics
         {get{
             // Only the two line keys are required; Type, quantities and Folder_Id are not checked
             // here.
-            List<MandatoryField> mandatories = new List<MandatoryField>    
+            return new List<MandatoryField>    
                                            { new MandatoryField("ParentDocumentDetail_Id",typeof(System.Guid), "ParentDocumentDetail")
 												,new MandatoryField("DocumentDetail_Id",typeof(System.Guid), "DocumentDetail")
                                             };                               
-            return mandatories;
          }}
                 #endregion Properties 
 

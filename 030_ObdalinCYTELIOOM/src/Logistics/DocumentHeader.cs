@@ -995,14 +995,13 @@ namespace Obdalin.CYTELIO.OM.Logistics
         // Only these four fields are enforced: the journal log link, the number, the revision and
         // the date. JournalLog_Id carries "JournalLog" as its third argument, while Number and
         // Revision pass an empty string and Date passes none.
-        var res = new List<MandatoryField>
+        return new List<MandatoryField>
         {
           new MandatoryField("JournalLog_Id", typeof(Guid), "JournalLog"),
           new MandatoryField("Number", typeof(long), ""),
           new MandatoryField("Revision", typeof(int), ""),
           new MandatoryField("Date", typeof(DateTime))
         };
-        return res;
       }
     }
     #endregion

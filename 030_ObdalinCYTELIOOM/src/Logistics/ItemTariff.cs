@@ -360,11 +360,10 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		{
 			get
 			{
-				List<MandatoryField> MandatoryFields = new List<MandatoryField>{
+				return new List<MandatoryField>{
 				   		new MandatoryField("Tariff_Id"   , typeof(Guid), "Tariff"),
 				   		new MandatoryField("Item_Id"   , typeof(Guid), "Item"),
 				};
-				return MandatoryFields;
 			}
 		}
 

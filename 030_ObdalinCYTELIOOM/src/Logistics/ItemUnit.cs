@@ -131,8 +131,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 		{
 			get
 			{
-				var toReturn = new string[] { Names.Name, };
-				return toReturn;
+				return new string[] { Names.Name, };
 			}
 		}
 
@@ -142,8 +141,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			{
 				// Column in the translation data that holds the value of the property at the same
 				// index in LocalizedProperties.
-				var toReturn = new string[] { LocData.Names.Name, };
-				return toReturn;
+				return new string[] { LocData.Names.Name, };
 			}
 		}
 
@@ -153,10 +151,9 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			get
 			{
 				// Only Code is required; Name may stay empty.
-				List<MandatoryField> MandatoryFields = new List<MandatoryField>{
+				return new List<MandatoryField>{
 				   		new MandatoryField("Code"   , typeof(string)),
 				};
-				return MandatoryFields;
 			}
 		}
 

@@ -50,11 +50,10 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			get
 			{
 				// Both ends are required, so a link cannot be saved pointing at only one side.
-				List<MandatoryField> MandatoryFields = new List<MandatoryField>{
+				return new List<MandatoryField>{
 				   		new MandatoryField("Item_Id"   , typeof(Guid), "Item"),
 				   		new MandatoryField("Family_Id"   , typeof(Guid), "Family"),
 				};
-				return MandatoryFields;
 			}
 		}
 
