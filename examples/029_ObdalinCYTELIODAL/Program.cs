@@ -1,7 +1,7 @@
 using System;
 using Obdalin.CYTELIO.DAL;
 
-// Host side of the DAL: the global database named in App.config (J1), a login (J2) and a query (J3).
+// Host side of the DAL: the global database named in App.config (set up with --setup), a login and a query.
 // Usage: mono 029_ObdalinCYTELIODAL.Example.exe [login] [password] [--setup]
 class Program
 {

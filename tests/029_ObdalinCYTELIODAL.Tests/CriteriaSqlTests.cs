@@ -7,7 +7,7 @@ using OM = Obdalin.CYTELIO.OM;
 namespace Obdalin.CYTELIO.DAL.Tests
 {
     /// <summary>
-    /// J3: a DAO's criteria (conditions, projections, orders, joins, paging) turned into the SQL
+    /// A DAO's criteria (conditions, projections, orders, joins, paging) turned into the SQL
     /// text and parameters the session would send to SQL Server.
     /// </summary>
     [Collection("DALEngine")]

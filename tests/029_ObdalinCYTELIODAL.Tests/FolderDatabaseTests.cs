@@ -18,7 +18,8 @@ namespace Obdalin.CYTELIO.DAL.Tests
     /// <summary>
     /// Folder-database jobs on the SQL Server stand-in (stubs/SqlServer): the global database is set up,
     /// a folder database is made from the DAL's own folder script and the folder is created and opened
-    /// through the global FolderDAO and DALEngine, as the host does; then J4, J7, J8 and J10 run on it.
+    /// through the global FolderDAO and DALEngine, as the host does; then entities, custom fields, folder
+    /// rename, backup, restore and copy run on it.
     /// </summary>
     public class FolderDatabaseTests : IDisposable
     {
@@ -57,31 +58,31 @@ namespace Obdalin.CYTELIO.DAL.Tests
         }
 
         [Fact]
-        public void J4_EntitiesOfTwoKindsAreStoredAndReadBackInANewFolder_J3_GlobalCurrencyLoadsByItsCode()
+        public void EntitiesOfTwoKindsAreStoredAndReadBackInANewFolder_GlobalCurrencyLoadsByItsCode()
         {
             Assert.Equal("EUR:Euro|C1=Alpha,C2=Beta|400000=Customers,440000=Suppliers", InDomain().EntityDaos());
         }
 
         [Fact]
-        public void Serializer_J2_JsonNamesTheThirdOfACustomerByItsCode()
+        public void Serializer_JsonNamesTheThirdOfACustomerByItsCode()
         {
             Assert.Equal("True|Alpha|True", InDomain().ThirdByCode());
         }
 
         [Fact]
-        public void J10_TwoCustomFieldsAreAddedToThirds_AndANamelessOneIsRefused()
+        public void TwoCustomFieldsAreAddedToThirds_AndANamelessOneIsRefused()
         {
             Assert.Equal("refused|True|True|False", InDomain().CustomFields());
         }
 
         [Fact]
-        public void J7_AFolderIsRenamedBackedUpAndRestoredUnderAnotherName()
+        public void AFolderIsRenamedBackedUpAndRestoredUnderAnotherName()
         {
             Assert.Equal("90000001_F2|Folder two|False|True|Alpha", InDomain().FolderOperations(Path.Combine(folder, "f2.bak")));
         }
 
         [Fact]
-        public void J8_AFolderIsBackedUpRestoredToThatStateAndItsCustomerCopiedIntoAnotherFolder()
+        public void AFolderIsBackedUpRestoredToThatStateAndItsCustomerCopiedIntoAnotherFolder()
         {
             // restored: C2, made after the backup, is gone; copied: F2 gets C1 with its third
             Assert.Equal("C1=Alpha|C1=Alpha", InDomain().FolderBackupRestoreCopy(Path.Combine(folder, "tmp", "f1.zip")));
@@ -229,7 +230,7 @@ namespace Obdalin.CYTELIO.DAL.Tests
                 return restored + "|" + string.Join(",", new CustomerDAO().GetAll().Select(c => c.Code + "=" + new ThirdDAO().Load(c.Third_Id).Name));
             });
 
-            // 028 J2: JSON read into a customer; "ThirdCode" is looked up in the folder through ThirdDAO.LoadByCode.
+            // 028's serializer: JSON read into a customer; "ThirdCode" is looked up in the folder through ThirdDAO.LoadByCode.
             public string ThirdByCode() => OnDalThread(() =>
             {
                 OpenNewFolder("F1");

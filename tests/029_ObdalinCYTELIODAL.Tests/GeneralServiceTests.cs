@@ -10,7 +10,7 @@ using Xunit;
 namespace Obdalin.CYTELIO.DAL.Tests
 {
     /// <summary>
-    /// J11: ProcessWorker against the General Service replacement (stubs/GeneralService) on 127.0.0.1, its address and
+    /// ProcessWorker against the General Service replacement (stubs/GeneralService) on 127.0.0.1, its address and
     /// credentials in the generalServiceConnection setting, the global database on the SQL Server stand-in. The jobs
     /// run in their own AppDomain whose config file holds the obdalinTDAL section (DALEngine keeps it in statics).
     /// </summary>

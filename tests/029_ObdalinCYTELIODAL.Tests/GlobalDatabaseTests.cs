@@ -14,7 +14,7 @@ namespace Obdalin.CYTELIO.DAL.Tests
     using CurrencyDAO = Obdalin.CYTELIO.DAL.Global.CurrencyDAO;
 
     /// <summary>
-    /// J1-J3 on the SQL Server stand-in (stubs/SqlServer): the global database is set up from the embedded
+    /// Setup, login and BaseDAO on the SQL Server stand-in (stubs/SqlServer): the global database is set up from the embedded
     /// scripts, the administrator logs in, and a global entity goes through BaseDAO and a criteria query.
     /// DALEngine keeps its configuration in statics, so the jobs run in their own AppDomain whose config
     /// file holds the obdalinTDAL section pointing at the stand-in.
@@ -70,16 +70,16 @@ namespace Obdalin.CYTELIO.DAL.Tests
         {
             var jobs = InDomain();
 
-            // J1: global database from DB.GlobalDB.sql + Cfg.ConfigureNewGlobal.sql + default data, then J2 login.
+            // global database from DB.GlobalDB.sql + Cfg.ConfigureNewGlobal.sql + default data, then login.
             Assert.Equal("admin@example.test|True|True", jobs.Setup("admin@example.test", "Secret1"));
             Assert.Equal(1, Scalar("SELECT COUNT(*) FROM [dbo].[User] WHERE [Login] = @l AND [IsGlobalAdmin] = 1", new SqlParameter("@l", "admin@example.test")));
             Assert.Equal("Euro", Scalar("SELECT [Name] FROM [dbo].[Currency] WHERE [CodeISO] = 'EUR'"));
 
-            // J2: a wrong password finds no user; the right one opens a session.
+            // a wrong password finds no user; the right one opens a session.
             Assert.Equal("null", jobs.Login("admin@example.test", "wrong"));
             Assert.Equal("admin@example.test|True", jobs.Login("admin@example.test", "secret1"));
 
-            // J3: insert, load, update, criteria query and delete through BaseDAO.
+            // insert, load, update, criteria query and delete through BaseDAO.
             Assert.Equal("US Dollar|2|USD,XAU|XAU", jobs.Crud());
             Assert.Equal(0, Scalar("SELECT COUNT(*) FROM [dbo].[Currency] WHERE [CodeISO] = 'USD'"));
             Assert.Equal("Gold", Scalar("SELECT [Name] FROM [dbo].[Currency] WHERE [CodeISO] = 'XAU'"));

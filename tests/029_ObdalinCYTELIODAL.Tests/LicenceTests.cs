@@ -5,7 +5,7 @@ using Xunit;
 namespace Obdalin.CYTELIO.DAL.Tests
 {
     /// <summary>
-    /// J5: the licence token checksum rule, and the token checks refusing when the licence store
+    /// The licence token checksum rule, and the token checks refusing when the licence store
     /// cannot be read. No checksum here is made for a real licence.
     /// </summary>
     [Collection("DALEngine")]

@@ -5,7 +5,7 @@ using OM = Obdalin.CYTELIO.OM;
 namespace Obdalin.CYTELIO.DAL.Tests
 {
     /// <summary>
-    /// J2: the object model finds this assembly's data provider by name for its lazy loading.
+    /// The object model finds this assembly's data provider by name for its lazy loading.
     /// </summary>
     public class ObjectModelJoinTests
     {
