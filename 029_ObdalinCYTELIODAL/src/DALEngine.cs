@@ -457,7 +457,7 @@ namespace Obdalin.CYTELIO.DAL
                 return false;
 
             //secure encrypted password
-            return DatabaseUtility.lambda(user.Licence != null ? user.Licence.Code : string.Empty, input, user.Login, user.Password);
+            return DatabaseUtility.MatchesSha1Hash(user.Licence != null ? user.Licence.Code : string.Empty, input, user.Login, user.Password);
         }
 
         /// <summary>
@@ -473,7 +473,7 @@ namespace Obdalin.CYTELIO.DAL
 
             var licenceCode = user.Licence != null ? user.Licence.Code : string.Empty;
             var password = string.IsNullOrEmpty(input) ? user.Password : input.ToUpper();
-            return DatabaseUtility.samba(licenceCode, password, user.Login);
+            return DatabaseUtility.HashSha1(licenceCode, password, user.Login);
 
         }
 
@@ -607,7 +607,7 @@ namespace Obdalin.CYTELIO.DAL
             var userlogin = login.UserLogin.ToUpper();
             var date = login.LoginDateTime.Value;
             var stamp = date.Year + "" + date.Month + "" + date.Day + "" + date.Hour + "" + date.Minute + "" + date.Second;
-            var checksum = DatabaseUtility.samba(password, userlogin, stamp);
+            var checksum = DatabaseUtility.HashSha1(password, userlogin, stamp);
             return string.Equals(checksum, login.CheckSum);
         }
 
@@ -1114,8 +1114,7 @@ namespace Obdalin.CYTELIO.DAL
             try
             {
                 UseDefaultSession = true;
-                var user = new UserDAO().Load(userId);
-                return user;
+                return new UserDAO().Load(userId);
             }
             catch (Exception ex)
             {                
@@ -3624,8 +3623,7 @@ namespace Obdalin.CYTELIO.DAL
             try
             {
                 UseDefaultSession = true;
-                var client = new ClientDAO().Load(ClientId);
-                return client;
+                return new ClientDAO().Load(ClientId);
             }
             catch (Exception ex)
             {
@@ -3643,8 +3641,7 @@ namespace Obdalin.CYTELIO.DAL
             try
             {
                 UseDefaultSession = true;
-                var user = new UserDAO().Load(UserId);
-                return user;
+                return new UserDAO().Load(UserId);
             }
             catch (Exception ex)
             {
@@ -3865,8 +3862,7 @@ namespace Obdalin.CYTELIO.DAL
             try
             {
                 UseDefaultSession = true;
-                var client = new ClientDAO().Load(new Guid(ClientId));
-                return client;
+                return new ClientDAO().Load(new Guid(ClientId));
             }
             catch (Exception ex)
             {

@@ -36,7 +36,7 @@ namespace Obdalin.CYTELIO.DAL
 				throw new Exception(string.Format("SQL Server to database {0} not found", dbName));
 			else
 			{
-				var ous = new ConnectionOM()
+				var connection = new ConnectionOM()
 				{
 					DatabaseName = dbName,
 					ServerName = server.Name,
@@ -44,13 +44,13 @@ namespace Obdalin.CYTELIO.DAL
 					UserName = server.UserId,
 					Password = server.Pwd
 				};
-				return ous.ConnectionString;
+				return connection.ConnectionString;
 			}
 		}
 
 		public static string GetLocalConnectionString(Obdalin.CYTELIO.OM.Global.Server server, string dbName)
 		{
-			var ous = new ConnectionOM()
+			var connection = new ConnectionOM()
 			{
 				DatabaseName = dbName,
 				ServerName = server.Name,
@@ -58,7 +58,7 @@ namespace Obdalin.CYTELIO.DAL
 				UserName = server.UserId,
 				Password = server.Pwd
 			};
-			return ous.ConnectionString;
+			return connection.ConnectionString;
 		}
 
 		public static string GetNeutralConnectionString()
@@ -182,7 +182,7 @@ namespace Obdalin.CYTELIO.DAL
 					{
 						conn.Open();
 						cmd.CommandType = CommandType.Text;
-						cmd.CommandTimeout = 18000;
+						cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
 						cmd.ExecuteNonQuery();
 						conn.Close();
 						conn.Dispose();
@@ -215,7 +215,7 @@ namespace Obdalin.CYTELIO.DAL
 						sqlcomm.Parameters.AddWithValue("@databaseName", databaseName);
 						conn.Open();
 						sqlcomm.CommandType = CommandType.Text;
-						sqlcomm.CommandTimeout = 18000;
+						sqlcomm.CommandTimeout = Constants.COMMAND_TIMEOUT;
 						result = DbConverter.ToBool(sqlcomm.ExecuteScalar());
 						conn.Close();
 						conn.Dispose();
@@ -251,7 +251,7 @@ namespace Obdalin.CYTELIO.DAL
 			using (SqlCommand cmd = new SqlCommand("RESTORE FILELISTONLY FROM DISK = @backupSourceFilePath"))
 			{
 				cmd.Parameters.AddWithValue("@backupSourceFilePath", backupSourceFilePath);
-				cmd.CommandTimeout = 18000;
+				cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
 				using (SqlDataReader fileList = ExecuteDataReader(connectionString, cmd))
 				{
 					if (fileList.HasRows)
@@ -485,7 +485,7 @@ namespace Obdalin.CYTELIO.DAL
 			ScriptProcess process = new ScriptProcess(GetResourceFromPartialName("Cfg.ConfigureNewGlobal.sql"), config);
 			process.ProcessConfiguration();
 			process.SetValue("Login", globalLogin);
-			process.SetValue("Password", samba(string.Empty, globalPass.ToUpper(), globalLogin));
+			process.SetValue("Password", HashSha1(string.Empty, globalPass.ToUpper(), globalLogin));
 			process.SetValue("FullName", globalLogin);
 			process.SetValue("Email", globalLogin);
 			process.SetValue("Version", ReflectionHelper.GetDALRuntimeVersion().ToMMString());
@@ -498,14 +498,14 @@ namespace Obdalin.CYTELIO.DAL
 			DatabaseUtility.ExecuteBatchQuery(connectionOM.ConnectionString, process.ScriptContent, string.Empty);
 		}
 
-		internal static string samba(string input0, string input1, string input2)
+		internal static string HashSha1(string input0, string input1, string input2)
 		{
 			return System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(input0 + input1 + input2, "SHA1");
 		}
 
-		internal static bool lambda(string input0, string input1, string input2, string input3)
+		internal static bool MatchesSha1Hash(string input0, string input1, string input2, string input3)
 		{
-			return string.Equals(samba(input0, input1.ToUpper(), input2), input3);
+			return string.Equals(HashSha1(input0, input1.ToUpper(), input2), input3);
 		}
 
 		internal static string MakeFileNameSequence(string name)
@@ -628,7 +628,7 @@ namespace Obdalin.CYTELIO.DAL
 									using (SqlCommand cmd = new SqlCommand(statement, conn))
 									{
 										cmd.Transaction = trans;
-										cmd.CommandTimeout = 18000;
+										cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
 										cmd.ExecuteNonQuery();
 									}
 								}
@@ -688,7 +688,7 @@ namespace Obdalin.CYTELIO.DAL
 										{
 											using (SqlCommand cmd = new SqlCommand(statement, conn))
 											{
-												cmd.CommandTimeout = 18000;
+												cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
 												cmd.Transaction = trans;
 												cmd.ExecuteNonQuery();
 											}
@@ -728,7 +728,7 @@ namespace Obdalin.CYTELIO.DAL
 						{
 							if (!string.IsNullOrEmpty(statement))
 							{
-								using (SqlCommand cmd = new SqlCommand(statement, conn) { CommandTimeout = 18000 })
+								using (SqlCommand cmd = new SqlCommand(statement, conn) { CommandTimeout = Constants.COMMAND_TIMEOUT })
 								{
 									cmd.ExecuteNonQuery();
 								}
@@ -761,7 +761,7 @@ namespace Obdalin.CYTELIO.DAL
 				using (SqlCommand cmd = new SqlCommand(batchSQL, conn))
 				{
 					cmd.CommandType = CommandType.Text;
-					cmd.CommandTimeout = 18000;
+					cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
 					cmd.ExecuteNonQuery();
 				}
 			}
@@ -881,8 +881,7 @@ namespace Obdalin.CYTELIO.DAL
 			{
 				cmd.Connection = conn;
 				conn.Open();
-				var drr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-				return drr;
+				return cmd.ExecuteReader(CommandBehavior.CloseConnection);
 			}
 			catch (Exception ex)
 			{
@@ -1161,7 +1160,7 @@ namespace Obdalin.CYTELIO.DAL
 												cmd.Parameters.AddWithValue("p1", Transformer.CreateDateTime(splitStatement[2]));
 												break;
 										}
-										cmd.CommandTimeout = 18000;
+										cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
 										cmd.Transaction = trans;
 										cmd.ExecuteNonQuery();
 									}
