@@ -61,8 +61,7 @@ namespace Obdalin.CYTELIO.DAL
                 return null;
             }
 
-            PropertyInfo propertyInfo = type.GetProperty(propertyName);
-            return propertyInfo;
+            return type.GetProperty(propertyName);
         }
 
         /// <summary>
@@ -79,8 +78,7 @@ namespace Obdalin.CYTELIO.DAL
                 return null;
             }
 
-            PropertyInfo propertyInfo = type.GetProperty(propertyName, flags);
-            return propertyInfo;
+            return type.GetProperty(propertyName, flags);
         }
 
         /// <summary>
@@ -96,8 +94,7 @@ namespace Obdalin.CYTELIO.DAL
                 return null;
             }
 
-            PropertyInfo[] InfoList = type.GetProperties(flags);
-            return InfoList;
+            return type.GetProperties(flags);
         }
 
         /// <summary>
