@@ -387,7 +387,7 @@ namespace Obdalin.CYTELIO.DAL
                                 command.CommandType = CommandType.StoredProcedure;
                                 // The long fixed timeout (18000 seconds, which is 5 hours) allows
                                 // for long-running procedures.
-                                command.CommandTimeout = 18000;
+                                command.CommandTimeout = Constants.COMMAND_TIMEOUT;
                                 // The same parameter dictionary is applied to every procedure in
                                 // the list.
                                 CriteriaUtility.AddParams(command, paramList, false);
@@ -405,7 +405,7 @@ namespace Obdalin.CYTELIO.DAL
                         using (var command = new SqlCommand(store, conn))
                         {
                             command.CommandType = CommandType.StoredProcedure;
-                            command.CommandTimeout = 18000;
+                            command.CommandTimeout = Constants.COMMAND_TIMEOUT;
                             CriteriaUtility.AddParams(command, paramList, false);
                             command.ExecuteNonQuery();
                         }

@@ -87,7 +87,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                 using (SqlCommand sqlCommand = new SqlCommand(sqlComm, dbConnection))
                 {
                     sqlCommand.CommandType = System.Data.CommandType.Text;
-                    sqlCommand.CommandTimeout = 18000;
+                    sqlCommand.CommandTimeout = Constants.COMMAND_TIMEOUT;
 
                     using (SqlDataReader dr = sqlCommand.ExecuteReader())
                     {

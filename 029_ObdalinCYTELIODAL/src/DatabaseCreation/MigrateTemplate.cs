@@ -117,7 +117,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
 
                 using (SqlCommand sqlCommand = new SqlCommand(SQL_COMMAND, sqlConnection))
                 {
-                    sqlCommand.CommandTimeout = 18000;
+                    sqlCommand.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     sqlCommand.CommandType = System.Data.CommandType.Text;
                     SqlDataReader dr = sqlCommand.ExecuteReader();
 

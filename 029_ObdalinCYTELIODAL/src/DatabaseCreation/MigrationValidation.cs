@@ -63,7 +63,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                 using (System.Data.SqlClient.SqlCommand sqlCommand = new System.Data.SqlClient.SqlCommand(SQL_COMMAND, dbConnection))
                 {
                     sqlCommand.CommandType = System.Data.CommandType.Text;
-                    sqlCommand.CommandTimeout = 18000;
+                    sqlCommand.CommandTimeout = Constants.COMMAND_TIMEOUT;
 
                     using (System.Data.SqlClient.SqlDataReader dr = sqlCommand.ExecuteReader())
                     {
@@ -162,7 +162,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                 using (System.Data.SqlClient.SqlCommand sqlCommand = new System.Data.SqlClient.SqlCommand(SQL_COMMAND, dbConnection))
                 {
                     sqlCommand.CommandType = System.Data.CommandType.Text;
-                    sqlCommand.CommandTimeout = 18000;
+                    sqlCommand.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     sqlCommand.Parameters.AddWithValue("p0", type);
 
                     using (System.Data.SqlClient.SqlDataReader dr = sqlCommand.ExecuteReader())
@@ -221,7 +221,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                 using (System.Data.SqlClient.SqlCommand sqlCommand = new System.Data.SqlClient.SqlCommand(SQL_COMMAND, dbConnection))
                 {
                     sqlCommand.CommandType = System.Data.CommandType.Text;
-                    sqlCommand.CommandTimeout = 18000;
+                    sqlCommand.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     sqlCommand.Parameters.AddWithValue("p0", tableName);
                     // A missing table gives a null scalar, which is passed to DbConverter.GetBool;
                     // a found table gives 1.
@@ -252,7 +252,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
                 using (System.Data.SqlClient.SqlCommand sqlCommand = new System.Data.SqlClient.SqlCommand(SQL_COMMAND, dbConnection))
                 {
                     sqlCommand.CommandType = System.Data.CommandType.Text;
-                    sqlCommand.CommandTimeout = 18000;
+                    sqlCommand.CommandTimeout = Constants.COMMAND_TIMEOUT;
 
                     using (System.Data.SqlClient.SqlDataReader dr = sqlCommand.ExecuteReader())
                     {

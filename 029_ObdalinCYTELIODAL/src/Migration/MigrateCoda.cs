@@ -89,7 +89,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 {
                     // The long timeout of 18000 seconds, which is five hours, lets large legacy
                     // tables finish reading.
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     cmd.CommandType = System.Data.CommandType.Text;
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
@@ -194,7 +194,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 using (SqlCommand cmd = new SqlCommand(sql, conn))
                 {
                     cmd.CommandType = System.Data.CommandType.Text;
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         if (reader != null)
@@ -268,7 +268,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 using (SqlCommand cmd = new SqlCommand(sql, conn))
                 {
                     cmd.CommandType = System.Data.CommandType.Text;
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         if (reader != null)
@@ -412,7 +412,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 using (SqlCommand cmd = new SqlCommand(sql, conn))
                 {
                     cmd.CommandType = System.Data.CommandType.Text;
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         if (reader != null)
@@ -484,7 +484,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 using (SqlCommand cmd = new SqlCommand(sql, conn))
                 {
                     cmd.CommandType = System.Data.CommandType.Text;
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         if (reader != null)

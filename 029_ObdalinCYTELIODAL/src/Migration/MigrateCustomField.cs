@@ -153,7 +153,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
 
                 SqlCommand cmd = new SqlCommand(Sql, conn)
                 {
-                    CommandTimeout = 18000,
+                    CommandTimeout = Constants.COMMAND_TIMEOUT,
                     CommandType = CommandType.Text
                 };
                 cmd.Parameters.AddWithValue("p0", "OrderLanguage");
@@ -205,7 +205,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 conn.Open();
                 using (SqlCommand cmd = new SqlCommand(Sql, conn))
                 {
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     cmd.CommandType = CommandType.Text;
                     // The % are LIKE wildcards, so every "Sig…ParamZone….Params…" ID is read.
                     cmd.Parameters.AddWithValue("p0", "Sig%ParamZone%.Params%");

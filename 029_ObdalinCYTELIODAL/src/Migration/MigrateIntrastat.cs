@@ -152,7 +152,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 {
                     // The value is in seconds, so 18000 allows up to five hours for large legacy
                     // tables.
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     cmd.CommandType = CommandType.Text;
                     SqlDataReader myReader = cmd.ExecuteReader();
                     if (myReader.HasRows)
@@ -229,7 +229,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
 
                 using (SqlCommand cmd = new SqlCommand(selectActSql, connection))
                 {
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     cmd.CommandType = CommandType.Text;
                     SqlDataReader myReader = cmd.ExecuteReader();
                     if (myReader.HasRows)
@@ -346,7 +346,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
 
                 using (SqlCommand cmd = new SqlCommand(selectActSql, connection))
                 {
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     cmd.CommandType = CommandType.Text;
                     SqlDataReader myReader = cmd.ExecuteReader();
                     if (myReader.HasRows)
@@ -385,7 +385,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 connection.Open();
                 using (SqlCommand cmd = new SqlCommand(selectActSql, connection))
                 {
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     cmd.CommandType = CommandType.Text;
 
                     // AddWithValue infers each SQL type from the .NET value: a string for the code
@@ -416,7 +416,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 connection.Open();
                 using (SqlCommand cmd = new SqlCommand(selectActSql, connection))
                 {
-                    cmd.CommandTimeout = 18000;
+                    cmd.CommandTimeout = Constants.COMMAND_TIMEOUT;
                     cmd.CommandType = CommandType.Text;
 
                     cmd.Parameters.AddWithValue("p0", intramig.JournalCode);
