@@ -13,13 +13,13 @@ namespace Obdalin.CYTELIO.DAL.Beam
             var DAO = new ALAccountDAO();
             Int32 count = DAO.CreateCriteria().SetProjection(Projections.Count(ALAccount.Names.Id)).UniqueResult<Int32>();
 
-            if(count <= 2000)
+            if(count <= Constants.MAXIMUM_ENTITY_QUERY)
                 return DAO.CreateCriteria().List<ALAccount>();
 
             var list = new List<ALAccount>();
-            for (int i = 0; i <= count; i += 2000)
+            for (int i = 0; i <= count; i += Constants.MAXIMUM_ENTITY_QUERY)
             {
-                list.AddRange(DAO.CreateCriteria().Order(ALAccount.Names.Code).Order(ALAccount.Names.Id).SetFirstResult(i).SetMaxResults(2000).List<ALAccount>());
+                list.AddRange(DAO.CreateCriteria().Order(ALAccount.Names.Code).Order(ALAccount.Names.Id).SetFirstResult(i).SetMaxResults(Constants.MAXIMUM_ENTITY_QUERY).List<ALAccount>());
             }
 
             return list;

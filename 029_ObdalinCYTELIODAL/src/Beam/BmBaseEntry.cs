@@ -12,13 +12,13 @@ namespace Obdalin.CYTELIO.DAL.Beam
             var DAO = new BaseEntryDAO();
             Int32 count = DAO.CreateCriteria().Add(Condition.Eq(BaseEntry.Names.Deleted, false)).SetProjection(Projections.Count(BaseEntry.Names.Id)).UniqueResult<Int32>();
 
-            if (count <= 2000)
+            if (count <= Constants.MAXIMUM_ENTITY_QUERY)
                 return DAO.CreateCriteria().Add(Condition.Eq(BaseEntry.Names.Deleted, false)).List<BaseEntry>();
 
             var list = new List<BaseEntry>();
-            for (int i = 0; i <= count; i += 2000)
+            for (int i = 0; i <= count; i += Constants.MAXIMUM_ENTITY_QUERY)
             {
-                list.AddRange(DAO.CreateCriteria().Add(Condition.Eq(BaseEntry.Names.Deleted, false)).Order(BaseEntry.Names.Id).SetFirstResult(i).SetMaxResults(2000).List<BaseEntry>());
+                list.AddRange(DAO.CreateCriteria().Add(Condition.Eq(BaseEntry.Names.Deleted, false)).Order(BaseEntry.Names.Id).SetFirstResult(i).SetMaxResults(Constants.MAXIMUM_ENTITY_QUERY).List<BaseEntry>());
             }
 
             return list;

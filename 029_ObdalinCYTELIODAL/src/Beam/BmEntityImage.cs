@@ -29,7 +29,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
                  .SetProjection(Projections.RowCount())
                .UniqueResult<int>();
             // Up to 2000 rows are read in one query, without any ordering.
-            if (max <= 2000)
+            if (max <= Constants.MAXIMUM_ENTITY_QUERY)
             {
                 return  dao.CreateCriteria()
                  .CreateAlias("FileEntry", typeof(FileEntry), BaseEntry.Names.Id, EntityImage.Names.FileEntry_Id)
@@ -42,14 +42,14 @@ namespace Obdalin.CYTELIO.DAL.Beam
                 // Pages are ordered by Id so that every offset refers to the same order. Example:
                 // with max = 4500 the offsets are 0, 2000 and 4000. With max = 4000 there is also
                 // a call at offset 4000, which returns no rows.
-                for (int i = 0; i <= max; i = i + 2000)
+                for (int i = 0; i <= max; i = i + Constants.MAXIMUM_ENTITY_QUERY)
                 {
                     lstRet.AddRange(dao.CreateCriteria()
                             .CreateAlias("FileEntry", typeof(FileEntry), BaseEntry.Names.Id, EntityImage.Names.FileEntry_Id)
                             .Add(Condition.Eq("FileEntry." + BaseEntry.Names.Deleted, false))
                         .Order(EntityImage.Names.Id)
                         .SetFirstResult(i)
-                        .SetMaxResults(2000)
+                        .SetMaxResults(Constants.MAXIMUM_ENTITY_QUERY)
                             .List<EntityImage>());
 
                 }

@@ -27,7 +27,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
                       .Add(Condition.Eq("FileEntry." + BaseEntry.Names.Deleted, false))
                     .SetProjection(Projections.RowCount())
                 .UniqueResult<int>();
-            if (max <= 2000)
+            if (max <= Constants.MAXIMUM_ENTITY_QUERY)
             {
                 return dao.CreateCriteria()
                        .CreateAlias("FileEntry", typeof(FileEntry), BaseEntry.Names.Id, FileEntry_Label.Names.FileEntry_Id)
@@ -39,14 +39,14 @@ namespace Obdalin.CYTELIO.DAL.Beam
                 List<FileEntry_Label> lstRet = new List<FileEntry_Label>();
                 // Pages are ordered by Id so the offsets stay stable across calls. Example: with
                 // max = 2500 the offsets are 0 and 2000, and the second page holds 500 rows.
-                for (int i = 0; i <= max; i = i + 2000)
+                for (int i = 0; i <= max; i = i + Constants.MAXIMUM_ENTITY_QUERY)
                 {
                     lstRet.AddRange(dao.CreateCriteria()
                         .CreateAlias("FileEntry", typeof(FileEntry), BaseEntry.Names.Id, FileEntry_Label.Names.FileEntry_Id)
                         .Add(Condition.Eq("FileEntry." + BaseEntry.Names.Deleted, false))
                         .Order(FileEntry_Label.Names.Id)
                         .SetFirstResult(i)
-                        .SetMaxResults(2000)
+                        .SetMaxResults(Constants.MAXIMUM_ENTITY_QUERY)
                             .List<FileEntry_Label>());
                 }
                 return lstRet;

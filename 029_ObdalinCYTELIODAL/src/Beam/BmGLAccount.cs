@@ -20,7 +20,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
                    .UniqueResult<int>();
             // Up to 2000 accounts are read in one query; above that they are read in pages of 2000
             // ordered by code so that pages do not overlap.
-            if (count <= 2000)
+            if (count <= Constants.MAXIMUM_ENTITY_QUERY)
             {
                 return dao.CreateCriteria().List<GLAccount>();
 
@@ -30,13 +30,13 @@ namespace Obdalin.CYTELIO.DAL.Beam
                 List<GLAccount> result = new List<GLAccount>();
                 // With count 4000 the pages start at 0, 2000 and 4000; the last page returns
                 // nothing but is harmless.
-                for (int i = 0; i <= count; i = i + 2000)
+                for (int i = 0; i <= count; i = i + Constants.MAXIMUM_ENTITY_QUERY)
                 {
                     result.AddRange(
                         dao.CreateCriteria()
                             .Order(BaseGLAccount.Names.Code)
                             .SetFirstResult(i)
-                            .SetMaxResults(2000)
+                            .SetMaxResults(Constants.MAXIMUM_ENTITY_QUERY)
                             .List<GLAccount>());
                 }
                 return result;
@@ -566,7 +566,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
         internal static IList<GLAccount> GetGLAccounts(List<string> codes)
         {
             // Codes are queried in batches of 2000 to keep the IN list bounded.
-            if (codes.Count < 2000)
+            if (codes.Count < Constants.MAXIMUM_ENTITY_QUERY)
             {
                 return new GLAccountDAO().CreateCriteria()
                     .Add(Condition.In(BaseGLAccount.Names.Code, codes.ToArray()))
@@ -579,10 +579,10 @@ namespace Obdalin.CYTELIO.DAL.Beam
                 int funcount = 0;
                 int limit = 0;
                 // With exactly 4000 codes the last pass has limit 0 and sends an empty IN list.
-                for (; funcount <= datas.Length; funcount = funcount + 2000)
+                for (; funcount <= datas.Length; funcount = funcount + Constants.MAXIMUM_ENTITY_QUERY)
                 {
-                    if ((datas.Length - funcount) > 2000)
-                        limit = 2000;
+                    if ((datas.Length - funcount) > Constants.MAXIMUM_ENTITY_QUERY)
+                        limit = Constants.MAXIMUM_ENTITY_QUERY;
                     else
                         limit = datas.Length - funcount;
 

@@ -59,7 +59,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
             if (string.IsNullOrEmpty(languageAlt))
             {
                 // A list of fewer than 2000 ids goes into a single IN clause.
-                if (lstId.Count < 2000)
+                if (lstId.Count < Constants.MAXIMUM_ENTITY_QUERY)
                     return new GLAccount_NameDAO().CreateCriteria()
                     .Add(Condition.Eq(GLAccount_Name.Names.BookYear_Id, Projections.SubQuery(bookyear)))
                     .Add(Condition.Eq(GLAccount_Name.Names.Language_Code, language))
@@ -72,11 +72,11 @@ namespace Obdalin.CYTELIO.DAL.Beam
                     int j = 0;
                     // Example: 4500 ids give chunks of 2000, 2000 and 500. With exactly 4000 there
                     // is one more pass where j is 0, which sends an empty IN list.
-                    for (int i = 0; i <= sourceIds.Length; i = i + 2000)
+                    for (int i = 0; i <= sourceIds.Length; i = i + Constants.MAXIMUM_ENTITY_QUERY)
                     {
                         // j is the size of the chunk: 2000, or whatever remains after offset i.
-                        if ((sourceIds.Length - i) > 2000)
-                            j = 2000;
+                        if ((sourceIds.Length - i) > Constants.MAXIMUM_ENTITY_QUERY)
+                            j = Constants.MAXIMUM_ENTITY_QUERY;
                         else
                             j = sourceIds.Length - i;
                         // Each chunk is sorted by Name on its own, so the combined list is ordered
@@ -97,7 +97,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
             {
                 // A list of fewer than 2000 ids goes into a single IN clause, with either language
                 // accepted.
-                if (lstId.Count < 2000)
+                if (lstId.Count < Constants.MAXIMUM_ENTITY_QUERY)
                     return new GLAccount_NameDAO().CreateCriteria()
                     .Add(Condition.Eq(GLAccount_Name.Names.BookYear_Id, Projections.SubQuery(bookyear)))
                     .Add(Condition.Or(Condition.Eq(GLAccount_Name.Names.Language_Code, language), Condition.Eq(GLAccount_Name.Names.Language_Code, languageAlt)))
@@ -110,10 +110,10 @@ namespace Obdalin.CYTELIO.DAL.Beam
                     int j = 0;
                     // Chunks the ids the same way as the single-language branch: at most 2000 per
                     // query, with a final pass where j is 0 when the length is a multiple of 2000.
-                    for (int i = 0; i <= sourceIds.Length; i = i + 2000)
+                    for (int i = 0; i <= sourceIds.Length; i = i + Constants.MAXIMUM_ENTITY_QUERY)
                     {
-                        if ((sourceIds.Length - i) > 2000)
-                            j = 2000;
+                        if ((sourceIds.Length - i) > Constants.MAXIMUM_ENTITY_QUERY)
+                            j = Constants.MAXIMUM_ENTITY_QUERY;
                         else
                             j = sourceIds.Length - i;
                         // Each chunk is sorted by Name on its own, so the combined list is ordered

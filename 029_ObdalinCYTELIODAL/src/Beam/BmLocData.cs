@@ -39,7 +39,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
             {
                 // Below 2000 ids one In clause is used; larger lists are split to keep each clause
                 // bounded.
-                if (lstId.Count < 2000)
+                if (lstId.Count < Constants.MAXIMUM_ENTITY_QUERY)
                 {
                 return (new LocDataDAO()).CreateCriteria()
                     .CreateAlias("GLAccount", typeof(GLAccount), OM.Accounting.BaseGLAccount.Names.Id, LocData.Names.Parent_Guid)
@@ -52,12 +52,12 @@ namespace Obdalin.CYTELIO.DAL.Beam
                     // i steps 0, 2000, 4000...; with 4500 ids the batches are 2000, 2000 and 500.
                     // When the count is an exact multiple, the last pass has c = 0 and an empty In
                     // list.
-                    for (int i = 0, c = 0; i <= t.Length; i += 2000)
+                    for (int i = 0, c = 0; i <= t.Length; i += Constants.MAXIMUM_ENTITY_QUERY)
                     {
                         // c is the batch size: a full 2000, or whatever remains.
-                        if (t.Length - i > 2000)
+                        if (t.Length - i > Constants.MAXIMUM_ENTITY_QUERY)
                         {
-                            c = 2000;
+                            c = Constants.MAXIMUM_ENTITY_QUERY;
                         }
                         else
                         {
@@ -76,7 +76,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
             {
                 // Two-language variant of the same batching; keep both branches aligned when
                 // changing limits.
-                if (lstId.Count < 2000)
+                if (lstId.Count < Constants.MAXIMUM_ENTITY_QUERY)
                 {
                     return (new LocDataDAO()).CreateCriteria()
                     .CreateAlias("GLAccount", typeof(GLAccount), OM.Accounting.BaseGLAccount.Names.Id, LocData.Names.Parent_Guid)
@@ -88,11 +88,11 @@ namespace Obdalin.CYTELIO.DAL.Beam
                 {
                     List<LocData> lstLocData = new List<LocData>();
                     var t = lstId.ToArray();
-                    for (int i = 0, c = 0; i <= t.Length; i += 2000)
+                    for (int i = 0, c = 0; i <= t.Length; i += Constants.MAXIMUM_ENTITY_QUERY)
                     {
-                        if (t.Length - i > 2000)
+                        if (t.Length - i > Constants.MAXIMUM_ENTITY_QUERY)
                         {
-                            c = 2000;
+                            c = Constants.MAXIMUM_ENTITY_QUERY;
                         }
                         else
                         {

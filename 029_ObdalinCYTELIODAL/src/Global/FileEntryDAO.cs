@@ -19,7 +19,7 @@ namespace Obdalin.CYTELIO.DAL.Global
         /// </summary>
         public List<FileEntry> GetAllFilesOfDirectory(Guid[] ids)
         {
-            if (ids.Length <= 2000)
+            if (ids.Length <= Constants.MAXIMUM_ENTITY_QUERY)
                 return new FileEntryDAO().CreateCriteria().Add(Condition.In(FileEntry.Names.Parent_Id, ids)).List<FileEntry>().ToList();
             else
             {
@@ -28,12 +28,12 @@ namespace Obdalin.CYTELIO.DAL.Global
                 int limit = 0;
                 // Steps through ids 2000 at a time; with 4500 ids the batches are 2000, 2000 and
                 // 500.
-                for (; i <= ids.Length; i += 2000)
+                for (; i <= ids.Length; i += Constants.MAXIMUM_ENTITY_QUERY)
                 {
                     // The last batch takes only what is left, so Skip and Take never run past the
                     // array.
-                    if (ids.Length - i > 2000)
-                        limit = 2000;
+                    if (ids.Length - i > Constants.MAXIMUM_ENTITY_QUERY)
+                        limit = Constants.MAXIMUM_ENTITY_QUERY;
                     else
                         limit = ids.Length - i;
 
