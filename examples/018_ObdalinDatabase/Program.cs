@@ -3,7 +3,7 @@ using System.IO;
 using Obdalin.Database;
 
 // Creates the library's classes the way the host does and runs the jobs that need no server:
-// the users.data settings file (J10) and the SQL engine's error texts (J1, SQL mode).
+// the users.data settings file and the SQL engine's error texts (SQL mode).
 class Program
 {
     static int Main(string[] args)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ObdalinDatabase.Sql.Tests
 {
-    /// <summary>J1: the BrideVio table engine in SQL mode, on a folder database the test makes and fills.</summary>
+    /// <summary>The BrideVio table engine in SQL mode, on a folder database the test makes and fills.</summary>
     public class BrideVioSqlTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture fx;

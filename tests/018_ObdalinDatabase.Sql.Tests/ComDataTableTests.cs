@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObdalinDatabase.Sql.Tests
 {
-    /// <summary>J7: the COM cursor a check hands back, walked as the host walks it.</summary>
+    /// <summary>The COM cursor a check hands back, walked as the host walks it.</summary>
     public class ComDataTableTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture fx;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObdalinDatabase.Sql.Tests
 {
-    /// <summary>J6: the fixed-price export writes a SQL folder's table, live rows only, as a DBF with its CDX tags.</summary>
+    /// <summary>The fixed-price export writes a SQL folder's table, live rows only, as a DBF with its CDX tags.</summary>
     public class FixedPriceTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture fx;

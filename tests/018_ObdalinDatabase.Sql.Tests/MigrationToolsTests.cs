@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ObdalinDatabase.Sql.Tests
 {
-    /// <summary>The migration's connection test (012 J3 calls it): a 2022 server in mixed mode passes, a wrong password does not.</summary>
+    /// <summary>The migration's connection test (012 calls it): a 2022 server in mixed mode passes, a wrong password does not.</summary>
     public class MigrationToolsTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture fx;

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ObdalinDatabase.Sql.Tests
 {
-    /// <summary>J9: the virtual-invoice link fills its supplier and customer tables from CSF and keeps one reference up to date.</summary>
+    /// <summary>The virtual-invoice link fills its supplier and customer tables from CSF and keeps one reference up to date.</summary>
     public class VirtualInvoiceTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture fx;

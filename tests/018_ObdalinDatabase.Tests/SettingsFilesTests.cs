@@ -9,7 +9,7 @@ using Xunit;
 namespace ObdalinDatabase.Tests
 {
     /// <summary>
-    /// J10: the .data settings files. users.data is written by UsersXml itself; the writers of org.data,
+    /// The .data settings files. users.data is written by UsersXml itself; the writers of org.data,
     /// sql.data and folder.data first ask SQL Server (ObdalinClassicDB, @@SERVERNAME, PARAM), so those
     /// files are laid down here in the layout their writers produce and read back through the classes.
     /// </summary>

@@ -5,11 +5,11 @@ using Xunit;
 
 namespace ObdalinDatabase.Sql.Tests
 {
-    /// <summary>Issue #41: the SQL engine (Class/SQLClass*) on plain input, on a folder database the test makes.</summary>
-    public class SqlClassMendTests : IClassFixture<ServerFixture>
+    /// <summary>The SQL engine (Class/SQLClass*) on plain input, on a folder database the test makes.</summary>
+    public class SqlClassTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture fx;
-        public SqlClassMendTests(ServerFixture fx) { this.fx = fx; }
+        public SqlClassTests(ServerFixture fx) { this.fx = fx; }
 
         static int Table(BrideVio db, int hConn, string alias)
         {
