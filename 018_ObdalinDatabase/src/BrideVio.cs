@@ -506,28 +506,23 @@ namespace Obdalin.Database
         }
         public int DDSetDatabaseProperty(int hDictionary, int iPropertyID, object oProperty, int lPropertyLen)
         {
-            int tmp = this.database.DDSetDatabaseProperty(DicoHandleGet(hDictionary), iPropertyID, oProperty, lPropertyLen);
-            return tmp;
+            return this.database.DDSetDatabaseProperty(DicoHandleGet(hDictionary), iPropertyID, oProperty, lPropertyLen);
         }
         public int DDSetUserProperty(int hDictionary, string sUsername, int iPropertyID, object oProperty, int lPropertyLen)
         {
-            int tmp = this.database.DDSetUserProperty(DicoHandleGet(hDictionary), sUsername, iPropertyID, oProperty, lPropertyLen);
-            return tmp;
+            return this.database.DDSetUserProperty(DicoHandleGet(hDictionary), sUsername, iPropertyID, oProperty, lPropertyLen);
         }
         public int DDAddTable(int hDictionary, string sTableName, string sTablePath, int iTableType, int iCharType, string sIndexFiles, string sComment)
         {
-            int tmp = this.database.DDAddTable(DicoHandleGet(hDictionary), sTableName, sTablePath, iTableType, iCharType, sIndexFiles, sComment);
-            return tmp;
+            return this.database.DDAddTable(DicoHandleGet(hDictionary), sTableName, sTablePath, iTableType, iCharType, sIndexFiles, sComment);
         }
         public int DDAddView(int hDictionary, string sName, string sComments, string sSQL)
         {
-            int tmp = this.database.DDAddView(DicoHandleGet(hDictionary), sName, sComments, sSQL);
-            return tmp;
+            return this.database.DDAddView(DicoHandleGet(hDictionary), sName, sComments, sSQL);
         }
         public int DDCreateUser(int hDictionary, string sGroupName, string sUserName, string sPassword, string sDescription)
         {
-            int tmp = this.database.DDCreateUser(DicoHandleGet(hDictionary), sGroupName, sUserName, sPassword, sDescription);
-            return tmp;
+            return this.database.DDCreateUser(DicoHandleGet(hDictionary), sGroupName, sUserName, sPassword, sDescription);
         }
         public int DecryptTable(int hTable)
         {

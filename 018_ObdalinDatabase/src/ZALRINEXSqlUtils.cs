@@ -75,7 +75,7 @@ namespace Obdalin.Database
             }
 
             BrideVio database = new BrideVio();
-            database.TypeOfConnection = (string)"SQL";
+            database.TypeOfConnection = "SQL";
             database.database.socShortName = socName;
             // The return value of Connect26 is not checked, so CreateFolderXml runs even if the
             // handle was not set.

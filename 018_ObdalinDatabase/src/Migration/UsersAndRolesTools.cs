@@ -95,7 +95,7 @@ namespace Obdalin.Database.Migration
         internal static string GetGeneratePassword(SqlConnection conn, string licence = "")
         {
             string servername;
-            servername = ((object)new SqlCommand("SELECT @@SERVERNAME", conn).ExecuteScalar()).ToString();
+            servername = new SqlCommand("SELECT @@SERVERNAME", conn).ExecuteScalar().ToString();
 
 
             if (string.IsNullOrWhiteSpace(licence))

@@ -585,7 +585,7 @@ namespace Obdalin.Database.Sql
             END";
             try
             {
-                object cmdresult = (object)new System.Data.SqlClient.SqlCommand(strSql, folderConnection, folderTransaction).ExecuteScalar();
+                object cmdresult = new System.Data.SqlClient.SqlCommand(strSql, folderConnection, folderTransaction).ExecuteScalar();
                 int mrows;
                 if (cmdresult != DBNull.Value && System.Int32.TryParse(cmdresult.ToString(), out mrows))
                 {

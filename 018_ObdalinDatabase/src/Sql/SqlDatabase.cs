@@ -1416,8 +1416,7 @@ namespace Obdalin.Database.Sql
             }
             else
             {
-                var ret = SaveReturnCode(sqlClass.SQLGetRecordCount(hTable, iFilterOption, ref lCount));
-                return ret;
+                return SaveReturnCode(sqlClass.SQLGetRecordCount(hTable, iFilterOption, ref lCount));
             }
         }
         public int GetRecordLength(int hTable, ref int lLength)

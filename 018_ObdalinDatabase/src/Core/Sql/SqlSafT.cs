@@ -353,7 +353,7 @@ namespace Obdalin.Database.Core.Sql
                                     string queryOther = $"SELECT SUM({safTChild.ZALRINEX_Field}) as '{safTItem.Saft_TagName}.{safTChild.Saft_TagName}' FROM {safTChild.ZALRINEX_Table} WHERE {safTChild.ZALRINEX_Where}";
                                     try
                                     {
-                                        using (SqlCommand command = new SqlCommand(queryOther, ((SqlDatabase)(object)mbrideVio.database).sqlClass.mySqlConnection, ((SqlDatabase)(object)mbrideVio.database).sqlClass.mySqlTransaction))
+                                        using (SqlCommand command = new SqlCommand(queryOther, ((SqlDatabase)mbrideVio.database).sqlClass.mySqlConnection, ((SqlDatabase)mbrideVio.database).sqlClass.mySqlTransaction))
                                         {
                                             using (SqlDataReader reader = command.ExecuteReader())
                                             {
@@ -398,7 +398,7 @@ namespace Obdalin.Database.Core.Sql
                                 string queryOther = $"SELECT COUNT(DISTINCT CONCAT( {fieldCount})) as '{safTItem.Saft_TagName}.{safTChild.Saft_TagName}' FROM {safTChild.ZALRINEX_Table} WHERE {condition}";
                                 try
                                 {
-                                    using (SqlCommand command = new SqlCommand(queryOther, ((SqlDatabase)(object)mbrideVio.database).sqlClass.mySqlConnection, ((SqlDatabase)(object)mbrideVio.database).sqlClass.mySqlTransaction))
+                                    using (SqlCommand command = new SqlCommand(queryOther, ((SqlDatabase)mbrideVio.database).sqlClass.mySqlConnection, ((SqlDatabase)mbrideVio.database).sqlClass.mySqlTransaction))
                                     {
                                         using (SqlDataReader reader = command.ExecuteReader())
                                         {
@@ -625,7 +625,7 @@ namespace Obdalin.Database.Core.Sql
                             sqlQuery.declareVariable = $@"DECLARE @cols NVARCHAR(MAX);
                                                             SELECT @cols = STRING_AGG('(CAST(ant.[' + COLUMN_NAME + '] AS NVARCHAR(4000)), ''' + COLUMN_NAME + ''')', ',')
                                                             FROM INFORMATION_SCHEMA.COLUMNS
-                                                            WHERE TABLE_NAME = '{safTItem.ZALRINEX_Table}' AND COLUMN_NAME LIKE 'ZONANA%'  AND TABLE_CATALOG='{((SqlDatabase)(object)mbrideVio.database).socShortName}_{((SqlDatabase)(object)mbrideVio.database).serial}';";
+                                                            WHERE TABLE_NAME = '{safTItem.ZALRINEX_Table}' AND COLUMN_NAME LIKE 'ZONANA%'  AND TABLE_CATALOG='{((SqlDatabase)mbrideVio.database).socShortName}_{((SqlDatabase)mbrideVio.database).serial}';";
                         }
                         else
                         {
@@ -758,7 +758,7 @@ namespace Obdalin.Database.Core.Sql
                     {
                         // Creates or replaces dbo.Saft_DuplicateTaxCode before any query that may
                         // call it from a TaxCode column.
-                        SQLTools.SqlExecuteNonQuery(computeSaft_DuplicateTaxCodeFunction(), ((SqlDatabase)(object)mbrideVio.database).sqlClass.mySqlConnection);
+                        SQLTools.SqlExecuteNonQuery(computeSaft_DuplicateTaxCodeFunction(), ((SqlDatabase)mbrideVio.database).sqlClass.mySqlConnection);
                     }
                     
                     try
@@ -772,7 +772,7 @@ namespace Obdalin.Database.Core.Sql
                                 {varDeclared}
                                 SET @sql =N'{queryFile.Replace("'","''").Replace("'' + @cols + N''", "' + @cols + N'")}';
                                 EXEC sp_executesql @sql;";
-                        using (SqlCommand command = new SqlCommand(queryFile, ((SqlDatabase)(object)mbrideVio.database).sqlClass.mySqlConnection, ((SqlDatabase)(object)mbrideVio.database).sqlClass.mySqlTransaction))
+                        using (SqlCommand command = new SqlCommand(queryFile, ((SqlDatabase)mbrideVio.database).sqlClass.mySqlConnection, ((SqlDatabase)mbrideVio.database).sqlClass.mySqlTransaction))
                         {
                             // The timeout is ten times the command default, because these exports
                             // scan whole ledgers.
