@@ -430,8 +430,7 @@ namespace Obdalin.Database.Ads
         public int GetConnectionType(int hConnect, ref int pusConnectType)
         {
 
-            int iResult = AdsClass.AdsGetConnectionType((IntPtr)hConnect, out pusConnectType);
-            return iResult;
+            return AdsClass.AdsGetConnectionType((IntPtr)hConnect, out pusConnectType);
 
         }
 
