@@ -1641,11 +1641,11 @@ public class AdsDatabase : IDatabase {
     }
 
     public int SaveTableToXml(string tableName, string xmlFile, string cryptKey) {
-        return 5042;
+        return (int)AdsReturnCode.NOT_IMPLEMENTED;
     }
 
     public int LoadTableFromXml(string xmlFile, string tableName, string cryptKey) {
-        return 5042;
+        return (int)AdsReturnCode.NOT_IMPLEMENTED;
     }
 
     #endregion

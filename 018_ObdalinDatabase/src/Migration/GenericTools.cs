@@ -245,7 +245,7 @@ namespace Obdalin.Database.Migration
 				return ret;
 			}
 			else
-				return 5018;
+				return (int)AdsReturnCode.INVALID_HANDLE;
 		}
 
 		internal static int AppendInsideSameServer(SqlDatabase sqlDBDest, SqlDatabase.CopyTableParameters copyTableParameters,
@@ -289,7 +289,7 @@ namespace Obdalin.Database.Migration
 					// Returns 5004 when there is no connection string and the source folder has no
 					// folder.data file.
 					if (!File.Exists(Path.Combine(Path.GetDirectoryName(copyTableParameters.fileOrigin), "folder.data")))
-						return 5004;
+						return (int)AdsReturnCode.FILE_NOT_FOUND;
 
 					FolderXml folderXml = new FolderXml(Path.Combine(Path.GetDirectoryName(copyTableParameters.fileOrigin), "folder.data"));
 
@@ -418,10 +418,10 @@ namespace Obdalin.Database.Migration
 			// Both the source file and the destination table must exist, otherwise 5059 is
 			// returned.
 			if (!File.Exists(copyTableParameters.fileOrigin))
-				return 5059;
+				return (int)AdsReturnCode.NO_FILE_FOUND;
 
 			if (!sqlDB.sqlClass.SQLTableExists(copyTableParameters.fileDest))
-				return 5059;
+				return (int)AdsReturnCode.NO_FILE_FOUND;
 
 			if (hTableTo <= 0 && sqlDB.sqlClass.SQLGetTableHandle(dbfFileName, ref hTableTo) != (int)AdsReturnCode.SUCCESS)
 			{
