@@ -32,7 +32,7 @@ namespace Obdalin.Database.Class
         // Error
         const int SQL_ALLOCATION_FAILED = 5001;      // Memory allocation for the requested operation failed
         const int SQL_COMM_MISTMATCH = 5002;         // Client-server mismatch
-        const int SQL_DATA_TOO_int = 5003;     // Data received overloaded the maximum size of the buffer
+        const int SQL_DATA_TOO_LONG = 5003;     // Data received overloaded the maximum size of the buffer
         const int SQL_FILE_NOT_FOUND = 5004;       // Non-existent or corrupted ADT
 
         const int SQL_INSUFFICIENT_BUFFER = 5005;    // The buffer to receive the handle int length is insufficient
