@@ -28,7 +28,7 @@ namespace Obdalin.Database.Class
         const int SQL_REQUEST_FAILED = 9999;
         const int SQL_ALLOCATION_FAILED = 5001;
         const int SQL_COMM_MISTMATCH = 5002;
-        const int SQL_DATA_TOO_int = 5003;
+        const int SQL_DATA_TOO_LONG = 5003;
         const int SQL_FILE_NOT_FOUND = 5004;
         const int SQL_INSUFFICIENT_BUFFER = 5005;
         const int SQL_INVALID_BOOKMARK = 5006;
