@@ -3,13 +3,13 @@ using Xunit;
 
 namespace Obdalin.MessageQueue.Tests
 {
-    /// <summary>017-J5 (tray icon, on an X display: Xvfb is started when DISPLAY is unset) and 017-J6 (Encrypt).</summary>
+    /// <summary>The tray icon (on an X display: Xvfb is started when DISPLAY is unset) and Encrypt.</summary>
     [Collection("host")]
-    public class J5J6TrayEncryptTests
+    public class TrayEncryptTests
     {
         const int WM_TRAYICON = 0x0600, WM_RBUTTONUP = 0x0205, WM_MOUSEMOVE = 0x0200;
         readonly HostFixture f;
-        public J5J6TrayEncryptTests(HostFixture f) { this.f = f; }
+        public TrayEncryptTests(HostFixture f) { this.f = f; }
 
         [Fact]
         public void TrayIcon_IsShownAndHandlesTheTrayMessagesTheHostForwards()

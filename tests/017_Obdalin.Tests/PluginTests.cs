@@ -4,13 +4,13 @@ using Xunit;
 
 namespace Obdalin.MessageQueue.Tests
 {
-    /// <summary>017-J2: the DEP plugin commands land on the broker under the plugin ids.</summary>
+    /// <summary>The DEP plugin commands land on the broker under the plugin ids.</summary>
     [Collection("host")]
-    public class J2PluginTests
+    public class PluginTests
     {
         const string AutoDEP = "ab6b2d45-6993-4d21-8717-f8b7d7d4d626", Communication = "ec634d24-7174-41ea-bba5-ab96d44a6ec9", Indexing = "90d8ab92-6a0e-4c42-83fa-5aa86717eacd";
         readonly HostFixture f;
-        public J2PluginTests(HostFixture f) { this.f = f; }
+        public PluginTests(HostFixture f) { this.f = f; }
 
         MessageQueueHandler Connected()
         {

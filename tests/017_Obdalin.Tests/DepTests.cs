@@ -6,13 +6,13 @@ using Xunit;
 
 namespace Obdalin.MessageQueue.Tests
 {
-    /// <summary>017-J3 (DEP web socket) and 017-J4 (dashboard refresh through 003) against the DEP stand-in.</summary>
+    /// <summary>The DEP web socket and the dashboard refresh through 003 against the DEP stand-in.</summary>
     [Collection("host")]
-    public class J3J4DepTests
+    public class DepTests
     {
         const string DashBoard = "bdc253c5-1561-4a4f-b8af-e473acbffdd2";
         readonly HostFixture f;
-        public J3J4DepTests(HostFixture f) { this.f = f; }
+        public DepTests(HostFixture f) { this.f = f; }
 
         /// <summary>The DEP pushes an action to the admin user's sockets.</summary>
         bool Push(string action)

@@ -4,28 +4,28 @@ using Xunit;
 
 namespace Obdalin.MessageQueue.Tests
 {
-    /// <summary>017-J1: RabbitMQ messaging from the handler as the host creates it.</summary>
+    /// <summary>RabbitMQ messaging from the handler as the host creates it.</summary>
     [Collection("host")]
-    public class J1BrokerTests
+    public class BrokerTests
     {
         readonly HostFixture f;
-        public J1BrokerTests(HostFixture f) { this.f = f; }
+        public BrokerTests(HostFixture f) { this.f = f; }
 
         [Fact]
         public void SendReceiveAndSubscribe_ReachQueueAndHostWindow()
         {
-            string queue = f.Queue("j1");
+            string queue = f.Queue("broker");
             var handler = f.Handler();
             Assert.True(handler.Connect(f.BrokerHost, f.BrokerPort, "guest", "guest"), handler.LastErrorMessage);
             try
             {
-                Assert.True(handler.SendMessage("{\"action\":\"hello\",\"n\":1}", "j1", 0));
+                Assert.True(handler.SendMessage("{\"action\":\"hello\",\"n\":1}", "broker", 0));
                 Assert.Equal("{\"action\":\"hello\",\"n\":1}", handler.ReceiveMessage(queue, true));
                 Assert.Equal("", handler.ReceiveMessage(queue, true));
 
                 f.ClearInbox();
                 handler.SubscribeToMessage(queue, true);
-                handler.SendMessage("{\"action\":\"hello\",\"n\":2}", "j1", 0);
+                handler.SendMessage("{\"action\":\"hello\",\"n\":2}", "broker", 0);
                 Assert.Equal("4097 32769 [#ACTION#]:HELLO,[#MESSAGE#]:{\"action\":\"hello\",\"n\":2}", f.WaitInbox("\"n\":2"));
             }
             finally { handler.Disconnect(); }
@@ -34,14 +34,14 @@ namespace Obdalin.MessageQueue.Tests
         [Fact]
         public void RepeatedSendReceiveAndSubscribe_ReuseOneChannelEach()
         {
-            const string exchange = "OBDALIN.TESTS.UPPER", queue = "OBDALIN.TESTS.J1UPPER";
+            const string exchange = "OBDALIN.TESTS.UPPER", queue = "OBDALIN.TESTS.BROKERUPPER";
             using (var c = f.Broker.CreateConnection())
             using (var ch = c.CreateModel())
             {
                 ch.ExchangeDeclare(exchange, "direct", false, false, null);
                 ch.QueueDeclare(queue, true, false, false, null);
                 ch.QueuePurge(queue);
-                ch.QueueBind(queue, exchange, "j1upper", null);
+                ch.QueueBind(queue, exchange, "brokerupper", null);
             }
             var handler = new MessageQueueHandler();
             handler.Initialize("OBDALIN", exchange, HostFixture.Hwnd, HostFixture.MessageId);
@@ -50,7 +50,7 @@ namespace Obdalin.MessageQueue.Tests
             {
                 for (int n = 1; n <= 3; n++)
                 {
-                    Assert.True(handler.SendMessage("m" + n, "j1upper", 0));
+                    Assert.True(handler.SendMessage("m" + n, "brokerupper", 0));
                     string received = "";
                     for (int i = 0; i < 100 && received == ""; i++) received = handler.ReceiveMessage(queue, true);   // the broker routes the message a moment after the send
                     Assert.Equal("m" + n, received);
@@ -85,13 +85,13 @@ namespace Obdalin.MessageQueue.Tests
         [Fact]
         public void Delay_IsSentAsXDelayHeaderOnlyWhenPositive()
         {
-            string queue = f.Queue("j1delay");
+            string queue = f.Queue("brokerdelay");
             var handler = f.Handler();
             Assert.True(handler.Connect(f.BrokerHost, f.BrokerPort, "guest", "guest"), handler.LastErrorMessage);
             try
             {
-                handler.SendMessage("a", "j1delay", 500);
-                handler.SendMessage("b", "j1delay", 0);
+                handler.SendMessage("a", "brokerdelay", 500);
+                handler.SendMessage("b", "brokerdelay", 0);
                 var delayed = f.Get(queue);
                 Assert.Equal(500, Convert.ToInt32(delayed.BasicProperties.Headers["x-delay"]));
                 Assert.False(f.Get(queue).BasicProperties.Headers?.ContainsKey("x-delay") ?? false);
