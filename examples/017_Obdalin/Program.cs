@@ -44,41 +44,41 @@ public static class Program
         var handler = new MessageQueueHandler();
         handler.Initialize("OBDALIN", exchange, Hwnd, MessageId);
 
-        // J5: tray icon (needs an X display)
+        // The tray icon (needs an X display)
         if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
-            Console.WriteLine("J5 InitTrayToolTip: " + handler.InitTrayToolTip("", "EN") + " " + handler.LastErrorMessage);
+            Console.WriteLine("InitTrayToolTip: " + handler.InitTrayToolTip("", "EN") + " " + handler.LastErrorMessage);
 
-        // J1: connect, send, receive, subscribe
-        Console.WriteLine("J1 Connect: " + handler.Connect(host, port, user, pwd) + " " + handler.LastErrorMessage);
-        Console.WriteLine("J1 SendMessage: " + handler.SendMessage("{\"action\":\"hello\",\"n\":1}", "host", 0));
-        Console.WriteLine("J1 ReceiveMessage: " + handler.ReceiveMessage(hostQueue, true));
+        // Connect, send, receive, subscribe
+        Console.WriteLine("Connect: " + handler.Connect(host, port, user, pwd) + " " + handler.LastErrorMessage);
+        Console.WriteLine("SendMessage: " + handler.SendMessage("{\"action\":\"hello\",\"n\":1}", "host", 0));
+        Console.WriteLine("ReceiveMessage: " + handler.ReceiveMessage(hostQueue, true));
         handler.SubscribeToMessage(hostQueue, true);
         handler.SendMessage("{\"action\":\"hello\",\"n\":2}", "host", 0);
 
-        // J2: a batch of two documents for the upload plugin
+        // A batch of two documents for the upload plugin
         handler.SendDocumentToDEP(@"C:\scan", dep, depUser, handler.Encrypt(depPwd, "hash"), "folder1", "jnl1", "Purchases", "", "invoice", @"C:\scan\a.pdf", null, null, "socket1");
         handler.SendDocumentToDEP(@"C:\scan", dep, depUser, handler.Encrypt(depPwd, "hash"), "folder1", "jnl1", "Purchases", "", "invoice", @"C:\scan\b.pdf", null, null, "socket1");
-        Console.WriteLine("J2 SendLastBatchToDEP: " + handler.SendLastBatchToDEP());
-        Console.WriteLine("J2 on the broker: " + Get(factory, pluginQueue));
+        Console.WriteLine("SendLastBatchToDEP: " + handler.SendLastBatchToDEP());
+        Console.WriteLine("Plugin queue on the broker: " + Get(factory, pluginQueue));
 
         if (!string.IsNullOrEmpty(dep))
         {
-            // J3: the DEP web socket; then the DEP pushes a dashboard action to the user
-            Console.WriteLine("J3 InitializeDEPSocket: " + handler.InitializeDEPSocket(dep, depUser, depPwd, Hwnd, MessageId) + " " + handler.LastErrorMessage);
+            // The DEP web socket; then the DEP pushes a dashboard action to the user
+            Console.WriteLine("InitializeDEPSocket: " + handler.InitializeDEPSocket(dep, depUser, depPwd, Hwnd, MessageId) + " " + handler.LastErrorMessage);
             Thread.Sleep(1500);
             var dep019 = new ObdaLin.DEP.SDK.DotNet.Client.Factory(new ObdaLin.DEP.SDK.DotNet.Client.Authentication(dep, "51fe3a31-0446-4562-b4d0-5f271f2530f0", depUser, depPwd));
             dep019.Refresh();
             var me = dep019.Get<ObdaLin.DEP.SDK.DotNet.Client.DAO.ProfileDAO>().Get()?.user;
             if (me != null)
-                Console.WriteLine("J3 DEP pushes: " + dep019.Get<ObdaLin.DEP.SDK.DotNet.Client.DAO.Communication.MessageDAO>().Send(me, new JObject { { "action", "multiservice.dashboard.computed" }, { "user_id", me.id } }));
-            // J4: dashboard refresh through the DEP web service (003)
-            Console.WriteLine("J4 DashboardRefreshForUser: " + handler.DashboardRefreshForUser(depUser, depPwd, @"C:\dashboard", dep, "hash") + " " + handler.LastErrorMessage);
-            Console.WriteLine("J4 on the broker: " + Get(factory, dashQueue));
-            Console.WriteLine("J4 GetDashBoardForUser: " + handler.GetDashBoardForUser(depUser) + " " + handler.LastErrorMessage);
+                Console.WriteLine("DEP pushes: " + dep019.Get<ObdaLin.DEP.SDK.DotNet.Client.DAO.Communication.MessageDAO>().Send(me, new JObject { { "action", "multiservice.dashboard.computed" }, { "user_id", me.id } }));
+            // Dashboard refresh through the DEP web service (003)
+            Console.WriteLine("DashboardRefreshForUser: " + handler.DashboardRefreshForUser(depUser, depPwd, @"C:\dashboard", dep, "hash") + " " + handler.LastErrorMessage);
+            Console.WriteLine("Dashboard queue on the broker: " + Get(factory, dashQueue));
+            Console.WriteLine("GetDashBoardForUser: " + handler.GetDashBoardForUser(depUser) + " " + handler.LastErrorMessage);
         }
 
-        // J6
-        Console.WriteLine("J6 Encrypt: " + handler.Encrypt("secret", "hash"));
+        // Encrypt
+        Console.WriteLine("Encrypt: " + handler.Encrypt("secret", "hash"));
         handler.TestSendinMessageToApplication("hello host");
         // The host's message loop (on an X display): the tray icon and its balloon are drawn while it runs
         bool display = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
