@@ -7,12 +7,12 @@ using Xunit;
 
 namespace ObdaLin.DEP.SDK.DotNet.Client.Tests
 {
-    /// <summary>019-J3: licences, cartridges, modules.</summary>
+    /// <summary>Licences, cartridges, modules.</summary>
     [Collection("dep")]
-    public class J3LicenceTests
+    public class LicenceTests
     {
         readonly DepFixture fx;
-        public J3LicenceTests(DepFixture fx) { this.fx = fx; }
+        public LicenceTests(DepFixture fx) { this.fx = fx; }
 
         [Fact]
         public void Licence_with_cartridge_and_module()

@@ -22,12 +22,12 @@ using VMDAO = ObdaLin.DEP.SDK.DotNet.Client.DAO.VersionManager;
 
 namespace ObdaLin.DEP.SDK.DotNet.Client.Tests
 {
-    /// <summary>019-J5: approvals, services, peppol, connect bridge, version manager.</summary>
+    /// <summary>Approvals, services, peppol, connect bridge, version manager.</summary>
     [Collection("dep")]
-    public class J5PluginTests
+    public class PluginTests
     {
         readonly DepFixture fx;
-        public J5PluginTests(DepFixture fx) { this.fx = fx; }
+        public PluginTests(DepFixture fx) { this.fx = fx; }
 
         Folder NewFolder(Factory factory)
         {

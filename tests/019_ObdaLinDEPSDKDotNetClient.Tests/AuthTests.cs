@@ -10,12 +10,12 @@ using Xunit;
 
 namespace ObdaLin.DEP.SDK.DotNet.Client.Tests
 {
-    /// <summary>019-J1: password, refresh-token, code and browser sign-in; refresh on 401; logout.</summary>
+    /// <summary>Password, refresh-token, code and browser sign-in; refresh on 401; logout.</summary>
     [Collection("dep")]
-    public class J1AuthTests
+    public class AuthTests
     {
         readonly DepFixture fx;
-        public J1AuthTests(DepFixture fx) { this.fx = fx; }
+        public AuthTests(DepFixture fx) { this.fx = fx; }
 
         [Fact]
         public void Password_grant_opens_a_session()

@@ -10,12 +10,12 @@ using Xunit;
 
 namespace ObdaLin.DEP.SDK.DotNet.Client.Tests
 {
-    /// <summary>019-J6: the web-socket listener signs in and receives the actions the API pushes.</summary>
+    /// <summary>The web-socket listener signs in and receives the actions the API pushes.</summary>
     [Collection("dep")]
-    public class J6ListenerTests
+    public class ListenerTests
     {
         readonly DepFixture fx;
-        public J6ListenerTests(DepFixture fx) { this.fx = fx; }
+        public ListenerTests(DepFixture fx) { this.fx = fx; }
 
         static ActionEvent Next(BlockingCollection<ActionEvent> events)
         {

@@ -9,12 +9,12 @@ using Xunit;
 
 namespace ObdaLin.DEP.SDK.DotNet.Client.Tests
 {
-    /// <summary>019-J2: users, groups, roles, contacts, dealers, applications, profile.</summary>
+    /// <summary>Users, groups, roles, contacts, dealers, applications, profile.</summary>
     [Collection("dep")]
-    public class J2AdminTests
+    public class AdminTests
     {
         readonly DepFixture fx;
-        public J2AdminTests(DepFixture fx) { this.fx = fx; }
+        public AdminTests(DepFixture fx) { this.fx = fx; }
 
         [Fact]
         public void Users_reach_folders_through_links_and_groups_and_get_role_acls()

@@ -11,12 +11,12 @@ using Xunit;
 
 namespace ObdaLin.DEP.SDK.DotNet.Client.Tests
 {
-    /// <summary>019-J4: folders, batches, files, journals, settings, storage, disputes.</summary>
+    /// <summary>Folders, batches, files, journals, settings, storage, disputes.</summary>
     [Collection("dep")]
-    public class J4DocumentTests
+    public class DocumentTests
     {
         readonly DepFixture fx;
-        public J4DocumentTests(DepFixture fx) { this.fx = fx; }
+        public DocumentTests(DepFixture fx) { this.fx = fx; }
 
         Folder NewFolder(Factory factory)
         {
