@@ -21,7 +21,7 @@ static class Program
         string dir = Path.Combine(Path.GetTempPath(), "norlalio-example");
         Directory.CreateDirectory(dir);
 
-        // J2 + J1: compile a class, load it through ComLink, create it and call it.
+        // Compile a class, load it through ComLink, create it and call it.
         string dll = Path.Combine(dir, "Greeter.dll");
         Compilator compilator = new Compilator();
         compilator.Init("namespace Host { public class Greeter { public string Hello(string name) { return \"Hello \" + name; } } }", dll, "v4.0", false);
@@ -34,12 +34,12 @@ static class Program
         ListCOM args = new ListCOM(new object[] { "FoxPro" });
         Console.WriteLine("Call: " + greeter.Call("Hello", ref args));
 
-        // J6 IBAN, J13 AES
+        // IBAN, AES
         IbanClass iban = new IbanClass();
         Console.WriteLine("IBAN of BBAN 539-0075470-34: " + iban.BbanToIban("BE", "539-0075470-34") + ", valid " + iban.IbanCheckValid("BE68 5390 0754 7034"));
         Console.WriteLine("AES: " + new Decrypt().EncryptAes128ECB64("secret text", "0123456789abcdef", "0000000000000000"));
 
-        // J4 mail through the SMTP stand-in
+        // Mail through the SMTP stand-in
         SmtpStandIn.SmtpServer smtp = new SmtpStandIn.SmtpServer(0);
         smtp.Start();
         string attachment = Path.Combine(dir, "invoice.txt");
@@ -49,7 +49,7 @@ static class Program
         string error = mail.SetMessage("Invoice", "See attachment", "to@example.be", "from@example.be", false, MailClass.SetAttachment(null, attachment));
         Console.WriteLine("Mail: '" + error + "', received " + smtp.Messages.Count + ", attachment " + smtp.Messages[0].Data.Contains("invoice.txt"));
 
-        // J7 FTP through the FTP stand-in
+        // FTP through the FTP stand-in
         string root = Path.Combine(dir, "ftproot");
         Directory.CreateDirectory(root);
         FtpStandIn.FtpServer ftpServer = new FtpStandIn.FtpServer(0, root, "user", "secret");
@@ -62,7 +62,7 @@ static class Program
         ftp.Upload("/out/upload.txt", upload);
         Console.WriteLine("FTP list /out: " + string.Join(",", ftp.ListDirectory("/out")) + " errors '" + ftp.GetErrorInfo() + "'");
 
-        // J5 VAT check through the VIES stand-in
+        // VAT check through the VIES stand-in
         ViesSoapStandIn.ViesSoapServer vies = new ViesSoapStandIn.ViesSoapServer(ViesPort);
         vies.AddCompany("BE", "0123456749", "NV EXAMPLE", "Rue 1, 1000 Bruxelles");
         vies.Start();
@@ -70,7 +70,7 @@ static class Program
         CheckVat vat = new CheckVat();
         Console.WriteLine("VAT BE0123456749: " + vat.Check("BE", "0123456749") + " " + vat.scName + " / BE0999999999: " + vat.Check("BE", "0999999999") + " / query page: " + vat.CheckUri("BE", "0123456749"));
 
-        // J10 PDF signing: the vendor licence check refuses
+        // PDF signing: the vendor licence check refuses
         PdfSignClass sign = new PdfSignClass();
         Console.WriteLine("PDF sign licence ok: " + sign.IsAppLicenceOk() + ", Sign returns " + sign.Sign(attachment, "cert.pfx", "pwd"));
 
