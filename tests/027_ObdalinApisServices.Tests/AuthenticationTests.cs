@@ -7,7 +7,7 @@ using Xunit;
 namespace Obdalin.Apis.Services.Tests
 {
     /// <summary>
-    /// J1 and J2: the credential gets its tokens from Token/Authentication when a folder session
+    /// The credential gets its tokens from Token/Authentication when a folder session
     /// opens, refreshes them when the server refuses an expired one, and a wrong credential stops
     /// the session with the client's own error.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Obdalin.Apis.Services.Tests
 {
     /// <summary>
-    /// J3 and J4: customers of one folder sent to the entity API, read back by code, id, all and
+    /// Customers of one folder sent to the entity API, read back by code, id, all and
     /// filter, updated and deleted, through the folder session 026's WowClass uses.
     /// </summary>
     public class EntitiesTests
