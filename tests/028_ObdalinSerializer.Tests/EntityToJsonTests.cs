@@ -9,7 +9,7 @@ using Xunit;
 namespace Obdalin.Serializer.Tests
 {
     /// <summary>
-    /// J1: model entities, built in memory (no DAL session), to JSON: ids only when asked, related
+    /// Model entities, built in memory (no DAL session), to JSON: ids only when asked, related
     /// entities only down to the level asked, long lists in chunks that resume from a saved path.
     /// </summary>
     public class EntityToJsonTests

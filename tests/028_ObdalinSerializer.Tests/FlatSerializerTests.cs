@@ -7,7 +7,7 @@ using Xunit;
 namespace Obdalin.Serializer.Tests
 {
     /// <summary>
-    /// J4: the flat serializer writes an entity's own values, names a related entity by its code
+    /// The flat serializer writes an entity's own values, names a related entity by its code
     /// and leaves the Guid ids out.
     /// </summary>
     public class FlatSerializerTests

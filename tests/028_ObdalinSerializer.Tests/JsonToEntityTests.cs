@@ -7,7 +7,7 @@ using Xunit;
 namespace Obdalin.Serializer.Tests
 {
     /// <summary>
-    /// J2: JSON back to model entities without a DAL session, so no record is looked up in a
+    /// JSON back to model entities without a DAL session, so no record is looked up in a
     /// database: the values come from the JSON alone.
     /// </summary>
     public class JsonToEntityTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace Obdalin.Serializer.Tests
 {
     /// <summary>
-    /// J3: byte streams for HTTP answers: query rows mapped to the light view models by result
+    /// Byte streams for HTTP answers: query rows mapped to the light view models by result
     /// type, entities through the resumable serializer, other values through plain JSON.
     /// </summary>
     public class ResponseStreamTests
