@@ -218,8 +218,7 @@ namespace NorlaLio.GoogleClass
                         second = int.Parse(strHourSegment[2].Split('+')[0]);
                     } break;
             }
-            DateTime dt = new DateTime(year, month, day, hour, minute, second);
-            return dt;
+            return new DateTime(year, month, day, hour, minute, second);
         }
     }
 }

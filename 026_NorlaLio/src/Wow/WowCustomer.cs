@@ -64,8 +64,7 @@ namespace NorlaLio.Wow
                 if (folder[index].Total.HasValue)
                     num1 += folder[index].Total.Value;
             }
-            Decimal num2 = num1;
-            return num2;
+            return num1;
         }
         /// <summary>
         /// No credential check is done here, unlike the lookups by code.
@@ -130,8 +129,7 @@ namespace NorlaLio.Wow
         {
             // A cutoff twenty years back makes every dated field count as modified, so this
             // returns the full field set for the customer.
-            List ListTargetFields = GetCustomerModifiedFields(pcCode, DateTime.Now.AddYears(-20));
-            return ListTargetFields;
+            return GetCustomerModifiedFields(pcCode, DateTime.Now.AddYears(-20));
         }
 
         public List GetCustomerModifiedFields(string pcCode, DateTime ptCustModifiedDate)
@@ -148,7 +146,7 @@ namespace NorlaLio.Wow
                 StructField lStF;
 
                 ICriteria criteria = new CustomerDAO().CreateCriteria();
-                criteria.CreateAlias("third", typeof(Obdalin.CYTELIO.OM.Third), Obdalin.CYTELIO.OM.Third.Names.Id, BaseCustomer.Names.Third_Id).Add(Condition.Eq(BaseCustomer.Names.Code, (object)pcCode));
+                criteria.CreateAlias("third", typeof(Obdalin.CYTELIO.OM.Third), Obdalin.CYTELIO.OM.Third.Names.Id, BaseCustomer.Names.Third_Id).Add(Condition.Eq(BaseCustomer.Names.Code, pcCode));
                 List<Projections> ProjList = new List<Projections>();
                 ProjList.Add(Projections.Property(BaseCustomer.Names.Modified));
                 ProjList.Add(Projections.Property(BaseCustomer.Names.Id));
@@ -495,7 +493,7 @@ namespace NorlaLio.Wow
         public List getAllSupplyerCode(DateTime pdLastScan)
         {
             ICriteria criteria = new SupplierDAO().CreateCriteria();
-            criteria.CreateAlias("third", typeof(Obdalin.CYTELIO.OM.Third), Obdalin.CYTELIO.OM.Third.Names.Id, BaseSupplier.Names.Third_Id).Add(Condition.Or(Condition.Gt(BaseSupplier.Names.Modified, (object)pdLastScan), Condition.Gt("third." + Obdalin.CYTELIO.OM.Third.Names.Modified, pdLastScan)));
+            criteria.CreateAlias("third", typeof(Obdalin.CYTELIO.OM.Third), Obdalin.CYTELIO.OM.Third.Names.Id, BaseSupplier.Names.Third_Id).Add(Condition.Or(Condition.Gt(BaseSupplier.Names.Modified, pdLastScan), Condition.Gt("third." + Obdalin.CYTELIO.OM.Third.Names.Modified, pdLastScan)));
             IList<Obdalin.CYTELIO.OM.Supplier> customerFounds = this.oWow.folder.GetFilterAll<Obdalin.CYTELIO.OM.Supplier>(criteria);
 
             List listCode = new List();

@@ -137,8 +137,7 @@ namespace NorlaLio.GoogleClass.Calendar
                 JsonClass.JsonDocumentClass partRead = JsonRequest(strGoogleID + "/events/" + pstrEventID, null, null, null);
                 if (partRead != null)
                 {
-                    GoogleEventClass oReturn = new GoogleEventClass(partRead);
-                    return oReturn;
+                    return new GoogleEventClass(partRead);
                 }
             }
             return null;
