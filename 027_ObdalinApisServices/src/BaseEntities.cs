@@ -159,15 +159,13 @@ namespace Obdalin.Apis.Services
         {
             // A null criteria becomes an empty condition string.
             string tsCriteria = criteria == null ? "" : criteria.JsonCriteriaSerialize();
-            var result = GetFilter<T>(tsCriteria);
-            return result;
+            return GetFilter<T>(tsCriteria);
         }
 
         public T GetFilter<T>(ICriteria criteria, bool isShowId)
         {
             Setting.IsShowId = isShowId;
-            var result = GetFilter<T>(criteria);
-            return result;
+            return GetFilter<T>(criteria);
         }
 
         public T GetFilter<T>(string condition)
@@ -184,8 +182,7 @@ namespace Obdalin.Apis.Services
         public IList<T> GetFilterAll<T>(ICriteria criteria)
         {
             string tsCriteria = criteria == null ? "" : criteria.JsonCriteriaSerialize();
-            var result = GetFilterAll<T>(tsCriteria);
-            return result;
+            return GetFilterAll<T>(tsCriteria);
         }
 
         public IList<T> GetFilterAll<T>(ICriteria criteria, int entityLevel)
@@ -197,8 +194,7 @@ namespace Obdalin.Apis.Services
         public IList<T> GetFilterAll<T>(ICriteria criteria, bool isShowId)
         {
             Setting.IsShowId = isShowId;
-            var result = GetFilterAll<T>(criteria);
-            return result;
+            return GetFilterAll<T>(criteria);
         }
 
         public IList<T> GetFilterAll<T>(ICriteria criteria, int entityLevel, bool isShowId)
@@ -218,7 +214,7 @@ namespace Obdalin.Apis.Services
             if (!(entity is BaseOM)) throw new Exception("Call wrong method BaseEntities Update");
             // The code property is found by name on the runtime type. It must exist and hold a
             // non-null, non-blank value, or ArgumentNullException is thrown before any request.
-            PropertyInfo propertyInfoCode = ((object)entity).GetType().GetProperty(ObdalinAttributes.WB_OBJECT_PROPERTY_CODE_KEY);
+            PropertyInfo propertyInfoCode = entity.GetType().GetProperty(ObdalinAttributes.WB_OBJECT_PROPERTY_CODE_KEY);
             if (propertyInfoCode == null) throw new ArgumentNullException("code");
             object valueCode = propertyInfoCode.GetValue(entity);
             if (valueCode == null) throw new ArgumentNullException("valueCode");
@@ -296,7 +292,7 @@ namespace Obdalin.Apis.Services
             if (entity == null) throw new ArgumentNullException("Entity");
             // The id property is read by name from the runtime type. A missing property, a null
             // value or a blank string all throw before any request.
-            PropertyInfo propertyInfoId = ((object)entity).GetType().GetProperty(ObdalinAttributes.WB_OBJECT_PROPERTY_ID_KEY);
+            PropertyInfo propertyInfoId = entity.GetType().GetProperty(ObdalinAttributes.WB_OBJECT_PROPERTY_ID_KEY);
             if (propertyInfoId == null) throw new ArgumentNullException("fullId");
             object valueId = propertyInfoId.GetValue(entity);
             if (valueId == null) throw new ArgumentNullException("valueCode");
@@ -434,7 +430,7 @@ namespace Obdalin.Apis.Services
             string entityCode = "";
             // A code property is optional on insert. If one exists, it must hold a non-blank
             // value, or the call throws before any request is made.
-            System.Reflection.PropertyInfo propertyInfoId = ((object)entity).GetType().GetProperty(ObdalinAttributes.WB_OBJECT_PROPERTY_CODE_KEY);
+            System.Reflection.PropertyInfo propertyInfoId = entity.GetType().GetProperty(ObdalinAttributes.WB_OBJECT_PROPERTY_CODE_KEY);
             if (propertyInfoId != null)
             {
                 object valueId = propertyInfoId.GetValue(entity);
