@@ -170,8 +170,7 @@ namespace Obdalin.Database.Class
                 return result;
 
             //The lock needs to be unlocked by the same connection
-            int retCode = lockManager.UnlockTable(table.name, sqlData.wbUser, spid);
-            return retCode;
+            return lockManager.UnlockTable(table.name, sqlData.wbUser, spid);
         }
 
         public int UnLockRecord(int handle, int rec)

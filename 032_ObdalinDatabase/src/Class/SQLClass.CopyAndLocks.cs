@@ -734,7 +734,7 @@ namespace Obdalin.Database.Class
 
 			if (!lockManager.RecLock(workTable.name, -1, sqlData.wbUser, spid))
 			{
-				return (int)1;
+				return 1;
 			}
 			return 0;
 		}
@@ -786,10 +786,10 @@ namespace Obdalin.Database.Class
 
 			if (lockManager.RecLock(workTable.name, rec, sqlData.wbUser, spid))
 			{
-				return (int)0;
+				return 0;
 			}
 
-			return (int)1;
+			return 1;
 		}
 
 		~SQLClass()
