@@ -51,7 +51,7 @@ class Program
             obdalin.Sql.ExcelApp = excel;
             Console.WriteLine("Options       -> lang " + obdalin.Options.Lang() + ", new sheet " + obdalin.Options.NewSheet);
 
-            // J8: the clipboard (needs an X display, e.g. xvfb-run).
+            // The clipboard (needs an X display, e.g. xvfb-run).
             if (Environment.GetEnvironmentVariable("DISPLAY") != null)
             {
                 obdalin.PutInClipBoard = "400100\tCustomer A";

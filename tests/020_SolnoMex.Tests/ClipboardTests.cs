@@ -3,7 +3,7 @@ using Xunit;
 
 namespace SolnoMex.Tests
 {
-    /// <summary>J8: the clipboard (needs an X display: run under xvfb-run).</summary>
+    /// <summary>The clipboard (needs an X display: run under xvfb-run).</summary>
     public class ClipboardTests
     {
         [Fact]

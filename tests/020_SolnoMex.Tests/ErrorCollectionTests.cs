@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SolnoMex.Tests
 {
-    /// <summary>J7: error codes, fatal errors and warnings of the CONFLICTS table.</summary>
+    /// <summary>Error codes, fatal errors and warnings of the CONFLICTS table.</summary>
     public class ErrorCollectionTests
     {
         static DBClass_ADS Conflicts(Installation install)

@@ -3,11 +3,11 @@ using Xunit;
 
 namespace SolnoMex.Tests
 {
-    /// <summary>J2-J6: the exports into Excel, called as Excel's macros call them, read back from the sheet.</summary>
+    /// <summary>The exports into Excel, called as Excel's macros call them, read back from the sheet.</summary>
     public class ExportTests
     {
         [Fact]
-        public void J2_accounts_customers_and_suppliers_of_a_range_are_written_to_the_sheet()
+        public void Accounts_customers_and_suppliers_of_a_range_are_written_to_the_sheet()
         {
             using (var company = new Company())
             {
@@ -26,7 +26,7 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
-        public void J2_J3_an_export_starts_at_the_column_of_the_active_cell()
+        public void An_export_starts_at_the_column_of_the_active_cell()
         {
             using (var company = new Company())
             {
@@ -53,7 +53,7 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
-        public void J3_the_transactions_of_an_account_over_a_period_are_exported_and_balanced()
+        public void The_transactions_of_an_account_over_a_period_are_exported_and_balanced()
         {
             using (var company = new Company())
             {
@@ -75,7 +75,7 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
-        public void J3_a_period_number_outside_the_book_year_is_refused_and_the_closing_period_99_kept()
+        public void A_period_number_outside_the_book_year_is_refused_and_the_closing_period_99_kept()
         {
             using (var company = new Company())
             {
@@ -88,7 +88,7 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
-        public void J4_the_list_of_an_analytical_section_is_written_with_its_section_name()
+        public void The_list_of_an_analytical_section_is_written_with_its_section_name()
         {
             using (var company = new Company())
             {
@@ -104,7 +104,7 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
-        public void J5_a_user_table_is_written_for_its_category_only()
+        public void A_user_table_is_written_for_its_category_only()
         {
             using (var company = new Company())
             {
@@ -117,7 +117,7 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
-        public void J6_a_free_query_and_a_saved_query_are_written_the_second_into_the_named_workbook()
+        public void A_free_query_and_a_saved_query_are_written_the_second_into_the_named_workbook()
         {
             using (var company = new Company())
             {
@@ -139,7 +139,7 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
-        public void J6_each_appended_query_starts_right_below_the_last_one()
+        public void Each_appended_query_starts_right_below_the_last_one()
         {
             using (var company = new Company())
             {
@@ -157,7 +157,7 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
-        public void J6_a_query_added_on_a_table_starts_on_its_own_first_record()
+        public void A_query_added_on_a_table_starts_on_its_own_first_record()
         {
             using (var company = new Company())
             {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace SolnoMex.Tests
 {
-    /// <summary>J6: the saved queries of WbSql.DBF, created, opened and indexed by OpenBookYear on a fresh installation.</summary>
+    /// <summary>The saved queries of WbSql.DBF, created, opened and indexed by OpenBookYear on a fresh installation.</summary>
     public class SavedQueryTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SolnoMex.Tests
 {
-    /// <summary>J1: Init, Login, OpenDossier, OpenBookYear as Excel calls them.</summary>
+    /// <summary>Init, Login, OpenDossier, OpenBookYear as Excel calls them.</summary>
     public class SessionTests
     {
         [Fact]
