@@ -11,12 +11,12 @@ internal static class Program
 {
     private static void Main(string[] args)
     {
-        // J2: VAT numbers of the counterparties.
+        // VAT numbers of the counterparties.
         var vat = new VatCheck { ViesUrl = args.Length > 0 ? args[0] : "http://127.0.0.1:8731/taxation_customs/vies/rest-api/ms/" };
         foreach (string number in new[] { "BE 0123.456.749", "LU12345678", "QV999999999999" })
             Console.WriteLine(number + ": " + (vat.IsCounterPartyUnknownForIntrastat(number) ? "unknown counterparty" : vat.VatIsValid(number) ? "valid" : "invalid"));
 
-        // J1: the March 2022 arrivals of a small company folder (book year 1 = 2022).
+        // The March 2022 arrivals of a small company folder (book year 1 = 2022).
         string dir = Path.Combine(Path.GetTempPath(), "intrastat-example");
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
         Directory.CreateDirectory(Path.Combine(dir, "INTRASTAT"));

@@ -10,7 +10,7 @@ using Xunit;
 namespace ObdalinIntrastat.Tests
 {
     /// <summary>
-    /// J1: the declaration generated from a company folder made here (DBF tables through BrideVio's
+    /// The declaration generated from a company folder made here (DBF tables through BrideVio's
     /// ADS mode on the Advantage client stand-in), read back as the declaration form shows it.
     /// </summary>
     public class IntrastatGeneratorTests : IDisposable

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObdalinIntrastat.Tests
 {
-    /// <summary>J2: VAT numbers checked against the VIES stand-in on 127.0.0.1.</summary>
+    /// <summary>VAT numbers checked against the VIES stand-in on 127.0.0.1.</summary>
     public class VatCheckTests : System.IDisposable
     {
         private readonly ViesServer vies;
