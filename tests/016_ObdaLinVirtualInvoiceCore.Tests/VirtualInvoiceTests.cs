@@ -32,7 +32,7 @@ namespace ObdaLin.VirtualInvoice.Core.Tests
         }
 
         [Fact]
-        public void J1_LocatesTheProgramThroughItsComRegistration()
+        public void LocatesTheProgramThroughItsComRegistration()
         {
             string exe = InstallProgram();
             var app = new VIApplication();
@@ -41,7 +41,7 @@ namespace ObdaLin.VirtualInvoice.Core.Tests
         }
 
         [Fact]
-        public void J2_ConfigurationFolderFromIniOrElseFromUserRegistry()
+        public void ConfigurationFolderFromIniOrElseFromUserRegistry()
         {
             string config = ConfigFolderInIni();
             Assert.Equal(config, new VIApplication().getConfigurationPath());
@@ -58,7 +58,7 @@ namespace ObdaLin.VirtualInvoice.Core.Tests
         }
 
         [Fact]
-        public void J2_NetworkFolderWhenTheLanIsUp()
+        public void NetworkFolderWhenTheLanIsUp()
         {
             string local = ConfigFolderInIni("true");
             string network = Path.Combine(_root, "none");
@@ -73,7 +73,7 @@ namespace ObdaLin.VirtualInvoice.Core.Tests
         }
 
         [Fact]
-        public void J3_ModuleChecksReadTheConfigurationFiles()
+        public void ModuleChecksReadTheConfigurationFiles()
         {
             string config = ConfigFolderInIni();
             File.WriteAllText(Path.Combine(config, "VirtualInvoice Settings.xml"),
