@@ -50,7 +50,7 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
-        public void J1_InitCreatesWorkingFolderAndLoginNeedsInit()
+        public void InitCreatesWorkingFolderAndLoginNeedsInit()
         {
             Assert.Equal(1, _link.Login("demo", "demo"));
             Assert.Equal("Initialisation not done", _link.Message());
@@ -61,7 +61,7 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
-        public void J2_DownloadSavesOneDatedFilePerVat()
+        public void DownloadSavesOneDatedFilePerVat()
         {
             Session();
             Assert.Equal(0, _link.DownloadInformation(NewFormatVat));
@@ -73,7 +73,7 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
-        public void J2_FailedDownloadKeepsThePreviousFile()
+        public void FailedDownloadKeepsThePreviousFile()
         {
             Session();
             Assert.Equal(0, _link.DownloadInformation(NewFormatVat));
@@ -87,7 +87,7 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
-        public void J2_UnknownVatGivesTheErrorDocumentAndTheCodesMessage()
+        public void UnknownVatGivesTheErrorDocumentAndTheCodesMessage()
         {
             const string vat = "0999999999";
             Session();
@@ -99,7 +99,7 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
-        public void J3_NewFormatFillsScoreBalanceAndPayments()
+        public void NewFormatFillsScoreBalanceAndPayments()
         {
             Session("N");
             var data = Company(NewFormatVat);
@@ -121,7 +121,7 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
-        public void J3_OldFormatFillsLanguagePairsAndPublications()
+        public void OldFormatFillsLanguagePairsAndPublications()
         {
             Session();
             var data = Company(OldFormatVat);
@@ -138,7 +138,7 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
-        public void J4_DownloadsPublicationsBalanceSheetAndFullReport()
+        public void DownloadsPublicationsBalanceSheetAndFullReport()
         {
             Session();
             var data = Company(OldFormatVat);
@@ -166,7 +166,7 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
-        public void J4_FindsTheBalanceSheetUnderAFolderWithAnUnderscore()
+        public void FindsTheBalanceSheetUnderAFolderWithAnUnderscore()
         {
             Assert.Equal(0, _link.Init(Path.Combine(_dataDir, "my_data"), "F"));
             Assert.Equal(0, _link.Login("demo", "demo"));
@@ -177,7 +177,7 @@ namespace LinkToCW.Tests
         }
 
         [Fact]
-        public void J4_RefusesUrlsOfTheWrongKind()
+        public void RefusesUrlsOfTheWrongKind()
         {
             Session();
             string fileName;
