@@ -17,7 +17,7 @@ namespace CydaLin.Tests
         }
 
         [Fact]
-        public void J1_WriteGoesToTheNamedLogFile()
+        public void WriteGoesToTheNamedLogFile()
         {
             string dir = NewDir();
             var log = new CydaLin();
@@ -33,7 +33,7 @@ namespace CydaLin.Tests
         }
 
         [Fact]
-        public void J2_OcrFieldsByTagNameAreLoggedAsJson()
+        public void OcrFieldsByTagNameAreLoggedAsJson()
         {
             string dir = NewDir();
             var ocr = new CydaLinOcr();
