@@ -148,7 +148,7 @@ namespace SolnoMex
                 // translated range.
                 if (!int.TryParse(value.Substring(0, 1), out xnothing) && value.Substring(0, 1) != "0")
                 {
-                    cPeriod1 = ((Param)(m_Param)).TranformPeriodToVal(Tools.Tools.GetItemFromList(value, 1), TheBookyearNum);
+                    cPeriod1 = m_Param.TranformPeriodToVal(Tools.Tools.GetItemFromList(value, 1), TheBookyearNum);
                     lPotential = true;
                 }
                 else
@@ -157,7 +157,7 @@ namespace SolnoMex
                 // Same test for the second item of the "x,y" pair.
                 if (!int.TryParse(Tools.Tools.GetItemFromList(value, 2).Substring(0, 1), out xnothing) && Tools.Tools.GetItemFromList(value, 2).Substring(0, 1) != "0")
                 {
-                    cPeriod2 = ((Param)(m_Param)).TranformPeriodToVal(Tools.Tools.GetItemFromList(value, 2), TheBookyearNum);
+                    cPeriod2 = m_Param.TranformPeriodToVal(Tools.Tools.GetItemFromList(value, 2), TheBookyearNum);
                     lPotential = true;
                 }
                 else
@@ -256,7 +256,7 @@ namespace SolnoMex
                 int nPeriod = System.Convert.ToInt32(strPeriod);
                 // An index out of range or a non-numeric string throws and falls into the catch,
                 // where the value is tried as a name.
-                strPeriod = this.Param.BookYears.GetBookYearWithBookYearNum((int)TheBookyearNum).Periods.ElementAt(nPeriod).Name;
+                strPeriod = this.Param.BookYears.GetBookYearWithBookYearNum(TheBookyearNum).Periods.ElementAt(nPeriod).Name;
                 if (strPeriod == "")
                 {
                     return false;

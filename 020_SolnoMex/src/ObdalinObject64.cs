@@ -233,30 +233,30 @@ namespace SolnoMex
                     }
                     if (null != m_xmlLogFile)
                     {
-                        XmlNode xmlHeader = (XmlNode)m_xmlLogFile.CreateElement("Log");
+                        XmlNode xmlHeader = m_xmlLogFile.CreateElement("Log");
                         m_xmlLogFile.AppendChild(xmlHeader);
                         // Create the header
-                        XmlNode xmlComputerInfoNode = (XmlNode)m_xmlLogFile.CreateElement("ComputerInformation");
+                        XmlNode xmlComputerInfoNode = m_xmlLogFile.CreateElement("ComputerInformation");
                         xmlHeader.AppendChild(xmlComputerInfoNode);
-                        XmlAttribute strApplicationNode = (XmlAttribute)m_xmlLogFile.CreateAttribute("Company");
+                        XmlAttribute strApplicationNode = m_xmlLogFile.CreateAttribute("Company");
                         xmlComputerInfoNode.Attributes.Append(strApplicationNode);
                         strApplicationNode.Value = Application.CompanyName;
                         //Version
-                        strApplicationNode = (XmlAttribute)m_xmlLogFile.CreateAttribute("Version");
+                        strApplicationNode = m_xmlLogFile.CreateAttribute("Version");
                         xmlComputerInfoNode.Attributes.Append(strApplicationNode);
                         strApplicationNode.Value = Application.ProductVersion;
                         //Path
-                        strApplicationNode = (XmlAttribute)m_xmlLogFile.CreateAttribute("Path");
+                        strApplicationNode = m_xmlLogFile.CreateAttribute("Path");
                         xmlComputerInfoNode.Attributes.Append(strApplicationNode);
                         strApplicationNode.Value = Application.ExecutablePath;
                         // Create the traces
-                        m_logLines = (XmlNode)m_xmlLogFile.CreateElement("LogLines");
+                        m_logLines = m_xmlLogFile.CreateElement("LogLines");
                         xmlHeader.AppendChild(m_logLines);
                     }
                 }
                 if (null != m_xmlLogFile)
                 {
-                    XmlNode xmlLine = (XmlNode)m_xmlLogFile.CreateElement("LogLine");
+                    XmlNode xmlLine = m_xmlLogFile.CreateElement("LogLine");
                     m_logLines.AppendChild(xmlLine);
 
                     XmlAttribute strTimeAttrib = m_xmlLogFile.CreateAttribute("Date");
@@ -411,58 +411,58 @@ namespace SolnoMex
 
                 public void Serialize(XmlDocument xmlFile)
                 {
-                    XmlNode xmlHeader = (XmlNode)xmlFile.CreateElement("DBFInformations");
+                    XmlNode xmlHeader = xmlFile.CreateElement("DBFInformations");
                     if (m_ServerPath != "")
                     {
-                        XmlAttribute serverpath = (XmlAttribute)xmlFile.CreateAttribute("ServerPath");
+                        XmlAttribute serverpath = xmlFile.CreateAttribute("ServerPath");
                         xmlHeader.Attributes.Append(serverpath);
                         serverpath.Value = m_ServerPath;
                     }
                     if (m_SQL != "")
                     {
-                        XmlAttribute sql = (XmlAttribute)xmlFile.CreateAttribute("SQL");
+                        XmlAttribute sql = xmlFile.CreateAttribute("SQL");
                         xmlHeader.Attributes.Append(sql);
                         sql.Value = m_SQL;
                     }
                     if (m_QueryBegin != "")
                     {
-                        XmlAttribute querybegin = (XmlAttribute)xmlFile.CreateAttribute("QueryBegin");
+                        XmlAttribute querybegin = xmlFile.CreateAttribute("QueryBegin");
                         xmlHeader.Attributes.Append(querybegin);
                         querybegin.Value = m_QueryBegin;
                     }
                     if (m_QueryEnd != "")
                     {
-                        XmlAttribute queryend = (XmlAttribute)xmlFile.CreateAttribute("QueryEnd");
+                        XmlAttribute queryend = xmlFile.CreateAttribute("QueryEnd");
                         xmlHeader.Attributes.Append(queryend);
                         queryend.Value = m_QueryEnd;
                     }
                     if (m_QueryFilter != "")
                     {
-                        XmlAttribute queryfilter = (XmlAttribute)xmlFile.CreateAttribute("QueryFilter");
+                        XmlAttribute queryfilter = xmlFile.CreateAttribute("QueryFilter");
                         xmlHeader.Attributes.Append(queryfilter);
                         queryfilter.Value = m_QueryFilter;
                     }
                     if (m_DataBasePath != "")
                     {
-                        XmlAttribute database = (XmlAttribute)xmlFile.CreateAttribute("DataBasePath");
+                        XmlAttribute database = xmlFile.CreateAttribute("DataBasePath");
                         xmlHeader.Attributes.Append(database);
                         database.Value = m_DataBasePath;
                     }
                     if (m_AliasName != "")
                     {
-                        XmlAttribute aliasname = (XmlAttribute)xmlFile.CreateAttribute("AliasName");
+                        XmlAttribute aliasname = xmlFile.CreateAttribute("AliasName");
                         xmlHeader.Attributes.Append(aliasname);
                         aliasname.Value = m_AliasName;
                     }
                     if (m_ConnexionMode != "")
                     {
-                        XmlAttribute connexionmode = (XmlAttribute)xmlFile.CreateAttribute("ConnexionMode");
+                        XmlAttribute connexionmode = xmlFile.CreateAttribute("ConnexionMode");
                         xmlHeader.Attributes.Append(connexionmode);
                         connexionmode.Value = m_ConnexionMode;
                     }
                     if (m_FieldName != "")
                     {
-                        XmlAttribute fieldname = (XmlAttribute)xmlFile.CreateAttribute("FieldName");
+                        XmlAttribute fieldname = xmlFile.CreateAttribute("FieldName");
                         xmlHeader.Attributes.Append(fieldname);
                         fieldname.Value = m_FieldName;
                     }

@@ -411,7 +411,7 @@ namespace SolnoMex
             }
 
             nbr_rec = CurrentDBClass.GetRecordCount(hSqlCursor, 1, out ErrNum);
-            nbfield = (int)CurrentDBClass.GetFieldsCount(hSqlCursor);
+            nbfield = CurrentDBClass.GetFieldsCount(hSqlCursor);
 
             switch (OutputFileFormat)
             {
@@ -1173,7 +1173,7 @@ namespace SolnoMex
                     if (Status == 0)
                     {
                         var cpy = Tools.Tools.String(256, " ");
-                        var StringLength = (int)new System.Text.ASCIIEncoding().GetBytes(cpy).Length;
+                        var StringLength = new System.Text.ASCIIEncoding().GetBytes(cpy).Length;
                         Status = CurrentDBClass.GetViewProperty("VIEWACF", out cpy, out StringLength);
 
                         if (Status != 0)
@@ -1187,7 +1187,7 @@ namespace SolnoMex
                         }
 
                         cpy = Tools.Tools.String(256, " ");
-                        StringLength = (int)new System.Text.ASCIIEncoding().GetBytes(cpy).Length;
+                        StringLength = new System.Text.ASCIIEncoding().GetBytes(cpy).Length;
                         Status = CurrentDBClass.GetViewProperty("VIEWACT", out cpy, out StringLength);
 
                         if (Status != 0)
