@@ -1699,8 +1699,7 @@ namespace SolnoMex
             }
             if (confidentiallabelset)
             {
-                var longstrCap = "**********";
-                return longstrCap;
+                return "**********";
             }
 
 
@@ -1837,8 +1836,7 @@ namespace SolnoMex
 
             if (confidentialfieldset == true)
             {
-                var veryshortbof = "**********";
-                return veryshortbof;
+                return "**********";
             }
 
             Db.ActivateQuery("BROWSEING");
@@ -2001,8 +1999,7 @@ namespace SolnoMex
 	        }
 	        if (confidentialfieldset == true)
 	        {
-		            string Secfield = "*********";
-		            return Secfield;
+		            return "*********";
 	        }
 	        // recalc TotClasse67 first
 	        if (bk == "2" && !this.SocParam.IsFullBookYearReport){
@@ -2196,8 +2193,7 @@ namespace SolnoMex
                 }
                 if (confidentialfieldset == true)
                 {
-                    var strSec = "**********";
-                    return strSec;
+                    return "**********";
                 }
 
                 curbk = Tools.Tools.ValYear(this.TheBookyearNum);
@@ -2311,8 +2307,7 @@ namespace SolnoMex
                 }
                 if (confidentialfieldset == true)
                 {
-                    string Sec = "**********";
-                    return Sec;
+                    return "**********";
                 }
 
                 curbk = Tools.Tools.ValYear(this.TheBookyearNum);

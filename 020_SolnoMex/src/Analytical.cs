@@ -539,7 +539,7 @@ namespace SolnoMex
                                         {
                                             // The unboxing cast succeeds only when the field value
                                             // is a double; any other type leaves the amount at 0.
-                                            double fooo = (double)obj1; somedecimal = Convert.ToDecimal(fooo);
+                                            somedecimal = Convert.ToDecimal((double)obj1);
                                         }
                                         catch
                                         { }
@@ -555,7 +555,7 @@ namespace SolnoMex
                                     {
                                         try
                                         {
-                                            double foo = (double)obj; somedecimal = Convert.ToDecimal(foo);
+                                            somedecimal = Convert.ToDecimal((double)obj);
                                         }
                                         catch
                                         { }

@@ -412,7 +412,7 @@ namespace SolnoMex.Tools
                 mBrideVio.CloseTable(hHandle.ToInt32());
                 if (ClosePending != 0)
                 {
-                    CloseSqlStatement(new IntPtr((int)ClosePending));
+                    CloseSqlStatement(new IntPtr(ClosePending));
                 }
             }
             if (state.Equals(0))
@@ -753,7 +753,7 @@ namespace SolnoMex.Tools
                     case 10:
                     case 11:
                     case 12:
-                        double _doLento = (double)0;
+                        double _doLento = 0;
                         bReturn = mBrideVio.GetDouble(hTable.ToInt32(), fieldname, ref _doLento);
                         if (bReturn != 0)
                         {
@@ -788,8 +788,7 @@ namespace SolnoMex.Tools
                                     {
                                         // The string is returned only when bConvertToDateTime is
                                         // false. A parse failure drops to the raw buffer.
-                                        DateTime d = DateTime.ParseExact(Buffer, "dd/MM/yyyy", CultureInfo.InvariantCulture);
-                                        return d;
+                                        return DateTime.ParseExact(Buffer, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                                     }
                                     return Buffer;
                                 }
@@ -1280,7 +1279,7 @@ namespace SolnoMex.Tools
             {
                 ObdalinObject64.Log.Error = ConvertADSErrNumToString(nRet);
             }
-            return (int)ulNumOfRecords;
+            return ulNumOfRecords;
         }
 
         public override int GetRecordCount(IntPtr cursor)
@@ -1292,7 +1291,7 @@ namespace SolnoMex.Tools
             {
                 ObdalinObject64.Log.Error = ConvertADSErrNumToString(nRet);
             }
-            return (int)ulNumOfRecords;
+            return ulNumOfRecords;
         }
 
         public override int GetRecordCount(IntPtr cursor, out int lRet)
@@ -1579,7 +1578,7 @@ namespace SolnoMex.Tools
                 }
                 sx_SetScope(StartScope, EndScope);
                 if (!udRecnum.Equals(0))
-                    MoveAbsolute((int)udRecnum, CurrentSelectedFileHandle);
+                    MoveAbsolute(udRecnum, CurrentSelectedFileHandle);
                 // If the saved record falls outside the new scope or filter, the cursor moves to
                 // the top.
                 if (SelectionEof() || SelectionBof())
@@ -1947,7 +1946,7 @@ namespace SolnoMex.Tools
                 {
                     ObdalinObject64.Log.Error = ConvertADSErrNumToString(ulRetVal);
                 }
-                return (int)ulNumOfRecords;
+                return ulNumOfRecords;
             }
         }
 
@@ -2650,7 +2649,7 @@ namespace SolnoMex.Tools
 
 		    if(mBrideVio.GetIndexExpr(CurrentSelectedIndexHandle.ToInt32(), ref temp_buffer, ref temp_size)==0)
             {
-			    retourtiag=temp_buffer.Substring(0,(int)temp_size);
+			    retourtiag=temp_buffer.Substring(0,temp_size);
                 retourtiag = retourtiag.ToUpper();
             }
             return retourtiag;
@@ -3038,11 +3037,10 @@ namespace SolnoMex.Tools
             // A zero index handle yields Banco_TagNameError instead of a name.
             if (pIndex != 0)
             {
-                int tt = 0;
+                int nameLength = 0;
                 string temp = "";
-                mBrideVio.GetIndexName(pIndex, ref temp, ref tt);
-                string qv = temp.Substring(0, tt);
-                return qv;
+                mBrideVio.GetIndexName(pIndex, ref temp, ref nameLength);
+                return temp.Substring(0, nameLength);
             }
             else
             {

@@ -33,8 +33,7 @@ namespace SolnoMex.Tools
             // the buffer.
             StringBuilder sb = new StringBuilder(255);
             int res = (int)GetWindowsDirectory(sb, 255);
-            string path = sb.ToString().Substring(0, res);
-            return path;
+            return sb.ToString().Substring(0, res);
 
         }
 
@@ -162,8 +161,7 @@ namespace SolnoMex.Tools
 
             // Invariant culture and NumberStyles.Any, so "1,234.5" and currency symbols also count
             // as numeric.
-            bool isNum = Double.TryParse(Convert.ToString(expression), System.Globalization.NumberStyles.Any, System.Globalization.NumberFormatInfo.InvariantInfo, out retNum);
-            return isNum;
+            return Double.TryParse(Convert.ToString(expression), System.Globalization.NumberStyles.Any, System.Globalization.NumberFormatInfo.InvariantInfo, out retNum);
         }
 
         /// <summary>
@@ -188,8 +186,7 @@ namespace SolnoMex.Tools
             DateTime lngDate;
             // Uses the current culture, so the same text can pass or fail depending on the machine
             // settings.
-            bool isDate = DateTime.TryParse(Convert.ToString(expression), out lngDate);
-            return isDate;
+            return DateTime.TryParse(Convert.ToString(expression), out lngDate);
         }
 
         /// <summary>
@@ -704,13 +701,11 @@ namespace SolnoMex.Tools
                     if (obj.GetType().ToString().ToUpper() == "SYSTEM.DOUBLE")
                     {
                         double dValue = (double)obj;
-                        var dReturn = Convert.ToDecimal((double)obj);
-                        return dReturn;
+                        return Convert.ToDecimal((double)obj);
                     }
                     else if (obj.GetType().ToString().ToUpper() == "SYSTEM.DECIMAL")
                     {
-                        var dReturn = Convert.ToDecimal((decimal)obj);
-                        return dReturn;
+                        return Convert.ToDecimal((decimal)obj);
                     }
                 }
                 catch
