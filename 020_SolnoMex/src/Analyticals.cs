@@ -1061,16 +1061,16 @@ namespace SolnoMex
             // sheet after this Select.
             CRange.Select();
 
-            Excel.Range Dummy = (Excel.Range)m_ExcelApp.Selection;
-            Dummy.ClearContents();
-            Dummy.ClearComments();
+            Excel.Range SelectedRange = (Excel.Range)m_ExcelApp.Selection;
+            SelectedRange.ClearContents();
+            SelectedRange.ClearComments();
 
             Worksheet.Columns.UseStandardHeight = true;
 
-            Excel.Interior Dummy1 = Dummy.Interior;
-            Dummy1.ColorIndex = 2;
-            Dummy1.Pattern = Excel.Constants.xlSolid;
-            Dummy1.PatternColorIndex = Excel.Constants.xlAutomatic;
+            Excel.Interior SelectionInterior = SelectedRange.Interior;
+            SelectionInterior.ColorIndex = 2;
+            SelectionInterior.Pattern = Excel.Constants.xlSolid;
+            SelectionInterior.PatternColorIndex = Excel.Constants.xlAutomatic;
 
             CRange.Borders.ColorIndex = 15;
             CRange.Borders.LineStyle = Excel.XlLineStyle.xlDot;
@@ -1080,7 +1080,7 @@ namespace SolnoMex
             wind.ScrollColumn = 1;
 
             // The full sheet stays selected, not the cell that was active before the call.
-            Dummy.Select();
+            SelectedRange.Select();
 
             m_ExcelApp.DisplayAlerts = true;
             m_ExcelApp.ScreenUpdating = true;
@@ -1088,14 +1088,14 @@ namespace SolnoMex
 
             // Each COM reference taken here is released explicitly, so Excel does not keep the
             // objects alive.
-            if (Marshal.IsComObject(Dummy1)) Marshal.ReleaseComObject(Dummy1);
-            Dummy1 = null;
+            if (Marshal.IsComObject(SelectionInterior)) Marshal.ReleaseComObject(SelectionInterior);
+            SelectionInterior = null;
             if (Marshal.IsComObject(ActCell)) Marshal.ReleaseComObject(ActCell);
             ActCell = null;
             if (Marshal.IsComObject(CRange)) Marshal.ReleaseComObject(CRange);
             CRange = null;
-            if (Marshal.IsComObject(Dummy)) Marshal.ReleaseComObject(Dummy);
-            Dummy = null;
+            if (Marshal.IsComObject(SelectedRange)) Marshal.ReleaseComObject(SelectedRange);
+            SelectedRange = null;
             if (Marshal.IsComObject(Worksheet)) Marshal.ReleaseComObject(Worksheet);
             Worksheet = null;
             if (Marshal.IsComObject(wind)) Marshal.ReleaseComObject(wind);
@@ -1249,8 +1249,8 @@ namespace SolnoMex
             for (lnAna = ColCurrent;
                 lnAna <= ColCurrent + 3; lnAna = lnAna + 1)
             {
-                var Dummy4 = ActSheet.Columns[lnAna, System.Type.Missing] as Excel.Range;
-                Dummy4.AutoFit();
+                var ColumnRange = ActSheet.Columns[lnAna, System.Type.Missing] as Excel.Range;
+                ColumnRange.AutoFit();
             }
             string strTitleSheet = MsgT(100) + Tools.Tools.InsertCharInString("", ' ', 1) + MsgT(80) + Tools.Tools.InsertCharInString("", ' ', 1) + System.DateTime.Now.ToString("HH mm ss");
             // Excel rejects sheet names longer than 31 characters. The time suffix makes repeated
