@@ -140,10 +140,10 @@ namespace Obdalin.Intrastat.Classes
 
 
                     DateTime dateDeb = new DateTime(debyear, debmonth, debday);
-                    int found1 = int.Parse(periode.Substring(periode.Length - 8, 2));
-                    int found2 = int.Parse(periode.Substring(periode.Length - 6, 2));
-                    int found3 = int.Parse(periode.Substring(periode.Length - 4, 4));
-                    DateTime dateFin = new DateTime(found3, found2, found1);
+                    int finday = int.Parse(periode.Substring(periode.Length - 8, 2));
+                    int finmonth = int.Parse(periode.Substring(periode.Length - 6, 2));
+                    int finyear = int.Parse(periode.Substring(periode.Length - 4, 4));
+                    DateTime dateFin = new DateTime(finyear, finmonth, finday);
                     if (date >= dateDeb && date <= dateFin)
                     {
                         return iLoop;
