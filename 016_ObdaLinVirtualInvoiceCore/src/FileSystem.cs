@@ -13,8 +13,7 @@ namespace ObdaLin.VirtualInvoice.Core
     public static bool IsNetworkAlive()
     {
       int desc;
-      bool state = IsNetworkAlive(out desc);
-      return state;
+      return IsNetworkAlive(out desc);
     }
   }
 }
