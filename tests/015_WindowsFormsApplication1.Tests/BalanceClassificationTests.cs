@@ -4,7 +4,7 @@ using Xunit;
 
 namespace FAIA.Tests
 {
-    /// <summary>J2: accounts classified into balance categories from Parameters.xml and BalanceInternal_LUX.xml.</summary>
+    /// <summary>Accounts classified into balance categories from Parameters.xml and BalanceInternal_LUX.xml.</summary>
     public class BalanceClassificationTests
     {
         static readonly string Resources = Path.Combine(Path.GetDirectoryName(typeof(BalanceClassificationTests).Assembly.Location), "Resources");

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace FAIA.Tests
 {
-    /// <summary>J1: the export as the user starts it from the main form, on the engine (020) over the ace32 stand-in.</summary>
+    /// <summary>The export as the user starts it from the main form, on the engine (020) over the ace32 stand-in.</summary>
     public class ExportTests
     {
         /// <summary>
