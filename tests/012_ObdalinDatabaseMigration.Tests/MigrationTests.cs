@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Obdalin.Database.Migration.Tests
 {
-    /// <summary>J4: the wizard migrates a DBF company folder into SQL Server (the stand-in stubs/SqlServer) and ends on the summary.</summary>
+    /// <summary>The wizard migrates a DBF company folder into SQL Server (the stand-in stubs/SqlServer) and ends on the summary.</summary>
     public class MigrationTests : IDisposable
     {
         const string SaPassword = "Mig!Sa2022";

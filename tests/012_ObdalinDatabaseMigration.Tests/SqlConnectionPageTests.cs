@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Obdalin.Database.Migration.Tests
 {
-    /// <summary>J3: the wizard's SQL page tests the connection it is given, on the SQL Server stand-in (stubs/SqlServer).</summary>
+    /// <summary>The wizard's SQL page tests the connection it is given, on the SQL Server stand-in (stubs/SqlServer).</summary>
     public class SqlConnectionPageTests : IDisposable
     {
         const string SaPassword = "Wiz!Sa2022";
