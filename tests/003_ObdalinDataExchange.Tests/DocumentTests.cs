@@ -6,12 +6,12 @@ using ZalreDor.Tools;
 
 namespace Obdalin.DataExchange.Tests
 {
-    /// <summary>003-J6 documents, J7 split-zip uploads (DEP and Exact Online), J8 disputes, J9 cartridges, J10 modules, J16 Rijndael.</summary>
+    /// <summary>Documents, split-zip uploads (DEP and Exact Online), disputes, cartridges, modules, Rijndael.</summary>
     [Collection("dep")]
-    public class J6J10DocumentTests
+    public class DocumentTests
     {
         readonly DepFixture fx;
-        public J6J10DocumentTests(DepFixture fx) { this.fx = fx; }
+        public DocumentTests(DepFixture fx) { this.fx = fx; }
 
         string NewFolder(DepService dep, string token)
         {
@@ -26,7 +26,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J6_document_is_listed_downloaded_with_checksum_tagged_and_deleted()
+        public void document_is_listed_downloaded_with_checksum_tagged_and_deleted()
         {
             string token;
             var dep = fx.Open(out token);
@@ -53,7 +53,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J6_download_with_a_wrong_checksum_is_refused()
+        public void download_with_a_wrong_checksum_is_refused()
         {
             string token;
             var dep = fx.Open(out token);
@@ -65,7 +65,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J6_document_approval_rule_is_attached_and_read_back_by_name()
+        public void document_approval_rule_is_attached_and_read_back_by_name()
         {
             string token;
             var dep = fx.Open(out token);
@@ -81,7 +81,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J7_big_file_goes_up_as_a_split_password_zip_in_one_ready_batch()
+        public void big_file_goes_up_as_a_split_password_zip_in_one_ready_batch()
         {
             string token;
             var dep = fx.Open(out token);
@@ -101,7 +101,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J7_exact_online_upload_goes_to_the_licence_of_its_serial()
+        public void exact_online_upload_goes_to_the_licence_of_its_serial()
         {
             string token;
             var dep = fx.Open(out token);
@@ -122,7 +122,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J8_dispute_comment_lands_on_the_file_and_needs_an_existing_batch()
+        public void dispute_comment_lands_on_the_file_and_needs_an_existing_batch()
         {
             string token;
             var dep = fx.Open(out token);
@@ -136,7 +136,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J9_cartridges_count_only_ready_unexpired_ones()
+        public void cartridges_count_only_ready_unexpired_ones()
         {
             string token;
             var dep = fx.Open(out token);
@@ -154,7 +154,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J10_module_is_created_once_with_its_settings_and_type_found_and_disabled()
+        public void module_is_created_once_with_its_settings_and_type_found_and_disabled()
         {
             string token;
             var dep = fx.Open(out token);
@@ -177,7 +177,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J16_rijndael_round_trip_and_wrong_password()
+        public void rijndael_round_trip_and_wrong_password()
         {
             string secret = CryptoTools.Rijndael.Encrypt("SER-0001;Main licence", "pass-1");
             Assert.NotEqual("SER-0001;Main licence", secret);

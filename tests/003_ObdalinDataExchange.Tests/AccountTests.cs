@@ -3,17 +3,17 @@ using Xunit;
 
 namespace Obdalin.DataExchange.Tests
 {
-    /// <summary>003-J2 users, J3 licences, J4 folders, J5 batches.</summary>
+    /// <summary>Users, licences, folders and batches.</summary>
     [Collection("dep")]
-    public class J2J5AccountTests
+    public class AccountTests
     {
         readonly DepFixture fx;
-        public J2J5AccountTests(DepFixture fx) { this.fx = fx; }
+        public AccountTests(DepFixture fx) { this.fx = fx; }
 
         static string Unique(string p) { return p + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         [Fact]
-        public void J2_user_is_created_found_and_password_changed()
+        public void user_is_created_found_and_password_changed()
         {
             string token;
             var dep = fx.Open(out token);
@@ -30,7 +30,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J2_unknown_user_is_reported()
+        public void unknown_user_is_reported()
         {
             string token;
             var dep = fx.Open(out token);
@@ -40,7 +40,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J3_licence_id_by_serial_and_disabled_licence_refused()
+        public void licence_id_by_serial_and_disabled_licence_refused()
         {
             string token;
             var dep = fx.Open(out token);
@@ -54,7 +54,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J4_folder_is_created_on_demand_and_keeps_its_vat_number_without_dots()
+        public void folder_is_created_on_demand_and_keeps_its_vat_number_without_dots()
         {
             string token;
             var dep = fx.Open(out token);
@@ -74,7 +74,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J5_batch_is_created_by_upload_found_closed_and_deleted()
+        public void batch_is_created_by_upload_found_closed_and_deleted()
         {
             string token;
             var dep = fx.Open(out token);
@@ -96,7 +96,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J5_journal_is_created_typed_retyped_and_deleted()
+        public void journal_is_created_typed_retyped_and_deleted()
         {
             string token;
             var dep = fx.Open(out token);

@@ -6,15 +6,15 @@ using Xunit;
 
 namespace Obdalin.DataExchange.Tests
 {
-    /// <summary>003-J15: FileService, the client of the WoW file service, against its stand-in (stubs/WowFileService) over HTTPS.</summary>
-    public class J15FileServiceTests : IDisposable
+    /// <summary>FileService, the client of the WoW file service, against its stand-in (stubs/WowFileService) over HTTPS.</summary>
+    public class FileServiceTests : IDisposable
     {
         readonly WowFileService.Server server;
         readonly string work = Path.Combine(Path.GetTempPath(), "wowfile-" + Guid.NewGuid().ToString("N"));
         readonly string source;
         readonly byte[] data = new byte[30000];
 
-        public J15FileServiceTests()
+        public FileServiceTests()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

@@ -3,17 +3,17 @@ using Xunit;
 
 namespace Obdalin.DataExchange.Tests
 {
-    /// <summary>003-J11 DepAdmin licence/customer admin, J12 version-manager modules, J13 registration codes.</summary>
+    /// <summary>DepAdmin licence/customer admin, version-manager modules, registration codes.</summary>
     [Collection("dep")]
-    public class J11J13AdminTests
+    public class AdminTests
     {
         readonly DepFixture fx;
-        public J11J13AdminTests(DepFixture fx) { this.fx = fx; }
+        public AdminTests(DepFixture fx) { this.fx = fx; }
 
         static string Serial(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         [Fact]
-        public void J11_licence_is_created_under_the_dealer_and_disabled()
+        public void licence_is_created_under_the_dealer_and_disabled()
         {
             string token;
             var admin = fx.Open<DepAdmin>(out token);
@@ -27,7 +27,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J11_customer_is_created_once_and_its_contact_updated()
+        public void customer_is_created_once_and_its_contact_updated()
         {
             string token;
             var admin = fx.Open<DepAdmin>(out token);
@@ -48,7 +48,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J11_all_users_of_a_licence_are_disabled()
+        public void all_users_of_a_licence_are_disabled()
         {
             string token;
             var admin = fx.Open<DepAdmin>(out token);
@@ -62,7 +62,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J12_version_manager_module_is_added_updated_and_removed()
+        public void version_manager_module_is_added_updated_and_removed()
         {
             string token;
             var admin = fx.Open<DepAdmin>(out token);
@@ -74,7 +74,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J13_registration_request_is_recorded_and_code_generation_refused()
+        public void registration_request_is_recorded_and_code_generation_refused()
         {
             string token;
             var admin = fx.Open<DepAdmin>(out token);
@@ -88,7 +88,7 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
-        public void J13_install_code_only_for_accountant_licences()
+        public void install_code_only_for_accountant_licences()
         {
             string token;
             var admin = fx.Open<DepAdmin>(out token);

@@ -6,13 +6,13 @@ using Xunit;
 
 namespace Obdalin.DataExchange.Tests
 {
-    /// <summary>003-J14: the Dep client of the SOAP service of 2013, against its stand-in (stubs/DepSoap2013) over HTTPS.</summary>
-    public class J14Soap2013Tests : IDisposable
+    /// <summary>The Dep client of the SOAP service of 2013, against its stand-in (stubs/DepSoap2013) over HTTPS.</summary>
+    public class Soap2013Tests : IDisposable
     {
         readonly DepSoap2013.Server server;
         readonly string work = Path.Combine(Path.GetTempPath(), "dep2013-" + Guid.NewGuid().ToString("N"));
 
-        public J14Soap2013Tests()
+        public Soap2013Tests()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -130,16 +130,16 @@ namespace Obdalin.DataExchange.Tests
     }
 
     /// <summary>
-    /// 003-J14 token login: ConnectionToken builds its client from the configuration, which App.config points at the
+    /// Token login: ConnectionToken builds its client from the configuration, which App.config points at the
     /// stand-in started here with one customer token. Under Mono the first URL encoding of System.Web in a process (the
     /// SDK's Url, in the other tests) swaps the application configuration for the web one, so the login runs in an
     /// application domain of its own, as in a host that starts with it.
     /// </summary>
-    public class J14Soap2013TokenTests : IDisposable
+    public class Soap2013TokenTests : IDisposable
     {
         readonly DepSoap2013.Server server = new DepSoap2013.Server(18213);
 
-        public J14Soap2013TokenTests()
+        public Soap2013TokenTests()
         {
             server.Service.AddCustomer("customer-token-1");
             server.Start();

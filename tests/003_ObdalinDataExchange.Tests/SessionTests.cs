@@ -2,12 +2,12 @@ using Xunit;
 
 namespace Obdalin.DataExchange.Tests
 {
-    /// <summary>003-J1: endpoint/application/language set-up and the session.</summary>
+    /// <summary>Endpoint/application/language set-up and the session.</summary>
     [Collection("dep")]
-    public class J1SessionTests
+    public class SessionTests
     {
         readonly DepFixture fx;
-        public J1SessionTests(DepFixture fx) { this.fx = fx; }
+        public SessionTests(DepFixture fx) { this.fx = fx; }
 
         [Fact]
         public void Token_session_opens_checks_and_closes()
