@@ -19,7 +19,7 @@ class Program
         string dir = Path.Combine(Path.GetTempPath(), "obdalin-functions-example");
         Directory.CreateDirectory(dir);
 
-        // J1 XML DOM
+        // XML DOM
         var doc = new ObdaLinXmlDocument();
         doc.LoadXml("<slips><slip id=\"1\"/><slip id=\"2\"/></slips>");
         ObdaLinXmlElement slip = doc.CreateElement("slip");
@@ -29,7 +29,7 @@ class Program
         Console.WriteLine("XML: " + doc.SelectNodes("//slip").Length + " slips saved");
         Console.WriteLine("XML parse error: " + (new ObdaLinXmlDocument().LoadXml("<a b=1/>") ? "none" : "reported"));
 
-        // J2 XMLHTTP
+        // XMLHTTP
         if (args.Length > 0)
         {
             var http = new ObdaLinXmlHttpServer();
@@ -38,11 +38,11 @@ class Program
             Console.WriteLine("HTTP GET " + args[0] + ": " + http.Status + " " + http.ResponseText.Length + " characters");
         }
 
-        // J3 hash
+        // Hash
         var hash = new ToolHash { HashMethod = HashMethod.STRING, StringToHash = "abc", HashAlgo = HashAlgo.SHA256 };
         Console.WriteLine("SHA256(abc): " + hash.DoHash());
 
-        // J5 PDF tools, on a PDF made here
+        // PDF tools, on a PDF made here
         var pdf = new ToolPDF();
         string source = Path.Combine(dir, "source.pdf");
         using (var document = new PdfDocument())
@@ -59,13 +59,13 @@ class Program
         Console.WriteLine("PDF page 1 at 36 dpi: " + pdf.PageRenderToByte(0, 36, false).Length + " bytes of PNG");
         pdf.Close();
 
-        // J4 thumbnail
+        // Thumbnail
         var images = new ToolImage();
         using (Image thumb = images.GetThumbnail(marked, new Size(120, 120)))
             Console.WriteLine("Thumbnail of the PDF: " + thumb.Width + "x" + thumb.Height);
         images.Dispose();
 
-        // J7 OAuth provider file and token file (the token endpoint is not called here)
+        // OAuth provider file and token file (the token endpoint is not called here)
         var mail = new EmailPermission { RefreshTokenURL = "http://127.0.0.1:1/token?refresh_token={REFRESHTOKEN}&client_id={CLIENTID}" };
         mail.addID("Accounting", "client", "secret");
         mail.addServerURL("imap", "imap.example.test");
@@ -80,7 +80,7 @@ class Program
         Console.WriteLine("Token file read back: " + reloaded.getTokenInFile(tokenFile, "example pass phrase").Access_token);
         File.Delete(typeof(OAuth).Assembly.Location + ".config");
 
-        // J8 JSONL 281.71
+        // JSONL 281.71
         var jsonl = new JsonL28171();
         var folder = new OrganisationData { k = "F1" };
         folder.n.SetLanguage("fr", "Association");

@@ -7,7 +7,7 @@ namespace ObdaLin.Functions.Tests
     public class HashTests
     {
         [Fact]
-        public void J3_HashOfStringAndFile()
+        public void HashOfStringAndFile()
         {
             var hash = new ToolHash();
             hash.HashMethod = HashMethod.STRING;
@@ -30,14 +30,14 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J3_HashOfNonAsciiString()
+        public void HashOfNonAsciiString()
         {
             var hash = new ToolHash { HashMethod = HashMethod.STRING, StringToHash = "caf\u00e9", HashAlgo = HashAlgo.SHA256 };
             Assert.Equal("850f7dc43910ff890f8879c0ed26fe697c93a067ad93a7d50f466a7028a9bf4e", hash.DoHash());
         }
 
         [Fact]
-        public void J3_NoDataOrUnknownAlgorithmGivesEmpty()
+        public void NoDataOrUnknownAlgorithmGivesEmpty()
         {
             var hash = new ToolHash { HashMethod = HashMethod.STRING, StringToHash = "" };
             Assert.Equal("", hash.DoHash());

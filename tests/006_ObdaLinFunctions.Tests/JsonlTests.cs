@@ -42,7 +42,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J8_JsonL28150WithTwoDonors()
+        public void JsonL28150WithTwoDonors()
         {
             var jsonl = new JsonL28150();
             jsonl.AddFolder(Folder());
@@ -72,7 +72,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J8_JsonL28171WithTwoDonors()
+        public void JsonL28171WithTwoDonors()
         {
             var jsonl = new JsonL28171();
             jsonl.AddFolder(Folder());
@@ -96,7 +96,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J8_MissingMandatoryDataThrows()
+        public void MissingMandatoryDataThrows()
         {
             // A donation without its key cannot be indexed.
             var jsonl = new JsonL28171();

@@ -63,7 +63,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J7_ProviderFileRefreshAndTokenFile()
+        public void ProviderFileRefreshAndTokenFile()
         {
             var setup = new OAuth();
             setup.addProviderAction("Example", Provider("secret"));
@@ -96,7 +96,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J7_RefreshReplyWithoutExpiry()
+        public void RefreshReplyWithoutExpiry()
         {
             var setup = new OAuth();
             setup.addProviderAction("Example", Provider("secret"));
@@ -113,7 +113,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J7_FailuresComeBackInResult()
+        public void FailuresComeBackInResult()
         {
             var setup = new OAuth();
             setup.addProviderAction("Example", Provider("wrong"));
@@ -136,7 +136,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J7_RequestPermissionHandsTheTokenToTheHost()
+        public void RequestPermissionHandsTheTokenToTheHost()
         {
             var setup = new OAuth();
             setup.addProviderAction("Example", Provider("secret"));

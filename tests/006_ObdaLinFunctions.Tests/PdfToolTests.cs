@@ -13,7 +13,7 @@ namespace ObdaLin.Functions.Tests
         readonly string dir = TestFiles.NewDir();
 
         [Fact]
-        public void J5_PageToolsEditTheFile()
+        public void PageToolsEditTheFile()
         {
             string three = TestFiles.MakePdf(dir, "three.pdf", 3);
             string two = TestFiles.MakePdf(dir, "two.pdf", 2);
@@ -56,7 +56,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J5_PageRangeOutsideTheDocumentIsRefused()
+        public void PageRangeOutsideTheDocumentIsRefused()
         {
             string file = TestFiles.MakePdf(dir, "one.pdf", 2);
             var pdf = new ToolPDF();
@@ -69,7 +69,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J5_OpenedDocumentTextRenderEmbedPermissions()
+        public void OpenedDocumentTextRenderEmbedPermissions()
         {
             string file = TestFiles.MakePdf(dir, "doc.pdf", 2);
             string attachment = Path.Combine(dir, "note.txt");
@@ -135,7 +135,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J5_SignWithPfx()
+        public void SignWithPfx()
         {
             string file = TestFiles.MakePdf(dir, "contract.pdf", 1);
             string pfx = MakePfx(dir, "pfx-pass");
@@ -160,7 +160,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J4_ThumbnailOfPngAndPdf()
+        public void ThumbnailOfPngAndPdf()
         {
             string png = Path.Combine(dir, "image.png");
             using (var bmp = new Bitmap(400, 200))
@@ -176,7 +176,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J4_ThumbnailOfPortraitKeepsRatio()
+        public void ThumbnailOfPortraitKeepsRatio()
         {
             string png = Path.Combine(dir, "portrait.png");
             using (var bmp = new Bitmap(200, 400))

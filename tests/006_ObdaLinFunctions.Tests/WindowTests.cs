@@ -15,7 +15,7 @@ namespace ObdaLin.Functions.Tests
     public class WindowTests
     {
         [Fact]
-        public void J6_TwipsToPixels()
+        public void TwipsToPixels()
         {
             float dpi;
             using (var bmp = new Bitmap(1, 1))
@@ -28,7 +28,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J6_ImageToolTipShowsAndHides()
+        public void ImageToolTipShowsAndHides()
         {
             string png = Path.Combine(TestFiles.NewDir(), "tip.png");
             using (var bmp = new Bitmap(300, 150))
@@ -47,7 +47,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public unsafe void J6_WebBrowserShowsUrlInHostWindow()
+        public unsafe void WebBrowserShowsUrlInHostWindow()
         {
             using (var server = new LocalHttpServer((request, body, response) =>
             {

@@ -6,7 +6,7 @@ namespace ObdaLin.Functions.Tests
     public class XmlHttpTests
     {
         [Fact]
-        public void J2_GetAndPost()
+        public void GetAndPost()
         {
             using (var server = new LocalHttpServer((request, body, response) =>
             {
@@ -41,7 +41,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J2_SameUrlTwiceAndHeaders()
+        public void SameUrlTwiceAndHeaders()
         {
             LocalHttpServer.Handler handler = (request, body, response) =>
             {
@@ -71,7 +71,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J2_ErrorStatusGivesKO()
+        public void ErrorStatusGivesKO()
         {
             using (var server = new LocalHttpServer((request, body, response) => LocalHttpServer.Write(response, 404, "text/plain", "no")))
             {

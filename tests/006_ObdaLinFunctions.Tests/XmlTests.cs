@@ -7,7 +7,7 @@ namespace ObdaLin.Functions.Tests
     public class XmlTests
     {
         [Fact]
-        public void J1_LoadQueryEditSave()
+        public void LoadQueryEditSave()
         {
             string dir = TestFiles.NewDir();
             string file = Path.Combine(dir, "in.xml");
@@ -35,7 +35,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J1_DefaultNamespaceQueries()
+        public void DefaultNamespaceQueries()
         {
             string file = Path.Combine(TestFiles.NewDir(), "ns.xml");
             File.WriteAllText(file, "<list xmlns=\"urn:x\"><item><v>1</v></item><item><v>2</v></item></list>");
@@ -52,7 +52,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J1_DefaultNamespaceDeclaredOnLoadedElement()
+        public void DefaultNamespaceDeclaredOnLoadedElement()
         {
             var doc = new ObdaLinXmlDocument();
             Assert.True(doc.LoadXml("<root><a>1</a></root>"));
@@ -64,7 +64,7 @@ namespace ObdaLin.Functions.Tests
         }
 
         [Fact]
-        public void J1_BadXmlFillsParseError()
+        public void BadXmlFillsParseError()
         {
             var doc = new ObdaLinXmlDocument();
             Assert.False(doc.LoadXml("<a b=1/>"));
