@@ -62,7 +62,7 @@ namespace Logistics.Tests
     [CollectionDefinition("dep")]
     public class DepCollection : ICollectionFixture<DepFixture> { }
 
-    /// <summary>025-J1..J7 through 003 against the stand-in.</summary>
+    /// <summary>Logistics.DepService through 003 against the DEP stand-in.</summary>
     [Collection("dep")]
     public class LogisticsTests
     {
@@ -80,7 +80,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J1_log_buffers_messages_and_country_codes_follow_the_vat_prefix()
+        public void log_buffers_messages_and_country_codes_follow_the_vat_prefix()
         {
             var dep = fx.New();
             Assert.Contains("Logistics", dep.GetLog());
@@ -92,7 +92,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J2_token_is_taken_reused_and_closed()
+        public void token_is_taken_reused_and_closed()
         {
             var dep = fx.New();
             Assert.True(dep.GetToken("shop", "secret", false).IsSuccess);
@@ -106,7 +106,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J3_licence_user_and_serial()
+        public void licence_user_and_serial()
         {
             var dep = fx.New();
             Assert.True(dep.GetLicenceId("shop", "secret", "SER-0001").IsSuccess);
@@ -117,7 +117,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J4_folder_is_created_listed_and_gets_the_peppol_module()
+        public void folder_is_created_listed_and_gets_the_peppol_module()
         {
             var dep = fx.New();
             string name;
@@ -136,7 +136,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J5_ubl_documents_go_up_in_one_closed_batch()
+        public void ubl_documents_go_up_in_one_closed_batch()
         {
             var dep = fx.New();
             string name;
@@ -154,7 +154,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J5_invoice_folder_journal_is_created_once_before_the_upload()
+        public void invoice_folder_journal_is_created_once_before_the_upload()
         {
             var dep = fx.New();
             string name;
@@ -171,7 +171,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J5_peppol_invoice_is_sent_only_to_a_registered_receiver_in_a_supported_format()
+        public void peppol_invoice_is_sent_only_to_a_registered_receiver_in_a_supported_format()
         {
             var dep = fx.New();
             string name;
@@ -193,7 +193,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J5_open_batch_is_still_closed_after_a_file_for_an_unregistered_receiver()
+        public void open_batch_is_still_closed_after_a_file_for_an_unregistered_receiver()
         {
             var dep = fx.New();
             string name;
@@ -213,7 +213,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J5_peppol_needs_the_module_on_the_folder()
+        public void peppol_needs_the_module_on_the_folder()
         {
             var dep = fx.New();
             string name;
@@ -225,7 +225,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J6_peppol_receiver_check()
+        public void peppol_receiver_check()
         {
             var dep = fx.New();
             Assert.True(dep.CheckIdIsPeppolCustomer("SER-0001", "shop", "secret", "BE 0123.456.789", "BE", true));
@@ -233,7 +233,7 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void J7_peppol_history_lists_the_invoices_sent_over_peppol()
+        public void peppol_history_lists_the_invoices_sent_over_peppol()
         {
             var dep = fx.New();
             string name;
