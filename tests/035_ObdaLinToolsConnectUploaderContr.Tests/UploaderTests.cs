@@ -71,7 +71,7 @@ namespace ObdaLin.Tools.Connect.Uploader.Tests
         }
 
         [Fact]
-        public void J1_WizardUploadsLocalFolderIntoPickedServerFolder()
+        public void WizardUploadsLocalFolderIntoPickedServerFolder()
         {
             WizardForm wizard = new WizardForm(connection, company);
             wizard.Show();
