@@ -714,8 +714,8 @@ namespace Obdalin.DataExchange
             result.idCustomer = infoUser.dealer_id;
             result.idLicense = infoUser.license_id;
             result.IsActivated = infoUser.is_enabled;
-            result.IsAdminInvoicedCustomer = infoUser.level >= 10 ? true : false;
-            result.IsAdminLicense = infoUser.level >= 5 ? true : false;
+            result.IsAdminInvoicedCustomer = infoUser.level >= (int)UserLevelType.InvoiceCustomer ? true : false;
+            result.IsAdminLicense = infoUser.level >= (int)UserLevelType.Admin ? true : false;
             result.IsDMNotified = infoUser.is_notified.HasValue ? infoUser.is_notified.Value : false;
             result.IsLinkFolderManager = infoUser.is_folder_manager.HasValue == true ? infoUser.is_folder_manager.Value == true ? true : false : false;
             result.IsManaged = infoUser.is_managed;
