@@ -1012,12 +1012,12 @@ namespace Obdalin.DataExchange
 
 		private string ComputeHash(HashAlgorithm hash, byte[] data)
 		{
-			byte[] hmgetedata = hash.ComputeHash(data);
+			byte[] hashedData = hash.ComputeHash(data);
 
             StringBuilder builder = new StringBuilder();
-            for(int i = 0; i < hmgetedata.Length; ++i)
+            for(int i = 0; i < hashedData.Length; ++i)
             {
-                builder.Append(hmgetedata[i].ToString("x2"));
+                builder.Append(hashedData[i].ToString("x2"));
             }
 			return builder.ToString();
 		}
