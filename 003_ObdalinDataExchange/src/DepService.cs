@@ -428,7 +428,7 @@ namespace Obdalin.DataExchange
                     {
                         for (int i = 0; i < processingOptionsName.Length; i++)
                         {
-                            if (!this.UpdateBatchRest(ref res, batch_id, processingOptionsName[i], (object)processingOptionsValue[i]))
+                            if (!this.UpdateBatchRest(ref res, batch_id, processingOptionsName[i], processingOptionsValue[i]))
                             {
                                 return res;
                             }

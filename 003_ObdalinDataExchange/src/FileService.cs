@@ -133,8 +133,7 @@ namespace Obdalin.DataExchange
                 _client.Login(login, password);
             }
 
-            bool connected = _client.IsLoggedIn();
-            return connected;
+            return _client.IsLoggedIn();
         }
 
         #region File Split Transfer

@@ -479,8 +479,7 @@ namespace Obdalin.DataExchange
             // Each single action or performed value is sent as a one-element array, and null means
             // no filter on that field. The count is 0 both when nothing matches and when there is
             // no session, so check result to tell the two apart.
-            int count = _DepFactory.Get<BatchDAO>().Count(folderId, journalId, customType, q, (action.HasValue ? new int[] { action.Value } : null), (performed.HasValue ? new int[] { performed.Value } : null), is_ready, get_injournals);
-            return count;
+            return _DepFactory.Get<BatchDAO>().Count(folderId, journalId, customType, q, (action.HasValue ? new int[] { action.Value } : null), (performed.HasValue ? new int[] { performed.Value } : null), is_ready, get_injournals);
         }
 
         public Batch CreateBatchRest(ref Result result, Batch batch)
@@ -602,8 +601,7 @@ namespace Obdalin.DataExchange
             // Returns 0 on a failed session as well as for an empty batch. Only result tells the
             // two apart.
             if (TestRestConnection(ref result) == false) return 0;
-            int count = _DepFactory.Get<FileDAO>().Count(batchid, q, xml);
-            return count;
+            return _DepFactory.Get<FileDAO>().Count(batchid, q, xml);
         }
 
         public bool DeleteFileRest(ref Result result, string fileId)
