@@ -267,7 +267,7 @@ namespace ObdaLin.Functions.ObdaLinXml {
             }
         }
 
-        public ObdaLinXmlNodeList IxririxGetElementByTagName(string name) {
+        public ObdaLinXmlNodeList WbksGetElementByTagName(string name) {
             // Unlike GetElementsByTagName, this returns null rather than an empty list when there
             // is no element or the query fails.
             if(_myXmlData == null) return null;
