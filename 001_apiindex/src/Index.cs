@@ -282,9 +282,9 @@ namespace api_index
 
             // Only the returned hits are walked; TotalHits can be larger when resultCount limits
             // the results.
-            int totalHits = topDocs.ScoreDocs.Length;
+            int returnedHits = topDocs.ScoreDocs.Length;
             array.TotalHits = topDocs.TotalHits;
-            for (int i = 0; i < totalHits; i++)
+            for (int i = 0; i < returnedHits; i++)
             {
                 ScoreDoc sdoc = topDocs.ScoreDocs[i];
                 int docId = sdoc.Doc;
@@ -327,9 +327,8 @@ namespace api_index
                 Lucene.Net.Index.IndexWriterConfig indexConfig = new Lucene.Net.Index.IndexWriterConfig(version, GetAnalyzer());
                 indexConfig.OpenMode = Lucene.Net.Index.OpenMode.CREATE_OR_APPEND;
 
-                FSDirectory path = directory;
 
-                writer = new IndexWriter(path, indexConfig);
+                writer = new IndexWriter(directory, indexConfig);
                 // A reader opened before the writer would not see its changes, so it is dropped
                 // and reopened from the writer.
                 if (reader != null)
