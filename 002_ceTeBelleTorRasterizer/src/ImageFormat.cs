@@ -86,7 +86,7 @@ namespace ceTe.BelleTor.Rasterizer
 
 		internal int FPDFImageType
 		{
-			get{return RendersGray ? 1 : 2;}
+			get{return RendersGray ? Module1.FPDFBitmap_Gray : 2;}
 		}
 
 		internal ImageCodecInfo GetEncoderInfo(string mimeType)
@@ -192,7 +192,7 @@ namespace ceTe.BelleTor.Rasterizer
 		}
 
 		/// <summary>saveFlag is an EncoderValue: MultiFrame (18) starts a multi-page file, FrameDimensionPage (23) adds a page.</summary>
-		internal EncoderParameters GetEncoderParameters(int saveFlag)
+		internal EncoderParameters GetEncoderParameters(EncoderValue saveFlag)
 		{
 			EncoderParameters parameters = new EncoderParameters(2);
 			parameters.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long)saveFlag);

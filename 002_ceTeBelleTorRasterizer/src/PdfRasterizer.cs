@@ -56,10 +56,9 @@ namespace ceTe.BelleTor.Rasterizer
 				i = i + 1;
 			}
 
-			ArrayList list;
-			this.disposables = list = new ArrayList();
+			this.disposables = new ArrayList();
 			// The document opened from the path belongs to this instance and is disposed with it.
-			list.Add(inputPdf);
+			this.disposables.Add(inputPdf);
 		}
 
 		public PdfRasterizer(InputPdf inputPdf)
@@ -95,9 +94,8 @@ namespace ceTe.BelleTor.Rasterizer
 				i = i + 1;
 			}
 
-			ArrayList list;
-			this.disposables = list = new ArrayList();
-			list.Add(inputPdf);
+			this.disposables = new ArrayList();
+			this.disposables.Add(inputPdf);
 		}
 
 		public static bool AddLicense(string licenseKey)
@@ -216,9 +214,7 @@ namespace ceTe.BelleTor.Rasterizer
 				// Save leaves the position at the end of the data, so the stream is rewound before
 				// the bytes are copied out.
 				stream.Seek(0, SeekOrigin.Begin);
-				byte[] imageData = results[i];
-				
-				stream.Read(imageData, 0, imageData.Length);
+				stream.Read(results[i], 0, results[i].Length);
 				stream.Close();
 
 				if(image != null)
@@ -264,7 +260,7 @@ namespace ceTe.BelleTor.Rasterizer
 					if(i == 0)
 					{
 						image = rasterTiff;
-						System.Drawing.Imaging.EncoderParameters parameters = tiffImageFormat.GetEncoderParameters(18);
+						System.Drawing.Imaging.EncoderParameters parameters = tiffImageFormat.GetEncoderParameters(System.Drawing.Imaging.EncoderValue.MultiFrame);
 						try
 						{
 							rasterTiff.Save(stream, System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders()[3], parameters);
@@ -280,7 +276,7 @@ namespace ceTe.BelleTor.Rasterizer
 					}
 					else
 					{
-						System.Drawing.Imaging.EncoderParameters paramList = tiffImageFormat.GetEncoderParameters(23);
+						System.Drawing.Imaging.EncoderParameters paramList = tiffImageFormat.GetEncoderParameters(System.Drawing.Imaging.EncoderValue.FrameDimensionPage);
 						try
 						{
 							if(!saveAddMissing)
@@ -310,7 +306,7 @@ namespace ceTe.BelleTor.Rasterizer
 			// After the last page, one more SaveAdd with only a save-flag parameter is made on the
 			// first image. It must come after every frame has been added.
 			System.Drawing.Imaging.EncoderParameters flushEncodeParam = new System.Drawing.Imaging.EncoderParameters(1);
-			flushEncodeParam.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, 20L);
+			flushEncodeParam.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)System.Drawing.Imaging.EncoderValue.Flush);
 			try
 			{
 				if(!saveAddMissing)

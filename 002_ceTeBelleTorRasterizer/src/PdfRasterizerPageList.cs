@@ -19,7 +19,7 @@ namespace ceTe.BelleTor.Rasterizer
 				// throws ArgumentOutOfRangeException.
 				if(index < list.Count)
 				{
-					return (PdfRasterizerPage)list[index];
+					return list[index];
 				}
 				else
 				{
