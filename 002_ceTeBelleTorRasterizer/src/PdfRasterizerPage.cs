@@ -124,12 +124,12 @@ namespace ceTe.BelleTor.Rasterizer
 			{
 				case BitmapColorFormat.Grayscale:
 				Bitmap bitmap = this.DrawBitmap(System.Drawing.Imaging.PixelFormat.Format8bppIndexed, 
-					1, imageSize, antiAliasing);
+					Module1.FPDFBitmap_Gray, imageSize, antiAliasing);
 					PdfRasterizerPage.FixGdiPlusGrayscalePalette(bitmap);
 					return bitmap;
 				case BitmapColorFormat.Monochrome:
 				Bitmap bitmap2 = this.DrawBitmap(System.Drawing.Imaging.PixelFormat.Format8bppIndexed, 
-					1, imageSize, antiAliasing);
+					Module1.FPDFBitmap_Gray, imageSize, antiAliasing);
 					return MonochromeColorFormat(System.Drawing.Imaging.PixelFormat.Format8bppIndexed, imageSize, bitmap2, 
 						ImageFormat.DefaultDitheringAlgorithm, ImageFormat.DefaultDitheringPercent);
 				case BitmapColorFormat.RgbA:
@@ -332,11 +332,11 @@ namespace ceTe.BelleTor.Rasterizer
 			}
 			else
 			{
-				PngMonochromeColorFormat mockColorFormat = (PngMonochromeColorFormat)((PngImageFormat) imageFormat).ColorFormat;
+				PngMonochromeColorFormat pngFormat = (PngMonochromeColorFormat)((PngImageFormat) imageFormat).ColorFormat;
 	
-				ditheringPercent = mockColorFormat.DitheringPercent;
+				ditheringPercent = pngFormat.DitheringPercent;
 
-				algorithm = mockColorFormat.DitheringAlgorithm;
+				algorithm = pngFormat.DitheringAlgorithm;
 
 			}
 			
