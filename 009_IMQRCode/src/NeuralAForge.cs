@@ -76,7 +76,7 @@ namespace IMQRCode
                     output[i] = new double[inputSize];
                 }
 
-                for (int tttt = 1; tttt <= 3; tttt++)
+                for (int sample = 1; sample <= 3; sample++)
                 {
 
                     // Prepare matrix
@@ -89,21 +89,21 @@ namespace IMQRCode
                             // with Height 3, pixel (2,1) lands at index 7.
                             if (x == 0)
                             {
-                                output[tttt - 1][x * _bmpToTrain.Height + y] = ((double)1.0);
+                                output[sample - 1][x * _bmpToTrain.Height + y] = 1.0;
                             }
                             else
                             {
-                                output[tttt - 1][x * _bmpToTrain.Height + y] = ((double)-1.0);
+                                output[sample - 1][x * _bmpToTrain.Height + y] = -1.0;
                             }
                             // White maps to -1 and every other colour to +1, matching the bipolar
                             // range of the sigmoid.
                             if (_bmpToTrain.GetPixel(x, y).ToArgb() == Color.White.ToArgb())
                             {
-                                input[tttt - 1][x * _bmpToTrain.Height + y] = ((double)-1.0);
+                                input[sample - 1][x * _bmpToTrain.Height + y] = -1.0;
                             }
                             else
                             {
-                                input[tttt - 1][x * _bmpToTrain.Height + y] = ((double)1.0);
+                                input[sample - 1][x * _bmpToTrain.Height + y] = 1.0;
                             }
                         }
                     }
@@ -149,7 +149,7 @@ namespace IMQRCode
         /// </summary>
         public double[] CheckBitmap(Bitmap _bmpToCheck)
         {
-            double[] students = null;
+            double[] outputs = null;
             try
             {
                 bool disposeSrc = false;
@@ -164,18 +164,18 @@ namespace IMQRCode
 
                 // The same white/non-white encoding and index layout as in training must be used
                 // here, or the scores would not be comparable.
-                double[] doubletrainData = new double[_bmpToCheck.Width * _bmpToCheck.Height];
+                double[] inputData = new double[_bmpToCheck.Width * _bmpToCheck.Height];
                 for (int x = 0; x < _bmpToCheck.Width; x++)
                 {
                     for (int y = 0; y < _bmpToCheck.Height; y++)
                     {
                         if (_bmpToCheck.GetPixel(x, y).ToArgb() == Color.White.ToArgb())
                         {
-                            doubletrainData[x * _bmpToCheck.Height + y] = ((double)-1.0);
+                            inputData[x * _bmpToCheck.Height + y] = -1.0;
                         }
                         else
                         {
-                            doubletrainData[x * _bmpToCheck.Height + y] = ((double)1.0);
+                            inputData[x * _bmpToCheck.Height + y] = 1.0;
                         }
                     }
                 }
@@ -183,13 +183,13 @@ namespace IMQRCode
                     _bmpToCheck.Dispose();
                 // This returns null if the computation throws, for example when Train has never
                 // created the network.
-                students = m_network.Compute(doubletrainData);
+                outputs = m_network.Compute(inputData);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message.ToString());
             }
-            return students;
+            return outputs;
         }
     }
 }
