@@ -341,8 +341,7 @@ namespace IMQRCode
             barcodeWriter.Options = encodingOptions;
             barcodeWriter.Options.PureBarcode = true;
             barcodeWriter.Format = ZXing.BarcodeFormat.QR_CODE;
-            Bitmap bitmap = new Bitmap(barcodeWriter.Write(barcodeWriter.Encode("indexme")));
-            return bitmap;
+            return new Bitmap(barcodeWriter.Write(barcodeWriter.Encode("indexme")));
         }
 
         public string _strDebugPath = "";
@@ -549,8 +548,8 @@ namespace IMQRCode
             // PaperSize is in hundredths of an inch, so dividing by the page size in millimetres
             // gives about 3.94, which rounds to 4. That rounded factor converts hard margins and
             // label sizes between units.
-            int nFactorWidth = Convert.ToInt32(Math.Round((double)(e.PageSettings.PaperSize.Width / (_PageWidth / 10))));
-            int nFactorHeight = Convert.ToInt32(Math.Round((double)(e.PageSettings.PaperSize.Height / (_PageHeight / 10))));
+            int nFactorWidth = Convert.ToInt32(Math.Round(e.PageSettings.PaperSize.Width / (_PageWidth / 10)));
+            int nFactorHeight = Convert.ToInt32(Math.Round(e.PageSettings.PaperSize.Height / (_PageHeight / 10)));
 
             float nHardMarginX = e.PageSettings.HardMarginX;
             if (nHardMarginX != 0)
@@ -621,10 +620,10 @@ namespace IMQRCode
             List<string> listeTrouve = new List<string>();
             try
             {
-                var result = new ZXing.BarcodeReader();
-                result.Options.TryHarder = true;
-                result.AutoRotate = _bAutoRotate;
-                var results = result.DecodeMultiple(bmp);
+                var reader = new ZXing.BarcodeReader();
+                reader.Options.TryHarder = true;
+                reader.AutoRotate = _bAutoRotate;
+                var results = reader.DecodeMultiple(bmp);
                 if (results != null)
                 {
                     for (int i = 0; i < results.Length; i++)
@@ -657,22 +656,22 @@ namespace IMQRCode
 
         /// <summary>
         /// This rotates a bitmap about its centre into a new canvas sized to the rotated corner
-        /// box. For example, a 100x50 image at 90 degrees gives 50x100. Sin holds the angle in
-        /// radians, negated, and not a sine.
+        /// box. For example, a 100x50 image at 90 degrees gives 50x100. Radians holds the angle in
+        /// radians, negated.
         /// </summary>
         private Bitmap GetRotate(Bitmap b, float Angle)
         {
             // Create a Matrix
             float W = b.Width / 2.0F;
             float H = b.Height / 2.0F;
-            float Sin = (float)-(Angle / 180 * System.Math.PI);
+            float Radians = (float)-(Angle / 180 * System.Math.PI);
 
             PointF[] Corners = new PointF[] { new PointF(-W, -H), new PointF(W, -H), new PointF(W, H), new PointF(-W, H) };
 
             for (int i = 0; i < 4; i++)
             {
                 PointF Corner = Corners[i];
-                PointF ResultCorner = new PointF((float)(Corner.X * System.Math.Cos(Sin) - Corner.Y * System.Math.Sin(Sin)), (float)(Corner.X * System.Math.Sin(Sin) + Corner.Y * System.Math.Cos(Sin)));
+                PointF ResultCorner = new PointF((float)(Corner.X * System.Math.Cos(Radians) - Corner.Y * System.Math.Sin(Radians)), (float)(Corner.X * System.Math.Sin(Radians) + Corner.Y * System.Math.Cos(Radians)));
                 Corners[i] = ResultCorner;
             }
 
@@ -726,7 +725,7 @@ namespace IMQRCode
         protected Bitmap ResizeBitmap(Bitmap b, int nWidth, int nHeight)
         {
             Bitmap result = new Bitmap(nWidth, nHeight);
-            using (Graphics g = Graphics.FromImage((System.Drawing.Image)result))
+            using (Graphics g = Graphics.FromImage(result))
             { g.DrawImage(b, 0, 0, nWidth, nHeight); }
             return result;
         }
@@ -1001,8 +1000,7 @@ namespace IMQRCode
                         //deskew
                         DocumentSkewChecker skewChecker = new DocumentSkewChecker();
                         // get documents skew angle
-                        double angle = skewChecker.GetSkewAngle(bmpQRCodebarcode);
-                        double skewAngle = angle;
+                        double skewAngle = skewChecker.GetSkewAngle(bmpQRCodebarcode);
 
                         Bitmap image = null;
                         image = _sourcebmp.Clone(rc, _sourcebmp.PixelFormat);
@@ -1469,8 +1467,7 @@ namespace IMQRCode
                             //deskew
                             DocumentSkewChecker skewChecker = new DocumentSkewChecker();
                             // get documents skew angle
-                            double angle = skewChecker.GetSkewAngle(bmpQRCodebarcode);
-                            double skewAngle = angle;
+                            double skewAngle = skewChecker.GetSkewAngle(bmpQRCodebarcode);
 
                             Bitmap image = null;
                             image = _sourcebmp.Clone(rc, _sourcebmp.PixelFormat);
@@ -1744,7 +1741,7 @@ namespace IMQRCode
                                         if (distance != null)
                                         {
                                             for (int h = 0; h != distance.Length; h++)
-                                                if ((double)(distance[h] * 100) >= 85)
+                                                if (distance[h] * 100 >= 85)
                                                 {
                                                     Console.WriteLine("neural network {0}%", distance[h] * 100);
                                                     if (image2 != null)
