@@ -155,8 +155,7 @@ namespace PrivoMex
         {
             // A wrong or missing payload yields null here, which is still wrapped in a new
             // ArrayCOM rather than returned as null. The same applies to every array getter below.
-            object[] t = GetTypeObject<PageCOM[]>();
-            return new ArrayCOM(t);
+            return new ArrayCOM(GetTypeObject<PageCOM[]>());
         }
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public FolderCOM GetFolder()
@@ -171,8 +170,7 @@ namespace PrivoMex
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ArrayCOM GetFolders()
         {
-            object[] t = GetTypeObject<FolderCOM[]>();
-            return new ArrayCOM(t);
+            return new ArrayCOM(GetTypeObject<FolderCOM[]>());
         }
 
         [MethodImpl(MethodImplOptions.PreserveSig)]
@@ -186,8 +184,7 @@ namespace PrivoMex
         {
             // The CompanyCOM[] is seen as object[] through array covariance; the elements are not
             // copied.
-            object[] t = GetTypeObject<CompanyCOM[]>();
-            return new ArrayCOM(t);
+            return new ArrayCOM(GetTypeObject<CompanyCOM[]>());
         }
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public CompanyCOM GetCompany()
@@ -202,8 +199,7 @@ namespace PrivoMex
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ArrayCOM GetFlags()
         {
-            object[] t = GetTypeObject<FlagCOM[]>();
-            return new ArrayCOM(t);
+            return new ArrayCOM(GetTypeObject<FlagCOM[]>());
         }
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ProfileCOM GetProfile()
@@ -218,14 +214,12 @@ namespace PrivoMex
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ArrayCOM GetDocuments()
         {
-            object[] t = GetTypeObject<DocumentCOM[]>();
-            return new ArrayCOM(t);
+            return new ArrayCOM(GetTypeObject<DocumentCOM[]>());
         }
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ArrayCOM GetConversations()
         {
-            object[] t = GetTypeObject<ConversationElementCOM[]>();
-            return new ArrayCOM(t);
+            return new ArrayCOM(GetTypeObject<ConversationElementCOM[]>());
         }
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ConversationMessagesCOM GetConversation()
@@ -236,8 +230,7 @@ namespace PrivoMex
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ArrayCOM GetTasks()
         {
-            object[] t = GetTypeObject<TaskCOM[]>();
-            return new ArrayCOM(t);
+            return new ArrayCOM(GetTypeObject<TaskCOM[]>());
         }
 
         [MethodImpl(MethodImplOptions.PreserveSig)]
@@ -255,8 +248,7 @@ namespace PrivoMex
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ArrayCOM GetBankAccounts()
         {
-            object[] t = GetTypeObject<BankAccountCOM[]>();
-            return new ArrayCOM(t);
+            return new ArrayCOM(GetTypeObject<BankAccountCOM[]>());
         }
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public BankAccountCOM GetBankAccount()
@@ -292,8 +284,7 @@ namespace PrivoMex
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ArrayCOM GetDecombineInfos()
         {
-            object[] t = GetTypeObject<DecombineInfoCOM[]>();
-            return new ArrayCOM(t);
+            return new ArrayCOM(GetTypeObject<DecombineInfoCOM[]>());
         }
     }
 }

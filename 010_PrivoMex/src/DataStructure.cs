@@ -1164,9 +1164,6 @@ namespace PrivoMex
             formDataStream.Read(formData, 0, formData.Length);
             formDataStream.Close();
 
-            string doutf8 = System.Text.Encoding.UTF8.GetString(formData);
-
-
             return formData;
         }
 

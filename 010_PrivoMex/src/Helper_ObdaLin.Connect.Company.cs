@@ -182,8 +182,7 @@ namespace PrivoMex
         /// </summary>
         public ArrayCOM Bank_accountsArray()
         {
-            var myItems = this.bank_accounts;
-            return new ArrayCOM(myItems);
+            return new ArrayCOM(this.bank_accounts);
         }
 
         /// <summary>
@@ -197,8 +196,7 @@ namespace PrivoMex
         }
         public ArrayCOM UsersArray()
         {
-            var myItems = this.users;
-            return new ArrayCOM(myItems);
+            return new ArrayCOM(this.users);
         }
 
         /// <summary>
@@ -212,8 +210,7 @@ namespace PrivoMex
         }
         public ArrayCOM Inbound_emailsArray()
         {
-            var myItems = this.inbound_emails;
-            return new ArrayCOM(myItems);
+            return new ArrayCOM(this.inbound_emails);
         }
 
         /// <summary>
@@ -227,8 +224,7 @@ namespace PrivoMex
         }
         public ArrayCOM FeaturesArray()
         {
-            var myItems = this.features;
-            return new ArrayCOM(myItems);
+            return new ArrayCOM(this.features);
         }
 
         /// <summary>

@@ -82,8 +82,7 @@ namespace PrivoMex
         }
         public ArrayCOM MessagesArray()
         {
-            var myMessages = messages;
-            return new ArrayCOM(myMessages);
+            return new ArrayCOM(messages);
         }
 
         internal ConversationMessagesCOM(ConversationMessages conversation)

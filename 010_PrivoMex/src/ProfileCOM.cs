@@ -147,8 +147,7 @@ namespace PrivoMex
 		{
 			// Array covariance lets string[] be passed as object[] without copying. After the
 			// public constructor or a null assignment, roles can still be null here.
-			object[] items = this.roles;
-			return new ArrayCOM(items);
+			return new ArrayCOM(this.roles);
 		}
 
 		public string[] permissions
@@ -168,8 +167,7 @@ namespace PrivoMex
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		public ArrayCOM PermissionsArray()
 		{
-			object[] items = this.permissions;
-			return new ArrayCOM(items);
+			return new ArrayCOM(this.permissions);
 		}
 
 		public bool is_accountant

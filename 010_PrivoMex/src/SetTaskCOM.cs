@@ -67,8 +67,7 @@ namespace PrivoMex
         /// </summary>
         public ArrayCOM Missing_invoicesArray()
         {
-            object[] invoices = missing_invoices;
-            return new ArrayCOM(invoices);
+            return new ArrayCOM(missing_invoices);
         }
         public SetTaskCOM():base()
         {

@@ -226,8 +226,7 @@ namespace PrivoMex
         {
             // The String[] is assigned to object[] through array covariance, so the same array is
             // handed over without a copy. If roles is null, ArrayCOM receives null.
-            object[] t = roles;
-            return new ArrayCOM(t);
+            return new ArrayCOM(roles);
         }
 
         /// <summary>
@@ -254,8 +253,7 @@ namespace PrivoMex
         {
             // Same covariant conversion as RolesArray, with no copy; a null permissions array
             // reaches ArrayCOM as null.
-            object[] t = permissions;
-            return new ArrayCOM(t);
+            return new ArrayCOM(permissions);
         }
 
         /// <summary>
