@@ -298,11 +298,11 @@ namespace PrivoMex
             {
                 switch (response.httpCode)
                 {
-                    case 400:
+                    case (int)System.Net.HttpStatusCode.BadRequest:
                         return Tools.SetError(ErrorType.InvalidParameters);
-                    case 401:
+                    case (int)System.Net.HttpStatusCode.Unauthorized:
                         return Tools.SetError(ErrorType.BadLoginPassword);
-                    case 502:
+                    case (int)System.Net.HttpStatusCode.BadGateway:
                         return Tools.SetError(ErrorType.TokenExpired);
                     default:
                         result = new Result();
