@@ -23,7 +23,7 @@ namespace api_index.Tests
         static string NewFolder() => Path.Combine(Path.GetTempPath(), "index-" + Guid.NewGuid().ToString("N"));
 
         [Fact]
-        public void J1_InsertReplaceDeleteFlushCount()
+        public void InsertReplaceDeleteFlushCount()
         {
             string folder = NewFolder();
             var t0 = new DateTime(2024, 1, 31, 10, 0, 0);
@@ -52,7 +52,7 @@ namespace api_index.Tests
         }
 
         [Fact]
-        public void J1_SameInstanceSeesItsOwnInsertsAndWipes()
+        public void SameInstanceSeesItsOwnInsertsAndWipes()
         {
             var t0 = new DateTime(2024, 1, 31, 10, 0, 0);
             var index = new Index(NewFolder());
@@ -68,7 +68,7 @@ namespace api_index.Tests
         }
 
         [Fact]
-        public void J2_QueryAndListFindTheRightRecord()
+        public void QueryAndListFindTheRightRecord()
         {
             string folder = NewFolder();
             var index = new Index(folder);
