@@ -26,7 +26,7 @@ public class PdfRasterizerTests : IDisposable
     }
 
     [Fact]
-    public void J1_page_rendered_to_png_at_96_dpi()
+    public void page_rendered_to_png_at_96_dpi()
     {
         using (var rasterizer = new PdfRasterizer(pdf))
         {
@@ -49,7 +49,7 @@ public class PdfRasterizerTests : IDisposable
     [Theory]
     [InlineData(false)]
     [InlineData(true)]   // monochrome goes through another libgdiplus encoder path
-    public void J1_all_pages_to_a_multi_page_tiff(bool monochrome)
+    public void all_pages_to_a_multi_page_tiff(bool monochrome)
     {
         string tiff = Path.Combine(dir, "out.tif");
         using (var rasterizer = new PdfRasterizer(pdf))
