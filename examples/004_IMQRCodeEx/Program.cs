@@ -15,13 +15,13 @@ class Program
 
         QRFinderExWrapper finder = new QRFinderExWrapper();
 
-        // J3: create code images
+        // create code images
         string qrFile = Path.Combine(dir, "qr.png");
         string barFile = Path.Combine(dir, "code128.png");
         Console.WriteLine("createBarCode QR      -> " + finder.createBarCode(qrFile, text, 300, 300, 0, true) + "  " + qrFile);
         Console.WriteLine("createBarCode Code128 -> " + finder.createBarCode(barFile, text, 200, 500, 1, true) + "  " + barFile);
 
-        // J1 + J2: load a scan (the given file, or the QR image just made) and look for the code
+        // load a scan (the given file, or the QR image just made) and look for the code
         string scan = args.Length > 0 && !args[0].StartsWith("--") ? args[0] : qrFile;
         finder.Load(scan);
         Console.WriteLine("Load " + scan);
@@ -36,7 +36,7 @@ class Program
         }
         finder.Unload();
 
-        // J4 label sheet (A4, 1 cm margins, 3 x 8 labels): how long a text fits, then (with --print) print it
+        // label sheet (A4, 1 cm margins, 3 x 8 labels): how long a text fits, then (with --print) print it
         int increment = 1;
         Console.WriteLine("CheckTextLengthInBarCode -> " + finder.CheckTextLengthInBarCode(21.0, 29.7, 1, 1, 1, 1, 3, 8, "LABEL", ref increment, 0, true));
         if (Array.IndexOf(args, "--print") >= 0)

@@ -46,7 +46,7 @@ public class QRFinderExWrapperTests : IDisposable
     }
 
     [Fact]
-    public void J1_Load_reads_a_PNG_scan()
+    public void Load_reads_a_PNG_scan()
     {
         var finder = new QRFinderExWrapper();
         finder.Load(PngScan("scan.png", Code("INV-0815", 0)));
@@ -55,7 +55,7 @@ public class QRFinderExWrapperTests : IDisposable
     }
 
     [Fact]
-    public void J1_Load_renders_the_first_page_of_a_PDF_scan()
+    public void Load_renders_the_first_page_of_a_PDF_scan()
     {
         string pdf = PdfScan("scan.pdf", Code("INV-4711", 0));
         var finder = new QRFinderExWrapper();
@@ -70,7 +70,7 @@ public class QRFinderExWrapperTests : IDisposable
     }
 
     [Fact]
-    public void J1_a_broken_PDF_loads_as_no_image()
+    public void a_broken_PDF_loads_as_no_image()
     {
         string bad = Path.Combine(dir, "bad.pdf");
         File.WriteAllText(bad, "not a pdf");
@@ -85,7 +85,7 @@ public class QRFinderExWrapperTests : IDisposable
     }
 
     [Fact]
-    public void J2_ContainsCode_finds_a_Code128_and_its_counter_only_while_loaded()
+    public void ContainsCode_finds_a_Code128_and_its_counter_only_while_loaded()
     {
         var finder = new QRFinderExWrapper();
         uint index = 0;
@@ -100,7 +100,7 @@ public class QRFinderExWrapperTests : IDisposable
     }
 
     [Fact]
-    public void J3_createBarCode_writes_a_readable_code_image()
+    public void createBarCode_writes_a_readable_code_image()
     {
         var finder = new QRFinderExWrapper();
         string file = Path.Combine(dir, "label.png");
@@ -110,7 +110,7 @@ public class QRFinderExWrapperTests : IDisposable
     }
 
     [Fact]
-    public void J4_PrintBarCode_prints_labels_that_read_back_from_the_printed_PDF()
+    public void PrintBarCode_prints_labels_that_read_back_from_the_printed_PDF()
     {
         DateTime since = DateTime.UtcNow.AddSeconds(-1);
         var finder = new QRFinderExWrapper();
@@ -132,7 +132,7 @@ public class QRFinderExWrapperTests : IDisposable
     }
 
     [Fact]
-    public void J4_CheckTextLengthInBarCode_and_print_refuse_a_zero_page()
+    public void CheckTextLengthInBarCode_and_print_refuse_a_zero_page()
     {
         var finder = new QRFinderExWrapper();
         int increment = -1;
