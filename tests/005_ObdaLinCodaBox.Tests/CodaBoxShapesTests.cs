@@ -17,7 +17,7 @@ namespace ObdaLin.CodaBox.Tests
   { ""feed_index"": ""a2"", ""document_model"": ""purchase_invoice"", ""metadata"": { ""invoice_name"": ""INV-1.pdf"", ""provider"": ""X"" } } ] }";
 
         [Fact]
-        public void J1_ClientWithMandatesAndAccountsReadsBackThroughItemAndCount()
+        public void ClientWithMandatesAndAccountsReadsBackThroughItemAndCount()
         {
             var client = JsonConvert.DeserializeObject<ClientResponse>(ClientJson);
 
@@ -45,7 +45,7 @@ namespace ObdaLin.CodaBox.Tests
         }
 
         [Fact]
-        public void J1_FeedEntriesCarryTheirMetadata()
+        public void FeedEntriesCarryTheirMetadata()
         {
             var feed = JsonConvert.DeserializeObject<Feed>(FeedJson);
             Assert.Equal(7, feed.id);
