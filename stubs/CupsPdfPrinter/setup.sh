@@ -1,5 +1,5 @@
 #!/bin/bash
-# Stand-in for a label printer (009 J3, 004 J4 print through WinForms/System.Drawing.Printing, which Mono sends
+# Stand-in for a label printer (009's and 004's label sheets print through WinForms/System.Drawing.Printing, which Mono sends
 # to CUPS): a CUPS-PDF virtual printer named PDF, made the default, so a printed sheet lands as a PDF in
 # $HOME/PDF/ of the printing user. Its PPD keeps resolutions up to 300 dpi: the code picks the highest one,
 # and Mono's PostScript output rasterises transparent images at that resolution (2400 dpi needs gigabytes).

@@ -24,9 +24,9 @@ public class QRFinderTests : IDisposable
         return QRFinder.createBarCodeBitmap(text, height, width, type, false, ref max);
     }
 
-    // J1: detection in scans
+    // detection in scans
     [Fact]
-    public void J1_IsCode_finds_the_QR_text_on_a_scanned_page()
+    public void IsCode_finds_the_QR_text_on_a_scanned_page()
     {
         var finder = new QRFinder(Scans.Page(Code("INV-2024-0042", 0)));
         Assert.True(finder.IsCode("inv-2024-0042"));
@@ -34,7 +34,7 @@ public class QRFinderTests : IDisposable
     }
 
     [Fact]
-    public void J1_ContainsCode_finds_a_Code128_and_returns_its_counter()
+    public void ContainsCode_finds_a_Code128_and_returns_its_counter()
     {
         var finder = new QRFinder(Scans.Page(Code("DOC000123", 1, 160, 420)));
         uint index = 7;
@@ -43,7 +43,7 @@ public class QRFinderTests : IDisposable
     }
 
     [Fact]
-    public void J1_blank_page_holds_no_code()
+    public void blank_page_holds_no_code()
     {
         uint index = 0;
         Assert.False(new QRFinder(Scans.Page(null)).IsCode("INDEXME"));
@@ -52,7 +52,7 @@ public class QRFinderTests : IDisposable
     }
 
     [Fact]
-    public void J1_a_wide_scan_or_an_indexed_one_can_be_checked()
+    public void a_wide_scan_or_an_indexed_one_can_be_checked()
     {
         // Wider than 1000 pixels: the check runs on a scaled copy, and the scan stays usable.
         var finder = new QRFinder(Scans.Page(Code("DOC000123", 1, 320, 840), 0, 1800, 2400));
@@ -65,15 +65,15 @@ public class QRFinderTests : IDisposable
     }
 
     [Fact]
-    public void J1_skewed_QR_is_found_through_the_rotation_search()
+    public void skewed_QR_is_found_through_the_rotation_search()
     {
         var finder = new QRFinder(Scans.Page(Code("SKEWED-77", 0), 7));
         Assert.True(finder.IsCode("SKEWED-77"));
     }
 
-    // J2: creating codes
+    // creating codes
     [Fact]
-    public void J2_createBarCode_writes_readable_QR_and_Code128_images()
+    public void createBarCode_writes_readable_QR_and_Code128_images()
     {
         string qr = Path.Combine(dir, "qr.png"), bar = Path.Combine(dir, "bar.png");
         Assert.True(QRFinder.createBarCode(qr, "LABEL-1", 300, 300, 0, true, 1, "Header"));
@@ -86,13 +86,13 @@ public class QRFinderTests : IDisposable
     }
 
     [Fact]
-    public void J2_createBarCode_refuses_a_size_too_small_for_the_margins()
+    public void createBarCode_refuses_a_size_too_small_for_the_margins()
     {
         Assert.False(QRFinder.createBarCode(Path.Combine(dir, "x.png"), "LABEL", 20, 40, 0, false));
     }
 
     [Fact]
-    public void J2_createBarCodeBitmap_reports_how_much_of_a_long_caption_fits()
+    public void createBarCodeBitmap_reports_how_much_of_a_long_caption_fits()
     {
         int max = 0;
         using (Bitmap b = QRFinder.createBarCodeBitmap("SHORT", 200, 200, 0, true, ref max))
@@ -104,9 +104,9 @@ public class QRFinderTests : IDisposable
         }
     }
 
-    // J3: label sheets
+    // label sheets
     [Fact]
-    public void J3_PrintBarCode_prints_a_sheet_and_advances_the_counter()
+    public void PrintBarCode_prints_a_sheet_and_advances_the_counter()
     {
         DateTime since = DateTime.UtcNow.AddSeconds(-1);
         var finder = new QRFinder();
@@ -123,7 +123,7 @@ public class QRFinderTests : IDisposable
     }
 
     [Fact]
-    public void J3_print_and_length_check_refuse_missing_sizes_or_text()
+    public void print_and_length_check_refuse_missing_sizes_or_text()
     {
         var finder = new QRFinder();
         int increment = -1;
@@ -133,7 +133,7 @@ public class QRFinderTests : IDisposable
     }
 
     [Fact]
-    public void J3_CheckTextLengthInBarCode_gives_the_length_that_fits_a_label()
+    public void CheckTextLengthInBarCode_gives_the_length_that_fits_a_label()
     {
         var finder = new QRFinder();
         int increment = 1;

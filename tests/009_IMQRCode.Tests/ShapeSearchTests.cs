@@ -17,7 +17,7 @@ public class ShapeSearchTests
     }
 
     [Fact]
-    public void J1_shape_search_locates_a_skewed_QR_by_its_finder_squares()
+    public void shape_search_locates_a_skewed_QR_by_its_finder_squares()
     {
         int max = 0;
         // finder rings of 10..40 px, as on a scan brought to 1000 px wide
