@@ -83,7 +83,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J1_LoginSelectsCompanyAndRefusesWrongPassword()
+        public void LoginSelectsCompanyAndRefusesWrongPassword()
         {
             Result login = px.Login("user", "password");
             Assert.True(login.IsSuccess);
@@ -130,7 +130,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J2_DocumentCreatedReadUpdatedListedDeleted()
+        public void DocumentCreatedReadUpdatedListedDeleted()
         {
             LoginToCompany();
             string id = NewInvoice("Invoice 1");
@@ -184,7 +184,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J3_PagesCombinedAndDecombined()
+        public void PagesCombinedAndDecombined()
         {
             LoginToCompany();
             string main = NewInvoice("Main");
@@ -205,7 +205,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J3_PageDatesKeepTheirSlashesUnderAnyCulture()
+        public void PageDatesKeepTheirSlashesUnderAnyCulture()
         {
             LoginToCompany();
             string doc = NewInvoice("Dated");
@@ -224,7 +224,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J4_FileUploadedInOlderFormAndDownloaded()
+        public void FileUploadedInOlderFormAndDownloaded()
         {
             LoginToCompany();
             string path = NewFile("report.pdf", "report body");
@@ -243,7 +243,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J4_InvoiceUploadedFromQueryString()
+        public void InvoiceUploadedFromQueryString()
         {
             LoginToCompany();
             string path = NewFile("inv.pdf", "invoice");
@@ -256,7 +256,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J5_FolderFoundCreatedAndListed()
+        public void FolderFoundCreatedAndListed()
         {
             LoginToCompany();
             Assert.Equal((int)ErrorType.FolderDoesntExists, px.FindFolderId(@"Inbox\2026", false, 0).ErrorCode);
@@ -269,7 +269,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J6_TasksCreatedFilteredUpdatedDeleted()
+        public void TasksCreatedFilteredUpdatedDeleted()
         {
             LoginToCompany();
             Result task = px.CreateTasks("Check", "see it", "2026-12-31", "1", "");
@@ -288,7 +288,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J7_ConversationsCreatedUpdatedListed()
+        public void ConversationsCreatedUpdatedListed()
         {
             LoginToCompany();
             string doc = NewInvoice("Talk");
@@ -303,7 +303,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J8_BankAccountCreated()
+        public void BankAccountCreated()
         {
             LoginToCompany();
             Result account = px.CreateBankAccount("Main", "BE71096123456769", "GKCCBEBB");
@@ -313,7 +313,7 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
-        public void J9_DashboardProfileFlagsVersionNotifications()
+        public void DashboardProfileFlagsVersionNotifications()
         {
             store.Flags["ocr"] = "1";
             store.Flags["peppol"] = "0";
