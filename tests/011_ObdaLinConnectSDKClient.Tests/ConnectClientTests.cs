@@ -68,7 +68,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J1_LoginSelectCompanyLogout()
+		public void LoginSelectCompanyLogout()
 		{
 			Assert.True(connection.Refresh());
 			Assert.False(string.IsNullOrEmpty(connection.Auth.access_token));
@@ -90,7 +90,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J2_ListCompanies()
+		public void ListCompanies()
 		{
 			CompanyDAO companies = new CompanyDAO(connection);
 			List<Company> all = companies.List(orderField: "name", orderDirection: "desc");
@@ -101,7 +101,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J3_DocumentsCreateGetUpdateListSearchDelete()
+		public void DocumentsCreateGetUpdateListSearchDelete()
 		{
 			SelectCompany();
 			DocumentDAO documents = new DocumentDAO(connection);
@@ -128,7 +128,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J4_PagesCreateUpdateMoveDelete()
+		public void PagesCreateUpdateMoveDelete()
 		{
 			SelectCompany();
 			Document first = NewDocument("a.pdf", Pdf);
@@ -151,7 +151,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J5_FoldersPathTreeUpdateDeleteRestore()
+		public void FoldersPathTreeUpdateDeleteRestore()
 		{
 			SelectCompany();
 			FolderDAO folders = new FolderDAO(connection);
@@ -173,7 +173,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J6_FilesExistUploadDownload()
+		public void FilesExistUploadDownload()
 		{
 			SelectCompany();
 			FileDAO files = new FileDAO(connection);
@@ -194,7 +194,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J7_BankAccounts()
+		public void BankAccounts()
 		{
 			SelectCompany();
 			BankAccountDAO accounts = new BankAccountDAO(connection);
@@ -211,7 +211,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J8_Conversations()
+		public void Conversations()
 		{
 			Company company = SelectCompany();
 			int accountant = company.Users.Single(u => u.is_accountant == true).id.Value;
@@ -232,7 +232,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J9_Tasks()
+		public void Tasks()
 		{
 			Company company = SelectCompany();
 			TaskDAO tasks = new TaskDAO(connection);
@@ -255,7 +255,7 @@ namespace ObdaLin.Connect.SDK.Client.Tests
 		}
 
 		[Fact]
-		public void J10_DashboardStatisticsProfileFlagsJournalsVersion()
+		public void DashboardStatisticsProfileFlagsJournalsVersion()
 		{
 			SelectCompany();
 			DashboardDAO dashboard = new DashboardDAO(connection);
