@@ -690,7 +690,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 string category = (DbConverter.GetString(row["CATEGORY"])).Replace(" ", string.Empty);
                 bool locked = DbConverter.GetBool(row["ISLOCKED"]);
                 string memotype = (DbConverter.GetString(row["MEMOTYPE"])).TrimStart().TrimEnd();
-                string siggalcolanalullySig = Makeup(DbConverter.GetString(row["EXPRESSION"]));
+                string subAccountExpression = Makeup(DbConverter.GetString(row["EXPRESSION"]));
 
                 // TYPE selects the dimension by its Order. Rows whose type matches no imported
                 // dimension are dropped.
@@ -712,7 +712,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 if (category != string.Empty && !listCategory.IsNullOrEmpty())
                     alAccount.Category = listCategory.FirstOrDefault(r => r.Code == category);
 
-                if (string.IsNullOrEmpty(siggalcolanalullySig))
+                if (string.IsNullOrEmpty(subAccountExpression))
                 {
                     // The first row wins for each code within a dimension order. Later duplicates
                     // are ignored, for both plain and parent accounts.
@@ -722,7 +722,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
                 else
                 {
                     if (!dicSubAccount.Keys.Any(r => r.Code == alAccount.Code && r.Dimension.Order == intType))
-                        dicSubAccount.Add(alAccount, siggalcolanalullySig);
+                        dicSubAccount.Add(alAccount, subAccountExpression);
                 }
             }
             foreach (KeyValuePair<OM.Accounting.ALAccount, string> item in dicSubAccount)
