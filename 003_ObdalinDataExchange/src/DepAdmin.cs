@@ -99,14 +99,14 @@ namespace Obdalin.DataExchange
                     // Both of these portal error codes are reported to the caller as status 0,
                     // "Too much installation", so they are told apart from other generation
                     // failures.
-                    if (((IDAO)insDAO).Error.error_code == 17902 || ((IDAO)insDAO).Error.error_code == 1016)
+                    if (insDAO.Error.error_code == 17902 || insDAO.Error.error_code == 1016)
                     {
                         retVal.status = 0;
                         retVal.message = "Too much installation";
                         return retVal;
                     }
                     retVal.status = -4;
-                    retVal.message = "Generate problem: " + ((IDAO)insDAO).Error.error_message;
+                    retVal.message = "Generate problem: " + insDAO.Error.error_message;
                     return retVal;
                 }
                 // Get recovery code
@@ -1326,7 +1326,7 @@ namespace Obdalin.DataExchange
             var retVal = _DepFactory.Get<DAO.VersionManager.ModuleDAO>().Create(module);
             if (retVal == null || string.IsNullOrWhiteSpace(retVal.id))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DAO.VersionManager.ModuleDAO>()).Error, InternalErrorType.NoModule);
+                result = SetError(_DepFactory.Get<DAO.VersionManager.ModuleDAO>().Error, InternalErrorType.NoModule);
                 return null;
             }
             return retVal;
@@ -1340,7 +1340,7 @@ namespace Obdalin.DataExchange
             // Exec module update
             if (!_DepFactory.Get<DAO.VersionManager.ModuleDAO>().Update(module))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ModuleDAO>()).Error, InternalErrorType.None);
+                result = SetError(_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ModuleDAO>().Error, InternalErrorType.None);
                 return false;
             }
             return true;
@@ -1353,7 +1353,7 @@ namespace Obdalin.DataExchange
             // Exec module delete
             if (!_DepFactory.Get<DAO.VersionManager.ModuleDAO>().Delete(module))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ModuleDAO>()).Error, InternalErrorType.None);
+                result = SetError(_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ModuleDAO>().Error, InternalErrorType.None);
                 return false;
             }
             return true;
@@ -1367,7 +1367,7 @@ namespace Obdalin.DataExchange
             var retVal = _DepFactory.Get<DAO.VersionManager.ModuleTypeDAO>().Create(moduleType);
             if (retVal == null || string.IsNullOrWhiteSpace(retVal.id))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DAO.VersionManager.ModuleTypeDAO>()).Error, InternalErrorType.NoModuleType);
+                result = SetError(_DepFactory.Get<DAO.VersionManager.ModuleTypeDAO>().Error, InternalErrorType.NoModuleType);
                 return null;
             }
             return retVal;
@@ -1380,7 +1380,7 @@ namespace Obdalin.DataExchange
             // Exec module type update
             if (!_DepFactory.Get<DAO.VersionManager.ModuleTypeDAO>().Update(moduleType))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ModuleTypeDAO>()).Error, InternalErrorType.None);
+                result = SetError(_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ModuleTypeDAO>().Error, InternalErrorType.None);
                 return false;
             }
             return true;
@@ -1395,7 +1395,7 @@ namespace Obdalin.DataExchange
             var retVal = _DepFactory.Get<DAO.VersionManager.LicenseInfoDAO>().Create(licenseInfo);
             if (retVal == null || string.IsNullOrWhiteSpace(retVal.id))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DAO.VersionManager.LicenseInfoDAO>()).Error, InternalErrorType.NoLicenseType);
+                result = SetError(_DepFactory.Get<DAO.VersionManager.LicenseInfoDAO>().Error, InternalErrorType.NoLicenseType);
                 return null;
             }
             return retVal;
@@ -1408,7 +1408,7 @@ namespace Obdalin.DataExchange
             // Exec license info update
             if (!_DepFactory.Get<DAO.VersionManager.LicenseInfoDAO>().Update(licenseInfo))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.LicenseInfoDAO>()).Error, InternalErrorType.None);
+                result = SetError(_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.LicenseInfoDAO>().Error, InternalErrorType.None);
                 return false;
             }
             return true;
@@ -1423,7 +1423,7 @@ namespace Obdalin.DataExchange
             var retVal = _DepFactory.Get<DAO.VersionManager.ProductDAO>().Create(product);
             if (retVal == null || string.IsNullOrWhiteSpace(retVal.id))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DAO.VersionManager.ProductDAO>()).Error, InternalErrorType.NoProduct);
+                result = SetError(_DepFactory.Get<DAO.VersionManager.ProductDAO>().Error, InternalErrorType.NoProduct);
                 return null;
             }
             return retVal;
@@ -1436,7 +1436,7 @@ namespace Obdalin.DataExchange
             // Exec product update
             if (!_DepFactory.Get<DAO.VersionManager.ProductDAO>().Update(product))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ProductDAO>()).Error, InternalErrorType.None);
+                result = SetError(_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ProductDAO>().Error, InternalErrorType.None);
                 return false;
             }
             return true;
@@ -1453,7 +1453,7 @@ namespace Obdalin.DataExchange
             {
                 // A folder create failure reports NoProduct, because no folder-specific error type
                 // is used.
-                result = SetError(((IDAO)_DepFactory.Get<DAO.VersionManager.ProductFolderDAO>()).Error, InternalErrorType.NoProduct);
+                result = SetError(_DepFactory.Get<DAO.VersionManager.ProductFolderDAO>().Error, InternalErrorType.NoProduct);
                 return null;
             }
             return retVal;
@@ -1466,7 +1466,7 @@ namespace Obdalin.DataExchange
             // Exec product folder update
             if (!_DepFactory.Get<DAO.VersionManager.ProductFolderDAO>().Update(productFolder))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ProductFolderDAO>()).Error, InternalErrorType.None);
+                result = SetError(_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ProductFolderDAO>().Error, InternalErrorType.None);
                 return false;
             }
             return true;
@@ -1480,7 +1480,7 @@ namespace Obdalin.DataExchange
             // Exec product folder delete
             if (!_DepFactory.Get<DAO.VersionManager.ProductFolderDAO>().Delete(productFolder))
             {
-                result = SetError(((IDAO)_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ProductFolderDAO>()).Error, InternalErrorType.None);
+                result = SetError(_DepFactory.Get<DEP.SDK.DotNet.Client.DAO.VersionManager.ProductFolderDAO>().Error, InternalErrorType.None);
                 return false;
             }
             return true;

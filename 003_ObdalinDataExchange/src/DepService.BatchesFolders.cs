@@ -768,7 +768,7 @@ namespace Obdalin.DataExchange
 				metadata.Add("metadata", ObdaLin.DEP.SDK.DotNet.Client.Tools.JTools.ToJObject("dispute", dds));
 
                 if (!_DepFactory.Get<FileDAO>().Update(fileId, metadata))
-					return SetError(((IDAO)_DepFactory.Get<FileDAO>()).Error, InternalErrorType.None);
+					return SetError(_DepFactory.Get<FileDAO>().Error, InternalErrorType.None);
 
                 return new Result() { IsSuccess = true, TokenSession = tokenSession }; 
 			}
