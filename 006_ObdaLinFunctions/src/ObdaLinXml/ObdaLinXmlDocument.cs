@@ -120,11 +120,11 @@ namespace ObdaLin.Functions.ObdaLinXml
                     case "XMLELEMENT":
                         // Raw XmlElement and XmlProcessingInstruction objects are appended without
                         // import, so one from another document is logged and gives null.
-                        return new ObdaLinXmlNode( _myXmlData.AppendChild( ( XmlNode ) ( XmlElement ) newChild ) as XmlNode );
+                        return new ObdaLinXmlNode( _myXmlData.AppendChild((XmlElement)newChild) );
                     case "XMLNODE":
-                        return new ObdaLinXmlNode( _myXmlData.AppendChild( ( XmlNode ) newChild ) as XmlNode );
+                        return new ObdaLinXmlNode( _myXmlData.AppendChild( ( XmlNode ) newChild ) );
                     case "XMLPROCESSINGINSTRUCTION":
-                        return new ObdaLinXmlNode( _myXmlData.AppendChild( ( XmlNode ) ( XmlProcessingInstruction ) newChild ) as XmlNode );
+                        return new ObdaLinXmlNode( _myXmlData.AppendChild((XmlProcessingInstruction)newChild) );
                 }
 
             }
@@ -149,14 +149,14 @@ namespace ObdaLin.Functions.ObdaLinXml
             }
             try
             {
-                return new ObdaLinXmlNode( _myXmlData.AppendChild( newChild.XmlElement ) as XmlNode );
+                return new ObdaLinXmlNode( _myXmlData.AppendChild( newChild.XmlElement ) );
             }
             catch ( ArgumentException )
             {
                 try
                 {
-                    XmlNode? node = _myXmlData.ImportNode( ( XmlNode ) newChild.XmlElement, true );
-                    return new ObdaLinXmlNode( _myXmlData.AppendChild( node ) as XmlNode );
+                    XmlNode? node = _myXmlData.ImportNode(newChild.XmlElement, true );
+                    return new ObdaLinXmlNode( _myXmlData.AppendChild( node ) );
                 }
                 catch ( Exception ex )
                 {
@@ -188,11 +188,11 @@ namespace ObdaLin.Functions.ObdaLinXml
                 if ( createXmlDeclarationEncoding( newChild.XmlProcessingInstruction ) is XmlDeclaration dec )
                 {
 
-                    return new ObdaLinXmlNode( _myXmlData.AppendChild( dec ) as XmlNode );
+                    return new ObdaLinXmlNode( _myXmlData.AppendChild( dec ) );
                 }
                 else
                 {
-                    return new ObdaLinXmlNode( _myXmlData.AppendChild( newChild.XmlProcessingInstruction ) as XmlNode );
+                    return new ObdaLinXmlNode( _myXmlData.AppendChild( newChild.XmlProcessingInstruction ) );
                 }
             }
             catch ( Exception ex )
@@ -216,14 +216,14 @@ namespace ObdaLin.Functions.ObdaLinXml
             }
             try
             {
-                return new ObdaLinXmlNode( _myXmlData.AppendChild( newChild.XmlNode ) as XmlNode );
+                return new ObdaLinXmlNode( _myXmlData.AppendChild( newChild.XmlNode ) );
             }
             catch ( ArgumentException )
             {
                 try
                 {
                     XmlNode? node = _myXmlData.ImportNode( newChild.XmlNode, true );
-                    return new ObdaLinXmlNode( _myXmlData.AppendChild( node ) as XmlNode );
+                    return new ObdaLinXmlNode( _myXmlData.AppendChild( node ) );
                 }
                 catch ( Exception ex )
                 {
@@ -247,7 +247,7 @@ namespace ObdaLin.Functions.ObdaLinXml
             }
             try
             {
-                return new ObdaLinXmlAttribute( _myXmlData.CreateAttribute( name ) as XmlAttribute );
+                return new ObdaLinXmlAttribute( _myXmlData.CreateAttribute( name ) );
             }
             catch ( Exception ex )
             {

@@ -253,7 +253,7 @@ namespace ObdaLin.Functions.ObdaLinXml
                 try
                 {
                     ObdaLinXmlNodeList nodelist = new ObdaLinXmlNodeList();
-                    return new ObdaLinXmlNodeList(((XmlNode)_myXmlData).ChildNodes, this._myXmlNamespaceManager, _xmlLoaded);
+                    return new ObdaLinXmlNodeList(_myXmlData.ChildNodes, this._myXmlNamespaceManager, _xmlLoaded);
                 }
                 catch (Exception ex)
                 {
