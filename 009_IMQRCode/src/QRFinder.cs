@@ -115,7 +115,7 @@ namespace IMQRCode
 
                     if (String.IsNullOrEmpty(strTextToAdd) == false)
                     {
-                        RectangleF rectf = new RectangleF(0, 0, (float)(imageWidth), (float)(imageHeight)); // position for text (upper left)
+                        RectangleF rectf = new RectangleF(0, 0, imageWidth, imageHeight); // position for text (upper left)
                         SizeF sizeF = graphics.MeasureString(strTextToAdd, font);
                         // The caption is shortened one character at a time until it fits the image
                         // width, and it disappears completely if not even one character fits.
@@ -136,7 +136,7 @@ namespace IMQRCode
                     
                     if (String.IsNullOrEmpty(strTextToEncode) == false)
                     {
-                        RectangleF rectf2 = new RectangleF(1, imageHeight - nFontSize - 5, (float)(imageWidth), (float)(imageHeight)); // position for text (upper left)
+                        RectangleF rectf2 = new RectangleF(1, imageHeight - nFontSize - 5, imageWidth, imageHeight); // position for text (upper left)
                         SizeF sizeF = graphics.MeasureString(strTextToEncode, font);
                         while (sizeF.Width > imageWidth && String.IsNullOrEmpty(strTextToEncode) == false)
                         {
@@ -222,9 +222,9 @@ namespace IMQRCode
                 ZXing.BarcodeWriter barcodeRenderer = new ZXing.BarcodeWriter(); int nFontSize = imageHeight * (BarCodeType == 1 ? 15 : 10) / 100; // BarCode1D has less than QRCode
                 Font font = null;
                 if (font == null)
-                    font = QRFinder.GetFont("Arial", (float)nFontSize);
+                    font = QRFinder.GetFont("Arial", nFontSize);
                 if (font == null)
-                    font = QRFinder.GetFont("Times New Roman", (float)nFontSize);
+                    font = QRFinder.GetFont("Times New Roman", nFontSize);
                 nFontSize = font.Height;
                 // 50 pixels of width are reserved for a horizontal margin; the barcode is then
                 // centred, so each side gets about 25 pixels.
@@ -276,7 +276,7 @@ namespace IMQRCode
 
                     if (String.IsNullOrEmpty(strTextToAdd) == false)
                     {
-                        RectangleF rectf = new RectangleF(0, 0, (float)(imageWidth), (float)(imageHeight)); // position for text (upper left)
+                        RectangleF rectf = new RectangleF(0, 0, imageWidth, imageHeight); // position for text (upper left)
                         SizeF sizeF = graphics.MeasureString(strTextToAdd, font);
                         while (sizeF.Width > imageWidth && String.IsNullOrEmpty(strTextToAdd) == false)
                         {
@@ -298,7 +298,7 @@ namespace IMQRCode
                     graphics.DrawImage(bitmapImg, ((imageWidth - bitmapImg.Width) / 2), 2 + (String.IsNullOrEmpty(strTextToAdd) == true ? 0 : nFontSize + 2));
                     if (String.IsNullOrEmpty(strTextToEncode) == false)
                     {
-                        RectangleF rectf2 = new RectangleF(1, imageHeight - nFontSize - 2, (float)(imageWidth), (float)(imageHeight)); // position for text (upper left)
+                        RectangleF rectf2 = new RectangleF(1, imageHeight - nFontSize - 2, imageWidth, imageHeight); // position for text (upper left)
                         SizeF sizeF = graphics.MeasureString(strTextToEncode, font);
                         while (sizeF.Width > imageWidth && String.IsNullOrEmpty(strTextToEncode) == false)
                         {
@@ -1759,7 +1759,7 @@ namespace IMQRCode
                                             // matching, so image2 must be no larger than ia; a
                                             // larger image2 makes Clone throw, and the catch below
                                             // swallows that exception.
-                                            Bitmap imaCrop = (Bitmap)ia.Clone(new Rectangle(0, 0, image2.Width, image2.Height), ia.PixelFormat);
+                                            Bitmap imaCrop = ia.Clone(new Rectangle(0, 0, image2.Width, image2.Height), ia.PixelFormat);
                                             matchings = templateMatching.ProcessImage(image2, imaCrop);
                                             imaCrop.Dispose();
                                             if (matchings != null && matchings.Length > 0 && matchings[0].Similarity > 0.7)
