@@ -211,7 +211,7 @@ namespace PrivoMex
             Tools.CopyOmToCom(this, page);
             // The file is wrapped only when present, leaving file null otherwise. The cast narrows
             // page.file to the type FileCOM accepts.
-            if (page.file != null) file = new FileCOM((ObdaLin.Connect.SDK.Client.OM.File)page.file);
+            if (page.file != null) file = new FileCOM(page.file);
             // This overwrites whatever CopyOmToCom put into created_at. For example, 5 March 2024
             // at 14:07:09 becomes "2024/03/05 14:07:09". The slash is a custom format character,
             // so the invariant culture is given to keep it a slash.

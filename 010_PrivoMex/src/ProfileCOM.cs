@@ -55,7 +55,7 @@ namespace PrivoMex
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		public string idToString()
 		{
-			return Tools.NullableToString((int?)this.id);
+			return Tools.NullableToString(id);
 		}
 
 		public string name

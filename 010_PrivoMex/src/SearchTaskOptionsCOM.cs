@@ -277,7 +277,7 @@ namespace PrivoMex
                                 int taskId = (int)criteria.Value;
                                 // With a nullable id the comparison is false for null, so a task
                                 // without an id never matches.
-                                isInFilter = ((taskId == ((IOM)task).id) && ((IOM)task).id != null);
+                                isInFilter = ((taskId == task.id) && task.id != null);
                         break;
                     case "taskAssigner":
                                 int taskAssigner = (int)criteria.Value;

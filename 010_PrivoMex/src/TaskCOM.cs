@@ -50,7 +50,7 @@ namespace PrivoMex
         [MethodImpl(MethodImplOptions.PreserveSig)]
         public ArrayCOM Missing_invoicesArray()
         {
-            return new ArrayCOM((object[])missing_invoices);
+            return new ArrayCOM(missing_invoices);
         }
 
         public TaskCOM() { }
