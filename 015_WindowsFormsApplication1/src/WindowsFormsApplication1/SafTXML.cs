@@ -250,7 +250,7 @@ namespace WindowsFormsApplication1
             for (int i = 0; i < listNode.Count; i++)
             {
 
-                tmpNode = (XmlNode)listNode[i];
+                tmpNode = listNode[i];
 
                 if (tmpNode.Name.ToUpper() == "SAFTTYPES")
                 {
@@ -262,7 +262,7 @@ namespace WindowsFormsApplication1
 
                             for (int indexSaftTypeId = 0; indexSaftTypeId < tmpNode.ChildNodes[indexSaftType].ChildNodes.Count; indexSaftTypeId++)
                             {
-                                XmlNode savtTypeNode = (XmlNode)tmpNode.ChildNodes[indexSaftType].ChildNodes[indexSaftTypeId];
+                                XmlNode savtTypeNode = tmpNode.ChildNodes[indexSaftType].ChildNodes[indexSaftTypeId];
                                 switch (savtTypeNode.Name.ToUpper())
                                 {
                                     case "SAFTTYPENAME":
@@ -327,7 +327,7 @@ namespace WindowsFormsApplication1
             SafTItem tmpSaftItem = new SafTItem();
             for (int i = nStart; i < nodelist.Count; i++)
             {
-                XmlNode tmpNode = (XmlNode)nodelist[i];
+                XmlNode tmpNode = nodelist[i];
                 // The XML declaration and the metadata elements are skipped. The first other node
                 // becomes this item and the next one ends the scan, so one call parses exactly one
                 // element.
@@ -357,7 +357,7 @@ namespace WindowsFormsApplication1
 
                     for (int indexNode = 0; indexNode < tmpNode.ChildNodes.Count; indexNode++)
                     {
-                        XmlNode tmpSubNode = (XmlNode)tmpNode.ChildNodes[indexNode];
+                        XmlNode tmpSubNode = tmpNode.ChildNodes[indexNode];
                         // Properties are matched by exact, case-sensitive element name. WOW_
                         // elements and unknown names are skipped without effect.
                         if (tmpSubNode.Name.StartsWith("SafT_") || tmpSubNode.Name.StartsWith("ZALRINEX_") || tmpSubNode.Name.StartsWith("WOW_"))
