@@ -263,7 +263,7 @@ public class AdsDatabase : IDatabase {
     }
 
     public int EnableEncryption(int hTable, string sPassword) {
-        return AdsClass.AdsEnableEncryption((nint)hTable, sPassword);
+        return AdsClass.AdsEnableEncryption(hTable, sPassword);
     }
 
     public int EncryptTable(int hTable) {
@@ -834,7 +834,7 @@ public class AdsDatabase : IDatabase {
 
         int result;
 
-        result = AdsClass.AdsGetRecordCount((nint)hTable, iFilterOption, out lCountOut);
+        result = AdsClass.AdsGetRecordCount(hTable, iFilterOption, out lCountOut);
         lCount = (int)lCountOut;
 
         return result;
@@ -1239,7 +1239,7 @@ public class AdsDatabase : IDatabase {
             &iArrayLenTest);
         }
 
-        iArrayLen = (int)iArrayLenTest;
+        iArrayLen = iArrayLenTest;
         var ahIndexList = new List<int>();
         // The scan stops at the first zero handle, so the returned count is the number of leading
         // non-zero handles rather than the count the native call reports. Handles after a zero

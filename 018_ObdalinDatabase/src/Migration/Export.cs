@@ -212,7 +212,7 @@ namespace Obdalin.Database.Migration
 
             hTables = new int[nbTables];
 
-            db.GetAllTable(ref nbTables, ref hTables, (int)hConnection);
+            db.GetAllTable(ref nbTables, ref hTables, hConnection);
 
             for (int tbl = 0; tbl <= nbTables - 1; tbl++)
             {

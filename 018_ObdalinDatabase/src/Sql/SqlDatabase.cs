@@ -468,7 +468,7 @@ namespace Obdalin.Database.Sql
                             if (SQLClass.DatabaseExists(xmlOrg.GetConnectionString(), "ObdalinClassicDB"))
                             {
                                 copyTableParameters.socNameSource = "ObdalinClassicDB";
-                                if (xmlOrg.IsDataSourceExist(((DbConnection)sqlClass.mySqlConnection).DataSource))
+                                if (xmlOrg.IsDataSourceExist(sqlClass.mySqlConnection.DataSource))
                                 {
                                     return GenericTools.AppendInsideSameServer(this, copyTableParameters, hdlOrigin, hTableTo, iFilterOption, xmlOrg.GetConnectionString());
                                 }

@@ -115,7 +115,7 @@ namespace Obdalin.Database.Sql
                    $"SELECT COUNT(*) FROM [{quotedTableName}] " + (string.IsNullOrEmpty(condition) ? string.Empty : $" WHERE {condition}"),
                    folderConnection, folderTransaction);
 
-                rowscount = (int)((System.Data.Common.DbCommand)cmdcount).ExecuteScalar();
+                rowscount = (int)cmdcount.ExecuteScalar();
 
                 StringBuilder sb = new StringBuilder();
 
@@ -136,7 +136,7 @@ namespace Obdalin.Database.Sql
 
                     System.Data.SqlClient.SqlDataReader dr2 = cmd.ExecuteReader();
 
-                    while (((System.Data.Common.DbDataReader)dr2).Read())
+                    while (dr2.Read())
                     {
                         adsDb.AppendRecord(adsTableHdl);
                         foreach (System.Data.DataRow sdr in dtColumns.Rows)
@@ -159,12 +159,12 @@ namespace Obdalin.Database.Sql
                                 case "DATE":
                                     if (((System.Data.Common.DbDataReader)dr2)[fieldName] is DBNull)
                                         continue;
-                                    string dateStr = ((System.Data.Common.DbDataReader)dr2).GetDateTime(((System.Data.Common.DbDataReader)dr2).GetOrdinal(fieldName)).ToString("dd/MM/yyyy");
+                                    string dateStr = dr2.GetDateTime(dr2.GetOrdinal(fieldName)).ToString("dd/MM/yyyy");
                                     adsDb.SetDate(adsTableHdl, fieldName, dateStr, dateStr.Length);
                                     break;
                                 case "NUMERIC":
                                 case "INT":
-                                    decimal d = ((System.Data.Common.DbDataReader)dr2).GetDecimal(((System.Data.Common.DbDataReader)dr2).GetOrdinal(fieldName));
+                                    decimal d = dr2.GetDecimal(dr2.GetOrdinal(fieldName));
                                     adsDb.SetDouble(adsTableHdl, fieldName, Convert.ToDouble(d));
                                     break;
                                 case "VARBINARY":
@@ -282,7 +282,7 @@ namespace Obdalin.Database.Sql
                 cmd.Parameters.AddWithValue("@tableName", tableName);
 
                 System.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader();
-                while (((System.Data.Common.DbDataReader)dr).Read())
+                while (dr.Read())
                 {
                     indexId = 0;
                     string name = ((System.Data.Common.DbDataReader)dr)["column"].ToString().ToUpper().Replace("IDX", "");
