@@ -40,7 +40,7 @@ namespace NorlaLio
             }
             // The queue is emptied so the next run only uploads newly added entries.
             UploadFileList.Clear();
-            FTPRequest = (System.Net.FtpWebRequest)(null);
+            FTPRequest = null;
         }
 
         void Upload(string pstrRemoteFile, string pstrLocalFile)

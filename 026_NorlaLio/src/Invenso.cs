@@ -239,7 +239,7 @@ namespace NorlaLio
              XperiDoNucleusServices services = new XperiDoNucleusServices(user.BaseUrl, user.UserName, user.Password, user.IgnoreHostnameVerification, user.AdditionalcertificatePath);
             try
             {
-                int lnRet = (ServiceToRun - 1) * 3 + (int)ServiceOutputType;
+                int lnRet = (ServiceToRun - 1) * 3 + ServiceOutputType;
                 switch (lnRet)
                 {
 
