@@ -81,7 +81,7 @@ namespace Obdalin.Serializer
                             }
                             if (methodInfo != null)
                             {
-                                result = (string)methodInfo.Invoke(temp, (object[])null);
+                                result = (string)methodInfo.Invoke(temp, null);
                             }
                             // Empty results are omitted, so null strings and members whose value
                             // prints as empty are left out of the JSON.
