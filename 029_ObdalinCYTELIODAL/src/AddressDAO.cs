@@ -23,7 +23,7 @@ namespace Obdalin.CYTELIO.DAL
            if (row == null)
             {
                 // The cast picks the DataRow overload of the base GetObject.
-                return base.GetObject((DataRow)null, state);
+                return base.GetObject(null, state);
             }
             Address returnedObject = new Address();
             // tells the object that the binding must begin

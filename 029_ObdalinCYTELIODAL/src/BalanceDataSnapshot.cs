@@ -109,17 +109,17 @@ namespace Obdalin.CYTELIO.DAL
                 {
                     case BalanceAccountType.GLAccount:
                         {
-                            balance = (GLAccountBalance)criteria.UniqueResult<GLAccountBalance>();
+                            balance = criteria.UniqueResult<GLAccountBalance>();
                             break;
                         }
                     case BalanceAccountType.Customer:
                         {
-                            balance = (CustomerBalance)criteria.UniqueResult<CustomerBalance>();
+                            balance = criteria.UniqueResult<CustomerBalance>();
                             break;
                         }
                     case BalanceAccountType.Supplier:
                         {
-                            balance = (SupplierBalance)criteria.UniqueResult<SupplierBalance>();
+                            balance = criteria.UniqueResult<SupplierBalance>();
                             break;
                         }
                 }
@@ -257,17 +257,17 @@ namespace Obdalin.CYTELIO.DAL
                 {
                     case BalanceAccountType.GLAccount:
                         {
-                            totalBalance = (GLAccountBalance_Tot)criteria.UniqueResult<GLAccountBalance_Tot>();
+                            totalBalance = criteria.UniqueResult<GLAccountBalance_Tot>();
                             break;
                         }
                     case BalanceAccountType.Customer:
                         {
-                            totalBalance = (CustomerBalance_Tot)criteria.UniqueResult<CustomerBalance_Tot>();
+                            totalBalance = criteria.UniqueResult<CustomerBalance_Tot>();
                             break;
                         }
                     case BalanceAccountType.Supplier:
                         {
-                            totalBalance = (SupplierBalance_Tot)criteria.UniqueResult<SupplierBalance_Tot>();
+                            totalBalance = criteria.UniqueResult<SupplierBalance_Tot>();
                             break;
                         }
                 }

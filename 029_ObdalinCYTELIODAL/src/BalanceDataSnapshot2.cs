@@ -110,17 +110,17 @@ namespace Obdalin.CYTELIO.DAL
                 {
                     case BalanceAccountType.GLAccount:
                         {
-                            balance = (GLAccountBalanceCurrency)criteria.UniqueResult<GLAccountBalanceCurrency>();
+                            balance = criteria.UniqueResult<GLAccountBalanceCurrency>();
                             break;
                         }
                     case BalanceAccountType.Customer:
                         {
-                            balance = (CustomerBalanceCurrency)criteria.UniqueResult<CustomerBalanceCurrency>();
+                            balance = criteria.UniqueResult<CustomerBalanceCurrency>();
                             break;
                         }
                     case BalanceAccountType.Supplier:
                         {
-                            balance = (SupplierBalanceCurrency)criteria.UniqueResult<SupplierBalanceCurrency>();
+                            balance = criteria.UniqueResult<SupplierBalanceCurrency>();
                             break;
                         }
                 }
@@ -262,17 +262,17 @@ namespace Obdalin.CYTELIO.DAL
                 {
                     case BalanceAccountType.GLAccount:
                         {
-                            totalBalance = (GLAccountBalance_TotCurrency)criteria.UniqueResult<GLAccountBalance_TotCurrency>();
+                            totalBalance = criteria.UniqueResult<GLAccountBalance_TotCurrency>();
                             break;
                         }
                     case BalanceAccountType.Customer:
                         {
-                            totalBalance = (CustomerBalance_TotCurrency)criteria.UniqueResult<CustomerBalance_TotCurrency>();
+                            totalBalance = criteria.UniqueResult<CustomerBalance_TotCurrency>();
                             break;
                         }
                     case BalanceAccountType.Supplier:
                         {
-                            totalBalance = (SupplierBalance_TotCurrency)criteria.UniqueResult<SupplierBalance_TotCurrency>();
+                            totalBalance = criteria.UniqueResult<SupplierBalance_TotCurrency>();
                             break;
                         }
                 }

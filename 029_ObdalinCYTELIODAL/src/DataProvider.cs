@@ -434,7 +434,7 @@ namespace Obdalin.CYTELIO.DAL
                 return null;
 
             return dao.CreateCriteria()
-                .Add(Condition.In("Id", ids as IList))
+                .Add(Condition.In("Id", ids))
                 .List(entityType);
         }
 

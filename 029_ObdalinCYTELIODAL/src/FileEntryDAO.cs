@@ -82,7 +82,7 @@ namespace Obdalin.CYTELIO.DAL
         {
             if (row == null)
             {
-                return base.GetObject((DataRow) null, state);
+                return base.GetObject(null, state);
             }
             // The instance comes from CreateInternalInstance, which receives the state, so binding
             // begins there and not here.

@@ -35,7 +35,7 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			// The null row is cast to DataRow so the base overload taking a row is the one chosen.
 			if (row == null)
-				return base.GetObject((DataRow)null, state);
+				return base.GetObject(null, state);
 
 			// The instance comes from CreateInternalInstance, and the shared fields are filled by
 			// GetFolderCategory before EndBinding.

@@ -35,7 +35,7 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			// The cast to DataRow picks the base overload that takes a row.
 			if (row == null)
-				return base.GetObject((DataRow)null, state);
+				return base.GetObject(null, state);
 
 			// CreateInternalInstance supplies the object, GetFolderCategory fills the shared
 			// columns, and EndBinding closes the load.

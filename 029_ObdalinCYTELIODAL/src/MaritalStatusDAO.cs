@@ -35,7 +35,7 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			// The null row is cast to DataRow so the base overload taking a row is the one called.
 			if (row == null)
-				return base.GetObject((DataRow)null, state);
+				return base.GetObject(null, state);
 
 			// The instance comes from CreateInternalInstance and is filled by GetFolderCategory
 			// before EndBinding.

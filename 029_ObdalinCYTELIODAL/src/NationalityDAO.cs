@@ -35,7 +35,7 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			// Casting null to DataRow selects the base overload that takes a row.
 			if (row == null)
-				return base.GetObject((DataRow)null, state);
+				return base.GetObject(null, state);
 
 			// CreateInternalInstance supplies the object and GetFolderCategory fills the shared
 			// columns before EndBinding.

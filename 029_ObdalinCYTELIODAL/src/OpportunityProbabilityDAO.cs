@@ -35,7 +35,7 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			// The null row is cast to DataRow so the base overload taking a row is the one called.
 			if (row == null)
-				return base.GetObject((DataRow)null, state);
+				return base.GetObject(null, state);
 
 			// CreateInternalInstance supplies the object, GetFolderCategory fills the shared
 			// columns, then EndBinding closes the load.

@@ -35,7 +35,7 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			// Casting null to DataRow selects the base overload that takes a row.
 			if (row == null)
-				return base.GetObject((DataRow)null, state);
+				return base.GetObject(null, state);
 
 			// The instance comes from CreateInternalInstance and is filled by GetFolderCategory
 			// before EndBinding.

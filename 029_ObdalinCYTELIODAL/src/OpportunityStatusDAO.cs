@@ -35,7 +35,7 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			// The null row is cast to DataRow so the base overload taking a row is the one called.
 			if (row == null)
-				return base.GetObject((DataRow)null, state);
+				return base.GetObject(null, state);
 
 			// CreateInternalInstance supplies the object and GetFolderCategory fills the shared
 			// columns before EndBinding.

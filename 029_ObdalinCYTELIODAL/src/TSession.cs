@@ -1784,7 +1784,7 @@ namespace Obdalin.CYTELIO.DAL
         /// </summary>
         void ProcessMatchLogic(GLMatch glMatch)
         {
-            if (glMatch == null || glMatch.Id.IsNotSet() || !(((BaseOM)glMatch).IsCommitted))
+            if (glMatch == null || glMatch.Id.IsNotSet() || !(glMatch.IsCommitted))
                 return;
 
             if (glMatch.GLTransactions.IsNullOrEmpty())

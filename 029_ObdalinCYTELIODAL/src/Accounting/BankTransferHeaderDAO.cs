@@ -19,21 +19,21 @@ namespace Obdalin.CYTELIO.DAL.Accounting
             if(row == null) return base.GetObject(null, state);
             BankTransferHeader _BankTransferHeader = new BankTransferHeader();
             _BankTransferHeader.BeginBinding(state);
-            _BankTransferHeader.Id = (System.Guid)(DbConverter.ToGuid(row[BankTransferHeader.Names.Id]));
-            _BankTransferHeader.Version = (System.Int32)(DbConverter.ToInt32(row[BankTransferHeader.Names.Version]));
-            _BankTransferHeader.Modified = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[BankTransferHeader.Names.Modified]));
-            _BankTransferHeader.ModifiedBy = (System.Guid)(DbConverter.ToGuid(row[BankTransferHeader.Names.ModifiedBy]));
-            _BankTransferHeader.Created = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[BankTransferHeader.Names.Created]));
-            _BankTransferHeader.CreatedBy = (System.Guid)(DbConverter.ToGuid(row[BankTransferHeader.Names.CreatedBy]));
-            _BankTransferHeader.Folder_Id = (System.Guid)(DbConverter.ToGuid(row[BankTransferHeader.Names.Folder_Id]));
-            _BankTransferHeader.BookYear_Id = (System.Guid)(DbConverter.ToGuid(row[BankTransferHeader.Names.BookYear_Id]));
-            _BankTransferHeader.BookPeriod_Id = (System.Guid)(DbConverter.ToGuid(row[BankTransferHeader.Names.BookPeriod_Id]));
+            _BankTransferHeader.Id = DbConverter.ToGuid(row[BankTransferHeader.Names.Id]);
+            _BankTransferHeader.Version = DbConverter.ToInt32(row[BankTransferHeader.Names.Version]);
+            _BankTransferHeader.Modified = DbConverter.ToDateTimeNullable(row[BankTransferHeader.Names.Modified]);
+            _BankTransferHeader.ModifiedBy = DbConverter.ToGuid(row[BankTransferHeader.Names.ModifiedBy]);
+            _BankTransferHeader.Created = DbConverter.ToDateTimeNullable(row[BankTransferHeader.Names.Created]);
+            _BankTransferHeader.CreatedBy = DbConverter.ToGuid(row[BankTransferHeader.Names.CreatedBy]);
+            _BankTransferHeader.Folder_Id = DbConverter.ToGuid(row[BankTransferHeader.Names.Folder_Id]);
+            _BankTransferHeader.BookYear_Id = DbConverter.ToGuid(row[BankTransferHeader.Names.BookYear_Id]);
+            _BankTransferHeader.BookPeriod_Id = DbConverter.ToGuid(row[BankTransferHeader.Names.BookPeriod_Id]);
             // Status is a nullable Int16 read straight from the column. No range check happens
             // here, so any stored value is accepted.
-            _BankTransferHeader.Status = (System.Nullable<System.Int16>)(DbConverter.ToInt16Nullable(row[BankTransferHeader.Names.Status]));
+            _BankTransferHeader.Status = DbConverter.ToInt16Nullable(row[BankTransferHeader.Names.Status]);
             // ExecutionDate stays null when the column is null. No default date is put in its
             // place.
-            _BankTransferHeader.ExecutionDate = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[BankTransferHeader.Names.ExecutionDate]));
+            _BankTransferHeader.ExecutionDate = DbConverter.ToDateTimeNullable(row[BankTransferHeader.Names.ExecutionDate]);
             _BankTransferHeader.Description = DbConverter.ToString(row[BankTransferHeader.Names.Description]);
             _BankTransferHeader.EndBinding();
             return _BankTransferHeader;

@@ -21,7 +21,7 @@ namespace Obdalin.CYTELIO.DAL.Accounting
          gLAccountStatistic.Id =  DbConverter.ToGuid(row[OM.Accounting.BaseGLAccountStatistic.Names.Id]);
          gLAccountStatistic.Folder_Id =  DbConverter.ToGuid(row[OM.Accounting.BaseGLAccountStatistic.Names.Folder_Id]);
          // Version is read as Int16 from the version column.
-         gLAccountStatistic.Version =  (int)DbConverter.ToInt16(row[OM.Accounting.BaseGLAccountStatistic.Names.Version]);
+         gLAccountStatistic.Version = DbConverter.ToInt16(row[OM.Accounting.BaseGLAccountStatistic.Names.Version]);
          gLAccountStatistic.GLAccount_Id =  DbConverter.ToGuid(row[OM.Accounting.BaseGLAccountStatistic.Names.GLAccount_Id]);
          gLAccountStatistic.GLTransHeader_Id =  DbConverter.ToGuid(row[OM.Accounting.BaseGLAccountStatistic.Names.GLTransHeader_Id]);
          gLAccountStatistic.JournalType =  DbConverter.ToEnum<OM.JournalType>(Convert.ToString(row[OM.Accounting.BaseGLAccountStatistic.Names.JournalType]));

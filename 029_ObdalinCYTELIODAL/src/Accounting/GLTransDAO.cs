@@ -12,7 +12,7 @@ namespace Obdalin.CYTELIO.DAL.Accounting
     {
         public void RecomputeBalances(string[] storeProcedures)
         {
-            CreateCriteriaExecute(false).ExcuteStoreProcedure(storeProcedures, (IDictionary<string, object>)null, false);
+            CreateCriteriaExecute(false).ExcuteStoreProcedure(storeProcedures, null, false);
         }
         /// <summary>
         /// The line is removed from the running balances and from its matching before the base
@@ -244,7 +244,7 @@ namespace Obdalin.CYTELIO.DAL.Accounting
 
                         // A null CurrencyAmount is treated as 0, so Amount2 becomes 0 instead of
                         // null.
-                        decimal glTransCurrencyAmount = ((decimal?)entity.CurrencyAmount) ?? 0M;
+                        decimal glTransCurrencyAmount = entity.CurrencyAmount ?? 0M;
                         // A zero rate1 gives Amount2 = 0 and avoids a division by zero. For
                         // example, CurrencyAmount 50, rate1 2 and rate2 1.2 give 50 × 0.6 = 30.
                         entity.Amount2 = ((rate1 == 0M) ? 0M : glTransCurrencyAmount * (rate2/((rate1 == 0M) ? decimal.One : rate1)));

@@ -20,22 +20,22 @@ namespace Obdalin.CYTELIO.DAL.Accounting
             if(row == null) return base.GetObject(null, state);
             OtherBeneficiary _OtherBeneficiary = new OtherBeneficiary();
             _OtherBeneficiary.BeginBinding(state);
-            _OtherBeneficiary.Id = (System.Guid)(DbConverter.ToGuid(row[OtherBeneficiary.Names.Id]));
-            _OtherBeneficiary.Version = (System.Int32)(DbConverter.ToInt32(row[OtherBeneficiary.Names.Version]));
-            _OtherBeneficiary.Modified = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[OtherBeneficiary.Names.Modified]));
-            _OtherBeneficiary.ModifiedBy = (System.Guid)(DbConverter.ToGuid(row[OtherBeneficiary.Names.ModifiedBy]));
-            _OtherBeneficiary.Created = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[OtherBeneficiary.Names.Created]));
-            _OtherBeneficiary.CreatedBy = (System.Guid)(DbConverter.ToGuid(row[OtherBeneficiary.Names.CreatedBy]));
-            _OtherBeneficiary.Folder_Id = (System.Guid)(DbConverter.ToGuid(row[OtherBeneficiary.Names.Folder_Id]));
-            _OtherBeneficiary.Third_Id = (System.Guid)(DbConverter.ToGuid(row[OtherBeneficiary.Names.Third_Id]));
-            _OtherBeneficiary.GLAccount_Id = (System.Guid)(DbConverter.ToGuid(row[OtherBeneficiary.Names.GLAccount_Id]));
-            _OtherBeneficiary.Currency_Id = (System.Guid)(DbConverter.ToGuid(row[OtherBeneficiary.Names.Currency_Id]));
+            _OtherBeneficiary.Id = DbConverter.ToGuid(row[OtherBeneficiary.Names.Id]);
+            _OtherBeneficiary.Version = DbConverter.ToInt32(row[OtherBeneficiary.Names.Version]);
+            _OtherBeneficiary.Modified = DbConverter.ToDateTimeNullable(row[OtherBeneficiary.Names.Modified]);
+            _OtherBeneficiary.ModifiedBy = DbConverter.ToGuid(row[OtherBeneficiary.Names.ModifiedBy]);
+            _OtherBeneficiary.Created = DbConverter.ToDateTimeNullable(row[OtherBeneficiary.Names.Created]);
+            _OtherBeneficiary.CreatedBy = DbConverter.ToGuid(row[OtherBeneficiary.Names.CreatedBy]);
+            _OtherBeneficiary.Folder_Id = DbConverter.ToGuid(row[OtherBeneficiary.Names.Folder_Id]);
+            _OtherBeneficiary.Third_Id = DbConverter.ToGuid(row[OtherBeneficiary.Names.Third_Id]);
+            _OtherBeneficiary.GLAccount_Id = DbConverter.ToGuid(row[OtherBeneficiary.Names.GLAccount_Id]);
+            _OtherBeneficiary.Currency_Id = DbConverter.ToGuid(row[OtherBeneficiary.Names.Currency_Id]);
             // Amount is non-nullable, while Amount2, AmountDue and CurrencyAmount keep a database
             // null as null. This is the same split as on bank transfer lines.
-            _OtherBeneficiary.Amount = (System.Decimal)(DbConverter.ToDecimal(row[OtherBeneficiary.Names.Amount]));
-            _OtherBeneficiary.Amount2 = (System.Nullable<System.Decimal>)(DbConverter.ToDecimalNullable(row[OtherBeneficiary.Names.Amount2]));
-            _OtherBeneficiary.AmountDue = (System.Nullable<System.Decimal>)(DbConverter.ToDecimalNullable(row[OtherBeneficiary.Names.AmountDue]));
-            _OtherBeneficiary.CurrencyAmount = (System.Nullable<System.Decimal>)(DbConverter.ToDecimalNullable(row[OtherBeneficiary.Names.CurrencyAmount]));
+            _OtherBeneficiary.Amount = DbConverter.ToDecimal(row[OtherBeneficiary.Names.Amount]);
+            _OtherBeneficiary.Amount2 = DbConverter.ToDecimalNullable(row[OtherBeneficiary.Names.Amount2]);
+            _OtherBeneficiary.AmountDue = DbConverter.ToDecimalNullable(row[OtherBeneficiary.Names.AmountDue]);
+            _OtherBeneficiary.CurrencyAmount = DbConverter.ToDecimalNullable(row[OtherBeneficiary.Names.CurrencyAmount]);
             // Comment and CommentExternal are read as two separate columns, so one never fills in
             // for the other.
             _OtherBeneficiary.Comment = DbConverter.ToString(row[OtherBeneficiary.Names.Comment]);

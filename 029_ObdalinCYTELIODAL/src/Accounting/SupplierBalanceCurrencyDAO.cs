@@ -23,22 +23,22 @@ namespace Obdalin.CYTELIO.DAL.Accounting
             // Every property is set between BeginBinding and EndBinding. Assignments made outside
             // that pair would not be treated as loaded from the row.
             _SupplierBalanceCurrency.BeginBinding(state);
-            _SupplierBalanceCurrency.Id = (System.Guid)(DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.Id]));
-            _SupplierBalanceCurrency.Version = (System.Int32)(DbConverter.ToInt32(row[SupplierBalanceCurrency.Names.Version]));
-            _SupplierBalanceCurrency.Modified = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[SupplierBalanceCurrency.Names.Modified]));
-            _SupplierBalanceCurrency.ModifiedBy = (System.Guid)(DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.ModifiedBy]));
-            _SupplierBalanceCurrency.Created = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[SupplierBalanceCurrency.Names.Created]));
-            _SupplierBalanceCurrency.CreatedBy = (System.Guid)(DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.CreatedBy]));
-            _SupplierBalanceCurrency.Folder_Id = (System.Guid)(DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.Folder_Id]));
-            _SupplierBalanceCurrency.Parent_Id = (System.Guid)(DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.Parent_Id]));
-            _SupplierBalanceCurrency.BookYear_Id = (System.Guid)(DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.BookYear_Id]));
-            _SupplierBalanceCurrency.BookPeriod_Id = (System.Guid)(DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.BookPeriod_Id]));
+            _SupplierBalanceCurrency.Id = DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.Id]);
+            _SupplierBalanceCurrency.Version = DbConverter.ToInt32(row[SupplierBalanceCurrency.Names.Version]);
+            _SupplierBalanceCurrency.Modified = DbConverter.ToDateTimeNullable(row[SupplierBalanceCurrency.Names.Modified]);
+            _SupplierBalanceCurrency.ModifiedBy = DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.ModifiedBy]);
+            _SupplierBalanceCurrency.Created = DbConverter.ToDateTimeNullable(row[SupplierBalanceCurrency.Names.Created]);
+            _SupplierBalanceCurrency.CreatedBy = DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.CreatedBy]);
+            _SupplierBalanceCurrency.Folder_Id = DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.Folder_Id]);
+            _SupplierBalanceCurrency.Parent_Id = DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.Parent_Id]);
+            _SupplierBalanceCurrency.BookYear_Id = DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.BookYear_Id]);
+            _SupplierBalanceCurrency.BookPeriod_Id = DbConverter.ToGuid(row[SupplierBalanceCurrency.Names.BookPeriod_Id]);
             // Debit, Credit and Total are read as nullable, so a database null stays null and is
             // never turned into zero.
-            _SupplierBalanceCurrency.Debit = (System.Nullable<System.Decimal>)(DbConverter.ToDecimalNullable(row[SupplierBalanceCurrency.Names.Debit]));
-            _SupplierBalanceCurrency.Credit = (System.Nullable<System.Decimal>)(DbConverter.ToDecimalNullable(row[SupplierBalanceCurrency.Names.Credit]));
-            _SupplierBalanceCurrency.Total = (System.Nullable<System.Decimal>)(DbConverter.ToDecimalNullable(row[SupplierBalanceCurrency.Names.Total]));
-            _SupplierBalanceCurrency.IsAmount2 = (System.Boolean)(DbConverter.ToBool(row[SupplierBalanceCurrency.Names.IsAmount2]));
+            _SupplierBalanceCurrency.Debit = DbConverter.ToDecimalNullable(row[SupplierBalanceCurrency.Names.Debit]);
+            _SupplierBalanceCurrency.Credit = DbConverter.ToDecimalNullable(row[SupplierBalanceCurrency.Names.Credit]);
+            _SupplierBalanceCurrency.Total = DbConverter.ToDecimalNullable(row[SupplierBalanceCurrency.Names.Total]);
+            _SupplierBalanceCurrency.IsAmount2 = DbConverter.ToBool(row[SupplierBalanceCurrency.Names.IsAmount2]);
             // EndBinding must come after the last assignment, so a new column mapped below this
             // call would be set outside the binding.
             _SupplierBalanceCurrency.EndBinding();

@@ -24,7 +24,7 @@ namespace Obdalin.CYTELIO.DAL.Accounting
         {
             // The cast to DataRow picks the row-based base overload when the argument is a bare
             // null.
-            if (row == null) return base.GetObject((DataRow)null, state);
+            if (row == null) return base.GetObject(null, state);
             string type = DbConverter.ToString(row[Vat.Names.IType]);
             // "G" builds a VAT group, "V" builds a VAT account, and any other value, including an
             // empty one, falls back to the base mapping.

@@ -19,14 +19,14 @@ namespace Obdalin.CYTELIO.DAL.Accounting
             if(row == null) return base.GetObject(null, state);
             VatErrorHistory _VatErrorHistory = new VatErrorHistory();
             _VatErrorHistory.BeginBinding(state);
-            _VatErrorHistory.Id = (System.Guid)(DbConverter.ToGuid(row[VatErrorHistory.Names.Id]));
-            _VatErrorHistory.Version = (System.Int32)(DbConverter.ToInt32(row[VatErrorHistory.Names.Version]));
-            _VatErrorHistory.Modified = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[VatErrorHistory.Names.Modified]));
-            _VatErrorHistory.ModifiedBy = (System.Guid)(DbConverter.ToGuid(row[VatErrorHistory.Names.ModifiedBy]));
-            _VatErrorHistory.Created = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[VatErrorHistory.Names.Created]));
-            _VatErrorHistory.CreatedBy = (System.Guid)(DbConverter.ToGuid(row[VatErrorHistory.Names.CreatedBy]));
-            _VatErrorHistory.Folder_Id = (System.Guid)(DbConverter.ToGuid(row[VatErrorHistory.Names.Folder_Id]));
-            _VatErrorHistory.AdministrationHistory_Id = (System.Guid)(DbConverter.ToGuid(row[VatErrorHistory.Names.AdministrationHistory_Id]));
+            _VatErrorHistory.Id = DbConverter.ToGuid(row[VatErrorHistory.Names.Id]);
+            _VatErrorHistory.Version = DbConverter.ToInt32(row[VatErrorHistory.Names.Version]);
+            _VatErrorHistory.Modified = DbConverter.ToDateTimeNullable(row[VatErrorHistory.Names.Modified]);
+            _VatErrorHistory.ModifiedBy = DbConverter.ToGuid(row[VatErrorHistory.Names.ModifiedBy]);
+            _VatErrorHistory.Created = DbConverter.ToDateTimeNullable(row[VatErrorHistory.Names.Created]);
+            _VatErrorHistory.CreatedBy = DbConverter.ToGuid(row[VatErrorHistory.Names.CreatedBy]);
+            _VatErrorHistory.Folder_Id = DbConverter.ToGuid(row[VatErrorHistory.Names.Folder_Id]);
+            _VatErrorHistory.AdministrationHistory_Id = DbConverter.ToGuid(row[VatErrorHistory.Names.AdministrationHistory_Id]);
             // Customer code, name, VAT country code and VAT number are copied into this row as
             // strings, so they stay as they were when the check ran.
             _VatErrorHistory.CustomerCode = DbConverter.ToString(row[VatErrorHistory.Names.CustomerCode]);
@@ -35,9 +35,9 @@ namespace Obdalin.CYTELIO.DAL.Accounting
             _VatErrorHistory.CustomerVatNumber = DbConverter.ToString(row[VatErrorHistory.Names.CustomerVatNumber]);
             // Amount, CheckCode and ErrorType are nullable, so an error row can exist without an
             // amount or code.
-            _VatErrorHistory.Amount = (System.Nullable<System.Decimal>)(DbConverter.ToDecimalNullable(row[VatErrorHistory.Names.Amount]));
-            _VatErrorHistory.CheckCode = (System.Nullable<System.Int16>)(DbConverter.ToInt16Nullable(row[VatErrorHistory.Names.CheckCode]));
-            _VatErrorHistory.ErrorType = (System.Nullable<System.Int16>)(DbConverter.ToInt16Nullable(row[VatErrorHistory.Names.ErrorType]));
+            _VatErrorHistory.Amount = DbConverter.ToDecimalNullable(row[VatErrorHistory.Names.Amount]);
+            _VatErrorHistory.CheckCode = DbConverter.ToInt16Nullable(row[VatErrorHistory.Names.CheckCode]);
+            _VatErrorHistory.ErrorType = DbConverter.ToInt16Nullable(row[VatErrorHistory.Names.ErrorType]);
             _VatErrorHistory.EndBinding();
             return _VatErrorHistory;
         }

@@ -20,23 +20,23 @@ namespace Obdalin.CYTELIO.DAL.Accounting
             if(row == null) return base.GetObject(null, state);
             VatStatementList _VatStatementList = new VatStatementList();
             _VatStatementList.BeginBinding(state);
-            _VatStatementList.Id = (System.Guid)(DbConverter.ToGuid(row[VatStatementList.Names.Id]));
-            _VatStatementList.Version = (System.Int32)(DbConverter.ToInt32(row[VatStatementList.Names.Version]));
-            _VatStatementList.Modified = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[VatStatementList.Names.Modified]));
-            _VatStatementList.ModifiedBy = (System.Guid)(DbConverter.ToGuid(row[VatStatementList.Names.ModifiedBy]));
-            _VatStatementList.Created = (System.Nullable<System.DateTime>)(DbConverter.ToDateTimeNullable(row[VatStatementList.Names.Created]));
-            _VatStatementList.CreatedBy = (System.Guid)(DbConverter.ToGuid(row[VatStatementList.Names.CreatedBy]));
-            _VatStatementList.Folder_Id = (System.Guid)(DbConverter.ToGuid(row[VatStatementList.Names.Folder_Id]));
-            _VatStatementList.AdministrationHistory_Id = (System.Guid)(DbConverter.ToGuid(row[VatStatementList.Names.AdministrationHistory_Id]));
+            _VatStatementList.Id = DbConverter.ToGuid(row[VatStatementList.Names.Id]);
+            _VatStatementList.Version = DbConverter.ToInt32(row[VatStatementList.Names.Version]);
+            _VatStatementList.Modified = DbConverter.ToDateTimeNullable(row[VatStatementList.Names.Modified]);
+            _VatStatementList.ModifiedBy = DbConverter.ToGuid(row[VatStatementList.Names.ModifiedBy]);
+            _VatStatementList.Created = DbConverter.ToDateTimeNullable(row[VatStatementList.Names.Created]);
+            _VatStatementList.CreatedBy = DbConverter.ToGuid(row[VatStatementList.Names.CreatedBy]);
+            _VatStatementList.Folder_Id = DbConverter.ToGuid(row[VatStatementList.Names.Folder_Id]);
+            _VatStatementList.AdministrationHistory_Id = DbConverter.ToGuid(row[VatStatementList.Names.AdministrationHistory_Id]);
             _VatStatementList.GridNumber = DbConverter.ToString(row[VatStatementList.Names.GridNumber]);
             // Amount is non-nullable, while AmountCalc and AmountDiff keep database null as null.
             // AmountDiff is read as stored, not computed from the other two here.
-            _VatStatementList.Amount = (System.Decimal)(DbConverter.ToDecimal(row[VatStatementList.Names.Amount]));
-            _VatStatementList.AmountCalc = (System.Nullable<System.Decimal>)(DbConverter.ToDecimalNullable(row[VatStatementList.Names.AmountCalc]));
-            _VatStatementList.AmountDiff = (System.Nullable<System.Decimal>)(DbConverter.ToDecimalNullable(row[VatStatementList.Names.AmountDiff]));
+            _VatStatementList.Amount = DbConverter.ToDecimal(row[VatStatementList.Names.Amount]);
+            _VatStatementList.AmountCalc = DbConverter.ToDecimalNullable(row[VatStatementList.Names.AmountCalc]);
+            _VatStatementList.AmountDiff = DbConverter.ToDecimalNullable(row[VatStatementList.Names.AmountDiff]);
             // IsAddedByUser is read as a non-nullable bool, like the flag of the same name on bank
             // transfer lines.
-            _VatStatementList.IsAddedByUser = (System.Boolean)(DbConverter.ToBool(row[VatStatementList.Names.IsAddedByUser]));
+            _VatStatementList.IsAddedByUser = DbConverter.ToBool(row[VatStatementList.Names.IsAddedByUser]);
             _VatStatementList.EndBinding();
             return _VatStatementList;
         }

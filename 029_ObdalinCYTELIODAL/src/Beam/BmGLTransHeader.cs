@@ -13,7 +13,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
         internal static IList<GLTransHeader> Get(Journal journal)
         {
            return (new GLTransHeaderDAO()).CreateCriteria()
-                .Add(Condition.Eq(GLTransHeader.Names.Journal_Id, ((OM.BaseOM)journal).Id))
+                .Add(Condition.Eq(GLTransHeader.Names.Journal_Id, journal.Id))
                 .List<GLTransHeader>();
         }
 

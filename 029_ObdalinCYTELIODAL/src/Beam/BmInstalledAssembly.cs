@@ -25,7 +25,7 @@ namespace Obdalin.CYTELIO.DAL.Beam
             foreach (var item in installedAssemblies)
             {
                 // The id is read through BaseOM, so each item must derive from it.
-                OM.BaseOM iam = item as OM.BaseOM;
+                OM.BaseOM iam = item;
                 BmGlobalInstalledAssemblyStatus.Delete(iam.Id);
                 BmGlobalPluginLicence.Delete(iam.Id);
             }

@@ -82,7 +82,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
             f.Storage = Convert.ToString(entry.Storage);
             // Visibility is stored as its integer value, which is the form the reverse mapping
             // reads with ToInt32.
-            f.Visibility = Convert.ToString((int)entry.Visibility);
+            f.Visibility = Convert.ToString(entry.Visibility);
             f.Thumbnail = DbConverter.ByteArrayToString(entry.Thumbnail);
             f.Comment = Convert.ToString(entry.Comment);
             f.IsMain = Convert.ToString(entry.IsMain);
@@ -115,7 +115,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
             f.Extension = Convert.ToString(entry.Extension);
             f.Size = Convert.ToString(entry.Size);
             f.Storage = Convert.ToString(entry.Storage);
-            f.Visibility = Convert.ToString((int)entry.Visibility);
+            f.Visibility = Convert.ToString(entry.Visibility);
             f.Thumbnail = DbConverter.ByteArrayToString(entry.Thumbnail);
             f.Comment = Convert.ToString(entry.Comment);
             f.IsMetaData = Convert.ToString(entry.IsMetaData);

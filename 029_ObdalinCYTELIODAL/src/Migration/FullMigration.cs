@@ -596,7 +596,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
 					}
 					else
 					{
-						temp.End = ((DateTime)year.BookPeriods[pi].Begin).AddMonths(1).AddDays(-1);
+						temp.End = year.BookPeriods[pi].Begin.AddMonths(1).AddDays(-1);
 					}
 				}
 			}

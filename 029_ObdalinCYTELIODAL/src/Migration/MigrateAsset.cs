@@ -1197,7 +1197,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
             {
                 // OLDTOTAL is looked up with sub type 1 only; other codes are looked up under any
                 // sub type.
-                jrn = new JournalDAO().Get(bookYear.Id, journalCode, (short)type, (short)1);
+                jrn = new JournalDAO().Get(bookYear.Id, journalCode, (short)type, 1);
             } else
                 jrn = new JournalDAO().Get(bookYear.Id, journalCode, (short)type, null);
 

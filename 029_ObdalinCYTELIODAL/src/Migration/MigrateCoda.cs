@@ -315,7 +315,7 @@ namespace Obdalin.CYTELIO.DAL.Migration
             // "nl". Otherwise the Dutch text is dropped, and only the French text is kept as Name.
             if (DALEngine.CurrentContext.LocalFolder.LanguagesReporting.Count>1 && 
                 DALEngine.CurrentContext.LocalFolder.LanguagesReporting[1].Code.ToLower() == "nl")
-                ((BaseOM)op).SetLocalized("nl", CodaOperation.Names.Name, nlDesc);
+                op.SetLocalized("nl", CodaOperation.Names.Name, nlDesc);
             return op;
         }
 

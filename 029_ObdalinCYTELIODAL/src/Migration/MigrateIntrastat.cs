@@ -286,8 +286,8 @@ namespace Obdalin.CYTELIO.DAL.Migration
                             {
                                 GLTransHeader = gltrhdr,
                                 Flow = "A",
-                                Year = ((OM.Accounting.Period)gltrhdr.BookPeriod).RelatedYear.Value,
-                                Month = ((OM.Accounting.Period)gltrhdr.BookPeriod).RelatedMonth.Value,
+                                Year = gltrhdr.BookPeriod.RelatedYear.Value,
+                                Month = gltrhdr.BookPeriod.RelatedMonth.Value,
                                 Journal = intra.JournalCode,
                                 Number = intra.DocNumber,
                                 ThirdPartyCode = BmGLTrans.GetThirdCode(gltrhdr.Id),
