@@ -157,17 +157,17 @@ namespace Obdalin.CYTELIO.OM
 					case PreferenceType.Int64:
 						// Convert.ToInt64 throws on text that is not a number or on values out of
 						// range, and gives 0 for null. For example, "42" becomes 42L.
-						this.ValueInt = (Int64)Convert.ToInt64(value);
+						this.ValueInt = Convert.ToInt64(value);
 						break;
 					case PreferenceType.String:
 						// Any value is stored through Convert.ToString; a null value becomes null.
 						this.ValueString = Convert.ToString(value);
 						break;
 					case PreferenceType.Decimal:
-						this.ValueDecimal = (Decimal)Convert.ToDecimal(value);
+						this.ValueDecimal = Convert.ToDecimal(value);
 						break;
 					case PreferenceType.DateTime:
-						this.ValueDateTime = (DateTime)Convert.ToDateTime(value);
+						this.ValueDateTime = Convert.ToDateTime(value);
 						break;
 					case PreferenceType.Binary:
 						// Binary and Guid are cast directly, so a value of another type throws

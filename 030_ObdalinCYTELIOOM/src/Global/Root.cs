@@ -273,7 +273,7 @@ namespace Obdalin.CYTELIO.OM.Global
         {
             // A many-to-many lookup through the Root_Domain link table: rows whose Root_Id equals
             // this Id give the Domain_Id values to load. It needs a saved Id to find any rows.
-            get { return BindList(ref _domains, typeof(Obdalin.CYTELIO.OM.Global.Root_Domain), (string)Obdalin.CYTELIO.OM.Global.Root_Domain.Names.Domain_Id,(string)Obdalin.CYTELIO.OM.Global.Root_Domain.Names.Root_Id,this.Id, false,null); }
+            get { return BindList(ref _domains, typeof(Obdalin.CYTELIO.OM.Global.Root_Domain), Root_Domain.Names.Domain_Id, Root_Domain.Names.Root_Id, this.Id, false,null); }
             set { SetList(ref _domains, value, false); }
         }
 

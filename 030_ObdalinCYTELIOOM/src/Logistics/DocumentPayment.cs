@@ -64,7 +64,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _modified, Names.Modified, (System.Nullable<System.DateTime>)value);
+				SetProperty(ref _modified, Names.Modified, value);
 			}
 		}
 	
@@ -88,7 +88,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _created, Names.Created, (System.Nullable<System.DateTime>)value);
+				SetProperty(ref _created, Names.Created, value);
 			}
 		}
 	

@@ -70,7 +70,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _modified, Names.Modified, (System.Nullable<System.DateTime>)value);
+				SetProperty(ref _modified, Names.Modified, value);
 			}
 		}
 	
@@ -94,7 +94,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _created, Names.Created, (System.Nullable<System.DateTime>)value);
+				SetProperty(ref _created, Names.Created, value);
 			}
 		}
 	
@@ -178,7 +178,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _quantityNet, Names.QuantityNet, (System.Nullable<decimal>)value);
+				SetProperty(ref _quantityNet, Names.QuantityNet, value);
 			}
 		}
 	
@@ -190,7 +190,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _scrapPercentage, Names.ScrapPercentage, (System.Nullable<decimal>)value);
+				SetProperty(ref _scrapPercentage, Names.ScrapPercentage, value);
 			}
 		}
 	
@@ -214,7 +214,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _costPrice, Names.CostPrice, (System.Nullable<decimal>)value);
+				SetProperty(ref _costPrice, Names.CostPrice, value);
 			}
 		}
 	

@@ -43,7 +43,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _modified, Names.Modified, (System.Nullable<System.DateTime>)value);
+				SetProperty(ref _modified, Names.Modified, value);
 			}
 		}
 	
@@ -67,7 +67,7 @@ namespace Obdalin.CYTELIO.OM.Logistics
 			}
 			set
 			{
-				SetProperty(ref _created, Names.Created, (System.Nullable<System.DateTime>)value);
+				SetProperty(ref _created, Names.Created, value);
 			}
 		}
 	
