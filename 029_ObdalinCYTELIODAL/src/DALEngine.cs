@@ -2540,9 +2540,7 @@ namespace Obdalin.CYTELIO.DAL
             try
             {
                 UseDefaultSession = true;
-                var licence =
-                    new LicenceDAO().Load(token.Licence_Id);
-                return licence;
+                return new LicenceDAO().Load(token.Licence_Id);
             }
             catch (Exception ex)
             {

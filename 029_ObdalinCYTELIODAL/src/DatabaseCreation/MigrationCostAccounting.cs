@@ -233,8 +233,7 @@ namespace Obdalin.CYTELIO.DAL.DatabaseCreation
         /// </summary>
         private Object BookyearName(int bookYearNumber)
         {
-            String name = bookYearNumber.ToString(CYTELIO.OM.Constants.STR_CHAR51);
-            return name;
+            return bookYearNumber.ToString(CYTELIO.OM.Constants.STR_CHAR51);
         }
         /// <summary>
         /// This maps a journal type to its legacy entry-type value. Any other type returns null.
