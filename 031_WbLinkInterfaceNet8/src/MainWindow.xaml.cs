@@ -1619,7 +1619,7 @@ namespace WbLinkInterfaceNet8
         System.Text.StringBuilder lpData, ref Int32 lpcbData);
         #endregion
         #region Helper
-        private static string ProtectPassword(string password)
+        internal static string ProtectPassword(string password)
         {
             if (string.IsNullOrEmpty(password))
             {
@@ -1630,7 +1630,7 @@ namespace WbLinkInterfaceNet8
             byte[] data = ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser);
             return Convert.ToHexString(data);
         }
-        private static string UnprotectPassword(string stored)
+        internal static string UnprotectPassword(string stored)
         {
             if (string.IsNullOrEmpty(stored))
             {

@@ -190,7 +190,7 @@ namespace WbLinkInterfaceNet8.View {
                             Parameters.Username = kvParam[1];
                             break;
                         case "PASSWORD":
-                            Parameters.Password = kvParam[1];
+                            Parameters.Password = WbLinkInterfaceNet8.MainWindow.UnprotectPassword(kvParam[1]);
                             break;
                         case "DOSSIER":
                             Parameters.Society = kvParam[1];
@@ -558,7 +558,7 @@ namespace WbLinkInterfaceNet8.View {
             using (StreamWriter outputFile = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + @"/def_linking.wbl"))
             {
                 outputFile.WriteLine("USER=" + Parameters.Username);
-                outputFile.WriteLine("PASSWORD=" + Parameters.Password);
+                outputFile.WriteLine("PASSWORD=" + WbLinkInterfaceNet8.MainWindow.ProtectPassword(Parameters.Password));
                 outputFile.WriteLine("DOSSIER=" + Parameters.Society);
                 outputFile.WriteLine("BOOKYEAR=" + Parameters.Bookyear);
                 outputFile.WriteLine("DEFAULTPERIOD=" + Parameters.DefaultPeriod.ToString());
