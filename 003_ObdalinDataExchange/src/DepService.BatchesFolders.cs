@@ -457,6 +457,8 @@ namespace Obdalin.DataExchange
                         }
 
                     }
+                    else
+                        return result;
 
                 }
                 result = new Result();

@@ -74,6 +74,16 @@ namespace Obdalin.DataExchange.Tests
         }
 
         [Fact]
+        public void folder_not_found_without_creation_is_reported()
+        {
+            string token;
+            var dep = fx.Open(out token);
+            Result r = dep.GetFolderByCode(token, Unique("NONE"), "", false);
+            Assert.False(r.IsSuccess);
+            Assert.Null(r.Folder);
+        }
+
+        [Fact]
         public void batch_is_created_by_upload_found_closed_and_deleted()
         {
             string token;
