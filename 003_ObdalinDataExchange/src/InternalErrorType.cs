@@ -41,8 +41,8 @@ namespace Obdalin.DataExchange
         BadDate = 31,
         NoProduct = 32,
         DepError = 33,
-        NoProductFolder = 32,
-        PostPluginsBathes = 33,
+        NoProductFolder = 35,
+        PostPluginsBathes = 36,
         NoZip = 34
     }
 }

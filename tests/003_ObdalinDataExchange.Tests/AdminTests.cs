@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace Obdalin.DataExchange.Tests
@@ -71,6 +72,13 @@ namespace Obdalin.DataExchange.Tests
             Assert.Equal(added.Id, admin.ModuleVMAddLicense(token, DepFixture.Serial, "ACC-STD", "01032026", 3).Id);
             Assert.Equal((int)InternalErrorType.BadDate, admin.ModuleVMAddLicense(token, DepFixture.Serial, "ACC-STD", "2026-03-01").ErrorCode);
             Assert.True(admin.ModuleVMRemoveLicense(token, DepFixture.Serial, "ACC-STD").IsSuccess);
+        }
+
+        [Fact]
+        public void each_internal_error_keeps_its_own_name()
+        {
+            string[] names = Enum.GetNames(typeof(InternalErrorType));
+            Assert.Equal(names, names.Select(n => ((InternalErrorType)Enum.Parse(typeof(InternalErrorType), n)).ToString()));
         }
 
         [Fact]
