@@ -6,8 +6,7 @@ using System.Runtime.InteropServices;
 namespace ObdaLin.CodaBox
 {
     /// <summary>
-    /// Body for creating a client; social_mandates uses the SodaMandates wrapper type, not
-    /// SodaMandate.
+    /// Body for creating a client.
     /// </summary>
     [Guid("4D740DE2-D304-C9B9-960C-C1FE1B8E9FD8")]
     [ComVisible(true)]
@@ -23,6 +22,6 @@ namespace ObdaLin.CodaBox
           public string exact_email;
           public List<CodaMandate> coda_mandates;
           public List<Bank_Account> bank_accounts;
-          public List<SodaMandates> social_mandates;
+          public List<SodaMandate> social_mandates;
    }
 }

@@ -45,6 +45,14 @@ namespace ObdaLin.CodaBox.Tests
         }
 
         [Fact]
+        public void ClientBodySendsItsSocialMandates()
+        {
+            var body = JsonConvert.DeserializeObject<PostClient>(@"{ ""client_code"": ""ACME"", ""social_mandates"": [ { ""social_welfare_id"": ""sw-3"", ""validity_start"": ""2026-01-01"" } ] }");
+            var sent = Newtonsoft.Json.Linq.JObject.Parse(JsonConvert.SerializeObject(body));
+            Assert.Equal("sw-3", (string)sent["social_mandates"][0]["social_welfare_id"]);
+        }
+
+        [Fact]
         public void FeedEntriesCarryTheirMetadata()
         {
             var feed = JsonConvert.DeserializeObject<Feed>(FeedJson);
