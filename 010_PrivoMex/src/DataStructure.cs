@@ -1047,15 +1047,15 @@ namespace PrivoMex
 
             request.Headers.Add("Authorization", globalParam.auth_token.token_type + " " + globalParam.auth_token.access_token);
             request.Timeout = globalParam.iTimeOut;
-            // post data
-            using (Stream requestStream = request.GetRequestStream())
-            {
-                requestStream.Write(formData, 0, formData.Length);
-                requestStream.Close();
-            }
             // Let's try to send
             try
             {
+                // post data
+                using (Stream requestStream = request.GetRequestStream())
+                {
+                    requestStream.Write(formData, 0, formData.Length);
+                    requestStream.Close();
+                }
                 // Set before the call, so only the catch blocks below mark a failure.
                 result.IsSuccess = true;
                 globalParam.WriteLogTime(_funcName, LogTimeConst.SendRequest);

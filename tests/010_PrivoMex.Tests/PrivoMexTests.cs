@@ -243,6 +243,20 @@ namespace PrivoMex.Tests
         }
 
         [Fact]
+        public void FileUploadToUnreachableServiceReportedInResult()
+        {
+            LoginToCompany();
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int closed = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            px.Globals.SetBaseUrl("http://127.0.0.1:" + closed + "/api/v1");
+            Result upload = px.UploadDocumentFile(NewFile("away.pdf", "away"), "away.pdf", "", "", null);
+            Assert.False(upload.IsSuccess);
+            Assert.Equal((int)ErrorType.ImpossibleToPostData, upload.ErrorCode);
+        }
+
+        [Fact]
         public void InvoiceUploadedFromQueryString()
         {
             LoginToCompany();
