@@ -38,6 +38,29 @@ namespace FAIA.Tests
         }
 
         [Fact]
+        public void Every_entry_of_an_IntervalOut_list_leaves_its_accounts_out()
+        {
+            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(install, "Resources", "Org"));
+            try
+            {
+                File.WriteAllText(Path.Combine(install, "Resources", "Org", "BalanceInternal_LUX.xml"),
+                    "<BalanceInternal><Heading><OrderPage>1</OrderPage><Interval>100000/399999</Interval><IntervalOut>106000/106999;108000</IntervalOut></Heading>" +
+                    "<Heading><OrderPage>2</OrderPage><Interval>106000/106999;108000</Interval></Heading></BalanceInternal>");
+                var balance = new ZALRINEXBalanceInternalXML();
+                balance.ReadParamXML(install + "\\", Path.Combine(Resources, "Parameters.xml"), "LU");
+
+                Assert.Equal("Liabilities", balance.Find("AccountType='106500'"));
+                Assert.Equal("Liabilities", balance.Find("AccountType='108000'"));
+                Assert.Equal("Assets", balance.Find("AccountType='107000'"));
+            }
+            finally
+            {
+                Directory.Delete(install, true);
+            }
+        }
+
+        [Fact]
         public void Unknown_accounts_other_forms_and_other_countries_give_nothing()
         {
             var balance = Load();
