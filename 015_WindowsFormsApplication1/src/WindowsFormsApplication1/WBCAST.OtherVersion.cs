@@ -150,14 +150,14 @@ namespace WindowsFormsApplication1
                     if (sTmpValue != "")
                     {
 
-                        sTmpValue += " ";
                         // A single " or" anywhere switches the whole expression to first-non-empty
-                        // mode. The stop comes after the separator space has been appended, so the
-                        // result then ends in a space.
+                        // mode. The stop comes before the separator space is appended, so the
+                        // result is that value alone.
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1)
                         {
                             break;
                         }
+                        sTmpValue += " ";
                     }
 
                     switch (vecstrName[i].ToUpper().Trim())

@@ -289,15 +289,15 @@ namespace WindowsFormsApplication1
                     // The space is added before the next value is known, so an empty last value
                     // leaves a trailing space: "REF+COMMENT" with COMMENT empty gives "R ". Any "
                     // or" in the name makes the first non-empty value win, and the loop stops
-                    // right after adding its trailing space. So "REF or COMMENT" gives "R " when
-                    // REF is "R", and reads COMMENT only when REF is null or empty.
+                    // before adding a space. So "REF or COMMENT" gives "R" when REF is "R", and
+                    // reads COMMENT only when REF is null or empty.
                     if (str != "")
                     {
-                        str = str + " ";
                         if ((strFieldName.IndexOf(" or") != -1) || (strFieldName.IndexOf(" OR") != -1))
                         {
                             break;
                         }
+                        str = str + " ";
                     }
                     switch (strArray[i].ToUpper().Trim())
                     {
