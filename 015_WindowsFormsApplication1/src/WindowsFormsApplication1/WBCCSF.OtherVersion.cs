@@ -445,39 +445,38 @@ namespace WindowsFormsApplication1
         #endregion
 
         /// <summary>
-        /// Returns one field as text, or an empty string when isValue(strCondition) is false. Each
-        /// case assigns rather than appends, unlike the other record classes. With "+", each
-        /// matched field overwrites the previous one, together with the joining space, so
-        /// "NAME1+CITY" returns just the City. An unknown name after a match leaves " " appended to
-        /// the earlier value. nFieldPos selects the element of ZON1 for the "ZON1" name.
+        /// Returns the fields as text, or an empty string when isValue(strCondition) is false. Each
+        /// case reads one field, which is then joined to the earlier ones with one space, so
+        /// "NAME1+CITY" returns the name and the City. Fields that are empty, null or unknown add
+        /// nothing. nFieldPos selects the element of ZON1 for the "ZON1" name.
         /// </summary>
         public override string getValue(string strFieldName, string strCondition, int nFieldPos = -1)
         {
             string[] arrSeperator = { "+", " or ", " OR " };
             string[] arrSplit = strFieldName.Split(arrSeperator, System.StringSplitOptions.RemoveEmptyEntries);
             string strValue = "";
+            string strJoined = "";
             if ((isValue(strCondition)))
             {
                 for (int i = 0; i < arrSplit.Length; i++)
                 {
                     // A null property assigned below makes strValue null, which counts as empty,
-                    // so the next pass moves on to the following field. With a single field
-                    // name, the method returns null itself, not "".
-                    if (!string.IsNullOrEmpty(strValue))
+                    // so the next pass moves on to the following field.
+                    if (!string.IsNullOrEmpty(strJoined))
                     {
-                        strValue += " ";
                         // In "or" mode the loop stops after the first pass that produced text,
-                        // returning that value plus a trailing space. "NAME1 or NAME2" with Name1
-                        // = "Smith" gives "Smith ". Because the check scans the whole name for "
-                        // or", any " or" switches the entire expression to first-filled mode.
+                        // returning that value. "NAME1 or NAME2" with Name1 = "Smith" gives
+                        // "Smith". Because the check scans the whole name for " or", any " or"
+                        // switches the entire expression to first-filled mode.
                         if ((strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1))
                         {
                             break;
                         }
                     }
-                    // Anything thrown by a case is swallowed by the empty catch, and strValue
-                    // keeps whatever it held before that field. Examples are ToString() on a null
-                    // Wow, IBANAuto or BICAuto, or Count() on a null ZON1.
+                    strValue = "";
+                    // Anything thrown by a case is swallowed by the empty catch, and that field
+                    // adds nothing. Examples are ToString() on a null Wow, IBANAuto or BICAuto,
+                    // or Count() on a null ZON1.
                     try
                     {
 
@@ -677,9 +676,11 @@ namespace WindowsFormsApplication1
 
                     }
                     catch { }
+                    if (!string.IsNullOrEmpty(strValue))
+                        strJoined += (strJoined != "" ? " " : "") + strValue;
                 }
             }
-            return strValue;
+            return strJoined;
         }
     }
 }
