@@ -427,48 +427,48 @@ namespace Obdalin.CYTELIO.DAL
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Currency.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
-				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
+				}, new object[] { connectionOM, globalLogin, globalPass, configFile }).ContinueWith((antecedent, parameters) =>
 				{
 					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Language.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
-				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
+				}, new object[] { connectionOM, globalLogin, globalPass, configFile }).ContinueWith((antecedent, parameters) =>
 				{
 					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Country.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
-				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
+				}, new object[] { connectionOM, globalLogin, globalPass, configFile }).ContinueWith((antecedent, parameters) =>
 				{
 					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Country_Language.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
-				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
+				}, new object[] { connectionOM, globalLogin, globalPass, configFile }).ContinueWith((antecedent, parameters) =>
 				{
 					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Bank.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
-				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
+				}, new object[] { connectionOM, globalLogin, globalPass, configFile }).ContinueWith((antecedent, parameters) =>
 				{
 					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.BankNumber.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
 
-				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted).ContinueWith((antecedent, parameters) =>
+				}, new object[] { connectionOM, globalLogin, globalPass, configFile }).ContinueWith((antecedent, parameters) =>
 				{
 					if (antecedent.Status == System.Threading.Tasks.TaskStatus.Faulted)
 						throw antecedent.Exception.InnerException;
 					var parms = parameters as object[];
 					DatabaseUtility.InitDefaultData("Cfg.DefaultData.Zip.sql", (Configuration)parms[3], ((ConnectionOM)parms[0]).ConnectionString);
-				}, new object[] { connectionOM, globalLogin, globalPass, configFile }, TaskContinuationOptions.NotOnFaulted);
+				}, new object[] { connectionOM, globalLogin, globalPass, configFile });
 
 				t.Wait();
 

@@ -85,6 +85,18 @@ namespace Obdalin.CYTELIO.DAL.Tests
             Assert.Equal("Gold", Scalar("SELECT [Name] FROM [dbo].[Currency] WHERE [CodeISO] = 'XAU'"));
         }
 
+        [Fact]
+        public void Setup_WhoseAdministratorRowFails_ReportsTheFailure_AndDropsTheNewGlobalDatabase()
+        {
+            // the apostrophe of the login ends the string of the administrator's INSERT in Cfg.ConfigureNewGlobal.sql.
+            Assert.Throws<Exception>(() => InDomain().Setup("o'neil@example.test", "Secret1"));
+            using (var c = new SqlConnection(globalConnection.Replace("ObdalinGlobal", "master") + ";Pooling=false"))
+            {
+                c.Open();
+                Assert.Equal(0, new SqlCommand("SELECT COUNT(*) FROM sys.databases WHERE name = 'ObdalinGlobal'", c).ExecuteScalar());
+            }
+        }
+
         /// <summary>The jobs as a host calls them, inside the AppDomain that reads the test's config.</summary>
         public class Jobs : MarshalByRefObject
         {
