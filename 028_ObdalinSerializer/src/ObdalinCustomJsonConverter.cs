@@ -245,7 +245,7 @@ namespace Obdalin.Serializer
                             if (ObjectContent[prp.Name + "_ListValueTypes"] != null && ObjectContent[prp.Name] != null)
                             {
                                 var jsonbtype = ObjectContent[prp.Name + "_ListValueTypes"].ToString(Formatting.None);
-                                var listValType = JsonConvert.DeserializeObject<List<Type>>(jsonbtype);
+                                var listValType = ObdalinSerializeHelper.CheckValueTypes(JsonConvert.DeserializeObject<List<Type>>(jsonbtype));
                                 if (jsonbtype != null)
                                 {
                                     var contentDic = JsonConvert.DeserializeObject<IDictionary<string, object>>
@@ -260,7 +260,7 @@ namespace Obdalin.Serializer
                                             if (kvp.Value != null)
                                             {
                                                 string newValue =
-                                                    kvp.Value.ToString(); /*mantis#7239 fix Dictionnary<string, object> getting string instead of bool*/
+                                                    JsonConvert.SerializeObject(kvp.Value); /*mantis#7239 fix Dictionnary<string, object> getting string instead of bool*/
                                                 if (kvp.Value is bool)
                                                 {
                                                     newValue = newValue.ToLower();
@@ -423,7 +423,7 @@ namespace Obdalin.Serializer
                         if (ObjectContent[prp.Name + "_ListValueTypes"] != null && ObjectContent[prp.Name] != null)
                         {
                             var jsonbtype = ObjectContent[prp.Name + "_ListValueTypes"].ToString(Formatting.None);
-                            var listValType = JsonConvert.DeserializeObject<List<Type>>(jsonbtype);
+                            var listValType = ObdalinSerializeHelper.CheckValueTypes(JsonConvert.DeserializeObject<List<Type>>(jsonbtype));
                             if (jsonbtype != null)
                             {
                                 var contentDic = JsonConvert.DeserializeObject<IDictionary<string, object>>
@@ -437,7 +437,7 @@ namespace Obdalin.Serializer
                                     {
                                         if (kvp.Value != null)
                                         {
-                                            string newValue = kvp.Value.ToString(); /*mantis#7239 fix Dictionnary<string, object> getting string instead of bool*/
+                                            string newValue = JsonConvert.SerializeObject(kvp.Value); /*mantis#7239 fix Dictionnary<string, object> getting string instead of bool*/
                                             if (kvp.Value is bool)
                                             {
                                                 newValue = newValue.ToLower();

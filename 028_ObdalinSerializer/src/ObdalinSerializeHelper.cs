@@ -45,6 +45,30 @@ namespace Obdalin.Serializer
         }
 
         /// <summary>
+        /// Check the types that a message names for the values of a dictionary property: only the kinds this
+        /// serializer writes there (simple values, entities and generic collections of them) are read
+        /// </summary>
+        /// <param name="types">Types read from the message, null for a null value</param>
+        /// <returns>The same types</returns>
+        public static List<Type> CheckValueTypes(List<Type> types)
+        {
+            Type refused = types == null ? null : types.FirstOrDefault(type => type != null && !IsValueTypeWritten(type));
+            if (refused != null)
+            {
+                throw new JsonSerializationException(String.Format("Type '{0}' is not read as a dictionary value.", refused));
+            }
+
+            return types;
+        }
+
+        private static bool IsValueTypeWritten(Type type)
+        {
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) ||
+                type == typeof(Guid) || type.IsSubclassOf(typeof(BaseOM)) ||
+                type.IsGenericType && type.Namespace == typeof(List<>).Namespace && type.GetGenericArguments().All(IsValueTypeWritten);
+        }
+
+        /// <summary>
         /// Create JsonSerializerSettings instance
         /// </summary>
         /// <returns>JsonSerializerSettings instance</returns>
