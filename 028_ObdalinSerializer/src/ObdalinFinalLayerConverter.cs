@@ -176,7 +176,7 @@ namespace Obdalin.Serializer
                             if (jObj[propItem.Name + "_ListValueTypes"] != null && jObj[propItem.Name] != null)
                             {
                                 var valueListValueTypesStr = jObj[propItem.Name + "_ListValueTypes"].ToString(Formatting.None);
-                                var listValueTypes = JsonConvert.DeserializeObject<List<Type>>(valueListValueTypesStr);
+                                var listValueTypes = ObdalinSerializeHelper.CheckValueTypes(JsonConvert.DeserializeObject<List<Type>>(valueListValueTypesStr));
 
                                 if (valueListValueTypesStr != null)
                                 {
@@ -201,7 +201,7 @@ namespace Obdalin.Serializer
 
                                                 var itemValue = (listValueTypes[i] == typeof(string))
                                                     ? value
-                                                    : JsonConvert.DeserializeObject(value, listValueTypes[i]);
+                                                    : JsonConvert.DeserializeObject(JsonConvert.SerializeObject(item.Value), listValueTypes[i]);
                                                 
                                                 retVal.Add(item.Key, itemValue);
                                                 i++;
@@ -342,7 +342,7 @@ namespace Obdalin.Serializer
                         if(jObj[propItem.Name+"_ListValueTypes"] != null && jObj[propItem.Name] != null)
                         {
                             var valueListValueTypesStr = jObj[propItem.Name + "_ListValueTypes"].ToString(Formatting.None);
-                            var listValueTypes = JsonConvert.DeserializeObject<List<Type>>(valueListValueTypesStr);
+                            var listValueTypes = ObdalinSerializeHelper.CheckValueTypes(JsonConvert.DeserializeObject<List<Type>>(valueListValueTypesStr));
 
                             if(valueListValueTypesStr != null)
                             {
@@ -365,7 +365,7 @@ namespace Obdalin.Serializer
                                                 value = value.ToLower();
                                             }
 
-                                            var itemValue = (listValueTypes[i] == typeof(string)) ? value : JsonConvert.DeserializeObject(value, listValueTypes[i]);
+                                            var itemValue = (listValueTypes[i] == typeof(string)) ? value : JsonConvert.DeserializeObject(JsonConvert.SerializeObject(item.Value), listValueTypes[i]);
                                             retVal.Add(item.Key, itemValue);
                                             i++;
                                         }

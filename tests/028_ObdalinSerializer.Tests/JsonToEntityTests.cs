@@ -38,6 +38,24 @@ namespace Obdalin.Serializer.Tests
             Assert.Null(ObdalinConverter.FromJsonToObdalinObject("", typeof(Customer)));
         }
 
+        [Theory]
+        [InlineData(1)]
+        [InlineData(2)]
+        public void A_customer_with_custom_values_reads_back_and_a_value_type_never_written_is_refused(int level)
+        {
+            var customer = EntityToJsonTests.NewCustomer("C001");
+            customer.Custom = new Dictionary<string, object> { { "Score", 5 }, { "Note", "blue" }, { "Since", new DateTime(2024, 3, 1) } };
+            var json = JObject.Parse(ObdalinConverter.FromObdalinObjectToJson(customer, true, level));
+
+            var back = (Customer)ObdalinConverter.FromJsonToObdalinObject(json.ToString(), typeof(Customer));
+
+            Assert.Equal("C001", back.Code);
+            Assert.Equal(customer.Id, back.Id);
+            // level 1 is read by the final-layer converter, level 2 by the layered one; the serializer never writes a Uri there
+            json["Custom_ListValueTypes"][1] = "System.Uri, System";
+            Assert.Throws<Newtonsoft.Json.JsonSerializationException>(() => ObdalinConverter.FromJsonToObdalinObject(json.ToString(), typeof(Customer)));
+        }
+
         [Fact]
         public void Chunks_of_one_list_give_one_entry_for_the_pieces_of_the_same_entity()
         {
