@@ -113,16 +113,16 @@ namespace WindowsFormsApplication1
                 for (int i = 0; i < arrFieldName.Length; i++)
                 {
                     // A separator is added only after something non-empty has been collected, so
-                    // fields that yield "" add no space before them. A non-empty field followed
-                    // only by empty ones still leaves one trailing space.
+                    // fields that yield "" add no space before them. With "+", a non-empty field
+                    // followed only by empty ones still leaves one trailing space.
                     if (sRep != "")
                     {
-                        sRep += " ";
                         // If " or" appears anywhere in the expression, the whole expression
                         // becomes a fallback list: the first field with a non-empty value wins and
-                        // the loop stops. For example, "NAME11 or NAME21" with NAME11 empty and
-                        // NAME21 "X" gives "X ", trailing space included.
+                        // the loop stops. For example, "NAME11 or NAME21" with NAME11 "Cash"
+                        // gives "Cash", with no trailing space.
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1) break;
+                        sRep += " ";
                     }
                     switch (arrFieldName[i].ToUpper().Trim())
                     {

@@ -309,12 +309,12 @@ namespace WindowsFormsApplication1
                     // fields with empty values add nothing.
                     if (memValue != "")
                     {
-                        memValue += " ";
                         // This tests the whole strFieldName, so any " or" makes the list
-                        // first-non-empty-wins, even for parts joined by "+". The space added
-                        // above stays on the result: "NAME11 or NAME21" gives "Cash " when NAME11
+                        // first-non-empty-wins, even for parts joined by "+". The stop comes
+                        // before the space: "NAME11 or NAME21" gives "Cash" when NAME11
                         // is "Cash", and gives NAME21's value when NAME11 is empty.
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1) break;
+                        memValue += " ";
                     }
                     // Names match regardless of case and surrounding spaces; unknown names add
                     // nothing. Strings are appended as stored, and a null string appends nothing.

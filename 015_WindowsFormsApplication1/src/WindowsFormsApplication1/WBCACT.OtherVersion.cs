@@ -109,11 +109,11 @@ namespace WindowsFormsApplication1
                 for (int i = 0; i < arrFieldName.Length; i++)
                 {
                     // The space is only added once text exists, and in fallback mode the loop
-                    // stops here after the first non-empty value, leaving a trailing space.
+                    // stops here after the first non-empty value, before adding a space.
                     if (sRep != "")
                     {
-                        sRep += " ";
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1) break;
+                        sRep += " ";
                     }
                     switch (arrFieldName[i].ToUpper().Trim())
                     {

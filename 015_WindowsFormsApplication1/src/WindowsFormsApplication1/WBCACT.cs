@@ -308,10 +308,10 @@ namespace WindowsFormsApplication1
                 {
                     if (memValue != "")
                     {
-                        memValue += " ";
-                        // The space added above stays on the result: "COMMENT or COMMENTEXT" with
-                        // COMMENT "Rent" gives "Rent ".
+                        // The stop comes before the space: "COMMENT or COMMENTEXT" with
+                        // COMMENT "Rent" gives "Rent".
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1) break;
+                        memValue += " ";
                     }
                     // Matching ignores case and surrounding spaces. An unrecognised name adds
                     // nothing, but the separator before the next field still goes in. With AMOUNT

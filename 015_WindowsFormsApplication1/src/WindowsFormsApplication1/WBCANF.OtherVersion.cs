@@ -57,8 +57,8 @@ namespace WindowsFormsApplication1
                     // so empty fields are skipped over.
                     if (sRep != "")
                     {
-                        sRep += " ";
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1) break;
+                        sRep += " ";
                     }
                     switch (arrFieldName[i].ToUpper().Trim())
                     {

@@ -125,7 +125,7 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         /// Follows the same rules as the other getValue overrides. "+" joins values with spaces,
-        /// and any " or" keeps the first non-empty value plus a trailing space. An empty string
+        /// and any " or" keeps the first non-empty value alone. An empty string
         /// returns when isValue rejects strCondition. strFieldName must not be null.
         /// </summary>
         public override string getValue(string strFieldName, string strCondition, int nFieldPos = -1)
@@ -140,8 +140,8 @@ namespace WindowsFormsApplication1
                 {
                     if (memValue != "")
                     {
-                        memValue += " ";
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1) break;
+                        memValue += " ";
                     }
                     switch (arrField[nFld].ToUpper().Trim())
                     {

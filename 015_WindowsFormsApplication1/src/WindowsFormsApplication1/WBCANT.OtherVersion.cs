@@ -458,16 +458,16 @@ namespace WindowsFormsApplication1
                     if (sTmpValue != "")
                     {
 
-                        sTmpValue += " ";
                         // This test looks at the whole expression, not the separator between these
                         // two fields. Any " or" makes the lookup stop at the first field with
-                        // text, even when "+" is also used. The space is appended before the stop,
-                        // so "MATCHNO or COMMENT" with MATCHNO "M1" gives "M1 ". With MATCHNO
+                        // text, even when "+" is also used. The stop comes before the space,
+                        // so "MATCHNO or COMMENT" with MATCHNO "M1" gives "M1". With MATCHNO
                         // empty or null it gives COMMENT's value.
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1)
                         {
                             break;
                         }
+                        sTmpValue += " ";
                     }
 
                     switch (vecstrName[i].ToUpper().Trim())

@@ -603,16 +603,16 @@ namespace WindowsFormsApplication1
                     // The space is added before the next value is known, so an empty last value
                     // leaves a trailing space: "A+B" with B empty gives "A ". If " or" appears
                     // anywhere in the name, even alongside "+", the loop instead stops at the
-                    // first non-empty value and keeps that trailing space. So "COMMENT or MATCHNO"
-                    // gives "x " when COMMENT is "x", and reads MATCHNO only when COMMENT is null
+                    // first non-empty value, before adding a space. So "COMMENT or MATCHNO"
+                    // gives "x" when COMMENT is "x", and reads MATCHNO only when COMMENT is null
                     // or empty.
                     if (str != "")
                     {
-                        str = str + " ";
                         if ((strFieldName.IndexOf(" or") != -1) || (strFieldName.IndexOf(" OR") != -1))
                         {
                             break;
                         }
+                        str = str + " ";
                     }
                     switch (strArray[i].ToUpper().Trim())
                     {

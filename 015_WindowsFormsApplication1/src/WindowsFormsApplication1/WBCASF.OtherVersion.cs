@@ -250,11 +250,11 @@ namespace WindowsFormsApplication1
                     if (sTmpValue != "")
                     {
 
-                        sTmpValue += " ";
                         if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1)
                         {
                             break;
                         }
+                        sTmpValue += " ";
                     }
 
                     switch (vecstrName[i].ToUpper().Trim())

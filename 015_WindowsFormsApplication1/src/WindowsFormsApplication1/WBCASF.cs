@@ -511,15 +511,15 @@ namespace WindowsFormsApplication1
                 {
                     // The space goes in before the next value is known, so "NAME1+NAME2" with
                     // NAME2 empty gives "A ". Any " or" in the name, even alongside "+", makes the
-                    // first non-empty value win. The loop then stops after adding its trailing
-                    // space, so "NAME2 or NAME1" gives "B " when NAME2 is "B".
+                    // first non-empty value win. The loop then stops before adding a
+                    // space, so "NAME2 or NAME1" gives "B" when NAME2 is "B".
                     if (str != "")
                     {
-                        str = str + " ";
                         if ((strFieldName.IndexOf(" or") != -1) || (strFieldName.IndexOf(" OR") != -1))
                         {
                             break;
                         }
+                        str = str + " ";
                     }
                     // Upper-casing and trimming make "name1 " match NAME1, and names with no case
                     // add nothing. DateTime and decimal values use the current culture's default

@@ -218,20 +218,20 @@ namespace WindowsFormsApplication1
                 {
                     // The space is added only after a field has produced text. Empty or null
                     // fields before it add no separator, so "DESC1+CODE" with DESC1 null gives
-                    // just the CODE. A filled field followed by an empty one leaves a trailing
-                    // space, as in "A1 ".
+                    // just the CODE. With "+", a filled field followed by an empty one leaves a
+                    // trailing space, as in "A1 ".
                     if (strValue != "")
                     {
-                        strValue += " ";
-                        // In "or" mode the loop stops at the first filled field, with the space
-                        // from the line above already appended. "DESC1 or DESC2" with DESC1 =
-                        // "Food" returns "Food " and never reads DESC2. The test looks for " or"
+                        // In "or" mode the loop stops at the first filled field, before the space
+                        // below is appended. "DESC1 or DESC2" with DESC1 = "Food" returns "Food"
+                        // and never reads DESC2. The test looks for " or"
                         // anywhere in the whole name, so one " or" turns the entire expression
                         // into first-filled mode, even where "+" is also used.
                         if ((strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1))
                         {
                             break;
                         }
+                        strValue += " ";
                     }
                     switch (arrSplit[i].ToUpper().Trim())
                     {

@@ -190,13 +190,13 @@ namespace WindowsFormsApplication1
 					// null leading values add no space. Example: "DESC1+DESC2" with DESC1 empty
 					// and DESC2 "B" gives "B".
 					if (strValue != "") {
-						strValue += " ";  //  only if the result isn't empty OR if we only catch one value
 						// Any " or" or " OR" anywhere in the whole field name makes the entire
 						// list first-found, even when "+" is also used. Example: "DESC1 or DESC2"
 						// with DESC1 empty and DESC2 "X" gives "X". With DESC1 "A" it stops at the
-						// second field and gives "A " with a trailing space.
+						// second field and gives "A", with no trailing space.
 						if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1)
 							break;
+						strValue += " ";  //  only if the result isn't empty OR if we only catch one value
 					}
 
 					string FIELD = strListOfFields[i];

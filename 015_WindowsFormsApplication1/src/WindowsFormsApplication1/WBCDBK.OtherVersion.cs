@@ -84,14 +84,14 @@ namespace WindowsFormsApplication1
                 {
                     // The separator is written only after text exists, so a first field that is
                     // empty or null adds no leading space. In "or" mode the loop returns the first
-                    // filled value with a trailing space, for example "VEN ".
+                    // filled value with no trailing space, for example "VEN".
                     if (strValue != "")
                     {
-                        strValue += " ";
                         if ((strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1))
                         {
                             break;
                         }
+                        strValue += " ";
                     }
                     switch (arrSplit[i].ToUpper().Trim())
                     {

@@ -9,7 +9,7 @@ namespace WindowsFormsApplication1
 {
     /// <summary>
     /// Journal record. getValue behaves like the VAT code class: "+" appends values joined by
-    /// spaces, while " or" returns the first non-empty value followed by a space.
+    /// spaces, while " or" returns the first non-empty value alone.
     /// </summary>
     class WBCDBK : ZALRINEXObject
     {
@@ -72,11 +72,11 @@ namespace WindowsFormsApplication1
 			if (isValue(strCondition )) {
 				for (int i = 0; i < strListOfFields.Length; i++) {
 					if (strValue != "") {
-						strValue += " ";  //  only if the result isn't empty OR if we only catch one value
 						// The " or" test runs on the whole field name, so a single " or" makes
 						// every separator act as first-found.
 						if (strFieldName.IndexOf(" or") != -1 || strFieldName.IndexOf(" OR") != -1)
 							break;
+						strValue += " ";  //  only if the result isn't empty OR if we only catch one value
 					}
 
 					string FIELD = strListOfFields[i];
