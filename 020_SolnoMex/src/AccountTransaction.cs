@@ -1137,9 +1137,9 @@ namespace SolnoMex
             try
             {
                 m_Thread.Start();
-                // The caller stays blocked here, pumping Windows messages, until the thread's
-                // state is no longer exactly Running.
-                while (m_Thread.ThreadState == System.Threading.ThreadState.Running)
+                // The caller stays blocked here, pumping Windows messages, until the thread has
+                // ended.
+                while (m_Thread.IsAlive)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1157,9 +1157,8 @@ namespace SolnoMex
         {
             if (m_Thread != null)
             {
-                // True only in the Running state. A thread that is blocked or sleeping reports
-                // false.
-                return m_Thread.ThreadState == System.Threading.ThreadState.Running;
+                // True until the thread has ended, also while it is blocked or sleeping.
+                return m_Thread.IsAlive;
             }
             else return false;
         }

@@ -58,7 +58,7 @@ namespace SolnoMex
                 // DoEvents keeps the caller's message loop running while it waits, so the export
                 // thread can still reach the UI and Excel and finish instead of blocking against
                 // the waiting caller.
-                while (m_Thread.ThreadState == ThreadState.Running)
+                while (m_Thread.IsAlive)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -281,7 +281,7 @@ namespace SolnoMex
                 m_Thread.Start();
                 // The caller stays in this loop until the export finishes, and DoEvents keeps its
                 // forms responsive meanwhile.
-                while (m_Thread.ThreadState == ThreadState.Running)
+                while (m_Thread.IsAlive)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -724,7 +724,7 @@ namespace SolnoMex
             try
             {
                 m_Thread.Start();
-                while (m_Thread.ThreadState == ThreadState.Running)
+                while (m_Thread.IsAlive)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }

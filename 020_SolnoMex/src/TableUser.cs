@@ -337,8 +337,7 @@ namespace SolnoMex
 
         /// <summary>
         /// Runs the export on a worker thread while pumping the UI message loop, so the caller's
-        /// forms stay responsive and the call returns only after the thread leaves the Running
-        /// state.
+        /// forms stay responsive and the call returns only after the thread has ended.
         /// </summary>
         public void ExportXL2(string docname)
         {
@@ -349,9 +348,9 @@ namespace SolnoMex
 
                 m_Thread.Start();
 
-                // This is a busy wait; it exits as soon as the thread state is anything other than
-                // Running.
-                while (m_Thread.ThreadState == System.Threading.ThreadState.Running)
+                // This is a busy wait; it exits only once the thread has ended, not while the
+                // thread waits in a call to Excel.
+                while (m_Thread.IsAlive)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }

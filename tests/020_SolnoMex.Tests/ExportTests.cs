@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using Xunit;
 
 namespace SolnoMex.Tests
@@ -114,6 +117,39 @@ namespace SolnoMex.Tests
 
                 Assert.Equal(new[] { "IDCAT|ID|NAME1", "CIVILITY|MR|Mister", "CIVILITY|MRS|Madam" }, Company.Rows(company.ActiveSheet, 3));
             }
+        }
+
+        [Fact]
+        public void A_user_table_export_returns_only_once_its_worker_has_written_every_row()
+        {
+            using (var company = new Company())
+            {
+                company.Obdalin.LoadFieldDefs();
+                TableUser civilities = company.Obdalin.Tables.Civilities.Item("A,Z");
+                civilities.Db = new WaitingTables(civilities.Db);
+
+                civilities.ExportXL2("");
+                List<string> rows = Company.Rows(company.ActiveSheet, 3);
+                // The worker is let finish before the tables close, whenever the export returned.
+                ((Thread)typeof(Classes.Inner_Object.Data).GetField("m_Thread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(civilities)).Join();
+
+                Assert.Equal(new[] { "IDCAT|ID|NAME1", "CIVILITY|MR|Mister", "CIVILITY|MRS|Madam" }, rows);
+            }
+        }
+
+        /// <summary>
+        /// The company's tables, read through a layer that waits a moment at each field, as the
+        /// export's worker waits in each call to Excel in its own process.
+        /// </summary>
+        sealed class WaitingTables : Tools.DBClass_ADS
+        {
+            readonly Tools.DBClass_ADS m_Tables;
+            public WaitingTables(Tools.DBClass_ADS tables) { m_Tables = tables; }
+            public override void ActivateQuery(string queryname) => m_Tables.ActivateQuery(queryname);
+            public override void MoveTop() => m_Tables.MoveTop();
+            public override bool SelectionEof() => m_Tables.SelectionEof();
+            public override void MoveNext() => m_Tables.MoveNext();
+            public override object GetFieldValue(string fieldname) { Thread.Sleep(50); return m_Tables.GetFieldValue(fieldname); }
         }
 
         [Fact]

@@ -118,21 +118,19 @@ namespace SolnoMex.Classes.Inner_Object
             }
         }
         /// <summary>
-        /// Only the Running state counts, so a thread that is sleeping, waiting or blocked reports
-        /// false here.
+        /// True until the thread has ended, also while it is sleeping, waiting or blocked.
         /// </summary>
         public bool IsThreadRunning()
         {
             if (m_Thread != null)
             {
-                return m_Thread.ThreadState == System.Threading.ThreadState.Running;
+                return m_Thread.IsAlive;
             }
             return false;
         }
         /// <summary>
-        /// Raises the cancel flag, then pumps Windows messages until the worker leaves the Running
-        /// state so the Excel UI stays responsive while waiting. The loop has no timeout, and a
-        /// worker that is waiting or sleeping ends it at once.
+        /// Raises the cancel flag, then pumps Windows messages until the worker has ended so the
+        /// Excel UI stays responsive while waiting. The loop has no timeout.
         /// </summary>
         public void CancelOperation()
         {
@@ -140,7 +138,7 @@ namespace SolnoMex.Classes.Inner_Object
 
             if (m_Thread != null)
             {
-                while (m_Thread.ThreadState == System.Threading.ThreadState.Running)
+                while (m_Thread.IsAlive)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
