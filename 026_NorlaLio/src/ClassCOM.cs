@@ -371,11 +371,15 @@ namespace NorlaLio
             // non-array argument.
             if (pType.IsArray != pTypeCompare.IsArray)
                 return false;
+            // A null argument comes typed as object (ListCOM.GetTypeArray) and fits any parameter
+            // that is not an array.
+            if (pTypeCompare == typeof(object))
+                return true;
 
             Type mType = pType;
-            // A trailing '&' marks a by-ref type; it is stripped so that "System.Int32&" and
-            // "System.Int32" compare as equal names.
-            string mTypeName = (pTypeCompare.FullName[pTypeCompare.FullName.Length - 1] == '&' ? pTypeCompare.FullName.Replace("&", "") : pTypeCompare.FullName);
+            // A trailing '&' marks a by-ref parameter type; it is stripped so that "System.Int32&"
+            // and "System.Int32" compare as equal names.
+            string mTypeName = (pType.FullName[pType.FullName.Length - 1] == '&' ? pType.FullName.Replace("&", "") : pType.FullName);
             string mTestName = "";
 
             mType = pTypeCompare;

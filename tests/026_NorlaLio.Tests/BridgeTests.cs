@@ -47,6 +47,26 @@ namespace NorlaLio.Tests
             Assert.Contains("Unknow or not public method Size with parameter(s) String,String", ex.Message);
         }
 
+        public class Printer
+        {
+            public string Show(int value) { return "number " + value; }
+            public string Show(string value) { return "text " + value; }
+            public string Title(string value) { return "title " + value; }
+        }
+
+        [Fact]
+        public void CallPicksTheOverloadThatTakesTheArgumentsTypes()
+        {
+            ClassCOM printer = new ClassCOM(new Printer());
+            ListCOM number = Args(7);
+            ListCOM text = Args("seven");
+            Assert.Equal("number 7", printer.Call("Show", ref number));
+            Assert.Equal("text seven", printer.Call("Show", ref text));
+            // An empty argument from the host still goes to a text parameter, as null.
+            ListCOM empty = Args(new object[] { null });
+            Assert.Equal("title ", printer.Call("Title", ref empty));
+        }
+
         [Fact]
         public void NewClassRejectsUnknownClassAndConstructor()
         {
