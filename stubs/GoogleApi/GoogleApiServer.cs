@@ -1,8 +1,8 @@
 // Plain stand-in for the Google Calendar v3 and Tasks v1 REST APIs, because Google's services
 // (and a signed-in account) cannot be had here. On 127.0.0.1 it answers the calls 026's
 // GoogleClass makes, for one bearer token and API key: the calendar list, a calendar, its events
-// (list between timeMin and timeMax, read one, insert, delete), the task lists and their tasks.
-// Calendars, events and tasks are kept in memory.
+// (list between timeMin and timeMax, read one, insert, update, delete), the task lists and their
+// tasks. Calendars, events and tasks are kept in memory.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -126,6 +126,19 @@ namespace GoogleApiStandIn
                             DateTimeOffset min = DateTimeOffset.Parse(ctx.Request.QueryString["timeMin"] ?? "0001-01-01T00:00:00+00:00");
                             DateTimeOffset max = DateTimeOffset.Parse(ctx.Request.QueryString["timeMax"] ?? "9999-12-31T00:00:00+00:00");
                             answer = Collection("calendar#events", events[id].Where(e => When(e, "end") > min && When(e, "start") < max));
+                        }
+                        else if (calendar != null && p.Length == 6 && p[4] == "events" && ctx.Request.HttpMethod == "PUT")
+                        {
+                            // An update replaces the whole event, which keeps its ID; a missing event gives 404.
+                            int at = events[id].FindIndex(e => (string)e["id"] == p[5]);
+                            if (at >= 0)
+                            {
+                                JObject ev = JObject.Load(new JsonTextReader(new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) { DateParseHandling = DateParseHandling.None });
+                                ev["kind"] = "calendar#event";
+                                ev["id"] = p[5];
+                                events[id][at] = ev;
+                                answer = ev;
+                            }
                         }
                         else if (calendar != null && p.Length == 6 && p[4] == "events" && ctx.Request.HttpMethod == "DELETE")
                         {

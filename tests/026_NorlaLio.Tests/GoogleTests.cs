@@ -44,11 +44,26 @@ namespace NorlaLio.Tests
                 Assert.Equal(new DateTime(2026, 12, 14, 10, 30, 0), read.GetEnd());
                 Assert.Equal(0, calendar.GetEventList(new DateTime(2026, 12, 15), new DateTime(2026, 12, 16)).Size());
                 Assert.Equal(id, calendar.GetEvent(id).strGoogleID);
+                // An event read back and changed is updated under its own ID.
+                GoogleEventClass changed = calendar.GetEvent(id);
+                changed.SetSummary("Cl\u00f4ture \"2026\", salle 2");
+                Assert.Equal(id, ((JsonClass.JsonValueClass)calendar.InsertEvent(changed).GetFirstElement("id")).strValue);
+                found = calendar.GetEventList(new DateTime(2026, 12, 14), new DateTime(2026, 12, 15));
+                Assert.Equal(1, found.Size());
+                Assert.Equal("Cl\u00f4ture \"2026\", salle 2", ((GoogleEventClass)found.GetValue(0)).GetSummary());
+                Assert.Equal(new DateTime(2026, 12, 14, 10, 30, 0), ((GoogleEventClass)found.GetValue(0)).GetEnd());
                 Assert.Null(calendar.DeleteEvent(id));
                 Assert.False(calendar.RequestError);
                 Assert.Equal(0, calendar.GetEventList(new DateTime(2026, 12, 14), new DateTime(2026, 12, 15)).Size());
                 Assert.Null(calendar.GetEvent("nothing"));
                 Assert.True(calendar.RequestError);
+
+                // A calendar taken from the list reads and writes its own events.
+                GoogleCalendarClass team = (GoogleCalendarClass)calendar.GetCalendarList().GetValue(1);
+                team.SetToken("token-1");
+                team.InsertEvent(ev);
+                Assert.Equal(1, team.GetEventList(new DateTime(2026, 12, 14), new DateTime(2026, 12, 15)).Size());
+                Assert.Equal(0, calendar.GetEventList(new DateTime(2026, 12, 14), new DateTime(2026, 12, 15)).Size());
 
                 // Each object sends its own token: the host gives it to every object it calls.
                 GoogleTaskGroupClass groups = new GoogleTaskGroupClass();

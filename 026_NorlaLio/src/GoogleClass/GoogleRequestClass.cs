@@ -64,8 +64,9 @@ namespace NorlaLio.GoogleClass
         }
 
         /// <summary>
-        /// Sends a GET (or the method in _strMethod), or a POST when pstrJson is non-empty. Returns
-        /// the body, or null on any failure with RequestError and Error set.
+        /// Sends a GET (or the method in _strMethod); a non-empty pstrJson goes as the body, with
+        /// POST in place of GET. Returns the body, or null on any failure with RequestError and
+        /// Error set.
         /// </summary>
         public virtual string Request(string pstrApiUrl, string pstrRequest, List<string> pUrlParam, string pstrHeaderValue, string pstrJson)
         {
@@ -101,7 +102,8 @@ namespace NorlaLio.GoogleClass
                 if (!string.IsNullOrEmpty(pstrJson))
                 {
                     byte[] data = System.Text.Encoding.UTF8.GetBytes(pstrJson);
-                    request.Method = "POST";
+                    if (_strMethod == "GET")
+                        request.Method = "POST";
                     request.ContentType = "application/json; charset=UTF-8";
                     request.UserAgent = "Google APIs Explorer";
                     request.Accept = "application/json";
@@ -115,9 +117,8 @@ namespace NorlaLio.GoogleClass
                     stream.Write(data, 0, data.Length);
                     stream.Close();
                 }
-                // The response is read as code page 1252, not UTF-8, so non-ASCII text in replies
-                // may come back altered.
-                var encode = System.Text.Encoding.GetEncoding(1252);
+                // The response is read as UTF-8, the encoding of the services' JSON replies.
+                var encode = System.Text.Encoding.UTF8;
                 StreamReader readerResults = new StreamReader(request.GetResponse().GetResponseStream(), encode);
 
                 return readerResults.ReadToEnd();

@@ -99,6 +99,8 @@ namespace NorlaLio.GoogleClass.Calendar
                 {
                     GoogleCalendarClass oCalendar = new GoogleCalendarClass();
                     oCalendar.InitFields(( JsonClass.JsonListClass) item);
+                    // Each calendar of the list reads and writes its own events, by its own ID.
+                    oCalendar.strGoogleID = ((JsonClass.JsonValueClass)oCalendar.GetFirstField("id")).strValue;
 
                     olstCalendarLst.AddValue(oCalendar);
                 }
@@ -108,8 +110,9 @@ namespace NorlaLio.GoogleClass.Calendar
         }
 
         /// <summary>
-        /// Both branches post a new event. An event that already has an ID gets a null back from
-        /// Commit, so the ToJson call throws NullReferenceException.
+        /// An event without an ID is posted as a new event. An event that already has an ID (one
+        /// read back from the calendar) is sent whole with a PUT to its own address, which updates
+        /// it.
         /// </summary>
         public JsonClass.JsonDocumentClass InsertEvent(GoogleEventClass pEvent)
         {
@@ -122,7 +125,9 @@ namespace NorlaLio.GoogleClass.Calendar
                 }
                 else
                 {
-                    result = JsonRequest("https://www.googleapis.com/calendar/v3/calendars/", strGoogleID + "/events", null, "", pEvent.Commit().ToJson());
+                    _strMethod = "PUT";
+                    result = JsonRequest("https://www.googleapis.com/calendar/v3/calendars/", strGoogleID + "/events/" + pEvent.strGoogleID, null, "", pEvent.Json.ToJson());
+                    _strMethod = "GET";
                 }
             }
             return result;
