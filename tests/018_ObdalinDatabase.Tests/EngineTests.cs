@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Text;
 using Obdalin.Database;
+using Obdalin.Database.Class;
 using Obdalin.Database.Migration;
 using Xunit;
 
@@ -7,7 +9,7 @@ namespace ObdalinDatabase.Tests
 {
     /// <summary>
     /// What the SQL mode and the migration take from the library's resources: the engine error texts
-    /// and the order the database scripts run in.
+    /// (the ADS mode asks the Advantage client for them) and the order the database scripts run in.
     /// </summary>
     public class EngineTests
     {
@@ -22,6 +24,15 @@ namespace ObdalinDatabase.Tests
             Assert.Equal(text.Length, len);
             Assert.NotEqual(0, db.GetErrorString(4999, ref text, ref len));
             Assert.Equal("Error code 4999 is unknown.", text);
+        }
+
+        [Fact]
+        public void AdsClient_WritesAnErrorTextIntoTheCallersBuffer()
+        {
+            var buf = new byte[100];
+            nint len = buf.Length;
+            Assert.Equal(0, AdsClass.AdsGetErrorString(5035, buf, ref len));
+            Assert.Equal("The lock failed", Encoding.ASCII.GetString(buf, 0, (int)len));
         }
 
         [Fact]

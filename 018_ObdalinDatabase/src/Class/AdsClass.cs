@@ -366,7 +366,7 @@ internal  class AdsClass
 	public static extern unsafe int AdsGetLastError(out nint pulErrCode, byte[] pucBuf, int* pusBufLen);
 
 	[DllImport("ace32.dll")]
-	public static extern int AdsGetErrorString(int ulErrCode, out byte[] pucBuf, out nint pusBufLen);
+	public static extern int AdsGetErrorString(int ulErrCode, byte[] pucBuf, ref nint pusBufLen);
 
 	[DllImport("ace32.dll")]
 	public static extern int AdsCloseSQLStatement(nint hStatement);

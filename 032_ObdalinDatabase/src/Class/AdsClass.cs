@@ -500,7 +500,7 @@ namespace Obdalin.Database.Class
         ///AdsGetErrorString
         ///</summary>
         [DllImport("ace32.dll", EntryPoint = "AdsGetErrorString")]
-        public static extern int AdsGetErrorString(Int32 ulErrCode, out byte[] pucBuf, out IntPtr pusBufLen);
+        public static extern int AdsGetErrorString(Int32 ulErrCode, byte[] pucBuf, ref IntPtr pusBufLen);
         ///<summary>
         ///AdsCloseSQLStatement
         ///</summary>
