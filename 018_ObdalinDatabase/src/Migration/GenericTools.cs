@@ -323,7 +323,7 @@ namespace Obdalin.Database.Migration
 			}
 			sqlDBDest.sqlClass.SQLFlushFileBuffers(hTableTo);
 			ret = sqlDBSource.sqlClass.SQLCopyTableContents(
-				cursorOrigin
+				string.IsNullOrEmpty(copyTableParameters.sFilter) ? tableFrom : cursorOrigin
 				, tableTo
 				, !string.IsNullOrEmpty(copyTableParameters.sFilter) ? 1 : 0);
 			sqlDBDest.sqlClass.SQLFlushFileBuffers(hTableTo);

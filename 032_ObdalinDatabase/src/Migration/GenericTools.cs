@@ -325,8 +325,8 @@ namespace Obdalin.Database.Migration
                 sqlTable = sqlDBSource.sqlClass._handles.GetTable(hdlOrigin);
             }
 
-            // Only with a filter is a cursor built; without one, cur stays null and the copy mode
-            // passed is 0. Note that iDBConnect is still -1 when the origin was already open.
+            // Only with a filter is a cursor built; without one, the whole origin table is copied
+            // and the copy mode passed is 0. Note that iDBConnect is still -1 when the origin was already open.
             if (!string.IsNullOrEmpty(copyTableParameters.sFilter))
             {
                 sqlDBSource.CreateSQLStatement(iDBConnect, ref hstmt);
@@ -336,7 +336,7 @@ namespace Obdalin.Database.Migration
             }
 
             sqlDBDest.sqlClass.SQLFlushFileBuffers(hTableTo);
-            iRetVal = sqlDBSource.sqlClass.SQLCopyTableContents(cur, t, string.IsNullOrEmpty(copyTableParameters.sFilter) ? 0 : 1);
+            iRetVal = sqlDBSource.sqlClass.SQLCopyTableContents(string.IsNullOrEmpty(copyTableParameters.sFilter) ? sqlTable : cur, t, string.IsNullOrEmpty(copyTableParameters.sFilter) ? 0 : 1);
             sqlDBDest.sqlClass.SQLFlushFileBuffers(hTableTo);
 
             if (closeDB)
