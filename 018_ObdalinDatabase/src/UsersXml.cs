@@ -154,7 +154,6 @@ namespace Obdalin.Database
             SqlConnectionStringBuilder sqlConnectionString = new SqlConnectionStringBuilder() { DataSource = serverName, UserID = userName, Password = pwd};
             if (bWindowsAuth)
             {
-                sqlConnectionString.Authentication = SqlAuthenticationMethod.ActiveDirectoryIntegrated;
                 sqlConnectionString.IntegratedSecurity = true;
             }
             else

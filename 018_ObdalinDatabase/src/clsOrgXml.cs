@@ -125,9 +125,8 @@ namespace Obdalin.Database
             SqlConnectionStringBuilder sqlConnectionString = new SqlConnectionStringBuilder() { DataSource = dataSource, UserID = userName, Password = pwd };
             if (bWindowsAuth)
             {
-                // Integrated authentication is stored with both flags; GetOrgServerInfo and
-                // GetSqlCredential read IntegratedSecurity.
-                sqlConnectionString.Authentication = SqlAuthenticationMethod.ActiveDirectoryIntegrated;
+                // Windows authentication is stored as IntegratedSecurity, which GetOrgServerInfo
+                // and GetSqlCredential read.
                 sqlConnectionString.IntegratedSecurity = true;
             }
             else

@@ -475,7 +475,6 @@ namespace Obdalin.Database.Class
             data.Password = pwd;
             if (bWindowsAuth)
             {
-                data.Authentication = SqlAuthenticationMethod.ActiveDirectoryIntegrated;
                 data.IntegratedSecurity = true;
             }
             else
