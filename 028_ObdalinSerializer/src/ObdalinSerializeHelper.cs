@@ -278,7 +278,7 @@ namespace Obdalin.Serializer
 
                 if (objectType == typeof(Civility))
                 {
-                    return CheckingExistInDatabase(typeof(Civility), jsonObj, inputId, inputCode) ?? Activator.CreateInstance(typeof(Civility));
+                    return CheckingExistInDatabase(typeof(Civility), jsonObj, inputId, inputCode) ?? Activator.CreateInstance(typeof(ThirdCivility));
                 }
 
                 if (objectType == typeof(ContactElectronic))

@@ -38,6 +38,14 @@ namespace Obdalin.Serializer.Tests
             Assert.Null(ObdalinConverter.FromJsonToObdalinObject("", typeof(Customer)));
         }
 
+        [Fact]
+        public void An_abstract_civility_not_found_is_read_as_a_new_third_civility()
+        {
+            var civility = ObdalinConverter.FromJsonToObdalinObject("{\"Code\":\"MR\",\"Name\":\"Mister\"}", typeof(Civility));
+
+            Assert.Equal("MR", Assert.IsType<ThirdCivility>(civility).Code);
+        }
+
         [Theory]
         [InlineData(1)]
         [InlineData(2)]
