@@ -60,12 +60,11 @@ namespace Obdalin.CYTELIO.OM
         /// </summary>
         [DbIgnore]
         [MetaInfo(PropertyName = "Discounts", IsList = true,
-            PropertyType = "Discount", ReferenceColumn = "ItemDiscountCategory_Id", ColumnId = "Id")]
+            PropertyType = "Discount", ReferenceColumn = "CustomerDiscountCategory_Id", ColumnId = "Id")]
         public virtual IList<Discount> Discounts
         {
-            // Loads discounts by ItemDiscountCategory_Id, the discount's item-category column, not
-            // a customer column.
-            get { return BindList(ref _discounts, Discount.Names.ItemDiscountCategory_Id, this.Id, false, null, "Discounts"); }
+            // Loads discounts by CustomerDiscountCategory_Id, the discount's customer-category column.
+            get { return BindList(ref _discounts, Discount.Names.CustomerDiscountCategory_Id, this.Id, false, null, "Discounts"); }
             set { SetList(ref _discounts, value, false, "Discounts"); }
         }
 

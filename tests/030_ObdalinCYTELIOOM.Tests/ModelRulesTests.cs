@@ -205,6 +205,15 @@ namespace Obdalin.CYTELIO.OM.Tests
         }
 
         [Fact]
+        public void A_customer_discount_category_lists_the_discounts_of_its_customers()
+        {
+            _provider.Rows.Add(new Discount { Id = Id2, CustomerDiscountCategory_Id = Id1 });
+            _provider.Rows.Add(new Discount { Id = Guid.NewGuid(), ItemDiscountCategory_Id = Id1 });
+
+            Assert.Equal(Id2, Load<CustomerDiscountCategory>(Id1).Discounts.Single().Id);
+        }
+
+        [Fact]
         public void Lists_are_ordered_by_a_column_of_the_listed_rows_or_not_at_all()
         {
             var account = Load<GLAccount>(Id1);
