@@ -103,15 +103,15 @@ namespace Obdalin.CYTELIO.OM
         }
 
         /// <summary>
-        /// Both related objects are mapped with Cascade.All, so operations applied to this link are
-        /// passed on to its Address and its Third as well.
+        /// The Address is mapped with Cascade.All, so operations applied to this link are passed on
+        /// to it; the Third is only referenced, as in Third_Contact.
         /// </summary>
         internal override IList<MapItem> GetMappings()
         {
             return new List<MapItem>
             {
                  new MapItem("Address", typeof(Address), Names.Address_Id, Cascade.All),
-                 new MapItem("Third", typeof(Third), Names.Third_Id, Cascade.All),
+                 new MapItem("Third", typeof(Third), Names.Third_Id, Cascade.OnlyReferences),
             };
         }
 

@@ -69,6 +69,7 @@ namespace Obdalin.CYTELIO.OM.Tests
             // references that are only pointed at never cascade
             Assert.Equal("----", Flags(Map(new Item(), "Brand")));
             Assert.Equal("----", Flags(Map(new Supplier(), "Third")));
+            Assert.Equal("----", Flags(Map(new Third_Address(), "Third")));
             // owned children
             Assert.Equal("--D-", Flags(Map(new Global.Folder(), "Files")));
             Assert.Equal("IUD-", Flags(Map(new PayTerm(), "PayCodeRates")));
