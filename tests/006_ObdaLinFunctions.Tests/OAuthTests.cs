@@ -117,7 +117,7 @@ namespace ObdaLin.Functions.Tests
         {
             var setup = new OAuth();
             setup.addProviderAction("Example", Provider("wrong"));
-            setup.createFile(PassPhrase);
+            Assert.True(setup.createFile(PassPhrase));
 
             Assert.False(new OAuth().load("another pass phrase"));
 
@@ -133,6 +133,12 @@ namespace ObdaLin.Functions.Tests
             string tokenFile = Path.Combine(TestFiles.NewDir(), "token.dat");
             oauth.saveTokenInFile(tokenFile, "a", "r", "", PassPhrase);
             Assert.ThrowsAny<CryptographicException>(() => oauth.getTokenInFile(tokenFile, "another pass phrase"));
+
+            // A provider file that cannot be written is reported, not taken as saved.
+            File.Delete(configFile);
+            Directory.CreateDirectory(configFile);
+            try { Assert.False(setup.createFile(PassPhrase)); }
+            finally { Directory.Delete(configFile); }
         }
 
         [Fact]

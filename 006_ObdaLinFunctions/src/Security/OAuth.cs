@@ -54,9 +54,9 @@ public class OAuth
     }
 
     [PreserveSig]
-    public void createFile(string passPhrase)
+    public bool createFile(string passPhrase)
     {
-        securityConfigFile.createFile(passPhrase);
+        return securityConfigFile.createFile(passPhrase);
     }
 
     [PreserveSig]

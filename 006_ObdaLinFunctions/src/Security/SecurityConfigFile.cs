@@ -60,9 +60,9 @@ namespace ObdaLin.Functions.Security {
         }
 
         /// <summary>
-        /// Write failures are swallowed, so a caller cannot tell whether the file was saved.
+        /// Returns false when encrypting or writing the file fails, like load.
         /// </summary>
-        public void createFile(string passPhrase) {
+        public bool createFile(string passPhrase) {
             XmlDocument xmlDoc = new XmlDocument();
             XmlDeclaration xmldecl;
             XmlElement root;
@@ -85,7 +85,9 @@ namespace ObdaLin.Functions.Security {
                 File.WriteAllText(this.GetType().Assembly.Location + ".config", cipherText);
             }
             catch (Exception) {
+                return false;
             }
+            return true;
         }
 
         /// <summary>
