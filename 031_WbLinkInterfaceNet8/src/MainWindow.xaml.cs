@@ -37,6 +37,8 @@ namespace WbLinkInterfaceNet8
         public List<FatalError> lst_Fatals { get; set; }
         public List<Warning> lst_Warnings { get; set; }
         public bool Isloaded { get; set; }
+        // Set while the tree fills ComboboxSoluce, so its own selections are not taken as the user's choice.
+        private bool loadingSoluce;
         #region Constructor
         public MainWindow()
         {
@@ -1498,6 +1500,7 @@ namespace WbLinkInterfaceNet8
                 }
                 // Cleared on every selection change, so entries from the previous code never
                 // remain.
+                loadingSoluce = true;
                 ComboboxSoluce.Items.Clear();
                 ResolutionTreeViewCustom selectedItem2 = ResolutionTree.SelectedItem as ResolutionTreeViewCustom;
                 if (selectedItem2 != null && selectedItem2.Key.ToString().Contains("WARNING"))
@@ -1510,7 +1513,7 @@ namespace WbLinkInterfaceNet8
                         ComboboxSoluce.Items.Add(s);
                         // Runs once per allowed action, so after the loop the selection matches
                         // the last action in the list.
-                        ComboboxSoluce.SelectedIndex = ReturnErrorIdx(s);
+                        ComboboxSoluce.SelectedIndex = ComboboxSoluce.Items.Count - 1;
                     }
                 }
                 ResolutionTreeViewCustom selectedItem3 = ResolutionTree.SelectedItem as ResolutionTreeViewCustom;
@@ -1528,18 +1531,19 @@ namespace WbLinkInterfaceNet8
                     }
 
                 }
+                loadingSoluce = false;
             }
         }
         /// <summary>
-        /// Maps an action name from AllowableActions to a combo index. The order 0 to 7 must match
-        /// the TypeSolution values used in ComboboxSoluce_SelectionChanged. An unknown name gives
-        /// -1, which clears the selection.
+        /// Maps an action name from AllowableActions, or the "To Resolve" entry, to its
+        /// TypeSolution value 0 to 7. An unknown name gives -1.
         /// </summary>
         private int ReturnErrorIdx(string txtSoluce)
         {
             switch (txtSoluce.ToUpper())
             {
                 case "WBTORESOLVE":
+                case "TO RESOLVE":
                     return (0);
                 case "WBACCEPT":
                     return (1);
@@ -1565,9 +1569,9 @@ namespace WbLinkInterfaceNet8
         /// </summary>
         private int ReturnIndexError(int errorCode)
         {
-            for (int j = 0; j < ComboboxSoluce.Items.Count - 1; j++)
+            for (int j = 0; j < ComboboxSoluce.Items.Count; j++)
             {
-                if (errorCode == ComboboxSoluce.Items.IndexOf(j))
+                if (errorCode == ReturnErrorIdx(ComboboxSoluce.Items[j].ToString()))
                 {
                     return j;
                 }
@@ -1580,12 +1584,11 @@ namespace WbLinkInterfaceNet8
         }
         private void ComboboxSoluce_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (TxtErrorCode.Text != null && ComboboxSoluce.SelectedItem != null)
+            if (!loadingSoluce && TxtErrorCode.Text != null && ComboboxSoluce.SelectedItem != null)
             {
-                // The combo index is cast straight to TypeSolution. The position of each entry
-                // must therefore equal the enum value it stands for, the same order ReturnErrorIdx
-                // uses.
-                Wb.Import.ErrorCodes.Item(TxtErrorCode.Text).SetResolution = (FensaRia.TypeSolution)ComboboxSoluce.SelectedIndex;
+                // The entries are the allowed action names, so the chosen name is mapped to its
+                // TypeSolution value through ReturnErrorIdx rather than taken by position.
+                Wb.Import.ErrorCodes.Item(TxtErrorCode.Text).SetResolution = (FensaRia.TypeSolution)ReturnErrorIdx(ComboboxSoluce.SelectedItem.ToString());
             }
         }
         private void CommandHigher_Click(object sender, RoutedEventArgs e)
