@@ -36,9 +36,9 @@ public partial class InformationUc : UserControl, IWBTranslate
             LoadTestResolution();
             LoadFields();
 
-            // TxtInfo2 is appended each time the control becomes visible, so showing it repeatedly
-            // lengthens the title again.
-            Parameters.Title = Parameters.Title + Parameters.TxtInfo2;
+            // The title is rebuilt from the window's base title, so showing the control again does
+            // not append TxtInfo2 a second time.
+            Parameters.Title = "Exact ObdaLin - WbLinkInterface" + Parameters.TxtInfo2;
 
             this.cmb_period.ItemsSource = Parameters.ListPeriod;
             cmb_period.SelectedIndex = Parameters.DefaultPeriod;
