@@ -6,7 +6,7 @@ namespace Obdalin.Database.Class.Handle
     {
         public SQL.SQLGenericHandle value { get; private set; }
 
-        public DictionaryConnectionHandle(int handle, SQL.SQLGenericHandle obj) : base(handle, HandleType.DICTIONARY, obj)
+        public DictionaryConnectionHandle(int handle, SQL.SQLGenericHandle obj) : base(handle, HandleType.DICTIONARY_CONNECTION, obj)
         { value = obj; }
     }
 }
