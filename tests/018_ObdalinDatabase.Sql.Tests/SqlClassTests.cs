@@ -49,6 +49,19 @@ namespace ObdalinDatabase.Sql.Tests
         }
 
         [Fact]
+        public void TextReadOfAFieldTheTableLacks_IsReportedAsAFailure()
+        {
+            var db = new BrideVio { TypeOfConnection = "SQL" };
+            int hConn = 0, len = 0;
+            string buf = "";
+            MakeStock(fx, "STOCKNOFIELD", db, ref hConn);
+            int h = Table(db, hConn, "STOCK");
+            Assert.Equal(0, db.GotoTop(h));
+            Assert.NotEqual(0, db.GetString(h, "PRICE", ref buf, ref len, 0));
+            Assert.Equal(0, db.Disconnect(hConn));
+        }
+
+        [Fact]
         public void TableLockedByAnotherConnection_IsRefused()
         {
             var db1 = new BrideVio { TypeOfConnection = "SQL" };

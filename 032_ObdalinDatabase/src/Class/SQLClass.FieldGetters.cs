@@ -16,8 +16,7 @@ namespace Obdalin.Database.Class
     {
         /// <summary>
         /// Reads a field of the current record as text into sBuffer and sets lLen to its length.
-        /// Any exception is swallowed and reported as success (0), so a failed read returns with
-        /// sBuffer and lLen unchanged.
+        /// Any exception is reported as SQL_NOT_FOUND, with sBuffer and lLen unchanged.
         /// </summary>
         public int SQLGetString(Int32 hTable, String sFieldName, ref String sBuffer, ref Int32 lLen, Int32 iOption)
         {
@@ -154,7 +153,7 @@ namespace Obdalin.Database.Class
             }
             catch (Exception)
             {
-                return 0;
+                return SQL_NOT_FOUND;
             }
         }
 
@@ -563,8 +562,9 @@ namespace Obdalin.Database.Class
             }
             if (value == null)
                 lValue = 0;
-            else
-                Int32.TryParse(value.ToString(), out lValue);
+            else if (!Int32.TryParse(value.ToString(), out lValue) && Decimal.TryParse(value.ToString(), out Decimal decValue) && decValue == Decimal.Truncate(decValue)
+                && decValue >= Int32.MinValue && decValue <= Int32.MaxValue)
+                lValue = (Int32)decValue;
             return 0;
         }
 
@@ -635,8 +635,8 @@ namespace Obdalin.Database.Class
         }
 
         /// <summary>
-        /// Also requires an ADSDOUBLE field. The text must parse as a whole Int64, so a value with
-        /// a fractional part leaves dValue at 0.
+        /// Also requires an ADSDOUBLE field. A value with a fractional part is cut to its whole
+        /// part, so 12.75 reads as 12.
         /// </summary>
         public int SQLGetLong(Int32 hTable, String sFieldName, ref long dValue)
         {
@@ -678,8 +678,8 @@ namespace Obdalin.Database.Class
             {
                 value = index.ActiveQuery.GetFieldValue(sFieldName);
             }
-            if (value != null)
-                Int64.TryParse(value.ToString(), out dValue);
+            if (value != null && Double.TryParse(value.ToString(), out Double dLong))
+                dValue = (long)dLong;
             return 0;
 
 
