@@ -27,8 +27,8 @@ namespace Obdalin.Apis.Services
         {
             _userCredential = userCredential;
             _folderCode = folderCode;
-            // Each instance starts with its own default settings. The overloads below change this
-            // object in place.
+            // Each instance starts with its own default settings. The overloads below that do not
+            // restore it change this object in place.
             Setting = new BaseEntitySetting();
             //Checking Login with userCredential
             CheckingAccess();
@@ -128,7 +128,8 @@ namespace Obdalin.Apis.Services
         public IList<T> GetAll<T>(bool isShowId) where T : BaseOM
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
-            // This changes the shared Setting for the duration of the call.
+            // A copy of Setting carries the change for the duration of the call.
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.IsShowId = isShowId;
             var result = GetAll<T>();
             Setting = tmpBaseEntitiSetting;
@@ -148,6 +149,7 @@ namespace Obdalin.Apis.Services
         public IList<T> GetAll<T>(int entityLevel, bool isShowId) where T : BaseOM
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.IsShowId = isShowId;
             Setting.GetEntityLevel = entityLevel;
             var result = GetAll<T>();
@@ -200,6 +202,7 @@ namespace Obdalin.Apis.Services
         public IList<T> GetFilterAll<T>(ICriteria criteria, int entityLevel, bool isShowId)
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.IsShowId = isShowId;
             Setting.GetEntityLevel = entityLevel;
             var result = GetFilterAll<T>(criteria);
@@ -257,6 +260,7 @@ namespace Obdalin.Apis.Services
         public bool UpdateByCode<T>(IObdalinOM entity, int entityLevel)
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.SendEntityLevel = entityLevel;
             var result = UpdateByCode<T>(entity);
             Setting = tmpBaseEntitiSetting;
@@ -266,6 +270,7 @@ namespace Obdalin.Apis.Services
         public bool UpdateByCode<T>(IObdalinOM entity, int entityLevel, bool isValidated)
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.SendEntityLevel = entityLevel;
             Setting.IsValidate = isValidated;
             var result = UpdateByCode<T>(entity);
@@ -330,6 +335,7 @@ namespace Obdalin.Apis.Services
         public bool UpdateById<T>(IObdalinOM entity, int entityLevel)
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.SendEntityLevel = entityLevel;
             var result = UpdateById<T>(entity);
             Setting = tmpBaseEntitiSetting;
@@ -397,6 +403,7 @@ namespace Obdalin.Apis.Services
         public bool UpdateCollection<T>(IList<T> entities, int entityLevel) where T : BaseOM
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.SendEntityLevel = entityLevel;
             var result = UpdateCollection<T>(entities);
             Setting = tmpBaseEntitiSetting;
@@ -528,6 +535,7 @@ namespace Obdalin.Apis.Services
         public bool Insert<T>(T entity, bool isValidate, bool isReUpdate) where T : BaseOM
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.IsValidate = isValidate;
             Setting.IsReUpdateData = isReUpdate;
             var result = Insert<T>(entity);
@@ -556,6 +564,7 @@ namespace Obdalin.Apis.Services
         public T Insert<T>(T entity, int entityLevel, bool isValidate) where T : BaseOM
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.IsValidate = isValidate;
             Setting.SendEntityLevel = entityLevel;
             var result = Insert<T>(entity);
@@ -566,6 +575,7 @@ namespace Obdalin.Apis.Services
         public T Insert<T>(T entity, int entityLevel, bool isValidate, bool isShowId) where T : BaseOM
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.IsValidate = isValidate;
             Setting.SendEntityLevel = entityLevel;
             Setting.IsShowId = isShowId;
@@ -663,6 +673,7 @@ namespace Obdalin.Apis.Services
         public bool InsertCollection<T>(IList<T> entities, int entityLevel, bool isValidate) where T : BaseOM
         {
             BaseEntitySetting tmpBaseEntitiSetting = Setting;
+            Setting = tmpBaseEntitiSetting.Clone();
             Setting.SendEntityLevel = entityLevel;
             Setting.IsValidate = isValidate;
             var result = InsertCollection<T>(entities);

@@ -68,5 +68,7 @@ namespace Obdalin.Apis.Services
         public bool IsReUpdateData { get => reUpdateData; set => reUpdateData = value; }
 
         private bool reUpdateData;
+
+        internal BaseEntitySetting Clone() => (BaseEntitySetting)MemberwiseClone();
     }
 }

@@ -75,6 +75,20 @@ namespace Obdalin.Apis.Services.Tests
         }
 
         [Fact]
+        public void An_update_sent_without_validation_leaves_validation_on_for_later_calls()
+        {
+            using (var api = new EntityApi())
+            {
+                var folder = new EntitiesServices(api.Credential(), "F001");
+                folder.Setting.IsValidate = true;
+
+                Assert.True(folder.UpdateByCode<Customer>(folder.Insert(EntityApi.NewCustomer("C001", "Acme")), 2, false));
+
+                Assert.Null(folder.Insert(new Customer { Code = "C002" }));
+            }
+        }
+
+        [Fact]
         public void Projected_rows_come_back_as_arrays_for_the_untyped_filter()
         {
             using (var api = new EntityApi())
