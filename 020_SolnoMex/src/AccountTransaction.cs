@@ -1064,7 +1064,7 @@ namespace SolnoMex
                     saverow++;
                 }
                 Range plage1 = _rangelist[saverow, col] as Range;
-                Range plage2 = _rangelist[lastrow, col + x] as Range;
+                Range plage2 = _rangelist[lastrow - 1, col + x - 1] as Range;
                 Range cell = _activeSheet.get_Range(plage1, plage2);
                 // SortOrder is used as a column index relative to the sorted range.
                 cell.Sort(cell.Columns[SortOrder, System.Type.Missing], XlSortOrder.xlAscending, System.Type.Missing, System.Type.Missing, XlSortOrder.xlAscending, System.Type.Missing, XlSortOrder.xlAscending, XlYesNoGuess.xlNo, System.Type.Missing, System.Type.Missing, XlSortOrientation.xlSortColumns, XlSortMethod.xlPinYin, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal);
@@ -1501,7 +1501,7 @@ namespace SolnoMex
                     saverow++;
                 }
                 Range plage1 = _rangelist[saverow, col] as Range;
-                Range plage2 = _rangelist[lastrow, col + x] as Range;
+                Range plage2 = _rangelist[lastrow - 1, col + x - 1] as Range;
                 Range cell = fRange.get_Range(plage1, plage2);
                 // Here the sort column is offset by the active cell's column, unlike
                 // ExportExcelWithReport2.

@@ -465,7 +465,7 @@ public class Compte : Data, ICompte {
                 if (m_Options.WithTitle)
                     NumCol += 1;
                 Range StartCell = Cells[NumCol, LCol] as Range;
-                Range EndCell = Cells[row, LCol + col] as Range;
+                Range EndCell = Cells[row - 1, LCol + col - 1] as Range;
                 Range Range = WSheet.Range[StartCell, EndCell];
                 Range.Sort(Range.Columns[nSortOrder], XlSortOrder.xlAscending, System.Reflection.Missing.Value, System.Reflection.Missing.Value, XlSortOrder.xlAscending, System.Reflection.Missing.Value, XlSortOrder.xlAscending, XlYesNoGuess.xlNo, System.Reflection.Missing.Value, System.Reflection.Missing.Value, XlSortOrientation.xlSortColumns, XlSortMethod.xlPinYin, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal, XlSortDataOption.xlSortNormal);
                 if (System.Runtime.InteropServices.Marshal.IsComObject(Range)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Range);

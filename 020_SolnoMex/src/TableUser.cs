@@ -510,7 +510,7 @@ namespace SolnoMex
                 if (m_Options.WithTitle) n = n + 1;
                 Microsoft.Office.Interop.Excel.Range wkZ = wkS.Cells;
                 Microsoft.Office.Interop.Excel.Range wkA = wkZ[n, col] as Microsoft.Office.Interop.Excel.Range;
-                Microsoft.Office.Interop.Excel.Range wkQ = wkZ[row, col + x_char] as Microsoft.Office.Interop.Excel.Range;
+                Microsoft.Office.Interop.Excel.Range wkQ = wkZ[row - 1, col + x_char - 1] as Microsoft.Office.Interop.Excel.Range;
                 Microsoft.Office.Interop.Excel.Range wkW = wkS.get_Range(wkA, wkQ);
                 wkW.Sort(wkW.Columns[SortOrder]);
                 if (Marshal.IsComObject(wkZ)) Marshal.ReleaseComObject(wkZ);

@@ -120,6 +120,53 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
+        public void A_sorted_export_sorts_its_own_rows_and_leaves_the_next_column_in_place()
+        {
+            using (var company = new Company())
+            {
+                var obdalin = company.Obdalin;
+                obdalin.LoadFieldDefs();
+                obdalin.Options.NewSheet = obdalin.Options.ClearSheet = false;
+                // A new sheet with notes on rows 2 to 4 of the column right of the block.
+                void Notes(int col) { company.Excel.ActiveWorkbook.Sheets.Add(); for (int r = 2; r <= 4; r++) ((Microsoft.Office.Interop.Excel.Range)company.ActiveSheet.Cells[r, col]).Value2 = "n" + r; }
+
+                Notes(4);
+                TableUser civilities = obdalin.Tables.Civilities.Item("A,Z");
+                civilities.SortOrder = 3;
+                civilities.ExportXL2("");
+                Assert.Equal(new[] { "IDCAT|ID|NAME1|", "CIVILITY|MRS|Madam|n2", "CIVILITY|MR|Mister|n3", "|||n4" }, Company.Rows(company.ActiveSheet, 4));
+
+                Notes(5);
+                obdalin.Accounts.SortOrder = 3;
+                obdalin.Accounts.Item("400000,604000").ExportXL2("");
+                Assert.Equal(new[] { "TYPE|NUMBER|NAME1|INVISIBLE|", "3|400000|Customers|False|n2", "3|604000|Purchases|False|n3", "3|440000|Suppliers|False|n4" }, Company.Rows(company.ActiveSheet, 5));
+
+                Notes(11);
+                obdalin.AccountTrans.TheBookyearNum = 1;
+                obdalin.AccountTrans.PeriodRange = "01,12";
+                obdalin.AccountTrans.SortOrder = 5;
+                AccountTransaction account = obdalin.AccountTrans.Item("400000,400000");
+                account.ExportXL2("");
+                while (account.IsThreadRunning()) Thread.Sleep(20);
+                var rows = Company.Rows(company.ActiveSheet, 11).ConvertAll(r => r.Split('|')[4] + "|" + r.Split('|')[10]);
+                Assert.Equal(new[] { "ACCOUNTRP|", "C001|n2", "C001|n3", "C002|n4" }, rows.GetRange(0, 4));
+                Notes(11);
+                account.ExportExcelWithReport2("");
+                while (account.IsThreadRunning()) Thread.Sleep(20);
+                Assert.Equal(new[] { "", "n2", "n3", "n4", "" }, Company.Rows(company.ActiveSheet, 11).ConvertAll(r => r.Split('|')[10]));
+            }
+        }
+
+        [Fact]
+        public void A_balance_is_written_with_the_decimals_and_separators_of_its_column_format()
+        {
+            Assert.Equal("1,234.56", Tools.Tools.FormatDecimalToExcelString(1234.56m, "#,##0.00"));
+            Assert.Equal("1,235", Tools.Tools.FormatDecimalToExcelString(1234.56m, "#,##0"));
+            Assert.Equal("1,235", Tools.Tools.FormatDecimalToExcelString(1234.56m, "0"));
+            Assert.Equal("1,234.56", Tools.Tools.FormatDecimalToExcelString(1234.56m, "#,##0.00[Black];[Red]-#,##0.00[Black]"));
+        }
+
+        [Fact]
         public void A_user_table_export_returns_only_once_its_worker_has_written_every_row()
         {
             using (var company = new Company())

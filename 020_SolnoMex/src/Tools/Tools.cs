@@ -751,9 +751,12 @@ namespace SolnoMex.Tools
                 string DecimalSeparator = "";
 
 
+                // Only the first section counts, without its [colour] or [condition] parts.
+                strFormat = System.Text.RegularExpressions.Regex.Replace(strFormat.Split(';')[0], @"\[[^\]]*\]", "");
+
                 // Scans from the end for the last ',' or '.'; the first character is never
                 // checked.
-                for (int lngChar = strFormat.Length - 1; lngChar != 0; lngChar--)
+                for (int lngChar = strFormat.Length - 1; lngChar > 0; lngChar--)
                 {
                     if (strFormat.ElementAt(lngChar) == ',' || strFormat.ElementAt(lngChar) == '.')
                     {
@@ -763,13 +766,20 @@ namespace SolnoMex.Tools
                     i++;
                 }
 
+                // A ',' with no '.' before it groups thousands ("#,##0"): it is no decimal separator.
+                if (DecimalSeparator == "," && !strFormat.Contains("."))
+                    DecimalSeparator = "";
+
                 // Without a separator no decimals are written.
                 if (DecimalSeparator == "")
                     i = 0;
 
                 ni.NumberDecimalDigits = i;
-                ni.CurrencyDecimalSeparator = DecimalSeparator;
-                ni.NumberDecimalSeparator = DecimalSeparator;
+                if (DecimalSeparator != "")
+                {
+                    ni.CurrencyDecimalSeparator = DecimalSeparator;
+                    ni.NumberDecimalSeparator = DecimalSeparator;
+                }
 
                 return dec.ToString("N", ni);//On applique la précision comme le format...
 
