@@ -848,30 +848,32 @@ namespace Obdalin.CYTELIO.DAL
 			if (args != null)
 				cmd.Parameters.AddRange(args);
 
-			SqlDataReader drr = ExecuteDataReader(connectionString, cmd);
-			if (drr.HasRows)
+			using (SqlDataReader drr = ExecuteDataReader(connectionString, cmd))
 			{
-				DataTable schemaTable = drr.GetSchemaTable();
-				DataTable p_table = new DataTable();
-				foreach (DataRow row in schemaTable.Rows)
+				if (drr.HasRows)
 				{
-					string columnName = System.Convert.ToString(row["ColumnName"]);
-					Type columnType = (Type)(row["DataType"]);
-					p_table.Columns.Add(columnName, columnType);
+					DataTable schemaTable = drr.GetSchemaTable();
+					DataTable p_table = new DataTable();
+					foreach (DataRow row in schemaTable.Rows)
+					{
+						string columnName = System.Convert.ToString(row["ColumnName"]);
+						Type columnType = (Type)(row["DataType"]);
+						p_table.Columns.Add(columnName, columnType);
+					}
+
+					while (drr.Read())
+					{
+						DataRow newRow = p_table.Rows.Add();
+						foreach (DataColumn column in p_table.Columns)
+							newRow[column.ColumnName] = drr[column.ColumnName];
+
+						break;
+					}
+
+					return p_table.Rows[0];
 				}
-
-				while (drr.Read())
-				{
-					DataRow newRow = p_table.Rows.Add();
-					foreach (DataColumn column in p_table.Columns)
-						newRow[column.ColumnName] = drr[column.ColumnName];
-
-					break;
-				}
-
-				return p_table.Rows[0];
+				return null;
 			}
-			return null;
 		}
 
 		public static SqlDataReader ExecuteDataReader(string connectionString, SqlCommand cmd)
@@ -895,41 +897,38 @@ namespace Obdalin.CYTELIO.DAL
 		internal static SqlDataReader ExecuteDataReader(string connectionString, string batchSQL, string dbName)
 		{
 			SqlConnection conn = new SqlConnection(connectionString);
-			using (conn)
+			try
 			{
+				conn.Open();
+				if (!string.IsNullOrEmpty(dbName))
+					conn.ChangeDatabase(dbName);
+
 				try
 				{
-					conn.Open();
-					if (!string.IsNullOrEmpty(dbName))
-						conn.ChangeDatabase(dbName);
-
-					try
+					if (log.IsDebugEnabled)
 					{
-						if (log.IsDebugEnabled)
-						{
-							log.InfoFormat("Exec parsed command on database={0}", conn.Database);
-							log.Info(batchSQL);
-						}
-
-						using (SqlCommand cmd = new SqlCommand(batchSQL, conn))
-						{
-							return cmd.ExecuteReader(CommandBehavior.CloseConnection);
-						}
+						log.InfoFormat("Exec parsed command on database={0}", conn.Database);
+						log.Info(batchSQL);
 					}
-					catch (Exception ex)
+
+					using (SqlCommand cmd = new SqlCommand(batchSQL, conn))
 					{
-						conn.Close();
-						conn.Dispose();
-						log.Error("Error has occured running SQL Batch", ex);
-						throw;
+						return cmd.ExecuteReader(CommandBehavior.CloseConnection);
 					}
 				}
-				catch
+				catch (Exception ex)
 				{
 					conn.Close();
 					conn.Dispose();
+					log.Error("Error has occured running SQL Batch", ex);
 					throw;
 				}
+			}
+			catch
+			{
+				conn.Close();
+				conn.Dispose();
+				throw;
 			}
 		}
 
@@ -1477,22 +1476,23 @@ namespace Obdalin.CYTELIO.DAL
 					sqlCommand.Parameters.AddWithValue(@"@tableName", tableName);
 					sqlCommand.Parameters.AddWithValue(@"@schemaName", schemaName);
 
-					SqlDataReader rdr = ExecuteDataReader(connectionString, sqlCommand);
-
-					while (rdr.Read())
+					using (SqlDataReader rdr = ExecuteDataReader(connectionString, sqlCommand))
 					{
-						result.Add(new ColumnMetaData()
+						while (rdr.Read())
 						{
-							ColumnName = DbConverter.ToString(rdr["COLUMN_NAME"]),
-							DataType = DbConverter.ToString(rdr["DATA_TYPE"].ToString()),
-							AllowNull = DbConverter.ToString(rdr["IS_NULLABLE"]) != "NO",
-							MaxLength = DbConverter.ToInt32(rdr["CHARACTER_MAXIMUM_LENGTH"].ToString()),
-							NumericPrecision = DbConverter.ToInt32(rdr["NUMERIC_PRECISION"].ToString()),
-							NumericScale = DbConverter.ToInt32(rdr["NUMERIC_SCALE"].ToString()),
-							ConstraintName = DbConverter.ToString(rdr["CONSTRAINT_NAME"]),
-							ConstraintType = GetConstraintType(DbConverter.ToString(rdr["CONSTRAINT_TYPE"])),
-							IsIdentity = DbConverter.ToBool(rdr["IS_IDENTITY"])
-						});
+							result.Add(new ColumnMetaData()
+							{
+								ColumnName = DbConverter.ToString(rdr["COLUMN_NAME"]),
+								DataType = DbConverter.ToString(rdr["DATA_TYPE"].ToString()),
+								AllowNull = DbConverter.ToString(rdr["IS_NULLABLE"]) != "NO",
+								MaxLength = DbConverter.ToInt32(rdr["CHARACTER_MAXIMUM_LENGTH"].ToString()),
+								NumericPrecision = DbConverter.ToInt32(rdr["NUMERIC_PRECISION"].ToString()),
+								NumericScale = DbConverter.ToInt32(rdr["NUMERIC_SCALE"].ToString()),
+								ConstraintName = DbConverter.ToString(rdr["CONSTRAINT_NAME"]),
+								ConstraintType = GetConstraintType(DbConverter.ToString(rdr["CONSTRAINT_TYPE"])),
+								IsIdentity = DbConverter.ToBool(rdr["IS_IDENTITY"])
+							});
+						}
 					}
 				}
 				return result;
@@ -1520,17 +1520,19 @@ namespace Obdalin.CYTELIO.DAL
 		{
 			var select = string.Format(@"SELECT t.name FROM sys.columns c join sys.tables t on t.object_id = c.object_id WHERE c.name = '_i' AND t.schema_id = (SELECT schema_id FROM sys.schemas WHERE name='{0}')", "x");
 
-			var drr = ExecuteDataReader(DALEngine.CurrentContext.ConnectionString, new SqlCommand(select));
-			if (drr == null)
-				return null;
-
-			List<string> result = new List<string>();
-			if (drr.HasRows)
+			using (var drr = ExecuteDataReader(DALEngine.CurrentContext.ConnectionString, new SqlCommand(select)))
 			{
-				while (drr.Read())
-					result.Add(drr.GetString(0));
+				if (drr == null)
+					return null;
+
+				List<string> result = new List<string>();
+				if (drr.HasRows)
+				{
+					while (drr.Read())
+						result.Add(drr.GetString(0));
+				}
+				return result;
 			}
-			return result;
 		}
 
 		public static void CorrectCustomTable(string name)

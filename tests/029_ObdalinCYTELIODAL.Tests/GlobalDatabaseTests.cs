@@ -40,14 +40,14 @@ namespace Obdalin.CYTELIO.DAL.Tests
             try { Directory.Delete(folder, true); } catch { }
         }
 
-        Jobs InDomain()
+        Jobs InDomain(string connectionOptions = "")
         {
             string config = Path.Combine(folder, "dal.config");
             File.WriteAllText(config,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><configSections>" +
                 "<section name=\"obdalinTDAL\" type=\"Obdalin.CYTELIO.DAL.ConfigSection, Obdalin.CYTELIO.DAL\" /></configSections>" +
                 "<obdalinTDAL><setup useConnection=\"1\" /><connections>" +
-                $"<add code=\"1\" globalConnString=\"{globalConnection}\" dialect=\"MsSql2005Dialect\" />" +
+                $"<add code=\"1\" globalConnString=\"{globalConnection}{connectionOptions}\" dialect=\"MsSql2005Dialect\" />" +
                 "</connections></obdalinTDAL></configuration>");
             var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config };
             var domain = AppDomain.CreateDomain("dal-" + Guid.NewGuid().ToString("N"), null, setup);
@@ -97,6 +97,21 @@ namespace Obdalin.CYTELIO.DAL.Tests
             }
         }
 
+        [Fact]
+        public void ExecuteDataReaderOfABatch_ReturnsAReaderThatReads()
+        {
+            using (var reader = DatabaseUtility.ExecuteDataReader(globalConnection.Replace("ObdalinGlobal", "master"), "SELECT 7", null))
+                Assert.True(reader.Read() && reader.GetInt32(0) == 7);
+        }
+
+        [Fact]
+        public void DuplicateOriginalSignatures_ReleaseTheirConnection()
+        {
+            InDomain().Setup("admin@example.test", "Secret1");
+            // one pooled connection: a reader left open keeps it, and the second look-up times out
+            Assert.Equal("0|0", InDomain(";Max Pool Size=1;Connect Timeout=3").DuplicateSignatures());
+        }
+
         /// <summary>The jobs as a host calls them, inside the AppDomain that reads the test's config.</summary>
         public class Jobs : MarshalByRefObject
         {
@@ -122,6 +137,9 @@ namespace Obdalin.CYTELIO.DAL.Tests
                 var user = DALEngine.LoginUser(login, password);
                 return user == null ? "null" : user.Login + "|" + DALEngine.CurrentContext.IsAuthenticated;
             });
+
+            public string DuplicateSignatures() => OnDalThread(() =>
+                FolderUtility.GetSignatureOriginalStd().Count + "|" + FolderUtility.GetSignatureOriginalStd().Count);
 
             public string Crud() => OnDalThread(() =>
             {

@@ -31,23 +31,24 @@ namespace Obdalin.CYTELIO.DAL.Beam
             sql += "WHERE L.[Deleted] = 0 AND L.Edition IN(0,2,3,4) AND F.[Deleted] = 0 AND F.[Type] = 0 ";
             sql += "GROUP BY L.[Code], F.[SignatureOriginal]) tmp WHERE tmp.c > 1";
 
-            SqlDataReader dr = DatabaseUtility.ExecuteDataReader(DALEngine.Connection, new SqlCommand(sql));
-
-            // Null means the reader could not be obtained, not that there were no duplicates.
-            if (dr == null)
-                return null;
-
-            List<System.Guid> lstResults = new List<Guid>();
-
-            if (dr.HasRows)
+            using (SqlDataReader dr = DatabaseUtility.ExecuteDataReader(DALEngine.Connection, new SqlCommand(sql)))
             {
-                while (dr.Read())
-                {
-                    lstResults.Add(dr.GetGuid(0));
-                }
-            }
+                // Null means the reader could not be obtained, not that there were no duplicates.
+                if (dr == null)
+                    return null;
 
-            return lstResults;
+                List<System.Guid> lstResults = new List<Guid>();
+
+                if (dr.HasRows)
+                {
+                    while (dr.Read())
+                    {
+                        lstResults.Add(dr.GetGuid(0));
+                    }
+                }
+
+                return lstResults;
+            }
         }
     }
 }
