@@ -35,10 +35,7 @@ namespace Obdalin.CYTELIO.DAL
                     if (grp != null && !string.IsNullOrEmpty(grp.Value))
                     {
                         Type type = typeof(T);
-                        // This checks whether T is a supertype of IConvertible, such as object or
-                        // IConvertible itself, not whether T implements it. That is why int or
-                        // string targets fall through to default(T).
-                        if (type.IsAssignableFrom(typeof(IConvertible)))
+                        if (typeof(IConvertible).IsAssignableFrom(type))
                             return (T)Convert.ChangeType(grp.Value, type);
                         else if (type == typeof(Guid))
                         {

@@ -38,6 +38,13 @@ namespace Obdalin.CYTELIO.DAL.Tests
         }
 
         [Fact]
+        public void DeserializeField_ConvertsTheFieldToAnIConvertibleType()
+        {
+            // a context field read from its serialized text, as DALEngine.LoginUser(byte[], byte[]) does for ids
+            Assert.Equal(5, JsonUtility.DeserializeField<int>("Status", "{\"Status\": 5, \"Name\": \"x\"}"));
+        }
+
+        [Fact]
         public void FromString_ReadsTheFiveKeysCaseInsensitively()
         {
             ConnectionOM c = ConnectionSettings.FromString("SERVER=db1;initial catalog=Folder_42;User Id=app;PASSWORD=s3;Integrated Security=false;Connect Timeout=5;");
