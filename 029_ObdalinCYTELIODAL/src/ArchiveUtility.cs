@@ -30,10 +30,13 @@ namespace Obdalin.CYTELIO.DAL
             {
                 zip.Password = password;
             }
-            zip.AddDirectory(sourceDirectory);
             zip.ZipErrorAction = ZipErrorAction.Throw;
             zip.CompressionLevel = CompressionLevel.BestCompression;
             zip.CompressionMethod = CompressionMethod.BZip2;
+            // Entries take the settings made before they are added. AES comes after them, so a
+            // password gives the weak PKZip encryption: DotNetZip cannot read BZip2 entries back
+            // under AES, and AES without a password cannot be saved.
+            zip.AddDirectory(sourceDirectory);
             zip.Encryption = EncryptionAlgorithm.WinZipAes256;
             zip.ParallelDeflateThreshold = -1;
             zip.Save(zipFileName);

@@ -88,6 +88,19 @@ namespace Obdalin.CYTELIO.DAL.Tests
             Assert.Equal("C1=Alpha|C1=Alpha", InDomain().FolderBackupRestoreCopy(Path.Combine(folder, "tmp", "f1.zip")));
         }
 
+        [Fact]
+        public void Zip_CompressesItsEntriesAsSet_AndUnzipReadsThemWithThePassword()
+        {
+            string source = Path.Combine(folder, "zipped"), zip = Path.Combine(folder, "z.zip");
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "a.txt"), "Alpha");
+            ArchiveUtility.Zip(source, zip, "zip-secret", true);
+            using (var read = Ionic.Zip.ZipFile.Read(zip))
+                Assert.Equal(Ionic.Zip.CompressionMethod.BZip2, read["a.txt"].CompressionMethod);
+            ArchiveUtility.Unzip(zip, Path.Combine(folder, "unzipped"), "zip-secret");
+            Assert.Equal("Alpha", File.ReadAllText(Path.Combine(folder, "unzipped", "a.txt")));
+        }
+
         /// <summary>The jobs as a host calls them, inside the AppDomain that reads the test's config.</summary>
         public class Jobs : MarshalByRefObject
         {
