@@ -20,9 +20,9 @@ namespace NorlaLio.Tests
         const string ExchangeCode = "exchange-code-1";
 
         // with their ids and the customer's Third_Id, as the folder holds them
-        static void Put(EntitiesServices store, string code, string name, DateTime? customerModified, DateTime? thirdModified)
+        static void Put(EntitiesServices store, string code, string name, DateTime? customerModified, DateTime? thirdModified, string vat = "0123456789")
         {
-            Third third = store.Insert(new Third { Id = Guid.NewGuid(), Code = code, Name = name, VatNumber = "0123456789", Modified = thirdModified }, 1, false, true);
+            Third third = store.Insert(new Third { Id = Guid.NewGuid(), Code = code, Name = name, VatNumber = vat, Modified = thirdModified }, 1, false, true);
             store.Insert(new Customer { Id = Guid.NewGuid(), Code = code, Memo = "memo " + code, Third_Id = third.Id, Modified = customerModified }, 1, false, true);
         }
 
@@ -56,6 +56,21 @@ namespace NorlaLio.Tests
                 Assert.Equal("Initech", byName["NAME"]);
                 Assert.Equal("0123.456.789", byName["VATNUM"]);
                 Assert.Equal(store.GetByCode<Customer>("C003").Third_Id.ToString(), byName["WOWTHGUID"]);
+                // no VAT number, or one of another length, is sent as it is
+                Put(store, "C004", "Hooli", null, null, null);
+                Put(store, "C005", "Vandelay", null, null, "12345678");
+                Func<string, string> vatOf = code => wow.GetCustomerFieldsListByCode(code).Value.Cast<StructField>().Single(f => f.Field == "VATNUM").Value;
+                Assert.Equal("", vatOf("C004"));
+                Assert.Equal("12345678", vatOf("C005"));
+
+                // a supplier is updated through its own resource; an unknown code is reported
+                Third supplierThird = store.Insert(new Third { Id = Guid.NewGuid(), Code = "S001", Name = "Umbrella" }, 1, false, true);
+                store.Insert(new Supplier { Id = Guid.NewGuid(), Code = "S001", Third_Id = supplierThird.Id, Third = supplierThird }, 2, false, true);
+                List update = new List();
+                update.AddValue(new StructField { Field = "NAME", Value = "Umbrella Corp" });
+                Assert.Equal(0, wow.UpdateThirdByCode("S001", update));
+                Assert.Equal("Umbrella Corp", store.GetByCode<Supplier>("S001", 2).Third.Name);
+                Assert.Equal(1, wow.UpdateThirdByCode("S999", update));
 
                 string dir = Path.Combine(Path.GetTempPath(), "norlalio-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
                 Directory.CreateDirectory(dir);

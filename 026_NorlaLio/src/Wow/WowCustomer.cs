@@ -225,12 +225,11 @@ namespace NorlaLio.Wow
                             lStF = AddTooCustList("CUST", "WEBSITE", ct.WebSite);
                             ListTargetFields.AddValue(lStF);
                         }
-                        string lVatNumber = ct.VatNumber;
-                        // Digits are grouped as 4.3.3 only when the number is non-empty and has no
-                        // dot after the first character, e.g. "0123456789" becomes "0123.456.789".
-                        // Substring needs at least 10 characters here; a shorter value throws, and
-                        // the catch below ends the scan.
-                        if (ct.VatNumber != null && ct.VatNumber != "" &&  ct.VatNumber.IndexOf('.')<= 0)
+                        string lVatNumber = ct.VatNumber ?? "";
+                        // Digits are grouped as 4.3.3 only when the number has 10 characters and no
+                        // dot after the first character, e.g. "0123456789" becomes "0123.456.789";
+                        // any other number, and no number (""), is sent as it is.
+                        if (ct.VatNumber != null && ct.VatNumber.Length == 10 &&  ct.VatNumber.IndexOf('.')<= 0)
                             lVatNumber = ct.VatNumber.Substring(0, 4) + "." + ct.VatNumber.Substring(4, 3) + "." + ct.VatNumber.Substring(7, 3);
 
                         lStF = AddTooCustList("CUST", "VATNUM", lVatNumber);
@@ -270,8 +269,7 @@ namespace NorlaLio.Wow
 
         /// <summary>
         /// The customer is looked up first, so a code that exists as both a customer and a supplier
-        /// only updates the customer. Returns 0 when neither is found, the same value as a
-        /// successful update.
+        /// only updates the customer. Returns 1 when neither is found, as the single updates do.
         /// </summary>
         public Int16 UpdateThirdByCode(string pcCode, List poListStruct)
         {
@@ -280,7 +278,7 @@ namespace NorlaLio.Wow
             {
                 Obdalin.CYTELIO.OM.Supplier supplier = this.GetSupplierByCode(pcCode, 2);
                 if (supplier == null)
-                    return 0;
+                    return 1;
 
                 return UpdateSupplierByCode(pcCode, poListStruct, supplier);
 
