@@ -376,6 +376,7 @@ namespace NorlaLio
         public void UploadFilesList()
         {
             FTPProcessing = new List<Thread>();
+            FTPThreadList.Clear();
             int vi;
             _intUploadAchievement = 0;
             int vintSplitList = UploadFileList.Count / MaxThread;

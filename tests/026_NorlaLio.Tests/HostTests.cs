@@ -170,6 +170,26 @@ namespace NorlaLio.Tests
                 Assert.Equal(100f, ftp.GetUploadAchievement());
                 Assert.Equal(9, Directory.GetFiles(Path.Combine(root, "batch")).Length);
                 Assert.Equal("file 8", File.ReadAllText(Path.Combine(root, "batch", "f8.txt")));
+
+                // after a batch whose last file has gone, a batch on fewer threads reports only its own errors
+                Action finish = () => { end = DateTime.Now.AddSeconds(30); while (ftp.GetUploadAchievement() < 100f && DateTime.Now < end) Thread.Sleep(100); };
+                string gone = Path.Combine(dir, "gone.txt");
+                File.WriteAllText(gone, "gone");
+                ftp.bContinueOnError = true;
+                ftp.EraseFileListToUpload();
+                ftp.SetNewFileToUpload("/batch/a0.txt", Path.Combine(dir, "f0.txt"));
+                ftp.SetNewFileToUpload("/batch/a1.txt", Path.Combine(dir, "f1.txt"));
+                ftp.SetNewFileToUpload("/batch/gone.txt", gone);
+                File.Delete(gone);
+                ftp.UploadFilesList();
+                finish();
+                Assert.Contains("gone.txt", ftp.GetErrorInfo());
+                ftp.SetMaxThread(1);
+                ftp.EraseFileListToUpload();
+                ftp.SetNewFileToUpload("/batch/b0.txt", Path.Combine(dir, "f0.txt"));
+                ftp.UploadFilesList();
+                finish();
+                Assert.Equal("", ftp.GetErrorInfo());
             }
             finally
             {
