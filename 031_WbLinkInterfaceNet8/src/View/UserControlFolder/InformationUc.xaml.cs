@@ -1,6 +1,7 @@
 using Microsoft.Win32;
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using WbLinkInterfaceNet8.Helpers;
@@ -244,8 +245,7 @@ public partial class InformationUc : UserControl, IWBTranslate
         bool test = false;
 
         string tCheck, tListName = "ACT.DBF,ACT.TXT,ACT.SDF,ACT.CSV,CSF.DBF,CSF.TXT,CSF.SDF,CSF.CSV,ANT.DBF,ANT.TXT,ANT.SDF,ANT.CSV,EXPMATCH.DBF,VATALT.DBF";
-        // '?' is not a wildcard here: matching uses Contains, so "CPTJV??.TMP" only matches names
-        // holding those literal question marks.
+        // '?' stands for any one character, so "CPTJV??.TMP" matches the numbered "CPTJV01.TMP".
         tListName += ",CPTJV??.TMP,CPTSC??.TMP,CPTJO??.TMP,CPTJA??.TMP,CPTANA??.TMP,CPTJF??.TMP,CPTSF??.TMP,CPTJV??.TXT,CPTSC??.TXT,CPTJO??.TXT,CPTJA??.TXT,CPTANA??.TXT,CPTJF??.TXT,CPTSF??.TXT,CPTJA.GEN,CPTJV.GEN,CPTJO.GEN,CPTJF.GEN,SCLI.GEN,SFOU.GEN";
         tListName += ",CONFLICTS.DBF";
         string[] fileListName = tListName.Split(',');
@@ -272,7 +272,7 @@ public partial class InformationUc : UserControl, IWBTranslate
                     {
                         // Substring test: "XACT.DBF" or "ACT.DBF.BAK" also count as valid because
                         // they contain "ACT.DBF".
-                        if (tCheck.Contains(fileListName[i].ToUpper()))
+                        if (Regex.IsMatch(tCheck, Regex.Escape(fileListName[i].ToUpper()).Replace(@"\?", ".")))
                         {
                             isfileValid = true;
                             break;
