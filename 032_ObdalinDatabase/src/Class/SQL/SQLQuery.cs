@@ -219,14 +219,16 @@ namespace Obdalin.Database.Class.SQL
                     GotoTop();
                 }
             }
-            string locateOperator = (locateForward ? ">" : "<") + (bContinue ? "" : "=");
-
             int rec = 0;
-
+            int best = 0;
+            if (ToRefresh)
+                RefreshData();
+            // Matches are compared by their position in the active order, not by record number,
+            // so under an index a match with a lower record number is still found.
+            int current = GetCurrentElementIndex();
 
             myOrder = GetOrder();
-            using (SqlCommand cmd = new SqlCommand("SELECT TOP 1 WB_RECNO FROM [" + GetTableNameToRead() + "] " +
-                string.Format("WHERE WB_RECNO {0} {1} ", locateOperator, GetRecNo())
+            using (SqlCommand cmd = new SqlCommand("SELECT WB_RECNO FROM [" + GetTableNameToRead() + "] WHERE 1 = 1 "
                 + (string.IsNullOrEmpty(locateExpr) ? "" : " AND " + SQLTools.ParseDBFSQL("(" + locateExpr + ")", table.fieldDefinition))
                 + (ShowDeleted() ? "" : " AND isnull(WB_DELETED,0) <> 1")
                 + (string.IsNullOrEmpty(WhereClause) ? "" : " AND " + SQLTools.ParseDBFSQL("(" + WhereClause + ")", table.fieldDefinition))
@@ -234,10 +236,20 @@ namespace Obdalin.Database.Class.SQL
             {
                 using (SqlDataReader rsLocate = cmd.ExecuteReader())
                 {
-                    if (rsLocate.Read())
+                    while (rsLocate.Read())
                     {
-                        found = true;
-                        rec = System.Convert.ToInt32(rsLocate[0]);
+                        int pos;
+                        if (!_lstRecNo.TryGetValue(System.Convert.ToInt32(rsLocate[0]), out pos))
+                            continue;
+                        // The nearest match in the search direction wins; a continued locate
+                        // starts past the current record.
+                        bool inDirection = locateForward ? (bContinue ? pos > current : pos >= current) : (bContinue ? pos < current : pos <= current);
+                        if (inDirection && (!found || (locateForward ? pos < best : pos > best)))
+                        {
+                            found = true;
+                            rec = System.Convert.ToInt32(rsLocate[0]);
+                            best = pos;
+                        }
                     }
                     rsLocate.Close();
 
