@@ -408,8 +408,8 @@ namespace Obdalin.Database.Class
             {
                 try
                 {
-                    // If the insert or the parse fails, the exception is swallowed and 0 is still
-                    // returned. A failed parse sets the current record number to 0.
+                    // A failed insert returns SQL_INVALID_EXPRESSION and leaves the position as it
+                    // was. A failed parse sets the current record number to 0.
                     int.TryParse(cde.ExecuteScalar().ToString(), out int valeurretour);
                     ind.ActiveQuery.CurrentRecno = valeurretour;
                     tab.ResetFields();
@@ -417,6 +417,7 @@ namespace Obdalin.Database.Class
                 }
                 catch (Exception)
                 {
+                    return SQL_INVALID_EXPRESSION;
                 }
             }
 
