@@ -351,7 +351,9 @@ namespace Obdalin.Database.Migration
                         InitSQLBulkCopy();
                         foreach (DataColumn c in actualTable.dataTable.Columns)
                         {
-                            bulkImport.ColumnMappings.Add(new SqlBulkCopyColumnMapping(c.ColumnName, c.ColumnName));
+                            // A field of an unmapped type (object column) has no SQL column.
+                            if (c.DataType != typeof(object))
+                                bulkImport.ColumnMappings.Add(new SqlBulkCopyColumnMapping(c.ColumnName, c.ColumnName));
                         }
 
                         if (!CreateTable(actualTable)) { return false; }
@@ -1576,7 +1578,8 @@ namespace Obdalin.Database.Migration
                 InitSQLBulkCopy();
                 foreach (DataColumn c in actualTable.dataTable.Columns)
                 {
-                    bulkImport.ColumnMappings.Add(new SqlBulkCopyColumnMapping(c.ColumnName, c.ColumnName));
+                    if (c.DataType != typeof(object))
+                        bulkImport.ColumnMappings.Add(new SqlBulkCopyColumnMapping(c.ColumnName, c.ColumnName));
                 }
 
                 if (!CreateTable(actualTable))

@@ -62,8 +62,7 @@ namespace Obdalin.Database.Migration
         }
 
         /// <summary>
-        /// Unmapped ADS types give an empty string, which would leave an empty column entry in
-        /// CREATE TABLE.
+        /// Unmapped ADS types give an empty string; such a field gets no column in CREATE TABLE.
         /// </summary>
         internal string GetSqlCreateFieldExpression()
         {
@@ -168,7 +167,7 @@ namespace Obdalin.Database.Migration
             for (int i = 0; i < fields.Length; i++)
             {
                 // WB_RECNO and WB_DELETED are skipped here and appended below with fixed types.
-                if (fields[i].fieldName != "WB_RECNO" && fields[i].fieldName != "WB_DELETED")
+                if (fields[i].fieldName != "WB_RECNO" && fields[i].fieldName != "WB_DELETED" && fields[i].GetSqlCreateFieldExpression() != "")
                 {
                     strB.Append((firstField ? "" : ",") + fields[i].GetSqlCreateFieldExpression());
                     firstField = false;
@@ -194,7 +193,7 @@ namespace Obdalin.Database.Migration
             {
                 // Matched case-insensitively here but case-sensitively in
                 // GetCreateTableExpression.
-                if (!f.fieldName.Equals("wb_recno", StringComparison.CurrentCultureIgnoreCase) && !f.fieldName.Equals("wb_deleted", StringComparison.CurrentCultureIgnoreCase))
+                if (!f.fieldName.Equals("wb_recno", StringComparison.CurrentCultureIgnoreCase) && !f.fieldName.Equals("wb_deleted", StringComparison.CurrentCultureIgnoreCase) && f.GetSqlCreateFieldExpression() != "")
                     strB.Append("[" + f.fieldName + "],");
             }
             strB.Append("WB_RECNO, WB_DELETED");
