@@ -140,7 +140,7 @@ namespace Obdalin.Database
                 myConnection.Close();
 
                 sqlConnectionString.InitialCatalog = dbName;
-                string encrypt = SQLTools.Encrypt(sqlConnectionString.ConnectionString, orgData.encryptionKey, "ENCRYPTION_SALT_PLACEHOLDER");
+                string encrypt = SQLTools.Encrypt(sqlConnectionString.ConnectionString, encryptionKey, "ENCRYPTION_SALT_PLACEHOLDER");
             
                 // add information to XML root element
                 database.Add(new XAttribute("servername", serverName));

@@ -191,7 +191,7 @@ namespace Obdalin.Database
                     return false;
                 }
 
-                string connectString = SQLTools.Encrypt(sb.ConnectionString, myXml.encryptionKey, encryptionSalt);
+                string connectString = SQLTools.Encrypt(sb.ConnectionString, encryptionKey, encryptionSalt);
                 database.Add(new XAttribute("connectionString", connectString));
                 root.Add(database);
                 if (!myXml.emptyFile)
@@ -236,7 +236,7 @@ namespace Obdalin.Database
                 // The catalog name is built from the serial, e.g. serial 1234 gives
                 // ZALRINEX_LIC_1234.
                 sb.InitialCatalog = "ZALRINEX_LIC_" + serial;
-                string connectString = SQLTools.Encrypt(sb.ConnectionString, myXml.encryptionKey, encryptionSalt);
+                string connectString = SQLTools.Encrypt(sb.ConnectionString, encryptionKey, encryptionSalt);
                 database.Add(new XAttribute("connectionString", connectString));
                 root.Add(database);
                 if (!myXml.emptyFile)
