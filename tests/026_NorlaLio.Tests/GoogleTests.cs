@@ -91,6 +91,9 @@ namespace NorlaLio.Tests
         {
             Assert.Equal("2021-03-05T09:07:04+02:00", GoogleRequestClass.ConvertToGoogleUrlDateFormat(new DateTime(2021, 3, 5, 9, 7, 4)));
             Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), GoogleRequestClass.ConvertGoogleDateFormatToDateTime("2021-03-05T09:07:04+02:00"));
+            // the clock time as written, whatever the offset's sign, or UTC
+            Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), GoogleRequestClass.ConvertGoogleDateFormatToDateTime("2021-03-05T09:07:04-05:00"));
+            Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), GoogleRequestClass.ConvertGoogleDateFormatToDateTime("2021-03-05T09:07:04Z"));
         }
 
         [Fact]

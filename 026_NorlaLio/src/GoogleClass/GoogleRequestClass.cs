@@ -189,7 +189,7 @@ namespace NorlaLio.GoogleClass
         {
             string[] splitDate = pstrGoogleDate.Split('T');
             string[] strDateSegment = splitDate[0].Split('-');
-            string[] strHourSegment = splitDate[1].Split('+')[0].Split(':');
+            string[] strHourSegment = splitDate[1].Split('+', '-', 'Z')[0].Split(':');
 
             int year = int.Parse(strDateSegment[0]);
             int month = int.Parse(strDateSegment[1]);
@@ -213,9 +213,8 @@ namespace NorlaLio.GoogleClass
                     {
                         hour = int.Parse(strHourSegment[0]);
                         minute = int.Parse(strHourSegment[1]);
-                        // Only '+' offsets are stripped (before the time is split). A trailing
-                        // "Z" or fractional seconds make int.Parse throw; a '-' offset gives more
-                        // than three segments and the time stays at midnight.
+                        // The offset is stripped before the time is split; fractional seconds
+                        // make int.Parse throw.
                         second = int.Parse(strHourSegment[2].Split('+')[0]);
                     } break;
             }
