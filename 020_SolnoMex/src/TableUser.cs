@@ -399,143 +399,152 @@ namespace SolnoMex
             m_ExcelApp.ScreenUpdating = false;
             m_ExcelApp.Calculation = XlCalculation.xlCalculationManual;
 
-            Microsoft.Office.Interop.Excel.Workbooks wkKs = ExcelApp.Workbooks;
-
-            // With no open workbook there is no ActiveWorkbook, so one is created first.
-            if (wkKs.Count == 0)
+            try
             {
-                ExcelApp.SheetsInNewWorkbook = 3;
-                wkKs.Add(System.Type.Missing);
-            }
+                Microsoft.Office.Interop.Excel.Workbooks wkKs = ExcelApp.Workbooks;
 
-            Microsoft.Office.Interop.Excel.Workbook wkB = ExcelApp.ActiveWorkbook;
-            Microsoft.Office.Interop.Excel.Sheets wkSheets = wkB.Sheets;
-
-            if (m_Options.NewSheet)
-            {
-                // Adding a sheet makes it active, so the output goes to the new sheet.
-                wkSheets.Add(System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing);
-            }
-            else
-            {
-                if (m_Options.ClearSheet)
+                // With no open workbook there is no ActiveWorkbook, so one is created first.
+                if (wkKs.Count == 0)
                 {
-                    ResetSheet();
+                    ExcelApp.SheetsInNewWorkbook = 3;
+                    wkKs.Add(System.Type.Missing);
                 }
-            }
 
-            Microsoft.Office.Interop.Excel.Worksheet wkS = ExcelApp.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet;
-            Microsoft.Office.Interop.Excel.Range wkR = ExcelApp.ActiveCell as Microsoft.Office.Interop.Excel.Range;
+                Microsoft.Office.Interop.Excel.Workbook wkB = ExcelApp.ActiveWorkbook;
+                Microsoft.Office.Interop.Excel.Sheets wkSheets = wkB.Sheets;
 
-            // n keeps the first row so the sort range can start below the title line.
-            row = wkR.Row;
-            n = row;
-            col = wkR.Column;
-
-            // Exports whatever bounds Range last set on the LIST query.
-            Db.ActivateQuery("LIST");
-
-            if (Options.WithTitle)
-            {
-                c = 1;
-                // FieldS positions are 1-based; x_char counts only visible fields, so hidden
-                // fields leave no gaps between columns.
-                while (!(c > FieldS.Count))
+                if (m_Options.NewSheet)
                 {
-                    if (FieldS.Item(c).Visible)
+                    // Adding a sheet makes it active, so the output goes to the new sheet.
+                    wkSheets.Add(System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing);
+                }
+                else
+                {
+                    if (m_Options.ClearSheet)
                     {
-                        Microsoft.Office.Interop.Excel.Range wkT = wkS.Cells[row, col + x_char] as Microsoft.Office.Interop.Excel.Range;
-                        wkT.FormulaArray = FieldS.Item(c).Caption;
-                        wkT.Interior.ColorIndex = 15;
-                        x_char = x_char + 1;
-                        // Each cell proxy is released at once so Excel does not hold thousands of
-                        // COM references.
-                        if (Marshal.IsComObject(wkT)) Marshal.ReleaseComObject(wkT);
-                        wkT = null;
+                        ResetSheet();
                     }
-                    c = c + 1;
                 }
-                row = row + 1;
-            }
 
-            Db.MoveTop();
-            while (!Db.SelectionEof())
-            {
+                Microsoft.Office.Interop.Excel.Worksheet wkS = ExcelApp.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet;
+                Microsoft.Office.Interop.Excel.Range wkR = ExcelApp.ActiveCell as Microsoft.Office.Interop.Excel.Range;
+
+                // n keeps the first row so the sort range can start below the title line.
+                row = wkR.Row;
+                n = row;
+                col = wkR.Column;
+
+                // Exports whatever bounds Range last set on the LIST query.
+                Db.ActivateQuery("LIST");
+
+                if (Options.WithTitle)
+                {
+                    c = 1;
+                    // FieldS positions are 1-based; x_char counts only visible fields, so hidden
+                    // fields leave no gaps between columns.
+                    while (!(c > FieldS.Count))
+                    {
+                        if (FieldS.Item(c).Visible)
+                        {
+                            Microsoft.Office.Interop.Excel.Range wkT = wkS.Cells[row, col + x_char] as Microsoft.Office.Interop.Excel.Range;
+                            wkT.FormulaArray = FieldS.Item(c).Caption;
+                            wkT.Interior.ColorIndex = 15;
+                            x_char = x_char + 1;
+                            // Each cell proxy is released at once so Excel does not hold thousands of
+                            // COM references.
+                            if (Marshal.IsComObject(wkT)) Marshal.ReleaseComObject(wkT);
+                            wkT = null;
+                        }
+                        c = c + 1;
+                    }
+                    row = row + 1;
+                }
+
+                Db.MoveTop();
+                while (!Db.SelectionEof())
+                {
+                    x_char = 0;
+                    c = 1;
+                    while (!(c > FieldS.Count))
+                    {
+                        if (FieldS.Item(c).Visible)
+                        {
+                            Microsoft.Office.Interop.Excel.Range wkT = wkS.Cells[row, col + x_char] as Microsoft.Office.Interop.Excel.Range;
+                            wkT.FormulaArray = Db.GetFieldValue(FieldS.Item(c).Name).ToString();
+                            x_char = x_char + 1;
+                            if (Marshal.IsComObject(wkT)) Marshal.ReleaseComObject(wkT);
+                            wkT = null;
+                        }
+                        c = c + 1;
+                    }
+                    Db.MoveNext();
+                    row = row + 1;
+
+                    // Cancellation is checked after each full row, so the sheet never ends with a
+                    // half-written row.
+                    if (m_pCancelProcess)
+                        break;
+                }
+
                 x_char = 0;
                 c = 1;
+                // Formats and autofit are applied per column after the data is written, so the widths
+                // fit the final content.
                 while (!(c > FieldS.Count))
                 {
                     if (FieldS.Item(c).Visible)
                     {
-                        Microsoft.Office.Interop.Excel.Range wkT = wkS.Cells[row, col + x_char] as Microsoft.Office.Interop.Excel.Range;
-                        wkT.FormulaArray = Db.GetFieldValue(FieldS.Item(c).Name).ToString();
+                        Microsoft.Office.Interop.Excel.Range wkF = wkS.Columns[col + x_char, System.Type.Missing] as Microsoft.Office.Interop.Excel.Range;
+                        wkF.NumberFormat = FieldS.Item(c).Format;
+                        wkF.AutoFit();
                         x_char = x_char + 1;
-                        if (Marshal.IsComObject(wkT)) Marshal.ReleaseComObject(wkT);
-                        wkT = null;
+                        if (Marshal.IsComObject(wkF)) Marshal.ReleaseComObject(wkF);
+                        wkF = null;
                     }
                     c = c + 1;
                 }
-                Db.MoveNext();
-                row = row + 1;
 
-                // Cancellation is checked after each full row, so the sheet never ends with a
-                // half-written row.
-                if (m_pCancelProcess)
-                    break;
-            }
-
-            x_char = 0;
-            c = 1;
-            // Formats and autofit are applied per column after the data is written, so the widths
-            // fit the final content.
-            while (!(c > FieldS.Count))
-            {
-                if (FieldS.Item(c).Visible)
+                // SortOrder is a 1-based column within the exported block. The sort range runs from
+                // the first data row to the last written row.
+                if (SortOrder > 0)
                 {
-                    Microsoft.Office.Interop.Excel.Range wkF = wkS.Columns[col + x_char, System.Type.Missing] as Microsoft.Office.Interop.Excel.Range;
-                    wkF.NumberFormat = FieldS.Item(c).Format;
-                    wkF.AutoFit();
-                    x_char = x_char + 1;
-                    if (Marshal.IsComObject(wkF)) Marshal.ReleaseComObject(wkF);
-                    wkF = null;
+                    // Skips the title row so captions are not sorted with the data.
+                    if (m_Options.WithTitle) n = n + 1;
+                    Microsoft.Office.Interop.Excel.Range wkZ = wkS.Cells;
+                    Microsoft.Office.Interop.Excel.Range wkA = wkZ[n, col] as Microsoft.Office.Interop.Excel.Range;
+                    Microsoft.Office.Interop.Excel.Range wkQ = wkZ[row - 1, col + x_char - 1] as Microsoft.Office.Interop.Excel.Range;
+                    Microsoft.Office.Interop.Excel.Range wkW = wkS.get_Range(wkA, wkQ);
+                    wkW.Sort(wkW.Columns[SortOrder]);
+                    if (Marshal.IsComObject(wkZ)) Marshal.ReleaseComObject(wkZ);
+                    wkZ = null;
+                    if (Marshal.IsComObject(wkA)) Marshal.ReleaseComObject(wkA);
+                    wkA = null;
+                    if (Marshal.IsComObject(wkQ)) Marshal.ReleaseComObject(wkQ);
+                    wkQ = null;
+                    if (Marshal.IsComObject(wkW)) Marshal.ReleaseComObject(wkW);
+                    wkW = null;
                 }
-                c = c + 1;
-            }
 
-            // SortOrder is a 1-based column within the exported block. The sort range runs from
-            // the first data row to the last written row.
-            if (SortOrder > 0)
+                // Releases every intermediate COM object so the Excel process can exit once the host
+                // lets go of it.
+                if (Marshal.IsComObject(wkS)) Marshal.ReleaseComObject(wkS);
+                wkS = null;
+                if (Marshal.IsComObject(wkSheets)) Marshal.ReleaseComObject(wkSheets);
+                wkSheets = null;
+                if (Marshal.IsComObject(wkB)) Marshal.ReleaseComObject(wkB);
+                wkB = null;
+                if (Marshal.IsComObject(wkKs)) Marshal.ReleaseComObject(wkKs);
+                wkKs = null;
+            }
+            catch (Exception ex)
             {
-                // Skips the title row so captions are not sorted with the data.
-                if (m_Options.WithTitle) n = n + 1;
-                Microsoft.Office.Interop.Excel.Range wkZ = wkS.Cells;
-                Microsoft.Office.Interop.Excel.Range wkA = wkZ[n, col] as Microsoft.Office.Interop.Excel.Range;
-                Microsoft.Office.Interop.Excel.Range wkQ = wkZ[row - 1, col + x_char - 1] as Microsoft.Office.Interop.Excel.Range;
-                Microsoft.Office.Interop.Excel.Range wkW = wkS.get_Range(wkA, wkQ);
-                wkW.Sort(wkW.Columns[SortOrder]);
-                if (Marshal.IsComObject(wkZ)) Marshal.ReleaseComObject(wkZ);
-                wkZ = null;
-                if (Marshal.IsComObject(wkA)) Marshal.ReleaseComObject(wkA);
-                wkA = null;
-                if (Marshal.IsComObject(wkQ)) Marshal.ReleaseComObject(wkQ);
-                wkQ = null;
-                if (Marshal.IsComObject(wkW)) Marshal.ReleaseComObject(wkW);
-                wkW = null;
+                ObdalinObject64.Log.Error = string.Format("Cannot export the table to excel {0}", ex.Message);
             }
-
-            // Releases every intermediate COM object so the Excel process can exit once the host
-            // lets go of it.
-            if (Marshal.IsComObject(wkS)) Marshal.ReleaseComObject(wkS);
-            wkS = null;
-            if (Marshal.IsComObject(wkSheets)) Marshal.ReleaseComObject(wkSheets);
-            wkSheets = null;
-            if (Marshal.IsComObject(wkB)) Marshal.ReleaseComObject(wkB);
-            wkB = null;
-            if (Marshal.IsComObject(wkKs)) Marshal.ReleaseComObject(wkKs);
-            wkKs = null;
-            
-            m_ExcelApp.ScreenUpdating = true;
-            m_ExcelApp.Calculation = XlCalculation.xlCalculationAutomatic;
+            finally
+            {
+                m_ExcelApp.ScreenUpdating = true;
+                m_ExcelApp.Calculation = XlCalculation.xlCalculationAutomatic;
+            }
         }
     }
 }

@@ -21,7 +21,8 @@ namespace SolnoMex.Tests
         public readonly ObdalinObject64 Obdalin = new ObdalinObject64();
         public readonly Microsoft.Office.Interop.Excel.Application Excel = new Microsoft.Office.Interop.Excel.Application();
 
-        public Company()
+        /// <param name="notes">The user tables (TABLE) carry a memo column NOTE.</param>
+        public Company(bool notes = false)
         {
             Path = System.IO.Path.Combine(Install.Folder, "data", "DEMO");
             Directory.CreateDirectory(Path);
@@ -57,8 +58,10 @@ namespace SolnoMex.Tests
                 new object[] { "1", "ADMIN", "Administration", "OVERHEAD" }, new object[] { "1", "SALES", "Sales office", "DIRECT" },
                 new object[] { "2", "CAR1", "Delivery van", "FLEET" } },
                 ("NUMBER", "TYPE+NUMBER"));
-            Table("TABLE", new[] { ("IDCAT", 'C', 10), ("ID", 'C', 10), name }, new List<object[]> {
-                new object[] { "CIVILITY", "MR", "Mister" }, new object[] { "CIVILITY", "MRS", "Madam" }, new object[] { "PAYCODE", "30D", "30 days" } },
+            var tableFields = new List<(string, char, int)> { ("IDCAT", 'C', 10), ("ID", 'C', 10), name };
+            if (notes) tableFields.Add(("NOTE", 'M', 10));
+            Table("TABLE", tableFields.ToArray(), new List<object[]> {
+                new object[] { "CIVILITY", "MR", "Mister", "" }, new object[] { "CIVILITY", "MRS", "Madam", "" }, new object[] { "PAYCODE", "30D", "30 days", "" } },
                 ("IDCAT", "IDCAT+ID"));
             Table("COUNTRY", new[] { ("ID", 'C', 3), name }, new List<object[]> { new object[] { "BE", "Belgium" }, new object[] { "LU", "Luxembourg" } }, ("ID", "ID"));
             foreach (string t in new[] { "ZIPCODE", "CURRENCY", "CODEVAT", "MEMO", "DBK_01", "ANT", "ANMEMO" })

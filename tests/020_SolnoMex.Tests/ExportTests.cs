@@ -184,6 +184,25 @@ namespace SolnoMex.Tests
             }
         }
 
+        [Fact]
+        public void A_user_table_export_that_fails_on_a_memo_column_reports_it_and_gives_Excel_back_its_screen_and_calculation()
+        {
+            using (var company = new Company(notes: true))
+            {
+                company.Obdalin.LoadFieldDefs();
+                // Into the sheet as it is (clearing it would switch screen and calculation back on).
+                company.Obdalin.Options.NewSheet = company.Obdalin.Options.ClearSheet = false;
+                ObdalinObject64.Log.Error = "";
+
+                // The engine reads a memo column as null, which the export cannot write.
+                company.Obdalin.Tables.Civilities.Item("A,Z").ExportXL2("");
+
+                Assert.NotEqual("", company.Obdalin.LastErrorMessage());
+                Assert.True(company.Excel.ScreenUpdating);
+                Assert.Equal(Microsoft.Office.Interop.Excel.XlCalculation.xlCalculationAutomatic, company.Excel.Calculation);
+            }
+        }
+
         /// <summary>
         /// The company's tables, read through a layer that waits a moment at each field, as the
         /// export's worker waits in each call to Excel in its own process.
