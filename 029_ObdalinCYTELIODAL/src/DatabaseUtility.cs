@@ -1108,6 +1108,7 @@ namespace Obdalin.CYTELIO.DAL
 							log.Error(exRollback.Message);
 							throw;
 						}
+						throw;
 					}
 				}
 				conn.Close();

@@ -105,6 +105,13 @@ namespace Obdalin.CYTELIO.DAL.Tests
         }
 
         [Fact]
+        public void ExecuteSQLCommandsOfABatch_WhoseSecondFails_ReportsTheFailure()
+        {
+            Assert.Throws<SqlException>(() => DatabaseUtility.ExecuteSQLCommand(globalConnection.Replace("ObdalinGlobal", "master"),
+                new[] { new SqlCommand("SELECT 1"), new SqlCommand("SELECT * FROM [NoSuchTable]") }));
+        }
+
+        [Fact]
         public void DuplicateOriginalSignatures_ReleaseTheirConnection()
         {
             InDomain().Setup("admin@example.test", "Secret1");
