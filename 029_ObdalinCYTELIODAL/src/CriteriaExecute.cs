@@ -703,7 +703,7 @@ namespace Obdalin.CYTELIO.DAL
                 return;
             Type type = null;
             JoinAlias parentJoinAlias = null;
-            var criteriaIsFolderEntity = typeof(T).GetInterface(typeof(IHasFolderId).Name) != null;
+            var criteriaIsFolderEntity = ownerCriteria.EntityType.GetInterface(typeof(IHasFolderId).Name) != null;
             Condition condition = null;
             foreach (var assoc in aliases)
             {

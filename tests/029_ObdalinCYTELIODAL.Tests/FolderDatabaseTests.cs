@@ -70,6 +70,12 @@ namespace Obdalin.CYTELIO.DAL.Tests
         }
 
         [Fact]
+        public void SubQueryJoinsAreTiedByFolderOnlyWhenTheSubQueryRootHasAFolder()
+        {
+            Assert.Equal("C1,F1", InDomain().SubQueryJoin());
+        }
+
+        [Fact]
         public void TwoCustomFieldsAreAddedToThirds_AndANamelessOneIsRefused()
         {
             Assert.Equal("refused|True|True|False", InDomain().CustomFields());
@@ -159,6 +165,18 @@ namespace Obdalin.CYTELIO.DAL.Tests
                 var customers = new CustomerDAO().GetAll().OrderBy(c => c.Code).Select(c => c.Code + "=" + new CustomerDAO().Load(c.Id).Third.Name);
                 var accounts = new Obdalin.CYTELIO.DAL.Accounting.GLAccountDAO().GetAll().OrderBy(a => a.Code).Select(a => a.Code + "=" + a.Name);
                 return eur.Code + ":" + eur.Name + "|" + string.Join(",", customers) + "|" + string.Join(",", accounts);
+            });
+
+            // thirds (C1 and the folder's own F1) with no contact reference: the subquery's root (ContactReference) has no Folder_Id, its joined Contact has
+            public string SubQueryJoin() => OnDalThread(() =>
+            {
+                OpenNewFolder("F1");
+                new ThirdDAO().InsertCommit(new Third { Code = "C1", Name = "Alpha" });
+                var references = DetachedCriteria.For<ContactReference>("cr")
+                    .CreateAlias(JoinType.InnerJoin, "c", typeof(Contact), "Id", "Contact_Id")
+                    .SetProjection(Projections.Property("Id"));
+                return string.Join(",", new ThirdDAO().CreateCriteria().Add(Condition.Not(Condition.Exists(Projections.SubQuery(references))))
+                    .List<Third>().Select(t => t.Code).OrderBy(c => c));
             });
 
             public string CustomFields() => OnDalThread(() =>
