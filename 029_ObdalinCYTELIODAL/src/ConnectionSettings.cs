@@ -17,7 +17,7 @@ namespace Obdalin.CYTELIO.DAL
         //          "Initial Catalog" ===> DatabaseName property of ConnectionOM;
         //          "User ID" ===> UserName property of ConnectionOM;
         //          "Password" ===> Password property of ConnectionOM;
-        //          "Integrated Security" ===> AuthenticationType property of ConnectionOM (Windows, if value is "true"; SQL otherwise);
+        //          "Integrated Security" ===> AuthenticationType property of ConnectionOM (Windows, if value is "true", "SSPI" or "yes"; SQL otherwise);
         public static ConnectionOM FromString(string connectionString)
         {
             if(string.IsNullOrEmpty(connectionString))
@@ -55,9 +55,9 @@ namespace Obdalin.CYTELIO.DAL
                         conObj.Password = val;
                         break;
                     case("integrated security"):
-                        // Only "true" in any case selects Windows authentication; values such as
-                        // "SSPI" or "yes" select SQL.
-                        conObj.AuthenticationType = (val.ToLower() == "true" ? SqlAuthenticationType.WindowsAuth : SqlAuthenticationType.SqlAuthentication);
+                        // "true", "SSPI" and "yes" in any case select Windows authentication; any
+                        // other value selects SQL.
+                        conObj.AuthenticationType = (val.ToLower() == "true" || val.ToLower() == "sspi" || val.ToLower() == "yes" ? SqlAuthenticationType.WindowsAuth : SqlAuthenticationType.SqlAuthentication);
                         break;
                     default:
                         break;

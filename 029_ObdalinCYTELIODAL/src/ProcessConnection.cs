@@ -149,9 +149,9 @@ namespace Obdalin.CYTELIO.DAL
                         break;
                     //验证方式：集成身份验证
                     case "integrated security":
-                        // Any value other than "true" in any case selects SQL Server
-                        // authentication, including "SSPI" and "yes".
-                        con.AuthenticationType = value.ToLower() == "true" ? SqlAuthenticationType.WindowsAuth : SqlAuthenticationType.SqlAuthentication;
+                        // "true", "SSPI" and "yes" in any case select Windows authentication; any
+                        // other value selects SQL Server authentication.
+                        con.AuthenticationType = value.ToLower() == "true" || value.ToLower() == "sspi" || value.ToLower() == "yes" ? SqlAuthenticationType.WindowsAuth : SqlAuthenticationType.SqlAuthentication;
                         break;
                 }
             }

@@ -63,11 +63,13 @@ namespace Obdalin.CYTELIO.DAL.Tests
         }
 
         [Theory]
-        [InlineData("TRUE", SqlAuthenticationType.WindowsAuth)]
-        [InlineData("SSPI", SqlAuthenticationType.SqlAuthentication)]
-        public void FromString_OnlyTrueSelectsWindowsAuthentication(string value, SqlAuthenticationType expected)
+        [InlineData("TRUE")]
+        [InlineData("SSPI")]
+        [InlineData("yes")]
+        public void FromString_TrueSspiOrYesSelectsWindowsAuthentication(string value)
         {
-            Assert.Equal(expected, ConnectionSettings.FromString("Server=x;Integrated Security=" + value).AuthenticationType);
+            Assert.Equal(SqlAuthenticationType.WindowsAuth, ConnectionSettings.FromString("Server=x;Integrated Security=" + value).AuthenticationType);
+            Assert.Equal(SqlAuthenticationType.WindowsAuth, ProcessConnection.FromString("Server=x;Integrated Security=" + value).AuthenticationType);
         }
 
         [Fact]
