@@ -269,7 +269,7 @@ namespace Obdalin.CYTELIO.DAL
 
         public static Projections Having(Projections property, Operator o, object oValue)
         {
-            return new Projections(null, Operator.Having, new object[] { property, oValue });
+            return new Projections(null, Operator.Having, new object[] { property, o, oValue });
         }
 
         public static Projections UCase(string property)
