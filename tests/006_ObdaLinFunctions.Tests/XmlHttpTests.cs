@@ -48,9 +48,8 @@ namespace ObdaLin.Functions.Tests
                 response.AddHeader("X-Rate-Date", "2026-01-02");
                 LocalHttpServer.Write(response, 200, "text/plain", "accept=" + request.Headers["Accept"]);
             };
-            // One server for each class: the responses are not closed, so each keeps its connections.
+            // Four requests to one server: each response is closed, so the connections are free again.
             using (var server = new LocalHttpServer(handler))
-            using (var server2 = new LocalHttpServer(handler))
             {
                 var plain = new ObdaLinXmlHttp();
                 var request = new ObdaLinXmlHttpRequest();
@@ -60,7 +59,7 @@ namespace ObdaLin.Functions.Tests
                     if (i < 2)
                         plain.Open("GET", server.Url + "rates", false);
                     else
-                        request.Open("GET", server2.Url + "rates");
+                        request.Open("GET", server.Url + "rates");
                     http.SetRequestHeader("Accept", "text/xml");
                     http.Send();
                     Assert.Equal(200, http.Status);

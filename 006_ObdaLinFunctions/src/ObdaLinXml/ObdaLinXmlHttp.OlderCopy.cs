@@ -151,13 +151,14 @@ namespace ObdaLin.Functions.ObdaLinXml {
                 var webResponse = (HttpWebResponse)_myWebRequest.GetResponse();
                 _responseHeaders = webResponse.Headers;
                 // The stream is kept for ResponseStream but has already been read to the end
-                // below.
+                // and closed below.
                 _reponseStream = webResponse.GetResponseStream();
                 var streamReader = new StreamReader((Stream)_reponseStream, Encoding.ASCII);
                 _responseText += streamReader.ReadToEnd();
                 _statusText = webResponse.StatusDescription;
                 _readyState = 4; 
                 _status = (int)webResponse.StatusCode;
+                webResponse.Close();
             }
             catch(Exception ex) {
                 

@@ -175,6 +175,7 @@ namespace ObdaLin.Functions.ObdaLinXml
                 _statusText = response.StatusDescription;
                 _readyState = 4;
                 _status = (int)response.StatusCode;
+                response.Close();
             }
             catch (System.Exception ex)
             {
