@@ -522,8 +522,9 @@ namespace SaftExport
                                         accountToCheck.AccountInInterval.Add(interval);
 
                                         // Each in-range is also added to the flat SafT list with
-                                        // the same padded bounds.
-                                        m_accountTypeSafT.Add(new SafTAccountType() { Name = accountToCheck.Name, AccountNumberFrom = interval.AccountNumberFrom, AccountNumberTo = interval.AccountNumberTo });
+                                        // the same padded bounds; a single account has no To, so
+                                        // it gets its From as To there.
+                                        m_accountTypeSafT.Add(new SafTAccountType() { Name = accountToCheck.Name, AccountNumberFrom = interval.AccountNumberFrom, AccountNumberTo = interval.AccountNumberTo != "" ? interval.AccountNumberTo : interval.AccountNumberFrom });
 
 										strInInterval = strInInterval.Substring(nPos + 1);
 										nPos = strInInterval.IndexOf(";");
@@ -576,7 +577,7 @@ namespace SaftExport
                                         {
                                             accountToCheck.AccountInInterval.Add(interval);
 
-                                            m_accountTypeSafT.Add(new SafTAccountType() { Name = accountToCheck.Name, AccountNumberFrom = interval.AccountNumberFrom, AccountNumberTo = interval.AccountNumberTo });
+                                            m_accountTypeSafT.Add(new SafTAccountType() { Name = accountToCheck.Name, AccountNumberFrom = interval.AccountNumberFrom, AccountNumberTo = interval.AccountNumberTo != "" ? interval.AccountNumberTo : interval.AccountNumberFrom });
                                         }
                                     }
 								}
