@@ -202,8 +202,9 @@ namespace CydaLin
                     // ignored without any message.
                     if (genericelement.Name.StartsWith(TagName._VATBASE))
                     {
-                        // A plain GenericElement fails this cast.
-                        GenericElementVATBase genericElementVATBase = (GenericElementVATBase)genericelement;
+                        // A plain GenericElement, as the string overloads make, gives only the
+                        // taxable amount, from its value.
+                        GenericElementVATBase genericElementVATBase = genericelement as GenericElementVATBase ?? new GenericElementVATBase { BaseAmount = genericelement.Value };
                         TaxSubTotal fieldtaxsubtatal = new TaxSubTotal();
                         fieldtaxsubtatal.taxcategory.percent.value = genericElementVATBase.Percent;
                         fieldtaxsubtatal.taxableamount.value = genericElementVATBase.BaseAmount;

@@ -62,8 +62,8 @@ namespace CydaLin
         public const string _DISCOUNT = "DISCOUNT";
         public const string _FREIGHTCOSTS = "FREIGHTCOSTS";
         /// <summary>
-        /// Matched by prefix, so VATBASE1, VATBASE2 and so on each add a tax subtotal line. The
-        /// element must be a GenericElementVATBase.
+        /// Matched by prefix, so VATBASE1, VATBASE2 and so on each add a tax subtotal line. A
+        /// GenericElementVATBase also gives the rate and VAT; a plain element only the base.
         /// </summary>
         public const string _VATBASE = "VATBASE";
         /// <summary>

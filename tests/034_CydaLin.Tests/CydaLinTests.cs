@@ -69,11 +69,13 @@ namespace CydaLin.Tests
         }
 
         [Fact]
-        public void ThirdInformationByNameAloneSetsThePartyName()
+        public void SubtypeTagsByNameAloneKeepTheValue()
         {
             var ocr = new CydaLinOcr();
             ocr.SetInformation(TagName._THIRD_INFORMATION, "ACME");
+            ocr.SetInformation(TagName._VATBASE + "1", "100.00");
             Assert.Equal("ACME", ocr.party.partyname.name);
+            Assert.Equal("100.00", ocr.fields.ItemTaxTotal(0).taxableamount.value);
         }
     }
 }
