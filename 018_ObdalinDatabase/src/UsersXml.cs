@@ -171,7 +171,7 @@ namespace Obdalin.Database
                     return false;
                 }
 
-                string enccon = SQLTools.Encrypt(sqlConnectionString.ConnectionString, xmlUsers.encryptionKey, "<ENCRYPTION_SALT>");
+                string enccon = SQLTools.Encrypt(sqlConnectionString.ConnectionString, encryptionKey, "<ENCRYPTION_SALT>");
 
                 dbXml.Add(new XAttribute("connectionString", enccon));
 
@@ -224,7 +224,7 @@ namespace Obdalin.Database
 
                 sqlConnect.InitialCatalog = "ZALRINEX_LIC_" + serial;
 
-                string enccon = SQLTools.Encrypt(sqlConnect.ConnectionString, xmlUsers.encryptionKey, "<ENCRYPTION_SALT>");
+                string enccon = SQLTools.Encrypt(sqlConnect.ConnectionString, encryptionKey, "<ENCRYPTION_SALT>");
 
                 dbXml.Add(new XAttribute("connectionString", enccon));
 

@@ -108,7 +108,7 @@ namespace Obdalin.Database
             if (!Directory.Exists(path))
                 Directory.CreateDirectory(path);
             OrgXml xmlOrg;
-            // Loaded only for its encryption key and document; its contents are discarded further
+            // Loaded only for its document; its contents are discarded further
             // down.
             xmlOrg = new OrgXml(ofile);
 
@@ -166,7 +166,7 @@ namespace Obdalin.Database
                     // The stored connection string points at the company database, not at master.
                     sqlConnectionString.InitialCatalog = MyDbName;
 
-                    string encconn = SQLTools.Encrypt(sqlConnectionString.ConnectionString, xmlOrg.encryptionKey, "<ENCRYPTION_SALT>");
+                    string encconn = SQLTools.Encrypt(sqlConnectionString.ConnectionString, encryptionKey, "<ENCRYPTION_SALT>");
 
 
                     dbXml.Add(new XAttribute("servername", serverName));

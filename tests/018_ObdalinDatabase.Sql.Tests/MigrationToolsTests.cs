@@ -7,7 +7,7 @@ using Xunit;
 namespace ObdalinDatabase.Sql.Tests
 {
     /// <summary>The migration's connection test (012 calls it): a 2022 server in mixed mode passes, a wrong password does not;
-    /// the settings files it writes try their login on the server.</summary>
+    /// the settings files it writes try their login on the server and read back with their own key.</summary>
     public class MigrationToolsTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture fx;
@@ -37,6 +37,24 @@ namespace ObdalinDatabase.Sql.Tests
             var users = new UsersXml();
             Assert.False(users.InitializeUsersData(dir, server, "", "", true, "12345678"));
             Assert.NotEqual("", users.LastErrorMessage);
+        }
+
+        [Fact]
+        public void SettingsFiles_WithTheirOwnKey_ReadBackWhatTheyWrite()
+        {
+            fx.MakeFolder("OWNKEY");                           // ObdalinClassicDB for the writers to find
+            string dir = Path.Combine(fx.Folder, "OWNKEY"), server = "127.0.0.1," + fx.Server.Port;
+            var org = new OrgXml { encryptionKey = "org-own-key" };
+            Assert.True(org.InitializeOrgData(dir, server, "sa", ServerFixture.SaPassword, false), org.lastErrorMessage);
+            Assert.Contains("User ID=sa", new OrgXml(Path.Combine(dir, OrgXml.ORGDATA_FILE_NAME)) { encryptionKey = "org-own-key" }.GetConnectionString());
+            var sql = new SqlXml { encryptionKey = "sql-own-key" };
+            Assert.True(sql.InitializeOrgData(dir, server, "sa", ServerFixture.SaPassword, false), sql.lastErrorMessage);
+            Assert.Contains("User ID=sa", new SqlXml(Path.Combine(dir, "sql.data")) { encryptionKey = "sql-own-key" }.GetConnectionString());
+            var users = new UsersXml { encryptionKey = "users-own-key" };
+            Assert.True(users.CreateXmlUsersFile(dir, "Data Source=" + server + ";User ID=sa;Password=p", "12345678"), users.LastErrorMessage);
+            Assert.Contains("User ID=sa", new UsersXml(Path.Combine(dir, "users.data")) { encryptionKey = "users-own-key" }.GetConnectionString());
+            Assert.True(users.InitializeUsersData(dir, server, "sa", ServerFixture.SaPassword, false, "12345678"), users.LastErrorMessage);
+            Assert.Contains("User ID=sa", new UsersXml(Path.Combine(dir, "users.data")) { encryptionKey = "users-own-key" }.GetConnectionString());
         }
     }
 }

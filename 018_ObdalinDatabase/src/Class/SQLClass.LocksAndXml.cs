@@ -496,7 +496,7 @@ namespace Obdalin.Database.Class
                 string serverName = new SqlCommand("SELECT @@SERVERNAME", cnx).ExecuteScalar().ToString();
                 cnx.Close();
                 data.InitialCatalog = dbName;
-                string connString = SQLTools.Encrypt(data.ConnectionString, sqlData.encryptionKey, "<encryption-salt>");
+                string connString = SQLTools.Encrypt(data.ConnectionString, encryptionKey, "<encryption-salt>");
 
                 dbElem.Add(new System.Xml.Linq.XAttribute("servername", serverName));
                 dbElem.Add(new System.Xml.Linq.XAttribute("datasource", data.DataSource));
