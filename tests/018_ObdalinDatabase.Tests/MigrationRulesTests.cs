@@ -7,7 +7,7 @@ namespace ObdalinDatabase.Tests
 {
     /// <summary>
     /// Migration rules that need no server: the serial check, the names derived from the serial and
-    /// the users-file encrypt code, the table script.
+    /// the users-file encrypt code, the table and view scripts.
     /// </summary>
     public class MigrationRulesTests
     {
@@ -51,6 +51,18 @@ namespace ObdalinDatabase.Tests
             string script = table.GetCreateTableExpression();
             Assert.Equal("CREATE TABLE [CUST] ( [NAME] VARCHAR(20) DEFAULT '', WB_HASH char(64), WB_DELETED BIT, WB_RECNO NUMERIC(8) CONSTRAINT [CUST_WB_RECNO_SEQUENCE] DEFAULT(NEXT VALUE FOR [CUST_sequence]), PRIMARY KEY(WB_RECNO));",
                 System.Text.RegularExpressions.Regex.Replace(script.Substring(script.IndexOf("CREATE TABLE")), @"\s+", " "));
+        }
+
+        [Fact]
+        public void CreateView_LeavesOutAFieldOfAnUnmappedType()
+        {
+            // a timestamp field gets no column in the table, so the view cannot select it
+            var table = new DefTable(new System.Data.DataTable("PARAM"), 0, 1, new[]
+            {
+                new DefDbfField("CODE", (int)AdsFieldType.STRING, 10, 0, false),
+                new DefDbfField("STAMP", (int)AdsFieldType.TIMESTAMP, 8, 0, false),
+            }, new DefDbfIndex[0]);
+            Assert.Equal("CREATE VIEW dbo.[PARAM_VIEW] WITH SCHEMABINDING as SELECT [CODE],WB_RECNO, WB_DELETED FROM dbo.[PARAM]", table.GetCreateViewExpression());
         }
     }
 }

@@ -72,7 +72,8 @@ public class DefTable
         sb.Append($"CREATE VIEW {sqlSchema}.[{name}_VIEW] WITH SCHEMABINDING as SELECT ");
         foreach (var fld in fields)
             if (!fld.fieldName.Equals("wb_recno", StringComparison.CurrentCultureIgnoreCase) &&
-                !fld.fieldName.Equals("wb_deleted", StringComparison.CurrentCultureIgnoreCase))
+                !fld.fieldName.Equals("wb_deleted", StringComparison.CurrentCultureIgnoreCase) &&
+                !string.IsNullOrEmpty(fld.GetSqlCreateFieldExpression()))
                 sb.Append($"[{fld.fieldName}],");
         // These two columns follow the user fields so they appear once, whatever their case in the
         // source.

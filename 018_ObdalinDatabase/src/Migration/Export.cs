@@ -380,8 +380,10 @@ namespace Obdalin.Database.Migration
                     foreach (DataColumn colDatatable in actualTable.dataTable.Columns)
                     {
                         // Source and destination columns are mapped by name, because the SQL table
-                        // is created from the same field list.
-                        bulkImport.ColumnMappings.Add(new SqlBulkCopyColumnMapping(colDatatable.ColumnName, colDatatable.ColumnName));
+                        // is created from the same field list; a field of an unmapped type
+                        // (object column) gets no SQL column.
+                        if (colDatatable.DataType != typeof(object))
+                            bulkImport.ColumnMappings.Add(new SqlBulkCopyColumnMapping(colDatatable.ColumnName, colDatatable.ColumnName));
                     }
 
                     if (!CreateTable(actualTable))
