@@ -1317,7 +1317,7 @@ public class AdsDatabase : IDatabase {
     public int SetBinary(int hTable, string sFldName, int iBinaryType, int lTotalLength, int lOffset, string sBuf,
     int lLen) {
         return AdsClass.AdsSetBinary(hTable, new ASCIIEncoding().GetBytes(sFldName), iBinaryType, lTotalLength,
-        lOffset, new ASCIIEncoding().GetBytes(sBuf), lLen);
+        lOffset, dbfEncoding.GetBytes(sBuf), lLen);
     }
 
     public int SetDate(int hObj, string sFieldName, string sValue, int iLen) {

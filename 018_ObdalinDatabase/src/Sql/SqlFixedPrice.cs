@@ -171,7 +171,7 @@ namespace Obdalin.Database.Sql
                                     if (((System.Data.Common.DbDataReader)dr2)[fieldName] is byte[]) //Uniquement pour la colonne BLOB de la table PARAM
                                     {
                                         byte[] bin = (byte[])((System.Data.Common.DbDataReader)dr2)[fieldName];
-                                        string str = (Encoding.Default.GetString(bin));
+                                        string str = (((Ads.AdsDatabase)adsDb.database).dbfEncoding.GetString(bin));
                                         adsDb.SetBinary(adsTableHdl, fieldName, 6, str.Length, 0, str, str.Length);
                                     }
 
