@@ -27,7 +27,7 @@ namespace Obdalin.Database.Ads
         public Interfaces.IDatabase archivdatabase { get; set; }
 
         /// <summary>
-        /// Code page used only when reading string field data in GetString. Names, paths,
+        /// Code page used for field data in GetString, GetBinary and SetBinary. Names, paths,
         /// expressions and filters are sent as ASCII, so characters outside ASCII in those
         /// arguments are replaced before they reach the engine.
         /// </summary>
@@ -392,8 +392,8 @@ namespace Obdalin.Database.Ads
         }
 
         /// <summary>
-        /// Same in-place pattern as GetString. The result is cut to the returned length with ASCII
-        /// decoding, so bytes above 127 in binary data come back as '?'.
+        /// Same in-place pattern as GetString. The result is cut to the returned length with
+        /// dbfEncoding decoding, so every byte of the binary data comes back as one character.
         /// </summary>
         public int GetBinary(int hTable, string sFieldName, int lOffset, ref string sBuffer, int sLen)
         {
@@ -406,7 +406,7 @@ namespace Obdalin.Database.Ads
                 int* pFieldLen = &iLen;
                 int iResult = AdsClass.AdsGetBinary((IntPtr)hTable, new ASCIIEncoding().GetBytes(sFieldName), lOffset, out sBufCheck[0], pFieldLen);
                 sLen = iLen;
-                sBuffer = new ASCIIEncoding().GetString(sBufCheck).Substring(0, sLen);
+                sBuffer = dbfEncoding.GetString(sBufCheck).Substring(0, sLen);
                 return iResult;
 
             }
@@ -1356,7 +1356,7 @@ namespace Obdalin.Database.Ads
 
         public int SetBinary(int hTable, string sFldName, int iBinaryType, int lTotalLength, int lOffset, string sBuf, int lLen)
         {
-            return AdsClass.AdsSetBinary((IntPtr)hTable, new ASCIIEncoding().GetBytes(sFldName), iBinaryType, lTotalLength, lOffset, new ASCIIEncoding().GetBytes(sBuf), lLen);
+            return AdsClass.AdsSetBinary((IntPtr)hTable, new ASCIIEncoding().GetBytes(sFldName), iBinaryType, lTotalLength, lOffset, dbfEncoding.GetBytes(sBuf), lLen);
         }
 
         public int SetDate(int hObj, string sFieldName, string sValue, int iLen)

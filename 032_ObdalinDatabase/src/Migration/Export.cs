@@ -1376,9 +1376,9 @@ namespace Obdalin.Database.Migration
                         {
                             bufferLength = maxLength;
                         }
-                        // Text is converted with Encoding.ASCII, so any character outside ASCII is
-                        // stored as '?'.
-                        return Encoding.ASCII.GetBytes(buffer.Substring(0, bufferLength));
+                        // Text is converted back with the DBF's 1252 code page, so every byte comes
+                        // back as it was stored.
+                        return Encoding.GetEncoding("Windows-1252").GetBytes(buffer.Substring(0, bufferLength));
                     }
                     // When the binary length is 0, an empty byte array is returned and GetBinary
                     // is not called.
@@ -1392,7 +1392,7 @@ namespace Obdalin.Database.Migration
                         buffer = "".PadLeft(bufferLength);
                         DBSource.GetBinary(tableHdl, fieldName, 0, ref buffer, bufferLength);
                     }
-                    return Encoding.ASCII.GetBytes(buffer);
+                    return Encoding.GetEncoding("Windows-1252").GetBytes(buffer);
                 default:
                     return null;
             }
