@@ -142,6 +142,7 @@ namespace Obdalin.Database.Class.SQL
             //Open the DBF to import            
             if (DBSource.OpenTable(ret, origin, "", 2, 1, 0, 2, 4, ref tableHdl) != 0)
             {
+                DBSource.Disconnect(ret);
                 return FAILED;                
             }           
 
@@ -266,6 +267,8 @@ namespace Obdalin.Database.Class.SQL
                     {
                         // Any unexpected error aborts the whole fill and drops rows already built
                         // but not yet added.
+                        DBSource.CloseTable(tableHdl);
+                        DBSource.Disconnect(ret);
                         return FAILED;
                     }
                 }
@@ -273,6 +276,8 @@ namespace Obdalin.Database.Class.SQL
                 DBSource.Skip(tableHdl, 1);
                 DBSource.AtEOF(tableHdl, ref eof);
             }
+            DBSource.CloseTable(tableHdl);
+            DBSource.Disconnect(ret);
             return SUCCESS;
         }
 
