@@ -344,11 +344,14 @@ namespace api_index
         {
             if (reader == null)
             {
-                // A reader taken from the writer includes uncommitted changes and applied deletes.
+                // A reader taken from the writer includes uncommitted changes and applied deletes;
+                // a location that holds no index yet reads as empty.
                 if (writer != null)
                     reader = writer.GetReader(true);
-                else
+                else if (DirectoryReader.IndexExists(directory))
                     reader = DirectoryReader.Open(directory);
+                else
+                    reader = new MultiReader();
             }
             return reader;
         }

@@ -68,6 +68,18 @@ namespace api_index.Tests
         }
 
         [Fact]
+        public void AFreshLocationReadsAsEmpty()
+        {
+            var index = new Index(NewFolder());
+            Assert.Equal(0, index.Count());
+            Assert.Empty(index.Query("title:facture"));
+            Assert.True(index.Insert(Record("doc 1", DateTime.Now, "facture", "BE0123456789", 2024)));
+            index.Flush();
+            Assert.Equal(1, index.Count());
+            index.Dispose();
+        }
+
+        [Fact]
         public void QueryAndListFindTheRightRecord()
         {
             string folder = NewFolder();
