@@ -570,11 +570,11 @@ namespace WbLinkInterfaceNet8
                 }
                 if (!string.IsNullOrEmpty(s))
                 {
-                    // Copies only when a VatAlt.dbf path was actually found. File.Copy without
-                    // overwrite throws if vatalt.dbf already exists in the working directory.
+                    // Copies only when a VatAlt.dbf path was actually found, replacing the copy
+                    // an earlier test left in the working directory.
                     if (s.ToUpper().Contains("VATALT.DBF"))
                     {
-                        System.IO.File.Copy(s, DirFileName.Text + @"\vatalt.dbf");
+                        System.IO.File.Copy(s, DirFileName.Text + @"\vatalt.dbf", true);
                     }
 
                 }
@@ -852,6 +852,7 @@ namespace WbLinkInterfaceNet8
                 writer.WriteLine("HISTO=" + ChkParam_1.IsChecked.ToString());
                 writer.WriteLine("CB_GEN=" + Cb_gen);
                 writer.WriteLine("CB_TXT=" + Cb_text);
+                writer.WriteLine("CB_CORR=" + Cb_corr?.Replace('=', '~'));
                 writer.WriteLine("DEL_QT=" + ChkParam_2.IsChecked.ToString());
                 writer.WriteLine("AFF_ERR=" + ChkParam_3.IsChecked.ToString());
                 writer.WriteLine("DEL_LAN=" + ChkParam_4.IsChecked.ToString());
@@ -872,7 +873,7 @@ namespace WbLinkInterfaceNet8
             Cursor = Cursors.Wait;
             StatusBar1.Text = CollSentence("cg_param_res", LanguageInUse);
             TraitementError objError;
-            string[] tblcode = new string[] { "ACC_MISS", "ACC_MOD", "TAB_MOD", "MEM_DIFF", "SEQ_RUPT", "DOC_NUM", "SAM_FIL", "OUT_DAT", "ANF_MOD", "ACN_MISS", "DOC_ANA", "CUR_ERR", "PER_CLO", "LANG_ERR", "FILE_REV", "OUT_BKY", "GLAN_INC", "VAT_LOCK" };
+            string[] tblcode = new string[] { "ACC_MISS", "ACC_MOD", "TAB_MOD", "MEM_DIFF", "SEQ_RUPT", "DOC_NUM", "SAM_FIL", "OUT_DAT", "ANF_MOD", "ACN_MIS", "DOC_ANA", "CUR_ERR", "PER_CLO", "LANG_ERR", "FILE_REV", "OUT_BKY", "GLAN_INC", "VAT_LOCK" };
             // OpenOrCreate writes from position 0 of any existing file. The list always holds the
             // same 18 codes, so each save writes the same records in the same order.
             using (FileStream Creation = new FileStream(AppDomain.CurrentDomain.BaseDirectory + "\\CONFLICTS.RES", FileMode.OpenOrCreate))

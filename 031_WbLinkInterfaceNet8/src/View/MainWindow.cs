@@ -584,7 +584,7 @@ namespace WbLinkInterfaceNet8.View {
         {
             this.Cursor = Cursors.Wait;
             WbLinkInterfaceNet8.Model.TraitementError trait;
-            string[] errMsgCode = { "ACC_MISS", "ACC_MOD", "TAB_MOD", "MEM_DIFF", "SEQ_RUPT", "DOC_NUM", "SAM_FIL", "OUT_DAT", "ANF_MOD", "ACN_MISS", "DOC_ANA", "CUR_ERR", "PER_CLO", "LANG_ERR", "FILE_REV", "OUT_BKY", "GLAN_INC", "VAT_LOCK" };
+            string[] errMsgCode = { "ACC_MISS", "ACC_MOD", "TAB_MOD", "MEM_DIFF", "SEQ_RUPT", "DOC_NUM", "SAM_FIL", "OUT_DAT", "ANF_MOD", "ACN_MIS", "DOC_ANA", "CUR_ERR", "PER_CLO", "LANG_ERR", "FILE_REV", "OUT_BKY", "GLAN_INC", "VAT_LOCK" };
 
             using (FileStream fs = new FileStream(AppDomain.CurrentDomain.BaseDirectory + @"\CONFLICTS.RES", FileMode.OpenOrCreate))
             using (BinaryWriter binWriter = new BinaryWriter(fs))

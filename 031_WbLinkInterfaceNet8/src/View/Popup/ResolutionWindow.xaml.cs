@@ -13,7 +13,7 @@ namespace WbLinkInterfaceNet8.View.Popup;
 public partial class ResolutionWindow
 {
     // The codes whose resolution is saved into CONFLICTS.RES.
-    private static readonly string[] ErrorCodes = { "ACC_MISS", "ACC_MOD", "TAB_MOD", "MEM_DIFF", "SEQ_RUPT", "DOC_NUM", "SAM_FIL", "OUT_DAT", "ANF_MOD", "ACN_MISS", "DOC_ANA", "CUR_ERR", "PER_CLO", "LANG_ERR", "FILE_REV", "OUT_BKY", "GLAN_INC", "VAT_LOCK" };
+    private static readonly string[] ErrorCodes = { "ACC_MISS", "ACC_MOD", "TAB_MOD", "MEM_DIFF", "SEQ_RUPT", "DOC_NUM", "SAM_FIL", "OUT_DAT", "ANF_MOD", "ACN_MIS", "DOC_ANA", "CUR_ERR", "PER_CLO", "LANG_ERR", "FILE_REV", "OUT_BKY", "GLAN_INC", "VAT_LOCK" };
 
     private bool loading;
 

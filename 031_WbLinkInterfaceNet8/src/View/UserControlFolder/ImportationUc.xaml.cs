@@ -91,7 +91,7 @@ namespace WbLinkInterfaceNet8.View.UserControlFolder
                     if (!string.IsNullOrEmpty(operatingMode))
                     {
                         if (operatingMode.ToUpper().Contains("VATALT.DBF"))
-                            File.Copy(operatingMode, Parameters.WorkingDirectory + "\\vatalt.dbf");
+                            File.Copy(operatingMode, Parameters.WorkingDirectory + "\\vatalt.dbf", true);
                     }
                 }
                 switch (Parameters.FileFormat) // mode d'exploitation
