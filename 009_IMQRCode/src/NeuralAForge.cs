@@ -95,8 +95,8 @@ namespace IMQRCode
                             {
                                 output[sample - 1][x * _bmpToTrain.Height + y] = -1.0;
                             }
-                            // White maps to -1 and every other colour to +1, matching the bipolar
-                            // range of the sigmoid.
+                            // White maps to -1 and every other colour to +1; the sigmoid itself
+                            // is unipolar, so the outputs read as shares from 0 to 1.
                             if (_bmpToTrain.GetPixel(x, y).ToArgb() == Color.White.ToArgb())
                             {
                                 input[sample - 1][x * _bmpToTrain.Height + y] = -1.0;
