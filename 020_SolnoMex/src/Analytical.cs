@@ -527,8 +527,8 @@ namespace SolnoMex
                             if (FieldS.Item(i).Visible)
                             {
                                 // AMOUNT1 and ANOUNTEUR1 read the field named without their last
-                                // character, so they show the same stored amount as AMOUNT and
-                                // ANOUNTEUR.
+                                // character, so they read the same stored amount as AMOUNT and
+                                // ANOUNTEUR, and show its credit part.
                                 if (FieldS.Item(i).Name == "AMOUNT1" || FieldS.Item(i).Name == "ANOUNTEUR1")
                                 {
                                     somestring = FieldS.Item(i).Name.Substring(0, FieldS.Item(i).Name.Length - 1);
@@ -544,9 +544,9 @@ namespace SolnoMex
                                         catch
                                         { }
                                     }
-                                    // Only positive amounts are written; zero and negative amounts
-                                    // appear as 0.
-                                    myarray[col] = (somedecimal > 0) ? Math.Abs(somedecimal) : 0;
+                                    // Only negative amounts are written, as positive credits; zero
+                                    // and positive amounts appear as 0.
+                                    myarray[col] = (somedecimal < 0) ? Math.Abs(somedecimal) : 0;
                                 }
                                 else if (FieldS.Item(i).Name == "AMOUNT" || FieldS.Item(i).Name == "ANOUNTEUR")
                                 {

@@ -35,7 +35,7 @@ namespace SolnoMex.Tests
             Table("PARAM", new[] { ("ID", 'C', 30), ("VALUE", 'C', 120) }, new List<object[]> {
                 new object[] { "BOOKYEARCOUNT", "1" }, new object[] { "BOOKYEAR1.SHORTLABEL", "2024" }, new object[] { "BOOKYEAR1.PERIODCOUNT", "12" }, new object[] { "BOOKYEAR1.PERLIB", perLib },
                 new object[] { "SOCNAME", "Demo Trading" }, new object[] { "SHORTNAME", "DEMO" }, new object[] { "ISANA", "1" },
-                new object[] { "SigGlParamZoneCount", "1" }, new object[] { "SigGlParamZone1.Params", "NAME=ZONANA1,TIT1=Departments" } },
+                new object[] { "SigGlParamZoneCount", "1" }, new object[] { "SigGlParamZone1.Params", "NAME=ZONANA1,TIT1=Departments,LEN=5" } },
                 ("ID", "UPPER(ID)"));
             // Keys: general accounts "3" + number, customers "1" and suppliers "2" + number.
             Table("ACF", new[] { ("TYPE", 'C', 1), ("NUMBER", 'C', 8), name, ("INVISIBLE", 'L', 1) }, new List<object[]> {
@@ -58,13 +58,17 @@ namespace SolnoMex.Tests
                 new object[] { "1", "ADMIN", "Administration", "OVERHEAD" }, new object[] { "1", "SALES", "Sales office", "DIRECT" },
                 new object[] { "2", "CAR1", "Delivery van", "FLEET" } },
                 ("NUMBER", "TYPE+NUMBER"));
+            // Analytical bookings, keyed section (padded to its length, 5) + book year + period.
+            Table("ANT", new[] { ("NUMBER", 'C', 5), ("BOOKYEAR", 'C', 1), ("PERIOD", 'C', 2), ("AMOUNT", 'N', 15) }, new List<object[]> {
+                new object[] { "ADMIN", "1", "03", "250" }, new object[] { "ADMIN", "1", "04", "-40" } },
+                ("GLANA1", "NUMBER+BOOKYEAR+PERIOD"));
             var tableFields = new List<(string, char, int)> { ("IDCAT", 'C', 10), ("ID", 'C', 10), name };
             if (notes) tableFields.Add(("NOTE", 'M', 10));
             Table("TABLE", tableFields.ToArray(), new List<object[]> {
                 new object[] { "CIVILITY", "MR", "Mister", "" }, new object[] { "CIVILITY", "MRS", "Madam", "" }, new object[] { "PAYCODE", "30D", "30 days", "" } },
                 ("IDCAT", "IDCAT+ID"));
             Table("COUNTRY", new[] { ("ID", 'C', 3), name }, new List<object[]> { new object[] { "BE", "Belgium" }, new object[] { "LU", "Luxembourg" } }, ("ID", "ID"));
-            foreach (string t in new[] { "ZIPCODE", "CURRENCY", "CODEVAT", "MEMO", "DBK_01", "ANT", "ANMEMO" })
+            foreach (string t in new[] { "ZIPCODE", "CURRENCY", "CODEVAT", "MEMO", "DBK_01", "ANMEMO" })
                 Table(t, new[] { code, name }, new List<object[]>());
 
             Assert.Equal(InitializationReturnValue.Succeeded, Obdalin.Init());

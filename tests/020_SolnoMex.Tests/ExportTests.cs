@@ -107,6 +107,28 @@ namespace SolnoMex.Tests
         }
 
         [Fact]
+        public void The_bookings_of_an_analytical_section_show_positive_amounts_as_debit_and_negative_ones_as_credit()
+        {
+            using (var company = new Company())
+            {
+                foreach (string table in new[] { "ANF", "ANT", "ANMEMO" }) company.Obdalin.m_DB.FileOpen(table, "1");
+                // The debit (AMOUNT) and credit (AMOUNT1) columns of the analytical field definitions.
+                var fields = new Fields();
+                var items = (List<FieldDef>)typeof(Fields).GetField("m_Items", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fields);
+                foreach (string name in new[] { "AMOUNT", "AMOUNT1" }) items.Add(new FieldDef { Name = name, Caption = name, Visible = true, Expression = "", Format = "0", GetFieldType = "Numeric" });
+                company.Obdalin.AnalyticalTrans.FieldS = fields;
+                Analytical plan = company.Obdalin.AnalyticalTrans.Item("ADMIN,ADMIN");
+                plan.DeterminePlan = 1;
+                plan.AllBookyear = true;
+
+                plan.ExportXL2("");
+
+                var rows = Company.Rows(company.ActiveSheet, 4);
+                Assert.Equal(new[] { "ADMIN|Administration|250|0", "ADMIN|Administration|0|40" }, rows.GetRange(rows.Count - 2, 2));
+            }
+        }
+
+        [Fact]
         public void A_user_table_is_written_for_its_category_only()
         {
             using (var company = new Company())
