@@ -72,7 +72,8 @@ namespace ObdaLin.Functions.Tests
         [Fact]
         public void ErrorStatusGivesKO()
         {
-            using (var server = new LocalHttpServer((request, body, response) => LocalHttpServer.Write(response, 404, "text/plain", "no")))
+            using (var server = new LocalHttpServer((request, body, response) =>
+                LocalHttpServer.Write(response, request.Url.AbsolutePath == "/missing" ? 404 : 200, "text/plain", "no")))
             {
                 // An error status lands in the catch: Status stays 0 and StatusText tells the failure.
                 var http = new ObdaLinXmlHttp();
@@ -81,6 +82,18 @@ namespace ObdaLin.Functions.Tests
                 Assert.Equal(0, http.Status);
                 Assert.Equal(0, http.ReadyState);
                 Assert.StartsWith("KO:", http.StatusText);
+
+                // After a success, Open resets Status, so the failed Send does not report the earlier 200.
+                foreach (var request in new ObdaLinXmlHttpRequest[] { new ObdaLinXmlHttpRequest(), new ObdaLinXmlHttpServer() })
+                {
+                    request.Open("GET", server.Url + "rates");
+                    request.Send();
+                    Assert.Equal(200, request.Status);
+                    request.Open("GET", server.Url + "missing");
+                    request.Send();
+                    Assert.Equal(0, request.Status);
+                    Assert.StartsWith("KO:", request.StatusText);
+                }
             }
         }
     }

@@ -28,6 +28,8 @@ namespace ObdaLin.Functions.ObdaLinXml
 				_myWebRequest.Method = method;
 
 				_requestAsync = async;
+				// Status is reset so a failed Send leaves 0, not the previous code.
+				_status = 0;
 				
 				// Credentials are set only when a non-blank user is given; a blank password leaves
 				// the password unset.
