@@ -234,8 +234,9 @@ namespace NorlaLio
         }
         public ClassCOM GetLastException()
         {
-            // Wraps whatever was last stored, so the script can read the exception's properties.
-            return new ClassCOM(LastException);
+            // Wraps whatever was last stored, so the script can read the exception's properties;
+            // null when nothing has failed or after ClearLastException.
+            return LastException == null ? null : new ClassCOM(LastException);
         }
         public void ClearLastException()
         {

@@ -216,7 +216,7 @@ namespace NorlaLio
       
         public ClassCOM GetLastException()
         {
-            return new ClassCOM ( LastException);
+            return LastException == null ? null : new ClassCOM ( LastException);
         }
         public void ClearLastException()
         {

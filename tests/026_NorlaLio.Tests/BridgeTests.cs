@@ -47,6 +47,27 @@ namespace NorlaLio.Tests
             Assert.Contains("Unknow or not public method Size with parameter(s) String,String", ex.Message);
         }
 
+        [Fact]
+        public void LastExceptionIsEmptyUntilACallFailsAndAfterItIsCleared()
+        {
+            ClassCOM list = new ClassCOM(new List());
+            Assert.Null(list.GetLastException());
+            ListCOM wrong = Args("x", "y");
+            Assert.Throws<Exception>(() => list.Call("Size", ref wrong));
+            Assert.Contains("Unknow or not public method Size", (string)list.GetLastException().Get("Message"));
+            list.ClearLastException();
+            Assert.Null(list.GetLastException());
+
+            ComLink link = new ComLink();
+            link.Init(typeof(ComLink).Assembly.Location);
+            Assert.Null(link.GetLastException());
+            ListCOM none = new ListCOM();
+            Assert.ThrowsAny<Exception>(() => link.StaticCall("NorlaLio.IbanClass", "Nothing", ref none));
+            Assert.NotNull(link.GetLastException());
+            link.ClearLastException();
+            Assert.Null(link.GetLastException());
+        }
+
         public class Printer
         {
             public string Show(int value) { return "number " + value; }
