@@ -89,11 +89,16 @@ namespace NorlaLio.Tests
         [Fact]
         public void GoogleDatesRoundTrip()
         {
-            Assert.Equal("2021-03-05T09:07:04+02:00", GoogleRequestClass.ConvertToGoogleUrlDateFormat(new DateTime(2021, 3, 5, 9, 7, 4)));
+            // a UTC time is sent as such, a local one with the machine's offset at that date
+            Assert.Equal("2021-03-05T09:07:04+00:00", GoogleRequestClass.ConvertToGoogleUrlDateFormat(new DateTime(2021, 3, 5, 9, 7, 4, DateTimeKind.Utc)));
+            Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), DateTimeOffset.Parse(GoogleRequestClass.ConvertToGoogleUrlDateFormat(new DateTime(2021, 3, 5, 9, 7, 4, DateTimeKind.Local))).LocalDateTime);
             Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), GoogleRequestClass.ConvertGoogleDateFormatToDateTime("2021-03-05T09:07:04+02:00"));
             // the clock time as written, whatever the offset's sign, or UTC
             Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), GoogleRequestClass.ConvertGoogleDateFormatToDateTime("2021-03-05T09:07:04-05:00"));
             Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), GoogleRequestClass.ConvertGoogleDateFormatToDateTime("2021-03-05T09:07:04Z"));
+            // fractional seconds, as Google may send them, are dropped
+            Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), GoogleRequestClass.ConvertGoogleDateFormatToDateTime("2021-03-05T09:07:04.000Z"));
+            Assert.Equal(new DateTime(2021, 3, 5, 9, 7, 4), GoogleRequestClass.ConvertGoogleDateFormatToDateTime("2021-03-05T09:07:04.5+01:00"));
         }
 
         [Fact]

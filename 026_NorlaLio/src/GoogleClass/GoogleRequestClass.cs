@@ -132,11 +132,14 @@ namespace NorlaLio.GoogleClass
         }
 
         /// <summary>
-        /// Always appends a fixed +02:00 offset whatever the DateTime's Kind. For example 2021-3-5
-        /// 9:07:04 gives "2021-03-05T09:07:04+02:00". The year is not padded.
+        /// Appends the date's own offset: +00:00 for a UTC DateTime, otherwise the machine's local
+        /// offset at that date. For example 2021-3-5 9:07:04 in Brussels gives
+        /// "2021-03-05T09:07:04+01:00". The year is not padded.
         /// </summary>
         public static string ConvertToGoogleUrlDateFormat(DateTime pDate)
         {
+            TimeSpan offset = pDate.Kind == DateTimeKind.Utc ? TimeSpan.Zero : TimeZoneInfo.Local.GetUtcOffset(pDate);
+            string zone = (offset < TimeSpan.Zero ? "-" : "+") + offset.ToString("hh\\:mm");
             string oReturn = pDate.Year + "-";
             if (pDate.Month < 10)
             {
@@ -172,11 +175,11 @@ namespace NorlaLio.GoogleClass
             }
             if (pDate.Second < 10)
             {
-                oReturn = oReturn + "0" + pDate.Second + "+02:00";
+                oReturn = oReturn + "0" + pDate.Second + zone;
             }
             else
             {
-                oReturn = oReturn + pDate.Second + "+02:00";
+                oReturn = oReturn + pDate.Second + zone;
             }
             return oReturn;
         }
@@ -214,8 +217,8 @@ namespace NorlaLio.GoogleClass
                         hour = int.Parse(strHourSegment[0]);
                         minute = int.Parse(strHourSegment[1]);
                         // The offset is stripped before the time is split; fractional seconds
-                        // make int.Parse throw.
-                        second = int.Parse(strHourSegment[2].Split('+')[0]);
+                        // are dropped.
+                        second = int.Parse(strHourSegment[2].Split('.')[0]);
                     } break;
             }
             return new DateTime(year, month, day, hour, minute, second);

@@ -142,7 +142,7 @@ namespace NorlaLio.GoogleClass.Calendar
                 oStructure = new JsonClass.JsonDocumentClass();
                 JsonClass.JsonStructureClass parEnd = new JsonClass.JsonStructureClass("end", oStructure);
                 // Start and end are re-read through GetDate, so unset dates become MinValue, sent
-                // as "1-01-01T00:00:00+02:00".
+                // as "1-01-01T00:00:00" with the local offset.
                 parEnd.AddElement(new JsonClass.JsonValueClass("dateTime", GoogleRequestClass.ConvertToGoogleUrlDateFormat(GetEnd()), "TEXT", oStructure));
                 oStructure.AddElement(parEnd);
                 JsonClass.JsonStructureClass parStart = new JsonClass.JsonStructureClass("start", oStructure);
