@@ -56,6 +56,10 @@ namespace NorlaLio.Tests
                 Assert.Equal("Initech", byName["NAME"]);
                 Assert.Equal("0123.456.789", byName["VATNUM"]);
                 Assert.Equal(store.GetByCode<Customer>("C003").Third_Id.ToString(), byName["WOWTHGUID"]);
+                // a code padded with spaces finds the customer, its fields and its balance rows
+                store.Insert(new Obdalin.CYTELIO.OM.Accounting.CustomerBalance { Id = Guid.NewGuid(), Parent_Id = store.GetByCode<Customer>("C003").Id, Total = 12.5m }, 1, false, true);
+                Assert.Equal(12.5m, wow.GetBalance(" C003 "));
+                Assert.Contains(wow.GetCustomerFieldsListByCode(" C003 ").Value.Cast<StructField>(), f => f.Field == "CODE" && f.Value == "C003");
                 // no VAT number, or one of another length, is sent as it is
                 Put(store, "C004", "Hooli", null, null, null);
                 Put(store, "C005", "Vandelay", null, null, "12345678");

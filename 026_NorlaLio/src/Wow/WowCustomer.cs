@@ -50,7 +50,7 @@ namespace NorlaLio.Wow
 
             ICriteria criteria = new CustomerBalanceDAO().CreateCriteria();
             criteria.CreateAlias("customer", typeof(Obdalin.CYTELIO.OM.Customer), BaseCustomer.Names.Id, Obdalin.CYTELIO.OM.Accounting.CustomerBalance.Names.Parent_Id);
-            criteria.Add(Condition.Eq("customer." + BaseCustomer.Names.Code, pcCode));
+            criteria.Add(Condition.Eq("customer." + BaseCustomer.Names.Code, pcCode.Trim()));
             var stopWatch = new System.Diagnostics.Stopwatch();
             stopWatch.Start();
             // Elapsed time is written to the console and to the folder log for each balance query.
@@ -146,7 +146,7 @@ namespace NorlaLio.Wow
                 StructField lStF;
 
                 ICriteria criteria = new CustomerDAO().CreateCriteria();
-                criteria.CreateAlias("third", typeof(Obdalin.CYTELIO.OM.Third), Obdalin.CYTELIO.OM.Third.Names.Id, BaseCustomer.Names.Third_Id).Add(Condition.Eq(BaseCustomer.Names.Code, pcCode));
+                criteria.CreateAlias("third", typeof(Obdalin.CYTELIO.OM.Third), Obdalin.CYTELIO.OM.Third.Names.Id, BaseCustomer.Names.Third_Id).Add(Condition.Eq(BaseCustomer.Names.Code, pcCode.Trim()));
                 List<Projections> ProjList = new List<Projections>();
                 ProjList.Add(Projections.Property(BaseCustomer.Names.Modified));
                 ProjList.Add(Projections.Property(BaseCustomer.Names.Id));
