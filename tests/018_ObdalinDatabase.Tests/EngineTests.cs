@@ -27,6 +27,19 @@ namespace ObdalinDatabase.Tests
         }
 
         [Fact]
+        public void SqlMode_InDebugMode_CallsTheEngineThroughTheTracer()
+        {
+            var db = new BrideVio { TypeOfConnection = "SQL" };
+            var sql = (Obdalin.Database.Sql.SqlDatabase)db.database;
+            sql.ActivateDebug();
+            string text = "";
+            int len = 0;
+            Assert.Equal(0, db.GetErrorString(5004, ref text, ref len));
+            Assert.Equal("File not found", text);
+            Assert.Same(sql, sql.debug.dbInstance);
+        }
+
+        [Fact]
         public void AdsClient_WritesAnErrorTextIntoTheCallersBuffer()
         {
             var buf = new byte[100];

@@ -71,6 +71,7 @@ namespace Obdalin.Database.Sql
         }
         public void ActivateDebug()
         {
+            debug ??= new DebugTools(this);
             debugMode = true;
         }
         public void DeactivateDebugMode()
