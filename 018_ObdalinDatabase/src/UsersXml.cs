@@ -183,7 +183,11 @@ namespace Obdalin.Database
                     xmlUsers.doc = new XDocument();
                 xmlUsers.doc.Add(root);
 
-                xmlUsers.Save();
+                if (!xmlUsers.Save())
+                {
+                    lastErrorMessage = xmlUsers.lastErrorMessage;
+                    return false;
+                }
                 // Points this instance at the new file, which DBFtoSQLConvert later uses to find
                 // users.dbf in the same folder.
                 file = ufile;
@@ -234,7 +238,11 @@ namespace Obdalin.Database
                     xmlUsers.doc = new XDocument();
                 xmlUsers.doc.Add(root);
 
-                xmlUsers.Save();
+                if (!xmlUsers.Save())
+                {
+                    lastErrorMessage = xmlUsers.lastErrorMessage;
+                    return false;
+                }
                 file = ufile;
                 if (File.Exists(ufile + ".old"))
                     File.Delete(ufile + ".old");

@@ -180,7 +180,11 @@ namespace Obdalin.Database
                         xmlOrg.doc = new XDocument();
                     xmlOrg.doc.Add(root);
 
-                    xmlOrg.Save();
+                    if (!xmlOrg.Save())
+                    {
+                        lastErrorMessage = xmlOrg.lastErrorMessage;
+                        return false;
+                    }
                     // From here on this instance points at the new file, although its own document
                     // stays unloaded.
                     file = ofile;

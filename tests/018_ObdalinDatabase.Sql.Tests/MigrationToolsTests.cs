@@ -56,5 +56,23 @@ namespace ObdalinDatabase.Sql.Tests
             Assert.True(users.InitializeUsersData(dir, server, "sa", ServerFixture.SaPassword, false, "12345678"), users.LastErrorMessage);
             Assert.Contains("User ID=sa", new UsersXml(Path.Combine(dir, "users.data")) { encryptionKey = "users-own-key" }.GetConnectionString());
         }
+
+        [Fact]
+        public void SettingsFiles_ThatCannotBeWritten_AreReported()
+        {
+            fx.MakeFolder("NOWRITE");
+            string dir = Path.Combine(fx.Folder, "NOWRITE"), server = "127.0.0.1," + fx.Server.Port;
+            foreach (string name in new[] { OrgXml.ORGDATA_FILE_NAME, "sql.data", "users.data" })
+                Directory.CreateDirectory(Path.Combine(dir, name));   // a folder in each file's place
+            var org = new OrgXml();
+            Assert.False(org.InitializeOrgData(dir, server, "sa", ServerFixture.SaPassword, false));
+            Assert.NotEqual("", org.lastErrorMessage);
+            var sql = new SqlXml();
+            Assert.False(sql.InitializeOrgData(dir, server, "sa", ServerFixture.SaPassword, false));
+            Assert.NotEqual("", sql.lastErrorMessage);
+            var users = new UsersXml();
+            Assert.False(users.InitializeUsersData(dir, server, "sa", ServerFixture.SaPassword, false, "12345678"));
+            Assert.NotEqual("", users.LastErrorMessage);
+        }
     }
 }

@@ -38,6 +38,15 @@ namespace ObdalinDatabase.Tests
         }
 
         [Fact]
+        public void UsersData_ThatCannotBeWritten_IsReported()
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "users.data"));   // a folder in the file's place
+            var users = new UsersXml();
+            Assert.False(users.CreateXmlUsersFile(dir, "Data Source=127.0.0.1,1433;User ID=sa;Password=Secret-1", "12345678"));
+            Assert.NotEqual("", users.LastErrorMessage);
+        }
+
+        [Fact]
         public void UsersData_MissingFile_IsRefused()
         {
             var users = new UsersXml(Path.Combine(dir, "users.data"));

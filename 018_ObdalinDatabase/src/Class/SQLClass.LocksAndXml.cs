@@ -505,7 +505,11 @@ namespace Obdalin.Database.Class
                 if (!sqlData.emptyFile)
                     sqlData.doc = new System.Xml.Linq.XDocument();
                 sqlData.doc.Add(rootElem);
-                sqlData.Save();
+                if (!sqlData.Save())
+                {
+                    lastErrorMessage = sqlData.lastErrorMessage;
+                    return false;
+                }
                 file = filepath;
                 if (System.IO.File.Exists(filepath + ".old"))
                     System.IO.File.Delete(filepath + ".old");
