@@ -46,7 +46,7 @@ namespace FAIA.Tests
             try
             {
                 File.WriteAllText(Path.Combine(install, "Resources", "Org", "BalanceInternal_LUX.xml"),
-                    "<BalanceInternal><Heading><OrderPage>1</OrderPage><Interval>100000/399999</Interval><IntervalOut>106000/106999;108000</IntervalOut></Heading>" +
+                    "<BalanceInternal><Heading><OrderPage>1</OrderPage><Interval>100000/399999</Interval><IntervalOut>106000/106999;108000;109000</IntervalOut></Heading>" +
                     "<Heading><OrderPage>2</OrderPage><Interval>108000;106000/106999</Interval></Heading></BalanceInternal>");
                 var balance = new ZALRINEXBalanceInternalXML();
                 balance.ReadParamXML(install + "\\", Path.Combine(Resources, "Parameters.xml"), "LU");
@@ -54,6 +54,7 @@ namespace FAIA.Tests
                 Assert.Equal("Liabilities", balance.Find("AccountType='106500'"));
                 Assert.Equal("Liabilities", balance.Find("AccountType='108000'"));
                 Assert.Equal("Assets", balance.Find("AccountType='107000'"));
+                Assert.Null(balance.Find("AccountType='109000'"));
                 Assert.Contains(balance.AccountTypeSaft, t => t.Name == "Liabilities" && t.AccountNumberFrom == "10800000" && t.AccountNumberTo == "10800000");
             }
             finally
