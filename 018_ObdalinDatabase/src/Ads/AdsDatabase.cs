@@ -399,7 +399,7 @@ public class AdsDatabase : IDatabase {
         }
 
         sLen = sLenTest;
-        sBuffer = new ASCIIEncoding().GetString(sBuff).Substring(0, sLen);
+        sBuffer = dbfEncoding.GetString(sBuff).Substring(0, sLen);
 
         return result;
     }

@@ -1508,8 +1508,9 @@ namespace Obdalin.Database.Migration
                         if (maxLength != -1 && maxLength < TextLen)
                             TextLen = maxLength;
 
-                        // ASCII encoding turns each character above 127 into '?'.
-                        return System.Text.Encoding.ASCII.GetBytes(TextValue.Substring(0, TextLen));
+                        // Text is converted back with the DBF's 1252 code page, so every byte comes
+                        // back as it was stored.
+                        return System.Text.CodePagesEncodingProvider.Instance.GetEncoding(1252).GetBytes(TextValue.Substring(0, TextLen));
                     }
                     else
                     {
@@ -1521,7 +1522,7 @@ namespace Obdalin.Database.Migration
                             TextValue = new string(' ', TextLen);
                             DBSource.GetBinary(tableHdl, fieldName, 0, ref TextValue, TextLen);
                         }
-                        return System.Text.Encoding.ASCII.GetBytes(TextValue);
+                        return System.Text.CodePagesEncodingProvider.Instance.GetEncoding(1252).GetBytes(TextValue);
                     }
 
                 default:
