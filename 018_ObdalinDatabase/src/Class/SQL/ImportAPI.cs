@@ -171,7 +171,10 @@ namespace Obdalin.Database.Class.SQL
 
             // open the file in the Ads database
             if (DBSource.OpenTable(connectionHdl, origin, "", 2, 1, 0, 2, 4, ref tableHdl) != 0)
+            {
+                DBSource.Disconnect(connectionHdl);
                 return FAILED;
+            }
 
             arrdL = this.GetFieldsInfo(tableHdl, DBSource);
             //read all records in the file
@@ -277,8 +280,10 @@ namespace Obdalin.Database.Class.SQL
                         }
                         catch (Exception)
                         {
-                            // Any unexpected error stops the whole read with FAILED, and the table
-                            // handle is left open.
+                            // Any unexpected error stops the whole read with FAILED, after the
+                            // table is closed and the connection dropped.
+                            DBSource.CloseTable(tableHdl);
+                            DBSource.Disconnect(connectionHdl);
                             return FAILED;
                         }
                     }
@@ -288,6 +293,7 @@ namespace Obdalin.Database.Class.SQL
                 }
             }
             DBSource.CloseTable(tableHdl);
+            DBSource.Disconnect(connectionHdl);
             return SUCCESS;
         }
 
