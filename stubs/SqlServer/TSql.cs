@@ -55,6 +55,14 @@ namespace SqlServerStandIn
                     i = e + 1;
                     continue;
                 }
+                if (c == '0' && i + 1 < n && (s[i + 1] == 'x' || s[i + 1] == 'X'))
+                {
+                    // a binary literal 0x... → SQLite's X'...' (an odd digit count gets a leading 0)
+                    int st = i += 2;
+                    while (i < n && Uri.IsHexDigit(s[i])) i++;
+                    r.Add(Tok.W("X'" + ((i - st) % 2 == 1 ? "0" : "") + s.Substring(st, i - st) + "'"));
+                    continue;
+                }
                 if (char.IsDigit(c) || (c == '.' && i + 1 < n && char.IsDigit(s[i + 1])))
                 {
                     int st = i;

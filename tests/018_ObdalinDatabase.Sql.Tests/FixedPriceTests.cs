@@ -91,21 +91,25 @@ namespace ObdalinDatabase.Sql.Tests
         }
 
         [Fact]
-        public void DbfCopiedInSql_LeavesOutAFieldOfAnUnmappedType()
+        public void DbfCopiedInSql_LeavesOutAFieldOfAnUnmappedTypeAndKeepsAMemoByteForByte()
         {
             string folder = fx.MakeFolder("STAMPS");
             var sql = new BrideVio { TypeOfConnection = "SQL" };
             int hConn = 0, hAds = 0, h = 0;
             Assert.Equal(0, sql.Connect60(folder, 7, null, null, 0, ref hConn));
-            // a DBF with a timestamp field, a type the SQL table gets no column for
+            // a DBF with a timestamp field, a type the SQL table gets no column for, and a memo
             string dbf = Path.Combine(fx.Folder, "STAMPS", "stamped.dbf");
             var ads = new BrideVio { TypeOfConnection = "ADS" };
             Assert.Equal(0, ads.Connect26(Path.GetDirectoryName(dbf), 1, ref hAds));
-            Assert.Equal(0, ads.CreateTable(hAds, dbf, "stamped", 2, 1, 0, 2, 0, "CODE,C,10;STAMP,T,8", ref h));
+            Assert.Equal(0, ads.CreateTable(hAds, dbf, "stamped", 2, 1, 0, 2, 0, "CODE,C,10;STAMP,T,8;NOTE,M,10", ref h));
             foreach (string code in new[] { "A1", "A2" })
             {
                 Assert.Equal(0, ads.AppendRecord(h));
                 Assert.Equal(0, ads.SetString(h, "CODE", code, code.Length));
+                Assert.Equal(0, ads.SetString(h, "NOTE", "Caf\u00e9", 4));   // 0xE9 in the DBF's 1252 code page
+                string note = new string(' ', 10);
+                Assert.Equal(0, ads.GetBinary(h, "NOTE", 0, ref note, 10));
+                Assert.Equal("Caf\u00e9", note);
                 ads.UnlockRecord(h, 0);
             }
             Assert.Equal(0, ads.CloseTable(h));
@@ -116,6 +120,7 @@ namespace ObdalinDatabase.Sql.Tests
             {
                 c.Open();
                 Assert.Equal("A1,A2", new SqlCommand("SELECT STRING_AGG(RTRIM(CODE), ',') WITHIN GROUP (ORDER BY CODE) FROM STAMPED", c).ExecuteScalar().ToString());
+                Assert.Equal(new byte[] { 0x43, 0x61, 0x66, 0xE9 }, (byte[])new SqlCommand("SELECT NOTE FROM STAMPED WHERE CODE = 'A2'", c).ExecuteScalar());
             }
             Assert.Equal(0, sql.Disconnect(hConn));
         }

@@ -7,7 +7,7 @@ namespace ObdalinDatabase.Tests
 {
     /// <summary>
     /// Migration rules that need no server: the serial check, the names derived from the serial and
-    /// the users-file encrypt code, the table and view scripts, a DBF memo's bytes as the copy reads them.
+    /// the users-file encrypt code, the table and view scripts.
     /// </summary>
     public class MigrationRulesTests
     {
@@ -63,37 +63,6 @@ namespace ObdalinDatabase.Tests
                 new DefDbfField("STAMP", (int)AdsFieldType.TIMESTAMP, 8, 0, false),
             }, new DefDbfIndex[0]);
             Assert.Equal("CREATE VIEW dbo.[PARAM_VIEW] WITH SCHEMABINDING as SELECT [CODE],WB_RECNO, WB_DELETED FROM dbo.[PARAM]", table.GetCreateViewExpression());
-        }
-
-        [Fact]
-        public void MemoWithBytesAbove127_IsReadForTheCopyByteForByte()
-        {
-            // a memo holding 'e acute', 0xE9 in the DBF's 1252 code page
-            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "memo-" + System.Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(dir);
-            string dbf = System.IO.Path.Combine(dir, "notes.dbf");
-            var ads = new BrideVio { TypeOfConnection = "ADS" };
-            int hAds = 0, h = 0;
-            Assert.Equal(0, ads.Connect26(dir, 1, ref hAds));
-            Assert.Equal(0, ads.CreateTable(hAds, dbf, "notes", 2, 1, 0, 2, 0, "NOTE,M,10", ref h));
-            Assert.Equal(0, ads.AppendRecord(h));
-            Assert.Equal(0, ads.SetString(h, "NOTE", "Caf\u00e9", 4));
-            string note = new string(' ', 10);
-            Assert.Equal(0, ads.GetBinary(h, "NOTE", 0, ref note, 10));
-            Assert.Equal("Caf\u00e9", note);
-            ads.UnlockRecord(h, 0);
-            Assert.Equal(0, ads.CloseTable(h));
-            ads.Disconnect(hAds);
-
-            var export = new Export("", "0", "NOTES", dir, "", true, null, "");
-            DefTable table = export.GetDefTableFromDbf(dbf, "NOTES");
-            // the table being copied, as MigrateTable sets it before it fills the rows
-            typeof(Export).GetField("actualTable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(export, table);
-            export.FillDataTableFromDbf(table);
-            export.DBSource.CloseAllTables();
-            export.DBSource.Disconnect(export.adsConnectHdl);
-            System.IO.Directory.Delete(dir, true);
-            Assert.Equal(new byte[] { 0x43, 0x61, 0x66, 0xE9 }, table.dataTable.Rows[0]["NOTE"]);
         }
     }
 }
